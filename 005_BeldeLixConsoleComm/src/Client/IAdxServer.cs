@@ -1,0 +1,19 @@
+using System;
+using BeldeLix.Console.Resources;
+using BeldeLix.Console.Resources.Errors;
+
+namespace BeldeLix.Console.Comm.Client
+{
+    /// <summary>
+    /// Interface class for a ADX server object
+    /// </summary>
+    // ******************************************************************************************
+    public interface IAdxServer : IServer, IDisposable, IReloadable
+    {
+        /// <summary>
+        /// close server connection
+        /// </summary>
+        // ******************************************************************************************
+        void Close();
+    }
+}

@@ -1,0 +1,28 @@
+using IKVM.Attributes;
+
+namespace com.lornetro.trace
+{
+	/// <summary>
+	/// SAX-style callback set used when reading an XML trace.
+	/// </summary>
+	public interface CXmlSaxHandler
+	{
+		void startDocument();
+
+		void startElement(string str1, CXmlAttributs cxa, string str2);
+
+		void endElement(string str);
+
+		void warning(CXmlException cxe);
+
+		void error(CXmlException cxe);
+
+		/// <summary>
+		/// Only fatalError is declared to throw, which lets a handler stop the parse.
+		/// </summary>
+		[Throws(new string[] { "com.lornetro.trace.CXmlException" })]
+		void fatalError(CXmlException cxe);
+
+		void localAddLineObj(object obj, int i, string str);
+	}
+}

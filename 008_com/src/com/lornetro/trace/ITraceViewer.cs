@@ -1,0 +1,43 @@
+using IKVM.Attributes;
+
+namespace com.lornetro.trace
+{
+	/// <summary>
+	/// Trace viewer that exposes the display options and filter level.
+	/// </summary>
+	public interface ITraceViewer
+	{
+		[HideFromJava]
+		public static class __Fields
+		{
+			public const int ADD_ONE_LINE = 1;
+		}
+
+		/// <summary>
+		/// Mode value meaning that one line is added.
+		/// </summary>
+		public const int ADD_ONE_LINE = 1;
+
+		void addLineColor(string str, int i1, int i2);
+
+		void setTextColor(string str, int i);
+
+		bool getViewObj();
+
+		bool getViewLevel();
+
+		bool getViewName();
+
+		bool getViewDelta();
+
+		int getFilterLevel();
+
+		bool isOpen();
+
+		bool getViewLocalTrace();
+
+		void clearText();
+
+		bool getMemoTrame();
+	}
+}

@@ -1,0 +1,10 @@
+namespace com.lornetro.tracecli
+{
+	/// <summary>
+	/// Receives a reply that was being waited for.
+	/// </summary>
+	internal interface CTraceCliWaiter
+	{
+		void storeWaitedReply(string str);
+	}
+}

@@ -1,0 +1,336 @@
+using System.Runtime.CompilerServices;
+using com.lornetro.tracecli;
+using com.lornetro.util;
+using IKVM.Attributes;
+using IKVM.Runtime;
+using java.io;
+using java.lang;
+using java.util;
+
+#pragma warning disable 109
+
+namespace com.lornetro.util
+{
+	/// <summary>
+	/// Growable byte buffer kept as a list of blocks, with pLength holding the total data length
+	/// across all blocks.
+	/// </summary>
+	[System.Serializable]
+	[SourceFile("CBytesBufferMemory.java")]
+	[Signature("Ljava/util/ArrayList<Lcom/lornetro/util/CBlocBuffer;>;")]
+	internal class CBlocBufferList : ArrayList
+	{
+		[LineNumberTable(new byte[]
+		{
+			159, 91, 162, 107, 106, 103, 169
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[Throws(new string[]
+		{
+			"java.lang.Exception"
+		})]
+		internal virtual void allocate(long aBufferSize)
+		{
+			// Blocks are only reset while no data is held, so existing content is never discarded
+			// here.
+			bool flag = this.getLength() == 0L;
+			if (flag)
+			{
+				bool flag2 = this.size() > 0;
+				if (flag2)
+				{
+					this.clear();
+				}
+				this.addBloc(aBufferSize);
+			}
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 68, 98, 105, 140, 117, 106, 138
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal virtual CBlocBuffer getLastBloc(int aLen)
+		{
+			// Appends always go to the last block; a new block is added when it lacks room, so no
+			// write ever spans two blocks.
+			CBlocBuffer cBlocBuffer;
+			bool flag = this.size() == 0;
+			if (flag)
+			{
+				cBlocBuffer = this.addBloc((long)aLen);
+			}
+			else
+			{
+				cBlocBuffer = (CBlocBuffer)this.get(this.size() - 1);
+				bool flag2 = !cBlocBuffer.isLargeEnougth(aLen);
+				if (flag2)
+				{
+					cBlocBuffer = this.addBloc((long)aLen);
+				}
+			}
+			return cBlocBuffer;
+		}
+
+		[LineNumberTable(311)]
+		internal virtual long getLength()
+		{
+			return this.pLength;
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 96, 98, 110, 105
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal virtual CBlocBuffer addBloc(long aLen)
+		{
+			CBlocBuffer cBlocBuffer = new CBlocBuffer(aLen, this.pDefaultBlocSize);
+			this.add(cBlocBuffer);
+			return cBlocBuffer;
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 54, 130, 113, 109, 109, 110, 110,
+			110, 111, 111, 111, 112, 143
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void traceDelete(int aBlocIdx, long aBlocOffset, long aOffsetToDelete, long aLenToDelete, long aDeleted, long aNewBlocLength)
+		{
+			bool flag = this.pTracer.isTraceDebugOn();
+			if (flag)
+			{
+				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("delete");
+				cTraceBuffer.appendDescr("BlocIdx", aBlocIdx);
+				cTraceBuffer.appendDescr("BlocOffset", aBlocOffset);
+				cTraceBuffer.appendDescr("aOffsetToDelete", aOffsetToDelete);
+				cTraceBuffer.appendDescr("LenToDelete", aLenToDelete);
+				cTraceBuffer.appendDescr("Deleted", aDeleted);
+				cTraceBuffer.appendDescr("NewBlocLength", aNewBlocLength);
+				this.pTracer.trace(this, 9, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
+			}
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 61, 130, 100, 100, 99, 106, 101,
+			111, 105, 102, 105, 135, 133, 135, 104
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private long removeEmptyBloc()
+		{
+			// Walks backward so removing an index does not shift the blocks still to be visited.
+			long num = 0L;
+			long num2 = 0L;
+			int num3 = 0;
+			int num4 = this.size() - 1;
+			while (num4 > -1)
+			{
+				CBlocBuffer cBlocBuffer = (CBlocBuffer)this.get(num4);
+				num = cBlocBuffer.getLength();
+				bool flag = num == 0L;
+				if (flag)
+				{
+					this.remove(num4);
+					num3++;
+				}
+				else
+				{
+					num2 += num;
+				}
+				num4 += -1;
+			}
+			this.traceRemoveEmptyBloc(num3);
+			// Returns the sum of the remaining block lengths, used to resync the total length
+			// after deletions.
+			return num2;
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 49, 66, 110, 109, 109, 110, 112,
+			143
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void traceRemoveEmptyBloc(int aNbRemoved)
+		{
+			bool flag = this.pTracer.isTraceDebugOn();
+			if (flag)
+			{
+				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("removeEmptyBloc");
+				cTraceBuffer.appendDescr("NbRemoved", aNbRemoved);
+				this.pTracer.trace(this, 9, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
+			}
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 100, 130, 233, 51, 233, 78, 136,
+			146, 102, 106, 106
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[Throws(new string[]
+		{
+			"java.lang.Exception"
+		})]
+		internal CBlocBufferList(ITracer aTracer, long aBufferSize, int aDefaultBlocSize)
+		{
+			this.pLength = 0L;
+			this.pTracer = aTracer;
+			// The default block size is at least 8192 bytes.
+			this.pDefaultBlocSize = java.lang.Math.max(aDefaultBlocSize, BLOCSIZE_8KO);
+			// A non-positive requested size falls back to the default block size.
+			bool flag = aBufferSize < 1L;
+			if (flag)
+			{
+				aBufferSize = (long)this.pDefaultBlocSize;
+			}
+			this.allocate(aBufferSize);
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 93, 130, 126
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal virtual long addBytes(byte[] aBuffer, int aOffset, int aLen)
+		{
+			// The block returned by getLastBloc has room for aLen, so the whole run lands in one
+			// block.
+			this.pLength += (long)this.getLastBloc(aLen).addBytes(aBuffer, aOffset, aLen);
+			return this.pLength;
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 87, 66, 103, 105
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[Throws(new string[]
+		{
+			"java.lang.Exception"
+		})]
+		internal virtual long delete()
+		{
+			this.clear();
+			this.pLength = 0L;
+			return this.pLength;
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 85, 162, 136, 100, 100, 131, 108,
+			110, 105, 103, 110, 116, 102, 103, 199,
+			101, 170, 141
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[Throws(new string[]
+		{
+			"java.lang.Exception"
+		})]
+		internal virtual long delete(long aOffset, long aLen)
+		{
+			Iterator iterator = this.iterator();
+			long num = 0L;
+			long num2 = 0L;
+			int num3 = 0;
+			while (iterator.hasNext())
+			{
+				CBlocBuffer cBlocBuffer = (CBlocBuffer)iterator.next();
+				num2 = cBlocBuffer.getLength();
+				// num is the global offset where this block starts; a block qualifies once its end
+				// reaches the start of the range.
+				bool flag = num + num2 >= aOffset;
+				if (flag)
+				{
+					long num4 = cBlocBuffer.delete(aOffset - num, aLen);
+					traceDelete(num3, num, aOffset, aLen, num4, cBlocBuffer.getLength());
+					// A block that deleted fewer bytes than requested ran out at its end, so the
+					// remainder continues in the following blocks.
+					bool flag2 = num4 >= aLen;
+					if (flag2)
+					{
+						break;
+					}
+					aLen -= num4;
+					aOffset += num4;
+				}
+				num += num2;
+				num3++;
+			}
+			// Emptied blocks are dropped and the total length is recomputed from what remains.
+			this.pLength = this.removeEmptyBloc();
+			return this.pLength;
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 77, 162, 111, 127, 1, 237, 69,
+			121, 149, 124, 99, 136, 105, 184
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[Throws(new string[]
+		{
+			"java.lang.Exception"
+		})]
+		public virtual byte[] getBytes()
+		{
+			// A Java array cannot exceed Integer.MAX_VALUE elements, so larger content cannot be
+			// flattened.
+			bool flag = this.pLength > 2147483647L;
+			if (flag)
+			{
+				string text = String.format("buffer too large to be converted in a byte array ( [%d] bytes > Integer.MAX_VALUE) ", new object[]
+				{
+					Long.valueOf(this.pLength)
+				});
+				Exception ex = new Exception(text);
+				throw ex;
+			}
+			// A single completely full default-size block is returned as is, without copying;
+			// callers then share its backing array.
+			bool flag2 = this.size() == 1 && this.getLength() == (long)this.pDefaultBlocSize;
+			if (flag2)
+			{
+				return ((CBlocBuffer)this.get(0)).getBuffer();
+			}
+			byte[] array = new byte[new Long(this.pLength).intValue()];
+			int num = 0;
+			Iterator iterator = this.iterator();
+			while (iterator.hasNext())
+			{
+				// Each block copies its bytes right after the previous one, giving the content in
+				// list order.
+				num += ((CBlocBuffer)iterator.next()).copyInBytes(array, num);
+			}
+			return array;
+		}
+
+		[LineNumberTable(288)]
+		internal virtual int getDefaultBlocSize()
+		{
+			return this.pDefaultBlocSize;
+		}
+
+		[LineNumberTable(318)]
+		internal virtual bool isUTF8()
+		{
+			return this.size() > 0 && ((CBlocBuffer)this.get(0)).isUTF8();
+		}
+
+		private const long serialVersionUID = -6438429215657089524L;
+
+		private long pLength;
+
+		private int pDefaultBlocSize;
+
+		private ITracer pTracer;
+
+		private const int BLOCSIZE_8KO = 8192;
+	}
+}

@@ -1,0 +1,139 @@
+using System;
+using System.Runtime.Serialization;
+using IKVM.Attributes;
+
+namespace com.lornetro.util
+{
+	/// <summary>
+	/// Search list whose elements are IXIdentifiable; a lookup matches an element's getDefId()
+	/// against the searched identifier.
+	/// </summary>
+	[Serializable]
+	[global::IKVM.Attributes.Signature("<E::Lcom/lornetro/util/IXIdentifiable<*>;>Lcom/lornetro/util/CXSortedListSearch<TE;>;")]
+	public abstract class CXSortedListSearchId : CXSortedListSearch
+	{
+		[global::IKVM.Attributes.InnerClass(null, Modifiers.Protected)]
+		[global::IKVM.Attributes.Signature("Lcom/lornetro/util/CXAbstractListComparator<TE;>;")]
+		public class CXIdElemListComparator : CXAbstractListComparator
+		{
+			[LineNumberTable(26)]
+			protected internal CXIdElemListComparator(CXSortedListSearchId aInit_0__com_lornetro_util_CXSortedListSearchId_this)
+			{
+				this.__com_lornetro_util_CXSortedListSearchId_this = aInit_0__com_lornetro_util_CXSortedListSearchId_this;
+			}
+
+			[LineNumberTable(new byte[]
+			{
+				159, 135, 130, 104, 104, 105
+			})]
+			protected internal override int compareObjects(object a, object b)
+			{
+				IXIdentifiable ixidentifiable = (IXIdentifiable)a;
+				IXIdentifiable other = (IXIdentifiable)b;
+				// Sorting uses the elements' own compareTo, so the search only works if that order
+				// agrees with compareElem on getDefId().
+				return ixidentifiable.compareTo(other);
+			}
+
+			[global::IKVM.Attributes.Modifiers(Modifiers.Final | Modifiers.Synthetic)]
+			internal CXSortedListSearchId __com_lornetro_util_CXSortedListSearchId_this;
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 123, 66, 103, 109, 138, 107, 99,
+			145, 99, 101, 99, 146, 113, 146, 145
+		})]
+		[global::IKVM.Attributes.Signature("([Ljava/lang/Object;IILjava/lang/Object;)TE;")]
+		protected internal virtual IXIdentifiable searchDich(object[] aTable, int begin, int end, object search)
+		{
+			// Example: begin 0, end 9 gives index 4.
+			int num = (begin + end) / 2;
+			// Probes a fresh tree-set snapshot, not aTable, so the indexes refer to the current
+			// set contents. The snapshot is rebuilt on each recursive step.
+			object[] array = getTreeSet().toArray();
+			IXIdentifiable ixidentifiable = (num < array.Length) ? (IXIdentifiable)array[num] : null;
+			bool flag = array.Length <= num || array[num] == null;
+			IXIdentifiable result;
+			if (flag)
+			{
+				result = null;
+			}
+			else
+			{
+				// Compares the element's identifier with the search value, not the element itself.
+				bool flag2 = compareElem(ixidentifiable.getDefId(), search) == 0;
+				if (flag2)
+				{
+					result = ixidentifiable;
+				}
+				else
+				{
+					bool flag3 = begin >= end;
+					if (flag3)
+					{
+						result = null;
+					}
+					else
+					{
+						bool flag4 = compareElem(ixidentifiable.getDefId(), search) > 0;
+						if (flag4)
+						{
+							result = searchDich(aTable, begin, num - 1, search);
+						}
+						else
+						{
+							bool flag5 = compareElem(ixidentifiable.getDefId(), search) < 0;
+							if (flag5)
+							{
+								result = searchDich(aTable, num + 1, end, search);
+							}
+							else
+							{
+								result = null;
+							}
+						}
+					}
+				}
+			}
+			return result;
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 131, 66, 105, 110
+		})]
+		public CXSortedListSearchId()
+		{
+			// Installs the identifier comparator, so a subclass does not need to supply one.
+			setComparator(new CXSortedListSearchId.CXIdElemListComparator(this));
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 128, 130, 119, 131
+		})]
+		protected internal override bool isFistElem(object[] aTreeSet, object aId)
+		{
+			// Throws if the array is empty or its first element is not IXIdentifiable.
+			bool flag = compareElem(((IXIdentifiable)aTreeSet[0]).getDefId(), aId) == 0;
+			bool result;
+			if (flag)
+			{
+				result = true;
+			}
+			else
+			{
+				result = false;
+			}
+			return result;
+		}
+
+		[HideFromJava]
+		protected CXSortedListSearchId(SerializationInfo info, StreamingContext context) : base(info, context)
+		{
+		}
+
+		private const long serialVersionUID = 1L;
+	}
+}

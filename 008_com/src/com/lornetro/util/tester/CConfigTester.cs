@@ -1,0 +1,126 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using com.lornetro.util;
+using com.lornetro.util.tester;
+using ikvm.@internal;
+using IKVM.Attributes;
+using IKVM.Runtime;
+using java.io;
+using java.lang;
+using java.util;
+
+
+namespace com.lornetro.util.tester
+{
+	[SourceFile("CConfigTester.java")]
+	[Implements(new string[] { })]
+    [Serializable]
+	public class CConfigTester : Properties
+	{
+		private const long serialVersionUID = 3257569490463437108L;
+
+		[HideFromJava]
+		[LineNumberTable(new byte[] { 159, 135, 98, 105, 106 })]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public CConfigTester([In] string[] aArgs)
+			: base()
+		{
+			this.initProperties(aArgs);
+		}
+
+		[LineNumberTable(new byte[] { 159, 134, 162, 100, 100, 103, 42, 199 })]
+		[HideFromJava]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void initProperties([In] string[] aArgs)
+		{
+			// Null arrays and null or empty entries give an empty config rather than an error.
+			if (aArgs != null)
+			{
+				int num = aArgs.Length;
+				int num2 = 0;
+				while (true)
+				{
+					if (num2 >= num)
+					{
+						break;
+					}
+					this.initProperties(aArgs[num2]);
+					num2++;
+				}
+			}
+		}
+
+		[HideFromJava]
+		[LineNumberTable(new byte[] { 159, 131, 98, 243, 69, 109, 140, 136, 106, 101,
+			138, 108, 142, 104, 139, 134 })]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void initProperties([In] string aArgs)
+		{
+			if (aArgs != null && java.lang.String.instancehelper_length(aArgs) > 0)
+			{
+				// StringTokenizer skips empty tokens, so "a=1&&b=2" and a trailing '&' add
+				// nothing.
+				StringTokenizer stringTokenizer = new StringTokenizer(aArgs, "&");
+				while (stringTokenizer.hasMoreTokens())
+				{
+					string text = stringTokenizer.nextToken();
+					// 61 is '='. Only the first '=' splits, so "k=a=b" stores "a=b". Tokens with
+					// no '=' or starting with '=' are dropped.
+					int num = java.lang.String.instancehelper_indexOf(text, 61);
+					if (num > 0)
+					{
+						string text2 = java.lang.String.instancehelper_substring(text, 0, num);
+						string text3;
+						// "k=" stores an empty string; substring past the end would return the
+						// same, so this branch only spells it out.
+						if (num < java.lang.String.instancehelper_length(text) - 1)
+						{
+							text3 = java.lang.String.instancehelper_substring(text, num + 1);
+						}
+						else
+						{
+							string text4 = "";
+							text3 = text4;
+						}
+						this.put(text2, text3);
+					}
+				}
+			}
+		}
+
+		[LineNumberTable(new byte[] { 159, 136, 98, 105 })]
+		[HideFromJava]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public CConfigTester()
+			: base()
+		{
+
+
+		}
+
+		[HideFromJava]
+		[LineNumberTable(new byte[] { 159, 125, 162, 135, 104, 104, 99, 105, 110, 159,
+			0 })]
+		public virtual string toStringDescr()
+		{
+			StringBuilder stringBuilder = new StringBuilder();
+			Enumeration enumeration = this.propertyNames();
+			// Names and values come from two separate enumerations, which are assumed to run in
+			// the same order. Names from a defaults table would not have matching values here.
+			Enumeration enumeration2 = this.elements();
+			int num = 0;
+			while (enumeration.hasMoreElements())
+			{
+				// Entries are separated by '\n', with none after the last.
+				if (num > 0)
+				{
+					stringBuilder.append('\n');
+				}
+				CStringFacilities.addInStringDescr(stringBuilder, ByteCodeHelper.MakeGenericType<string>(enumeration.nextElement()), ByteCodeHelper.MakeGenericType<string>(enumeration2.nextElement()));
+				num++;
+			}
+			return stringBuilder.toString();
+		}
+	}
+}

@@ -1,0 +1,53 @@
+using System.Runtime.CompilerServices;
+using IKVM.Attributes;
+
+namespace com.lornetro.util.xml
+{
+    /// <summary>
+    /// Builds nodes by DOM node type code, so a clone shares the source owner document but none of
+    /// its links.
+    /// </summary>
+    internal class CLDomNodeFacotory : java.lang.Object {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [LineNumberTable(23)]
+        internal static CLDomNode cloneNode(CLDomNode aSourceNode)
+        {
+            // Only type, name and value are carried over; children, siblings and parent are not
+            // copied.
+            return newNode(aSourceNode.getOwnerDocument(), aSourceNode.getNodeType(), aSourceNode.getNodeName(), aSourceNode.getNodeValue());
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [LineNumberTable(new byte[] {
+        159, 134, 129, 67, 191, 16, 139, 140, 139, 139,
+        212
+      })]
+        internal static CLDomNode newNode(CLDomDocument aLDomDocument, short aNodeType, string aNodeName, string aValue)
+        {
+            int num = aNodeType;
+            switch (num)
+            {
+                case 1:
+                    return new CLDomElement(aLDomDocument, aNodeName);
+                case 2:
+                    return new CLDomAttribut(aLDomDocument, aNodeName, aValue);
+                case 3:
+                    return new CLDomText(aLDomDocument, aValue);
+                case 8:
+                    return new CLDomComment(aLDomDocument, aValue);
+                case 9:
+                    CLDomDocument.rk();
+                    return new CLDomDocument(aLDomDocument.pTracer);
+                // Node types other than element, attribute, text, comment and document give null.
+                default:
+                    return null;
+            }
+        }
+
+        [LineNumberTable(14)]
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal CLDomNodeFacotory()
+        {
+        }
+    }
+}

@@ -1,0 +1,189 @@
+namespace com.lornetro.x3.comm.client.printsrv
+{
+	internal class CX3ImpRequestGETRESULT : CX3ImpRequest
+	{
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[IKVM.Attributes.LineNumberTable(new byte[]
+		{
+			159, 132, 130, 237, 50, 136, 232, 78, 136, 104
+		})]
+		internal CX3ImpRequestGETRESULT(com.lornetro.tracecli.ITracer aTracer, com.lornetro.x3.comm.client.printsrv.CSequenceX3Imp aSeq, string aReportId) : base(aTracer, (com.lornetro.x3.comm.util.CSequence)aSeq, 23)
+		{
+			this.pLenResult = 0;
+			this.pLenReplyBinary = 0;
+			this.pSequenceX3Imp = aSeq;
+			this.pReportId = aReportId;
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[IKVM.Attributes.ThrowsAttribute(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
+		[IKVM.Attributes.LineNumberTable(new byte[]
+		{
+			159, 111, 66, 142, 183, 105, 137, 167, 113, 109,
+			109, 125, 124, 112, 173
+		})]
+		internal virtual int readReply0(byte[] aBuffer)
+		{
+			this.pLenResult = com.lornetro.util.CBytesFacilities.bytesToInt(aBuffer, 0);
+			if (this.pLenResult < 0)
+			{
+				int num = 5;
+				string message = new java.lang.StringBuilder().append("wrong LenResult=[").append(this.pLenResult).append("]")
+					.toString();
+				throw new com.lornetro.x3.comm.util.CCommException(num, message);
+			}
+			this.pSequenceX3Imp.getX3ImpReply().setReportLength(this.pLenResult);
+			if (this.pLenResult == 0)
+			{
+				this.setComplete();
+			}
+			else
+			{
+				this.setNotComplete();
+			}
+			if (this.pTracer.isTraceDebugOn())
+			{
+				com.lornetro.tracecli.CTraceBuffer stackTraceBuffer = this.pTracer.popTraceBuffer();
+				stackTraceBuffer.appendMethodName("readReply0");
+				stackTraceBuffer.appendDescr("Result :  X3ImpReply.getReportLength", this.pSequenceX3Imp.getX3ImpReply().getReportLength());
+				stackTraceBuffer.appendDescr("Status", new string[] { this.statusToString() });
+				this.pTracer.trace(this, 9, stackTraceBuffer);
+				this.pTracer.pushTraceBuffer(stackTraceBuffer);
+			}
+			return this.getStatus();
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[IKVM.Attributes.ThrowsAttribute(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
+		[IKVM.Attributes.LineNumberTable(new byte[]
+		{
+			159, 103, 98, 109, 153, 110, 109, 109, 115, 125,
+			112, 237, 69, 147, 105, 169, 104, 167, 110, 109,
+			109, 115, 124, 112, 173
+		})]
+		internal virtual int readReplyA(byte[] aBuffer)
+		{
+			if (this.pLenReplyBinary > 0)
+			{
+				this.pSequenceX3Imp.getX3ImpReply().addBinValue(aBuffer, 0, this.pLenReplyBinary);
+				if (this.pTracer.isTraceDebugOn())
+				{
+					com.lornetro.tracecli.CTraceBuffer stackTraceBuffer = this.pTracer.popTraceBuffer();
+					stackTraceBuffer.appendMethodName("readReplyA");
+					stackTraceBuffer.appendDescr("AddedLength", this.pLenReplyBinary);
+					stackTraceBuffer.appendDescr("BufferLength", this.pSequenceX3Imp.getX3ImpReply().getValueLength());
+					this.pTracer.trace(this, 9, stackTraceBuffer);
+					this.pTracer.pushTraceBuffer(stackTraceBuffer);
+				}
+			}
+			this.pLenReplyBinary = com.lornetro.util.CBytesFacilities.bytesToInt(aBuffer, this.pLenReplyBinary);
+			if (this.pLenReplyBinary < 0 || this.pLenReplyBinary > this.pLenResult || this.pLenReplyBinary > int.MaxValue - 4)
+			{
+				int num = 5;
+				string message = new java.lang.StringBuilder().append("wrong LenReplyBinary=[").append(this.pLenReplyBinary).append("]")
+					.toString();
+				throw new com.lornetro.x3.comm.util.CCommException(num, message);
+			}
+			if (this.pLenReplyBinary == 0)
+			{
+				this.setComplete();
+			}
+			else
+			{
+				this.reinitNumReply(0);
+				this.setNotComplete();
+			}
+			if (this.pTracer.isTraceDebugOn())
+			{
+				com.lornetro.tracecli.CTraceBuffer stackTraceBuffer2 = this.pTracer.popTraceBuffer();
+				stackTraceBuffer2.appendMethodName("readReplyA");
+				stackTraceBuffer2.appendDescr("LenReplyBinary", this.pLenReplyBinary);
+				stackTraceBuffer2.appendDescr("Status", new string[] { this.statusToString() });
+				this.pTracer.trace(this, 9, stackTraceBuffer2);
+				this.pTracer.pushTraceBuffer(stackTraceBuffer2);
+			}
+			return this.getStatus();
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[IKVM.Attributes.LineNumberTable(new byte[]
+		{
+			159, 129, 162, 114, 157, 142, 142, 141, 169, 142,
+			110, 142, 117, 113, 174
+		})]
+		public override byte[] buildBuffer140B()
+		{
+			int remoteProtocolNum = this.pSequenceX3Imp.getCommClient().getRemoteProtocolNum();
+			com.lornetro.x3.comm.protocol.defs2.CProtocolDefs protoleDefs = com.lornetro.x3.comm.protocol.defs2.CProtocolDefs.getProtocoleDefs();
+			com.lornetro.x3.comm.protocol.CProtocolDef protocolDef = protoleDefs.getProtocolDef(remoteProtocolNum);
+			com.lornetro.x3.comm.protocol.defs.CDefNode cDefNode = protocolDef.findNode(this.pTracer, 1211392);
+			com.lornetro.x3.comm.protocol.CSegmentNodeExtended cSegmentNodeExtended = new com.lornetro.x3.comm.protocol.CSegmentNodeExtended(this.pTracer, cDefNode);
+			com.lornetro.x3.comm.protocol.CNodeExtendProperty2 cNodeExtendProperty = (com.lornetro.x3.comm.protocol.CNodeExtendProperty2)cSegmentNodeExtended.getNodeExtend(0);
+			cNodeExtendProperty.setProperty2(this.pReportId);
+			byte[] stream = cSegmentNodeExtended.getStream();
+			if (this.pTracer.isTraceDebugOn())
+			{
+				com.lornetro.tracecli.CTraceBuffer stackTraceBuffer = this.pTracer.popTraceBuffer();
+				stackTraceBuffer.appendMethodName("buildBuffer140B");
+				cSegmentNodeExtended.addDescrFullInTB(stackTraceBuffer, this.pTracer.getLevel());
+				this.pTracer.trace(this, 9, stackTraceBuffer);
+				this.pTracer.pushTraceBuffer(stackTraceBuffer);
+			}
+			return stream;
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[IKVM.Attributes.LineNumberTable(new byte[]
+		{
+			159, 121, 98, 111, 184, 199, 138, 108, 184, 109,
+			109
+		})]
+		[IKVM.Attributes.ThrowsAttribute(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
+		public override int getWaitedLength()
+		{
+			this.pNumReply++;
+			int num = this.pNumReply;
+			if (num == 0)
+			{
+				return com.lornetro.util.CBytesFacilities.LEN_OF_INT;
+			}
+			if (num == 1)
+			{
+				return this.pLenReplyBinary + 4;
+			}
+			return base.getWaitedLength();
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[IKVM.Attributes.LineNumberTable(new byte[]
+		{
+			159, 116, 98, 136, 184, 139, 139, 108, 187, 109,
+			109
+		})]
+		[IKVM.Attributes.ThrowsAttribute(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
+		public override int readReply(byte[] aBuffer)
+		{
+			int num = this.pNumReply;
+			if (num == 0)
+			{
+				return this.readReply0(aBuffer);
+			}
+			if (num == 1)
+			{
+				return this.readReplyA(aBuffer);
+			}
+			int num2 = 5;
+			string message = new java.lang.StringBuilder().append("wrong NumReply=[").append(this.pNumReply).append("]")
+				.toString();
+			throw new com.lornetro.x3.comm.util.CCommException(num2, message);
+		}
+
+		private int pLenResult;
+
+		private int pLenReplyBinary;
+
+		internal com.lornetro.x3.comm.client.printsrv.CSequenceX3Imp pSequenceX3Imp;
+
+		private string pReportId;
+	}
+}

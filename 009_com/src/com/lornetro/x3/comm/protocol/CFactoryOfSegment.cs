@@ -1,0 +1,796 @@
+using System;
+using System.Runtime.CompilerServices;
+using IKVM.Attributes;
+using IKVM.Runtime;
+using com.lornetro.tracecli;
+using com.lornetro.util;
+using com.lornetro.x3.comm.protocol.defs;
+using com.lornetro.x3.comm.protocol.defs2;
+using com.lornetro.x3.comm.util;
+using ikvm.@internal;
+
+namespace com.lornetro.x3.comm.protocol
+{
+	/// <summary>
+	/// Static factory that turns the bytes at the read offset of a connection buffer into a segment
+	/// of the requested kind. When a segment is incomplete it throws CCommException code 12
+	/// (buildSegmentNode may also return null), and other failures surface as code 5.
+	/// </summary>
+	public class CFactoryOfSegment : java.lang.Object
+	{
+		private static global::System.String LIB_ACTIONID;
+
+		private static global::System.String LIB_COMPLETESIZE;
+
+		private static global::System.String LIB_FULLNODEID;
+
+		private static global::System.String LIB_HASDEF;
+
+		private static global::System.String LIB_DEFSISLOADED;
+
+		private static global::System.String LIB_HEADERSIZE;
+
+		private static global::System.String LIB_LENTOREAD;
+
+		private static global::System.String LIB_METHOD_BUILDSEGACT;
+
+		private static global::System.String LIB_METHOD_BUILDSEGNODE;
+
+		private static global::System.String LIB_NODEID;
+
+		private static global::System.String LIB_NOTENOUGHTBYTES_HI;
+
+		private static global::System.String LIB_NOTENOUGHTBYTES_AH;
+
+		private static global::System.String LIB_NOTENOUGHTBYTES_BH;
+
+		private static global::System.String LIB_NOTENOUGHTBYTES_RE;
+
+		private static global::System.String LIB_NOTENOUGHTBYTES_SE;
+
+		private static global::System.String LIB_STREAMLEN;
+
+		private static int SEGACT_HEADER_ACTION_SIZE;
+
+		private static int SEGACT_HEADER_BASE_SIZE;
+
+		private static int SEGACT_HEADER_LONG_SIZE;
+
+		private static int SEGNODE_HEADER_BASE_SIZE;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.SpecialName]
+		public static void iv()
+		{
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159,
+			18,
+			161,
+			67,
+			232,
+			71,
+			172,
+			142,
+			104,
+			109,
+			109,
+			110,
+			111,
+			200,
+			243,
+			69,
+			135,
+			202,
+			231,
+			70,
+			235,
+			85,
+			213,
+			145,
+			105,
+			110,
+			110,
+			112,
+			112,
+			112,
+			201,
+			179,
+			228,
+			69,
+			139,
+			108,
+			100,
+			102,
+			167,
+			139,
+			112,
+			100,
+			102,
+			231,
+			79,
+			133,
+			101,
+			234,
+			75,
+			169,
+			145,
+			105,
+			110,
+			110,
+			112,
+			112,
+			112,
+			169,
+			131,
+			120,
+			165,
+			150,
+			152,
+			105,
+			110,
+			111,
+			126,
+			127,
+			10,
+			111,
+			112,
+			112,
+			144,
+			101,
+			180,
+			233,
+			70,
+			133,
+			185,
+			138,
+			210,
+			191,
+			13,
+			131
+		})]
+		[ObsoleteAttribute]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[ThrowsAttribute(new global::System.String[] { "com.lornetro.x3.comm.util.CCommException" })]
+		private static CSegment buildSegmentNode(ITracer aTracer, bool aTraceThisConnOn, int aRemoteProtocolNum, CConnectionBuffer aConnBuffer, long aNumPreviousSegment)
+		{
+			int flag = (aTraceThisConnOn ? 1 : 0);
+			int availableBytes = aConnBuffer.getAvailableBytes();
+			if (availableBytes < SEGNODE_HEADER_BASE_SIZE)
+			{
+				if (flag != 0 && aTracer.traceLevelFilter(9))
+				{
+					// Trace buffers come from the tracer's pool and must be pushed back after use.
+					CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
+					cTraceBuffer.appendMethodName(LIB_METHOD_BUILDSEGNODE);
+					cTraceBuffer.append(LIB_NOTENOUGHTBYTES_HI);
+					cTraceBuffer.appendDescr(LIB_STREAMLEN, availableBytes);
+					aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer);
+					aTracer.pushTraceBuffer(cTraceBuffer);
+				}
+				throw new CCommException(12, LIB_NOTENOUGHTBYTES_HI);
+			}
+			// Node header: 3 base bytes, the 16-bit value at read offset 1 is the body length.
+			// Example: body length 40 gives a complete size of 3 + 40 = 43 bytes.
+			int num = SEGNODE_HEADER_BASE_SIZE;
+			int num2 = aConnBuffer.getShortAfterReadOffset(1);
+			int num3 = num + num2;
+			int num4 = aConnBuffer.limitLenToRead(num3);
+			// Fewer than 5 readable bytes with a non-empty body means the first two node-id bytes
+			// (offsets 3 and 4) are not yet present. A header-only segment (body length 0) is let
+			// through to the id reads below.
+			if (num4 < 5 && num3 > SEGNODE_HEADER_BASE_SIZE)
+			{
+				if (flag != 0 && aTracer.traceLevelFilter(9))
+				{
+					CTraceBuffer cTraceBuffer2 = aTracer.popTraceBuffer();
+					cTraceBuffer2.appendMethodName(LIB_METHOD_BUILDSEGNODE);
+					cTraceBuffer2.append(LIB_NOTENOUGHTBYTES_BH);
+					cTraceBuffer2.appendDescr(LIB_COMPLETESIZE, num3);
+					cTraceBuffer2.appendDescr(LIB_LENTOREAD, num4);
+					aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer2);
+					aTracer.pushTraceBuffer(cTraceBuffer2);
+				}
+				throw new CCommException(12, LIB_NOTENOUGHTBYTES_BH);
+			}
+			int num5 = 0;
+			sbyte b = (sbyte)aConnBuffer.getByteAfterReadOffset(3);
+			// A negative result from validExtend_1 flags that the id continues into the next byte;
+			// its magnitude is carried into validExtend_2.
+			int num6 = com.lornetro.x3.comm.protocol.defs.CDefNode.validExtend_1(aTracer, flag != 0, (byte)b);
+			int num7 = 0;
+			if (num6 < 0)
+			{
+				num7 = num6 * -1;
+			}
+			sbyte b2 = (sbyte)aConnBuffer.getByteAfterReadOffset(4);
+			num6 = com.lornetro.x3.comm.protocol.defs.CDefNode.validExtend_2(aTracer, flag != 0, (byte)b, num7, (byte)b2);
+			int num8 = 0;
+			if (num6 < 0)
+			{
+				num8 = num6 * -1;
+			}
+			// A non-negative result from validExtend_2 is the full node id and the header grows to
+			// 5 bytes. Otherwise a third id byte at offset 5 is needed and the header grows to 6
+			// bytes.
+			if (num8 == 0)
+			{
+				num5 = num6;
+				num += 2;
+			}
+			else
+			{
+				if (num4 < 6)
+				{
+					if (flag != 0 && aTracer.traceLevelFilter(10))
+					{
+						CTraceBuffer cTraceBuffer3 = aTracer.popTraceBuffer();
+						cTraceBuffer3.appendMethodName(LIB_METHOD_BUILDSEGNODE);
+						cTraceBuffer3.append(LIB_NOTENOUGHTBYTES_SE);
+						cTraceBuffer3.appendDescr(LIB_COMPLETESIZE, num3);
+						cTraceBuffer3.appendDescr(LIB_LENTOREAD, num4);
+						aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer3);
+						aTracer.pushTraceBuffer(cTraceBuffer3);
+					}
+					// Only this path returns null instead of throwing when the third id byte is
+					// missing, so callers must handle a null segment.
+					return null;
+				}
+				num5 = com.lornetro.x3.comm.protocol.defs.CDefNode.validExtend_3(aTracer, flag != 0, (byte)b, (byte)b2, num8, (byte)(sbyte)aConnBuffer.getByteAfterReadOffset(5));
+				num += 3;
+			}
+			CDefNode cDefNode = com.lornetro.x3.comm.protocol.defs2.CProtocolDefs.getProtocoleDefs().getProtocolDef(aRemoteProtocolNum).findNode(aTracer, num5);
+			// A missing definition forces the trace whenever this connection's tracing is on,
+			// whatever the level, and the raw available bytes are dumped with it.
+			if (flag != 0 && (aTracer.traceLevelFilter(10) || cDefNode == null))
+			{
+				CTraceBuffer cTraceBuffer4 = aTracer.popTraceBuffer();
+				cTraceBuffer4.appendMethodName(LIB_METHOD_BUILDSEGNODE);
+				cTraceBuffer4.appendDescr(LIB_STREAMLEN, availableBytes);
+				cTraceBuffer4.appendDescr(LIB_FULLNODEID, new string[] { CIntFacilities.int2HexaInString(num5) });
+				cTraceBuffer4.appendDescr(LIB_NODEID, new string[] { cDefNode != null ? cDefNode.getIdInString() : "DefNode not avalaible ???" });
+				cTraceBuffer4.appendDescr(LIB_HEADERSIZE, num);
+				cTraceBuffer4.appendDescr(LIB_COMPLETESIZE, num3);
+				cTraceBuffer4.appendDescr(LIB_LENTOREAD, num4);
+				aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer4);
+				if (cDefNode == null)
+				{
+					aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, aConnBuffer.dumpAvailableBytes());
+				}
+				aTracer.pushTraceBuffer(cTraceBuffer4);
+			}
+			// Any failure while building the segment, including from the constructors, is wrapped
+			// as CCommException code 5.
+			try
+			{
+				if (cDefNode == null)
+				{
+					// An unknown node id falls back to the definition found under id 16777215
+					// (0xFFFFFF, the largest 3-byte value). If that lookup also yields null, the
+					// dereference below fails and is rethrown as code 5.
+					cDefNode = com.lornetro.x3.comm.protocol.defs2.CProtocolDefs.getProtocoleDefs().getProtocolDef(aRemoteProtocolNum).findNode(aTracer, 16777215);
+				}
+				if (cDefNode.hasDefinitionExtends())
+				{
+					return new CSegmentNodeExtended(aTracer, flag != 0, aRemoteProtocolNum, cDefNode, num, num3);
+				}
+				return new CSegmentNode(aTracer, flag != 0, aRemoteProtocolNum, cDefNode, num, num3);
+			}
+			catch (global::System.Exception e)
+			{
+				throw new CCommException(5, e, "Can't build segmentNode.");
+			}
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159,
+			70,
+			97,
+			67,
+			142,
+			104,
+			109,
+			111,
+			115,
+			111,
+			200
+		})]
+		[ObsoleteAttribute]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[ThrowsAttribute(new global::System.String[] { "com.lornetro.x3.comm.util.CCommException" })]
+		private static CSegment buildSegmentAction(ITracer aTracer, bool aTraceThisConnOn, int aRemoteProtocolNum, CConnectionBuffer aConnBuffer, long aNumPreviousSegment)
+		{
+			int flag = (aTraceThisConnOn ? 1 : 0);
+			if (flag != 0 && aTracer.traceLevelFilter(10))
+			{
+				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName(LIB_METHOD_BUILDSEGACT);
+				cTraceBuffer.appendDescr("NumPreviousSegment", aNumPreviousSegment);
+				cTraceBuffer.appendDescr("StreamLen", aConnBuffer.getAvailableBytes());
+				aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer);
+				aTracer.pushTraceBuffer(cTraceBuffer);
+			}
+			// Passes the raw buffer with its read offset, so parsing starts at the first unread
+			// byte and sees at most the available bytes.
+			return buildSegmentAction(aTracer, flag != 0, aRemoteProtocolNum, aConnBuffer.getBuffer(), aConnBuffer.getReadOffset(), aConnBuffer.getAvailableBytes());
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159,
+			48,
+			161,
+			67,
+			136,
+			142,
+			104,
+			109,
+			110,
+			110,
+			111,
+			111,
+			232,
+			69
+		})]
+		[ObsoleteAttribute]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[ThrowsAttribute(new global::System.String[] { "com.lornetro.x3.comm.util.CCommException" })]
+		private static CSegment buildSegmentBinary(ITracer aTracer, bool aTraceThisConnOn, CConnectionBuffer aConnBuffer, long aNumPreviousSegment, int aSizeOfReadSeg)
+		{
+			int flag = (aTraceThisConnOn ? 1 : 0);
+			int availableBytes = aConnBuffer.getAvailableBytes();
+			if (flag != 0 && aTracer.traceLevelFilter(10))
+			{
+				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("buildSegmentBinary");
+				cTraceBuffer.appendDescr("NumPreviousSegment", aNumPreviousSegment);
+				cTraceBuffer.appendDescr("StreamLen", availableBytes);
+				cTraceBuffer.appendDescr("CompleteSize", aSizeOfReadSeg);
+				aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer);
+				aTracer.pushTraceBuffer(cTraceBuffer);
+			}
+			// The segment size comes from the caller's aSizeOfReadSeg, not from the buffer
+			// contents.
+			return new CSegmentBinary(aTracer, flag != 0, aSizeOfReadSeg);
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159,
+			32,
+			97,
+			67,
+			145,
+			104,
+			109,
+			110,
+			115,
+			111,
+			111,
+			168
+		})]
+		[ObsoleteAttribute]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[ThrowsAttribute(new global::System.String[] { "com.lornetro.x3.comm.util.CCommException" })]
+		private static CSegment buildSegmentLaunch(ITracer aTracer, bool aTraceThisConnOn, CConnectionBuffer aConnBuffer, long aNumPreviousSegment, int aSizeOfReadSeg)
+		{
+			int flag = (aTraceThisConnOn ? 1 : 0);
+			if (flag != 0 && aTracer.traceLevelFilter(10))
+			{
+				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("buildSegmentLaunch");
+				cTraceBuffer.appendDescr("NumPreviousSegment", aNumPreviousSegment);
+				cTraceBuffer.appendDescr("StreamLen", aConnBuffer.getAvailableBytes());
+				cTraceBuffer.appendDescr("CompleteSize", aSizeOfReadSeg);
+				aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer);
+				aTracer.pushTraceBuffer(cTraceBuffer);
+			}
+			return new CSegmentLaunch(aTracer, flag != 0);
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159,
+			39,
+			65,
+			67,
+			145,
+			104,
+			109,
+			110,
+			115,
+			111,
+			111,
+			168
+		})]
+		[ObsoleteAttribute]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[ThrowsAttribute(new global::System.String[] { "com.lornetro.x3.comm.util.CCommException" })]
+		private static CSegment buildSegmentLine(ITracer aTracer, bool aTraceThisConnOn, CConnectionBuffer aConnBuffer, long aNumPreviousSegment, int aSizeOfReadSeg)
+		{
+			int flag = (aTraceThisConnOn ? 1 : 0);
+			if (flag != 0 && aTracer.traceLevelFilter(10))
+			{
+				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("buildSegmentLine");
+				cTraceBuffer.appendDescr("NumPreviousSegment", aNumPreviousSegment);
+				cTraceBuffer.appendDescr("StreamLen", aConnBuffer.getAvailableBytes());
+				cTraceBuffer.appendDescr("CompleteSize", aSizeOfReadSeg);
+				aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer);
+				aTracer.pushTraceBuffer(cTraceBuffer);
+			}
+			return new CSegmentLine(aTracer, flag != 0);
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159,
+			26,
+			161,
+			67,
+			168,
+			142,
+			104,
+			109,
+			110,
+			110,
+			111,
+			200
+		})]
+		[ObsoleteAttribute]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[ThrowsAttribute(new global::System.String[] { "com.lornetro.x3.comm.util.CCommException" })]
+		private static CSegment buildSegmentFlow(ITracer aTracer, bool aTraceThisConnOn, CConnectionBuffer aConnBuffer, long aNumPreviousSegment)
+		{
+			int flag = (aTraceThisConnOn ? 1 : 0);
+			int availableBytes = aConnBuffer.getAvailableBytes();
+			if (flag != 0 && aTracer.traceLevelFilter(10))
+			{
+				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("buildSegmentFlow");
+				cTraceBuffer.appendDescr("NumPreviousSegment", aNumPreviousSegment);
+				cTraceBuffer.appendDescr("StreamLen", availableBytes);
+				aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer);
+				aTracer.pushTraceBuffer(cTraceBuffer);
+			}
+			// A flow segment takes every byte currently available as its size.
+			return new CSegmentFlow(aTracer, flag != 0, availableBytes);
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159,
+			103,
+			161,
+			67,
+			142,
+			104,
+			141,
+			111,
+			111,
+			200,
+			138,
+			byte.MaxValue,
+			43,
+			70,
+			205,
+			133,
+			179,
+			239,
+			71,
+			134,
+			243,
+			70,
+			147,
+			145,
+			105,
+			110,
+			111,
+			111,
+			112,
+			112,
+			233,
+			71,
+			144,
+			228,
+			71,
+			205,
+			141,
+			142,
+			105,
+			110,
+			112,
+			112,
+			112,
+			169,
+			246,
+			69,
+			142,
+			214,
+			244,
+			77,
+			158,
+			131
+		})]
+		[ObsoleteAttribute]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[ThrowsAttribute(new global::System.String[] { "com.lornetro.x3.comm.util.CCommException" })]
+		internal static CSegmentAction buildSegmentAction(ITracer aTracer, bool aTraceThisConnOn, int aRemoteProtocolNum, byte[] aBuffer, int aOffset, int aLong)
+		{
+			int flag = (aTraceThisConnOn ? 1 : 0);
+			if (flag != 0 && aTracer.traceLevelFilter(10))
+			{
+				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName(LIB_METHOD_BUILDSEGACT);
+				cTraceBuffer.appendDescr("Long", aLong);
+				aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer);
+				aTracer.pushTraceBuffer(cTraceBuffer);
+			}
+			try
+			{
+				// CCommException is a java.lang exception in this runtime, so the code 200 and 12
+				// exceptions thrown here are also caught below and rewrapped as code 5.
+				if (aLong < SEGACT_HEADER_BASE_SIZE)
+				{
+					throw new CCommException(200, new java.lang.StringBuilder().append("StreamLen [").append(aLong).append("] < SEGACT_HEADER_BASE_SIZE [").append(SEGACT_HEADER_BASE_SIZE)
+						.append("]")
+						.toString());
+				}
+				int streamSize = CStructIstDatas.getStreamSize(aBuffer, aOffset, aLong, aRemoteProtocolNum);
+				// A negative stream size means the IST-data part itself is incomplete.
+				if (streamSize < 0)
+				{
+					throw new CCommException(12, LIB_NOTENOUGHTBYTES_RE);
+				}
+				// Action layout: an IST-data stream of streamSize bytes, then a 2-byte length,
+				// then a 2-byte action id. Example: streamSize 10 needs at least 10 + 2 + 2 = 14
+				// bytes.
+				int num = streamSize + SEGACT_HEADER_LONG_SIZE + SEGACT_HEADER_ACTION_SIZE;
+				if (aLong < num)
+				{
+					throw new CCommException(12, LIB_NOTENOUGHTBYTES_AH);
+				}
+				int actionId = CBytesFacilities.bytesToShort(aBuffer, aOffset + streamSize + SEGACT_HEADER_LONG_SIZE);
+				
+				if (flag != 0 && aTracer.traceLevelFilter(10))
+				{
+					CTraceBuffer cTraceBuffer2 = aTracer.popTraceBuffer();
+					cTraceBuffer2.appendMethodName(LIB_METHOD_BUILDSEGACT);
+					cTraceBuffer2.appendDescr("HeaderSize", num);
+					cTraceBuffer2.appendDescr("SizeOfResu", streamSize);
+					cTraceBuffer2.appendDescr("ActionId", actionId);
+					aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer2);
+					aTracer.pushTraceBuffer(cTraceBuffer2);
+				}
+				CStructIstDatas cStructIstDatas = new CStructIstDatas(aTracer, flag != 0, aRemoteProtocolNum, aBuffer, aOffset, streamSize, aRemoteProtocolNum);
+				// The 2-byte length after the stream counts the bytes that follow it. Example:
+				// streamSize 10 and length 6 give a complete size of 10 + 2 + 6 = 18.
+				int num2 = CBytesFacilities.bytesToShort(aBuffer, aOffset + streamSize);
+				int num3 = streamSize + SEGACT_HEADER_LONG_SIZE + num2;
+				if (flag != 0 && aTracer.traceLevelFilter(10))
+				{
+					CTraceBuffer cTraceBuffer3 = aTracer.popTraceBuffer();
+					cTraceBuffer3.appendMethodName(LIB_METHOD_BUILDSEGACT);
+					cTraceBuffer3.appendDescr("ActionSegDataSize", num2);
+					cTraceBuffer3.appendDescr("wCompleteSize", num3);
+					aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer3);
+					aTracer.pushTraceBuffer(cTraceBuffer3);
+				}
+				CDefAction cDefAction = com.lornetro.x3.comm.protocol.defs2.CProtocolDefs.getProtocoleDefs().getProtocolDef(aRemoteProtocolNum).findAction(aTracer, actionId);
+				// An action without a definition still yields a plain CSegmentAction with a null
+				// definition, unlike nodes, which fall back to a default.
+				if (cDefAction != null && cDefAction.hasDefinitionExtends())
+				{
+					return new CSegmentActionExtended(aTracer, flag != 0, aRemoteProtocolNum, actionId, cDefAction, cStructIstDatas, num, num3);
+				}
+				return new CSegmentAction(aTracer, flag != 0, aRemoteProtocolNum, actionId, cDefAction, cStructIstDatas, num, num3);
+			}
+			catch (global::System.Exception e)
+			{
+				throw new CCommException(5, e, "Can't build segmentAction.");
+			}
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159,
+			59,
+			97,
+			67,
+			143,
+			104,
+			109,
+			110,
+			125,
+			106,
+			111,
+			168,
+			148,
+			140,
+			104,
+			109,
+			110,
+			116,
+			111,
+			168,
+			140,
+			208
+		})]
+		[ObsoleteAttribute]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static CSegmentAction buildSegmentAction(ITracer aTracer, bool aTraceThisConnOn, int aRemoteProtocolNum, int aActionId, CStructIstDatas aIstDatas)
+		{
+			int flag = (aTraceThisConnOn ? 1 : 0);
+			CTraceBuffer cTraceBuffer;
+			// This overload gates its traces on isTraceDebugOn instead of traceLevelFilter(10),
+			// unlike the byte-parsing builders.
+			if (flag != 0 && aTracer.isTraceDebugOn())
+			{
+				cTraceBuffer = aTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName(LIB_METHOD_BUILDSEGACT);
+				cTraceBuffer.appendDescr(LIB_ACTIONID, aActionId);
+				cTraceBuffer.appendDescr(LIB_DEFSISLOADED, com.lornetro.x3.comm.protocol.defs2.CProtocolDefs.getProtocoleDefs().getProtocolDef(aRemoteProtocolNum).isLoaded());
+				aIstDatas.addDescrInTB(cTraceBuffer);
+				aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer);
+				aTracer.pushTraceBuffer(cTraceBuffer);
+			}
+			CDefAction cDefAction = com.lornetro.x3.comm.protocol.defs2.CProtocolDefs.getProtocoleDefs().getProtocolDef(aRemoteProtocolNum).findAction(aTracer, aActionId);
+			if (flag != 0 && aTracer.isTraceDebugOn())
+			{
+				cTraceBuffer = aTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName(LIB_METHOD_BUILDSEGACT);
+				cTraceBuffer.appendDescr(LIB_ACTIONID, aActionId);
+				cTraceBuffer.appendDescr(LIB_HASDEF, cDefAction != null);
+				aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer);
+				aTracer.pushTraceBuffer(cTraceBuffer);
+			}
+			if (cDefAction == null || !cDefAction.hasDefinitionExtends())
+			{
+				return new CSegmentAction(aTracer, flag != 0, aRemoteProtocolNum, aActionId, cDefAction, aIstDatas);
+			}
+			return new CSegmentActionExtended(aTracer, flag != 0, aRemoteProtocolNum, aActionId, cDefAction, aIstDatas);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(17)]
+		public CFactoryOfSegment() : base()
+		{
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159,
+			118,
+			65,
+			67,
+			105,
+			211,
+			105,
+			115,
+			105,
+			116,
+			105,
+			113,
+			105,
+			145,
+			223,
+			25,
+			131,
+			137,
+			131
+		})]
+		[ObsoleteAttribute]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[ThrowsAttribute(new global::System.String[] { "com.lornetro.x3.comm.util.CCommException" })]
+		internal static CSegment buildSegment(ITracer aTracer, bool aTraceThisConnOn, ESegmentKind aKindOfReadSeg, int aRemoteProtocolNum, CConnectionBuffer aConnBuffer, long aNumPreviousSegment, int aSizeOfReadSeg)
+		{
+			int num = (aTraceThisConnOn ? 1 : 0);
+			try
+			{
+				if (aKindOfReadSeg.isSegmentNode())
+				{
+					return buildSegmentNode(aTracer, num != 0, aRemoteProtocolNum, aConnBuffer, aNumPreviousSegment);
+				}
+				if (aKindOfReadSeg.isSegmentAction())
+				{
+					return buildSegmentAction(aTracer, num != 0, aRemoteProtocolNum, aConnBuffer, aNumPreviousSegment);
+				}
+				if (aKindOfReadSeg.isSegmentBinary())
+				{
+					return buildSegmentBinary(aTracer, num != 0, aConnBuffer, aNumPreviousSegment, aSizeOfReadSeg);
+				}
+				if (aKindOfReadSeg.isSegmentLaunch())
+				{
+					return buildSegmentLaunch(aTracer, num != 0, aConnBuffer, aNumPreviousSegment, aSizeOfReadSeg);
+				}
+				if (aKindOfReadSeg.isSegmentLine())
+				{
+					return buildSegmentLine(aTracer, num != 0, aConnBuffer, aNumPreviousSegment, aSizeOfReadSeg);
+				}
+				// Any kind not matched above is treated as a flow segment.
+				return buildSegmentFlow(aTracer, num != 0, aConnBuffer, aNumPreviousSegment);
+			}
+			catch (CCommException)
+			{
+				throw;
+			}
+			catch (global::System.Exception e2)
+			{
+				throw new CCommException(5, "Can't build segment. " + java.lang.Throwable.instancehelper_getMessage(e2));
+			}
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159,
+			63,
+			65,
+			67
+		})]
+		[ObsoleteAttribute]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static CSegmentAction buildSegmentAction(ITracer aTracer, bool aTraceThisConnOn, int aRemoteProtocolNum, int aActionId)
+		{
+			int flag = (aTraceThisConnOn ? 1 : 0);
+			// Builds the action over a new CStructIstDatas made from only the tracer and the
+			// protocol number.
+			return buildSegmentAction(aTracer, flag != 0, aRemoteProtocolNum, aActionId, new CStructIstDatas(aTracer, flag != 0, aRemoteProtocolNum));
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159,
+			137,
+			162,
+			139,
+			139,
+			139,
+			139,
+			139,
+			139,
+			139,
+			139,
+			171,
+			139,
+			139,
+			139,
+			139,
+			139,
+			171,
+			235,
+			69,
+			231,
+			69,
+			231,
+			69,
+			231,
+			69
+		})]
+		static CFactoryOfSegment()
+		{
+			LIB_ACTIONID = "ActionId";
+			LIB_COMPLETESIZE = "CompleteSize";
+			LIB_FULLNODEID = "FullNodeId";
+			LIB_HASDEF = "HasDef";
+			LIB_DEFSISLOADED = "DefsIsLoaded";
+			LIB_HEADERSIZE = "HeaderSize";
+			LIB_LENTOREAD = "LenToRead";
+			LIB_METHOD_BUILDSEGACT = "buildSegmentAction";
+			LIB_METHOD_BUILDSEGNODE = "buildSegmentNode";
+			LIB_NODEID = "NodeId";
+			LIB_NOTENOUGHTBYTES_HI = " Not enoutgh bytes: base_header incomplete (less than 3 bytes).";
+			LIB_NOTENOUGHTBYTES_AH = " Not enoutgh bytes: miss lg and actionid, only resu";
+			LIB_NOTENOUGHTBYTES_BH = " Not enoutgh bytes: miss nodeid, only base_header";
+			LIB_NOTENOUGHTBYTES_RE = " Not enoutgh bytes: resu not complete";
+			LIB_NOTENOUGHTBYTES_SE = " Not enoutgh bytes: miss third byte of nodeid";
+			LIB_STREAMLEN = "StreamLen";
+			SEGACT_HEADER_ACTION_SIZE = 2;
+			SEGACT_HEADER_BASE_SIZE = 5;
+			SEGACT_HEADER_LONG_SIZE = 2;
+			SEGNODE_HEADER_BASE_SIZE = 3;
+		}
+	}
+}

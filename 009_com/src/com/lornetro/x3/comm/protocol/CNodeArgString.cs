@@ -1,0 +1,350 @@
+#if !DO_NOT_USE_CUSTOM_ATTRIBUTES
+#pragma warning disable 1591
+namespace com.lornetro.x3.comm.protocol
+{
+	using global::com.lornetro.tracecli;
+	using global::com.lornetro.util;
+	using global::com.lornetro.util.xml;
+	using global::com.lornetro.x3.comm.util;
+	using global::ikvm.@internal;
+	using global::java.io;
+	using global::java.lang;
+	using System.Runtime.CompilerServices;
+	using System.Runtime.InteropServices;
+	using global::IKVM.Attributes;
+	using global::IKVM.Runtime;
+	using global::System;
+	#nullable enable
+	
+	[Implements(new string[] {
+	"com.lornetro.util.IDescriber",
+	"com.lornetro.tracecli.ITraceDescriber"})]
+	public class CNodeArgString : CNodeArg, IDescriber, ITraceDescriber
+	{
+		[Modifiers(Modifiers.Static | Modifiers.Final)]
+		internal static int STRING_NBBYTES_LENGTH;
+
+		[Modifiers(Modifiers.Static | Modifiers.Final)]
+		internal static int STRING_NBCHARS_LENGTH;
+
+		[Modifiers(Modifiers.Static | Modifiers.Final)]
+		internal static int STRING_HEADER_UTF8_LENGTH;
+
+		[Modifiers(Modifiers.Static | Modifiers.Final)]
+		internal static int STRING_HEADER_UTF16_LENGTH;
+
+		[LineNumberTable(184)]
+		public override string getStringValue()
+		{
+			return pStringValue;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 106, 97, 67, 163, byte.MaxValue, 1, 73, 227, 57, 162, 146, 105, 201, 169, 145, 105, 110, 120, 116, 111, 112, 201 })]
+		internal static int getSerializedLengthUTF8([In][Out] ITracer aTracer, bool aTraceThisArgOn, [In][Out] string aValue)
+		{
+			int i = aTraceThisArgOn ? 1 : 0;
+			int num = 0;
+			try
+			{
+				num = java.lang.String.instancehelper_getBytes(aValue, "UTF-8").Length;
+			}
+			catch (global::System.Exception ex)
+			{
+				global::System.Exception ex2 = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				global::System.Exception e = ex2;
+				aTracer.trace(ClassLiteral<CNodeArgString>.Value, "getStringLengthWhenUTF8", e);
+				aValue = global::java.lang.Throwable.instancehelper_getMessage(e);
+				num = java.lang.String.instancehelper_getBytes(aValue).Length;
+			}
+			num += STRING_HEADER_UTF8_LENGTH;
+			if (i != 0 && aTracer.traceLevelFilter(10))
+			{
+				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("getSerializedLengthUTF8");
+				cTraceBuffer.appendDescr("aValue", new string[] { aValue });
+				cTraceBuffer.appendDescr("aValue.length", java.lang.String.instancehelper_length(aValue));
+				cTraceBuffer.appendDescr("wSerializedStringLength", num);
+				aTracer.trace(ClassLiteral<CNodeArgString>.Value, 9, cTraceBuffer);
+				aTracer.pushTraceBuffer(cTraceBuffer);
+			}
+			return num;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 126, 66, 163, 252, 72, 227, 58, 162, 146, 136 })]
+		internal static int getStringLengthWhenEnCoding([In][Out] ITracer aTracer, [In][Out] string aValue, [In][Out] string aEncoding)
+		{
+			int result = 0;
+			try
+			{
+				result = java.lang.String.instancehelper_getBytes(aValue, aEncoding).Length;
+			}
+			catch (global::System.Exception ex)
+			{
+				global::System.Exception ex2 = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				global::System.Exception e = ex2;
+				aTracer.trace(ClassLiteral<CNodeArgString>.Value, "getStringLengthWhenEnCoding", e);
+				result = java.lang.String.instancehelper_length(aValue);
+			}
+			return result;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 73, 130, 101, 167, 137, 137, 100, 167, 105, 169, 159, 10, 131 })]
+		internal static string loadStringUTF8([In][Out] byte[] aStream, int aOffset, int aNbBytesOfArg)
+		{
+			if (aNbBytesOfArg == 2)
+			{
+				return "";
+			}
+			int num = aOffset + CBytesFacilities.LEN_OF_SHORT;
+			int num2 = CBytesFacilities.bytesToShort(aStream, num);
+			if (num2 == 0)
+			{
+				return "";
+			}
+			int aOffset2 = num + CBytesFacilities.LEN_OF_SHORT;
+			int aNbBytes = aNbBytesOfArg - CBytesFacilities.LEN_OF_SHORT;
+			try
+			{
+				return java.lang.String.newhelper(aStream, aOffset2, aNbBytes, "UTF-8");
+			}
+			catch (UnsupportedEncodingException ex)
+			{
+				UnsupportedEncodingException ex2 = ByteCodeHelper.MapException<UnsupportedEncodingException>(ex, ByteCodeHelper.MapFlags.NoRemapping);
+				UnsupportedEncodingException ex3 = ex2;
+				return CException.eMiniInString(ex3);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 58, 98, 106, 132, 199, 105, 165, 159, 12, 131 })]
+		internal static string loadStringUTF16([In][Out] byte[] aStream, int aOffset, int aNbBytesOfArg)
+		{
+			int num = CBytesFacilities.unsignedByteToInt(aStream[aOffset]);
+			if (num == 0)
+			{
+				return "";
+			}
+			int aOffset2 = aOffset + CBytesFacilities.LEN_OF_BYTE;
+			int aNbBytes = aNbBytesOfArg - 2;
+			try
+			{
+				return java.lang.String.newhelper(aStream, aOffset2, aNbBytes, "UTF-16BE");
+			}
+			catch (global::System.Exception ex)
+			{
+				global::java.lang.Exception ex2 = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (ex2 == null)
+				{
+					throw;
+				}
+				return CException.eMiniInString(ex2);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 51, 162, 137, 143, byte.MaxValue, 29, 72, 227, 60, 130, 115, 136 }), Throws(new string[] { "java.lang.Throwable" })]
+		internal override void setArgValue([In][Out] object aValue)
+		{
+			try
+			{
+				if (aValue is string)
+				{
+					pStringValue = (string)aValue;
+					return;
+				}
+				string s = CStringFacilities.sprintf(MESS_CLASS_NOT_VALID, global::java.lang.Object.instancehelper_getClass(aValue).getName(), CStringFacilities.getClasseName(global::java.lang.Object.instancehelper_getClass(this)));
+				throw new ClassCastException(s);
+			}
+			catch (global::System.Exception ex)
+			{
+				global::System.Exception ex2 = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				pTracer.trace(this, LIB_METHOD_SETARGVALUE, ex2);
+				throw ex2;
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(388)]
+		internal override int serialize([In][Out] byte[] aStream, int aOffset)
+		{
+			return serializeStringUTF8(pTracer, pTraceThisArgOn, aStream, aOffset, pStringValue);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 43, 65, 73, 163, byte.MaxValue, 1, 70, 227, 60, 130, 105, 201, 148, 105, 110, 121, 117, 112, 112, 111, 112, 201, 110, 113 })]
+		internal static int serializeStringUTF8([In][Out] ITracer aTracer, bool aTraceThisArgOn, [In][Out] byte[] aStream, int aOffset, [In][Out] string aValue)
+		{
+			int i = aTraceThisArgOn ? 1 : 0;
+			byte[] array = null;
+			try
+			{
+				array = java.lang.String.instancehelper_getBytes(aValue, "UTF-8");
+			}
+			catch (global::System.Exception ex)
+			{
+				global::System.Exception ex2 = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				global::System.Exception ex3 = ex2;
+				aValue = CException.eMiniInString(ex3);
+				array = java.lang.String.instancehelper_getBytes(aValue);
+			}
+			if (i != 0 && aTracer.traceLevelFilter(10))
+			{
+				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("serializeStringUTF8");
+				cTraceBuffer.appendDescr("aValue", new string[] { aValue });
+				cTraceBuffer.appendDescr("aValue.length", java.lang.String.instancehelper_length(aValue));
+				cTraceBuffer.appendDescr("SerializedLength", array.Length);
+				cTraceBuffer.appendDescr("BufferSize", aStream.Length);
+				cTraceBuffer.appendDescr(OFFSET_LIB, aOffset);
+				aTracer.trace(ClassLiteral<CNodeArgString>.Value, 9, cTraceBuffer);
+				aTracer.pushTraceBuffer(cTraceBuffer);
+			}
+			aOffset = CBytesFacilities.appendShortInBuffer(aStream, aOffset, array.Length + 2);
+			aOffset = CBytesFacilities.appendShortInBuffer(aStream, aOffset, java.lang.String.instancehelper_length(aValue));
+			return CBytesFacilities.appendBytesInBuffer(aStream, aOffset, array);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 33, 65, 73, 163, byte.MaxValue, 1, 70, 227, 60, 130, 105, 201, 148, 105, 110, 121, 117, 112, 112, 111, 112, 201, 113, 107, 139 })]
+		internal static int serializeStringUTF16BE([In][Out] ITracer aTracer, bool aTraceThisArgOn, [In][Out] byte[] aStream, int aOffset, [In][Out] string aValue)
+		{
+			int i = aTraceThisArgOn ? 1 : 0;
+			byte[] array = null;
+			try
+			{
+				array = java.lang.String.instancehelper_getBytes(aValue, "UTF-16BE");
+			}
+			catch (global::System.Exception ex)
+			{
+				global::System.Exception ex2 = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				aValue = CException.eMiniInString(ex2);
+				array = java.lang.String.instancehelper_getBytes(aValue);
+			}
+			if (i != 0 && aTracer.traceLevelFilter(10))
+			{
+				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("serializeStringUTF16");
+				cTraceBuffer.appendDescr("aValue", new string[] { aValue });
+				cTraceBuffer.appendDescr("aValue.length", java.lang.String.instancehelper_length(aValue));
+				cTraceBuffer.appendDescr("SerializedLength", array.Length);
+				cTraceBuffer.appendDescr("BufferSize", aStream.Length);
+				cTraceBuffer.appendDescr(OFFSET_LIB, aOffset);
+				aTracer.trace(ClassLiteral<CNodeArgString>.Value, 9, cTraceBuffer);
+				aTracer.pushTraceBuffer(cTraceBuffer);
+			}
+			aOffset = CBytesFacilities.appendByteInBuffer(aStream, aOffset, java.lang.String.instancehelper_length(aValue));
+			aOffset = CBytesFacilities.appendBytesInBuffer(aStream, aOffset, array);
+			aOffset = CBytesFacilities.appendShortInBuffer(aStream, aOffset, 0);
+			return aOffset;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 93, 98, 140, 99, 233, 69, 132, 108, 103, 233, 71, 137, 229, 70, 143, 231, 70, 144, 239, 69, 137, 172, 134 }), Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
+		internal virtual int load([In][Out] byte[] aStream, int aOffset, int aAvailable)
+		{
+			if (aAvailable >= CNodeArgShort.STREAM_LENGTH)
+			{
+				int num = 0;
+				int num2 = CBytesFacilities.bytesToShort(aStream, aOffset);
+				if (num2 == 0)
+				{
+					pStringValue = "";
+					setLoaded();
+					num = CNodeArgShort.STREAM_LENGTH;
+				}
+				else
+				{
+					num = num2 + CNodeArgShort.STREAM_LENGTH;
+					if (aAvailable >= num)
+					{
+						pStringValue = loadStringUTF8(aStream, aOffset, num2);
+						setLoaded();
+						if (num == 4 && CBytesFacilities.bytesToShort(aStream, aOffset + 2) == 0)
+						{
+							pNbNullBytes += 2;
+						}
+					}
+				}
+				if (isTraceDebugOn())
+				{
+					traceLoad(null, aStream, aOffset, aAvailable, num);
+				}
+				aOffset += num;
+			}
+			return aOffset;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(474), Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
+		internal override int load([In][Out] byte[] aStream, int aOffset, int aAvailable, int protocolVersion)
+		{
+			return load(aStream, aOffset, aAvailable);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(54)]
+		internal override int getSerializedLength()
+		{
+			return getSerializedLengthUTF8(pTracer, pTraceThisArgOn, pStringValue);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(86)]
+		internal static int getStringLengthWhenUTF16BE([In][Out] ITracer aTracer, [In][Out] string aValue)
+		{
+			return getStringLengthWhenEnCoding(aTracer, aValue, "UTF-16BE");
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 118, 65, 67, 163, byte.MaxValue, 1, 73, 227, 57, 162, 146, 105, 169, 169, 145, 105, 110, 120, 116, 111, 112, 201 })]
+		internal static int getSerializedLengthUTF16BE([In][Out] ITracer aTracer, bool aTraceThisArgOn, [In][Out] string aValue)
+		{
+			int i = aTraceThisArgOn ? 1 : 0;
+			int num = 0;
+			try
+			{
+				num = java.lang.String.instancehelper_getBytes(aValue, "UTF-16BE").Length;
+			}
+			catch (global::System.Exception ex)
+			{
+				global::System.Exception ex2 = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				global::System.Exception e = ex2;
+				aTracer.trace(ClassLiteral<CNodeArgString>.Value, "getSerializedLengthUTF16", e);
+				aValue = global::java.lang.Throwable.instancehelper_getMessage(e);
+				num = java.lang.String.instancehelper_getBytes(aValue).Length;
+			}
+			num += STRING_HEADER_UTF16_LENGTH;
+			if (i != 0 && aTracer.traceLevelFilter(10))
+			{
+				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("getSerializedLengthUTF16BE");
+				cTraceBuffer.appendDescr("aValue", new string[] { aValue });
+				cTraceBuffer.appendDescr("aValue.length", java.lang.String.instancehelper_length(aValue));
+				cTraceBuffer.appendDescr("wSerializedStringLength", num);
+				aTracer.trace(ClassLiteral<CNodeArgString>.Value, 9, cTraceBuffer);
+				aTracer.pushTraceBuffer(cTraceBuffer);
+			}
+			return num;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(135)]
+		internal static int getStringLengthWhenUTF8([In][Out] ITracer aTracer, [In][Out] string aValue)
+		{
+			return getStringLengthWhenEnCoding(aTracer, aValue, "UTF-8");
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(257)]
+		internal static string loadStringUTF8([In][Out] byte[] aStream, int aOffset)
+		{
+			return loadStringUTF8(aStream, aOffset, (int)CBytesFacilities.bytesToShort(aStream, aOffset));
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 64, 130, 138 })]
+		internal static string loadStringUTF16([In][Out] byte[] aStream, int aOffset)
+		{
+			int num = CBytesFacilities.unsignedByteToInt(aStream[aOffset]);
+			return loadStringUTF16(aStream, aOffset, (num + 1) * CCharFacilities.LEN_OF_CHAR_UTF16BE);
+		}
+
+		[LineNumberTable(new byte[] { 159, 135, 66, 203, 203, 209 })]
+		static CNodeArgString()
+		{
+			STRING_NBBYTES_LENGTH = CBytesFacilities.LEN_OF_SHORT;
+			STRING_NBCHARS_LENGTH = CBytesFacilities.LEN_OF_SHORT;
+			STRING_HEADER_UTF8_LENGTH = STRING_NBBYTES_LENGTH + STRING_NBCHARS_LENGTH;
+			STRING_HEADER_UTF16_LENGTH = CBytesFacilities.LEN_OF_BYTE + CBytesFacilities.LEN_OF_SHORT;
+		}
+	}
+}
+#pragma warning restore 1591
+#endif

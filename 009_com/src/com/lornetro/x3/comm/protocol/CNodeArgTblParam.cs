@@ -1,0 +1,345 @@
+using System;
+using System.Runtime.CompilerServices;
+using com.lornetro.tracecli;
+using com.lornetro.util;
+using com.lornetro.x3.comm.util;
+using IKVM.Attributes;
+using IKVM.Runtime;
+using ikvm.extensions;
+using java.util;
+using @java.lang;
+
+namespace com.lornetro.x3.comm.protocol
+{
+	[Implements(new string[] { "com.lornetro.util.IDescriber", "com.lornetro.tracecli.ITraceDescriber" })]
+	public class CNodeArgTblParam : CNodeArgTbl, IDescriber, ITraceDescriber
+	{
+		[LineNumberTable(new byte[]
+		{
+			159, 103, 162, 112
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private StringBuilder addDescrInSB(StringBuilder aSB, int aIdx)
+		{
+			this.pValues[aIdx].addDescrInSB(aSB);
+			return aSB;
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 93, 162, 112
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private CTraceBuffer addDescrInTB(CTraceBuffer aTB, int aIdx)
+		{
+			this.pValues[aIdx].addDescrInTB(aTB);
+			return aTB;
+		}
+
+		[LineNumberTable(231)]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private int getLengthOfDescr(int aIdx)
+		{
+			return this.pValues[aIdx].getLengthOfDescr();
+		}
+
+		[LineNumberTable(299)]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal virtual bool hasParam(int aIdx)
+		{
+			return this.hasParam() && aIdx < this.getNbElement();
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 74, 66, 99, 105, 99, 133, 113,
+			135
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal override int getSerializedContentLength()
+		{
+			int num = 0;
+			int num2 = this.pValues.Length;
+			
+			for (int i = 0; i < num2; i++)
+			{
+				num += this.pValues[i].getSerializedLength();
+			}
+			return num;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(308)]
+		internal virtual bool hasParam()
+		{
+			return this.hasElement() && this.pValues != null;
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 56, 130, 105, 99, 133, 114, 135
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal override int serializeContent(byte[] aStream, int aOffset)
+		{
+			int num = this.pValues.Length;
+			
+			for (int i = 0; i < num; i++)
+			{
+				aOffset = this.pValues[i].serialize(aStream, aOffset);
+			}
+			return aOffset;
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 43, 130, 105, 145, 255, 29, 71,
+			227, 61, 130, 147
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void setOneArgValue(int aIdx, object aValue)
+		{
+			try
+			{
+				if (aValue is CStructParam)
+				{
+					this.pValues[aIdx] = (CStructParam)aValue;
+				}
+				else
+				{
+					string message = CStringFacilities.sprintf(MESS_CLASS_NOT_VALID,
+						aValue.getClass().getName(),
+						CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(this)));
+					throw new ClassCastException(message);
+				}
+			}
+			catch (System.Exception e)
+			{
+				System.Exception t = ByteCodeHelper.MapException<System.Exception>(e, ByteCodeHelper.MapFlags.None);
+				this.pTracer.trace(this, LIB_METHOD_SETARGVALUE, t);
+			}
+		}
+
+		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
+		[LineNumberTable(new byte[]
+		{
+			159, 131, 162, 172, 105, 201, 132, 135,
+			141, 135, 235, 69, 232, 70, 106, 111,
+			171, 111, 169, 136, 173, 134, 134, 132,
+			132, 169, 179, 159, 3, 156, 136, 136,
+			172, 135, 137, 172, 166
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal override int load(byte[] aStream, int aOffset, int aAvailable, int protocolVersion)
+		{
+			if (aAvailable >= CNodeArgShort.STREAM_LENGTH)
+			{
+				int num = CBytesFacilities.bytesToShort(aStream, aOffset);
+				int num2 = CNodeArgShort.STREAM_LENGTH + num;
+				if (num == 0)
+				{
+					this.razNbElement();
+					this.pValues = new CStructParam[0];
+					this.setLoaded();
+					aOffset += num2;
+				}
+				else
+				{
+					if (aAvailable >= num2)
+					{
+						int num3;
+						int num4;
+
+                        num3 = protocolVersion >= 150069
+                            ? CBytesFacilities.bytesToInt(aStream, aOffset + CNodeArgInt.STREAM_LENGTH)
+                            : CBytesFacilities.bytesToShort(aStream, aOffset + CNodeArgShort.STREAM_LENGTH);
+                        num4 = protocolVersion >= 150069
+                            ? 2 * CNodeArgInt.STREAM_LENGTH
+                            : 2 * CNodeArgShort.STREAM_LENGTH;
+
+						if (num3 >= 0 && num3 <= aAvailable - num4)
+						{
+							this.setNbElement(num3);
+							this.pValues = new CStructParam[num3];
+							int num5 = aOffset + num4;
+							int num6 = aAvailable - num4;
+							int num7 = 0;
+							for (int i = 0; i < num3; i++)
+							{
+								num7 = CStructParam.getStreamSize(aStream, num5, num6, this.pRemoteProtocolNum);
+								this.pValues[i] = new CStructParam(this.pTracer, this.pTraceThisArgOn, aStream, num5, num7, protocolVersion);
+								this.pNbNullBytes += this.pValues[i].getNbNullBytes();
+								num5 += num7;
+								num6 -= num7;
+							}
+							this.setLoaded();
+							if (this.isTraceDebugOn())
+							{
+								this.traceLoad(null, aStream, aOffset, aAvailable, num2);
+							}
+							aOffset += num2;
+						}
+					}
+				}
+			}
+			return aOffset;
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 109, 98, 127, 5, 114, 137, 104,
+			99, 133, 101, 138, 106, 167, 106
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override StringBuilder addDescrInSB(StringBuilder aSB)
+		{
+			aSB.append(' ').append(this.pNodeDefinitionArg.getId()).append("=[");
+			CStringFacilities.addInStringDescr(aSB, LIB_NB_PARAMS, this.getNbElement());
+			if (this.hasElement())
+			{
+				int num = this.getNbElement();
+				for (int i = 0; i < num; i++)
+				{
+					if (i > 0)
+					{
+						aSB.append(';');
+					}
+					this.addDescrInSB(aSB, i);
+				}
+			}
+			aSB.append(']');
+			return aSB;
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 100, 130, 159, 5, 115, 137, 104,
+			99, 133, 133, 138, 106, 167, 106
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override CTraceBuffer addDescrInTB(CTraceBuffer aTB)
+		{
+			aTB.append(' ').append(this.pNodeDefinitionArg.getId()).append("=[");
+			aTB.appendDescr(LIB_NB_PARAMS, this.getNbElement());
+			if (this.hasElement())
+			{
+				int num = this.getNbElement();
+				for (int i = 0; i < num; i++)
+				{
+					if (i > 0)
+					{
+						aTB.append(';');
+					}
+					this.addDescrInTB(aTB, i);
+				}
+			}
+			aTB.append(']');
+			return aTB;
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 90, 130, 100, 137, 104, 99, 133,
+			107, 167
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override int getLengthOfDescr()
+		{
+			int num = 32;
+			if (this.hasElement())
+			{
+				int num2 = this.getNbElement();
+				for (int i = 0; i < num2; i++)
+				{
+					num += this.getLengthOfDescr(i);
+				}
+			}
+			return num;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(239)]
+		public virtual CStructParam getParam(int aIdx)
+		{
+			return (!this.hasParam(aIdx)) ? null : this.pValues[aIdx];
+		}
+
+		[LineNumberTable(246)]
+		public virtual CStructParam[] getParams()
+		{
+			return this.pValues;
+		}
+
+		[LineNumberTable(262)]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal override int getSerializedLength()
+		{
+			return 2 * CNodeArgShort.STREAM_LENGTH + this.getSerializedContentLength();
+		}
+
+		[LineNumberTable(291)]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override string getStringValue(int aIdx)
+		{
+			return (!this.hasParam(aIdx)) ? null : this.pValues[aIdx].getValue();
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 62, 162, 150, 201, 110, 141, 139,
+			139
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal override int serialize(byte[] aStream, int aOffset)
+		{
+			aOffset = CBytesFacilities.appendShortInBuffer(aStream, aOffset, this.getSerializedContentLength() + CBytesFacilities.LEN_OF_SHORT);
+			int num = this.pValues.Length;
+			aOffset = this.pRemoteProtocolNum >= 150069
+                ? CBytesFacilities.appendIntInBuffer(aStream, aOffset, num)
+                : CBytesFacilities.appendShortInBuffer(aStream, aOffset, num);
+
+			aOffset = this.serializeContent(aStream, aOffset);
+			return aOffset;
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 51, 130, 105, 191, 13, 104, 136,
+			104, 141, 99, 133, 111, 247, 72, 227,
+			60, 131, 116, 137
+		})]
+		[Throws(new string[] { "java.lang.Throwable" })]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal override void setArgValue(object aValue)
+		{
+			try
+			{
+				if (!(aValue is ArrayList))
+				{
+					string message = CStringFacilities.sprintf(MESS_CLASS_NOT_VALID,
+						aValue.getClass().getName(),
+						CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(this)));
+					throw new ClassCastException(message);
+				}
+				ArrayList arrayList = (ArrayList)aValue;
+				int size = arrayList.size();
+				this.setNbElement(size);
+				this.pValues = new CStructParam[size];
+				for (int i = 0; i < size; i++)
+				{
+					this.setOneArgValue(i, arrayList.get(i));
+				}
+			}
+			catch (System.Exception e)
+			{
+				System.Exception projectException = ByteCodeHelper.MapException<System.Exception>(e, ByteCodeHelper.MapFlags.None);
+                this.pTracer.trace(this, LIB_METHOD_SETARGVALUE, projectException);
+				throw projectException;
+			}
+		}
+
+		private CStructParam[] pValues;
+
+		internal const string LIB_NB_PARAMS = "nbParams";
+	}
+}

@@ -1,0 +1,579 @@
+namespace com.lornetro.x3.comm.protocol {
+
+    public partial class CNodeExtendTblResu : com.lornetro.x3.comm.protocol.CNodeExtendTbl, com.lornetro.util.IDescriber, com.lornetro.tracecli.ITraceDescriber {
+        
+        internal const string LIB_NB_RESUS = "nbResus";
+        
+        internal const string LIB_RESU_NULL = "Resu[%s] is null";
+        
+        internal global::com.lornetro.x3.comm.protocol.CStructResu[] pValues;
+        
+        private int pActionId;
+        
+        public virtual global::com.lornetro.x3.comm.protocol.CStructResu[] getResusInArray() {
+            return this.pValues;
+        }
+        
+        /// <summary>
+        /// The list holds the same record references, including nulls, in array order.
+        /// </summary>
+        public virtual global::java.util.ArrayList getResusInList() {
+            int num = this.pValues.Length;
+            global::java.util.ArrayList arrayList = new global::java.util.ArrayList(num);
+            
+            int num2 = 0;
+            
+            while (true) {
+                if (num2 >= num) {
+                    break;
+                }
+                arrayList.add(this.pValues[num2]);
+                num2++;
+            }
+            
+            return arrayList;
+        }
+        
+        /// <summary>
+        /// A null slot is described by index, so a gap in the table shows up in the text instead of
+        /// failing.
+        /// </summary>
+        private global::java.lang.StringBuilder addDescrInSB(
+                    global::java.lang.StringBuilder aSB, 
+                    int aIdx) {
+            global::com.lornetro.x3.comm.protocol.CStructResu cStructResu = this.pValues[aIdx];
+            
+            if (cStructResu != null) {
+                cStructResu.addDescrInSB(aSB);
+            } else {
+                aSB.append(global::com.lornetro.util.CStringFacilities.sprintf(LIB_RESU_NULL, global::java.lang.String.valueOf(aIdx)));
+            }
+            
+            return aSB;
+        }
+        
+        private global::com.lornetro.tracecli.CTraceBuffer addDescrInTB(
+                    global::com.lornetro.tracecli.CTraceBuffer aTB, 
+                    int aIdx) {
+            global::com.lornetro.x3.comm.protocol.CStructResu cStructResu = this.pValues[aIdx];
+            
+            if (cStructResu != null) {
+                cStructResu.addDescrInTB(aTB);
+            } else {
+                aTB.append(global::com.lornetro.util.CStringFacilities.sprintf(LIB_RESU_NULL, global::java.lang.String.valueOf(aIdx)));
+            }
+            
+            return aTB;
+        }
+        
+        internal override bool hasValues() {
+            return this.pValues != null;
+        }
+        
+        /// <summary>
+        /// Total bytes serialize will write. The terms must follow serialize branch by branch. For
+        /// action 1077 at protocol 150069 and above, the total is 4 for the length field, plus an
+        /// int count, plus two zero ints, plus the content. At protocol 150068 it is the same with
+        /// a short count. Every other case has no zero ints.
+        /// </summary>
+        internal override int getSerializedLength() {
+            
+            int num;
+            if (this.pRemoteProtocolNum >= 150069 && this.pActionId == 1077) {
+                bool flag = this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9);
+                if (flag) {
+                    global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+                    cTraceBuffer.appendMethodName("ContentLen69");
+                    this.pTracer.trace(this, 9, cTraceBuffer);
+                    this.pTracer.pushTraceBuffer(cTraceBuffer);
+                }
+                num = 4 + global::com.lornetro.util.CBytesFacilities.LEN_OF_INT + 2 * global::com.lornetro.util.CBytesFacilities.LEN_OF_INT + this.getSerializedContentLength();
+            } else {
+                bool flag2 = this.pRemoteProtocolNum == 150068 && this.pActionId == 1077;
+                if (flag2) {
+                    bool flag3 = this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9);
+                    if (flag3) {
+                        global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
+                        cTraceBuffer2.appendMethodName("ContentLen68");
+                        this.pTracer.trace(this, 9, cTraceBuffer2);
+                        this.pTracer.pushTraceBuffer(cTraceBuffer2);
+                    }
+                    num = 4 + global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT + 2 * global::com.lornetro.util.CBytesFacilities.LEN_OF_INT + this.getSerializedContentLength();
+                } else {
+                    num = 4 + global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT + this.getSerializedContentLength();
+                }
+            }
+            
+            bool flag4 = this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9);
+            if (flag4) {
+                global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer3 = this.pTracer.popTraceBuffer();
+                cTraceBuffer3.appendMethodName("getSerializedLength");
+                cTraceBuffer3.appendDescr("ContentLen", num);
+                this.pTracer.trace(this, 9, cTraceBuffer3);
+                this.pTracer.pushTraceBuffer(cTraceBuffer3);
+            }
+            
+            return num;
+        }
+        
+        /// <summary>
+        /// Returns 0 when pValues was never set, so getLength is then just the 4-byte prefix.
+        /// </summary>
+        internal virtual int getContentLength() {
+            bool flag = !this.hasValues();
+            int result;
+            if (flag) {
+                result = 0;
+            } else {
+                result = this.getSerializedLength();
+            }
+            return result;
+        }
+        
+        /// <summary>
+        /// Bounds come from pNbElement, not from the array length, so both must agree for the
+        /// lookup to stay inside pValues.
+        /// </summary>
+        internal virtual bool hasResu(int aIdx) {
+            return 0 < this.pNbElement && aIdx < this.pNbElement;
+        }
+        
+        /// <summary>
+        /// The content length is computed once and cached in pSerializedContentLength. A total of 0
+        /// is treated as not computed, so an empty or all-null table is recomputed on every call.
+        /// Records changed after the first non-zero result are not reflected.
+        /// </summary>
+        internal override int getSerializedContentLength() {
+            bool flag = this.pSerializedContentLength == 0;
+            if (flag) {
+                int num = 0;
+                int num2 = this.pValues.Length;
+                
+                int num3 = 0;
+                while (true) {
+                    if (num3 >= num2) {
+                        break;
+                    }
+                    // Null entries add no bytes. This matches serializeContent, which also skips
+                    // them.
+                    bool flag2 = this.pValues[num3] != null;
+                    if (flag2) {
+                        num = this.pValues[num3].getSerializedLength();
+                        bool flag3 = this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9);
+                        if (flag3) {
+                            global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+                            cTraceBuffer.appendMethodName("getSerializedContentLength");
+                            cTraceBuffer.appendDescr("wLen", num);
+                            this.pValues[num3].addDescrInTB(cTraceBuffer);
+                            this.pTracer.trace(this, 9, cTraceBuffer);
+                            this.pTracer.pushTraceBuffer(cTraceBuffer);
+                        }
+                        this.pSerializedContentLength += num;
+                    }
+                    num3++;
+                }
+            }
+            
+            return this.pSerializedContentLength;
+        }
+        
+        /// <summary>
+        /// The count width depends on the remote protocol. It is an int from 150069 up, and an
+        /// unsigned short below, which caps the count at 65535.
+        /// </summary>
+        internal override void loadNbElements(byte[] aStream, int aOffset) {
+            bool flag = this.pRemoteProtocolNum >= 150069;
+            if (flag) {
+                this.setNbElement(global::com.lornetro.util.CBytesFacilities.bytesToInt(aStream, aOffset));
+                bool flag2 = this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9);
+                if (flag2) {
+                    global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+                    cTraceBuffer.appendMethodName("loadNbElements");
+                    cTraceBuffer.appendDescr("pNbElement", this.pNbElement);
+                    cTraceBuffer.appendDescr("protocolVersion", this.pRemoteProtocolNum);
+                    this.pTracer.trace(this, 9, cTraceBuffer);
+                    this.pTracer.pushTraceBuffer(cTraceBuffer);
+                }
+            } else {
+                this.setNbElement(global::com.lornetro.util.CBytesFacilities.bytesToUnsignedShort(aStream, aOffset));
+                bool flag3 = this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9);
+                if (flag3) {
+                    global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
+                    cTraceBuffer2.appendMethodName("loadNbElements");
+                    cTraceBuffer2.appendDescr("pNbElement", this.pNbElement);
+                    cTraceBuffer2.appendDescr("protocolVersion", this.pRemoteProtocolNum);
+                    this.pTracer.trace(this, 9, cTraceBuffer2);
+                    this.pTracer.pushTraceBuffer(cTraceBuffer2);
+                }
+            }
+        }
+        
+        /// <summary>
+        /// Writes only the non-null records, back to back, and returns the offset just past the
+        /// last one.
+        /// </summary>
+        internal override int serializeContent(byte[] aStream, int aOffset) {
+            int num = this.pValues.Length;
+            
+            int num2 = 0;
+            while (true) {
+                if (num2 >= num) {
+                    break;
+                }
+                bool flag = this.pValues[num2] != null;
+                if (flag) {
+                    aOffset = this.pValues[num2].serialize(aStream, aOffset);
+                }
+                num2++;
+            }
+            
+            return aOffset;
+        }
+        
+        /// <summary>
+        /// Stores one entry. A value CStructResu accepts is wrapped in a new record, and an
+        /// existing CStructResu is stored as the same instance. Any other type, or any failure, is
+        /// traced and swallowed, and the slot keeps its previous content, which is null in a newly
+        /// made array.
+        /// </summary>
+        private void setOneExtendValue(int aIdx, object aValue) {
+            try {
+                bool flag = global::com.lornetro.x3.comm.protocol.CStructResu.isAcceptedObject(aValue);
+                if (flag) {
+                    this.pValues[aIdx] = new global::com.lornetro.x3.comm.protocol.CStructResu(this.pTracer, this.pTraceThisExtendOn, aValue);
+                } else {
+                    bool flag2 = aValue is global::com.lornetro.x3.comm.protocol.CStructResu;
+                    if (flag2) {
+                        this.pValues[aIdx] = (global::com.lornetro.x3.comm.protocol.CStructResu)aValue;
+                    } else {
+                        string message = global::com.lornetro.util.CStringFacilities.sprintf(MESS_CLASS_NOT_VALID, global::java.lang.Object.instancehelper_getClass(aValue).getName(), global::com.lornetro.util.CStringFacilities.getClasseName(global::java.lang.Object.instancehelper_getClass(this)));
+                        throw new global::java.lang.ClassCastException(message);
+                    }
+                }
+            } catch (global::System.Exception ex) {
+                global::System.Exception mapped = global::IKVM.Runtime.ByteCodeHelper.MapException<global::System.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+                this.pTracer.trace(this, LIB_METHOD_SETEXTVALUE, mapped);
+            }
+        }
+        
+        /// <summary>
+        /// Reads one extend from aStream. The layout is a 4-byte length field, then the count (an
+        /// int from protocol 150069 up, an unsigned short below), then the records. On success it
+        /// returns aOffset moved past the whole extend. If fewer than 4 bytes, or fewer than the
+        /// announced size, are available, it returns aOffset unchanged and loads nothing.
+        /// </summary>
+        internal override int load(byte[] aStream, int aOffset, int aAvailable, int protocolVersion) {
+            bool flag = aAvailable >= 4;
+            if (flag) {
+                int num = global::com.lornetro.util.CBytesFacilities.bytesToInt(aStream, aOffset);
+                // The length field does not count its own 4 bytes. For example, a field value of
+                // 20 means 24 bytes in total.
+                int num2 = num + 4;
+                global::com.lornetro.x3.comm.protocol.CSegmentNodeExtended cSegmentNodeExtended;
+                // The parent segment is given the full extend size before the availability check,
+                // so it sees the size even when this extend is too short to load.
+                if (this.getParentSegmentArgs() is global::com.lornetro.x3.comm.protocol.CSegmentNodeExtended) {
+                    cSegmentNodeExtended = (global::com.lornetro.x3.comm.protocol.CSegmentNodeExtended)this.getParentSegmentArgs();
+                    cSegmentNodeExtended.setSizeExtends(num2);
+                }
+                bool flag2 = aAvailable >= num2;
+                if (flag2) {
+                    // A zero or negative length field means no count follows, so the element count
+                    // is reset instead of read.
+                    bool flag3 = num > 0;
+                    if (flag3) {
+                        this.loadNbElements(aStream, aOffset + 4);
+                    } else {
+                        this.razNbElements();
+                    }
+                    bool flag4 = this.isTraceDebugOn();
+                    if (flag4) {
+                        global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+                        cTraceBuffer.appendMethodName("load");
+                        cTraceBuffer.appendDescr(LIB_NB_PARAMS, this.pNbElement);
+                        cTraceBuffer.appendDescr(LIB_SIZE_AVAILABLE, aAvailable);
+                        cTraceBuffer.appendDescr(LIB_SIZE_OF_EXTEND, num2);
+                        this.pTracer.trace(this, 9, cTraceBuffer);
+                        this.pTracer.pushTraceBuffer(cTraceBuffer);
+                    }
+                    // Header size is 4 plus the width of the count field. This must match the
+                    // width loadNbElements used for the same protocol number.
+                    int num3;
+                    if (this.pRemoteProtocolNum >= 150069) {
+                        num3 = 4 + global::com.lornetro.util.CBytesFacilities.LEN_OF_INT;
+                    } else {
+                        num3 = 4 + global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT;
+                    }
+                    // A count that is negative or larger than the bytes left after the header
+                    // cannot be honoured. The count is reset and the offset is not advanced. For
+                    // example, a size of 24 with an 8-byte header allows at most 16 elements.
+                    if (this.pNbElement < 0 || this.pNbElement > global::System.Math.Max(0, num2 - num3)) {
+                        this.razNbElements();
+                        return aOffset;
+                    }
+                    this.pValues = new global::com.lornetro.x3.comm.protocol.CStructResu[this.pNbElement];
+                    int i = aOffset + num3;
+                    // The budget is taken from aAvailable, not from the announced extend size, so
+                    // a record may read into bytes beyond this extend.
+                    int num4 = aAvailable - num3;
+                    int num5 = 0;
+                    int j = 0;
+                    // The loop stops early when the byte budget runs out. The number of records
+                    // actually built, j, is what gets recorded as received, and it can be lower
+                    // than pNbElement.
+                    while (j < this.pNbElement) {
+                        bool flag5 = num4 > 0;
+                        if (!flag5) {
+                            break;
+                        }
+                        num5 = global::com.lornetro.x3.comm.protocol.CStructResu.getStreamSize(aStream, i, num4);
+                        this.pValues[j] = new global::com.lornetro.x3.comm.protocol.CStructResu(this.pTracer, this.pTraceThisExtendOn, aStream, i, num5);
+                        this.pNbNullBytes += this.pValues[j].getNbNullBytes();
+                        i += num5;
+                        num4 -= num5;
+                        j++;
+                    }
+                    bool flag6 = this.isTraceCallsOn();
+                    if (flag6) {
+                        this.traceLoad(null, aStream, aOffset, aAvailable, num2);
+                    }
+                    this.setLoaded();
+                    this.setNbReceivedElements(j);
+                    // The advance uses the announced size, not the bytes the records consumed, so
+                    // the next reader starts right after this extend.
+                    aOffset += num2;
+                }
+            }
+            return aOffset;
+        }
+        
+        /// <summary>
+        /// Iterates over pNbElement, not the array length, and separates entries with ';'.
+        /// </summary>
+        public override global::java.lang.StringBuilder addDescrInSB(
+                    global::java.lang.StringBuilder aSB) {
+            aSB.append(' ').append(this.pNodeDefinitionExtend.getInfo()).append("=[");
+            global::com.lornetro.util.CStringFacilities.addInStringAttributs(aSB, LIB_NB_RESUS, this.pNbElement);
+            bool flag = this.pNbElement > 0;
+            if (flag) {
+                int num = 0;
+                while (num < this.pNbElement) {
+                    bool flag2 = num > 0;
+                    if (flag2) {
+                        aSB.append(';');
+                    }
+                    this.addDescrInSB(aSB, num);
+                    num++;
+                }
+            }
+            
+            aSB.append(']');
+            return aSB;
+        }
+        
+        /// <summary>
+        /// Uses the same layout as the text description, written into a trace buffer.
+        /// </summary>
+        public override global::com.lornetro.tracecli.CTraceBuffer addDescrInTB(global::com.lornetro.tracecli.CTraceBuffer aTB) {
+            aTB.append(' ').append(this.pNodeDefinitionExtend.getInfo()).append("=[");
+            aTB.appendDescr(LIB_NB_RESUS, this.pNbElement);
+            bool flag = this.pNbElement > 0;
+            if (flag) {
+                int num = 0;
+                while (num < this.pNbElement) {
+                    bool flag2 = num > 0;
+                    if (flag2) {
+                        aTB.append(';');
+                    }
+                    this.addDescrInTB(aTB, num);
+                    num++;
+                }
+            }
+            
+            aTB.append(']');
+            return aTB;
+        }
+        
+        internal override int getLength() {
+            return 4 + this.getContentLength();
+        }
+        
+        public virtual global::com.lornetro.x3.comm.protocol.CStructResu getResu(int aIdx) {
+            bool flag = this.hasResu(aIdx);
+            global::com.lornetro.x3.comm.protocol.CStructResu result;
+            if (flag) {
+                result = this.pValues[aIdx];
+            } else {
+                result = null;
+            }
+            return result;
+        }
+        
+        public override string getStringValue(int aIdx) {
+            bool flag = this.hasResu(aIdx);
+            string result;
+            if (flag) {
+                result = this.pValues[aIdx].getValue();
+            } else {
+                result = null;
+            }
+            return result;
+        }
+        
+        public override string getTruncatedPrintableValue(int aIdx) {
+            bool flag = this.hasResu(aIdx);
+            string result;
+            if (flag) {
+                result = this.pValues[aIdx].getTruncatedPrintableValue();
+            } else {
+                result = null;
+            }
+            return result;
+        }
+        
+        /// <summary>
+        /// Returns null when pValues was never set. Otherwise it joins each record's value with
+        /// ';', taken over the whole array.
+        /// </summary>
+        internal override string getValue() {
+            bool flag = !this.hasValues();
+            string result;
+            if (flag) {
+                result = null;
+            } else {
+                int num = this.pValues.Length;
+                global::java.lang.StringBuilder stringBuilder = new global::java.lang.StringBuilder();
+                
+                int num2 = 0;
+                while (true) {
+                    if (num2 >= num) {
+                        break;
+                    }
+                    bool flag2 = num2 > 0;
+                    if (flag2) {
+                        stringBuilder.append(';');
+                    }
+                    stringBuilder.append(this.pValues[num2].getValue());
+                    num2++;
+                }
+                
+                result = stringBuilder.toString();
+            }
+            return result;
+        }
+        
+        public virtual global::com.lornetro.x3.comm.protocol.CStructResu[] getValues() {
+            return this.pValues;
+        }
+        
+        internal virtual bool hasResu() {
+            return this.pNbElement > 0;
+        }
+        
+        /// <summary>
+        /// Writes the extend in the layout load reads. For action 1077 at protocol 150068 and
+        /// above, two zero ints are written first. Then comes the length field (content plus count
+        /// width), then the count, then each non-null record. getSerializedLength must count
+        /// exactly these bytes.
+        /// </summary>
+        internal override int serialize(byte[] aStream, int aOffset) {
+            bool flag = this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9);
+            if (flag) {
+                global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+                cTraceBuffer.appendMethodName("serialize");
+                cTraceBuffer.appendDescr("aOffset", aOffset);
+                cTraceBuffer.appendDescr("protocolVersion", this.pRemoteProtocolNum);
+                this.pTracer.trace(this, 9, cTraceBuffer);
+                this.pTracer.pushTraceBuffer(cTraceBuffer);
+            }
+            
+            // The zero ints are written from protocol 150068 on, while the wider int count only
+            // starts at 150069. Protocol 150068 therefore gets the zero ints together with a short
+            // count.
+            bool flag2 = this.pRemoteProtocolNum >= 150068 && this.pActionId == 1077;
+            if (flag2) {
+                aOffset = global::com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, 0);
+                aOffset = global::com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, 0);
+                bool flag3 = this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9);
+                if (flag3) {
+                    global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
+                    cTraceBuffer2.appendMethodName("serializeNullExtends");
+                    cTraceBuffer2.appendDescr("aOffset", aOffset);
+                    this.pTracer.trace(this, 9, cTraceBuffer2);
+                    this.pTracer.pushTraceBuffer(cTraceBuffer2);
+                }
+            }
+            
+            bool flag4 = this.pRemoteProtocolNum >= 150069 && this.pActionId == 1077;
+            if (flag4) {
+                // The length field covers the content and the count field, but not itself or the
+                // leading zero ints.
+                aOffset = global::com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, this.getSerializedContentLength() + global::com.lornetro.util.CBytesFacilities.LEN_OF_INT);
+                aOffset = global::com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, this.pValues.Length);
+            } else {
+                aOffset = global::com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, this.getSerializedContentLength() + global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT);
+                aOffset = global::com.lornetro.util.CBytesFacilities.appendShortInBuffer(aStream, aOffset, this.pValues.Length);
+            }
+            
+            bool flag5 = this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9);
+            if (flag5) {
+                global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer3 = this.pTracer.popTraceBuffer();
+                cTraceBuffer3.appendMethodName("number of value");
+                cTraceBuffer3.appendDescr("aOffset", aOffset);
+                this.pTracer.trace(this, 9, cTraceBuffer3);
+                this.pTracer.pushTraceBuffer(cTraceBuffer3);
+            }
+            aOffset = this.serializeContent(aStream, aOffset);
+            return aOffset;
+        }
+        
+        /// <summary>
+        /// Failures are traced and not rethrown, so callers get no signal that the value was
+        /// rejected.
+        /// </summary>
+        internal override void setExtendValue(object aValue, int protocolVersion) {
+            try {
+                bool flag = aValue is global::com.lornetro.x3.comm.protocol.CNodeArgTblResu || aValue is global::com.lornetro.x3.comm.protocol.CNodeArgTblResuOld || aValue is global::com.lornetro.x3.comm.protocol.CNodeArgTblResuAct;
+                if (flag) {
+                    // The array is shared with the source node, not copied, and pNbElement is left
+                    // as it was in this branch.
+                    this.pValues = ((global::com.lornetro.x3.comm.protocol.CNodeArgTblResu)aValue).pValues;
+                } else if (aValue is global::java.util.ArrayList) {
+                    global::java.util.ArrayList arrayList = (global::java.util.ArrayList)aValue;
+                    int num2 = arrayList.size();
+                    // pNbElement is set from the list size, so every slot counts as an element
+                    // even if setOneExtendValue leaves it null.
+                    this.pNbElement = num2;
+                    this.pValues = new global::com.lornetro.x3.comm.protocol.CStructResu[this.pNbElement];
+                    int num3 = 0;
+                    while (true) {
+                        if (num3 >= num2) {
+                            break;
+                        }
+                        this.setOneExtendValue(num3, arrayList.get(num3));
+                        num3++;
+                    }
+                } else if (aValue is byte[]) {
+                    byte[] array2 = (byte[])aValue;
+                    // A byte array is read as a whole extend starting at offset 0, with its full
+                    // length available.
+                    this.load(array2, 0, array2.Length, protocolVersion);
+                } else {
+                    string message = global::com.lornetro.util.CStringFacilities.sprintf(MESS_CLASS_NOT_VALID, global::java.lang.Object.instancehelper_getClass(aValue).getName(), global::com.lornetro.util.CStringFacilities.getClasseName(global::java.lang.Object.instancehelper_getClass(this)));
+                    throw new global::java.lang.ClassCastException(message);
+                }
+            } catch (global::System.Exception ex) {
+                global::System.Exception mapped = global::IKVM.Runtime.ByteCodeHelper.MapException<global::System.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+                this.pTracer.trace(this, LIB_METHOD_SETEXTVALUE, mapped);
+            }
+        }
+        
+        /// <summary>
+        /// Replaces the record at aIdx. The index must lie within pValues, which must already
+        /// exist.
+        /// </summary>
+        public virtual void setResu(int aIdx, int aTypeX3, string aValue) {
+            this.pValues[aIdx] = new global::com.lornetro.x3.comm.protocol.CStructResu(this.pTracer, aTypeX3, aValue);
+        }
+    }
+}

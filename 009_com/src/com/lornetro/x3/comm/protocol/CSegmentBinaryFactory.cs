@@ -1,0 +1,69 @@
+using System;
+using System.Runtime.CompilerServices;
+using com.lornetro.tracecli;
+using com.lornetro.x3.comm.util;
+using IKVM.Attributes;
+using IKVM.Runtime;
+using java.io;
+
+namespace com.lornetro.x3.comm.protocol
+{
+	public class CSegmentBinaryFactory : CSegmentFactory
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[SpecialName]
+		public static void jh()
+		{
+		}
+
+		[LineNumberTable(new byte[] { 159, 138, 66, 106 })]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public CSegmentBinaryFactory(ITracer aTracer) : base(aTracer)
+		{
+		}
+
+		[LineNumberTable(new byte[] { 159, 136, 97, 67, 100, 173 })]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
+		public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, CConnectionBuffer aConnBuffer, int aSizeOfReadSeg, long aNumPreviousSeg)
+		{
+			int value = (aTraceThisConnOn ? 1 : 0);
+			if (value != 0)
+			{
+				traceNewSegment(aRemoteProtocolNum, aConnBuffer, aSizeOfReadSeg, aNumPreviousSeg);
+			}
+			return new CSegmentBinary(pTracer, value != 0, aSizeOfReadSeg);
+		}
+
+		[LineNumberTable(new byte[] { 159, 133, 97, 67, 100, 142, 127, 11, 98 })]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
+		public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, InputStream aConnBuffer, int aSizeOfReadSeg)
+		{
+			int num = (aTraceThisConnOn ? 1 : 0);
+			try
+			{
+				if (num != 0)
+				{
+					traceNewSegment(aRemoteProtocolNum, checked(aConnBuffer.available()));
+				}
+				return new CSegmentBinary(pTracer, num != 0, aSizeOfReadSeg);
+			}
+			catch (System.Exception caught)
+			{
+				java.lang.Exception ex = ByteCodeHelper.MapException<java.lang.Exception>(caught, ByteCodeHelper.MapFlags.None);
+				if (ex == null)
+				{
+					throw;
+				}
+				throw new CCommException(5, ex);
+			}
+		}
+
+		[HideFromJava]
+		static CSegmentBinaryFactory()
+		{
+			CSegmentFactory.ji();
+		}
+	}
+}

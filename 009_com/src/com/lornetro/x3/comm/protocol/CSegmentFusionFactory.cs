@@ -1,0 +1,78 @@
+using System;
+using System.Runtime.CompilerServices;
+using com.lornetro.tracecli;
+using com.lornetro.util;
+using com.lornetro.x3.comm.util;
+using evtarix.x3.comm.protocol;
+using IKVM.Attributes;
+using IKVM.Runtime;
+using java.io;
+
+namespace com.lornetro.x3.comm.protocol
+{
+	public class CSegmentFusionFactory : CSegmentFactory
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[SpecialName]
+		public static void jk()
+		{
+		}
+
+		[LineNumberTable(new byte[] { 159, 139, 130, 106 })]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public CSegmentFusionFactory(ITracer aTracer) : base(aTracer)
+		{
+		}
+
+		[LineNumberTable(new byte[] { 159, 136, 97, 67, 100, 173 })]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, CConnectionBuffer aConnBuffer, int aSizeOfReadSeg, long aNumPreviousSeg)
+		{
+			int value = (aTraceThisConnOn ? 1 : 0);
+			if (value != 0)
+			{
+				traceNewSegment(aRemoteProtocolNum, aConnBuffer, aSizeOfReadSeg, aNumPreviousSeg);
+			}
+			return new CSegmentBinary(pTracer, value != 0, aSizeOfReadSeg);
+		}
+
+		[LineNumberTable(new byte[] { 159, 133, 65, 67, 100, 174, 105, 137, 111, 136, 127, 3, 99 })]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
+		public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, InputStream aConnBuffer, int aSizeOfReadSeg)
+		{
+			int num = (aTraceThisConnOn ? 1 : 0);
+			try
+			{
+				if (num != 0)
+				{
+					traceNewSegment(aRemoteProtocolNum, checked(aConnBuffer.available()));
+				}
+				byte[] array = CSegmentFactory.readByte(aConnBuffer, 4);
+				int num2 = CBytesFacilities.bytesToInt(array, 0);
+				if (num2 < 0)
+				{
+					throw new IOException(new java.lang.StringBuilder().append("Invalid segment size: ").append(num2).toString());
+				}
+				CSegment cSegment = new CSegmentBinary(pTracer, num != 0, num2);
+				cSegment.setReadyState(1);
+				return cSegment;
+			}
+			catch (System.Exception caught)
+			{
+				java.lang.Exception ex = ByteCodeHelper.MapException<java.lang.Exception>(caught, ByteCodeHelper.MapFlags.None);
+				if (ex == null)
+				{
+					throw;
+				}
+				throw new CCommException(5, ex);
+			}
+        }
+
+		[HideFromJava]
+		static CSegmentFusionFactory()
+		{
+			CSegmentFactory.ji();
+		}
+	}
+}

@@ -1,0 +1,57 @@
+using System;
+using com.lornetro.tracecli;
+using com.lornetro.x3.comm.util;
+
+namespace com.lornetro.x3.comm.protocol
+{
+	public class CSegmentLaunchFactory : CSegmentFactory
+	{
+		public CSegmentLaunchFactory(ITracer aTracer) : base(aTracer)
+		{
+            
+		}
+		
+		public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, CConnectionBuffer aConnBuffer, int aSizeOfReadSeg, long aNumPreviousSeg)
+		{
+			int traceThisConnOn = (aTraceThisConnOn ? 1 : 0);
+			
+			if (traceThisConnOn != 0)
+			{
+				traceNewSegment(aRemoteProtocolNum, aConnBuffer, aSizeOfReadSeg, aNumPreviousSeg);
+			}
+			
+			// The factory refuses to create a segment until at least the fixed header is buffered.
+			// The caller sees error 12 rather than a partly built segment.
+			if (aConnBuffer.getAvailableBytes() < CSegmentFactory.SEGNLAUNCH_HEADER_BASE_SIZE)
+			{
+				int errorCode = 12;
+				string message = CSegmentFactory.LIB_NOTENOUGHTBYTES_HL;
+				throw new CCommException(errorCode, message);
+			}
+			
+			// Tracing for the new segment follows the connection's trace flag.
+			return new CSegmentLaunch(pTracer, (traceThisConnOn != 0));
+		}
+
+        public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, java.io.InputStream aConnBuffer, int aSizeOfReadSeg)
+		{
+			int traceThisConnOn = (aTraceThisConnOn ? 1 : 0);
+			
+			try
+			{
+				if (traceThisConnOn != 0)
+				{
+					// available() may throw. Any failure while tracing or constructing is rethrown
+					// as a CCommException.
+					traceNewSegment(aRemoteProtocolNum, aConnBuffer.available());
+				}
+				
+				return new CSegmentLaunch(pTracer, (traceThisConnOn != 0));
+			}
+			catch (Exception ex)
+			{
+				throw new CCommException(5, ex);
+			}
+		}
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+
+using IKVM.Attributes;
+using IKVM.Runtime;
+
+using com.lornetro.util;
+
+using java.net;
+using java.util;
+
+namespace com.lornetro.x3.comm.protocol
+{
+	public interface IConnActivityTracer
+	{
+		void traceConnActivity(CConnection cc, Socket s, byte[] barr);
+		
+		void traceConnActivity(CConnection cc, Socket s, Exception t);
+	}
+}

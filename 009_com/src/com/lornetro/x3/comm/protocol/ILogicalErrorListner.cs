@@ -1,0 +1,11 @@
+namespace com.lornetro.x3.comm.protocol {
+	using IKVM.Attributes;
+
+	/// <summary>
+	/// Callback for logical errors, as opposed to exceptions, reported on a connection.
+	/// </summary>
+	public interface ILogicalErrorListner {
+		void listenLogicalErr(object obj, string str1, string str2);
+	}
+
+}

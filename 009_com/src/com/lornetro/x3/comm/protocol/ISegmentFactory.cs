@@ -1,0 +1,18 @@
+namespace com.lornetro.x3.comm.protocol {
+	using com.lornetro.x3.comm.util;
+	using InputStream = java.io.InputStream;
+	using IKVM.Attributes;
+
+	/// <summary>
+	/// Creates segments either from a connection buffer or from a raw input stream; both overloads
+	/// may throw CCommException.
+	/// </summary>
+	public interface ISegmentFactory {
+		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
+		CSegment newSegment(bool b, int i1, CConnectionBuffer ccb, int i2, long l);
+
+		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
+		CSegment newSegment(bool b, int i1, InputStream @is, int i2);
+	}
+
+}

@@ -1,0 +1,13 @@
+namespace com.lornetro.x3.comm.protocol.defs {
+	using IKVM.Attributes;
+
+	/// <summary>
+	/// Registry of action definitions looked up by integer key.
+	/// </summary>
+	public interface IDefsActions {
+		CDefAction findAction(int i);
+
+		void addActionDefinition(CDefAction cda);
+	}
+
+}

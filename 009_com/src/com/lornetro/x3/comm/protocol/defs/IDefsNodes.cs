@@ -1,0 +1,13 @@
+namespace com.lornetro.x3.comm.protocol.defs {
+	using IKVM.Attributes;
+
+	/// <summary>
+	/// Registry of node definitions looked up by integer key.
+	/// </summary>
+	public interface IDefsNodes {
+		CDefNode findNodes(int i);
+
+		void addNodeDefinition(CDefNode cdn);
+	}
+
+}

@@ -1,0 +1,13 @@
+namespace com.lornetro.x3.comm.util {
+	using IKVM.Attributes;
+
+	/// <summary>
+	/// Stores replies and states produced while a sequence of requests runs.
+	/// </summary>
+	public interface ISequenceLauncher {
+		void storeSequenceReply(CCommReply ccr);
+
+		void storeSequenceState(CCommReply ccr, int i);
+	}
+
+}

@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Collections;
+using BeldeLix.Console.Resources.Configuration;
+
+namespace BeldeLix.Console.Traces
+{
+	public class NamedFileTrace : FileTrace
+	{
+		private string _strName = null;
+
+		private static readonly object lockObj = new object();
+		private static Hashtable tblFileTrace = new Hashtable();
+
+		/// <summary>
+		/// Shares the stream of the FileTrace for the same file, so named traces interleave into
+		/// one file.
+		/// </summary>
+		private NamedFileTrace ( string pstrFileName, string pstrName ) : base()
+		{
+			_strName = pstrName;
+
+			FileTrace trace = FileTrace.GetTrace( pstrFileName );
+
+			_strFilename = trace.GetFileFullName();
+			_strmTrace = trace.GetOutputStream();
+		}
+
+		protected bool log(string pstrMessage)
+		{
+			if( ! Equals( Config.GLOBALTRACE ) )
+			{
+				GlobalLog( pstrMessage );
+			}
+
+			return Write( DateTime.Now.ToString() + " - " + _strName + " : " + pstrMessage );
+		}
+
+		// Static members
+		public static NamedFileTrace getTrace( string pstrFileName, string pstrName )
+		{
+			NamedFileTrace oNamedFileTrace = null; 
+
+			FileInfo fi = new FileInfo( pstrFileName );
+			string strFileKey = fi.FullName;
+
+			lock( lockObj )
+			{
+				// Keyed by name and full path, e.g. "db:C:\logs\a.log", so one file may carry
+				// several names.
+				string strNamedFileKey = pstrName + ":" + strFileKey;
+				
+				if( !tblFileTrace.ContainsKey( strNamedFileKey ) )
+				{
+					oNamedFileTrace = new NamedFileTrace( strFileKey, pstrName );
+					
+					tblFileTrace.Add( strNamedFileKey, oNamedFileTrace );
+						
+				}
+				else
+				{
+					oNamedFileTrace = (NamedFileTrace)tblFileTrace[ strNamedFileKey ];
+					
+				}
+			}
+
+			return oNamedFileTrace;
+		}
+
+	}
+}

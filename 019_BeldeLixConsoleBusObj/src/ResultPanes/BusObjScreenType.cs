@@ -1,0 +1,10 @@
+using System;
+
+namespace BeldeLix.Console.BusObj.ResultPanes
+{
+    public enum BusObjScreenType
+  {
+    BUSOBJ,
+    PUBLICATIONS,
+  }
+}
