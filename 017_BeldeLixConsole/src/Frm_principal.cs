@@ -738,7 +738,7 @@ namespace BeldeLix.Console
 
         public void CallConsoleHelp()
             {
-            HelpObject hlpHelp = (HelpObject)ResourceHelper.GetResource(ResourceTypes.Help, ConsoleCST.CST_CONSOLE_HELP_RESSOURCE, _cfgModuleConfig);
+            HelpObject hlpHelp = (HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP, ConsoleCST.CST_CONSOLE_HELP_RESSOURCE, _cfgModuleConfig);
 
             if (hlpHelp != null)
                 {
@@ -749,7 +749,7 @@ namespace BeldeLix.Console
 
         public void CallConsoleHelpOffline()
             {
-            HelpObject hlpHelp = (HelpObject)ResourceHelper.GetResource(ResourceTypes.Help, ConsoleCST.CST_CONSOLE_HELP_RESSOURCE, _cfgModuleConfig);
+            HelpObject hlpHelp = (HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP, ConsoleCST.CST_CONSOLE_HELP_RESSOURCE, _cfgModuleConfig);
 
             if (hlpHelp != null)
                 {

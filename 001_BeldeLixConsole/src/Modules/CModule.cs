@@ -164,7 +164,7 @@ namespace BeldeLix.Console.Modules
 				{
 					// The default icon file is looked up through the module's own config. A null
 					// result makes the load report failure, but the config stays assigned.
-					ModuleIcon = (Icon)ResourceHelper.GetResource(ResourceTypes.RT_ICON, CST_DEFAULT_MODULE_ICON_FILENAME, _moduleConfig);
+					ModuleIcon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, CST_DEFAULT_MODULE_ICON_FILENAME, _moduleConfig);
 
 					if (null == ModuleIcon)
 					{

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using com.lornetro.tracecli;
 using com.lornetro.util.encoder;
 using com.lornetro.x3.comm.util;
-using BeldeLix.Console.Modules.Parametrages;
 using BeldeLix.Console.Resources.Configuration;
 
 namespace BeldeLix.Console.Comm.Client

@@ -1,7 +1,6 @@
 using System.Xml;
 using BeldeLix.Console.AdxComponents;
 using BeldeLix.Console.Resources;
-using BeldeLix.Console.Resources.Errors;
 
 namespace BeldeLix.Console.Comm.Client
 {

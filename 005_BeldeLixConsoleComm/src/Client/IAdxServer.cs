@@ -1,6 +1,5 @@
 using System;
 using BeldeLix.Console.Resources;
-using BeldeLix.Console.Resources.Errors;
 
 namespace BeldeLix.Console.Comm.Client
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net.NetworkInformation;
 
-using com.lornetro.x3.comm.client.adxadmin;
 using com.lornetro.x3.comm.client.adxwhat;
 
 using Microsoft.Win32;
@@ -11,10 +10,8 @@ using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-using BeldeLix.Console.ConsoleSecurity;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
-using BeldeLix.Console.Resources.Utils;
 
 namespace BeldeLix.Console.Comm.Client
 {

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using BeldeLix.Console.Resources;
-using BeldeLix.Console.ConsoleSecurity;
 using BeldeLix.Console.Resources.Configuration;
 
 namespace BeldeLix.Console.Comm.Client

@@ -3,10 +3,7 @@ using System.Net.NetworkInformation;
 using System.Runtime;
 using System.Runtime.ConstrainedExecution;
 
-using BeldeLix.Console.Resources.Runtime;
-using BeldeLix.Console.ConsoleSecurity;
 using BeldeLix.Console.Resources;
-using BeldeLix.Console.FileSystem;
 using BeldeLix.Console.Resources.Configuration;
 
 namespace BeldeLix.Console.Comm.Client

@@ -2,18 +2,14 @@ using System;
 using System.Collections;
 using BeldeLix.Console.Resources;
 using System.Collections.Generic;
-using BeldeLix.Console.Resources.Zip;
 using System.IO;
 using System.Reflection;
 
 using com.lornetro.x3.comm.util;
 using com.lornetro.x3.comm.client.sadfsq;
 using com.lornetro.util.reply;
-using com.lornetro.xdata;
-using com.lornetro.x3.utils.windows;
 using BeldeLix.Console.Resources.Configuration;
 
-using BeldeLix.Console.Resources.Traces;
 
 namespace BeldeLix.Console.Comm.Client {
     public class SadFsq : AdxServer, ISadFsq {

@@ -32,7 +32,7 @@ namespace BeldeLix.Console.CommonControls
         private string _strCurrentCategory = "";
         private string _strXmlPrefix = "";
         private GetDatatypeDelegate _getDatatypeDelegateMethod;
-        private CAdxComponentStatus _componentstatus = CAdxComponentStatus.STATUSUNKNOW;
+        private CAdxComponentStatus _componentstatus = CAdxComponentStatus.UNKNOW;
         private const int BITMAP_SIZE = 16;
         private bool _helpAutoMode;
         private bool toolbarInitialized;
@@ -167,18 +167,18 @@ namespace BeldeLix.Console.CommonControls
             copyToolStripMenuItem.Text = _txthelper.GetText(@"genericCopy");
             showInfoToolStripMenuItem.Text = _txthelper.GetText(@"genericShowHelp");
 
-            icoInfo32.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "info32.ico", _cfgConfig)).ToBitmap();
-            icoClose8.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "close12.ico", _cfgConfig)).ToBitmap();
+            icoInfo32.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "info32.ico", _cfgConfig)).ToBitmap();
+            icoClose8.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "close12.ico", _cfgConfig)).ToBitmap();
 
             toolBar.ImageList = new ImageList {ImageSize = new Size(16, 16), ColorDepth = ColorDepth.Depth32Bit};
-            toolBar.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "showtip16.ico", _cfgConfig));
-            toolBar.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "info16.ico", _cfgConfig));
-            toolBar.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "verrou16.ico", _cfgConfig));
-            toolBar.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "categories16.ico", _cfgConfig));
-            toolBar.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "unknow32.ico", _cfgConfig));
-            toolBar.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "active16.ico", _cfgConfig));
-            toolBar.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "update16.ico", _cfgConfig));
-            toolBar.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "idle16.ico", _cfgConfig));
+            toolBar.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "showtip16.ico", _cfgConfig));
+            toolBar.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "info16.ico", _cfgConfig));
+            toolBar.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "verrou16.ico", _cfgConfig));
+            toolBar.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "categories16.ico", _cfgConfig));
+            toolBar.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "unknow32.ico", _cfgConfig));
+            toolBar.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "active16.ico", _cfgConfig));
+            toolBar.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "update16.ico", _cfgConfig));
+            toolBar.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "idle16.ico", _cfgConfig));
 
             // Only debug builds get the status drop-down. Otherwise the button is a plain push
             // button without arrows.
@@ -322,12 +322,12 @@ namespace BeldeLix.Console.CommonControls
 
             {
                 case "IDLE":
-                    _componentstatus = CAdxComponentStatus.STATUSIDLE;
+                    _componentstatus = CAdxComponentStatus.IDLE;
                     btStatus.ImageIndex = 7;
                     btStatus.Text = _txthelper.GetText(@"lblIdle");
                     break;
                 case "UPDATE":
-                    _componentstatus = CAdxComponentStatus.STATUSUPDATE;
+                    _componentstatus = CAdxComponentStatus.UPDATE;
                     btStatus.ImageIndex = 6;
                     btStatus.Text = _txthelper.GetText(@"lblUpdate");
                     this.BackColor = ConfigCST.UpdateColor;
@@ -343,12 +343,12 @@ namespace BeldeLix.Console.CommonControls
                     break;
                 case "ACTIVE":
                     btStatus.ImageIndex = 5;
-                    _componentstatus = CAdxComponentStatus.STATUSACTIVE;
+                    _componentstatus = CAdxComponentStatus.ACTIVE;
                     btStatus.Text = _txthelper.GetText(@"lblActive");
                     break;
                 default:
                     btStatus.ImageIndex = 4;
-                    _componentstatus = CAdxComponentStatus.STATUSUNKNOW;
+                    _componentstatus = CAdxComponentStatus.UNKNOW;
                     this.BackColor = Color.Red;
                     lbTitle.ForeColor = Color.White;
                     btStatus.Text = _txthelper.GetText(@"lblUnknow");
@@ -722,7 +722,7 @@ namespace BeldeLix.Console.CommonControls
             {
                 if (value == null)
                 {
-                    pictComp.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "unknow16.ico", _cfgConfig)).ToBitmap();
+                    pictComp.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "unknow16.ico", _cfgConfig)).ToBitmap();
                 }
                 else
                 {
@@ -1239,7 +1239,7 @@ namespace BeldeLix.Console.CommonControls
                             item.SubItems.Add(strValueCur);
                             
                             // Le filtrage ci-dessous permet de rajouter ou pas un paramètre dans la fenêtre Post Install
-                            if (_componentstatus == CAdxComponentStatus.STATUSIDLE)
+                            if (_componentstatus == CAdxComponentStatus.IDLE)
                             {
                                 if (!bIsInit)
                                 {

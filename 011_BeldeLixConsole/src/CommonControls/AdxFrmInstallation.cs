@@ -80,10 +80,10 @@ namespace BeldeLix.Console.CommonControls
 			_traceHelper = _cfgConfig.MODULETRACE;
 			_txtHelper = ResourceHelper.GetText(_cfgConfig);
 			this.listView1.SmallImageList = new ImageList(){ColorDepth= System.Windows.Forms.ColorDepth.Depth32Bit, ImageSize= new Size(16,16)};
-			Icon  = (Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "sageenterprise.ico", _cfgConfig);
+			Icon  = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "sageenterprise.ico", _cfgConfig);
 			this.icon.BackColor = Color.Transparent;
 			
-			this.pictureBox2.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "help16.ico", _cfgConfig)).ToBitmap();
+			this.pictureBox2.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig)).ToBitmap();
 			this.linkLabel1.Text = _txtHelper.GetText("mnuInfAide");
             this.linkLabel1.LinkClicked += new LinkLabelLinkClickedEventHandler(LinkHelp_LinkClicked);
 			this.listView1.Size = new Size(550,200);
@@ -150,13 +150,13 @@ namespace BeldeLix.Console.CommonControls
 				}
 				else
 				{
-					this.icon.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "findbinary32.ico", _cfgConfig)).ToBitmap();
+					this.icon.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "findbinary32.ico", _cfgConfig)).ToBitmap();
 				}
 			}
 			else
 			{
 				this.Text = _txtHelper.GetText("titImportSol");
-				this.icon.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "ConsoleImport32.ico", _cfgConfig)).ToBitmap();
+				this.icon.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "ConsoleImport32.ico", _cfgConfig)).ToBitmap();
 			}
 			
 			Init();
@@ -439,7 +439,7 @@ namespace BeldeLix.Console.CommonControls
 					// true, only started components are listed.
 					if ((_family == null || families.Contains(adxCompo.Family)) &&
 					    (_strType == null || types.Contains(adxCompo.Type )) &&
-					    (_active || adxCompo.Status == CAdxComponentStatus.STATUS_STARTED ) )
+					    (_active || adxCompo.Status == CAdxComponentStatus.ACTIVE ) )
 					{
 						
 						adxCompo.ServerName= clientAdxAdmin.Hostname;
@@ -909,7 +909,7 @@ namespace BeldeLix.Console.CommonControls
 		
 		void LinkHelp_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			((HelpObject)ResourceHelper.GetResource(ResourceTypes.Help, "ADX_Help_Install.chm", _cfgConfig))?.ShowHelpTopic(new Button(), "CONSOLE/ANXINST.htm");
+			((HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP, "ADX_Help_Install.chm", _cfgConfig))?.ShowHelpTopic(new Button(), "CONSOLE/ANXINST.htm");
 		}
 		
 		/// <summary>

@@ -158,9 +158,9 @@ namespace BeldeLix.Console.CommonControls
             // redrawn once.
             SuspendLayout();
 
-            Icon = (Icon)ResourceHelper.GetResource(ResourceTypes.Image, "sageenterprise.ico", _cfgConfig);
-            icone.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.Image, "install32.ico", _cfgConfig)).ToBitmap();
-            pictHelp.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.Image, "help16.ico", _cfgConfig)).ToBitmap();
+            Icon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "sageenterprise.ico", _cfgConfig);
+            icone.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "install32.ico", _cfgConfig)).ToBitmap();
+            pictHelp.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig)).ToBitmap();
             icone.BackColor = System.Drawing.Color.Transparent;
 
             //libellés
@@ -176,14 +176,14 @@ namespace BeldeLix.Console.CommonControls
 
             //icones
             imageList1.ImageSize = new Size(CST_IMG_SIZE, CST_IMG_SIZE);
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.Image, "progress.ico", _cfgConfig));
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.Image, "paramfiles.ico", _cfgConfig));
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.Image, "trace16.ico", _cfgConfig));
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.Image, "install16.ico", _cfgConfig));
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.Image, "warning16.ico", _cfgConfig));
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.Image, "error16.ico", _cfgConfig));
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.Image, "check16.ico", _cfgConfig));
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.Image, "step16.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "progress.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "paramfiles.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "trace16.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "install16.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "warning16.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "error16.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "check16.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "step16.ico", _cfgConfig));
 
             //surcharges locales
             tabPage1.Text = _txtHelper.GetText("tbcProgress");
@@ -1248,7 +1248,7 @@ namespace BeldeLix.Console.CommonControls
 
         private void LinkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            var hlpHelper = (HelpObject)ResourceHelper.GetResource(ResourceTypes.TechnicalHelpdocument,
+            var hlpHelper = (HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP,
                                                                     "ADX_Help_Install.chm", _cfgConfig);
             hlpHelper.ShowHelpTopic(new Button(), "CONSOLE/ANXCONF.htm");
         }

@@ -67,7 +67,7 @@ namespace BeldeLix.Console.CommonControls
 			String _slash = SolHelper.IsLinuxRuntimePlatform() ? "//" : "\\";
 
 			this.Text = SelectedRuntime != null ? SelectedRuntime.ServerName : _solution.ComponentApplication.ServerName;
-			this.imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.Directory, "folder32.ico", _cfgConfig));
+			this.imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "folder32.ico", _cfgConfig));
 
 			this.treeViewFileSystem.ImageList = this.imageList1;
 

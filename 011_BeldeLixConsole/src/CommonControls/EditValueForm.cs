@@ -118,24 +118,24 @@ namespace BeldeLix.Console.CommonControls
             _nodeParam = xmlNodeParam;
             _nodeDataType = xmlNodeDataType;
 
-            Icon = (Icon)ResourceHelper.GetResource(ResourceTypes.Image, "sageenterprise.ico", _cfgConfig);
+            Icon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "sageenterprise.ico", _cfgConfig);
 
             panelBackground.BackColor = ConfigCST.ThemeBGColor;
             description.BackColor = ConfigCST.ThemeBGColor;
             if (string.IsNullOrEmpty(iconFileName))
             {
-                icone.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.Image, "importfld32.ico", _cfgConfig)).ToBitmap();
+                icone.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "importfld32.ico", _cfgConfig)).ToBitmap();
             }
             else
             {
-                icone.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.Image, iconFileName, _cfgConfig)).ToBitmap();
+                icone.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, iconFileName, _cfgConfig)).ToBitmap();
             }
             icone.BackColor = Color.Transparent;
 
             Text = _txtHelper.GetText("titEditParam") + " '" + pstrId + "'";
             title.BackColor = Color.Transparent;
 
-            pictureBox1.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.Image, "info32.ico", _cfgConfig)).ToBitmap();
+            pictureBox1.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "info32.ico", _cfgConfig)).ToBitmap();
 	
             showSyntaxCheckBox.Text = _txtHelper.GetText("tipSaisieSyntax");
             btnBrowse.Text = _txtHelper.GetText("btnBrowse");

@@ -6,21 +6,15 @@ using System.IO;
 using System.Reflection;
 using log4net;
 
-using BeldeLix.Console.CommonLanguageResources;
 using BeldeLix.Console.Comm.Client;
-using BeldeLix.Console.Core.ApplicationContainers;
-using BeldeLix.Console.Core.Language;
 using BeldeLix.Console.Modules;
-using BeldeLix.Console.Modules.Config;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
 using BeldeLix.Console.Resources.Help;
-using BeldeLix.Console.Resources.Logger;
 
 
 using Scintilla;
 using Scintilla.Configuration.SciTE;
-using Scintilla.Enums;
 using Scintilla.Printing;
 
 namespace BeldeLix.Console.ModulesCommons.ResultPanes

@@ -9,10 +9,6 @@ using System.Reflection;
 using log4net;
 
 using BeldeLix.Console.Modules;
-using BeldeLix.Console.ModulesCommons.SadCommon;
-using BeldeLix.Console.Libraries;
-using BeldeLix.Console.Comm.Captures;
-using BeldeLix.Console.Comm.Captures.Utils;
 using BeldeLix.Console.Comm.Client;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;

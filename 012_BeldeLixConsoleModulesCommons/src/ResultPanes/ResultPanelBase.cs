@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Reflection;
 using BeldeLix.Console.Modules;
-using BeldeLix.Console.ModulesCommons.ObjectMap;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
 using BeldeLix.Console.Resources.Texts;

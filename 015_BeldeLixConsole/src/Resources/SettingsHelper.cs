@@ -87,18 +87,18 @@ namespace BeldeLix.Console.Resources
             }
         }
 
-        public Size ObdelixFrmProgressSize
+        public Size AdxFrmProgressSize
         {
             get
             {
                 // Same rule as the main panel, with defaults of 500 by 600.
-                return new Size(Settings.Default.ObdelixFrmProgressWidth == 0 ? 500 : Settings.Default.ObdelixFrmProgressWidth,
-                    Settings.Default.ObdelixFrmProgressHeight == 0 ? 600 : Settings.Default.ObdelixFrmProgressHeight);
+                return new Size(Settings.Default.AdxFrmProgressWidth == 0 ? 500 : Settings.Default.AdxFrmProgressWidth,
+                    Settings.Default.AdxFrmProgressHeight == 0 ? 600 : Settings.Default.AdxFrmProgressHeight);
             }
             set
             {
-                Settings.Default.ObdelixFrmProgressWidth = value.Width;
-                Settings.Default.ObdelixFrmProgressHeight = value.Height;
+                Settings.Default.AdxFrmProgressWidth = value.Width;
+                Settings.Default.AdxFrmProgressHeight = value.Height;
             }
         }
 

@@ -5,10 +5,6 @@ using BeldeLix.Console.Resources.Configuration;
 
 namespace BeldeLix.Console.Traces
 {
-	public interface ITrace
-	{
-	}
-
 	public abstract class Trace : ITrace
 	{
 		public static readonly int CSTDEBUGLEVEL = 0;
@@ -73,7 +69,7 @@ namespace BeldeLix.Console.Traces
 
 		protected void GlobalLog(string pstrMessage)
 		{
-			Config.GLOBALTRACE.Log( pstrMessage );
+			((Trace)Config.GLOBALTRACE).Log( pstrMessage );
 		}
 
 		protected bool Log( int pnLevel, Exception pexMessage )

@@ -46,7 +46,7 @@ namespace BeldeLix.Console.AdxScreens
 			_txtHelper = ResourceHelper.GetText(_cfgConfig);
 			_traceHelper = pConfig.MODULETRACE;
 
-			pictureBox1.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.RES_IMAGE,
+			pictureBox1.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON,
 				"pref32.ico", _cfgConfig)).ToBitmap();
 			
 			label1.Text = _txtHelper.GetText("titPref");
@@ -153,13 +153,13 @@ namespace BeldeLix.Console.AdxScreens
             BeldeLix.Console.Resources.Texts.IText txtHelper =ResourceHelper.GetText(_cfgConfig);
 
 			CMenuEntry mnuSav = new CMenuEntry(txtHelper.GetText("mnuSave"), (Icon ) ResourceHelper
-				.GetResource(ResourceTypes.RES_IMAGE,
+				.GetResource(ResourceTypes.ICON,
 				"save16.ico", _cfgConfig), new EventHandler(ClickMnuSave));
 			CMenuEntry mnuExit = new CMenuEntry(txtHelper.GetText("mnuCancel"), (Icon ) ResourceHelper.
-				GetResource(ResourceTypes.RES_IMAGE,
+				GetResource(ResourceTypes.ICON,
 				"exit16.ico", _cfgConfig), new EventHandler(ClickMnuCancel));
 			CMenuEntry mnuRefresh = new CMenuEntry(txtHelper.GetText("mnuActualiser"), (Icon ) ResourceHelper.
-				GetResource(ResourceTypes.RES_IMAGE,
+				GetResource(ResourceTypes.ICON,
 				"refresh16.ico", _cfgConfig), new EventHandler(ClickMnuRefresh));
 
 			IMenuEntry[] ColMnu = new IMenuEntry[] {mnuSav,mnuExit,mnuRefresh};
@@ -170,13 +170,13 @@ namespace BeldeLix.Console.AdxScreens
 		#region Definition of tool bar buttons
 		public IToolBarButton[] GetActionToolBar()
 		{
-			CToolBarButton btnSav = new CToolBarButton((Icon ) ResourceHelper.GetResource(ResourceTypes.RES_IMAGE,
+			CToolBarButton btnSav = new CToolBarButton((Icon ) ResourceHelper.GetResource(ResourceTypes.ICON,
 				"save16.ico", _cfgConfig), new EventHandler(ClickMnuSave));
 			btnSav.ToolTipText = _txtHelper.GetText("tipSave");
 			btnSav.Text = _txtHelper.GetText("btnSave");
 
 			CToolBarButton btnClose = new CToolBarButton((Icon ) ResourceHelper.
-				GetResource(ResourceTypes.RES_IMAGE,
+				GetResource(ResourceTypes.ICON,
 				"exit16.ico", _cfgConfig), new EventHandler(ClickMnuCancel));
 			btnClose.ToolTipText = _txtHelper.GetText("tipCancel");
 			btnClose.Text = _txtHelper.GetText("btnCancel");
@@ -185,7 +185,7 @@ namespace BeldeLix.Console.AdxScreens
 			btnSep.Separator = true;
 
 			CToolBarButton btnRefresh = new CToolBarButton((Icon ) ResourceHelper.
-				GetResource(ResourceTypes.RES_IMAGE,
+				GetResource(ResourceTypes.ICON,
 				"refresh16.ico", _cfgConfig), new EventHandler(ClickMnuRefresh));
 			btnRefresh.ToolTipText = _txtHelper.GetText("tipRefresh");
 
@@ -345,7 +345,7 @@ namespace BeldeLix.Console.AdxScreens
 		#region HelpCalculation
 		public void HelpConfig(Object sender, System.EventArgs e)
 		{
-			HelpObject theHelp = (HelpObject) ResourceHelper.GetResource(ResourceTypes.RES_TEXT,
+			HelpObject theHelp = (HelpObject) ResourceHelper.GetResource(ResourceTypes.HELP,
 				"ADX_Help_Install.chm", _cfgConfig);
 			theHelp?.ShowHelpTopic(new Button(), "CONSOLE/INDEX.htm");
 		}

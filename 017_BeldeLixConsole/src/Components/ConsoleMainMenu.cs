@@ -93,7 +93,7 @@ namespace BeldeLix.Console.Components
 			mnuSettings.OwnerDraw = true;
 			mnuSettings.ShortcutText = "";
 			mnuSettings.Text = txtHelper.GetText("mnuConPref");
-			mnuSettings.Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "settings16.ico", pConfig)).ToBitmap();
+			mnuSettings.Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "settings16.ico", pConfig)).ToBitmap();
 			// Both ShortcutText and Shortcut are set. The text is only what the owner-drawn item
 			// shows; Shortcut is what the key actually fires.
 			mnuSettings.ShortcutText = "CTRL+P";
@@ -112,7 +112,7 @@ namespace BeldeLix.Console.Components
 			mnuExit.Text = txtHelper.GetText("mnuConQuit");
 			mnuExit.ShortcutText = "ALT+F4";
 			mnuExit.Shortcut = Shortcut.AltF4;
-			mnuExit.Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "close16.ico", pConfig)).ToBitmap();
+			mnuExit.Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "close16.ico", pConfig)).ToBitmap();
 			#endregion
 			#region "Menu View"
 			// Menu View
@@ -141,7 +141,7 @@ namespace BeldeLix.Console.Components
 			mnuNoSplit.OwnerDraw = true;
 			mnuNoSplit.ShortcutText = "";
 			mnuNoSplit.Text = txtHelper.GetText("mnuModuleNoSplit");
-			mnuNoSplit.Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "gauche16.ico", pConfig)).ToBitmap();
+			mnuNoSplit.Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "gauche16.ico", pConfig)).ToBitmap();
 			mnuNoSplit.Click += menuItem19_Click;
 			mnuNoSplit.Checked = true;
 			// Sous menu Splitter affiché
@@ -149,7 +149,7 @@ namespace BeldeLix.Console.Components
 			mnuSplit.OwnerDraw = true;
 			mnuSplit.ShortcutText = "";
 			mnuSplit.Text = txtHelper.GetText("mnuModuleSplit");
-			mnuSplit.Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "gauchesplit16.ico", pConfig)).ToBitmap();
+			mnuSplit.Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "gauchesplit16.ico", pConfig)).ToBitmap();
 			mnuSplit.Click += menuItem20_Click;
 			// Both split entries start checked together; this class never sets either one alone.
 			mnuSplit.Checked = true;
@@ -175,7 +175,7 @@ namespace BeldeLix.Console.Components
 			mnuTrace.ShortcutText = "F4";
 			mnuTrace.Click += menuItemTrace_Click;
 			mnuTrace.Text = txtHelper.GetText("mnuOpenGTrace");
-			mnuTrace.Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "trace16.ico", pConfig)).ToBitmap();
+			mnuTrace.Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "trace16.ico", pConfig)).ToBitmap();
 			mnuTrace.Shortcut = Shortcut.F4;
 			// Separator
 			mnuSeparator2.Icon = null;
@@ -188,7 +188,7 @@ namespace BeldeLix.Console.Components
 			mnuAdxAdxmin.OwnerDraw = true;
 			mnuAdxAdxmin.ShortcutText = "";
 			mnuAdxAdxmin.Text = txtHelper.GetText("mnuAdxAdmin");
-			mnuAdxAdxmin.Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "adxadmin16.ico", pConfig)).ToBitmap();
+			mnuAdxAdxmin.Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "adxadmin16.ico", pConfig)).ToBitmap();
 			mnuAdxAdxmin.Click += menuItemAdxAdxminAccounts_Click;
 			#endregion
 			#region "Menu Help"
@@ -209,7 +209,7 @@ namespace BeldeLix.Console.Components
 			mnuHelp.OwnerDraw = true;
 			mnuHelp.ShortcutText = "";
 			mnuHelp.Text = txtHelper.GetText("mnuHelp");
-			mnuHelp.Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "help16.ico", pConfig)).ToBitmap();
+			mnuHelp.Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", pConfig)).ToBitmap();
 			mnuHelp.ShortcutText = "F1";
 			mnuHelp.Shortcut = Shortcut.F1;
 			mnuHelp.Click += MenuItemHelp_Click;
@@ -218,7 +218,7 @@ namespace BeldeLix.Console.Components
 			mnuHelpOnline.OwnerDraw = true;
 			mnuHelpOnline.ShortcutText = "";
 			mnuHelpOnline.Text = txtHelper.GetText("mnuHelpOffline");
-			mnuHelpOnline.Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "pdf16.ico", pConfig)).ToBitmap();
+			mnuHelpOnline.Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "pdf16.ico", pConfig)).ToBitmap();
 			mnuHelpOnline.ShortcutText = "F10";
 			mnuHelpOnline.Shortcut = Shortcut.F10;
 			mnuHelpOnline.Click += MenuItemHelpOffline_Click;
@@ -234,7 +234,7 @@ namespace BeldeLix.Console.Components
 			mnuAbout.ShortcutText = "";
 			mnuAbout.Click += MenuItemAbout_Click;
 			mnuAbout.Text = txtHelper.GetText("mnuInfApropos");
-			mnuAbout.Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "info16.ico", pConfig)).ToBitmap();
+			mnuAbout.Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "info16.ico", pConfig)).ToBitmap();
 			#endregion
 		}
 		#endregion

@@ -72,10 +72,10 @@ namespace BeldeLix.Console.Components
 
 			this.Size = new System.Drawing.Size(800, 22);
             this.Visible = true;
-			tblIcons.Add("error16.ico", (Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "error16.ico", pConfig));
-			tblIcons.Add("info16.ico", (Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "info16.ico", pConfig));
-			tblIcons.Add("warning16.ico", (Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "warning16.ico", pConfig));
-            tblIcons.Add("communicate.ico", (Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "communicate.ico", pConfig));
+			tblIcons.Add("error16.ico", (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "error16.ico", pConfig));
+			tblIcons.Add("info16.ico", (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "info16.ico", pConfig));
+			tblIcons.Add("warning16.ico", (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "warning16.ico", pConfig));
+            tblIcons.Add("communicate.ico", (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "communicate.ico", pConfig));
         }
 		#endregion
 

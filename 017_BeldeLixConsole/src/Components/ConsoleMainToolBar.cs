@@ -54,13 +54,13 @@ namespace BeldeLix.Console.Components {
       // Images are added in a fixed order and buttons refer to them by position: home 0, modules
       // 1, split 2, settings 3, trace 4, quit 5, help 6. Inserting an icon shifts every later
       // index.
-      imageList.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "home24.ico", _cfgConfig));
-      imageList.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "gauche16.ico", _cfgConfig));
-      imageList.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "gauchesplit16.ico", _cfgConfig));
-      imageList.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "settings16.ico", _cfgConfig));
-      imageList.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "trace16.ico", _cfgConfig));
-      imageList.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "close16.ico", _cfgConfig));
-      imageList.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "help16.ico", _cfgConfig));
+      imageList.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "home24.ico", _cfgConfig));
+      imageList.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "gauche16.ico", _cfgConfig));
+      imageList.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "gauchesplit16.ico", _cfgConfig));
+      imageList.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "settings16.ico", _cfgConfig));
+      imageList.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "trace16.ico", _cfgConfig));
+      imageList.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "close16.ico", _cfgConfig));
+      imageList.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig));
       // The list is resized to 24x24 after the icons were added, so the 16px icons are stretched
       // to that size.
       imageList.ImageSize = new Size(24, 24);
@@ -111,10 +111,10 @@ namespace BeldeLix.Console.Components {
       // modules button and one using the split icon.
       ContextMenu _menu = new();
       RichMenuItem _mnuChangeTheme = new() {
-        Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "gauche16.ico", _cfgConfig)).ToBitmap()
+        Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "gauche16.ico", _cfgConfig)).ToBitmap()
       };
       RichMenuItem _mnuShowSplitPane = new() {
-        Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "gauchesplit16.ico", _cfgConfig)).ToBitmap()
+        Icon = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "gauchesplit16.ico", _cfgConfig)).ToBitmap()
       };
       _menu.MenuItems.Add(_mnuChangeTheme);
       _menu.MenuItems.Add(_mnuShowSplitPane);

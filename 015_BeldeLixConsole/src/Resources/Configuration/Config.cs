@@ -1,4 +1,3 @@
-using BeldeLix.Console.Exceptions;
 using BeldeLix.Console.Traces;
 using System;
 using System.Collections;
@@ -10,7 +9,6 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 
-using BeldeLix.Console.Resources.RessourcesHelper;
 using BeldeLix.Console.Resources.Texts;
 
 namespace BeldeLix.Console.Resources.Configuration

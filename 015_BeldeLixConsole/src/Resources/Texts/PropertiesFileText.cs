@@ -69,6 +69,31 @@ namespace BeldeLix.Console.Resources.Texts
         } //method FindText
 
         /// <summary>
+        /// Carga los textos del fichero, una entrada key=value por linea
+        /// </summary>
+        protected override bool load()
+        {
+            Config.GLOBALTRACE.Debug("Loading Properties Text source @filename='" + GetFilename() + "'");
+
+            _tblTexts = new Hashtable();
+
+            foreach (String strLine in System.IO.File.ReadAllLines(GetFilename()))
+            {
+                String strEntry = strLine.Trim();
+                int nSep = strEntry.IndexOf('=');
+
+                if (strEntry.Length == 0 || strEntry.StartsWith("#") || nSep <= 0)
+                {
+                    continue;
+                } //if
+
+                _tblTexts[strEntry.Substring(0, nSep).Trim()] = strEntry.Substring(nSep + 1).Trim();
+            } //foreach
+
+            return true;
+        } //method load
+
+        /// <summary>
         /// Allibera tota la memoria ocupada pel text
         /// </summary>
         protected override bool Release()

@@ -204,6 +204,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			setProperty("x3client.sadfsq.trace.chanel.on", aValue);
 		}
 
+		[System.Runtime.CompilerServices.SpecialName]
+		public static void ft()
+		{
+		}
+
 		[HideFromJava]
 		protected CSadfsqConfig(System.Runtime.Serialization.SerializationInfo a, System.Runtime.Serialization.StreamingContext b) : base(a, b)
 		{

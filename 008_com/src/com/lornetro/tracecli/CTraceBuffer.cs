@@ -1,0 +1,4 @@
+namespace com.lornetro.tracecli {
+public class CTraceBuffer : java.lang.Object {
+}
+}

@@ -1,0 +1,4 @@
+namespace com.lornetro.util {
+public class CStringFacilities : java.lang.Object {
+}
+}

@@ -1,0 +1,4 @@
+namespace com.lornetro.util {
+public class CTraverser : java.lang.Object {
+}
+}

@@ -1,0 +1,4 @@
+namespace com.lornetro.util {
+public class CXAbstractListComparator : java.lang.Object {
+}
+}

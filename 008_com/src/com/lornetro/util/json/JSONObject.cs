@@ -1,0 +1,4 @@
+namespace com.lornetro.util.json {
+public class JSONObject : java.lang.Object {
+}
+}

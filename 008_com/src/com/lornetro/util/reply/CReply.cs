@@ -1,0 +1,4 @@
+namespace com.lornetro.util.reply {
+public class CReply : java.lang.Object {
+}
+}

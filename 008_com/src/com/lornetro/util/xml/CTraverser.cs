@@ -1,0 +1,4 @@
+namespace com.lornetro.util.xml {
+public class CTraverser : java.lang.Object {
+}
+}

@@ -1,0 +1,4 @@
+namespace com.lornetro.util.xml.serialiser {
+public interface ISerialiserHandler {
+}
+}
