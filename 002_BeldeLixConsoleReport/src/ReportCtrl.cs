@@ -28,6 +28,15 @@ namespace BeldeLix.Console.Report
     {
         public static readonly string CST_MODULE_REPORT_ENABLED_KEY;
         public static readonly string CST_MODULE_REPORT_FORCERESET_ENABLED_KEY;
+        public const string CST_TAG_MODULE = "module";
+        public const string CST_TAG_GETADXSOLS = "getadxsols";
+        public const string CST_TAG_GETCONFIG = "getconfig";
+        public const string CST_TAG_X3WEBADMIN = "x3webadmin";
+        public const string CST_TAG_REPLY = "reply";
+        public const string CST_TAG_DATA = "data";
+        public const string CST_TAG_SOLUTIONS = "solutions";
+        public const string CST_TAG_SOLUTION = "solution";
+        public const string CST_ATTRIBUTE_NAME = "name";
         
         static ReportCST()
         {

@@ -87,7 +87,7 @@ namespace BeldeLix.Console.Report
 		{
             CToolBarButton tbbAddReportServer	= new CToolBarButton(
 				(Icon)ResourceHelper.GetResource(
-					ResourceTypes.ICONS, "report16new.ico", _cfgConfig),
+					ResourceTypes.ICON, "report16new.ico", _cfgConfig),
 				new EventHandler(NewReportServer))
 			{
 				ToolTipText				= _txtHelper.GetText("tipAddReport"),
@@ -95,7 +95,7 @@ namespace BeldeLix.Console.Report
 			};
 			CToolBarButton tbbDelReportServer = new CToolBarButton(
 				(Icon)ResourceHelper.GetResource(
-					ResourceTypes.ICONS, "report16del.ico", _cfgConfig),
+					ResourceTypes.ICON, "report16del.ico", _cfgConfig),
 				new EventHandler(DelReportServer))
 			{
 				ToolTipText				= _txtHelper.GetText("tipDelReport"),
@@ -104,7 +104,7 @@ namespace BeldeLix.Console.Report
 
 			CToolBarButton tbbAddReportServer32 = new CToolBarButton(
 				(Icon)ResourceHelper.GetResource(
-					ResourceTypes.ICONS, "report32new.ico", _cfgConfig),
+					ResourceTypes.ICON, "report32new.ico", _cfgConfig),
 				new EventHandler(NewReportServer))
 			{
 				ToolTipText				= _txtHelper.GetText("tipAddReport"),
@@ -113,7 +113,7 @@ namespace BeldeLix.Console.Report
 
 			CToolBarButton tbbAddReportServerInstance 		= new CToolBarButton(
 				(Icon)ResourceHelper.GetResource(
-					ResourceTypes.ICONS, "report-instance.ico", _cfgConfig),
+					ResourceTypes.ICON, "report-instance.ico", _cfgConfig),
 				new EventHandler(NewInstanceReportServer))
 			{
 				ToolTipText				= _txtHelper.GetText("tipAddReportServerInstanceProfile"),
@@ -126,7 +126,7 @@ namespace BeldeLix.Console.Report
 
 			CToolBarButton tbbDelReportServerInstance 		= new CToolBarButton(
 				(Icon)ResourceHelper.GetResource(
-					ResourceTypes.ICONS, "report-instance-del.ico", _cfgConfig),
+					ResourceTypes.ICON, "report-instance-del.ico", _cfgConfig),
 				new EventHandler(RemoveInstanceReportServer))
 			{
 				ToolTipText				= _txtHelper.GetText("btnRemoveReportServerInstanceProfile"),
@@ -137,7 +137,7 @@ namespace BeldeLix.Console.Report
 
             CToolBarButton tbbDelReportServer32 = new CToolBarButton(
 				(Icon)ResourceHelper.GetResource(
-					ResourceTypes.ICONS, "report32del.ico", _cfgConfig),
+					ResourceTypes.ICON, "report32del.ico", _cfgConfig),
 				new EventHandler(DelReportServer))
 			{
 				ToolTipText				= _txtHelper.GetText("tipDelReport"),
@@ -150,7 +150,7 @@ namespace BeldeLix.Console.Report
 
 			CToolBarButton tbbRefreshReport  	= new CToolBarButton(
 				(Icon)ResourceHelper.GetResource(
-					ResourceTypes.ICONS, "refresh16.ico", _cfgConfig),
+					ResourceTypes.ICON, "refresh16.ico", _cfgConfig),
 				new EventHandler(RefreshReportServer))
 			{
 				Text					= "Reload PrintServer componant",
@@ -158,7 +158,7 @@ namespace BeldeLix.Console.Report
 			};
 			CToolBarButton tbbHelp  			= new CToolBarButton(
 				(Icon)ResourceHelper.GetResource(
-					ResourceTypes.ICONS, "help16.ico", _cfgConfig),
+					ResourceTypes.ICON, "help16.ico", _cfgConfig),
 				new EventHandler(HelpReportServer))
 			{
 				ToolTipText				= _txtHelper.GetText("tipHelpReport")
@@ -167,12 +167,12 @@ namespace BeldeLix.Console.Report
 			CMenuEntry menuNew					= new CMenuEntry(
 				_txtHelper.GetText("mnuNewReport"),
 				(Icon)ResourceHelper.GetResource(
-					ResourceTypes.ICONS, "report16new.ico", _cfgConfig),
+					ResourceTypes.ICON, "report16new.ico", _cfgConfig),
 				new EventHandler(NewReportServer)); 
 			CMenuEntry menuDelete				= new CMenuEntry(
 				_txtHelper.GetText("mnuSupprReport"),
 				(Icon)ResourceHelper.GetResource(
-					ResourceTypes.ICONS, "report16del.ico", _cfgConfig),
+					ResourceTypes.ICON, "report16del.ico", _cfgConfig),
 				new EventHandler(DelReportServer)); 
 			CMenuEntry menuSep					= new CMenuEntry 
 			{
@@ -181,7 +181,7 @@ namespace BeldeLix.Console.Report
 			CMenuEntry menuRefresh				= new CMenuEntry(
 				_txtHelper.GetText("mnuRefreshReport"),
 				(Icon)ResourceHelper.GetResource(
-					ResourceTypes.ICONS, "refresh16.ico", _cfgConfig),
+					ResourceTypes.ICON, "refresh16.ico", _cfgConfig),
 				new EventHandler(RefreshReportServer)); 
 			CMenuEntry menu						= new CMenuEntry(
 				_module.ModuleText, 
@@ -194,11 +194,11 @@ namespace BeldeLix.Console.Report
 				CMenuEntry	menuReportServer 			= new CMenuEntry(
 					_txtHelper.GetText("mnuAffReportServer"),
 					(Icon)ResourceHelper.GetResource(
-						ResourceTypes.ICONS, "report32.ico", _cfgConfig),
+						ResourceTypes.ICON, "report32.ico", _cfgConfig),
 					new EventHandler(MenuReportServer_Clicked)); 
 				CToolBarButton tbbReportServer		= new CToolBarButton(
 					(Icon)ResourceHelper.GetResource(
-						ResourceTypes.ICONS, "report32.ico", _cfgConfig),
+						ResourceTypes.ICON, "report32.ico", _cfgConfig),
 					new EventHandler(MenuReportServer_Clicked))
 				{
 					ToolTipText				= _txtHelper.GetText("tbcConfig"),
@@ -207,11 +207,11 @@ namespace BeldeLix.Console.Report
 				CMenuEntry	menuServices 			= new CMenuEntry(
 					_txtHelper.GetText("mnuAffReportServerServices"),
 					(Icon)ResourceHelper.GetResource(
-						ResourceTypes.ICONS, "services16.ico", _cfgConfig),
+						ResourceTypes.ICON, "services16.ico", _cfgConfig),
 					new EventHandler(MenuServices_Clicked)); 
 				CToolBarButton tbbServices		    = new CToolBarButton(
 					(Icon)ResourceHelper.GetResource(
-						ResourceTypes.ICONS, "services32.ico", _cfgConfig),
+						ResourceTypes.ICON, "services32.ico", _cfgConfig),
 					new EventHandler(MenuServices_Clicked))
 				{
 					ToolTipText				= _txtHelper.GetText("tbcAdminSvc"),
@@ -220,11 +220,11 @@ namespace BeldeLix.Console.Report
 				CMenuEntry	menuFolders 			= new CMenuEntry(
 					_txtHelper.GetText("mnuAffReportServerFolders"),
 					(Icon)ResourceHelper.GetResource(
-						ResourceTypes.ICONS, "pub16.ico", _cfgConfig),
+						ResourceTypes.ICON, "pub16.ico", _cfgConfig),
 					new EventHandler(MenuFolders_Clicked)); 
 				CToolBarButton tbbFolders		   = new CToolBarButton(
 					(Icon)ResourceHelper.GetResource(
-						ResourceTypes.ICONS, "pub32.ico", _cfgConfig),
+						ResourceTypes.ICON, "pub32.ico", _cfgConfig),
 					new EventHandler(MenuFolders_Clicked))
 				{
 					ToolTipText				= _txtHelper.GetText("mnuAffReportServerFolders"),
@@ -422,7 +422,7 @@ namespace BeldeLix.Console.Report
 				}		
 
 				Icon	objIcon		= (Icon)ResourceHelper.GetResource(
-					ResourceTypes.ICONS, "report16.ico", _cfgConfig);
+					ResourceTypes.ICON, "report16.ico", _cfgConfig);
 				string	strToolTip	= "[ID : "+strName+"]";
 				if (!string.IsNullOrEmpty(strLabel))
 				{
@@ -460,7 +460,7 @@ namespace BeldeLix.Console.Report
 		/// <param name="e"></param>
 		public void NewReportServer(object sender, EventArgs e)
 		{
-			AdxFrmInstallation	objNewAdxRepServer			= new AdxFrmInstallation( AdxFrmInstallation.InstallationType.GETPUB, null, ReportCtrl.GetItemComponentDelegate,
+			AdxFrmInstallation	objNewAdxRepServer			= new AdxFrmInstallation( AdxFrmInstallation.InstallationType.Component, null, ReportCtrl.GetItemComponentDelegate,
 															new string[] { "REPORT" }, 
 															null, false, true, _cfgConfig);
             if (objNewAdxRepServer.ShowDialog() != DialogResult.OK) { return; }
@@ -503,7 +503,7 @@ namespace BeldeLix.Console.Report
 			// ordered by id.
 			_lstReportElements.Remove(objAdxRepServer.Name);
 			Icon			objIconReportServer			= (Icon)ResourceHelper.GetResource(
-				ResourceTypes.ICONS, "report16.ico", _cfgConfig);
+				ResourceTypes.ICON, "report16.ico", _cfgConfig);
 			string			strToolTip					= strPublicationName+" "+_txtHelper.GetText("motOn")+" "+strServerName + " [ID: " + objAdxRepServer.Name + "]";
 			CModuleScopeElement	objInsElem					= new CModuleScopeElement(
 				strToolTip, objIconReportServer);
@@ -627,7 +627,7 @@ namespace BeldeLix.Console.Report
 		public void HelpReportServer(object sender, EventArgs e)
 		{
 			((HelpObject)ResourceHelper.GetResource(
-				ResourceTypes.HELPS, "ADX_Help_Install.chm", _cfgConfig))?.ShowHelpTopic(new Button(), "CONSOLE/SRVEDIT.htm");
+				ResourceTypes.HELP, "ADX_Help_Install.chm", _cfgConfig))?.ShowHelpTopic(new Button(), "CONSOLE/SRVEDIT.htm");
 		}
 		#endregion
 		#region Gestion des menus
@@ -690,7 +690,7 @@ namespace BeldeLix.Console.Report
             oServer = ServerProvider.GetServer(xmlOldReport.DocumentElement.SelectSingleNode("./servername").InnerText, _cfgConfig);
             if (ReportCtrl.LoadServer(oServer, _cfgConfig))
             {
-                _console.FastDialog.Alert(IConsoleAlertIcon.INFORMATION, _txtHelper.GetText("msgCommandLaunchUnLock"));
+                _console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgCommandLaunchUnLock"));
 
                 using (ISadFsq objSadfsq = ClientBuilder.NewSadfsq(oServer, _cfgConfig))
                 {
@@ -734,7 +734,7 @@ namespace BeldeLix.Console.Report
 			{
 				if (newlock)
 				{
-					_console.FastDialog.Alert(IConsoleAlertIcon.INFORMATION, _txtHelper.GetText("msgCommandLaunchLock"));
+					_console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgCommandLaunchLock"));
 				}
 
 				using (ISadFsq objSadfsq = ClientBuilder.NewSadfsq(oServer, _cfgConfig))
@@ -1037,7 +1037,7 @@ namespace BeldeLix.Console.Report
                             return false;
                         }
 
-                        this.Console.FastDialog.Alert(IConsoleAlertIcon.INFORMATION, _txtHelper.GetText("msgRecupPub"));
+                        this.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgRecupPub"));
 
                         // on regarde si l'xml de reponse est déjà construit
                         XmlDocument xmlTemp = null;
@@ -1114,7 +1114,7 @@ namespace BeldeLix.Console.Report
 
 				foreach(XmlNode nodeSolution in nodeSolutions) 
 				{
-					this.Console.FastDialog.Alert(IConsoleAlertIcon.INFORMATION, _txtHelper.GetText("msgRecupPub"));
+					this.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgRecupPub"));
 
 					// profile can be empty. It defines DEFAULT by convention
 					string solutionProfile = nodeSolution.Attributes["profile"]?.InnerText;
@@ -1268,7 +1268,7 @@ namespace BeldeLix.Console.Report
             foreach (string profilekey in listByProfil.Keys)
             {
                 List<CModuleScopeElement> lstChildren = listByProfil[profilekey];
-                Icon oIcon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "report-instance.ico", _cfgConfig);
+                Icon oIcon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "report-instance.ico", _cfgConfig);
 
                 // DEFAULT takes its status from component.report.installstatus. Other profiles use
                 // their lowercase status node, and a missing node counts as "idle".
@@ -1285,7 +1285,7 @@ namespace BeldeLix.Console.Report
                 if (installstatus == "idle")
                 {
                     oIcon = (Icon)ResourceHelper.GetResource(
-                        ResourceTypes.ICONS, "report-instance-white.ico", _cfgConfig);
+                        ResourceTypes.ICON, "report-instance-white.ico", _cfgConfig);
                 }
 
                 // Tag holds the profile id string. GetReportDocument and SelectItem rely on this
@@ -1322,7 +1322,7 @@ namespace BeldeLix.Console.Report
                 if (!listByProfil.ContainsKey(profilekey))
                 {
                     Icon pIcon = (Icon)ResourceHelper.GetResource(
-                        ResourceTypes.ICONS, "report-instance.ico", _cfgConfig);
+                        ResourceTypes.ICON, "report-instance.ico", _cfgConfig);
 
                     // The DEFAULT profile is greyed when it is the active profile and its install
                     // status is "idle".
@@ -1331,7 +1331,7 @@ namespace BeldeLix.Console.Report
                         if (defaultinstallstatus == "idle")
                         {
                             pIcon = (Icon)ResourceHelper.GetResource(
-                                ResourceTypes.ICONS, "report-instance-white.ico", _cfgConfig);
+                                ResourceTypes.ICON, "report-instance-white.ico", _cfgConfig);
                         }
                     }
                     else if (!string.IsNullOrEmpty(profilekey) && profilekey != "DEFAULT")
@@ -1340,7 +1340,7 @@ namespace BeldeLix.Console.Report
                         if (defaultinstallstatus == "idle")
                         {
                             pIcon = (Icon)ResourceHelper.GetResource(
-                                ResourceTypes.ICONS, "report-instance-white.ico", _cfgConfig);
+                                ResourceTypes.ICON, "report-instance-white.ico", _cfgConfig);
                         }
                     }
 
@@ -1418,7 +1418,7 @@ namespace BeldeLix.Console.Report
 			{
 				strTheText = "[ID:" + solutionId + "]";
 				objFolderGuiElem.ElementIcon	= (Icon)ResourceHelper.GetResource(
-					ResourceTypes.ICONS, "appliverrou16.ico", _cfgConfig);
+					ResourceTypes.ICON, "appliverrou16.ico", _cfgConfig);
 				objFolderGuiElem.ElementText	= strTheText;	
 
                 string ToolTip = "Item locked: This PrintServer is not in your solutions. Solution: " + solutionId + "  Server searched : " + solutionMainServer;
@@ -1468,14 +1468,14 @@ namespace BeldeLix.Console.Report
 						string strFolderParent	= oFolder.Attributes["archiveof"].InnerText;
 						// dossier d'archives : il faut inséré le CPath entre les dossiers du dossier
 						objFold.ElementIcon	= (Icon)ResourceHelper.GetResource(
-							ResourceTypes.ICONS, "hfld16.ico", _cfgConfig);
+							ResourceTypes.ICON, "hfld16.ico", _cfgConfig);
 						lstNodesFolderArchives.Add(strFolderParent, objFold);
 					}
 					else
 					{
 						// dossier traditionnel
 						objFold.ElementIcon	= (Icon)ResourceHelper.GetResource(
-							ResourceTypes.ICONS, "fld16.ico", _cfgConfig);
+							ResourceTypes.ICON, "fld16.ico", _cfgConfig);
 						if(!lstNodesFolderEx.ContainsKey(strFolderName))
 						{ 
 							lstNodesFolderEx.Add(strFolderName, objFold); 

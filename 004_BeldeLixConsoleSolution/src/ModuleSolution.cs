@@ -58,7 +58,7 @@ namespace BeldeLix.Console.Solution
             // "lblModuleSolution". It replaces the constructor's fallback text.
             this.ModuleText = TextHelper.GetText("lblModule" + this.ModuleName);
             this.TraceHelper = _moduleConfig.MODULETRACE;
-            Icon module_icon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICO, ModuleSolution.CST_MODULE_ICON_NAME, _moduleConfig);
+            Icon module_icon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, ModuleSolution.CST_MODULE_ICON_NAME, _moduleConfig);
             if (module_icon != null)
             {
                 this.ModuleIcon = module_icon;
@@ -66,7 +66,7 @@ namespace BeldeLix.Console.Solution
             else
             {
                 TraceHelper.Error("Module " + ModuleName + " icon not found, using defaults");
-                this.ModuleIcon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "unknow32.ico", _moduleConfig);
+                this.ModuleIcon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "unknow32.ico", _moduleConfig);
             }
             return true;
         }
@@ -142,7 +142,7 @@ namespace BeldeLix.Console.Solution
                                 TextHelper.GetText("errDuplicatKey") + " - " + oXmlNodeSolutions.Attributes["name"].InnerText;
                             // In TEST and DEBUG run modes the duplicate is only traced, so
                             // automated runs are not blocked by a modal dialog.
-                            if ((Trace.RunMode == Trace.RunningMode.TEST) || (Trace.RunMode == Trace.RunningMode.DEBUG))
+                            if ((Trace.RunMode == Trace.RunningMode.PromptMode) || (Trace.RunMode == Trace.RunningMode.BatchMode))
                             {
                                 TraceHelper.Warning(pMsg);
                             }
@@ -177,7 +177,7 @@ namespace BeldeLix.Console.Solution
                     CAdxSolutionList = new CAdxSolutionList(new XmlDocument(), _moduleConfig);
                     String pMsg = TextHelper.GetText("errLoadFile") + " - " +
                                     this.CST_SOLUTIONS_FILE + BeldeLix.Console.Resources.Configuration.Config.LocalPlatformBr + ex.Message;
-                    if ((Trace.RunMode == Trace.RunningMode.TEST) || (Trace.RunMode == Trace.RunningMode.DEBUG))
+                    if ((Trace.RunMode == Trace.RunningMode.PromptMode) || (Trace.RunMode == Trace.RunningMode.BatchMode))
                     {
                         TraceHelper.Error(pMsg);
                     }
@@ -273,6 +273,53 @@ namespace BeldeLix.Console.Solution
         public static readonly string CST_DEFAULT_DICTIONARY_SYRACUSE_FILE = "syracuse_dict.xml";
 
         public static readonly string CST_COMPONENT_DATABASE_MANUALCONF_KEY = "component.database.manualconf";
+        public const string COMPONENT_DATABASE_MANUALCONF_KEY = "component.database.manualconf";
+
+        public const string COMPONENT_APPLICATION_FAMILY = "APPLICATION";
+        public const string COMPONENT_DATABASE_FAMILY = "DATABASE";
+        public const string COMPONENT_RUNTIME_FAMILY = "RUNTIME";
+        public const string COMPONENT_SYRACUSE_FAMILY = "SYRACUSE";
+
+        public const string COMPONENT_RUNTIME_TYPE_MAIN = "MAIN";
+        public const string COMPONENT_RUNTIME_TYPE_FULL = "FULL";
+        public const string COMPONENT_RUNTIME_TYPE_TEST = "TEST";
+
+        public const string COMPONENT_DATABASE_TYPE_ORACLE = "ORACLE";
+        public const string COMPONENT_DATABASE_TYPE_SQLSERVER = "SQLSERVER";
+        public const string COMPONENT_DATABASE_TYPE_AZUREPOOL = "AZUREPOOL";
+        public const string COMPONENT_DATABASE_TYPE_POSTGRESQL = "POSTGRESQL";
+
+        public const string COMPONENT_DATABASE_LORNETRO_ORASID_KEY = "database.lornetro.orasid";
+        public const string COMPONENT_DATABASE_LORNETRO_ORADIRSCR_KEY = "database.lornetro.oradirscr";
+        public const string COMPONENT_DATABASE_LORNETRO_ORADIRDAT_KEY = "database.lornetro.oradirdat";
+        public const string COMPONENT_DATABASE_LORNETRO_ORADIRSYS_KEY = "database.lornetro.oradirsys";
+        public const string COMPONENT_DATABASE_LORNETRO_ORADIRTMP_KEY = "database.lornetro.oradirtmp";
+        public const string COMPONENT_DATABASE_LORNETRO_ORADIRUNDO_KEY = "database.lornetro.oradirundo";
+        public const string COMPONENT_DATABASE_LORNETRO_DBDIRTRA_KEY = "database.lornetro.dbdirtra";
+        public const string COMPONENT_DATABASE_LORNETRO_ORADIRIDX_KEY = "database.lornetro.oradiridx";
+        public const string COMPONENT_DATABASE_LORNETRO_ORADIRLOG1_KEY = "database.lornetro.oradirlog1";
+        public const string COMPONENT_DATABASE_LORNETRO_ORADIRLOG2_KEY = "database.lornetro.oradirlog2";
+        public const string COMPONENT_DATABASE_LORNETRO_ORADIRDMP_KEY = "database.lornetro.oradirdmp";
+        public const string COMPONENT_DATABASE_LORNETRO_ORASIZSYS_KEY = "database.lornetro.orasizsys";
+        public const string COMPONENT_DATABASE_LORNETRO_ORASIZTMP_KEY = "database.lornetro.orasiztmp";
+        public const string COMPONENT_DATABASE_LORNETRO_ORANBPROCESS_KEY = "database.lornetro.oranbprocess";
+        public const string COMPONENT_DATABASE_LORNETRO_ORANBFILES_KEY = "database.lornetro.oranbfiles";
+        public const string COMPONENT_DATABASE_LORNETRO_ORASIZUNDO_KEY = "database.lornetro.orasizundo";
+        public const string COMPONENT_DATABASE_LORNETRO_ORAUNDOTIMRET_KEY = "database.lornetro.oraundotimret";
+        public const string COMPONENT_DATABASE_LORNETRO_SQLINSTANCE_KEY = "database.lornetro.sqlinstance";
+        public const string COMPONENT_DATABASE_LORNETRO_SQLBASE_KEY = "database.lornetro.sqlbase";
+        public const string COMPONENT_DATABASE_LORNETRO_SQLDIRDAT_KEY = "database.lornetro.sqldirdat";
+        public const string COMPONENT_DATABASE_LORNETRO_SQLODBC_KEY = "database.lornetro.sqlodbc";
+        public const string COMPONENT_DATABASE_LORNETRO_SQLDIRSCR_KEY = "database.lornetro.sqldirscr";
+        public const string COMPONENT_DATABASE_LORNETRO_SQLDIRLOG_KEY = "database.lornetro.sqldirlog";
+
+        public const string COMPONENT_DATABASE_SOFTWARE_ORAINTERNALPWD_KEY = "database.software.orainternalpwd";
+        public const string COMPONENT_DATABASE_SOFTWARE_SQLSYSTEMPWD_KEY = "database.software.sqlsystempwd";
+        public const string COMPONENT_DATABASE_SOFTWARE_DBHOME_KEY = "database.software.dbhome";
+        public const string COMPONENT_DATABASE_SOFTWARE_SQLODBCTOOLS_KEY = "database.software.sqlodbctools";
+        public const string COMPONENT_DATABASE_SOFTWARE_ORAPORT_KEY = "database.software.oraport";
+        public const string COMPONENT_DATABASE_SOFTWARE_SQLINTERNALLOGIN_KEY = "database.software.sqlinternallogin";
+        public const string COMPONENT_DATABASE_SOFTWARE_SQLINTERNALPWD_KEY = "database.software.sqlinternalpwd";
 		#endregion
     }
 }

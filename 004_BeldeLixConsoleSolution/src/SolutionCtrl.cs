@@ -8,7 +8,6 @@ using System.Xml;
 using System.IO;
 using BeldeLix.Console.Solution.Forms;
 using BeldeLix.Console.Comm;
-using BeldeLix.Console.ModulesCommons.Server;
 using BeldeLix.Console.ModulesCommons.ResultPanes;
 using System.Text.RegularExpressions;
 using BeldeLix.Console.ModulesCommons;
@@ -20,7 +19,6 @@ using BeldeLix.Console.Modules;
 using BeldeLix.Console.Resources.Configuration;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Texts;
-using ConsoleModuleSolution;
 using BeldeLix.Console.Traces;
 using System.Globalization;
 #endregion
@@ -208,7 +206,7 @@ namespace BeldeLix.Console.Solution
         // Track the version update by component
         string strUpdatedVersion = "";
         foreach (IAdxComponent c in padxSol.Components) {
-          GetComponentVersion(c, ref strUpdatedVersion, false, _cfgConfig);
+          GetComponentVersion(c, out strUpdatedVersion, false, _cfgConfig);
         }
       }
 
@@ -461,7 +459,7 @@ namespace BeldeLix.Console.Solution
 
       // Folders are read only for an application component whose status is known. Otherwise null
       // is returned, as it is when loading fails.
-      if (compAppli.Status != CAdxComponentStatus.Unknown) {
+      if (compAppli.Status != CAdxComponentStatus.UNKNOW) {
         _moduleSolutionScopePane.Console.SetStatusText(textHelper.GetText("msgLoadFolders"));
 
         //Get host parameters
@@ -479,7 +477,7 @@ namespace BeldeLix.Console.Solution
                       compAppli?.GetStringValue("component.application.path"), compAppli?.ServerName);
               _cfgConfig.MODULETRACE.Error(strErrorMessage);
               //raise window alert in desktop mode only
-              if (Traces.Trace.RunMode == Traces.Trace.RunningMode.Desktop) {
+              if (Traces.Trace.RunMode == Traces.Trace.RunningMode.UIMode) {
                 MessageBox.Show(strErrorMessage, textHelper.GetText("msgLoadFolders"),
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
               }
@@ -495,7 +493,7 @@ namespace BeldeLix.Console.Solution
             _moduleSolutionScopePane.Console.SetStatusText(strErrorMessage);
             _traceHelper.Error(textHelper.GetText("msgLoadFolders"));
             //raise window alert in desktop mode only
-            if (Traces.Trace.RunMode == Traces.Trace.RunningMode.Desktop) {
+            if (Traces.Trace.RunMode == Traces.Trace.RunningMode.UIMode) {
               MessageBox.Show(textHelper.GetText("errConnectAdxAdmin"), textHelper.GetText("msgLoadFolders"),
                       MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -757,7 +755,7 @@ namespace BeldeLix.Console.Solution
         // For a runtime or application component, this reads the database manualconf key from that
         // component. An absent key leads to the host lookup.
         if (!pComponent.GetBoolValue("component.database.manualconf")) {
-          if (LoadAdxInstall(ref theAdxInstall, ServerProvider.GetServer(pComponent.ServerName, _cfgConfig))) {
+          if (LoadAdxInstall(out theAdxInstall, ServerProvider.GetServer(pComponent.ServerName, _cfgConfig))) {
             foreach (IAdxComponent c in theAdxInstall.Components) {
               if (c.Name == pComponent.Name && c.Family == pComponent.Family && c.Type == pComponent.Type) {
                 compAdxInst = c;
@@ -1029,7 +1027,7 @@ namespace BeldeLix.Console.Solution
       if (helper != null && helper.IsLinuxRuntimePlatform() && paramName == "runtime.adxd.installservice") {
         // Only a runtime that is not installed yet (status Unknown) gets installservice defaulted
         // to true. This assumes the node already has a default child.
-        if (pComponent.Status == CAdxComponentStatus.Unknown) {
+        if (pComponent.Status == CAdxComponentStatus.UNKNOW) {
           node.SelectSingleNode("./default").InnerText = bool.TrueString;
           pComponent.Set("runtime.adxd.installservice", bool.TrueString);
           compAdxInst.Set("runtime.adxd.installservice", bool.TrueString);
@@ -1742,17 +1740,17 @@ namespace BeldeLix.Console.Solution
     /// <returns>Opération effectué</returns>
     public string OracleHomeList(ISadFsq pSadfsqCli, Dictionary<string, string> ptblValues, Config pConfig) {
       List<string> repList = new List<string>();
-      string strRet = GetRegistrySubKeys(pSadfsqCli, "SOFTWARE\\ORACLE", ref repList);
+      string strRet = GetRegistrySubKeys(pSadfsqCli, "SOFTWARE\\ORACLE", out repList);
       List<string> ORACLE_HOMES_COLLEC = null;
       List<string> ORACLE_HOME = null;
       if (strRet == AdxServer.CST_RESPONSE_OK) {
         foreach (string current in repList) {
           // Only registry subkeys named KEY_* or HOME* are read as Oracle homes.
           if (current.StartsWith("KEY_") || current.StartsWith("HOME")) {
-            strRet = GetRegistryValue(pSadfsqCli, "SOFTWARE\\ORACLE\\" + current, "ORACLE_HOME_NAME", ref ORACLE_HOMES_COLLEC);
+            strRet = GetRegistryValue(pSadfsqCli, "SOFTWARE\\ORACLE\\" + current, "ORACLE_HOME_NAME", out ORACLE_HOMES_COLLEC);
             if (strRet == AdxServer.CST_RESPONSE_OK) {
               foreach (string key in ORACLE_HOMES_COLLEC) {
-                strRet = GetRegistryValue(pSadfsqCli, "SOFTWARE\\ORACLE\\" + current, "ORACLE_HOME", ref ORACLE_HOME);
+                strRet = GetRegistryValue(pSadfsqCli, "SOFTWARE\\ORACLE\\" + current, "ORACLE_HOME", out ORACLE_HOME);
                 if (strRet == AdxServer.CST_RESPONSE_OK) {
                   foreach (string val in ORACLE_HOME) {
                     // A home name already present with a different path is stored under "name(1)".
@@ -1812,7 +1810,7 @@ namespace BeldeLix.Console.Solution
           // A path is offered only when the application folder is a symbolic link, and the option
           // is its target. Otherwise the list is empty.
           if (isItSymLink.IndexOf("itssymlink") >= 0) {
-            SolutionHelper.GetSymbolicLink(folderPath, _sadfsq, ref isItSymLink);
+            SolutionHelper.GetSymbolicLink(folderPath, _sadfsq, out isItSymLink);
             tempString = tempString + "<option value=\"" + isItSymLink + ("\"><" + _textHelper.GetLang().ToLower() + ">") + isItSymLink + ("</" + _textHelper.GetLang().ToLower() + "></option>");
           }
         }
@@ -2240,7 +2238,7 @@ namespace BeldeLix.Console.Solution
       {
         List<string> arraySqlServerInstance = new List<string>();
         bool enableDefaultMSSQLINstance = string.Equals(bool.TrueString, pConfig.GetValue(pConfig.GetModuleParameter(SolutionCST.CST_MODULE_DATABASE_MSSQLSERVER_ENABLED_KEY)));
-        string strRet = GetRegistryValue(pSadfsqCli, "SOFTWARE\\Microsoft\\Microsoft SQL Server", "InstalledInstances", ref arraySqlServerInstance);
+        string strRet = GetRegistryValue(pSadfsqCli, "SOFTWARE\\Microsoft\\Microsoft SQL Server", "InstalledInstances", out arraySqlServerInstance);
         if (strRet == AdxServer.CST_RESPONSE_OK) {
           foreach (string nodeValue in arraySqlServerInstance) {
             // InstalledInstances can hold several names in one string. The values are split on
@@ -2728,7 +2726,7 @@ namespace BeldeLix.Console.Solution
 
             // An application that is already installed can be reused only if the reuse setting
             // allows it. A runtime must always be uninstalled.
-            if (adcCompRunning.Status != CAdxComponentStatus.Unknown) {
+            if (adcCompRunning.Status != CAdxComponentStatus.UNKNOW) {
               if (strValue == "TRUE" || strValue == "ON" || strValue == "YES") {
                 //application component is not IDLE overwrite mode enabled -  Componant comp.Name
                 _traceHelper.Warning("Application component is not IDLE !" + "  Componant " + comp.Name + " ");
@@ -2743,7 +2741,7 @@ namespace BeldeLix.Console.Solution
             adxSolution.ComponentApplication = adcCompRunning;
             break;
           case SolutionCST.COMPONENT_RUNTIME_FAMILY:
-            if (adcCompRunning.Status != CAdxComponentStatus.Unknown) {
+            if (adcCompRunning.Status != CAdxComponentStatus.UNKNOW) {
               //runtime component is not IDLE -  Componant comp.Name
               _traceHelper.Fatal("Runtime component is not IDLE !" + "  Componant " + comp.Name);
               return (int)InstallErrorsCST.CST_ERR_SOLUTION_UNVALID_CURRENT_STATUS;

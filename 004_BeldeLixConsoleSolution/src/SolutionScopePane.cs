@@ -2,7 +2,6 @@ using BeldeLix.Console.AdxComponents;
 using BeldeLix.Console.Comm;
 using BeldeLix.Console.Comm.Client;
 using BeldeLix.Console.Modules;
-using BeldeLix.Console.Modules.Console.Events;
 using BeldeLix.Console.ModulesCommons;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
@@ -117,15 +116,15 @@ namespace BeldeLix.Console.Solution
             ArrayList lstTopToolBar = new ArrayList();
             // Gestion du menu global
             // New Solution
-            var cmdNew = new CMenuEntry(_consoleTextHelper.GetText("mnuNewSolution"), (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "solution16new.ico", _cfgConfig), NewSolution); //$NON-NLS-1$ //$NON-NLS-2$
+            var cmdNew = new CMenuEntry(_consoleTextHelper.GetText("mnuNewSolution"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "solution16new.ico", _cfgConfig), NewSolution); //$NON-NLS-1$ //$NON-NLS-2$
             // Import Solution
-            var cmdImport = new CMenuEntry(_consoleTextHelper.GetText("mnuImportSolution"), (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "solution16import.ico", _cfgConfig), ImportSolution); //$NON-NLS-1$ //$NON-NLS-2$
+            var cmdImport = new CMenuEntry(_consoleTextHelper.GetText("mnuImportSolution"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "solution16import.ico", _cfgConfig), ImportSolution); //$NON-NLS-1$ //$NON-NLS-2$
             // Del solution
-            var cmdDel = new CMenuEntry(_consoleTextHelper.GetText("mnuSupprSolution"), (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "solution16del.ico", _cfgConfig), DelSolution);   //$NON-NLS-1$ //$NON-NLS-2$
+            var cmdDel = new CMenuEntry(_consoleTextHelper.GetText("mnuSupprSolution"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "solution16del.ico", _cfgConfig), DelSolution);   //$NON-NLS-1$ //$NON-NLS-2$
             // Separateur
             var cmdSep = new CMenuEntry { Separator = true };
             // Refresh  help
-            var cmdRefresh = new CMenuEntry(_consoleTextHelper.GetText("mnuRefreshSolution"), (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "refresh16.ico", _cfgConfig), RefreshSolution); //$NON-NLS-1$ //$NON-NLS-2$
+            var cmdRefresh = new CMenuEntry(_consoleTextHelper.GetText("mnuRefreshSolution"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig), RefreshSolution); //$NON-NLS-1$ //$NON-NLS-2$
             // Help solution
             var cmdHelp = new CMenuEntry(Module.ModuleText);
             lstTopEntries.Add(cmdNew);
@@ -136,7 +135,7 @@ namespace BeldeLix.Console.Solution
             // Boutons D'actions - New/Import/Supr/Sep/Refresh
             // New
             CToolBarButton btnAdd = new CToolBarButton(
-                (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "solution32new.ico", _cfgConfig), NewSolution)
+                (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "solution32new.ico", _cfgConfig), NewSolution)
             {
                 ToolTipText = _consoleTextHelper.GetText("tipAddSolution"),
                 Text = _consoleTextHelper.GetText("btnAddSolution")
@@ -144,7 +143,7 @@ namespace BeldeLix.Console.Solution
 
             // Import
             CToolBarButton btnImport = new CToolBarButton(
-                (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "ConsoleImport32.ico", _cfgConfig), ImportSolution)
+                (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "ConsoleImport32.ico", _cfgConfig), ImportSolution)
             {
                 ToolTipText = _consoleTextHelper.GetText("tipImportSolution"),
                 Text = _consoleTextHelper.GetText("btnImportSolution")
@@ -152,7 +151,7 @@ namespace BeldeLix.Console.Solution
 
             // Supr
             CToolBarButton btnDel = new CToolBarButton(
-                (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "solution16del.ico", _cfgConfig), DelSolution)
+                (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "solution16del.ico", _cfgConfig), DelSolution)
             {
                 ToolTipText = _consoleTextHelper.GetText("tipDelSolution"),
                 Text = _consoleTextHelper.GetText("btnDelSolution")
@@ -163,14 +162,14 @@ namespace BeldeLix.Console.Solution
 
             // Refresh
             CToolBarButton btnRefresh = new CToolBarButton(
-                (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "refresh16.ico", _cfgConfig), RefreshSolution)
+                (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig), RefreshSolution)
             {
                 ToolTipText = _consoleTextHelper.GetText("tipRefreshSolution")
             }; //$NON-NLS-1$ //$NON-NLS-2$
 
             // Help
             CToolBarButton btnHelp = new CToolBarButton(
-                (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "help16.ico", _cfgConfig), HelpSolution)
+                (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), HelpSolution)
             {
                 ToolTipText = _consoleTextHelper.GetText("tipHelpSolution")
             }; //$NON-NLS-1$ //$NON-NLS-2$
@@ -231,11 +230,11 @@ namespace BeldeLix.Console.Solution
                 // Runtimes 
                 // Menu Runtime
                 var cmdRuntimeAffichage = new CMenuEntry(_consoleTextHelper.GetText("mnuAffRuns"), //$NON-NLS-1$ //$NON-NLS-2$
-                    (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "services16.ico", _cfgConfig), MenuRuntimes_Clicked); //$NON-NLS-1$
+                    (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "services16.ico", _cfgConfig), MenuRuntimes_Clicked); //$NON-NLS-1$
 
                 // Bouton Runtime
                 var btnShowRuntime = new CToolBarButton(
-                     (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "services32.ico", _cfgConfig), MenuRuntimes_Clicked)
+                     (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "services32.ico", _cfgConfig), MenuRuntimes_Clicked)
                 {
                     ToolTipText = _consoleTextHelper.GetText("tbcRuntimes"), Text = _consoleTextHelper.GetText("tbcRuntimes")
                 }; //$NON-NLS-1$
@@ -243,11 +242,11 @@ namespace BeldeLix.Console.Solution
                 // Syracuse
                 // Menu Syracuse
                 new CMenuEntry(_consoleTextHelper.GetText("tbcSyracuses"), //$NON-NLS-1$ //$NON-NLS-2$
-                    (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "syracuses.ico", _cfgConfig), MenuSyracuse_Clicked);
+                    (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "syracuses.ico", _cfgConfig), MenuSyracuse_Clicked);
 
                 // Bouton Syracuse
                 var btnShowSyracuse = new CToolBarButton(
-                     (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "syracuses.ico", _cfgConfig), MenuSyracuse_Clicked)
+                     (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "syracuses.ico", _cfgConfig), MenuSyracuse_Clicked)
                 {
                     ToolTipText = _consoleTextHelper.GetText("tbcSyracuses"),
                     Text = _consoleTextHelper.GetText("tbcSyracuses")
@@ -256,11 +255,11 @@ namespace BeldeLix.Console.Solution
                 // Maintenance
                 // Menu Maintenance
                 var cmdMaintenanceAffichage = new CMenuEntry(_consoleTextHelper.GetText("tbcMaintenance"), //$NON-NLS-1$ //$NON-NLS-2$
-                    (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "install32.ico", _cfgConfig), MenuMaintenance_Clicked);
+                    (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "install32.ico", _cfgConfig), MenuMaintenance_Clicked);
 
                 // Bouton Maintenance
                 var btnShowMaintenance = new CToolBarButton(
-                     (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "install32.ico", _cfgConfig), MenuMaintenance_Clicked)
+                     (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "install32.ico", _cfgConfig), MenuMaintenance_Clicked)
                 {
                     ToolTipText = _consoleTextHelper.GetText("tbcMaintenance"),
                     Text = _consoleTextHelper.GetText("tbcMaintenance")
@@ -269,11 +268,11 @@ namespace BeldeLix.Console.Solution
                 // Script
                 // Menu Script
                 var cmdScriptAffichage = new CMenuEntry(_consoleTextHelper.GetText("mnuAffScripts"), //$NON-NLS-1$ //$NON-NLS-2$
-                    (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "dbfiles16.ico", _cfgConfig), MenuScripts_Clicked);
+                    (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "dbfiles16.ico", _cfgConfig), MenuScripts_Clicked);
 
                 // Bouton Script
                 var btnShowScript = new CToolBarButton(
-                     (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "dbfiles32.ico", _cfgConfig), MenuScripts_Clicked)
+                     (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "dbfiles32.ico", _cfgConfig), MenuScripts_Clicked)
                 {
                     ToolTipText = _consoleTextHelper.GetText("tbcScripts"),
                     Text = _consoleTextHelper.GetText("tbcScripts")
@@ -290,11 +289,11 @@ namespace BeldeLix.Console.Solution
                 // Solution d'intégration - Registre solution, Edition xml
                 // Menu - Properties
                 var cmdSolProperties = new CMenuEntry(_consoleTextHelper.GetText("mnuPropSol"), //$NON-NLS-1$ ;
-                    (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "install16.ico", _cfgConfig), MenuProps_Clicked);
+                    (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "install16.ico", _cfgConfig), MenuProps_Clicked);
 
                 // Menu - XML
                 var cmdSolXmlEdit = new CMenuEntry(_consoleTextHelper.GetText("mnuEditSol"), //$NON-NLS-1$ ;
-                    (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "xml16.ico", _cfgConfig), MenuEditSol_Clicked);
+                    (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "xml16.ico", _cfgConfig), MenuEditSol_Clicked);
 
                 // Le menu link et les dossiers ne sont pas affichés pour les soluctions de type programmation
                 if (adxSol.Type != "BI")
@@ -302,11 +301,11 @@ namespace BeldeLix.Console.Solution
                     // Links (Liens vers boa et endpoint)
                     // Menu Links
                     var cmdLinkAffichage = new CMenuEntry(_consoleTextHelper.GetText("mnuAffLinks"), //$NON-NLS-1$ 
-                        (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "serverlink16.ico", _cfgConfig), MenuLinks_Clicked);
+                        (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "serverlink16.ico", _cfgConfig), MenuLinks_Clicked);
 
                     // Bouton Links
                     var btnShowLinks = new CToolBarButton(
-                        (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "serverlink32.ico", _cfgConfig), MenuLinks_Clicked)
+                        (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "serverlink32.ico", _cfgConfig), MenuLinks_Clicked)
                     {
                         ToolTipText = _consoleTextHelper.GetText("tbcLinkServer"),
                         Text = _consoleTextHelper.GetText("btnLinkServer")
@@ -315,11 +314,11 @@ namespace BeldeLix.Console.Solution
                     // Foler
                     // Menu Links
                     var cmdFolderAffichage = new CMenuEntry(_consoleTextHelper.GetText("mnuAffFolders"), //$NON-NLS-1$ 
-                        (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "lstfld16.ico", _cfgConfig), MenuFolders_Clicked);
+                        (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "lstfld16.ico", _cfgConfig), MenuFolders_Clicked);
 
                     // Bouton Links
                     var btnShowFolders = new CToolBarButton(
-                        (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "folders32.ico", _cfgConfig), MenuFolders_Clicked)
+                        (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "folders32.ico", _cfgConfig), MenuFolders_Clicked)
                     {
                         ToolTipText = _consoleTextHelper.GetText("tbcFolders"),
                         Text = _consoleTextHelper.GetText("btnFolders")
@@ -663,7 +662,7 @@ namespace BeldeLix.Console.Solution
         {
             // Creation des element de l'arbre de scope
             string gText = ServerProvider.GetServer(padxSol.ComponentDatabase.ServerName, _cfgConfig).GetHostName() + " - " + padxSol.ComponentDatabase.Name;
-            Icon curIco = (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "bd16.ico", _cfgConfig);
+            Icon curIco = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "bd16.ico", _cfgConfig);
             CModuleScopeElement optElem = new CModuleScopeElement(gText, curIco);
             optElem.Select += Elem_Select;
             optElem.DoubleClick += Elem_DoubleClick;
@@ -681,7 +680,7 @@ namespace BeldeLix.Console.Solution
             // Label
             string gText = ServerProvider.GetServer(padxSol.ComponentApplication.ServerName, _cfgConfig).GetHostName() + " - " + padxSol.ComponentApplication.Name;
             // Icone
-            Icon curIco = (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "appli16.ico", _cfgConfig);
+            Icon curIco = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "appli16.ico", _cfgConfig);
             // Construction de l'item
             CModuleScopeElement optElem = new CModuleScopeElement(gText, curIco);
             optElem.Select += Elem_Select;
@@ -703,7 +702,7 @@ namespace BeldeLix.Console.Solution
             // Label
             string gText = ServerProvider.GetServer(padxSol.ComponentSyracuse.ServerName, _cfgConfig).GetHostName() + " - " + padxSol.ComponentSyracuse.Name;
             // Icone
-            Icon curIco = (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "syracuse.ico", _cfgConfig);
+            Icon curIco = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "syracuse.ico", _cfgConfig);
             // Construction de l'item
             CModuleScopeElement optElem = new CModuleScopeElement(gText, curIco);
             optElem.Select += Elem_Select;
@@ -741,7 +740,7 @@ namespace BeldeLix.Console.Solution
                     }
 
                     // Nom du composant
-                    Icon curIco = ModuleCtrl.GetComponentIco(curadxCp.Family, curadxCp.Type, CAdxComponentStatus.Ok, _cfgConfig);
+                    Icon curIco = ModuleCtrl.GetComponentIco(curadxCp.Family, curadxCp.Type, CAdxComponentStatus.ACTIVE, _cfgConfig);
 
                     // Construction Element
                     CModuleScopeElement optElem = new CModuleScopeElement(gText, curIco);
@@ -769,7 +768,7 @@ namespace BeldeLix.Console.Solution
             // or handlers and is never added to the list, so it shows nothing when no MAIN
             // component exists.
             gText = gText + " - " + padxSol.DefaultMainRuntimeComponent.Name + " (" + adxPort + ")";
-            Icon curIco = (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "main16.ico", _cfgConfig);
+            Icon curIco = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "main16.ico", _cfgConfig);
 
             // Recuperation du runtime principal
             CModuleScopeElement optRuntimeElem = new CModuleScopeElement(gText, curIco);
@@ -804,7 +803,7 @@ namespace BeldeLix.Console.Solution
                     string name = ServerProvider.GetServer(curadxCp.ServerName, _cfgConfig).GetHostName();
                     string port = curadxCp.GetStringValue("runtime.adxd.adxport");
                     name = name + " - " + curadxCp.Name + " (" + curadxCp.Type + " - " + port + ")";
-                    Icon ico = (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "runtime16.ico", _cfgConfig);
+                    Icon ico = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "runtime16.ico", _cfgConfig);
                     CModuleScopeElement optSolutionElem = new CModuleScopeElement(name, ico);
                     optSolutionElem.Select += Elem_Select;
                     optSolutionElem.DoubleClick += Elem_DoubleClickRuntime;
@@ -834,7 +833,7 @@ namespace BeldeLix.Console.Solution
                     string name = ServerProvider.GetServer(runtimeComponent.ServerName, _cfgConfig).GetHostName();
                     string port = runtimeComponent.GetStringValue("runtime.adxd.adxport");
                     name = name + " - " + runtimeComponent.Name + " (" + runtimeComponent.Type + " - " + port + ")";
-                    Icon ico = (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "test16.ico", _cfgConfig);
+                    Icon ico = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "test16.ico", _cfgConfig);
                     CModuleScopeElement optTestElem = new CModuleScopeElement(name, ico);
                     optTestElem.Select += Elem_Select;
                     optTestElem.DoubleClick += Elem_DoubleClickRuntime;
@@ -857,7 +856,7 @@ namespace BeldeLix.Console.Solution
                             string port1 = fullCmp.GetStringValue("runtime.adxd.adxport");
                             name1 = name1 + " - " + fullCmp.Name + " (" + port1 + ")";
 
-                            Icon ico1 = (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, "runtime16.ico", _cfgConfig);
+                            Icon ico1 = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "runtime16.ico", _cfgConfig);
 
                             CModuleScopeElement optSolutionElem1 = new CModuleScopeElement(name1, ico1);
                             optSolutionElem1.Select += Elem_Select;
@@ -885,7 +884,7 @@ namespace BeldeLix.Console.Solution
             // When the application status is Unknown, the method returns null without contacting
             // the server. The caller assigns that null to Childs, which leaves the application
             // node with no folders.
-            if (appli.Status == CAdxComponentStatus.Unknown)
+            if (appli.Status == CAdxComponentStatus.UNKNOW)
             {
                 return foldersElements;
             }
@@ -1001,7 +1000,7 @@ namespace BeldeLix.Console.Solution
 
                     CModuleScopeElement optSolutionElem = new CModuleScopeElement(folderId)
                     {
-                        ElementIcon = (Icon)ResourceHelper.GetResource(ResourceTypes.COMMONICONS, isModif == 0 ? "fld16.ico" : "hfld16.ico", _cfgConfig),
+                        ElementIcon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, isModif == 0 ? "fld16.ico" : "hfld16.ico", _cfgConfig),
                         Tag = padxSol
                     };
                     optSolutionElem.DoubleClick += Elem_DoubleClickFolder;
@@ -1376,7 +1375,7 @@ namespace BeldeLix.Console.Solution
         {
             BeldeLix.Console.CommonControls.AdxFrmInstallation f =
                 new BeldeLix.Console.CommonControls.AdxFrmInstallation(
-                    BeldeLix.Console.CommonControls.AdxFrmInstallation.InstallationType.INSTALLCONTROL,
+                    BeldeLix.Console.CommonControls.AdxFrmInstallation.InstallationType.Solution,
                     SolutionCtrl.GetItemSolutionDelegate,
                     null,_cfgConfig);
             if (f.ShowDialog() == DialogResult.OK)
@@ -1502,7 +1501,7 @@ namespace BeldeLix.Console.Solution
         public void HelpSolution(object sender, EventArgs e)
         {
             // Recuperation de la ref vers l'aide
-            var optHelpHelperSellPanel = (Resources.Help.HelpObject)ResourceHelper.GetResource(ResourceTypes.MSDN, "ADX_Help_Install.chm", _cfgConfig);
+            var optHelpHelperSellPanel = (Resources.Help.HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP, "ADX_Help_Install.chm", _cfgConfig);
             // Help opens only when the help resource is found. A new Button is created to serve as
             // the parent control for the help call.
             if (optHelpHelperSellPanel != null)

@@ -69,7 +69,7 @@ namespace BeldeLix.Console.Comm
 
             if (adxInstall != null)
             {
-                foreach (var component in adxInstall.Components)
+                foreach (IAdxComponent component in adxInstall.Components)
                 {
                     if (component.Name == componentName
                             && component.Family == componentFamily

@@ -83,7 +83,7 @@ namespace BeldeLix.Console.Comm
         }
 
 
-        public static Version GetVersionFromString(string strOut, Traces.ITrace traceHelper)
+        public static Version GetVersionFromString(string strOut, Traces.ITrace traceHelper = null)
         {
             string vs = string.Empty;
             foreach (string s in strOut.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries))

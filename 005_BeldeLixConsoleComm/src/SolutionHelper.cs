@@ -1966,9 +1966,9 @@ namespace BeldeLix.Console.Comm
             traceHelper.Error(frienlyMesg);
             switch (Trace.RunMode)
             {
-                case Trace.RunningMode.Shell:
+                case Trace.RunningMode.PromptMode:
                     break;
-                case Trace.RunningMode.Dos:
+                case Trace.RunningMode.BatchMode:
                     break;
                 default:
                     System.Windows.Forms.MessageBox.Show(frienlyMesg, title, MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -284,7 +284,7 @@ namespace BeldeLix.Console.Webserver
 
         public void PromptMode()
         {
-            Trace.RunMode = Trace.RunningMode.prompt;
+            Trace.RunMode = Trace.RunningMode.PromptMode;
 
             //-------------------------
             // Load Jaavwebserver file
@@ -318,7 +318,7 @@ namespace BeldeLix.Console.Webserver
 
                 string strInput = PromptHelper.EnterValue(@"",
                         null,
-                        PromptHelper.EnterValueOption.NotNull,
+                        PromptHelper.EnterValueOption.NotEmpty,
                         options);
 
                 Int32 iInput = -1;
@@ -420,7 +420,7 @@ namespace BeldeLix.Console.Webserver
             
             PromptHelper.ShowPromptDefault(@"Reading javaWebServer configuration ... ");
 
-            ConfigReadWriteHelper.WebParams objParams = ConfigReadWriteHelper.ReadWebAdminXml(_webCtrl.GetXmlValueFromComponent(AdxXmlDefTargetWeb));
+            X3WebadminXml objParams = ConfigReadWriteHelper.ReadWebAdminXml(_webCtrl.GetXmlValueFromComponent(AdxXmlDefTargetWeb));
 
             foreach (ParamXml param in objParams.Reply.Data.Params)
             {

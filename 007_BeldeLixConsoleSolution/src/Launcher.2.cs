@@ -10,7 +10,6 @@ using BeldeLix.Console.AdxComponents;
 using BeldeLix.Console.Comm;
 using System.Diagnostics;
 using log4net;
-using ConsoleSolutionLauncher;
 using BeldeLix.Console.Configuration;
 using System.Transactions;
 using BeldeLix.Console.Launcher;
@@ -24,17 +23,10 @@ namespace BeldeLix.Console.Solution
 	/// Command-line front end. Each switch property's setter runs its whole operation as soon as
 	/// the argument parser assigns the value.
 	/// </summary>
-	public class Launcher : CLauncherBase
+	public partial class Launcher : CLauncherBase
 	{
-		private ModuleSolution _moduleSolution = null;
 
-		SolutionCtrl _solutionCTRL = null;
 
-		private bool _bmoduleInit = false;
-
-		IAdxSolution openedSolution = null;
-
-		private static readonly ILog log = LogManager.GetLogger(typeof(Launcher));
 
 		[CommandLineSwitch( "copyfolder", "Copy folder" ),CommandLineAlias("U")]
 		public string DuplicateFolder
@@ -488,7 +480,7 @@ namespace BeldeLix.Console.Solution
 		///////////////////////////////////////////////////////////////////////
 		public override int Init(string[] cmdLine)
 		{
-			Trace.RunMode = Trace.RunningMode.COMMANDLINE;
+			Trace.RunMode = Trace.RunningMode.BatchMode;
 
 			// to be platform independant ForegroundColorDefault => to Green on linux
 			Trace.ForegroundColorDefault = System.Console.ForegroundColor;
@@ -593,7 +585,7 @@ namespace BeldeLix.Console.Solution
 			IAdxSolution host_solution = LoadSolutionFromHost();
 			// Only a component that is not yet configured may be configured. Any other status ends
 			// the process with code 70.
-			if (host_solution.ComponentApplication.Status != CAdxComponentStatus.ERROR_NOT_CONFIGURED)
+			if (host_solution.ComponentApplication.Status != CAdxComponentStatus.IDLE)
 			{
 				ExitWithMessage(70, "Application component is already configured. No action needed.");
 				return;
@@ -602,7 +594,7 @@ namespace BeldeLix.Console.Solution
 			IAdxComponent defaultRuntime = host_solution.DefaultMainRuntimeComponent;
 			// A missing runtime (null) passes this check, but it would fail further down when
 			// ToXml is called on the default main runtime.
-			if(defaultRuntime?.Status == CAdxComponentStatus.ERROR_NOT_CONFIGURED )
+			if(defaultRuntime?.Status == CAdxComponentStatus.IDLE )
 			{
 				ExitWithMessage(70, "Runtime component NOT configured. Please configure the MAIN Runtime first.");
 				return;
@@ -690,7 +682,7 @@ namespace BeldeLix.Console.Solution
 			}
 
 			IAdxSolution host_solution = LoadSolutionFromHost();
-			if (host_solution.ComponentDatabase.Status != CAdxComponentStatus.ERROR_NOT_CONFIGURED)
+			if (host_solution.ComponentDatabase.Status != CAdxComponentStatus.IDLE)
 			{
 				ExitWithMessage(70, "Database component already configured !");
 				return;

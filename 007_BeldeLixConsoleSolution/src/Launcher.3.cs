@@ -6,9 +6,7 @@ using BeldeLix.Console.Modules;
 using BeldeLix.Console.ModulesCommons;
 using BeldeLix.Console.Resources.Configuration;
 using BeldeLix.Console.Solution.Configurators;
-using BeldeLix.Console.Solution.Helpers;
 using BeldeLix.Console.Traces;
-using BeldeLix.Console.Workflow.Variables;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -89,7 +87,7 @@ namespace BeldeLix.Console.Solution
                         // below.
                         if (!string.IsNullOrEmpty(value?.Trim()) && !value.StartsWith("CRYPT:"))
                         {
-                            tmpComponent[key] = Client.AdxServer.CryptPasswd(value);
+                            tmpComponent[key] = Comm.Client.AdxServer.CryptPasswd(value);
                             continue;
                         }
                     }
@@ -281,7 +279,7 @@ namespace BeldeLix.Console.Solution
             }
 
             // The runtime, database and application must all be READY before anything is imported.
-            if ((runtime.Status != CAdxComponentStatus.READY || targetSolution.ComponentDatabase.Status != CAdxComponentStatus.READY || targetSolution.ComponentApplication.Status != CAdxComponentStatus.READY))
+            if ((runtime.Status != CAdxComponentStatus.ACTIVE || targetSolution.ComponentDatabase.Status != CAdxComponentStatus.ACTIVE || targetSolution.ComponentApplication.Status != CAdxComponentStatus.ACTIVE))
             {
                 ExitWithMessage((int)CExitCode.ConfigureFolderConfigurationFailed, "Solution must be configured : RuntimeMain=" + runtime.Status + "  Database=" + targetSolution.ComponentDatabase.Status + "  Application=" + targetSolution.ComponentApplication.Status);
                 return;
@@ -405,7 +403,7 @@ namespace BeldeLix.Console.Solution
         /// </summary>
         public void PromptMode()
         {
-            Trace.RunMode = Trace.RunningMode.PROMPT;
+            Trace.RunMode = Trace.RunningMode.PromptMode;
 
             PromptHelper.ShowPromptInfo("Solutions : ");
             ListSolutions(null);
@@ -424,7 +422,7 @@ namespace BeldeLix.Console.Solution
                 {
                     choices.Add(((int)value).ToString());
                 }
-                userChoice = PromptHelper.EnterValue("", PromptHelper.EnterValueOption.NoNullValueAccepted, choices);
+                userChoice = PromptHelper.EnterValue("", null, PromptHelper.EnterValueOption.NotEmpty, choices);
                 nUserChoice = -1;
                 bool bNumber = int.TryParse(userChoice, out nUserChoice);
                 string param = null;
@@ -434,11 +432,11 @@ namespace BeldeLix.Console.Solution
                 {
                     if (userChoice.Equals("Quit", StringComparison.InvariantCultureIgnoreCase) || userChoice.Equals("Exit", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        nUserChoice = (int)Menu.EXIT;
+                        nUserChoice = (int)Menu.ExitProgram;
                     }
                     else
                     {
-                        nUserChoice = (int)Menu.SOLUTION_CONNECT;
+                        nUserChoice = (int)Menu.ConnectToAdxSolution;
                         param = userChoice;
                     }
                 }
@@ -447,88 +445,88 @@ namespace BeldeLix.Console.Solution
                 {
                     switch (nUserChoice)
                     {
-                        case (int)Menu.SHOW_ADVANCED_MENU:
+                        case (int)Menu.DisplayPrompt:
                             DisplayPromptMenu(displayAdvancedFeatures);
                             break;
-                        case (int)Menu.SHOW_FULL_ADVANCED_MENU:
+                        case (int)Menu.DisplayAdvancedFeatures:
                             displayAdvancedFeatures = true;
                             break;
-                        case (int)Menu.SOLUTIONS_VIEW:
+                        case (int)Menu.ListSolutions:
                             ListSolutions(null);
                             break;
-                        case (int)Menu.SOLUTION_CREATE:
+                        case (int)Menu.CreateSolution:
                             CreateSolution();
                             break;
-                        case (int)Menu.SOLUTION_IMPORT:
+                        case (int)Menu.ImportExistingSolution:
                             ImportExistingSolution(nUserChoice);
                             break;
-                        case (int)Menu.SOLUTION_DELETE:
+                        case (int)Menu.RemoveExistingSolution:
                             RemoveExistingSolution();
                             break;
-                        case (int)Menu.SOLUTION_CONNECT:
+                        case (int)Menu.ConnectToAdxSolution:
                             if (ConnectSolution(param))
                             {
                                 PromptHelperLauncher.ShowSolutionFolders(openedSolution, _solutionCTRL, _cfgConfig);
                             }
                             break;
-                        case (int)Menu.INSTALLATION_FOLDERS:
+                        case (int)Menu.RuntimeEngines:
                             RuntimeEngines();
                             break;
-                        case (int)Menu.INSTALLATION_FOLDER_EXPORT:
+                        case (int)Menu.ExportFolder:
                             ExportFolder();
                             break;
-                        case (int)Menu.INSTALLATION_FOLDER_IMPORT:
+                        case (int)Menu.ImportFolder:
                             ImportFolderFromPrompt();
                             break;
-                        case (int)Menu.INSTALLATION_FOLDER_GET_FROM_REMOTE_FULL:
+                        case (int)Menu.ImportRemoteFolder:
                             ImportRemoteFolder(nUserChoice);
                             break;
-                        case (int)Menu.INSTALLATION_FOLDER_IMPORT_ARCHIVE:
+                        case (int)Menu.ImportArchiveFromRemoteFolder:
                             ImportArchiveFromRemoteFolder();
                             break;
-                        case (int)Menu.INSTALLATION_FOLDER_COPY:
+                        case (int)Menu.CopyFolder:
                             CopyFolder();
                             break;
-                        case (int)Menu.INSTALLATION_FOLDER_PASSWORD:
+                        case (int)Menu.ChangePassword:
                             ChangeFolderPassword();
                             break;
-                        case (int)Menu.INSTALLATION_PASSWORD_ENCRYPT:
+                        case (int)Menu.EncryptPassword:
                             EncryptPassword(nUserChoice);
                             break;
-                        case (int)Menu.INSTALLATION_PASSWORD_DECRYPT:
+                        case (int)Menu.DecryptPassword:
                             DecryptPassword(nUserChoice);
                             break;
-                        case (int)Menu.INSTALLATION_CRYPT_WEB_SERVER:
+                        case (int)Menu.DecryptorPasswordWebserver:
                             DecryptorPasswordWebServer(nUserChoice);
                             break;
-                        case (int)Menu.INSTALLATION_FOLDER_DELETE:
+                        case (int)Menu.DeleteFolder:
                             DeleteFolder();
                             break;
-                        case (int)Menu.INSTALLATION_INSTCONS:
+                        case (int)Menu.LaunchAINSTCONS:
                             DoAINSTCONS();
                             break;
-                        case (int)Menu.INSTALLATION_INSTALL:
+                        case (int)Menu.LaunchAINSTALL:
                             DoAINSTALL();
                             break;
-                        case (int)Menu.INSTALLATION_BATCH_SCRIPT:
+                        case (int)Menu.BatchScript:
                             BatchScript();
                             break;
-                        case (int)Menu.INSTALLATION_UPDATE_SCRIPTS_READ:
+                        case (int)Menu.CheckUpdateScript:
                             ReadUpdateScripts();
                             break;
-                        case (int)Menu.INSTALLATION_CONFIGURATION_EDIT:
+                        case (int)Menu.EditParameters:
                             EditParameters();
                             break;
-                        case (int)Menu.RUNTIME_CONFIGURE_RUNTIME_DATABASE_CONNECTION:
+                        case (int)Menu.ConfigureDatabase:
                             ConfigureDatabasePromtp();
                             break;
-                        case (int)Menu.RUNTIME_CONFIGURE_RUNTIME_APPLICATION_CONNECTION:
+                        case (int)Menu.ConfigureApplication:
                             ConfigureApplication(false);
                             break;
-                        case (int)Menu.RUNTIME_CONFIGURE_RUNTIME_MAIN_CONNECTION:
+                        case (int)Menu.ConfigureRuntime:
                             ConfigureMain(false);
                             break;
-                        case (int)Menu.EXIT:
+                        case (int)Menu.ExitProgram:
                             // This terminates the whole process with code 0, with no cleanup
                             // beyond what the runtime does on exit.
                             Environment.Exit(0);
@@ -556,7 +554,7 @@ namespace BeldeLix.Console.Solution
             {
                 List<string> choices = ViewParameters();
                 PromptHelper.ShowPromptDefault("");
-                userChoice = PromptHelper.EnterValue("Enter the parameter name to edit : ", PromptHelper.EnterValueOption.NoNullValueAccepted, choices);
+                userChoice = PromptHelper.EnterValue("Enter the parameter name to edit : ", null, PromptHelper.EnterValueOption.NotEmpty, choices);
                 // The value entered goes to the first component that defines the parameter, with
                 // the same search order as the lookup: database, application, then runtime.
                 EditParameter(userChoice, openedSolution);
@@ -579,7 +577,7 @@ namespace BeldeLix.Console.Solution
                 if (pInfo == null) pInfo = "";
                 PromptHelper.ShowPromptInfo(pInfo);
                 PromptHelper.ShowPromptWarning(pValue + "/" + pInit + "   Updated: " + pUpdate + " Changed: " + pChanged);
-                userChoice = PromptHelper.EnterValueWithSetValue("", pValue ?? "", PromptHelper.EnterValueOption.NoNullValueAccepted, null);
+                userChoice = PromptHelper.EnterValueWithSetValue("", pValue ?? "", PromptHelper.EnterValueOption.NotEmpty, null);
             }
             // This runs even when no details were found; in that case userChoice is still null and
             // null is passed as the new value.
@@ -703,7 +701,7 @@ namespace BeldeLix.Console.Solution
 
         private void EncryptPassword(int number)
         {
-            string password = Client.AdxServer.CryptPasswd(PromptHelper.EnterValue("Enter your password to encrypt: "));
+            string password = Comm.Client.AdxServer.CryptPasswd(PromptHelper.EnterValue("Enter your password to encrypt: "));
             PromptHelper.ShowPromptInfo("Crypted password: " + Config.LocalPlatformBr + password);
         }
 
@@ -712,7 +710,7 @@ namespace BeldeLix.Console.Solution
             string password = PromptHelper.EnterValue("Enter your encrypted password: ");
             // The "CRYPT:" prefix is added when missing, so input with or without it decrypts the
             // same way.
-            string decryptedPassword = Client.AdxServer.DecryptPasswd((password.StartsWith("CRYPT:") ? string.Empty : "CRYPT:") + password);
+            string decryptedPassword = Comm.Client.AdxServer.DecryptPasswd((password.StartsWith("CRYPT:") ? string.Empty : "CRYPT:") + password);
             PromptHelper.ShowPromptInfo("Decrypted password: " + Config.LocalPlatformBr + decryptedPassword);
         }
 
@@ -721,7 +719,7 @@ namespace BeldeLix.Console.Solution
             string encrypted = PromptHelper.EnterValue("Enter your encrypted 'all.host.webserver.passphrase' : ");
             string hostUrl = PromptHelper.EnterValue("Enter your 'all.host.localhost' : ");
             string userId = PromptHelper.EnterValue("Enter your 'getX3UserId' : ");
-            string decryptedPassword = Client.AdxServer.DecryptEncryptorWebServer(hostUrl, userId, encrypted);
+            string decryptedPassword = Comm.Client.AdxServer.DecryptEncryptorWebServer(hostUrl, userId, encrypted);
             PromptHelper.ShowPromptInfo("Decrypted password: " + Config.LocalPlatformBr + decryptedPassword);
         }
     }

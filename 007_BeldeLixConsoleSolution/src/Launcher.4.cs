@@ -33,7 +33,7 @@ namespace BeldeLix.Console.Solution
                 return;
             }
             AdxComponents.IAdxComponent runtime = SolutionHelper.GetDefaultRuntime(openedSolution);
-            using (Client.ISadFsq adxFsq = ClientBuilder.NewSadfsq(ServerProvider.GetServer(runtime.ServerName, _cfgConfig), _cfgConfig))
+            using (Comm.Client.ISadFsq adxFsq = ClientBuilder.NewSadfsq(ServerProvider.GetServer(runtime.ServerName, _cfgConfig), _cfgConfig))
             {
                 if (adxFsq.Connect() == AdxServer.CST_RESPONSE_OK)
                 {
@@ -334,7 +334,7 @@ namespace BeldeLix.Console.Solution
         {
             PromptHelper.ShowPromptDefault("Read SQL/PS1 update scripts : ");
             AdxComponents.IAdxComponent runtime = SolutionHelper.GetDefaultRuntime(openedSolution);
-            RuntimeConfigurator runconf = new RuntimeConfigurator(openedSolution, runtime.ToXml(), openedSolution.ComponentApplication.ToXml(), new List<string>() { "/MAIN" }, _solutionCTRL, _cfgConfig);
+            RuntimeConfigurator runconf = new RuntimeConfigurator(openedSolution, runtime.ToXml(), openedSolution.ComponentApplication.ToXml(), new[] { "/MAIN" }, _solutionCTRL, _cfgConfig);
             List<string> scriptsPath = runconf.GetUpdateScripts(openedSolution.ComponentDatabase.Type, true);
             List<string> sqlAndPs1Scripts = new List<string>();
             List<string> jsonScripts = new List<string>();
@@ -408,7 +408,7 @@ namespace BeldeLix.Console.Solution
             {
                 PromptHelper.ShowPromptInfo(s ?? "");
             }
-            string parentFolder = PromptHelper.EnterValue("Choose folder to initialize: ", PromptHelper.EnterValueOption.Uppercase, ls);
+            string parentFolder = PromptHelper.EnterValue("Choose folder to initialize: ", null, PromptHelper.EnterValueOption.Uppercase, ls);
             configurator.ParentFldNameMain = parentFolder;
             string language = "ENG";
             int result = configurator.InitConsole(language, initConsoleProgName);
@@ -444,10 +444,10 @@ namespace BeldeLix.Console.Solution
             }
             else if (PromptHelper.EnterBooleanValue("Do you want to import from Local archive " + localArchiveFolder + " ?  Default: false", false))
             {
-                Client.IServer server = ServerProvider.GetServer(openedSolution.Server, _cfgConfig);
+                Comm.Client.IServer server = ServerProvider.GetServer(openedSolution.Server, _cfgConfig);
                 // This client is not disposed here, unlike the using block in DeleteFolder, and
                 // the Connect result is overwritten without being checked.
-                Client.ISadFsq adxFsq = ClientBuilder.NewSadfsq(server, _cfgConfig);
+                Comm.Client.ISadFsq adxFsq = ClientBuilder.NewSadfsq(server, _cfgConfig);
                 string res = adxFsq.Connect();
                 // The long timeout is set before the upload because large archives may take a
                 // while to move.
@@ -487,7 +487,7 @@ namespace BeldeLix.Console.Solution
             bool svg = true;
             // Only the last extension is stripped, so x.tar.gz gives x.tar as the folder name.
             string folderToImportName = Path.GetFileNameWithoutExtension(folderToImport);
-            FolderConfigurator folderconfig = new FolderConfigurator(openedSolution, openedSolution, openedSolution.DefaultMainRuntimeComponent.ToXml(), (int)AsyncMessage.EnumAsyncMessage.ARCHIVE, delSvg, delhisto, nodata, folderToImportName, null, targetSvgFolderName, svg, false, 0, _cfgConfig);
+            FolderConfigurator folderconfig = new FolderConfigurator(openedSolution, openedSolution, openedSolution.DefaultMainRuntimeComponent.ToXml(), FolderConfigurator.CST_IMPORT_FOLDER, delSvg, delhisto, nodata, folderToImportName, null, targetSvgFolderName, svg, false, 0, _cfgConfig);
             folderconfig.ArchiveExpand(folderToImportName, folderToImportName, targetSvgFolderName, delSvg);
             int jaid = MonitorConfigurator(folderconfig);
             // Only monitor results 2 and 3 count as success; any other value exits with code 26.
@@ -502,7 +502,7 @@ namespace BeldeLix.Console.Solution
 
         private void RemoveExistingSolution()
         {
-            ListSolutions();
+            ListSolutions(null);
             string solutionname = PromptHelper.EnterValue("Enter solution name you want to remove : ");
 
             // check solution exist
@@ -520,7 +520,7 @@ namespace BeldeLix.Console.Solution
 
             PromptHelper.ShowPromptInfo("Solution " + solutionToImport.Name + " removed.");
 
-            ListSolutions();
+            ListSolutions(null);
         }
 
         /// <summary>
@@ -536,7 +536,7 @@ namespace BeldeLix.Console.Solution
             string Password = EnterPasswordValue("Enter password : ");
             PromptHelper.ShowPromptInfo("\n...");
 
-            Client.IAdxAdmin adxAdmin = ClientBuilder.NewAdxAdmin(Hostname, Port, UserName, Password, _cfgConfig);
+            Comm.Client.IAdxAdmin adxAdmin = ClientBuilder.NewAdxAdmin(Hostname, Port, UserName, Password, _cfgConfig);
             if (adxAdmin.Connect() != AdxServer.CST_RESPONSE_OK)
             {
                 PromptHelper.ShowPromptError("Error while connecting to host: " + Hostname + "  port: " + Port + "  user: " + UserName + "  password: <hidden>");
@@ -551,7 +551,7 @@ namespace BeldeLix.Console.Solution
             List<string> SolutionFolders = PromptHelperLauncher.ShowSolutionFolders(solutionList, _cfgConfig);
 
             // Let the user select a solution from the list
-            string solutionNameToImport = PromptHelper.EnterValue("Enter solution name to import : ", PromptHelper.EnterValueOption.Uppercase, SolutionFolders);
+            string solutionNameToImport = PromptHelper.EnterValue("Enter solution name to import : ", null, PromptHelper.EnterValueOption.Uppercase, SolutionFolders);
 
             // Find the solution in the list
             AdxComponents.IAdxSolution solutionToImport = solutionList.SolutionsValues.Find(p => p.Name == solutionNameToImport);
@@ -579,7 +579,7 @@ namespace BeldeLix.Console.Solution
 
             PromptHelper.ShowPromptInfo("Solution " + solutionToImport.Name + " inserted.");
 
-            ListSolutions();
+            ListSolutions(null);
         }
     }
 }

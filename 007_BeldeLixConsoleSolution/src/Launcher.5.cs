@@ -6,26 +6,18 @@ using System.Linq;
 using BeldeLix.Console.Comm;
 using BeldeLix.Console.Comm.Client;
 using BeldeLix.Console.Configuration;
-using BeldeLix.Console.Utils;
 using BeldeLix.Console.AdxComponents;
-using BeldeLix.Console.SolutionCommons;
 using BeldeLix.Console.Traces;
 using BeldeLix.Console.Solution.Configurators;
-using BeldeLix.Console.Solution.GUI.Interface;
-using BeldeLix.Console.SolutionUtils;
-using BeldeLix.Console.Petrinet;
 using System.IO;
 
 using System.Xml.Xsl;
 using System.Xml.Serialization;
 using log4net;
 using System.Xml.XPath;
-using BeldeLix.Console.Solution.Model;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Launcher;
 using BeldeLix.Console.Resources.Configuration;
-using BeldeLix.Console.Resources.GUI;
-using BeldeLix.Console.Solution.Configurator;
 
 #pragma warning disable 1591, 649
 
@@ -67,7 +59,7 @@ namespace BeldeLix.Console.Solution
                 
                 // Each configure entry appears only while that component is NOT configured, so the
                 // menu shrinks as setup progresses.
-                if (openedSolution.ComponentDatabase.Status == CAdxComponentStatus.NOTCONFIGURED)
+                if (openedSolution.ComponentDatabase.Status == CAdxComponentStatus.IDLE)
                 {
                     PromptHelper.ShowPromptInfo(string.Format("{0}. Configure database", 18));
                     PromptHelper.ShowPromptWarning("Your DATABASE is NOT configured");
@@ -77,7 +69,7 @@ namespace BeldeLix.Console.Solution
                 {
                     PromptHelper.ShowPromptWarning("No RUNTIME configured");
                 } 
-                else if (openedSolution.DefaultMainRuntimeComponent.Status == CAdxComponentStatus.NOTCONFIGURED)
+                else if (openedSolution.DefaultMainRuntimeComponent.Status == CAdxComponentStatus.IDLE)
                 {
                     PromptHelper.ShowPromptInfo(string.Format("{0}. Configure runtime", 19));
                     PromptHelper.ShowPromptWarning("Your RUNTIME is NOT configured");
@@ -88,7 +80,7 @@ namespace BeldeLix.Console.Solution
                     PromptHelper.ShowPromptWarning("Your RUNTIME needs an UPDATE");
                 }
 
-                if (openedSolution.ComponentApplication.Status == CAdxComponentStatus.NOTCONFIGURED)
+                if (openedSolution.ComponentApplication.Status == CAdxComponentStatus.IDLE)
                 {
                     PromptHelper.ShowPromptInfo(string.Format("{0}. Configure application", 20));
                     PromptHelper.ShowPromptWarning("Your APPLICATION is NOT configured");
@@ -405,7 +397,7 @@ namespace BeldeLix.Console.Solution
             string servername = PromptHelper.EnterValue("Enter servername : ");
 
             string adminportDefault = CommCST.CST_DEFAULT_ADXD_PORT;
-            string adminport = PromptHelper.EnterValue("Enter AdxAdmin port (Default: " + adminportDefault + ")", adminportDefault, PromptHelper.EnterValueOption.None);
+            string adminport = PromptHelper.EnterValue("Enter AdxAdmin port (Default: " + adminportDefault + ")", adminportDefault, PromptHelper.EnterValueOption.Default);
             string adminuser = PromptHelper.EnterValue("Enter AdxAdmin user : ");
             string adminpassword = EnterPasswordValue("Enter AdxAdmin password : ");
 
@@ -419,7 +411,7 @@ namespace BeldeLix.Console.Solution
             }
 
             PromptHelper.ShowPromptInfo("Choose the new Runtime to add : ");
-            List<IAdxComponent> components = PromptHelperLauncher.GetListComponents(install, "RUNTIME", CAdxComponentStatus.NOTCONFIGURED);
+            List<IAdxComponent> components = PromptHelperLauncher.GetListComponents(install, "RUNTIME", CAdxComponentStatus.IDLE);
 
             List<string> listPropositions = new List<string>();
             
@@ -524,9 +516,9 @@ namespace BeldeLix.Console.Solution
             }
 
             // Prompt of selecting the folder to Export
-            var Foldername = PromptHelper.EnterValue("Enter foldername to export : ", PromptHelper.EnterValueOption.NotEmpty, folders);
+            var Foldername = PromptHelper.EnterValue("Enter foldername to export : ", null, PromptHelper.EnterValueOption.NotEmpty, folders);
             // A relative entry is treated as a subfolder; the default is "SVG".
-            var exportDir = PromptHelper.EnterValue("Enter export directory (Subfolder, or absolute path - Default: SVG) : ", "SVG", PromptHelper.EnterValueOption.None);
+            var exportDir = PromptHelper.EnterValue("Enter export directory (Subfolder, or absolute path - Default: SVG) : ", "SVG", PromptHelper.EnterValueOption.Default);
 
             // Default values
             var exportOnlyStructure = false;
@@ -561,7 +553,7 @@ namespace BeldeLix.Console.Solution
                     {
                         listPropositions.Add(comp.Name);
                     }
-                    string runtimeName = PromptHelper.EnterValue("Runtime (Default: " + selectedRuntime.Name + ") : ", selectedRuntime.Name, PromptHelper.EnterValueOption.None, listPropositions);
+                    string runtimeName = PromptHelper.EnterValue("Runtime (Default: " + selectedRuntime.Name + ") : ", selectedRuntime.Name, PromptHelper.EnterValueOption.Default, listPropositions);
                     if (!string.IsNullOrEmpty(runtimeName))
                     {
                         // An unknown runtime name keeps the previously selected runtime instead of
@@ -682,7 +674,7 @@ namespace BeldeLix.Console.Solution
                     }
                     // Choosing another runtime here changes only the runtime name. The server name
                     // stays the one from settings or from the main runtime.
-                    serveradname = PromptHelper.EnterValue("Runtime (Default: " + serveradname + ") : ", serveradname, PromptHelper.EnterValueOption.None, listPropositions);
+                    serveradname = PromptHelper.EnterValue("Runtime (Default: " + serveradname + ") : ", serveradname, PromptHelper.EnterValueOption.Default, listPropositions);
                 }
 
                 useMultiThreading = PromptHelper.EnterBooleanValue(string.Format("MultiThread mode ? (Default: {0}) : ", useMultiThreading), useMultiThreading);

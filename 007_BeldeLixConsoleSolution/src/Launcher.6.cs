@@ -9,11 +9,9 @@ using BeldeLix.Console.ModulesCommons;
 using BeldeLix.Console.Launcher;
 using BeldeLix.Console.Solution.Configurators;
 using BeldeLix.Console.Resources.Configuration;
-using BeldeLix.Console.Resources.Info;
 using log4net;
 using System.Linq;
 using System.Threading;
-using BeldeLix.Console.Modules.Configurators.Impl;
 
 namespace BeldeLix.Console.Solution
 {
@@ -21,26 +19,11 @@ namespace BeldeLix.Console.Solution
 	///  Provides public services to create a solution based on a Target definition,
 	///  Requires install path and configuration path.
 	/// </summary>
-	public class Launcher : CLauncherBase
+	public partial class Launcher : CLauncherBase
 	{
 		#region class_var
-
-		private SolutionCtrl _solutionCTRL;
-
-		private int tryCount;
-
-		private static readonly ILog log = LogManager.GetLogger(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType);
-
 		#endregion //class_var
-
 		#region properties
-
-		public string SolutionMainHost { get; set; }
-
-		public string SolutionDatabaseHost { get; set; }
-
-		public string SQLInstanceList { set; private get; }
-
 		#endregion //properties
 
 		#region methods
@@ -105,7 +88,7 @@ namespace BeldeLix.Console.Solution
 
 			PromptHelper.ShowPromptInfo("Choose the Application component to use : ");
 			// 1ï¿½re Etape: selection du composant Application
-			var listAppComponents = PromptHelperLauncher.GetListComponents(adxInstall, "APPLICATION", CAdxComponentStatus.READY);
+			var listAppComponents = PromptHelperLauncher.GetListComponents(adxInstall, "APPLICATION", CAdxComponentStatus.ACTIVE);
 			PromptHelperLauncher.WriteTable(new[] { "Name", "Family", "Type", "Version", "Path", "Status" });
 			var listcomponentApplicationName = new List<string>();
 			foreach (var appComponent in listAppComponents)
@@ -126,7 +109,7 @@ namespace BeldeLix.Console.Solution
 
 			PromptHelper.ShowPromptInfo("Choose the MainRuntime component to use : ");
 			// 2ï¿½me Etape: selection du composant Runtime
-			var listRuntimeComponents = PromptHelperLauncher.GetListComponents(adxInstall, "RUNTIME", CAdxComponentStatus.READY);
+			var listRuntimeComponents = PromptHelperLauncher.GetListComponents(adxInstall, "RUNTIME", CAdxComponentStatus.ACTIVE);
 			var listcomponentRuntimeName = new List<string>();
 			foreach (var runtimeComponent in listRuntimeComponents)
 			{
@@ -311,7 +294,7 @@ namespace BeldeLix.Console.Solution
 			component.Type = "SQLSERVER";
 			component.ServerName = dbServerName;
 			component.Version = compApplication.Version;
-			component.Status = CAdxComponentStatus.READY;
+			component.Status = CAdxComponentStatus.ACTIVE;
 
 			component.Add("component.database.path", pathDatabaseFiles);
 			component.Add("component.database.platform", platformType);
@@ -361,7 +344,7 @@ namespace BeldeLix.Console.Solution
 			// keeps the name as typed.
 			component.ServerName = dbServerName.ToLower();
 			component.Version = compApplication.Version;
-			component.Status = CAdxComponentStatus.READY;
+			component.Status = CAdxComponentStatus.ACTIVE;
 
 			component.Add("component.database.elasticpoolname", elasticPoolName);
 			
@@ -431,7 +414,7 @@ namespace BeldeLix.Console.Solution
 					AdxSolTargetSolution.ComponentApplication == null ||
 					AdxSolTargetSolution.ComponentDatabase == null)
 			{
-				ExitWithMessage(Config.CST_RC_KO_INCONSISTENCY, "Missing component, Target solution file is incomplete !");
+				ExitWithMessage(CExitCode.CST_RC_KO_INCONSISTENCY, "Missing component, Target solution file is incomplete !");
 				return;
 			}
 
@@ -489,7 +472,7 @@ namespace BeldeLix.Console.Solution
 
 			// Verif des mots de passe
 			if (result != "ok") {
-				ExitWithMessage(Config.CST_RC_KO_EXECUTION, "Internal error !");
+				ExitWithMessage(CExitCode.CST_RC_KO_EXECUTION, "Internal error !");
 				return;
 			}
 
@@ -505,7 +488,7 @@ namespace BeldeLix.Console.Solution
 				var msg = "Missing Database component, Target solution file is incomplete !";
 				log.Fatal(msg);
 				WriteInfoMessage("---------------------------------------------------------------------");
-				Config.Exit(Config.CST_RC_KO_INCONSISTENCY, msg);
+				Config.Exit(CExitCode.CST_RC_KO_INCONSISTENCY, msg);
 				return;
 			}
 		}
@@ -530,7 +513,7 @@ namespace BeldeLix.Console.Solution
 			// The server is looked up by the runtime component's host name, so the check runs
 			// where the runtime would run.
 			if ((result = _solutionCTRL.VerifRuntimePortAvailable(pnPort.ToString(), AdxSolTargetSolution.ComponentRuntimeMain, ServerProvider.GetServer(AdxSolTargetSolution.ComponentRuntimeMain.ServerName, _cfgConfig))) != AdxServer.CST_RESPONSE_OK) {
-				ExitWithMessage(Config.CST_RC_KO_EXECUTION, result);
+				ExitWithMessage(CExitCode.CST_RC_KO_EXECUTION, result);
 				return;
 			}
 
@@ -553,7 +536,7 @@ namespace BeldeLix.Console.Solution
 
 			if (SolutionMainHost == null)
 			{
-				ExitWithMessage(Config.CST_RC_KO_INCONSISTENCY, "Missing Main host of working solution, Target solution file is incomplete !");
+				ExitWithMessage(CExitCode.CST_RC_KO_INCONSISTENCY, "Missing Main host of working solution, Target solution file is incomplete !");
 				return;
 			}
 			var srvMain = ServerProvider.GetServer(SolutionMainHost, _cfgConfig);
@@ -566,7 +549,7 @@ namespace BeldeLix.Console.Solution
 			var resp = _solutionCTRL.ApachedirList(client, list, _cfgConfig);
 			if (resp != AdxServer.CST_RESPONSE_OK)
 			{
-				ExitWithMessage(Config.CST_RC_KO_EXECUTION, "An error occurred during the values retrieving ! - " + srvMain.GetHostName());
+				ExitWithMessage(CExitCode.CST_RC_KO_EXECUTION, "An error occurred during the values retrieving ! - " + srvMain.GetHostName());
 				return;
 			}
 			try
@@ -584,7 +567,7 @@ namespace BeldeLix.Console.Solution
 			}
 			catch (Exception e)
 			{
-				ExitWithMessage(Config.CST_RC_KO_EXECUTION, "An error occurred during result file saving ! ", e);
+				ExitWithMessage(CExitCode.CST_RC_KO_EXECUTION, "An error occurred during result file saving ! ", e);
 				return;
 			}
 
@@ -605,7 +588,7 @@ namespace BeldeLix.Console.Solution
 			// inconsistency code.
 			if (SolutionDatabaseHost == null)
 			{
-				ExitWithMessage(Config.CST_RC_KO_INCONSISTENCY, "Missing Database host of working solution, Target solution file is incomplete !");
+				ExitWithMessage(CExitCode.CST_RC_KO_INCONSISTENCY, "Missing Database host of working solution, Target solution file is incomplete !");
 				return;
 			}
 			var srvSol = ServerProvider.GetServer(SolutionDatabaseHost, _cfgConfig);
@@ -618,7 +601,7 @@ namespace BeldeLix.Console.Solution
 			var response = _solutionCTRL.SQLInstanceList(sadfsq, instanceList, _cfgConfig);
 			if (response != AdxServer.CST_RESPONSE_OK)
 			{
-				ExitWithMessage(Config.CST_RC_KO_EXECUTION, "An error occurred during the values retrieving ! - " + srvSol.GetHostName(), response);
+				ExitWithMessage(CExitCode.CST_RC_KO_EXECUTION, "An error occurred during the values retrieving ! - " + srvSol.GetHostName(), response);
 				return;
 			}
 			try
@@ -634,7 +617,7 @@ namespace BeldeLix.Console.Solution
 			}
 			catch (Exception e)
 			{
-				ExitWithMessage(Config.CST_RC_KO_EXECUTION, "An error occurred during result file saving ! ", e);
+				ExitWithMessage(CExitCode.CST_RC_KO_EXECUTION, "An error occurred during result file saving ! ", e);
 				return;
 			}
 
@@ -672,7 +655,7 @@ namespace BeldeLix.Console.Solution
 			// null and return without writing their output file.
 			if (response != AdxServer.CST_RESPONSE_OK)
 			{
-				ExitWithMessage(Config.CST_RC_KO_EXECUTION, "2-Could not connect to host " + srvSol.GetHostName() + " ! - ", response);
+				ExitWithMessage(CExitCode.CST_RC_KO_EXECUTION, "2-Could not connect to host " + srvSol.GetHostName() + " ! - ", response);
 				return null;
 			}
 			return sadfsq;
@@ -689,7 +672,7 @@ namespace BeldeLix.Console.Solution
 
 			if (SolutionDatabaseHost == null)
 			{
-				ExitWithMessage(Config.CST_RC_KO_INCONSISTENCY, "Missing Database host of working solution, Target solution file is incomplete !");
+				ExitWithMessage(CExitCode.CST_RC_KO_INCONSISTENCY, "Missing Database host of working solution, Target solution file is incomplete !");
 				return;
 			}
 
@@ -706,7 +689,7 @@ namespace BeldeLix.Console.Solution
 
 			if (response != AdxServer.CST_RESPONSE_OK)
 			{
-				ExitWithMessage(Config.CST_RC_KO_EXECUTION, "An error occurred during the values retrieving ! - " + srvSol.GetHostName(), response);
+				ExitWithMessage(CExitCode.CST_RC_KO_EXECUTION, "An error occurred during the values retrieving ! - " + srvSol.GetHostName(), response);
 				return;
 			}
 
@@ -723,7 +706,7 @@ namespace BeldeLix.Console.Solution
 			}
 			catch (Exception e)
 			{
-				ExitWithMessage(Config.CST_RC_KO_EXECUTION, "An error occurred during result file saving ! ", e);
+				ExitWithMessage(CExitCode.CST_RC_KO_EXECUTION, "An error occurred during result file saving ! ", e);
 				return;
 			}
 
@@ -743,7 +726,7 @@ namespace BeldeLix.Console.Solution
 
 			if (SolutionDatabaseHost == null)
 			{
-				ExitWithMessage(Config.CST_RC_KO_INCONSISTENCY, "Missing Database host of working solution, Target solution file is incomplete !");
+				ExitWithMessage(CExitCode.CST_RC_KO_INCONSISTENCY, "Missing Database host of working solution, Target solution file is incomplete !");
 				return;
 			}
 
@@ -760,7 +743,7 @@ namespace BeldeLix.Console.Solution
 
 			if (response != AdxServer.CST_RESPONSE_OK)
 			{
-				ExitWithMessage(Config.CST_RC_KO_EXECUTION, "An error occurred during the values retrieving " + srvSol.GetHostName(), response);
+				ExitWithMessage(CExitCode.CST_RC_KO_EXECUTION, "An error occurred during the values retrieving " + srvSol.GetHostName(), response);
 				return;
 			}
 			try
@@ -776,7 +759,7 @@ namespace BeldeLix.Console.Solution
 			}
 			catch (Exception e)
 			{
-				ExitWithMessage(Config.CST_RC_KO_EXECUTION, "An error occurred during result file saving ! ", e);
+				ExitWithMessage(CExitCode.CST_RC_KO_EXECUTION, "An error occurred during result file saving ! ", e);
 				return;
 			}
 

@@ -32,7 +32,7 @@ public partial class Launcher : CLauncherBase
     {
         if (_solutionCTRL.NullOrValue(SolutionName) == null)
         {
-            ExitWithMessage(Config.EXITCODE_CMDLINE, "Solution name not provided !");
+            ExitWithMessage(CExitCode.EXITCODE_CMDLINE, "Solution name not provided !");
             return null;
         }
 
@@ -81,7 +81,7 @@ public partial class Launcher : CLauncherBase
         }
         else
         {
-            ExitWithMessage(Config.EXITCODE_CMDLINE, "Solution main host not provided !");
+            ExitWithMessage(CExitCode.EXITCODE_CMDLINE, "Solution main host not provided !");
             return null;
         }
 
@@ -92,7 +92,7 @@ public partial class Launcher : CLauncherBase
             if (!string.IsNullOrEmpty(AdxSolTargetSolution?.ConfigPath) &&
                     !solution.ConfigPath.TrimEnd('/', '\\').Equals(AdxSolTargetSolution.ConfigPath.TrimEnd('/', '\\'),StringComparison.CurrentCultureIgnoreCase))
             {
-                ExitWithMessage(Config.EXITCODE_FORMATERROR, "Target Solution path mismatch: '" +
+                ExitWithMessage(CExitCode.EXITCODE_FORMATERROR, "Target Solution path mismatch: '" +
                     solution.ConfigPath + "' <> '" + AdxSolTargetSolution.ConfigPath+"'");
                 return null;
             }
@@ -122,21 +122,21 @@ public partial class Launcher : CLauncherBase
             }
             if (response != AdxServer.CST_RESPONSE_OK)
             {
-                ExitWithMessage(Config.EXITCODE_USAGE, "Could not connect to host " + server.GetHostName() + ". ", response);
+                ExitWithMessage(CExitCode.EXITCODE_USAGE, "Could not connect to host " + server.GetHostName() + ". ", response);
                 return null;
             }
 
             response = aAdxAdmin.GetListSolutions(out var solList);
             if (response != AdxServer.CST_RESPONSE_OK)
             {
-                ExitWithMessage(Config.EXITCODE_USAGE, "Could not get solution list from host " + SolutionMainHost + "! ", response);
+                ExitWithMessage(CExitCode.EXITCODE_USAGE, "Could not get solution list from host " + SolutionMainHost + "! ", response);
                 return null;
             }
 
            
             if (!solList.Contains(solution.Name))
             {
-                ExitWithMessage(Config.EXITCODE_PARAMETER, "Solution '" + solution.Name + "' not found. Server: " + SolutionMainHost);
+                ExitWithMessage(CExitCode.EXITCODE_PARAMETER, "Solution '" + solution.Name + "' not found. Server: " + SolutionMainHost);
                 return null;
             }
 
@@ -147,7 +147,7 @@ public partial class Launcher : CLauncherBase
             // test at 128 to guarantee the host list holds an entry under solution.Name.
             if (!solution.ConfigPath.TrimEnd('/', '\\').Equals(tmpSolution.ConfigPath.TrimEnd('/', '\\'), StringComparison.CurrentCultureIgnoreCase))
             {
-                ExitWithMessage(Config.EXITCODE_FORMATERROR, "Solution path mismatch: " +
+                ExitWithMessage(CExitCode.EXITCODE_FORMATERROR, "Solution path mismatch: " +
                     solution.ConfigPath + " <> " + tmpSolution.ConfigPath);
                 return null;
             }
@@ -185,7 +185,7 @@ public partial class Launcher : CLauncherBase
             response = aAdxAdmin.AdxSadfsqCli.GetFile(defFile, tmpPath);
             if (response != AdxServer.CST_RESPONSE_OK)
             {
-                ExitWithMessage(Config.EXITCODE_USAGE, "Could not get solution from host " + solution.Server, response);
+                ExitWithMessage(CExitCode.EXITCODE_USAGE, "Could not get solution from host " + solution.Server, response);
                 return null;
             }
 
@@ -197,7 +197,7 @@ public partial class Launcher : CLauncherBase
             }
             catch (Exception e)
             {
-                ExitWithMessage(Config.EXITCODE_USAGE, "Could not load solution file !", e);
+                ExitWithMessage(CExitCode.EXITCODE_USAGE, "Could not load solution file !", e);
                 return null;
             }
 
@@ -239,7 +239,7 @@ public partial class Launcher : CLauncherBase
             }
             catch (Exception e)
             {
-                ExitWithMessage(Config.EXITCODE_FORMATERROR, "Target solution loading failed !", e);
+                ExitWithMessage(CExitCode.EXITCODE_FORMATERROR, "Target solution loading failed !", e);
                 return;
             }
         }
@@ -284,13 +284,13 @@ public partial class Launcher : CLauncherBase
         // definition until here.
         if (string.IsNullOrEmpty(TargetSolution) && string.IsNullOrEmpty(SolutionInfo))
         {
-            ExitWithMessage(Config.EXITCODE_CMDLINE, "You need to specify a parameter /solutioninfo:[name=solutionname;configpath=/path/solution/folders;servername=hosts] OR /target:[Xml file]");
+            ExitWithMessage(CExitCode.EXITCODE_CMDLINE, "You need to specify a parameter /solutioninfo:[name=solutionname;configpath=/path/solution/folders;servername=hosts] OR /target:[Xml file]");
             return;
         }
 
         if (target == null)
         {
-            ExitWithMessage(Config.EXITCODE_CMDLINE, "Target solution loading failed !");
+            ExitWithMessage(CExitCode.EXITCODE_CMDLINE, "Target solution loading failed !");
             return;
         }
 
@@ -304,7 +304,7 @@ public partial class Launcher : CLauncherBase
             }
             else
             {
-                ExitWithMessage(Config.EXITCODE_CMDLINE, "Solution name not provided !");
+                ExitWithMessage(CExitCode.EXITCODE_CMDLINE, "Solution name not provided !");
                 return;
             }
         }
@@ -315,14 +315,14 @@ public partial class Launcher : CLauncherBase
         AdxSolTargetSolution.Name = SolutionName;
         if (SolutionName.Trim() != AdxSolTargetSolution.Name.Trim())
         {
-            ExitWithMessage(Config.EXITCODE_FORMATERROR, "Solution name mismatch: " + SolutionName.Trim() + " <> " + AdxSolTargetSolution.Name.Trim());
+            ExitWithMessage(CExitCode.EXITCODE_FORMATERROR, "Solution name mismatch: " + SolutionName.Trim() + " <> " + AdxSolTargetSolution.Name.Trim());
             return;
         }
 
         WriteInfoMessage("Checking solution name format");
         if (!_solutionCTRL.CheckSolutionName(SolutionName, _cfgConfig))
         {
-            ExitWithMessage(Config.EXITCODE_FORMATERROR, "Solution name check failed !");
+            ExitWithMessage(CExitCode.EXITCODE_FORMATERROR, "Solution name check failed !");
             return;
         }
 
@@ -336,7 +336,7 @@ public partial class Launcher : CLauncherBase
                 {
                     if (_solutionCTRL.NullOrValue(AdxSolTargetSolution.Server) == null)
                     {
-                        ExitWithMessage(Config.EXITCODE_CMDLINE, "Solution main host not provided !");
+                        ExitWithMessage(CExitCode.EXITCODE_CMDLINE, "Solution main host not provided !");
                         return;
                     }
                 }
@@ -403,13 +403,13 @@ public partial class Launcher : CLauncherBase
         {
             if (AdxSolTargetSolution.ComponentRuntimeMains.Find(p => p.ServerName.Equals(host)) == null)
             {
-                ExitWithMessage(Config.EXITCODE_FORMATERROR, "Solution hosts mismatch: Solution doesn't contain hostname " + host);
+                ExitWithMessage(CExitCode.EXITCODE_FORMATERROR, "Solution hosts mismatch: Solution doesn't contain hostname " + host);
                 return;
             }
         }
         else if (!solhost.Equals(host, StringComparison.CurrentCultureIgnoreCase))
         {
-            ExitWithMessage(Config.EXITCODE_FORMATERROR, "Solution hosts mismatch: " + solhost + " <> " + host);
+            ExitWithMessage(CExitCode.EXITCODE_FORMATERROR, "Solution hosts mismatch: " + solhost + " <> " + host);
             return;
         }
             
@@ -418,13 +418,13 @@ public partial class Launcher : CLauncherBase
            Server.GetFullHostName(AdxSolTargetSolution.ComponentApplication.ServerName, _cfgConfig)
             != host)
         {
-            ExitWithMessage(Config.EXITCODE_FORMATERROR, "Solution hosts mismatch " + AdxSolTargetSolution.ComponentApplication.ServerName + " !");
+            ExitWithMessage(CExitCode.EXITCODE_FORMATERROR, "Solution hosts mismatch " + AdxSolTargetSolution.ComponentApplication.ServerName + " !");
             return;
         }
         if (AdxSolTargetSolution.ComponentRuntimeMain != null && !string.IsNullOrEmpty(AdxSolTargetSolution.ComponentRuntimeMain.ServerName) &&
            Server.GetFullHostName(AdxSolTargetSolution.ComponentRuntimeMain.ServerName, _cfgConfig) != host)
         {
-            ExitWithMessage(Config.EXITCODE_FORMATERROR, "Solution hosts mismatch: " + AdxSolTargetSolution.ComponentRuntimeMain?.ServerName  + " !");
+            ExitWithMessage(CExitCode.EXITCODE_FORMATERROR, "Solution hosts mismatch: " + AdxSolTargetSolution.ComponentRuntimeMain?.ServerName  + " !");
             return;
         }
 
@@ -439,7 +439,7 @@ public partial class Launcher : CLauncherBase
         {
             if (AdxSolTargetSolution.ComponentDatabase?.ServerName == null)
             {
-                ExitWithMessage(Config.EXITCODE_CMDLINE, "Database host not provided !");
+                ExitWithMessage(CExitCode.EXITCODE_CMDLINE, "Database host not provided !");
                 return;
             }
         }
@@ -449,7 +449,7 @@ public partial class Launcher : CLauncherBase
     {
         //Implement Ctrl-Break/Ctrl-C handler
         PromptHelper.ShowPromptInfo("\nThe process has been interrupted.");
-        var response = PromptHelper.EnterValue("Do you want to exit (Y/N) ?", "N", PromptHelper.EnterValueOption.Upper);
+        var response = PromptHelper.EnterValue("Do you want to exit (Y/N) ?", "N", PromptHelper.EnterValueOption.Uppercase);
         // The counter is never reset, so a third Ctrl-C exits whatever the answer. An earlier one
         // exits only on a Y answer.
         cancelPushed++;

@@ -2,15 +2,11 @@ using BeldeLix.Console.AdxComponents;
 using BeldeLix.Console.Comm;
 using BeldeLix.Console.Comm.Client;
 using BeldeLix.Console.Configuration;
-using BeldeLix.Console.ExternalServices;
 using BeldeLix.Console.Launcher;
 using BeldeLix.Console.ModulesCommons;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
 using BeldeLix.Console.Solution.Configurators;
-using BeldeLix.Console.Solution.Datastore;
-using BeldeLix.Console.Solution.Exceptions;
-using BeldeLix.Console.Solution.SVR;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -57,10 +53,6 @@ namespace BeldeLix.Console.Solution
         /// </summary>
         private IAdxSolution openedSolution;
 
-        /// <summary>
-        /// Solution module name
-        /// </summary>
-        private static readonly string CST_MODULE_NAME = Assembly.GetExecutingAssembly().GetName().Name;
 
         /// <summary>
         /// Configuration file Name with .conf extension
@@ -351,9 +343,9 @@ namespace BeldeLix.Console.Solution
                 // Export refuses to run unless the chosen runtime, the database and the
                 // application are all configured; the message lists each status so the missing
                 // step is visible.
-                if ((runtimeMainCfg.Status != CAdxComponentStatus.RTS_CONFIGURED) ||
-                    (solution.ComponentDatabase.Status != CAdxComponentStatus.RTS_CONFIGURED) ||
-                    (solution.ComponentApplication.Status != CAdxComponentStatus.RTS_CONFIGURED))
+                if ((runtimeMainCfg.Status != CAdxComponentStatus.ACTIVE) ||
+                    (solution.ComponentDatabase.Status != CAdxComponentStatus.ACTIVE) ||
+                    (solution.ComponentApplication.Status != CAdxComponentStatus.ACTIVE))
                 {
                     ExitWithMessage((int)CST_CONSOLE_RETURN.CST_CONSOLE_EXIT_ERROR,
                         $"Solution must be configured : RuntimeMain={runtimeMainCfg.Status}  Database={solution.ComponentDatabase.Status}  Application={solution.ComponentApplication.Status}");
@@ -378,7 +370,7 @@ namespace BeldeLix.Console.Solution
                 WriteInfoMessage(message);
 
                 FolderConfigurator configurator = new FolderConfigurator(solution, solution,
-                    runtimeMainCfg.ToXml(), (int)AdxModeCfg.ADXCfg_MODE_EXPORT, usedbimport, nodata, onlyHisto,
+                    runtimeMainCfg.ToXml(), FolderConfigurator.CST_EXPORT_FOLDER, usedbimport, nodata, onlyHisto,
                     folder, null, svgFld, delsvg, multithreads, maxThreads, _cfgConfig);
                 int res = MonitorConfigurator(configurator);
                 // A warning exit counts as success for the export; any other non-OK result ends
@@ -668,9 +660,9 @@ namespace BeldeLix.Console.Solution
                 {
                     runtimeMainCfg = openedSolution.GetComponentRuntimeMain(importOptions.Runtime, importOptions.RuntimeServername) ?? runtimeMainCfg;
                 }
-                if ((runtimeMainCfg.Status != CAdxComponentStatus.RTS_CONFIGURED) ||
-                    (openedSolution.ComponentDatabase.Status != CAdxComponentStatus.RTS_CONFIGURED) ||
-                    (openedSolution.ComponentApplication.Status != CAdxComponentStatus.RTS_CONFIGURED))
+                if ((runtimeMainCfg.Status != CAdxComponentStatus.ACTIVE) ||
+                    (openedSolution.ComponentDatabase.Status != CAdxComponentStatus.ACTIVE) ||
+                    (openedSolution.ComponentApplication.Status != CAdxComponentStatus.ACTIVE))
                 {
                     ExitWithMessage((int)CST_CONSOLE_RETURN.CST_CONSOLE_EXIT_ERROR,
                         $"Solution must be configured : RuntimeMain={runtimeMainCfg.Status}  Database={openedSolution.ComponentDatabase.Status}  Application={openedSolution.ComponentApplication.Status}");
@@ -702,10 +694,10 @@ namespace BeldeLix.Console.Solution
             // Import SVG folder
             FolderConfigurator configurator = new FolderConfigurator(sourcesolution, openedSolution,
                                                   runtimeMainCfg.ToXml(),
-                                                  (int)AdxModeCfg.ADXCfg_MODE_IMPORT,
+                                                  FolderConfigurator.CST_REMOTEIMPORT_OR_DUP_FOLDER,
                                                   importOptions.UseDbImport,
                                                   importOptions.Nodata,
-                                                  pOnlyHisto: false,
+                                                  compressData: false,
                                                   sourceFldName,
                                                   importOptions.FolderHistoName,
                                                   svgFld,

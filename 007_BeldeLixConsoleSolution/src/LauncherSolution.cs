@@ -63,7 +63,7 @@ namespace BeldeLix.Console.Solution
                     runtimeMain = openedSolution.GetComponentRuntimeMain(processFromRuntimeName, processFromRuntimeServername) ?? runtimeMain;
                 }
 
-                if (runtimeMain.Status != CAdxComponentStatus.InstallationOk || openedSolution.ComponentDatabase.Status != CAdxComponentStatus.InstallationOk || openedSolution.ComponentApplication.Status != CAdxComponentStatus.InstallationOk)
+                if (runtimeMain.Status != CAdxComponentStatus.ACTIVE || openedSolution.ComponentDatabase.Status != CAdxComponentStatus.ACTIVE || openedSolution.ComponentApplication.Status != CAdxComponentStatus.ACTIVE)
                 {
                     ExitWithMessage(26, string.Format("Solution must be configured : RuntimeMain={0}  Database={1}  Application={2}", runtimeMain.Status, openedSolution.ComponentDatabase.Status, openedSolution.ComponentApplication.Status));
                     return;
@@ -191,7 +191,7 @@ namespace BeldeLix.Console.Solution
 
             foreach (string strfld in lstfld)
             {
-                PromptHelperLauncher.ShowPromptInfo(strfld + "");
+                PromptHelper.ShowPromptInfo(strfld + "");
             }
 
             // This runtime may be replaced further down when the user picks another one; the
@@ -200,8 +200,8 @@ namespace BeldeLix.Console.Solution
 
             ImportOptions importOptions = new ImportOptions()
             {
-                FolderName = PromptHelperLauncher.EnterValue("Enter foldername to import : ", PromptHelperLauncher.EnterValueOption.Required, lstfld),
-                SvgName = PromptHelperLauncher.EnterValue("Enter SVG directory (Default: SVG) : ", "SVG", PromptHelperLauncher.EnterValueOption.NotRequired),
+                FolderName = PromptHelper.EnterValue("Enter foldername to import : ", null, PromptHelper.EnterValueOption.NotEmpty, lstfld),
+                SvgName = PromptHelper.EnterValue("Enter SVG directory (Default: SVG) : ", "SVG", PromptHelper.EnterValueOption.Default),
                 FolderHistoName = "",
                 SizeData = CommCST.SizeData,
                 SizeIdx = CommCST.SizeIndex,
@@ -237,7 +237,7 @@ namespace BeldeLix.Console.Solution
             defaultString += string.Format("SizeData={0}  SizeIndex={1}{2}", importOptions.SizeData, importOptions.SizeIdx, Config.LocalPlatformBr)
                 + "Runtime=" + importOptions.Runtime;
 
-            if (PromptHelperLauncher.EnterBooleanValue(defaultString, false))
+            if (PromptHelper.EnterBooleanValue(defaultString, false))
             {
                 List<string> rmList = new List<string>();
                 foreach (IAdxComponent rm in openedSolution.ComponentRuntimeMains)
@@ -245,28 +245,28 @@ namespace BeldeLix.Console.Solution
                     rmList.Add(rm.Name);
                 }
 
-                importOptions.Nodata = PromptHelperLauncher.EnterBooleanValue("Don't import data, only structure ? (Default: No) : ", false);
-                importOptions.UseDbImport = PromptHelperLauncher.EnterBooleanValue("Use BCP Bulk Copy utility and read .dmp files ? (Default: No) : ", false);
-                importOptions.SizeFromSrf = PromptHelperLauncher.EnterBooleanValue("Compress data / Size from Srf ? (Default: No) : ", false);
+                importOptions.Nodata = PromptHelper.EnterBooleanValue("Don't import data, only structure ? (Default: No) : ", false);
+                importOptions.UseDbImport = PromptHelper.EnterBooleanValue("Use BCP Bulk Copy utility and read .dmp files ? (Default: No) : ", false);
+                importOptions.SizeFromSrf = PromptHelper.EnterBooleanValue("Compress data / Size from Srf ? (Default: No) : ", false);
 
                 if (openedSolution.ComponentDatabase.Type == "ORACLE")
-                    importOptions.UseSqlFilegroups = PromptHelperLauncher.EnterBooleanValue(string.Format("No logging during import (Default: {0}) : ", importOptions.UseSqlFilegroups), importOptions.UseSqlFilegroups);
+                    importOptions.UseSqlFilegroups = PromptHelper.EnterBooleanValue(string.Format("No logging during import (Default: {0}) : ", importOptions.UseSqlFilegroups), importOptions.UseSqlFilegroups);
                 else
-                    importOptions.UseSqlFilegroups = PromptHelperLauncher.EnterBooleanValue(string.Format("Use SQL filegroups (Default: {0}) : ", importOptions.UseSqlFilegroups), importOptions.UseSqlFilegroups);
+                    importOptions.UseSqlFilegroups = PromptHelper.EnterBooleanValue(string.Format("Use SQL filegroups (Default: {0}) : ", importOptions.UseSqlFilegroups), importOptions.UseSqlFilegroups);
 
                 // Sizes are only asked for when filegroups (or no-logging on Oracle) are on;
                 // otherwise CommCST defaults are kept.
                 if (importOptions.UseSqlFilegroups)
                 {
-                    importOptions.SizeData = PromptHelperLauncher.EnterIntValue(string.Format("Size data (Default: {0}) : ", importOptions.SizeData), importOptions.SizeData);
-                    importOptions.SizeIdx = PromptHelperLauncher.EnterIntValue(string.Format("Size index (Default: {0}) : ", importOptions.SizeIdx), importOptions.SizeIdx);
+                    importOptions.SizeData = PromptHelper.EnterIntValue(string.Format("Size data (Default: {0}) : ", importOptions.SizeData), importOptions.SizeData);
+                    importOptions.SizeIdx = PromptHelper.EnterIntValue(string.Format("Size index (Default: {0}) : ", importOptions.SizeIdx), importOptions.SizeIdx);
                 }
 
                 // The runtime question only appears when more than one runtime exists. A runtime
                 // name that cannot be matched keeps the current default.
                 if (rmList.Count > 1)
                 {
-                    importOptions.Runtime = PromptHelperLauncher.EnterValue("Runtime (Default: " + currentDefaultRuntime.Name + ") : ", currentDefaultRuntime.Name, PromptHelperLauncher.EnterValueOption.NotRequired, rmList);
+                    importOptions.Runtime = PromptHelper.EnterValue("Runtime (Default: " + currentDefaultRuntime.Name + ") : ", currentDefaultRuntime.Name, PromptHelper.EnterValueOption.Default, rmList);
                     if (!string.IsNullOrEmpty(importOptions.Runtime))
                     {
                         currentDefaultRuntime = openedSolution.GetComponentRuntimeMain(importOptions.Runtime, importOptions.RuntimeServername) ?? currentDefaultRuntime;
@@ -274,11 +274,11 @@ namespace BeldeLix.Console.Solution
 
                 }
 
-                importOptions.MultiThreadsMode = PromptHelperLauncher.EnterBooleanValue(string.Format("Use MultiThread mode ? (Default: {0}) : ", importOptions.MultiThreadsMode), importOptions.MultiThreadsMode);
+                importOptions.MultiThreadsMode = PromptHelper.EnterBooleanValue(string.Format("Use MultiThread mode ? (Default: {0}) : ", importOptions.MultiThreadsMode), importOptions.MultiThreadsMode);
                 if (importOptions.MultiThreadsMode)
                 {
                     // MaxNumberOfThreads stays 0 unless multithread mode is chosen.
-                    importOptions.MaxNumberOfThreads = PromptHelperLauncher.EnterIntValue(string.Format("Number of max. threads ? (default: {0}) : ", SolutionHelper.DefaultMaxMultiThreads), SolutionHelper.DefaultMaxMultiThreads);
+                    importOptions.MaxNumberOfThreads = PromptHelper.EnterIntValue(string.Format("Number of max. threads ? (default: {0}) : ", SolutionHelper.DefaultMaxMultiThreads), SolutionHelper.DefaultMaxMultiThreads);
                 }
             }
 
@@ -303,14 +303,14 @@ namespace BeldeLix.Console.Solution
         private static string EnterPasswordValue(string promptLabel, string password)
         {
             string strPwd;
-            PromptHelperLauncher.ShowPromptInfo(promptLabel);
+            PromptHelper.ShowPromptInfo(promptLabel);
 
             // A password that is already supplied is used without reading the console; the label
             // is still shown.
             if (!string.IsNullOrEmpty(password))
                 strPwd = password;
             else
-                strPwd = PromptHelperLauncher.EnterPassword();
+                strPwd = PromptHelper.EnterPassword();
 
             return strPwd;
         }
@@ -322,17 +322,17 @@ namespace BeldeLix.Console.Solution
         /// <returns></returns>
         private static string EnterPasswordValue(string promptLabel)
         {
-            PromptHelperLauncher.ShowPromptInfo(promptLabel);
-            return PromptHelperLauncher.EnterPassword();
+            PromptHelper.ShowPromptInfo(promptLabel);
+            return PromptHelper.EnterPassword();
         }
 
         private bool ConnectSolution(string solName)
         {
-            PromptHelperLauncher.ShowPromptInfo("Enter the solution name :");
+            PromptHelper.ShowPromptInfo("Enter the solution name :");
             string solutionName = solName;
             List<string> lstsolname = this._moduleSolution.CAdxSolutionList.SolutionsValues.Select(p => p.Name).ToList<string>();
             if (string.IsNullOrEmpty(solutionName))
-                solutionName = PromptHelperLauncher.EnterValue("", PromptHelperLauncher.EnterValueOption.Required, lstsolname);
+                solutionName = PromptHelper.EnterValue("", null, PromptHelper.EnterValueOption.NotEmpty, lstsolname);
 
             // The name is matched without regard to case, so typed input does not have to match
             // the stored casing.
@@ -340,11 +340,11 @@ namespace BeldeLix.Console.Solution
 
             if (solution == null)
             {
-                PromptHelperLauncher.ShowPromptInfo("Solution '" + solutionName + "' NOT found");
+                PromptHelper.ShowPromptInfo("Solution '" + solutionName + "' NOT found");
                 return false;
             }
 
-            PromptHelperLauncher.ShowPromptInfo("Connecting to Solution '" + solutionName + "' " + solution.Label + " ...");
+            PromptHelper.ShowPromptInfo("Connecting to Solution '" + solutionName + "' " + solution.Label + " ...");
             // The opened solution and host fields change only after LoadSolution succeeds, so a
             // failed connection leaves the earlier solution in place.
             bool bolConnect = this._solutionCTRL.LoadSolution(solution);
@@ -356,21 +356,21 @@ namespace BeldeLix.Console.Solution
                 this.SolutionMainHost = solution.Server;
                 List<string> runtimeMains = SolutionHelper.GetDefaultRuntimeInSettings(solution.Name);
 
-                PromptHelperLauncher.ShowPromptInfo(string.Format("Database component {0}   Status: {1}", solution.ComponentDatabase.Name, solution.ComponentDatabase.Status));
-                PromptHelperLauncher.ShowPromptDefault(solution.ComponentDatabase.ServerName ?? "");
+                PromptHelper.ShowPromptInfo(string.Format("Database component {0}   Status: {1}", solution.ComponentDatabase.Name, solution.ComponentDatabase.Status));
+                PromptHelper.ShowPromptDefault(solution.ComponentDatabase.ServerName ?? "");
 
-                PromptHelperLauncher.ShowPromptInfo(string.Format("Application component {0}   Status: {1}", solution.ComponentApplication.Name, solution.ComponentApplication.Status));
-                PromptHelperLauncher.ShowPromptDefault(solution.ComponentApplication.ServerName ?? "");
+                PromptHelper.ShowPromptInfo(string.Format("Application component {0}   Status: {1}", solution.ComponentApplication.Name, solution.ComponentApplication.Status));
+                PromptHelper.ShowPromptDefault(solution.ComponentApplication.ServerName ?? "");
 
                 foreach (IAdxComponent comp in solution.ComponentRuntimeMains)
                 {
                     // Only the first runtime name in the settings is marked "(DEFAULT)".
-                    PromptHelperLauncher.ShowPromptInfo(string.Format("Runtime component {0}    Status: {1}  {2}", comp.Name, comp.Status, (runtimeMains.Count > 0 && (runtimeMains[0] == comp.Name)) ? "(DEFAULT)" : string.Empty));
-                    PromptHelperLauncher.ShowPromptDefault(comp.ServerName + "  " + comp.Version);
+                    PromptHelper.ShowPromptInfo(string.Format("Runtime component {0}    Status: {1}  {2}", comp.Name, comp.Status, (runtimeMains.Count > 0 && (runtimeMains[0] == comp.Name)) ? "(DEFAULT)" : string.Empty));
+                    PromptHelper.ShowPromptDefault(comp.ServerName + "  " + comp.Version);
                 }
 
-                PromptHelperLauncher.ShowPromptInfo("");
-                PromptHelperLauncher.ShowPromptInfo("Connected to " + solutionName + ".");
+                PromptHelper.ShowPromptInfo("");
+                PromptHelper.ShowPromptInfo("Connected to " + solutionName + ".");
                 return true;
             }
             else
@@ -389,7 +389,7 @@ namespace BeldeLix.Console.Solution
 
             if (list.Count == 0)
             {
-                PromptHelperLauncher.ShowPromptInfo("None");
+                PromptHelper.ShowPromptInfo("None");
             }
 
         }
@@ -399,7 +399,7 @@ namespace BeldeLix.Console.Solution
             if (newSolution == null)
                 return;
 
-            PromptHelperLauncher.ShowPromptInfo("Create and save solution " + newSolution.Name + " ... ");
+            PromptHelper.ShowPromptInfo("Create and save solution " + newSolution.Name + " ... ");
             openedSolution = newSolution;
             this.SolutionName = openedSolution.Name;
             this.SolutionMainHost = openedSolution.Server;
@@ -410,7 +410,7 @@ namespace BeldeLix.Console.Solution
             _moduleSolution.GetSolutionList().Add(newSolution.Name, newSolution);
             _moduleSolution.SaveSolutions();
 
-            PromptHelperLauncher.ShowPromptInfo("Solution " + newSolution.Name + " inserted.");
+            PromptHelper.ShowPromptInfo("Solution " + newSolution.Name + " inserted.");
 
             this.ListSolutions(null);
             this.ViewParameters();

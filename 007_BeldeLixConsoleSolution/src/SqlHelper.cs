@@ -6,7 +6,6 @@ using BeldeLix.Console.Comm;
 using BeldeLix.Console.Comm.Client;
 
 using BeldeLix.Console.Resources.Configuration;
-using BeldeLix.Console.Resources.Helper;
 
 
 namespace BeldeLix.Console.Solution

@@ -8,21 +8,18 @@ using System.Xml;
 using BeldeLix.Console.Launcher;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
-using BeldeLix.Console.Resources.Exceptions;
 using BeldeLix.Console.Modules;
 using BeldeLix.Console.ModulesCommons;
 using BeldeLix.Console.Traces;
 using BeldeLix.Console.Comm;
 using BeldeLix.Console.Comm.Client;
 using BeldeLix.Console.Report.Configurators;
-using BeldeLix.Console.Report.Helpers;
 using BeldeLix.Console.Report;
 using BeldeLix.Console.Report.Controller;
 using BeldeLix.Console.Configuration;
 using BeldeLix.Console.AdxComponents;
 using System.Reflection.Emit;
 using BeldeLix.Console.Solution;
-using BeldeLix.Console.AdxExceptions;
 
 namespace BeldeLix.Console.Report
 {
@@ -217,7 +214,7 @@ namespace BeldeLix.Console.Report
         /// </summary>
         public void PromptMode()
         {
-            Trace.RunMode = Trace.RunningMode.PROMPT;
+            Trace.RunMode = Trace.RunningMode.PromptMode;
 
             //load report
             LoadReports();
@@ -246,7 +243,7 @@ namespace BeldeLix.Console.Report
                 {
                     lstPrintServer.Add(((int) enumMenu).ToString());
                 }
-                var answer = PromptHelper.EnterValue("", null, PromptHelper.EnterValueOption.OPTIONAL, lstPrintServer);
+                var answer = PromptHelper.EnterValue("", null, PromptHelper.EnterValueOption.Default, lstPrintServer);
                 int choice = -1;
                 string dbname = null;
                 if (!int.TryParse(answer, out choice))
@@ -261,6 +258,15 @@ namespace BeldeLix.Console.Report
                         choice = (int) Menu.ConnectToAdxSolution;
                         dbname = answer;
                     }
+                }
+
+                // The solution entries are only shown, and only work, once a PrintServer is
+                // connected.
+                if (AdxXmlDefTargetReport == null && (choice == (int) Menu.SolutionConfiguration ||
+                                                      choice == (int) Menu.SolutionServices))
+                {
+                    PromptHelper.ShowPromptWarning("Connect to a PrintServer first (enter its name)");
+                    continue;
                 }
 
                 try
@@ -357,9 +363,13 @@ namespace BeldeLix.Console.Report
         {
             PromptHelper.ShowPromptInfo(Config.LocalPlatformBr ?? "");
             PromptHelper.ShowPromptInfo("Connecting to " + printName + " ... ");
-            // A name that is not in the loaded list yields null and the following dereference
-            // throws.
+            // A name that is not in the loaded list is reported and the menu is shown again.
             var selectedReport = GetReportServerList()[printName] as XmlDocument;
+            if (selectedReport == null)
+            {
+                PromptHelper.ShowPromptError("Unknown PrintServer '" + printName + "'");
+                return;
+            }
             PrintServerHost = selectedReport.DocumentElement.SelectSingleNode("servername")?.InnerText;
             // The name is read with an absolute path from the owning document, whose root is the
             // reportserver element built by LoadReports.
@@ -421,7 +431,7 @@ namespace BeldeLix.Console.Report
                 {
                     var printDirect = new PrintRequestDirectMode(AdxXmlDefTargetReport, sadfsq, _cfgConfig,
                         _cfgConfig.MODULETRACE);
-                    status = printDirect.GetReply(PrintRequestDirectMode.ActionEnum.REQUEST,
+                    status = printDirect.GetReply(PrintRequestDirectMode.ActionEnum.GetServices,
                         _reportCtrl.GetXmlRequest(AdxXmlDefTargetReport, "getservices"), out response,
                         _reportCtrl.ProfileId, true);
                     
@@ -571,7 +581,7 @@ namespace BeldeLix.Console.Report
         /// </summary>
         public override int Init(string[] cmdLine)
         {
-            Trace.RunMode = Trace.RunningMode.BATCH;
+            Trace.RunMode = Trace.RunningMode.BatchMode;
             if (log.IsDebugEnabled)
             {
                 log.Debug(MethodBase.GetCurrentMethod().Name + ": " +

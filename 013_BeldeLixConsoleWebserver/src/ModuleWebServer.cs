@@ -7,13 +7,10 @@ using System.IO;
 using System.Text;
 using BeldeLix.Console.Modules;
 using BeldeLix.Console.Traces;
-using BeldeLix.Console.Dialogs;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
 using BeldeLix.Console.Resources.Texts;
-using BeldeLix.Console.Controls.Controls;
 using BeldeLix.Console.Comm.Client;
-using CommonControls;
 
 namespace BeldeLix.Console.Webserver
 {
@@ -200,7 +197,7 @@ namespace BeldeLix.Console.Webserver
 			{
 				try
 				{
-					_console.FastDialog.Alert(IConsoleAlertIcon.WARNING,_consoleTextHelper.GetText("msgOldWebsImport"));
+					_console.FastDialog.Alert(IConsoleAlertIcon.Warning,_consoleTextHelper.GetText("msgOldWebsImport"));
 					XmlDocument tempXmlDocument = new XmlDocument();
 					tempXmlDocument.InnerXml = "<webservers/>";
 					foreach (var web_path in System.IO.Directory.GetDirectories(old_webs_path))

@@ -124,7 +124,7 @@ namespace BeldeLix.Console.Webserver {
             if(base.LoadServer(pxmlServer)) {
                 // Alerte
                 this._console.FastDialog.Alert(
-                    IConsoleAlertIcon.INFORM, _textHelper.GetText("msgLoadWebServerVersion"));
+                    IConsoleAlertIcon.Info, _textHelper.GetText("msgLoadWebServerVersion"));
 
                 //Query installed version
                 XmlDocument xmlWebServerComponent = new XmlDocument();
@@ -140,7 +140,7 @@ namespace BeldeLix.Console.Webserver {
                     infoWebsServer = pxmlServer.DocumentElement.SelectSingleNode("./version").InnerText;
                 }
                 else {
-                    if(base.GetWebServerVersion(sageWebServerComponent, ref infoWebsServer, true, _cfgConfig) == false) {
+                    if(base.GetWebServerVersion(sageWebServerComponent, out infoWebsServer, true, _cfgConfig) == false) {
                         // Fermer alerte
                         this._console.FastDialog.CloseAlert();
                         // Message d'erreur
@@ -391,7 +391,7 @@ namespace BeldeLix.Console.Webserver {
 
                 //Alerte
                 this._moduleWebScopePane.Console.FastDialog.Alert(
-                    IConsoleAlertIcon.SEARCH, _textHelper.GetText("msgUpdateSolution") + "(" + pAdxSol.Name + ")");
+                    IConsoleAlertIcon.Wait, _textHelper.GetText("msgUpdateSolution") + "(" + pAdxSol.Name + ")");
 
                 //Chargement de la solution original version XML
                 XmlDocument xmlSolOrigin = new XmlDocument();
@@ -426,7 +426,7 @@ namespace BeldeLix.Console.Webserver {
                     adxSolComp.FromXml(xmlSolOrigin);
                     // A solution whose application component is not INSTALLED, or that has no HTTP
                     // alias, cannot be published, and the method returns null.
-                    if (adxSolComp.ComponentApplication.Status != CAdxComponentStatus.INSTALLED)
+                    if (adxSolComp.ComponentApplication.Status != CAdxComponentStatus.ACTIVE)
                     {
                         this._moduleWebScopePane.Console.FastDialog.CloseAlert();
                         MessageBox.Show(this._textHelper.GetText("errSolMustConfigure"), this._textHelper.GetText("titPubSol"), MessageBoxButtons.OK, MessageBoxIcon.Error);

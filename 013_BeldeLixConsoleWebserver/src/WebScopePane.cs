@@ -83,49 +83,49 @@ namespace BeldeLix.Console.Webserver
         /// </summary>
         public void InitMenu()
         {
-            CToolBarButton tbbNew = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "web16new.ico", _cfgConfig), new EventHandler(this.NewWebServer));
+            CToolBarButton tbbNew = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "web16new.ico", _cfgConfig), new EventHandler(this.NewWebServer));
             tbbNew.ToolTipText = _consoleTextHelper.GetText("tipAddWeb");
             tbbNew.Text = _consoleTextHelper.GetText("btnAddWeb");
-            CToolBarButton tbbDel = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "web16del.ico", _cfgConfig), new EventHandler(this.DelWebServer));
+            CToolBarButton tbbDel = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "web16del.ico", _cfgConfig), new EventHandler(this.DelWebServer));
             tbbDel.ToolTipText = _consoleTextHelper.GetText("tipDelWeb");
             tbbDel.Text = _consoleTextHelper.GetText("btnDelWeb");
-            CToolBarButton tbbNew32 = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "web32new.ico", _cfgConfig), new EventHandler(this.NewWebServer));
+            CToolBarButton tbbNew32 = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "web32new.ico", _cfgConfig), new EventHandler(this.NewWebServer));
             tbbNew32.ToolTipText = _consoleTextHelper.GetText("tipAddWeb");
             tbbNew32.Text = _consoleTextHelper.GetText("btnAddWeb");
-            CToolBarButton tbbDel32 = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "web32del.ico", _cfgConfig), new EventHandler(this.DelWebServer));
+            CToolBarButton tbbDel32 = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "web32del.ico", _cfgConfig), new EventHandler(this.DelWebServer));
             tbbDel32.ToolTipText = _consoleTextHelper.GetText("tipDelWeb");
             tbbDel32.Text = _consoleTextHelper.GetText("btnDelWeb");
             CToolBarButton tbbSep = new CToolBarButton();
             tbbSep.Separator = true;
-            CToolBarButton tbbRefresh = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "refresh16.ico", _cfgConfig), new EventHandler(this.RefreshWebServer));
+            CToolBarButton tbbRefresh = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig), new EventHandler(this.RefreshWebServer));
             tbbRefresh.Text = _consoleTextHelper.GetText("btnRefresh");
             tbbRefresh.ToolTipText = _consoleTextHelper.GetText("tipRefreshWeb");
-            CToolBarButton tbbHelp = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "help16.ico", _cfgConfig), new EventHandler(this.HelpWebServer));
+            CToolBarButton tbbHelp = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), new EventHandler(this.HelpWebServer));
             tbbHelp.ToolTipText = _consoleTextHelper.GetText("tipHelpWeb");
-            CMenuEntry mnuNew = new CMenuEntry(_consoleTextHelper.GetText("mnuNewWeb"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "web16new.ico", _cfgConfig), new EventHandler(this.NewWebServer));
-            CMenuEntry mnuSuppr = new CMenuEntry(_consoleTextHelper.GetText("mnuSupprWeb"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "web16del.ico", _cfgConfig), new EventHandler(this.DelWebServer));
+            CMenuEntry mnuNew = new CMenuEntry(_consoleTextHelper.GetText("mnuNewWeb"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "web16new.ico", _cfgConfig), new EventHandler(this.NewWebServer));
+            CMenuEntry mnuSuppr = new CMenuEntry(_consoleTextHelper.GetText("mnuSupprWeb"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "web16del.ico", _cfgConfig), new EventHandler(this.DelWebServer));
             CMenuEntry mnuSep = new CMenuEntry();
             mnuSep.Separator = true;
-            CMenuEntry mnuRefresh = new CMenuEntry(_consoleTextHelper.GetText("mnuRefreshWeb"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "refresh16.ico", _cfgConfig), new EventHandler(this.RefreshWebServer));
+            CMenuEntry mnuRefresh = new CMenuEntry(_consoleTextHelper.GetText("mnuRefreshWeb"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig), new EventHandler(this.RefreshWebServer));
             // The top-level menu entry is titled with the module's own text, and every action is
             // placed under it as a child.
             CMenuEntry mnuModule = new CMenuEntry(_module.ModuleText);
             if (GetSelectedElement() != null)
             {
-                CMenuEntry mnuAffServer = new CMenuEntry(_consoleTextHelper.GetText("mnuAffWebServer"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "web32.ico", _cfgConfig), new EventHandler(this.MenuWebServer_Clicked));
-                CToolBarButton tbbConfig = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "web32.ico", _cfgConfig), new EventHandler(this.MenuWebServer_Clicked));
+                CMenuEntry mnuAffServer = new CMenuEntry(_consoleTextHelper.GetText("mnuAffWebServer"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "web32.ico", _cfgConfig), new EventHandler(this.MenuWebServer_Clicked));
+                CToolBarButton tbbConfig = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "web32.ico", _cfgConfig), new EventHandler(this.MenuWebServer_Clicked));
                 tbbConfig.ToolTipText = _consoleTextHelper.GetText("tbcConfig");
                 tbbConfig.Text = _consoleTextHelper.GetText("btnConfig");
-                CMenuEntry mnuAffServices = new CMenuEntry(_consoleTextHelper.GetText("mnuAffWebServerServices"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "services16.ico", _cfgConfig), new EventHandler(this.MenuServices_Clicked));
-                CToolBarButton tbbServices = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "services32.ico", _cfgConfig), new EventHandler(this.MenuServices_Clicked));
+                CMenuEntry mnuAffServices = new CMenuEntry(_consoleTextHelper.GetText("mnuAffWebServerServices"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "services16.ico", _cfgConfig), new EventHandler(this.MenuServices_Clicked));
+                CToolBarButton tbbServices = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "services32.ico", _cfgConfig), new EventHandler(this.MenuServices_Clicked));
                 tbbServices.ToolTipText = _consoleTextHelper.GetText("tbcAdminSvc");
                 tbbServices.Text = _consoleTextHelper.GetText("btnAdmin");
-                CMenuEntry mnuAffFolders = new CMenuEntry(_consoleTextHelper.GetText("mnuAffWebServerFolders"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "pub16.ico", _cfgConfig), new EventHandler(this.MenuFolders_Clicked));
-                CToolBarButton tbbFolders = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "pub32.ico", _cfgConfig), new EventHandler(this.MenuFolders_Clicked));
+                CMenuEntry mnuAffFolders = new CMenuEntry(_consoleTextHelper.GetText("mnuAffWebServerFolders"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "pub16.ico", _cfgConfig), new EventHandler(this.MenuFolders_Clicked));
+                CToolBarButton tbbFolders = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "pub32.ico", _cfgConfig), new EventHandler(this.MenuFolders_Clicked));
                 tbbFolders.ToolTipText = _consoleTextHelper.GetText("tbcPublications");
                 tbbFolders.Text = _consoleTextHelper.GetText("btnPublications");
-                CMenuEntry mnuAffWebServices = new CMenuEntry(_consoleTextHelper.GetText("mnuAffWebServerWebServices"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "weblink32.ico", _cfgConfig), new EventHandler(this.MenuWebServices_Clicked));
-                CToolBarButton tbbWebServices = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "weblink32.ico", _cfgConfig), new EventHandler(this.MenuWebServices_Clicked));
+                CMenuEntry mnuAffWebServices = new CMenuEntry(_consoleTextHelper.GetText("mnuAffWebServerWebServices"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "weblink32.ico", _cfgConfig), new EventHandler(this.MenuWebServices_Clicked));
+                CToolBarButton tbbWebServices = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "weblink32.ico", _cfgConfig), new EventHandler(this.MenuWebServices_Clicked));
                 tbbWebServices.ToolTipText = _consoleTextHelper.GetText("tbcWebservices");
                 tbbWebServices.Text = _consoleTextHelper.GetText("btnWebservices");
 
@@ -182,7 +182,7 @@ namespace BeldeLix.Console.Webserver
                 if (!BeldeLix.Console.Comm.Client.Server.IsValidDomainName(serverName))
                     serverName = BeldeLix.Console.Comm.Client.Server.GetFullHostName(serverName, _cfgConfig);
 
-                System.Drawing.Icon icon = (System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "web32.ico", _cfgConfig);
+                System.Drawing.Icon icon = (System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "web32.ico", _cfgConfig);
                 string elementName = String.Format("[ID : {0}]", name);
                 // A non-empty label replaces the "name on server" text. Either way the text ends
                 // with the id, e.g. "Prod [ID : W1]" or "W1 <motOn> host.domain [ID : W1]".
@@ -227,7 +227,7 @@ namespace BeldeLix.Console.Webserver
         public void NewWebServer(Object sender, EventArgs e)
         {
             _traceHelper.Debug(MethodBase.GetCurrentMethod().Name);
-            AdxFrmInstallation frm = new AdxFrmInstallation(AdxFrmInstallation.InstallationType.Webserver, null, this.WebCtrl.GetItemComponentDelegate, new string[] { "WEB" }, null, false, true, _cfgConfig);
+            AdxFrmInstallation frm = new AdxFrmInstallation(AdxFrmInstallation.InstallationType.Component, null, this.WebCtrl.GetItemComponentDelegate, new string[] { "WEB" }, null, false, true, _cfgConfig);
             if (frm.ShowDialog() == DialogResult.OK)
             {
                 IAdxComponent comp = (IAdxComponent)frm.SelectedObject;
@@ -256,7 +256,7 @@ namespace BeldeLix.Console.Webserver
                     _lstWebElements.Remove(comp.Name);
                     string elementName = "[ID : " + comp.Name + "]";
                     elementName = (name + " " + _consoleTextHelper.GetText("motOn") + " " + serverName + " " + elementName);
-                    CModuleScopeElement elem = new CModuleScopeElement(elementName, (Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "web16.ico", _cfgConfig));
+                    CModuleScopeElement elem = new CModuleScopeElement(elementName, (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "web16.ico", _cfgConfig));
                     elem.Select += new System.ComponentModel.CancelEventHandler(Elem_Select);
                     elem.DoubleClick += new System.EventHandler(this.Elem_DoubleClick);
                     XmlDocument xmlDocNew = new XmlDocument();
@@ -402,7 +402,7 @@ namespace BeldeLix.Console.Webserver
                     {
                         if (isFirst)
                         {
-                            this._console.FastDialog.Alert(IConsoleAlertIcon.Lock, _consoleTextHelper.GetText("msgCommandLaunchLock"));
+                            this._console.FastDialog.Alert(IConsoleAlertIcon.Info, _consoleTextHelper.GetText("msgCommandLaunchLock"));
                         }
                         ISadFsq sad = ClientBuilder.NewSadfsq(server,_cfgConfig);
                         string sConnexion = sad.Connect();
@@ -494,7 +494,7 @@ namespace BeldeLix.Console.Webserver
                 IServer server = ServerProvider.GetServer(xmlNewWeb.DocumentElement.SelectSingleNode("./servername").InnerText, _cfgConfig);
                 if (WebCtrl.LoadServer(server,_cfgConfig))
                 {
-                    this._console.FastDialog.Alert(IConsoleAlertIcon.Lock, _consoleTextHelper.GetText("msgCommandLaunchLock"));
+                    this._console.FastDialog.Alert(IConsoleAlertIcon.Info, _consoleTextHelper.GetText("msgCommandLaunchLock"));
                     ISadFsq sad = ClientBuilder.NewSadfsq(server,_cfgConfig);
                     string sConnexion = sad.Connect();
                     if (sConnexion != AdxServer.CST_RESPONSE_OK)
@@ -538,7 +538,7 @@ namespace BeldeLix.Console.Webserver
             IServer oldServer = ServerProvider.GetServer(xmlOldWeb?.DocumentElement.SelectSingleNode("./servername").InnerText, _cfgConfig);
             if (WebCtrl.LoadServer(oldServer, _cfgConfig))
             {
-                this._console.FastDialog.Alert(IConsoleAlertIcon.Lock, _consoleTextHelper.GetText("msgCommandLaunchUnLock"));
+                this._console.FastDialog.Alert(IConsoleAlertIcon.Info, _consoleTextHelper.GetText("msgCommandLaunchUnLock"));
                 ISadFsq sadOld = ClientBuilder.NewSadfsq(oldServer, _cfgConfig);
                 string sConnexion = sadOld.Connect();
                 if (sConnexion != AdxServer.CST_RESPONSE_OK)
@@ -605,7 +605,7 @@ namespace BeldeLix.Console.Webserver
                 IServer server = ServerProvider.GetServer(xmlNewWeb.DocumentElement.SelectSingleNode("./servername").InnerText, _cfgConfig);
                 if (WebCtrl.LoadServer(server, _cfgConfig))
                 {
-                    this._console.FastDialog.Alert(IConsoleAlertIcon.Lock, _consoleTextHelper.GetText("msgCommandLaunchLock"));
+                    this._console.FastDialog.Alert(IConsoleAlertIcon.Info, _consoleTextHelper.GetText("msgCommandLaunchLock"));
                     ISadFsq sad = ClientBuilder.NewSadfsq(server, _cfgConfig);
                     string sConnexion = sad.Connect();
                     if (sConnexion != AdxServer.CST_RESPONSE_OK)
@@ -675,7 +675,7 @@ namespace BeldeLix.Console.Webserver
                         System.Windows.Forms.MessageBox.Show(_consoleTextHelper.GetText("errConnectEchec") + Config.LocalPlatformBr + sRep, _consoleTextHelper.GetText("msgRecupPub"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return true;
                     }
-                    this.Console.FastDialog.Alert(IConsoleAlertIcon.Lock, _consoleTextHelper.GetText("msgRecupPub"));
+                    this.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _consoleTextHelper.GetText("msgRecupPub"));
 
                     XmlDocument xmlOut = null;
                     // A getx3world node left from an earlier successful fetch is reused, so the
@@ -743,7 +743,7 @@ namespace BeldeLix.Console.Webserver
                 string serviceID = nodeSvc.Attributes["id"].InnerText;
                 string title = "";
                 // The alert is raised again for every solution. It is closed by the caller.
-                _console.FastDialog.Alert(IConsoleAlertIcon.Lock, _consoleTextHelper.GetText("msgRecupPub"));
+                _console.FastDialog.Alert(IConsoleAlertIcon.Info, _consoleTextHelper.GetText("msgRecupPub"));
                 CModuleScopeElement elemFolder = new CModuleScopeElement();
                 elemFolder.DoubleClick += new System.EventHandler(elemFold_DoubleClick);
                 elemFolder.Select += new System.ComponentModel.CancelEventHandler(elemFold_Select);
@@ -788,7 +788,7 @@ namespace BeldeLix.Console.Webserver
                 else
                 {
                     title = "[ID:" + serviceID + "]";
-                    elemFolder.ElementIcon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "appliverrou16.ico", _cfgConfig);
+                    elemFolder.ElementIcon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "appliverrou16.ico", _cfgConfig);
                     elemFolder.ElementText = title;
                     string msgLock = "Item locked: This JavaWebServer is not in your solutions. Solution: " + serviceID + "  Server searched : " + serverNameParam;
                     if (adxConsoleSolList.Contains(serviceID))
@@ -813,14 +813,14 @@ namespace BeldeLix.Console.Webserver
                         if (nodeSvcFold.Attributes["archiveof"] != null)
                         {
                             string nameof = nodeSvcFold.Attributes["archiveof"].InnerText;
-                            elemFold.ElementIcon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "hfld16.ico", _cfgConfig);
+                            elemFold.ElementIcon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "hfld16.ico", _cfgConfig);
                             // Keyed by the archived folder's id. Two archives of the same folder
                             // make Add throw.
                             lstFoldAchive.Add(nameof, elemFold);
                         }
                         else
                         {
-                            elemFold.ElementIcon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICONS, "fld16.ico", _cfgConfig);
+                            elemFold.ElementIcon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "fld16.ico", _cfgConfig);
                             lstFoldst.Add(name, elemFold);
                         }
                     }
@@ -873,7 +873,7 @@ namespace BeldeLix.Console.Webserver
                 IServer oldServer = ServerProvider.GetServer(xmlOldWeb?.DocumentElement.SelectSingleNode("./servername").InnerText, _cfgConfig);
                 if (WebCtrl.LoadServer(oldServer, _cfgConfig))
                 {
-                    this._console.FastDialog.Alert(IConsoleAlertIcon.Lock, _consoleTextHelper.GetText("msgCommandLaunchUnLock"));
+                    this._console.FastDialog.Alert(IConsoleAlertIcon.Info, _consoleTextHelper.GetText("msgCommandLaunchUnLock"));
                     ISadFsq sadOld = ClientBuilder.NewSadfsq(oldServer, _cfgConfig);
                     string sConnexion = sadOld.Connect();
                     if (sConnexion != AdxServer.CST_RESPONSE_OK)

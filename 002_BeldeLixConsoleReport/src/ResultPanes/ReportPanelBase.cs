@@ -6,10 +6,8 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 using BeldeLix.Console.AdxComponents;
-using BeldeLix.Console.Modules.WEB;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
-using BeldeLix.Console.Resources.Trace;
 
 namespace BeldeLix.Console.Report.ResultPanes
 {

@@ -80,7 +80,7 @@ namespace BeldeLix.Console.Report.ResultPanes
 			InitializeComponent();
 
 			labelMainTitle.Text = _txtHelper.GetText("tbcPublications");
-			icoSol.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "pub32.ico", _cfgConfig)).ToBitmap();
+			icoSol.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "pub32.ico", _cfgConfig)).ToBitmap();
 			columnSolution.Text = _txtHelper.GetText("hdrIdSolution");
 			columnSolLabel.Text = _txtHelper.GetText("hdrLabelSolution");
 			columnPublishedFolders.Text = _txtHelper.GetText("hdrPublishFolders");
@@ -102,20 +102,20 @@ namespace BeldeLix.Console.Report.ResultPanes
 			tabOdbc.Text = _txtHelper.GetText("tbcSrvOdbc");
 			labelCheckFolderToBePublished.Text = _txtHelper.GetText("lblPublishInfo");
 
-			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "appliverrou16.ico", _cfgConfig));
-			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "fld16.ico", _cfgConfig));
-			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "hfld16.ico", _cfgConfig));
-			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "main16.ico", _cfgConfig));
-			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "runtime16.ico", _cfgConfig));
-			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "test16.ico", _cfgConfig));
-			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "lstfld16.ico", _cfgConfig));
+			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "appliverrou16.ico", _cfgConfig));
+			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "fld16.ico", _cfgConfig));
+			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "hfld16.ico", _cfgConfig));
+			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "main16.ico", _cfgConfig));
+			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "runtime16.ico", _cfgConfig));
+			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "test16.ico", _cfgConfig));
+			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "lstfld16.ico", _cfgConfig));
 
-			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "2servers16.ico", _cfgConfig));
-			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "odbc16.ico", _cfgConfig));
-			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "pub16.ico", _cfgConfig));
-			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "report16.ico", _cfgConfig));
-			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "doc16.ico", _cfgConfig));
-			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "verrou16.ico", _cfgConfig));
+			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "2servers16.ico", _cfgConfig));
+			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "odbc16.ico", _cfgConfig));
+			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "pub16.ico", _cfgConfig));
+			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "report16.ico", _cfgConfig));
+			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "doc16.ico", _cfgConfig));
+			imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "verrou16.ico", _cfgConfig));
 
 			// These indices follow the order of the Add calls above: 6 is the folder list, 7 is
 			// the servers and 8 is ODBC. Reordering the adds changes every image index used in
@@ -497,11 +497,11 @@ namespace BeldeLix.Console.Report.ResultPanes
 
 		protected override void ConstructActionMenu()
 		{
-			var item0 = new CMenuEntry(_txtHelper.GetText("tipAddPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "applinew16.ico", _cfgConfig));
+			var item0 = new CMenuEntry(_txtHelper.GetText("tipAddPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applinew16.ico", _cfgConfig));
 			item0.Clicked += new EventHandler(ButtonAdd_Click);
-			var item2 = new CMenuEntry(_txtHelper.GetText("tipDelPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "applidel16.ico", _cfgConfig));
+			var item2 = new CMenuEntry(_txtHelper.GetText("tipDelPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applidel16.ico", _cfgConfig));
 			item2.Clicked += new EventHandler(BtUnpublish_Click);
-			var item1 = new CMenuEntry(_txtHelper.GetText("tipApplyPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "pub16.ico", _cfgConfig));
+			var item1 = new CMenuEntry(_txtHelper.GetText("tipApplyPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "pub16.ico", _cfgConfig));
 			item1.Clicked += new EventHandler(ButtonPublish_Click);
 
 			var item3Blank = new CMenuEntry { Separator = true };
@@ -509,9 +509,9 @@ namespace BeldeLix.Console.Report.ResultPanes
 			var item7 = new CMenuEntry(_txtHelper.GetText("lblCopyCommandForBatchScript") + " to publish solution(s)", CopyForBatchPrintServerSetSolutions_Click);
 			var item8 = new CMenuEntry(_txtHelper.GetText("lblCopyCommandForBatchScript") + " to add solution", CopyForBatchPrintServerAddSolution_Click);
 			var item9 = new CMenuEntry(_txtHelper.GetText("lblCopyCommandForBatchScript") + " to unpublish solution", CopyForBatchPrintServerDelSolution_Click);
-			var item10 = new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "help16.ico", _cfgConfig), HelpEdit);
-			var item11 = new CMenuEntry(_txtHelper.GetText("btnRefresh"), (Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "refresh16.ico", _cfgConfig), Refresh_ButtonClick);
-			var itemSqlCert = new CMenuEntry(_txtHelper.GetText("btnSaveSqlCertScript"), (Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "save16.ico", _cfgConfig), AdxGenerateSqlCertificate_Click);
+			var item10 = new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), HelpEdit);
+			var item11 = new CMenuEntry(_txtHelper.GetText("btnRefresh"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig), Refresh_ButtonClick);
+			var itemSqlCert = new CMenuEntry(_txtHelper.GetText("btnSaveSqlCertScript"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "save16.ico", _cfgConfig), AdxGenerateSqlCertificate_Click);
 
 			// GDEBUG adds the batch-script entry for unpublishing. The ordinary menu has only the
 			// publish and add entries.
@@ -554,22 +554,22 @@ namespace BeldeLix.Console.Report.ResultPanes
 
 		protected override void ContructActionToolBar()
 		{
-			IToolBarButton itemAdd = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "applinew16.ico", _cfgConfig));
+			CToolBarButton itemAdd = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applinew16.ico", _cfgConfig));
 			itemAdd.Clicked += new EventHandler(ButtonAdd_Click);
 			  itemAdd.ToolTipText = _txtHelper.GetText("tipAddPublish");
 			itemAdd.Text = _txtHelper.GetText("btnAddPublish");
-			  var itemDel = new CToolBarButton( (Icon) ResourceHelper.GetResource( ResourceTypes.IMG,"applidel16.ico", _cfgConfig) );
+			  var itemDel = new CToolBarButton( (Icon) ResourceHelper.GetResource( ResourceTypes.ICON,"applidel16.ico", _cfgConfig) );
 			    itemDel.Clicked += new EventHandler(BtUnpublish_Click);
 			    	itemDel.ToolTipText = _txtHelper.GetText("tipDelPublish");
 			    itemDel.Text = _txtHelper.GetText("btnUnpublish");
-			  var itemPub = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.IMG, "pub16.ico", _cfgConfig));
+			  var itemPub = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "pub16.ico", _cfgConfig));
 			itemPub.Clicked += new EventHandler(ButtonPublish_Click);
 			   itemPub.ToolTipText = _txtHelper.GetText("tipApplyPublish");
 			itemPub.Text = _txtHelper.GetText("tipApplyPublish");
 			  var itemBlank1 = new CToolBarButton { Separator = true };
-			  var item11 = new CToolBarButton( (Icon) ResourceHelper.GetResource( ResourceTypes.IMG,"refresh16.ico", _cfgConfig), Refresh_ButtonClick){
+			  var item11 = new CToolBarButton( (Icon) ResourceHelper.GetResource( ResourceTypes.ICON,"refresh16.ico", _cfgConfig), Refresh_ButtonClick){
 			     Text = _txtHelper.GetText("btnRefresh"), ToolTipText = _txtHelper.GetText("tipRefreshScreen") };
-			 var item10 = new CToolBarButton( (Icon) ResourceHelper.GetResource( ResourceTypes.IMG,"help16.ico", _cfgConfig), HelpEdit){
+			 var item10 = new CToolBarButton( (Icon) ResourceHelper.GetResource( ResourceTypes.ICON,"help16.ico", _cfgConfig), HelpEdit){
 			     Text = _txtHelper.GetText("btnHelp"), ToolTipText = _txtHelper.GetText("tipHelp") };
 			 var item12 = new CToolBarButton( (Icon) null, CopyForBatchPrintServerSetSolutions_Click)
 			    { Text = _txtHelper.GetText("lblCopyCommandForBatchScript") + " publish solutions" };
@@ -664,7 +664,7 @@ namespace BeldeLix.Console.Report.ResultPanes
 				return;
 			}
 
-			_reportScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.PROGRESSING, _txtHelper.GetText("msgRecupPub"));
+			_reportScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, _txtHelper.GetText("msgRecupPub"));
 			XmlDocument xmlReply;
 			// The getadxsols reply is cached inside _xmlReportServer. When it is present, the list
 			// is rebuilt from the cache without contacting the server.
@@ -679,7 +679,7 @@ namespace BeldeLix.Console.Report.ResultPanes
 				if (_reportCtrl.IsPrintDirectMode(_xmlReportServer))
 				{
 					PrintRequestDirectMode printRequest = new PrintRequestDirectMode(_xmlReportServer, sadCli, _cfgConfig, _traceHelper);
-					strResult = printRequest.GetReply(PrintRequestDirectMode.ActionEnum.GetAdxSols, _reportCtrl.GetXmlRequest(_xmlReportServer, "getadxsols"), out xmlReply, _reportCtrl.ProfileId, bGetAdxsols: true);
+					strResult = printRequest.GetReply(PrintRequestDirectMode.ActionEnum.GetAdxSols, _reportCtrl.GetXmlRequest(_xmlReportServer, "getadxsols"), out xmlReply, _reportCtrl.ProfileId, useCache: true);
 				}
 				else
 				{
@@ -737,7 +737,7 @@ namespace BeldeLix.Console.Report.ResultPanes
 
 						// search main server name of the ConsoleSolution
 						string solutionMainServerName = "";
-						_reportScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.PROGRESSING, _txtHelper.GetText("msgRecupPub"));
+						_reportScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, _txtHelper.GetText("msgRecupPub"));
 						if (adxConsoleSolList.Contains(strSolId))
 						{
 							solutionMainServerName = ((IAdxSolution)adxConsoleSolList[strSolId]).Server?.Trim();
@@ -959,7 +959,7 @@ namespace BeldeLix.Console.Report.ResultPanes
 					return null;
 				}
 
-				_reportScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFORMATION, _txtHelper.GetText("msgUpdateSolution") + "(" + pAdxSol.Name + ")");
+				_reportScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgUpdateSolution") + "(" + pAdxSol.Name + ")");
 
 				XmlDocument xmlSolution = new XmlDocument();
 				using (ISadFsq sadCli = ClientBuilder.NewSadfsq(srvNode.GetHostName(), srvNode.GetPort(), srvNode.GetUser(), srvNode.GetPwd(), _cfgConfig))
@@ -1967,7 +1967,7 @@ namespace BeldeLix.Console.Report.ResultPanes
 		public void HelpEdit(Object sender, EventArgs e)
 		{
 			// Nothing happens when the help resource cannot be loaded.
-			HelpObject ho = (HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP, ENIHelper.CST_ADX_HELP_FILE, _cfgConfig);
+			HelpObject ho = (HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP, HelpObject.CST_HELP_DEFAULT_FILE, _cfgConfig);
 			if (ho != null)
 				ho.ShowHelpTopic(new Button(), "CONSOLE/SRVEDIT.htm");
 		}

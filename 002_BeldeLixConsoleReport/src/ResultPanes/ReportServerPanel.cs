@@ -8,7 +8,6 @@ using BeldeLix.Console.Report.Controller;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
 using BeldeLix.Console.Resources.Help;
-using BeldeLix.Console.Resources.Log;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -151,7 +150,7 @@ namespace BeldeLix.Console.Report.ResultPanes
 
       _reportScopePane.Console.SetStatusText(_txtHelper.GetText("msgReportDict"));
 
-      _reportScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.clock, _txtHelper.GetText("msgReportDict"));
+      _reportScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, _txtHelper.GetText("msgReportDict"));
 
       try
       {
@@ -285,7 +284,7 @@ namespace BeldeLix.Console.Report.ResultPanes
             return stillpublish;
           }
 
-          _reportScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.clock, _txtHelper.GetText("msgReportVerifPublish"));
+          _reportScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, _txtHelper.GetText("msgReportVerifPublish"));
 
           XmlDocument xdocReply;
           string replyStatus;

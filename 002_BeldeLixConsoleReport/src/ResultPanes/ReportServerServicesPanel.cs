@@ -4,9 +4,6 @@ using BeldeLix.Console.CommonControls;
 using BeldeLix.Console.Modules;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
-using BeldeLix.Console.Resources.Traces;
-using BeldeLix.Console.Resources.Util;
-using BeldeLix.Console.Resources.Util.X3;
 using BeldeLix.Console.Report.Controller;
 using System;
 using System.Collections.Generic;
@@ -47,7 +44,7 @@ namespace BeldeLix.Console.Report.ResultPanes
 			InitializeComponent();
 			
 			labelMainTitle.Text     =     _txtHelper.GetText("tbcAdminSvc");
-			icoSol.Image            =     (System.Drawing.Bitmap)  ((System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICO, "services32.ico", _cfgConfig)).ToBitmap();
+			icoSol.Image            =     (System.Drawing.Bitmap)  ((System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "services32.ico", _cfgConfig)).ToBitmap();
 			
 			column1.Text = _txtHelper.GetText("hdrServices");
 			column2.Text = _txtHelper.GetText("hdrId");
@@ -57,11 +54,11 @@ namespace BeldeLix.Console.Report.ResultPanes
 
 			// The order of the icons sets the ImageIndex values used below: 0 start, 1 start with
 			// args, 2 stop, 3 restart, 4 refresh.
-			imageList1.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "start16.ico", _cfgConfig));
-			imageList1.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "startargs16.ico", _cfgConfig));
-			imageList1.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "stop16.ico", _cfgConfig));
-			imageList1.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "restart16.ico", _cfgConfig));
-			imageList1.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "refresh16.ico", _cfgConfig));
+			imageList1.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "start16.ico", _cfgConfig));
+			imageList1.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "startargs16.ico", _cfgConfig));
+			imageList1.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "stop16.ico", _cfgConfig));
+			imageList1.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "restart16.ico", _cfgConfig));
+			imageList1.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig));
 
 			btStart.ImageIndex     =     0;
 			btStartArgs.ImageIndex =     1;

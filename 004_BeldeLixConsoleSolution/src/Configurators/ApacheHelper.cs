@@ -5,7 +5,6 @@ using BeldeLix.Console.Comm.Client;
 using BeldeLix.Console.Resources.Configuration;
 using BeldeLix.Console.Traces;
 using System.IO;
-using BeldeLix.Console.Commons;
 using System.Diagnostics;
 
 

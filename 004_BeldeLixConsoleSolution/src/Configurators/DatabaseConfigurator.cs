@@ -33,7 +33,7 @@ namespace BeldeLix.Console.Solution.Configurators
 		protected string[] _lstStepState;
 		protected string[] _lstStepText;
 		protected int _nCurrentStep;
-		protected AdxAdmin _adxAdmSolution;
+		protected BeldeLix.Console.Comm.Client.AdxAdmin _adxAdmSolution;
 		protected IAdxAdmin _adxAdmDbAdxInstall;
 		protected SortedDictionary<string, string> _tblFileCache = new SortedDictionary<string, string>();
 		protected string _localScriptDir = null;

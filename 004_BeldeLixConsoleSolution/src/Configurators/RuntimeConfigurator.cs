@@ -11,12 +11,12 @@ using BeldeLix.Console.Comm;
 using BeldeLix.Console.Comm.Client;
 using BeldeLix.Console.CommonControls;
 using BeldeLix.Console.Configuration;
-using BeldeLix.Console.Globals;
 using BeldeLix.Console.ModulesCommons;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
 using BeldeLix.Console.Resources.Texts;
 using BeldeLix.Console.Traces;
+using BeldeLix.Console.Solution.Forms;
 using Newtonsoft.Json;
 
 namespace BeldeLix.Console.Solution.Configurators
@@ -251,10 +251,10 @@ namespace BeldeLix.Console.Solution.Configurators
         {
             switch (Trace.RunMode)
             {
-                case Trace.RunningMode.ConsoleNormalMode:
+                case Trace.RunningMode.PromptMode:
                     PromptHelper.ShowPromptWarning(message);
                     return false;
-                case Trace.RunningMode.ConsoleDebugMode:
+                case Trace.RunningMode.BatchMode:
                     PromptHelper.ShowPromptWarning(message);
                     return false;
                 default:
@@ -667,7 +667,7 @@ namespace BeldeLix.Console.Solution.Configurators
 
             string cmd = "Command launched : " + Config.LocalPlatformBr;
             cmd = cmd + "\"" + sadfsqCli.PowerShellCorePath + "\"  \"" + updatePS1Script + "\" " + powerShellCommandArgs.Replace(solutionHelper.GetSqlServerPassword().Replace("'", "''"), "<hidden>") + Config.LocalPlatformBr;
-            if (Trace.RunMode == Trace.RunningMode.ConsoleNormalMode)
+            if (Trace.RunMode == Trace.RunningMode.PromptMode)
             {
                 messages += cmd;
             }
@@ -680,7 +680,7 @@ namespace BeldeLix.Console.Solution.Configurators
             solutionHelper.AdxSolution.ComponentApplication.SetOrAdd("component.application.lastupdatescript", Path.GetFileNameWithoutExtension(updatePS1Script));
 
             messages += "Update script '" + Path.GetFileName(updatePS1Script) + "' executed successfully." + Config.LocalPlatformBr;
-            if (Trace.RunMode == Trace.RunningMode.ConsoleNormalMode)
+            if (Trace.RunMode == Trace.RunningMode.PromptMode)
             {
                 messages = messages + Config.LocalPlatformBr + param + Config.LocalPlatformBr;
             }
@@ -919,8 +919,8 @@ namespace BeldeLix.Console.Solution.Configurators
             bool result = true;
             switch (Trace.RunMode)
             {
-                case Trace.RunningMode.ConsoleNormalMode:
-                case Trace.RunningMode.ConsoleDebugMode:
+                case Trace.RunningMode.PromptMode:
+                case Trace.RunningMode.BatchMode:
                     PromptHelper.ShowPromptInfo(bodyMesg);
                     string err = null;
                     return ExecuteUpdateScripts(updatePS1Scripts, updateJSONScripts, solutionHelper, ref err);
@@ -966,10 +966,10 @@ namespace BeldeLix.Console.Solution.Configurators
         {
             switch (Trace.RunMode)
             {
-                case Trace.RunningMode.ConsoleNormalMode:
+                case Trace.RunningMode.PromptMode:
                     PromptHelper.ShowPromptInfo(bodyMesg);
                     string downloadFolder = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
-                    string userString = PromptHelper.EnterValue(Config.LocalPlatformBr + "Download scripts : " + downloadFolder + " ?", downloadFolder, PromptHelper.EnterValueOption.allowNoEmpty);
+                    string userString = PromptHelper.EnterValue(Config.LocalPlatformBr + "Download scripts : " + downloadFolder + " ?", downloadFolder, PromptHelper.EnterValueOption.NotEmpty);
                     //Save all scripts to the specified directory
                     if (DownloadAndSaveSqlFiles(userString, updateScripts))
                     {
@@ -979,7 +979,7 @@ namespace BeldeLix.Console.Solution.Configurators
                     // The default answer is NO, so the migration continues only on an explicit yes
                     // after the manual scripts.
                     return PromptHelper.EnterBooleanValue($"{Config.LocalPlatformBr}Do you want to continue migration of the Runtime {currentRtVersion} ? (NO)", false);
-                case Trace.RunningMode.ConsoleDebugMode:
+                case Trace.RunningMode.BatchMode:
                     return true;
                 default:
                     //Launch interface
@@ -1277,7 +1277,7 @@ namespace BeldeLix.Console.Solution.Configurators
             if (Strings.UCase(_xmlComposantRuntime.SelectSingleNode("/module/component.runtime.installstatus").InnerText) == "ACTIVE")
             {
                 OutPut("Runtime update.");
-                str = RTHelper.UpdateAdxInstallsXml(activeRuntime: true);
+                str = RTHelper.UpdateAdxInstallsXml(update: true);
                 if (Strings.UCase(str) != "OK")
                 {
                     SolutionHelper.LogErrorAndExit(str, tra, str);
@@ -1315,7 +1315,7 @@ namespace BeldeLix.Console.Solution.Configurators
 
             OutPut("Updating AdxInstalls.xml on " + RTHelper.AdxServer + "...", NoCr);
 
-            str = RTHelper.UpdateAdxInstallsXml(activeRuntime: false);
+            str = RTHelper.UpdateAdxInstallsXml(update: false);
             if (Strings.UCase(str) != "OK")
             {
                 // Every progress step is marked "ko" so the progress view shows the whole run as

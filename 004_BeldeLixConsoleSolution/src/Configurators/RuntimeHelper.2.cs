@@ -8,10 +8,8 @@ namespace BeldeLix.Console.Solution.Configurators {
   using System.Text;
   using Comm;
   using Comm.Client;
-  using Comm.Protocol;
   using ModulesCommons;
   using Resources.Configuration;
-  using Resources.Lib;
   using BeldeLix.Console.Resources;
 
   public partial class RuntimeHelper : ConfiguratorHelper {
@@ -499,8 +497,8 @@ namespace BeldeLix.Console.Solution.Configurators {
         AdxAdmAdxInstall.AdxSadfsqCli,
         ftxt.ToString(),
         solutionHelper.HasSqlCmd()
-          ? ModuleCtrl.Architecture.Source
-          : ModuleCtrl.Architecture.Destination,
+          ? ModuleCtrl.Architecture.Bit64x
+          : ModuleCtrl.Architecture.Bit321And64,
         this.Cfg);
       if (wWindir != Comm.Client.AdxServer.CST_RESPONSE_OK) {
         Tra.Error("Error in distant registry configuration : " + wWindir + ". (LibAdm.SetupRegistry)" +
@@ -722,7 +720,7 @@ namespace BeldeLix.Console.Solution.Configurators {
             Tra.Error($"Error while verifying path {wLocalFolder} : {res}. {target} (LibAdm.CreateSharedFolder)");
           }
           else if (target.IndexOf("itssymlink", StringComparison.InvariantCultureIgnoreCase) >= 0) {
-            res = SolutionHelper.GetSymbolicLink(wLocalFolder, AdxAdmAdxInstall.AdxSadfsqCli, ref target);
+            res = SolutionHelper.GetSymbolicLink(wLocalFolder, AdxAdmAdxInstall.AdxSadfsqCli, out target);
             Tra.Info(wLocalFolder + " is a symbolic link to " + target);
             this.AdxSolution.ComponentApplication.SetOrAdd(
               "component.application.uncpath",

@@ -6,10 +6,6 @@ using BeldeLix.Console.Comm;
 using BeldeLix.Console.Comm.Client;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
-using BeldeLix.Console.Comm.Compression;
-using BeldeLix.Common.Controls.w3;
-using BeldeLix.Console.Modules.Common.Commands;
-using BeldeLix.Console.Resources.Encryption;
 
 namespace BeldeLix.Console.Solution.Configurators
 {

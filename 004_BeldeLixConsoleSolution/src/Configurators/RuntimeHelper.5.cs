@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using com.lornetro.tracelib.log;
 using BeldeLix.Console.Comm;
 using BeldeLix.Console.Comm.Client;
-using BeldeLix.Console.ModulesCommons.ConfigHelper;
 using BeldeLix.Console.Resources.Configuration;
 
 namespace BeldeLix.Console.Solution.Configurators
@@ -680,7 +678,7 @@ namespace BeldeLix.Console.Solution.Configurators
             strWriter.Close();
 
             adxCliResponse = Ctrl.AdxRegistryImport(AdxAdmAdxInstall.AdxSadfsqCli, strWriter.ToString(),
-                ModulesCommons.ModuleCtrl.Architecture.X64BIT, Cfg);
+                ModulesCommons.ModuleCtrl.Architecture.Bit64x, Cfg);
 
             if (adxCliResponse != Comm.Client.AdxServer.CST_RESPONSE_OK)
             {

@@ -12,7 +12,7 @@ using Thread = System.Threading.Thread;
 
 namespace BeldeLix.Console.Solution.Configurators
 {
-    public class RuntimeHelper : ConfiguratorHelper
+    public partial class RuntimeHelper : ConfiguratorHelper
     {
         /// <summary>
         /// The registry header must be the first bytes of the imported text, so no byte-order mark
@@ -21,18 +21,6 @@ namespace BeldeLix.Console.Solution.Configurators
         private const string RegistryHeader = "Windows Registry Editor Version 5.00"; // Do not put BOM
 
         #region Public properties and methods
-
-        public string AdxServer { get; set; }
-
-        public string AdxLan { get; set; }
-
-        public string AdxServiceUsr { get; set; }
-
-        public string AdxServicePwd { get; set; }
-
-        public string DbServer { get; set; }
-
-        public string DbLinkODBCName { get; set; }
 
         #endregion Public properties and methods
 
@@ -141,7 +129,7 @@ namespace BeldeLix.Console.Solution.Configurators
             fileContent.WriteLine("\"PATH\"=-");
             fileContent.Close();
 
-            string resultat = Ctrl.AdxRegistryImport(AdxAdmAdxInstall.AdxSadfsqCli, fileContent.ToString(), ModuleCtrl.Architecture.CST_ARCH_32, Cfg);
+            string resultat = Ctrl.AdxRegistryImport(AdxAdmAdxInstall.AdxSadfsqCli, fileContent.ToString(), ModuleCtrl.Architecture.Bit32x, Cfg);
             if (resultat != AdxServerClient.CST_RESPONSE_OK)
             {
                 Tra.Warning(
@@ -181,7 +169,7 @@ namespace BeldeLix.Console.Solution.Configurators
                     fileContent.WriteLine(@"[-HKEY_LOCAL_MACHINE\SOFTWARE\ODBC\ODBC.INI\" + odbcDsn + "]");
                     fileContent.Close();
 
-                    resultat = Ctrl.AdxRegistryImport(AdxAdmAdxInstall.AdxSadfsqCli, fileContent.ToString(), ModuleCtrl.Architecture.CST_ARCH_64, Cfg);
+                    resultat = Ctrl.AdxRegistryImport(AdxAdmAdxInstall.AdxSadfsqCli, fileContent.ToString(), ModuleCtrl.Architecture.Bit64x, Cfg);
                     if (resultat != AdxServerClient.CST_RESPONSE_OK)
                     {
                         Tra.Warning(

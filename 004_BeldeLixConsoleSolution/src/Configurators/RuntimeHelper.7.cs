@@ -8,8 +8,6 @@ using BeldeLix.Console.Comm.Client;
 using BeldeLix.Console.AdxComponents;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
-using BeldeLix.Console.Idw;
-using BeldeLix.Console.Adm;
 
 using ClientAdxServer = BeldeLix.Console.Comm.Client.AdxServer;
 

@@ -1,10 +1,7 @@
 using BeldeLix.Console.Comm;
 using BeldeLix.Console.Comm.Client;
 using BeldeLix.Console.Modules;
-using BeldeLix.Console.Modules.ReloadAPI;
 using BeldeLix.Console.Resources.Configuration;
-using BeldeLix.Console.Resources.Dictionary;
-using BeldeLix.Console.Resources.Services;
 using System;
 
 namespace BeldeLix.Console.Solution.Configurators

@@ -10,7 +10,6 @@ using BeldeLix.Console.AdxComponents;
 using System.Text;
 using System.Diagnostics;
 using BeldeLix.Console.ModulesCommons;
-using BeldeLix.Console.Forms;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Linq;
@@ -49,7 +48,6 @@ namespace BeldeLix.Console.Solution.Configurators
         private string[] _lstStepState;
         private string[] _lstStepText;
 
-        private const string RegistryHeader = "Windows Registry Editor Version 5.00";
 
         /// <summary>
         /// Generate XML Document for stock the progress bar compoments
@@ -215,10 +213,10 @@ namespace BeldeLix.Console.Solution.Configurators
             // The application entry is refreshed only when it is already ACTIVE; an absent or idle
             // application is left as it is.
             if (adxappli != null
-                && adxappli.Status == CAdxComponentStatus.Cst_CAdxComponentStatus_ACTIVE)
+                && adxappli.Status == CAdxComponentStatus.ACTIVE)
             {
                 adxappli.FromXml(XmlComposantApplication);
-                adxappli.Status = CAdxComponentStatus.Cst_CAdxComponentStatus_ACTIVE;
+                adxappli.Status = CAdxComponentStatus.ACTIVE;
             }
             IAdxComponent adxruntime = GetAdxInstComponent(adxInst, XmlComposantRuntime);
             //GenAdxInst
@@ -242,7 +240,7 @@ namespace BeldeLix.Console.Solution.Configurators
             }
             adxruntime.FromXml(XmlComposantRuntime);
             if (update)
-                adxruntime.Status = CAdxComponentStatus.Cst_CAdxComponentStatus_DISABLED;
+                adxruntime.Status = CAdxComponentStatus.IDLE;
 
             strResult = AdxAdmAdxInstall.SetAdxInstall(adxInst);
             if (strResult != Comm.Client.AdxServer.CST_RESPONSE_OK)
@@ -450,7 +448,7 @@ namespace BeldeLix.Console.Solution.Configurators
                 //6.0.0 : mise à jour composant : en fait uniquement solution.xml version
                 Tra.Debug("Updating runtime component " + XmlComposantRuntime.DocumentElement.GetAttribute("name") + " in solution.xml.");
                 AdxSolution.UpdateRuntimeComponent(XmlComposantRuntime);
-                if (AdxSolution.ComponentApplication.Status == CAdxComponentStatus.Cst_CAdxComponentStatus_ACTIVE)
+                if (AdxSolution.ComponentApplication.Status == CAdxComponentStatus.ACTIVE)
                 {
                     AdxSolution.UpdateApplicationComponent(XmlComposantApplication);
                 }

@@ -62,7 +62,7 @@ namespace BeldeLix.Console.Solution.Forms
 
             #region Resources
             icon.Image = ((System.Drawing.Icon)(global::BeldeLix.Console.Resources.ResourceHelper.GetResource(
-                          global::BeldeLix.Console.Resources.ResourceTypes.ADXSOL_MODULES, "copyfld32.ico", _cfgConfig))).ToBitmap();
+                          global::BeldeLix.Console.Resources.ResourceTypes.ICON, "copyfld32.ico", _cfgConfig))).ToBitmap();
             #endregion
 
             _alltype = false;
@@ -71,7 +71,7 @@ namespace BeldeLix.Console.Solution.Forms
             // Assigned before the pages are built, so anything the base form reads while the pages
             // are added is already in place.
             _compDelegate = _solutionCtrl.GetItemComponentDelegate;
-            _instType = InstallationType.INST_SOLUTION_FOLDER;
+            _instType = InstallationType.Component;
 
             //********************* Etape 1 : Choix Répertoire
             wizard0 = new WizardFrameCopy(_adxSol, _solutionCtrl, _cfgConfig)

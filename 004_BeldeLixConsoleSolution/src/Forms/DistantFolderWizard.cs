@@ -19,7 +19,7 @@ namespace BeldeLix.Console.Solution.Forms
 	/// </summary>
 	public class DistantFolderWizard : AdxFrmInstallation
 	{
-		protected BeldeLix.Console.Solution.Forms.SolutionCtrl _solCtrl;
+		protected BeldeLix.Console.Solution.SolutionCtrl _solCtrl;
 		protected XmlDocument _xmlCurrentFolders;
 		protected IAdxSolution _solAdxSolSrc;
 		protected IAdxSolution _solSelected;
@@ -68,11 +68,11 @@ namespace BeldeLix.Console.Solution.Forms
 			wizardFrame7 = new WizardFrameTypImp(psolAdxSol, _solCtrl, _cfgConfig, true);
 
 			this.Text = _txtHelper.GetText("titDistantFolder");
-			this.icon.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ico2advance, "netflds32.ico", _cfgConfig)).ToBitmap();
+			this.icon.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "netflds32.ico", _cfgConfig)).ToBitmap();
 			_alltype = false;
 			_active = false;
 			_compDelegate = new GetItemComponentDelegate(_solCtrl.GetItemComponentDelegate);
-			_instType = InstallationType.ITE_SOURCE;
+			_instType = InstallationType.Component;
 			
 			// The parent folder is the one with neither a MOTH1 nor a HIST attribute. If several
 			// folders match, the last one in document order wins. Its first language in the

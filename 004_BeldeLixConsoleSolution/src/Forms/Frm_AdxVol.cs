@@ -64,13 +64,13 @@ namespace BeldeLix.Console.Solution.Forms {
 			// up.
 			_traceHelper = _cfgConfig.MODULETRACE;
 			_txtHelper = ResourceHelper.GetText(_cfgConfig);
-			Icon = (Icon) ResourceHelper.GetResource(ResourceTypes.Icone, "sageenterprise.ico", _cfgConfig);
+			Icon = (Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "sageenterprise.ico", _cfgConfig);
 
-			panelfond.BackgroundImage = (Image) ResourceHelper.GetResource(ResourceTypes.Image, "dialog_background.png", _cfgConfig);
+			panelfond.BackgroundImage = (Image) ResourceHelper.GetResource(ResourceTypes.IMAGE, "dialog_background.png", _cfgConfig);
 			// The resource must be an Icon. Anything else fails the cast, and null fails on
 			// ToBitmap.
-			icone.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.Icone, "importfld32.ico", _cfgConfig)).ToBitmap();
-			pictHelp.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.Icone, "help16.ico", _cfgConfig)).ToBitmap();
+			icone.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "importfld32.ico", _cfgConfig)).ToBitmap();
+			pictHelp.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig)).ToBitmap();
 			icone.BackColor = Color.Transparent;
 
 			// The same text key fills both the window caption and the banner title.
@@ -253,7 +253,7 @@ namespace BeldeLix.Console.Solution.Forms {
 		/// clic lien aide
 		/// </summary>
 		private void LinkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
-			((HelpObject) ResourceHelper.GetResource(ResourceTypes.Aide, "ADX_Help_Install.chm", _cfgConfig))?.ShowHelpTopic(
+			((HelpObject) ResourceHelper.GetResource(ResourceTypes.HELP, "ADX_Help_Install.chm", _cfgConfig))?.ShowHelpTopic(
 				new Button(), "CONSOLE/INDEX.htm");
 		}
 

@@ -55,11 +55,11 @@ namespace BeldeLix.Console.Solution.Forms {
 			// A null config throws here.
 			_traceHelper = _cfgConfig.MODULETRACE;
 			_txtHelper = ResourceHelper.GetText(_cfgConfig);
-			Icon = (Icon) ResourceHelper.GetResource(ResourceTypes.Icone, "sageenterprise.ico", _cfgConfig);
+			Icon = (Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "sageenterprise.ico", _cfgConfig);
 
-			panelfond.BackgroundImage = (Image) ResourceHelper.GetResource(ResourceTypes.Image, "dialog_background.png", _cfgConfig);
-			icone.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.Icone, "dbconfig32.ico", _cfgConfig)).ToBitmap();
-			pictHelp.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.Icone, "help16.ico", _cfgConfig)).ToBitmap();
+			panelfond.BackgroundImage = (Image) ResourceHelper.GetResource(ResourceTypes.IMAGE, "dialog_background.png", _cfgConfig);
+			icone.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "dbconfig32.ico", _cfgConfig)).ToBitmap();
+			pictHelp.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig)).ToBitmap();
 			icone.BackColor = Color.Transparent;
 
 			Text = _txtHelper.GetText("titDatabaseAsk");
@@ -246,7 +246,7 @@ namespace BeldeLix.Console.Solution.Forms {
 		/// clic lien aide
 		/// </summary>
 		private void LinkHelp_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
-			((HelpObject) ResourceHelper.GetResource(ResourceTypes.Aide, "ADX_Help_Install.chm", _cfgConfig))?.ShowHelpTopic(
+			((HelpObject) ResourceHelper.GetResource(ResourceTypes.HELP, "ADX_Help_Install.chm", _cfgConfig))?.ShowHelpTopic(
 				new Button(), "CONSOLE/INDEX.htm");
 		}
 

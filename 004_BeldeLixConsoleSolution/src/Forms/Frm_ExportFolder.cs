@@ -83,7 +83,7 @@ namespace BeldeLix.Console.Solution.Forms
 
             // Icône de la fenêtre
             Icon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "ixlevo.ico", _cfgConfig);
-            panelBackground.BackgroundImage = (Image)ResourceHelper.GetResource(ResourceTypes.PICTURE, "dialog_background.png", _cfgConfig);
+            panelBackground.BackgroundImage = (Image)ResourceHelper.GetResource(ResourceTypes.IMAGE, "dialog_background.png", _cfgConfig);
             icone.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "exportfld32.ico", _cfgConfig)).ToBitmap();
             pictHelp.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig)).ToBitmap();
             icone.BackColor = Color.Transparent;
@@ -183,7 +183,7 @@ namespace BeldeLix.Console.Solution.Forms
             cbRuntime = new System.Windows.Forms.ComboBox();
             llBatchCommand = new System.Windows.Forms.LinkLabel();
             labelCopied = new System.Windows.Forms.Label();
-            panelMultiThreaded = new BeldeLix.Console.CommonControls.MaxNumberThreads();
+            panelMultiThreaded = new BeldeLix.Console.Solution.Forms.MaxNumberThreads();
             ((System.ComponentModel.ISupportInitialize)(icone)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(pictHelp)).BeginInit();
             panelBackground.SuspendLayout();

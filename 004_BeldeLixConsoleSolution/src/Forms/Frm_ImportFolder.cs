@@ -111,10 +111,10 @@ namespace BeldeLix.Console.Solution.Forms
 
         private void InitControls()
         {
-            Icon = (Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "sageenterprise.ico", _cfgConfig);
-            panelBackground.BackgroundImage = (Image)ResourceHelper.GetResource(ResourceTypes.Image, "dialog_background.png", _cfgConfig);
-            icone.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "importfld32.ico", _cfgConfig)).ToBitmap();
-            pictHelp.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "help16.ico", _cfgConfig)).ToBitmap();
+            Icon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "sageenterprise.ico", _cfgConfig);
+            panelBackground.BackgroundImage = (Image)ResourceHelper.GetResource(ResourceTypes.IMAGE, "dialog_background.png", _cfgConfig);
+            icone.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "importfld32.ico", _cfgConfig)).ToBitmap();
+            pictHelp.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig)).ToBitmap();
             icone.BackColor = Color.Transparent;
             Text = _txtHelper.GetText("titImportFld");
             titre.Text = _txtHelper.GetText("lblImportFld");
@@ -1055,7 +1055,7 @@ namespace BeldeLix.Console.Solution.Forms
                 return;
             }
 
-            _console.FastDialog.Alert(IConsoleAlertIcon.alertHourglass, _txtHelper.GetText("msgTstX3Pub"));
+            _console.FastDialog.Alert(IConsoleAlertIcon.Wait, _txtHelper.GetText("msgTstX3Pub"));
 
             // test the X3_PUB folder -> if this folder doesn't exist => error message
             ISadFsq sadClient = ClientBuilder.NewSadfsq(serverCfg, _cfgConfig);
@@ -1107,7 +1107,7 @@ namespace BeldeLix.Console.Solution.Forms
             // Later server calls use the runtime's adxd port instead of the application server's
             // port.
             serverCfg.SetPort(rm.GetStringValue("runtime.adxd.adxport"));
-            _console.FastDialog.Alert(IConsoleAlertIcon.alertHourglass, _txtHelper.GetText("msgCheckUser") + " " + serverCfg.GetUser() + ", runtime " + serverCfg.GetHostName() + ":" + serverCfg.GetPort());
+            _console.FastDialog.Alert(IConsoleAlertIcon.Wait, _txtHelper.GetText("msgCheckUser") + " " + serverCfg.GetUser() + ", runtime " + serverCfg.GetHostName() + ":" + serverCfg.GetPort());
 
             strResu = AdxServer.CST_RESPONSE_OK;
 
@@ -1187,7 +1187,7 @@ namespace BeldeLix.Console.Solution.Forms
 
         private void LinkHelp_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            var helpObject = (HelpObject)ResourceHelper.GetResource(ResourceTypes.Help, "ADX_Help_Install.chm", _cfgConfig);
+            var helpObject = (HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP, "ADX_Help_Install.chm", _cfgConfig);
             helpObject?.ShowHelpTopic(new Button(), "CONSOLE/IMPORT.htm");
         }
         #endregion
@@ -1217,7 +1217,7 @@ namespace BeldeLix.Console.Solution.Forms
             }
             else
             {
-                _console.FastDialog.Alert(IConsoleAlertIcon.alertHourglass, _txtHelper.GetText("msgLoadFoldersImp"));
+                _console.FastDialog.Alert(IConsoleAlertIcon.Wait, _txtHelper.GetText("msgLoadFoldersImp"));
 
                 var sadClient = ClientBuilder.NewSadfsq(serverCfg, _cfgConfig);
                 string strResu = sadClient.Connect();
@@ -1433,7 +1433,7 @@ namespace BeldeLix.Console.Solution.Forms
         {
             if (_adxSol.ComponentDatabase.Type == "ORACLE")
             {
-                _console.FastDialog.Alert(IConsoleAlertIcon.alertHourglass, "Loading Oracle parameters ...");
+                _console.FastDialog.Alert(IConsoleAlertIcon.Wait, "Loading Oracle parameters ...");
                 labelMaxDataSize.Visible = true;
                 labelDbBlockSize.Visible = true;
 

@@ -87,7 +87,7 @@ namespace BeldeLix.Console.Solution.Forms {
             // Set the icon of the form
             this.Icon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "sageenterprise.ico", _cfgConfig);
 
-            panelfond.BackgroundImage = (Image)ResourceHelper.GetResource(ResourceTypes.GIF, "dialog_background.png", _cfgConfig);
+            panelfond.BackgroundImage = (Image)ResourceHelper.GetResource(ResourceTypes.IMAGE, "dialog_background.png", _cfgConfig);
             icone.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "usrworld32.ico", _cfgConfig)).ToBitmap();
             pictHelp.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig)).ToBitmap();
 
@@ -340,7 +340,7 @@ namespace BeldeLix.Console.Solution.Forms {
 
         }
         private void LinkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
-            HelpObject theMessage = (HelpObject)ResourceHelper.GetResource(ResourceTypes.ADXHELP, "ADX_Help_Install.chm", _cfgConfig);
+            HelpObject theMessage = (HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP, "ADX_Help_Install.chm", _cfgConfig);
             // Does nothing if the help resource could not be loaded.
             theMessage?.ShowHelpTopic(new Button(), "CONSOLE/INDEX.htm");
         }

@@ -10,7 +10,6 @@ using BeldeLix.Console.Comm.Client;
 using BeldeLix.Console.ModulesCommons;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
-using BeldeLix.Console.Resources.Logger;
 using BeldeLix.Console.Solution.Forms.Components;
 
 namespace BeldeLix.Console.Solution.Forms
@@ -52,11 +51,11 @@ namespace BeldeLix.Console.Solution.Forms
 
             SetStep0();
             Text = _txtHelper.GetText("titNewSolution");
-            icon.Image = ((Icon) (ResourceHelper.GetResource(ResourceTypes.Icon, "solution32new.ico", _cfgConfig))).ToBitmap();
+            icon.Image = ((Icon) (ResourceHelper.GetResource(ResourceTypes.ICON, "solution32new.ico", _cfgConfig))).ToBitmap();
             _alltype = false;
             _active = false;
             _compDelegate = _solCtrl.GetItemComponentDelegate;
-            _instType = InstallationType.ComponentProvisioning;
+            _instType = InstallationType.Component;
             // Turns _active on when the application-reuse setting is TRUE, ON or YES, in any case.
             // A missing value leaves it off.
             string gPrjAdxSecureMode = _cfgConfig.GetValue(_cfgConfig.GetModuleParameter(SolutionCST.CST_MODULE_APPLICATION_REUSE_ENABLED_KEY));
@@ -828,7 +827,7 @@ namespace BeldeLix.Console.Solution.Forms
             component.Type = "ORACLE";
             component.ServerName = server.ToLower();
             component.Version = _compApplication.Version;
-            component.Status = CAdxComponentStatus.ToBeInstalled;
+            component.Status = CAdxComponentStatus.IDLE;
             SetProductNameInDbComponent(component, _compApplication);
             component.Add("component.database.path", orapath);
             component.Add("component.database.platform", os);
@@ -906,7 +905,7 @@ namespace BeldeLix.Console.Solution.Forms
             component.Type = "SQLSERVER";
             component.ServerName = server.ToLower();
             component.Version = _compApplication.Version;
-            component.Status = CAdxComponentStatus.ToBeInstalled;
+            component.Status = CAdxComponentStatus.IDLE;
             component.Add("component.database.path", path);
             component.Add("component.database.platform", os);
             component.Add("component.database.manualconf", Boolean.TrueString);
@@ -960,7 +959,7 @@ namespace BeldeLix.Console.Solution.Forms
             component.ServerName = server.ToLower();
             component.Version = _compApplication.Version;
 
-            component.Status = CAdxComponentStatus.ToBeInstalled;
+            component.Status = CAdxComponentStatus.IDLE;
             component.Add("component.database.elasticpoolname", elasticPoolName);
             
             component.Add("component.database.path", path);
@@ -1003,7 +1002,7 @@ namespace BeldeLix.Console.Solution.Forms
             component.Family = "DATABASE";
             component.Type = "POSTGRESQL";
             component.ServerName = server.ToLower();
-            component.Status = CAdxComponentStatus.ToBeInstalled;
+            component.Status = CAdxComponentStatus.IDLE;
             component.Add("component.database.platform", os);
             component.Add("component.database.manualconf", Boolean.TrueString);
             return component;

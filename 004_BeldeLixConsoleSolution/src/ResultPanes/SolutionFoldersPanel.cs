@@ -36,7 +36,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
         {
             InitializeComponent();
             labelMainTitle.Text = _txtHelper.GetText("tbcFolders");
-            icoSol.Image = (Image)((Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ImageIcone, "folders32.ico", _cfgConfig)).ToBitmap();
+            icoSol.Image = (Image)((Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "folders32.ico", _cfgConfig)).ToBitmap();
         }
 
         private void InitializeComponent()
@@ -306,9 +306,9 @@ namespace BeldeLix.Console.Solution.ResultPanes
 
             // All three components must be in OK status. Otherwise the panel reports that
             // configuration is needed and refuses to load.
-            if (_adxSolution.ComponentApplication.Status != CAdxComponentStatus.STATUS_OK ||
-                _adxSolution.ComponentDatabase.Status != CAdxComponentStatus.STATUS_OK ||
-                SelectedRuntime.Status != CAdxComponentStatus.STATUS_OK)
+            if (_adxSolution.ComponentApplication.Status != CAdxComponentStatus.ACTIVE ||
+                _adxSolution.ComponentDatabase.Status != CAdxComponentStatus.ACTIVE ||
+                SelectedRuntime.Status != CAdxComponentStatus.ACTIVE)
             {
                 MessageBox.Show(_txtHelper.GetText("msgSolutionNeedConfig"), _txtHelper.GetText("msgLoadFolders"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
@@ -321,19 +321,19 @@ namespace BeldeLix.Console.Solution.ResultPanes
         {
             //
             // Construct menu
-            CMenuEntry menuImportFolder = new CMenuEntry(_txtHelper.GetText("btnImport"), (Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ImageIcone, "importfld16.ico", _cfgConfig));
+            CMenuEntry menuImportFolder = new CMenuEntry(_txtHelper.GetText("btnImport"), (Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "importfld16.ico", _cfgConfig));
             menuImportFolder.Clicked += new EventHandler(BtImportFolder_Click);
 
-            CMenuEntry menuExportFolder = new CMenuEntry(_txtHelper.GetText("btnExportFld"), (Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ImageIcone, "exportfld16.ico", _cfgConfig));
+            CMenuEntry menuExportFolder = new CMenuEntry(_txtHelper.GetText("btnExportFld"), (Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "exportfld16.ico", _cfgConfig));
             menuExportFolder.Clicked += new EventHandler(BtExport_Click);
 
-            CMenuEntry menuCopyFolder = new CMenuEntry(_txtHelper.GetText("btnDupliFld"), (Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ImageIcone, "folders32.ico", _cfgConfig));
+            CMenuEntry menuCopyFolder = new CMenuEntry(_txtHelper.GetText("btnDupliFld"), (Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "folders32.ico", _cfgConfig));
             menuCopyFolder.Clicked += new EventHandler(BtCopyFolder_Click);
 
-            CMenuEntry menuDistImport = new CMenuEntry(_txtHelper.GetText("btnImpDistFld"), (Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ImageIcone, "pub16.ico", _cfgConfig));
+            CMenuEntry menuDistImport = new CMenuEntry(_txtHelper.GetText("btnImpDistFld"), (Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "pub16.ico", _cfgConfig));
             menuDistImport.Clicked += new EventHandler(BtImportRemoteFolder_Click);
 
-            CMenuEntry menuEditPwdNDossier = new CMenuEntry(_txtHelper.GetText("btnPassFld"), (Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ImageIcone, "fldpass16.ico", _cfgConfig));
+            CMenuEntry menuEditPwdNDossier = new CMenuEntry(_txtHelper.GetText("btnPassFld"), (Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "fldpass16.ico", _cfgConfig));
             menuEditPwdNDossier.Clicked += new EventHandler(BtPwd_Click);
 
             CMenuEntry separator = new CMenuEntry
@@ -341,8 +341,8 @@ namespace BeldeLix.Console.Solution.ResultPanes
                 Separator = true
             };
 
-            CMenuEntry menuHelp = new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ImageIcone, "help16.ico", _cfgConfig), new System.EventHandler(HelpSolution));
-            CMenuEntry menuRefresh = new CMenuEntry(_txtHelper.GetText("btnRefresh"), (Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ImageIcone, "refresh16.ico", _cfgConfig), new EventHandler(Refresh_ButtonClick));
+            CMenuEntry menuHelp = new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), new System.EventHandler(HelpSolution));
+            CMenuEntry menuRefresh = new CMenuEntry(_txtHelper.GetText("btnRefresh"), (Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig), new EventHandler(Refresh_ButtonClick));
 
             // The menu offers only import, remote import, refresh and help. Export, copy, password
             // change and the folder check are reachable only from the toolbar.
@@ -353,22 +353,22 @@ namespace BeldeLix.Console.Solution.ResultPanes
         {
             //
             // Construct toolbar
-            CToolBarButton btImportFld = new CToolBarButton((Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ImageIcone, "importfld16.ico", _cfgConfig));
+            CToolBarButton btImportFld = new CToolBarButton((Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "importfld16.ico", _cfgConfig));
             btImportFld.ToolTipText = _txtHelper.GetText("lblImportFld");
             btImportFld.Text = _txtHelper.GetText("btnImportFld");
             btImportFld.Clicked += new EventHandler(BtImportFolder_Click);
 
-            CToolBarButton btExpoFld = new CToolBarButton((Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ImageIcone, "exportfld16.ico", _cfgConfig));
+            CToolBarButton btExpoFld = new CToolBarButton((Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "exportfld16.ico", _cfgConfig));
             btExpoFld.ToolTipText = _txtHelper.GetText("lblExportFld");
             btExpoFld.Text = _txtHelper.GetText("btnExportFld");
             btExpoFld.Clicked += new EventHandler(BtExport_Click);
 
-            CToolBarButton btDupFld = new CToolBarButton((Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ImageIcone, "folders32.ico", _cfgConfig));
+            CToolBarButton btDupFld = new CToolBarButton((Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "folders32.ico", _cfgConfig));
             btDupFld.ToolTipText = _txtHelper.GetText("lblDupliFld");
             btDupFld.Text = _txtHelper.GetText("btnDupliFld");
             btDupFld.Clicked += new EventHandler(BtCopyFolder_Click);
 
-            CToolBarButton btImpoWFld = new CToolBarButton((Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ImageIcone, "pub16.ico", _cfgConfig));
+            CToolBarButton btImpoWFld = new CToolBarButton((Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "pub16.ico", _cfgConfig));
             btImpoWFld.ToolTipText = _txtHelper.GetText("lblImpWFld");
             btImpoWFld.Text = _txtHelper.GetText("btnImpDistFld");
             btImpoWFld.Clicked += new EventHandler(BtImportRemoteFolder_Click);
@@ -376,7 +376,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
             CToolBarButton separator = new CToolBarButton();
             separator.Separator = true;
 
-            CToolBarButton btFldPass = new CToolBarButton((Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ImageIcone, "fldpass16.ico", _cfgConfig));
+            CToolBarButton btFldPass = new CToolBarButton((Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "fldpass16.ico", _cfgConfig));
             btFldPass.ToolTipText = _txtHelper.GetText("lblPassFld");
             btFldPass.Text = _txtHelper.GetText("btnPassFld");
             btFldPass.Clicked += new EventHandler(BtPwd_Click);
@@ -386,11 +386,11 @@ namespace BeldeLix.Console.Solution.ResultPanes
             btCheckFolder.ToolTipText = _txtHelper.GetText("lblCheckFolderPassword");
             btCheckFolder.Text = _txtHelper.GetText("lblCheckPassword");
 
-            CToolBarButton btRefresh = new CToolBarButton((Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ImageIcone, "refresh16.ico", _cfgConfig), new EventHandler(Refresh_ButtonClick));
+            CToolBarButton btRefresh = new CToolBarButton((Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig), new EventHandler(Refresh_ButtonClick));
             btRefresh.Text = _txtHelper.GetText("btnRefresh");
             btRefresh.ToolTipText = _txtHelper.GetText("tipRefreshScreen");
 
-            CToolBarButton btHelpSolution = new CToolBarButton((Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ImageIcone, "help16.ico", _cfgConfig), new EventHandler(HelpSolution));
+            CToolBarButton btHelpSolution = new CToolBarButton((Icon)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), new EventHandler(HelpSolution));
             btHelpSolution.Text = _txtHelper.GetText("btnHelp");
             btHelpSolution.ToolTipText = _txtHelper.GetText("tipHelp");
 
@@ -422,13 +422,13 @@ namespace BeldeLix.Console.Solution.ResultPanes
                 return;
             }
 
-            if ((_adxSolution.ComponentApplication.Status == CAdxComponentStatus.STATUS_OK) && (_adxSolution.ComponentDatabase.Status == CAdxComponentStatus.STATUS_OK) && SelectedRuntime.Status == CAdxComponentStatus.STATUS_OK)
+            if ((_adxSolution.ComponentApplication.Status == CAdxComponentStatus.ACTIVE) && (_adxSolution.ComponentDatabase.Status == CAdxComponentStatus.ACTIVE) && SelectedRuntime.Status == CAdxComponentStatus.ACTIVE)
             {
                 Frm_ImportFolder frmImportFolder = new Frm_ImportFolder(_adxSolution, SelectedRuntime, _solutionCtrl, _scopePane.Console, _cfgConfig);
 
                 //
                 // Verification si dossier deja en utilisation
-                _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO, _txtHelper.GetText("msgCheckFolders") + " - " + frmImportFolder.FolderToImport);
+                _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgCheckFolders") + " - " + frmImportFolder.FolderToImport);
                 if (frmImportFolder.ShowDialog() == DialogResult.OK)
                 {
                     // Case ovewrite folder
@@ -639,7 +639,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                 return;
             }
 
-            if ((_adxSolution.ComponentApplication.Status == CAdxComponentStatus.STATUS_OK) && (_adxSolution.ComponentDatabase.Status == CAdxComponentStatus.STATUS_OK) && SelectedRuntime.Status == CAdxComponentStatus.STATUS_OK)
+            if ((_adxSolution.ComponentApplication.Status == CAdxComponentStatus.ACTIVE) && (_adxSolution.ComponentDatabase.Status == CAdxComponentStatus.ACTIVE) && SelectedRuntime.Status == CAdxComponentStatus.ACTIVE)
             {
                 DistantFolderWizard dfolderWizard = new DistantFolderWizard(_adxSolution, _xmlDoc, _solutionCtrl, _cfgConfig);
 
@@ -647,7 +647,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                 {
                     //
                     // Check user connected on source folder
-                    _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO, _txtHelper.GetText("msgCheckFolders") + " - " + dfolderWizard.FolderSrc);
+                    _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgCheckFolders") + " - " + dfolderWizard.FolderSrc);
                     // The source check uses the source solution chosen in the wizard, not this
                     // panel's solution.
                     if (_solutionCtrl.IsUserConnectedFolder(dfolderWizard.SolAdxSrc, dfolderWizard.FolderSrc))
@@ -661,7 +661,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 
                     //
                     // Check user connected on destination folder
-                    _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO, _txtHelper.GetText("msgCheckFolders") + " - " + dfolderWizard.FolderDest);
+                    _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgCheckFolders") + " - " + dfolderWizard.FolderDest);
                     // The destination is checked for users only when it already exists in the
                     // loaded list, meaning it will be overwritten.
                     XmlNode folder = _xmlDoc.SelectSingleNode("/INFOFOLDERS/ACTUAL/FOLDER[@ID='" + dfolderWizard.FolderDest + "']");
@@ -837,7 +837,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 
             // When nothing is selected, this whole block is skipped with no message. The "choose a
             // folder" message below belongs to a failed server load instead.
-            if (_adxSolution.ComponentApplication.Status == CAdxComponentStatus.STATUS_OK && _adxSolution.ComponentDatabase.Status == CAdxComponentStatus.STATUS_OK && processFromRuntime.Status == CAdxComponentStatus.STATUS_OK &&
+            if (_adxSolution.ComponentApplication.Status == CAdxComponentStatus.ACTIVE && _adxSolution.ComponentDatabase.Status == CAdxComponentStatus.ACTIVE && processFromRuntime.Status == CAdxComponentStatus.ACTIVE &&
                 wizard1.GetSelectedFolder(true) != null)
             {
                 string folderName = wizard1.GetSelectedFolder(true);
@@ -851,7 +851,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                 }
 
                 // Check folder in use
-                _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO, _txtHelper.GetText("msgCheckFolders") + " - " + folderName);
+                _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgCheckFolders") + " - " + folderName);
                 if (_solutionCtrl.IsUserConnectedFolder(_adxSolution, folderName))
                 {
                     _solutionScopePane.Console.FastDialog.CloseAlert();
@@ -1051,7 +1051,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                 return;
             }
 
-            if ((_adxSolution.ComponentApplication.Status == CAdxComponentStatus.STATUS_OK) && (_adxSolution.ComponentDatabase.Status == CAdxComponentStatus.STATUS_OK) && SelectedRuntime.Status == CAdxComponentStatus.STATUS_OK)
+            if ((_adxSolution.ComponentApplication.Status == CAdxComponentStatus.ACTIVE) && (_adxSolution.ComponentDatabase.Status == CAdxComponentStatus.ACTIVE) && SelectedRuntime.Status == CAdxComponentStatus.ACTIVE)
             {
                 if (wizard1.GetSelectedFolder(true) != null)
                 {
@@ -1061,7 +1061,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 
                     //
                     // Check user connected on folder
-                    _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO, _txtHelper.GetText("msgCheckFolders") + " - " + folderName);
+                    _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgCheckFolders") + " - " + folderName);
                     if (_solutionCtrl.IsUserConnectedFolder(_adxSolution, folderName))
                     {
                         _solutionScopePane.Console.FastDialog.CloseAlert();
@@ -1090,7 +1090,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                         IServer serverRuntimeMain = ServerProvider.GetServer(runtimeMain.ServerName, _cfgConfig);
                         if (_solutionCtrl.LoadServer(serverRuntimeMain, _cfgConfig))
                         {
-                            _solutionCtrl.ModuleSolution.ModuleScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO, _txtHelper.GetText("titVerifFolder"));
+                            _solutionCtrl.ModuleSolution.ModuleScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("titVerifFolder"));
                             ISadFsq sadClient = ClientBuilder.NewSadfsq(serverRuntimeMain, _cfgConfig);
                             if (sadClient.Connect() != AdxServer.CST_RESPONSE_OK)
                             {
@@ -1230,7 +1230,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                 return;
             }
 
-            if ((_adxSolution.ComponentApplication.Status == CAdxComponentStatus.STATUS_OK) && (_adxSolution.ComponentDatabase.Status == CAdxComponentStatus.STATUS_OK) && SelectedRuntime.Status == CAdxComponentStatus.STATUS_OK)
+            if ((_adxSolution.ComponentApplication.Status == CAdxComponentStatus.ACTIVE) && (_adxSolution.ComponentDatabase.Status == CAdxComponentStatus.ACTIVE) && SelectedRuntime.Status == CAdxComponentStatus.ACTIVE)
             {
                 if (wizard1.GetSelectedFolder(true) != null)
                 {
@@ -1305,7 +1305,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
             BeldeLix.Console.Comm.Client.IServer serverAppli = ServerProvider.GetServer(_adxSolution.ComponentApplication.ServerName, _cfgConfig);
             if (_solutionCtrl.LoadServer(serverAppli, _cfgConfig))
             {
-                _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO, _txtHelper.GetText("msgPwdCheck"));
+                _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgPwdCheck"));
                 ISadFsq sadClient = ClientBuilder.NewSadfsq(serverAppli, _cfgConfig);
                 if (sadClient.Connect() == AdxServer.CST_RESPONSE_OK)
                 {
@@ -1388,7 +1388,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 
         public void HelpSolution(System.Object sender, System.EventArgs e)
         {
-            HelpObject help = (HelpObject)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.ObjHelp, @"ADX_Help_Install.chm", _cfgConfig);
+            HelpObject help = (HelpObject)BeldeLix.Console.Resources.ResourceHelper.GetResource(ResourceTypes.HELP, @"ADX_Help_Install.chm", _cfgConfig);
             // A null help object is tolerated; nothing is shown.
             help?.ShowHelpTopic(new Button(), @"CONSOLE/IMPORT.htm");
         }

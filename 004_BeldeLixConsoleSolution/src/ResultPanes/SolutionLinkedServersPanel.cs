@@ -54,7 +54,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
             listView1.SmallImageList.ImageSize = new Size(16, 16);
 
             labelMainTitle.Text = _txtHelper.GetText("tbcLinkServer");
-            icoSol.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.LOCAL_IMAGES, "serverlink32.ico", _cfgConfig)).ToBitmap();
+            icoSol.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "serverlink32.ico", _cfgConfig)).ToBitmap();
         } 
         #endregion CONSTRUCTORS
 
@@ -91,7 +91,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                     // at the icon appended just above, so every row gets its own icon.
                     ListViewItem lvi = new ListViewItem(new string[] {
 						comp.Name,
-						Client.Server.GetFullHostName(comp.ServerName, _cfgConfig),
+						Comm.Client.Server.GetFullHostName(comp.ServerName, _cfgConfig),
 						comp.Family,
 						strProf,
 						comp.Type,
@@ -194,8 +194,8 @@ namespace BeldeLix.Console.Solution.ResultPanes
         protected override void ConstructActionMenu()
         {
             this._actionMenu = new IMenuEntry[] {
-					new CMenuEntry(_txtHelper.GetText("btnRefresh"), (Icon)ResourceHelper.GetResource(ResourceTypes.LOCAL_IMAGES, "refresh16.ico", _cfgConfig), new EventHandler(Refresh_ButtonClick)),
-								new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(ResourceTypes.LOCAL_IMAGES, "help16.ico", _cfgConfig), new EventHandler(HelpSolution))
+					new CMenuEntry(_txtHelper.GetText("btnRefresh"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig), new EventHandler(Refresh_ButtonClick)),
+								new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), new EventHandler(HelpSolution))
 			};
         }
         #endregion METHODS
@@ -275,7 +275,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                             // Update version
                             if ((string)LvItem.SubItems[2].Text == "WEB")
                             {
-                                if (_solutionCtrl.GetWebServerVersion((IAdxComponent)LvItem.Tag, ref pVersion, true, _cfgConfig))
+                                if (_solutionCtrl.GetWebServerVersion((IAdxComponent)LvItem.Tag, out pVersion, true, _cfgConfig))
                                 {
                                     strTxtVersion = pVersion;
                                 }
@@ -286,7 +286,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                             }
                             else if ((string)LvItem.SubItems[2].Text == "SERVERJAVA")
                             {
-                                if (_solutionCtrl.GetWebServerVersion((IAdxComponent)LvItem.Tag, ref pVersion, true, _cfgConfig))
+                                if (_solutionCtrl.GetWebServerVersion((IAdxComponent)LvItem.Tag, out pVersion, true, _cfgConfig))
                                 {
                                     strTxtVersion = pVersion;
                                 }
@@ -295,7 +295,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                                     strTxtVersion = "???";
                                 }
                             }
-                            else if (_solutionCtrl.GetReportVersion((IAdxComponent)LvItem.Tag, ref pVersion, _cfgConfig))
+                            else if (_solutionCtrl.GetReportVersion((IAdxComponent)LvItem.Tag, out pVersion, _cfgConfig))
                             {
                                 strTxtVersion = pVersion;
                             }
@@ -333,13 +333,13 @@ namespace BeldeLix.Console.Solution.ResultPanes
         protected override void ContructActionToolBar()
         {
             this._actionToolBar = new IToolBarButton[] {
-                                                    new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.LOCAL_IMAGES, 
+                                                    new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, 
                                                                         "refresh16.ico", _cfgConfig), 
                                                                         new EventHandler(Refresh_ButtonClick)) {
                                                                             Text = _txtHelper.GetText("btnRefresh"),
                                                                             ToolTipText = _txtHelper.GetText("tipRefreshScreen")
                                                                         },
-                                                    new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.LOCAL_IMAGES, 
+                                                    new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, 
                                                                         "help16.ico", _cfgConfig), 
                                                                         new EventHandler(HelpSolution)) {
                                                                            Text = _txtHelper.GetText("btnHelp"),
@@ -350,7 +350,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 
         public void HelpSolution(object sender, System.EventArgs e)
         {
-            HelpObject helpSolution = ((HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP_FILES, 
+            HelpObject helpSolution = ((HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP, 
                                                                                     "ADX_Help_Install.chm", _cfgConfig));
             if (helpSolution != null)
             {

@@ -74,7 +74,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                                  new CMenuEntry(_txtHelper.GetText("btnRefresh"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig)),
                                  new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), HelpSolution)
                              };
-            _actionMenu[1].Clicked += Refresh_ButtonClick;
+            ((CMenuEntry)_actionMenu[1]).Clicked += Refresh_ButtonClick;
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                                     new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig)) { Text = _txtHelper.GetText("btnRefresh"), ToolTipText = _txtHelper.GetText("tipRefreshSolution") },
                                     new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), HelpSolution) { Text = _txtHelper.GetText("btnHelp"), ToolTipText = _txtHelper.GetText("tipHelp") }
                                  };
-            _actionToolBar[1].Clicked += Refresh_ButtonClick;
+            ((CToolBarButton)_actionToolBar[1]).Clicked += Refresh_ButtonClick;
         }
 
         #endregion

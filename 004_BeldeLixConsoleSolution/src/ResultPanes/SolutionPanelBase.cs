@@ -1,7 +1,6 @@
 namespace BeldeLix.Console.Solution.ResultPanes
 {
     #region Using
-    using ChilkatHelper;
     using BeldeLix.Console.AdxComponents;
     using BeldeLix.Console.Comm;
     using BeldeLix.Console.Comm.Client;
@@ -15,10 +14,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
     using System.Windows.Forms;
     using Resources.Configuration;
     using BeldeLix.Console.ModulesCommons.ResultPanes;
-    using BeldeLix.Console.Resources.Folders;
     using System.Xml;
-    using lornetro.console.common;
-    using BeldeLix.Console.Ctrls;
     #endregion
 
     public class SolutionPanelBase : ResultPanelBase

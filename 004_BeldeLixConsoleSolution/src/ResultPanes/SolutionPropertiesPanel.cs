@@ -69,8 +69,8 @@ namespace BeldeLix.Console.Solution.ResultPanes
                                              new CMenuEntry { Separator = (true) },
                                              new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), HelpSolution) };
             // Save is at index 0 and refresh at index 2; separators occupy 1 and 3.
-            _actionMenu[0].Clicked += ClickMnuSave;
-            _actionMenu[2].Clicked += Refresh_ButtonClick;
+            ((CMenuEntry)_actionMenu[0]).Clicked += ClickMnuSave;
+            ((CMenuEntry)_actionMenu[2]).Clicked += Refresh_ButtonClick;
         }
 
         /// <summary>
@@ -87,8 +87,8 @@ namespace BeldeLix.Console.Solution.ResultPanes
                         new CToolBarButton { Separator = true },
                         new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig),HelpSolution) { Text = _txtHelper.GetText("btnHelp"), ToolTipText = _txtHelper.GetText("tipHelp") }
                     };
-            _actionToolBar[0].Clicked += ClickMnuSave;
-            _actionToolBar[2].Clicked += Refresh_ButtonClick;
+            ((CToolBarButton)_actionToolBar[0]).Clicked += ClickMnuSave;
+            ((CToolBarButton)_actionToolBar[2]).Clicked += Refresh_ButtonClick;
         }
 
         #endregion
@@ -210,7 +210,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
             IServer server = ServerProvider.GetServer(_adxSolution.Server, _cfgConfig);
             if (_solutionCtrl.LoadServer(server, _cfgConfig))
             {
-                _modSolution.ModuleScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.WAIT, _txtHelper.GetText("msgSaveSolution"));
+                _modSolution.ModuleScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, _txtHelper.GetText("msgSaveSolution"));
                 var clientAdmin = ClientBuilder.NewAdxAdmin(server.GetHostName(), server.GetPort(), server.GetUser(), server.GetPwd(), _cfgConfig);
                 // Every failure path closes the wait alert before showing its error, or the alert
                 // would stay open.

@@ -76,12 +76,12 @@ namespace BeldeLix.Console.Solution.ResultPanes
 			toolBar1.ImageList = new System.Windows.Forms.ImageList();
 			toolBar1.ImageList.ColorDepth = ColorDepth.Depth32Bit;
 			toolBar1.ImageList.ImageSize = new Size(16, 16);
-			toolBar1.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "start16.ico", _cfgConfig));
-			toolBar1.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "stop16.ico", _cfgConfig));
-			toolBar1.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "restart16.ico", _cfgConfig));
-			toolBar1.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "users16.ico", _cfgConfig));
-			toolBar1.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "refresh16.ico", _cfgConfig));
-			toolBar1.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "help16.ico", _cfgConfig));
+			toolBar1.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "start16.ico", _cfgConfig));
+			toolBar1.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "stop16.ico", _cfgConfig));
+			toolBar1.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "restart16.ico", _cfgConfig));
+			toolBar1.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "users16.ico", _cfgConfig));
+			toolBar1.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig));
+			toolBar1.ImageList.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig));
 			btRunStart.ImageIndex = 0;
 			btRunStop.ImageIndex = 1;
 			btRunRestart.ImageIndex = 2;
@@ -114,7 +114,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 			//
 			// Bitmap de la topolgie
 			//
-			icoSol.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "services32.ico", _cfgConfig)).ToBitmap();
+			icoSol.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "services32.ico", _cfgConfig)).ToBitmap();
 			lvRuntimes.ContextMenuStrip = this.ContextMenuStrip;
 		}
 
@@ -345,15 +345,15 @@ namespace BeldeLix.Console.Solution.ResultPanes
 		{
 			List<CMenuEntry> listMenues = new List<CMenuEntry>();
 
-			CMenuEntry mnuEnt = new CMenuEntry(this._txtHelper.GetText("mnuAddRuntime"), (Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "runtime16new.ico", _cfgConfig));
+			CMenuEntry mnuEnt = new CMenuEntry(this._txtHelper.GetText("mnuAddRuntime"), (Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "runtime16new.ico", _cfgConfig));
 			mnuEnt.Clicked += new EventHandler(AddRuntime_Click);
 			listMenues.Add(mnuEnt);
 			
-			mnuEnt = new CMenuEntry(this._txtHelper.GetText("mnuConfigureRuntime"), (Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "runtime16link.ico", _cfgConfig));
+			mnuEnt = new CMenuEntry(this._txtHelper.GetText("mnuConfigureRuntime"), (Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "runtime16link.ico", _cfgConfig));
 			mnuEnt.Clicked += new EventHandler(ConfigRuntime_Click);
 			listMenues.Add(mnuEnt);
 			
-			mnuEnt = new CMenuEntry(this._txtHelper.GetText("mnuUnConfigureRuntime"), (Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "runtime16del.ico", _cfgConfig));
+			mnuEnt = new CMenuEntry(this._txtHelper.GetText("mnuUnConfigureRuntime"), (Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "runtime16del.ico", _cfgConfig));
 			mnuEnt.Clicked += new EventHandler(DeleteRuntime_Click);
 			listMenues.Add(mnuEnt);
 			
@@ -378,37 +378,37 @@ namespace BeldeLix.Console.Solution.ResultPanes
 			
             if (adxVol || sandBox)
             {
-				mnuEnt = new CMenuEntry(this._txtHelper.GetText("mnuEditAdxVolume"), (Icon)ResourceHelper.GetResource(ResourceTypes.CIcon, "runtimeadxvolumes32.ico", _cfgConfig));
+				mnuEnt = new CMenuEntry(this._txtHelper.GetText("mnuEditAdxVolume"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "runtimeadxvolumes32.ico", _cfgConfig));
 				mnuEnt.Clicked += new EventHandler(AdxVolume_Click);
 				listMenues.Add(mnuEnt);
 			}
 
             if (!adxVol)
             { 
-				mnuEnt = new CMenuEntry(this._txtHelper.GetText("mnuEditSandBox"), (Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "runtimeadxvolumes32.ico", _cfgConfig));
+				mnuEnt = new CMenuEntry(this._txtHelper.GetText("mnuEditSandBox"), (Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "runtimeadxvolumes32.ico", _cfgConfig));
 				mnuEnt.Clicked += new EventHandler(AdxSandBox_Click);
 				listMenues.Add(mnuEnt);
 			}
 
-			mnuEnt = new CMenuEntry(this._txtHelper.GetText("mnuEditEnv"), (Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "bat16.ico", _cfgConfig));
+			mnuEnt = new CMenuEntry(this._txtHelper.GetText("mnuEditEnv"), (Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "bat16.ico", _cfgConfig));
 			mnuEnt.Clicked += new EventHandler(MnuEditEnv_Click);
 			listMenues.Add(mnuEnt);
 			
-			mnuEnt = new CMenuEntry(this._txtHelper.GetText("mnuEditAdCrap"), (Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "bat16.ico", _cfgConfig));
+			mnuEnt = new CMenuEntry(this._txtHelper.GetText("mnuEditAdCrap"), (Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "bat16.ico", _cfgConfig));
 			mnuEnt.Clicked += new EventHandler(MnuEditAdCrap_Click);
 			listMenues.Add(mnuEnt);
 			
-			mnuEnt = new CMenuEntry(this._txtHelper.GetText("mnuEditTmpDir"), (Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "tree16.ico", _cfgConfig));
+			mnuEnt = new CMenuEntry(this._txtHelper.GetText("mnuEditTmpDir"), (Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "tree16.ico", _cfgConfig));
 			mnuEnt.Clicked += new EventHandler(MnuEditTmpDir_Click);
 			listMenues.Add(mnuEnt);			
 			
 			listMenues.Add(centSep);
 			
-			CMenuEntry mnuEntRefresh = new CMenuEntry(this._txtHelper.GetText("btnRefresh"), (Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "refresh16.ico", _cfgConfig));
+			CMenuEntry mnuEntRefresh = new CMenuEntry(this._txtHelper.GetText("btnRefresh"), (Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig));
 			mnuEntRefresh.Clicked += new EventHandler(Refresh_ButtonClick);
 			listMenues.Add(mnuEntRefresh);
 
-			CMenuEntry mnuEntHelp = new CMenuEntry(this._txtHelper.GetText("btnHelp"), (Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "help16.ico", _cfgConfig));
+			CMenuEntry mnuEntHelp = new CMenuEntry(this._txtHelper.GetText("btnHelp"), (Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig));
 			mnuEntHelp.Clicked += new EventHandler(HelpSolution);
 			listMenues.Add(mnuEntHelp);
 			
@@ -448,24 +448,24 @@ namespace BeldeLix.Console.Solution.ResultPanes
 		/// </summary>
 		protected override void ContructActionToolBar()
 		{
-			CToolBarButton saveButton = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "save16.ico", _cfgConfig));
+			CToolBarButton saveButton = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "save16.ico", _cfgConfig));
 			saveButton.ToolTipText = _txtHelper.GetText("tipSaveSolution");
 			saveButton.Text = _txtHelper.GetText("btnSaveSolution");
 			saveButton.Clicked                    += new System.EventHandler(this.Save_ButtonClick);
 
 			this._buttonSave = saveButton;
 
-			CToolBarButton cadd = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "runtime16new.ico", _cfgConfig));
+			CToolBarButton cadd = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "runtime16new.ico", _cfgConfig));
 			cadd.Clicked                    += new System.EventHandler(this.AddRuntime_Click);
 			cadd.ToolTipText = _txtHelper.GetText("tipAddRuntime");
 			cadd.Text = _txtHelper.GetText("btnAddRuntime");
 			
-			CToolBarButton cconfig = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "runtime16link.ico", _cfgConfig));
+			CToolBarButton cconfig = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "runtime16link.ico", _cfgConfig));
 			cconfig.ToolTipText = _txtHelper.GetText("tipConfigureRuntime");
 			cconfig.Text = _txtHelper.GetText("btnConfigureRuntime");
 			cconfig.Clicked                    += new System.EventHandler(this.ConfigRuntime_Click);
 			
-			CToolBarButton cdel = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "runtime16del.ico", _cfgConfig));
+			CToolBarButton cdel = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "runtime16del.ico", _cfgConfig));
 			cdel.ToolTipText = _txtHelper.GetText("tipDeconfigureRuntime");
 			cdel.Text = _txtHelper.GetText("btnDeconfigureRuntime");
 			cdel.Clicked                    += new System.EventHandler(this.DeleteRuntime_Click);
@@ -477,7 +477,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 			// needs a solution to be selected and the main runtime to have a version.
 			string version = ((IAdxSolution) this._scopePane.SelectedElement.Tag).ComponentRuntimeMain.Version;
 			bool adxVol = version.StartsWith("V6") || version.StartsWith("16") || version.StartsWith("V16");
-			CToolBarButton centVol = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "runtimeadxvolumes32.ico", _cfgConfig));
+			CToolBarButton centVol = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "runtimeadxvolumes32.ico", _cfgConfig));
 			if (adxVol)
 			{ 
 				centVol.ToolTipText = _txtHelper.GetText("tipEditAdxVolume");
@@ -499,11 +499,11 @@ namespace BeldeLix.Console.Solution.ResultPanes
 			cTipNohup.ToolTipText = _txtHelper.GetText("lblCopyCommandForBatchScript") + ": Configure Runtime";
 			cTipNohup.Clicked += new EventHandler(AdxCopyForBatchRuntime_Click);
 
-			CToolBarButton cettri = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "refresh16.ico", _cfgConfig), new System.EventHandler(this.Refresh_ButtonClick));
+			CToolBarButton cettri = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig), new System.EventHandler(this.Refresh_ButtonClick));
 			cettri.Text = _txtHelper.GetText("btnRefresh");
 			cettri.ToolTipText = _txtHelper.GetText("tipRefreshScreen");
 			
-			CToolBarButton rettri = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.CIcon, "help16.ico", _cfgConfig), new System.EventHandler(this.HelpSolution));
+			CToolBarButton rettri = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), new System.EventHandler(this.HelpSolution));
 			rettri.Text = _txtHelper.GetText("btnHelp");
 			rettri.ToolTipText = _txtHelper.GetText("tipHelp");
 			
@@ -536,12 +536,12 @@ namespace BeldeLix.Console.Solution.ResultPanes
 			{
 				return;
 			}
-			_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Information, this._txtHelper.GetText("msgSaveAdxInstallComps"));
+			_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, this._txtHelper.GetText("msgSaveAdxInstallComps"));
 			// An installed component whose editor values changed is marked to-install again, so it
 			// is reconfigured later.
-			if (runtimeComp.Status == CAdxComponentStatus.STATUS_INSTALLED && this.compRuntime.Changed)
+			if (runtimeComp.Status == CAdxComponentStatus.ACTIVE && this.compRuntime.Changed)
 			{
-				runtimeComp.Status = CAdxComponentStatus.STATUS_TOINSTALL; 
+				runtimeComp.Status = CAdxComponentStatus.IDLE; 
 			}
 			_solutionCtrl.UpdateAdxInstalls(runtimeComp);
 			_solutionScopePane.Console.FastDialog.CloseAlert();
@@ -582,7 +582,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 		public override void Launch()
 		{
 			_solutionScopePane.Console.SetStatusText(this._txtHelper.GetText("msgLoadFull"));
-			_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Information, _txtHelper.GetText("msgLoadFull"));
+			_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgLoadFull"));
 
 			foreach (ListViewItem itm in this.lvRuntimes.Items)
 			{
@@ -616,7 +616,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 				var adxInstallComponent = (IAdxComponent) null;
 				// A row matches on name, type and family together. When several entries match, the
 				// last one wins.
-				foreach (var comp in adxInstall.Components)
+				foreach (IAdxComponent comp in adxInstall.Components)
 				{
 					if (comp.Name == itmComp.Name 
 						&& comp.Type == itmComp.Type 
@@ -637,7 +637,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 				this.lvRuntimes.SmallImageList.Images.Add(ModuleCtrl.GetComponentIco("RUNTIME", itmComp.Type, adxInstallComponent.Status, _cfgConfig));
 				itm.ImageIndex = (this.lvRuntimes.SmallImageList.Images.Count - 1);
 
-				if (adxInstallComponent.Status == CAdxComponentStatus.STATUS_TOINSTALL)
+				if (adxInstallComponent.Status == CAdxComponentStatus.IDLE)
 				{
 					itm.BackColor = ConfigCST.UpdateColor;
 				}
@@ -703,7 +703,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 					IAdxComponent compRuntime = this.GetSelectedRuntimeGrid();
 					// Start, stop and restart need the parameter XML loaded by activating a row.
 					// Without it, or for a not-installed component, the click is silently ignored.
-					if ((compRuntime != null && compRuntime.Status == CAdxComponentStatus.STATUS_NOT_INSTALLED) || this.xmlComp == null)
+					if ((compRuntime != null && compRuntime.Status == CAdxComponentStatus.IDLE) || this.xmlComp == null)
 					{
 						return;
 					}
@@ -747,7 +747,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 			{
 				return false;
 			}
-			_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Information, this._txtHelper.GetText("msgCommandLaunchStart"));
+			_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, this._txtHelper.GetText("msgCommandLaunchStart"));
 			
 			// The server's configured port is swapped for the row's runtime port to test whether
 			// the runtime is already up. It is then restored so the admin service can be reached.
@@ -769,7 +769,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 				this._traceHelper.Error(this._txtHelper.GetText("msgRuntimeStart") + Config.LocalPlatformBr + this._txtHelper.GetText("errCantOpenSocket") + " - " + srvAdx.GetHostName() + " - " + srvAdx.GetPort());
 			    return false;
 			} 
-			_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Information, this._txtHelper.GetText("msgCommandLaunchStart"));
+			_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, this._txtHelper.GetText("msgCommandLaunchStart"));
 			
 			RuntimeHelper runtimeCfgHelper = new RuntimeHelper(new MonitoredMemoryTrace(), this._solutionCtrl, _cfgConfig);
 			runtimeCfgHelper.AdxAdmAdxInstall = ClientBuilder.NewAdxAdmin(srvAdx.GetHostName(), srvAdx.GetPort(), srvAdx.GetUser(), srvAdx.GetPwd(), _cfgConfig);
@@ -811,7 +811,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 			{
 				return false;
 			}
-			_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Information, this._txtHelper.GetText("msgCommandLaunchStop"));
+			_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, this._txtHelper.GetText("msgCommandLaunchStop"));
 			
 			string svrPort = srvAdx.GetPort();
 
@@ -865,7 +865,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 				}
 			}
 
-			_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Information, this._txtHelper.GetText("msgCommandLaunchStop"));
+			_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, this._txtHelper.GetText("msgCommandLaunchStop"));
 			RuntimeHelper runtimeCfgHelper = new RuntimeHelper(new MonitoredMemoryTrace(), this._solutionCtrl, _cfgConfig);
 			runtimeCfgHelper.AdxAdmAdxInstall = ClientBuilder.NewAdxAdmin(srvAdx.GetHostName(), srvAdx.GetPort(), srvAdx.GetUser(), srvAdx.GetPwd(), _cfgConfig);
 			var runtimeComp = this.GetSelectedRuntimeGrid();
@@ -924,7 +924,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 			{
 				var lviSelected = selItem[0];
 
-				if (ModuleCtrl.ConvertStatus(lviSelected.SubItems[6].Text.ToUpper()) == CAdxComponentStatus.STATUS_TOINSTALL)
+				if (ModuleCtrl.ConvertStatus(lviSelected.SubItems[6].Text.ToUpper()) == CAdxComponentStatus.IDLE)
 				{
 					lviSelected.BackColor = ConfigCST.UpdateColor;
 				}
@@ -1030,7 +1030,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 				allowedTypes = new[] {"TEST", "FULL"};
 			}
 
-			AdxFrmInstallation frmInstall = new AdxFrmInstallation(AdxFrmInstallation.InstallationType.INSTANCE, null,
+			AdxFrmInstallation frmInstall = new AdxFrmInstallation(AdxFrmInstallation.InstallationType.Component, null,
 				new AdxFrmInstallation.GetItemComponentDelegate(this._solutionCtrl.GetItemComponentDelegate),
 				new string[] {"RUNTIME"}, allowedTypes,
 				false, false, _cfgConfig);
@@ -1073,7 +1073,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 				if (proceed)
 				{
 					_adxSolution.Components.Add(comp);
-					this.FWTrace.Verbose(
+					this._traceHelper.Debug(
 						"Saving solution with new component " + comp.Name + "." + comp.Type + "." + comp.Version);
 					_solutionCtrl.SaveSolution(this._adxSolution, comp.Name, true, _cfgConfig);
 					RefreshSolution();
@@ -1089,12 +1089,12 @@ namespace BeldeLix.Console.Solution.ResultPanes
 			}
 			
 			int action = 0;
-			_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Information, this._txtHelper.GetText("lblPleaseWait"));
+			_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, this._txtHelper.GetText("lblPleaseWait"));
 			var compRuntime = this.GetSelectedRuntimeGrid();
 			// Users are looked up only for installed runtimes. ShowUsers returns the action code:
 			// 0 or 2 proceed, and 2 adds a warning that users are still connected. Any other value
 			// cancels.
-			if (compRuntime.Status == CAdxComponentStatus.STATUS_INSTALLED)
+			if (compRuntime.Status == CAdxComponentStatus.ACTIVE)
 			{
 				if (_solutionCtrl.IsUserConnected(compRuntime, _adxSolution))
 				{
@@ -1112,7 +1112,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 			{
 				if (System.Windows.Forms.MessageBox.Show(strConfirmMsg, this._txtHelper.GetText("titConfirmAsk"), System.Windows.Forms.MessageBoxButtons.YesNo, action == 2?System.Windows.Forms.MessageBoxIcon.Warning:System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
 				{
-					_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Information, this._txtHelper.GetText("titVerifAdxParams")); 
+					_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, this._txtHelper.GetText("titVerifAdxParams")); 
 					if (this.VerifRuntimeParams())
 					{
 						try
@@ -1180,7 +1180,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 					}
 					return;
 				}
-				if (compRuntime.Status == CAdxComponentStatus.STATUS_NOT_INSTALLED)
+				if (compRuntime.Status == CAdxComponentStatus.IDLE)
 				{
 					this.RemoveRuntime(compRuntime);
 				}
@@ -1459,7 +1459,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 				return;
 			}
 
-			_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Information, this._txtHelper.GetText("msgLoadFile"));
+			_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, this._txtHelper.GetText("msgLoadFile"));
 			using (ISadFsq adxFSrv = ClientBuilder.NewSadfsq(srvAdx, _cfgConfig))
 			{
 				var strMsgError = adxFSrv.Connect();
@@ -1486,7 +1486,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 					else if (txt == System.Windows.Forms.DialogResult.Yes)
 					{
 						string command = string.Empty;
-						_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Information, this._txtHelper.GetText("msgLoadFile"));
+						_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, this._txtHelper.GetText("msgLoadFile"));
 						if (compRuntime.GetStringValue("component.runtime.platform") == ConfigCST.CST_UNIX)
 						{
 							command = "cp " + compRuntime.Path + "/ebin/adcrap.std " + path;
@@ -1561,7 +1561,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 
 		public void HelpSolution(object sender, EventArgs e)
 		{
-			HelpObject chm = (HelpObject) ResourceHelper.GetResource(ResourceTypes.Help, "ADX_Help_Install.chm", _cfgConfig);
+			HelpObject chm = (HelpObject) ResourceHelper.GetResource(ResourceTypes.HELP, "ADX_Help_Install.chm", _cfgConfig);
 			if (chm != null)
 				chm.ShowHelpTopic(new Button (), "CONSOLE/PROC.htm");
 		}
@@ -1657,7 +1657,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 					this._txtEtat = ResourceHelper.GetText(_cfgConfig).GetText("lblStateUnknow");
 					this._txtVersion = "???";
 				}
-				else if (((IAdxComponent) this.LvItem.Tag).Status != CAdxComponentStatus.STATUS_NOT_INSTALLED)
+				else if (((IAdxComponent) this.LvItem.Tag).Status != CAdxComponentStatus.IDLE)
 				{
 					// With no port there is nothing to probe, and the method returns before the
 					// Invoke. The row keeps the "please wait" texts set by the constructor rather

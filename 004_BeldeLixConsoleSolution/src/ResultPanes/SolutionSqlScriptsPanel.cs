@@ -3,14 +3,12 @@ using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
 using BeldeLix.Console.AdxComponents;
-using BeldeLix.Console.Commons.Parameters;
 using BeldeLix.Console.Comm;
 using BeldeLix.Console.Comm.Client;
 using BeldeLix.Console.Modules;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
 using BeldeLix.Console.Resources.Help;
-using BeldeLix.Console.Resources.Languages;
 using Scintilla;
 using Scintilla.Configuration;
 using Scintilla.Configuration.SciTE;
@@ -60,24 +58,24 @@ namespace BeldeLix.Console.Solution.ResultPanes
 
       labelMainTitle.Text = _txtHelper.GetText("tbcScripts");
 
-      imglist1.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "txt32.ico", _cfgConfig));
-      imglist1.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "warning32.ico", _cfgConfig));
+      imglist1.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "txt32.ico", _cfgConfig));
+      imglist1.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "warning32.ico", _cfgConfig));
       label4.ImageIndex = 0;
       pictureBox1.Image = imglist1.Images[1];
 
-      imglist2.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "shell16.ico", _cfgConfig));
-      imglist2.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "txt16.ico", _cfgConfig));
-      imglist2.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "sql16.ico", _cfgConfig));
-      imglist2.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "bat16.ico", _cfgConfig));
-      imglist2.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "traces16.ico", _cfgConfig));
-      imglist2.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "trace16.ico", _cfgConfig));
-      imglist2.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "ora32.ico", _cfgConfig));
-      imglist2.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "reg16.ico", _cfgConfig));
+      imglist2.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "shell16.ico", _cfgConfig));
+      imglist2.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "txt16.ico", _cfgConfig));
+      imglist2.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "sql16.ico", _cfgConfig));
+      imglist2.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "bat16.ico", _cfgConfig));
+      imglist2.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "traces16.ico", _cfgConfig));
+      imglist2.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "trace16.ico", _cfgConfig));
+      imglist2.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "ora32.ico", _cfgConfig));
+      imglist2.Images.Add((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "reg16.ico", _cfgConfig));
 
       label6.Text = _txtHelper.GetText("lblWarning");
       label5.Text = _txtHelper.GetText("wngModifScripts");
 
-      icoSol.Image = ((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "dbfiles32.ico", _cfgConfig)).ToBitmap();
+      icoSol.Image = ((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "dbfiles32.ico", _cfgConfig)).ToBitmap();
 
       // charger la configuration pour le syntaxique
       var pathapp = new FileInfo(Application.ExecutablePath);
@@ -343,7 +341,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
         return;
       }
 
-      _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.GoForDeal, _txtHelper.GetText("msgLoadScriptFile"));
+      _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, _txtHelper.GetText("msgLoadScriptFile"));
 
       ISadFsq adxSadFsq = ClientBuilder.NewSadfsq(adxsrv, _cfgConfig);
 
@@ -431,7 +429,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
         // NOK tells Save_ButtonClick that nothing was written, so the modified state is kept.
         return AdxServer.CST_RESPONSE_NOK;
       }
-      _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.GoForDeal, _txtHelper.GetText("msgSaveScriptFile"));
+      _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, _txtHelper.GetText("msgSaveScriptFile"));
 
       string sRet;
       using (ISadFsq adxSadFsq = ClientBuilder.NewSadfsq(adxsrv, _cfgConfig))
@@ -504,7 +502,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
           return;
         }
 
-        _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.GoForDeal, _txtHelper.GetText("msgLoadScriptsFiles"));
+        _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, _txtHelper.GetText("msgLoadScriptsFiles"));
 
         ISadFsq adxSadFsq = ClientBuilder.NewSadfsq(adxsrv, _cfgConfig);
 
@@ -573,7 +571,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
             {
               // A failure on the trace folder is silent while the database component status is
               // UNDEFINED; a failure on the script folder is always reported.
-              if ((strParm != strConInfo) || (_adxSolution.ComponentDatabase.Status != CAdxComponentStatus.UNDEFINED))
+              if ((strParm != strConInfo) || (_adxSolution.ComponentDatabase.Status != CAdxComponentStatus.UNKNOW))
               {
                 _solutionScopePane.Console.FastDialog.CloseAlert();
                 string sDirectory = string.Format(_txtHelper.GetText("errLoadFolders"), this._adxSolution.ComponentApplication?.Path,
@@ -652,29 +650,29 @@ namespace BeldeLix.Console.Solution.ResultPanes
 
     protected override void ConstructActionMenu()
     {
-      CMenuEntry actSave = new CMenuEntry(_txtHelper.GetText("btnSave"), (System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "save16.ico", _cfgConfig));
+      CMenuEntry actSave = new CMenuEntry(_txtHelper.GetText("btnSave"), (System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "save16.ico", _cfgConfig));
       actSave.Clicked += Save_ButtonClick;
       CMenuEntry actSep1 = new CMenuEntry();
       actSep1.Separator = true;
-      CMenuEntry actRefresh = new CMenuEntry(_txtHelper.GetText("btnRefresh"), (System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "refresh16.ico", _cfgConfig));
+      CMenuEntry actRefresh = new CMenuEntry(_txtHelper.GetText("btnRefresh"), (System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig));
       actRefresh.Clicked += Refresh_ButtonClick;
-      CMenuEntry actHelp = new CMenuEntry(_txtHelper.GetText("btnHelp"), (System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "help16.ico", _cfgConfig), new EventHandler(HelpSolution));
+      CMenuEntry actHelp = new CMenuEntry(_txtHelper.GetText("btnHelp"), (System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), new EventHandler(HelpSolution));
 
       _actionMenu = new[] { actSave, actSep1, actRefresh, actHelp};
     }
 
     protected override void ContructActionToolBar()
     {
-      CToolBarButton tbbSave = new CToolBarButton((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "save16.ico", _cfgConfig));
+      CToolBarButton tbbSave = new CToolBarButton((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "save16.ico", _cfgConfig));
       tbbSave.Clicked += Save_ButtonClick;
       tbbSave.ToolTipText = _txtHelper.GetText("tipScriptsSave");
       tbbSave.Text = _txtHelper.GetText("btnScriptsSave");
       CToolBarButton tbbSep1 = new CToolBarButton();
       tbbSep1.Separator = true;
-      CToolBarButton tbbRefresh = new CToolBarButton((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "refresh16.ico", _cfgConfig));
+      CToolBarButton tbbRefresh = new CToolBarButton((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig));
       tbbRefresh.Clicked += Refresh_ButtonClick;
       tbbRefresh.ToolTipText = _txtHelper.GetText("tipRefreshSolution");
-      CToolBarButton tbbHelp = new CToolBarButton((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "help16.ico", _cfgConfig), new EventHandler(HelpSolution));
+      CToolBarButton tbbHelp = new CToolBarButton((System.Drawing.Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), new EventHandler(HelpSolution));
       tbbHelp.Text = _txtHelper.GetText("btnHelp");
       tbbHelp.ToolTipText = _txtHelper.GetText("tipHelp");
 
@@ -789,7 +787,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 
     public void HelpSolution(object sender, EventArgs e)
     {
-      HelpObject ho = (HelpObject)ResourceHelper.GetResource(ResourceTypes.HELPOMGR, 
+      HelpObject ho = (HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP, 
         @"ADX_Help_Install.chm", _cfgConfig);
       // The help object may be null when the resource is not found; nothing is shown then.
       ho?.ShowHelpTopic(new Button(), @"CONSOLE/PROC.htm");

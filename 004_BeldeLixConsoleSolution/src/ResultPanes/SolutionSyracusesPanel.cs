@@ -88,7 +88,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                 // The component status picks the path: a component whose status is not OK is
                 // probed on its own port, and with no port it is marked unknown. An OK component
                 // is shown as idle and its runtime version is queried.
-                if (((IAdxComponent)LvItem.Tag).Status != CAdxComponentStatus.OK)
+                if (((IAdxComponent)LvItem.Tag).Status != CAdxComponentStatus.ACTIVE)
                 {
                     if (string.IsNullOrEmpty(strPort))
                     {
@@ -157,12 +157,12 @@ namespace BeldeLix.Console.Solution.ResultPanes
                 ColorDepth = ColorDepth.Depth32Bit,
                 ImageSize = new Size(16, 16)
             };
-            toolBar1.ImageList.Images.Add((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.IMAGE, "start16.ico", _cfgConfig));
-            toolBar1.ImageList.Images.Add((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.IMAGE, "stop16.ico", _cfgConfig));
-            toolBar1.ImageList.Images.Add((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.IMAGE, "restart16.ico", _cfgConfig));
-            toolBar1.ImageList.Images.Add((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.IMAGE, "users16.ico", _cfgConfig));
-            toolBar1.ImageList.Images.Add((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.IMAGE, "refresh16.ico", _cfgConfig));
-            toolBar1.ImageList.Images.Add((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.IMAGE, "help16.ico", _cfgConfig));
+            toolBar1.ImageList.Images.Add((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "start16.ico", _cfgConfig));
+            toolBar1.ImageList.Images.Add((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "stop16.ico", _cfgConfig));
+            toolBar1.ImageList.Images.Add((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "restart16.ico", _cfgConfig));
+            toolBar1.ImageList.Images.Add((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "users16.ico", _cfgConfig));
+            toolBar1.ImageList.Images.Add((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "refresh16.ico", _cfgConfig));
+            toolBar1.ImageList.Images.Add((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "help16.ico", _cfgConfig));
             this.btRunStart.ImageIndex = 0;
             this.btRunStop.ImageIndex = 1;
             this.btRunRestart.ImageIndex = 2;
@@ -197,7 +197,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
             this.panelMainSyracuse.Visible = false;
 
             labelMainTitle.Text = _txtHelper.GetText("tbcSyracuses");
-            icoSol.Image = ((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.IMAGE, "syracuses.ico", _cfgConfig)).ToBitmap();
+            icoSol.Image = ((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "syracuses.ico", _cfgConfig)).ToBitmap();
             lvSyracuses.ContextMenuStrip = ContextMenuStrip;
         }
 
@@ -409,23 +409,20 @@ namespace BeldeLix.Console.Solution.ResultPanes
             var actionMenu = new List<IMenuEntry>();
 
             // Ajouter un syracuse
-            var action = new CMenuEntry(_txtHelper.GetText("btnAddSyracuse"), (Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.IMAGE, "runtime16new.ico", _cfgConfig))
+            var action = new CMenuEntry(_txtHelper.GetText("btnAddSyracuse"), (Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "runtime16new.ico", _cfgConfig), this.AddSyracuse_Click)
             {
-                Clicked = this.AddSyracuse_Click
             };
             actionMenu.Add(action);
 
             // paramétrer
-            var action1 = new CMenuEntry(_txtHelper.GetText("mnuConfigureSyracuse"), (Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.IMAGE, "runtime16link.ico", _cfgConfig))
+            var action1 = new CMenuEntry(_txtHelper.GetText("mnuConfigureSyracuse"), (Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "runtime16link.ico", _cfgConfig), this.ConfigSyracuse_Click)
             {
-                Clicked = this.ConfigSyracuse_Click
             };
             actionMenu.Add(action1);
 
             // depublier
-            var action2 = new CMenuEntry(_txtHelper.GetText("mnuUnConfigureSyracuse"), (Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.IMAGE, "runtime16del.ico", _cfgConfig))
+            var action2 = new CMenuEntry(_txtHelper.GetText("mnuUnConfigureSyracuse"), (Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "runtime16del.ico", _cfgConfig), this.DeleteSyracuse_Click)
             {
-                Clicked = this.DeleteSyracuse_Click
             };
             actionMenu.Add(action2);
 
@@ -438,16 +435,14 @@ namespace BeldeLix.Console.Solution.ResultPanes
 
             // Editer environnement
             IAdxSolution selectedRuntimeComponent = (IAdxSolution)this._scopePane.SelectedElement.Tag;
-            var action3 = new CMenuEntry(_txtHelper.GetText("mnuEditEnv"), (Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.IMAGE, "bat16.ico", _cfgConfig))
+            var action3 = new CMenuEntry(_txtHelper.GetText("mnuEditEnv"), (Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "bat16.ico", _cfgConfig), this.MnuEditEnv_Click)
             {
-                Clicked = this.MnuEditEnv_Click
             };
             actionMenu.Add(action3);
 
             // Editer tmp
-            var action4 = new CMenuEntry(_txtHelper.GetText("mnuEditTmpDir"), (Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.IMAGE, "tree16.ico", _cfgConfig))
+            var action4 = new CMenuEntry(_txtHelper.GetText("mnuEditTmpDir"), (Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "tree16.ico", _cfgConfig), this.MnuEditTmpDir_Click)
             {
-                Clicked = this.MnuEditTmpDir_Click
             };
             actionMenu.Add(action4);
 
@@ -459,9 +454,9 @@ namespace BeldeLix.Console.Solution.ResultPanes
             actionMenu.Add(separatorRefresh2);
 
 
-            var refreshAction = new CMenuEntry(_txtHelper.GetText("btnRefresh"), (Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.IMAGE, "refresh16.ico", _cfgConfig), new EventHandler(this.Refresh_ButtonClick));
+            var refreshAction = new CMenuEntry(_txtHelper.GetText("btnRefresh"), (Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "refresh16.ico", _cfgConfig), new EventHandler(this.Refresh_ButtonClick));
             actionMenu.Add(refreshAction);
-            var helpAction = new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.IMAGE, "help16.ico", _cfgConfig), new EventHandler(HelpSolution));
+            var helpAction = new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "help16.ico", _cfgConfig), new EventHandler(HelpSolution));
             actionMenu.Add(helpAction);
 
 
@@ -474,7 +469,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
             {
                 // Saving is allowed only when the selected component's status is OK. With no
                 // selection the status compares as null, which means no saving.
-                return (this._selectedCompSyracuse?.Status != CAdxComponentStatus.OK) ? false : true;
+                return (this._selectedCompSyracuse?.Status != CAdxComponentStatus.ACTIVE) ? false : true;
             }
         }
         private void RefreshButtonControl()
@@ -485,34 +480,33 @@ namespace BeldeLix.Console.Solution.ResultPanes
         protected override void ContructActionToolBar()
         {
 
-            var buttonSave = new CToolBarButton((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.IMAGE, "save16.ico", _cfgConfig))
+            var buttonSave = new CToolBarButton((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "save16.ico", _cfgConfig))
             {
                 ToolTipText = _txtHelper.GetText("tipSaveSolution"),
                 Text = _txtHelper.GetText("btnSaveSolution")
             };
-            buttonSave.Clicked = this.Save_ButtonClick;
+            buttonSave.Clicked += this.Save_ButtonClick;
             buttonSave.Enabled = this.CanSaveAdxInstall;
             this._buttonSave = buttonSave;
 
-            var buttonAddSyracuse = new CToolBarButton((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.IMAGE, "runtime16new.ico", _cfgConfig))
+            var buttonAddSyracuse = new CToolBarButton((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "runtime16new.ico", _cfgConfig), this.AddSyracuse_Click)
             {
-                Clicked = this.AddSyracuse_Click,
                 ToolTipText = _txtHelper.GetText("tipAddSyracuse"),
                 Text = _txtHelper.GetText("btnAddSyracuse")
             };
-            var butConfigureSyracuse = new CToolBarButton((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.IMAGE, "runtime16link.ico", _cfgConfig))
+            var butConfigureSyracuse = new CToolBarButton((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "runtime16link.ico", _cfgConfig))
             {
                 ToolTipText = _txtHelper.GetText("tipConfigureSyracuse"),
                 Text = _txtHelper.GetText("btnConfigureSyracuse")
             };
-            butConfigureSyracuse.Clicked = this.ConfigSyracuse_Click;
+            butConfigureSyracuse.Clicked += this.ConfigSyracuse_Click;
 
-            var butDeconfigureSyracuse = new CToolBarButton((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.IMAGE, "runtime16del.ico", _cfgConfig))
+            var butDeconfigureSyracuse = new CToolBarButton((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "runtime16del.ico", _cfgConfig))
             {
                 ToolTipText = _txtHelper.GetText("tipDeconfigureSyracuse"),
                 Text = _txtHelper.GetText("btnDeconfigureSyracuse")
             };
-            butDeconfigureSyracuse.Clicked = this.DeleteSyracuse_Click;
+            butDeconfigureSyracuse.Clicked += this.DeleteSyracuse_Click;
 
             var separatorSave = new CToolBarButton
             {
@@ -532,14 +526,14 @@ namespace BeldeLix.Console.Solution.ResultPanes
                 Text = _txtHelper.GetText("lblCopyCommandForBatchScript") + " to Configure Syracuse",
                 ToolTipText = _txtHelper.GetText("lblCopyCommandForBatchScript") + ": Configure Syracuse"
             };
-            butCopyItem.Clicked = this.AdxCopyForBatchSyracuse_Click;
+            butCopyItem.Clicked += this.AdxCopyForBatchSyracuse_Click;
 
-            var butRefreshScreen = new CToolBarButton((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.IMAGE, "refresh16.ico", _cfgConfig), new EventHandler(this.Refresh_ButtonClick))
+            var butRefreshScreen = new CToolBarButton((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "refresh16.ico", _cfgConfig), new EventHandler(this.Refresh_ButtonClick))
             {
                 Text = _txtHelper.GetText("btnRefresh"),
                 ToolTipText = _txtHelper.GetText("tipRefreshScreen")
             };
-            var butHelp = new CToolBarButton((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.IMAGE, "help16.ico", _cfgConfig), new EventHandler(HelpSolution))
+            var butHelp = new CToolBarButton((Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "help16.ico", _cfgConfig), new EventHandler(HelpSolution))
             {
                 Text = _txtHelper.GetText("btnHelp"),
                 ToolTipText = _txtHelper.GetText("tipHelp")
@@ -597,13 +591,13 @@ namespace BeldeLix.Console.Solution.ResultPanes
         {
             IAdxComponent compInstall = GetUpdatedSyracuseComponent();
 
-            _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.information, _txtHelper.GetText("msgSaveAdxInstallComps"));
+            _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgSaveAdxInstallComps"));
 
             // A component still marked NOK but edited by the user is flagged UPDATED before it is
             // saved.
-            if (compInstall.Status == CAdxComponentStatus.NOK && this.compSyracuse.Changed)
+            if (compInstall.Status == CAdxComponentStatus.IDLE && this.compSyracuse.Changed)
             {
-                compInstall.Status = CAdxComponentStatus.UPDATED;
+                compInstall.Status = CAdxComponentStatus.UPDATE;
             }
             _solutionCtrl.UpdateAdxInstalls(compInstall);
             _solutionScopePane.Console.FastDialog.CloseAlert();
@@ -667,13 +661,13 @@ namespace BeldeLix.Console.Solution.ResultPanes
         public override void Launch()
         {
             _solutionScopePane.Console.SetStatusText(_txtHelper.GetText("msgLoadFull"));
-            _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.information, _txtHelper.GetText("msgLoadFull"));
+            _solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgLoadFull"));
             foreach (ListViewItem lvItem in this.lvSyracuses.Items)
             {
                 IAdxComponent comp = (IAdxComponent)lvItem.Tag;
                 // A fresh NOK icon is appended for every refresh instead of reusing an existing
                 // one, so the image list keeps growing with each Launch.
-                this.lvSyracuses.SmallImageList.Images.Add(ModuleCtrl.GetComponentIco("SYRACUSE", comp.Type, CAdxComponentStatus.NOK, _cfgConfig));
+                this.lvSyracuses.SmallImageList.Images.Add(ModuleCtrl.GetComponentIco("SYRACUSE", comp.Type, CAdxComponentStatus.IDLE, _cfgConfig));
                 lvItem.ImageIndex = this.lvSyracuses.SmallImageList.Images.Count - 1;
 
                 lvItem.SubItems[0].Text = comp.Name;
@@ -734,7 +728,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                 // Row actions run only when the selected component is not OK and its XML has been
                 // loaded through ItemActivate. A null component also continues, because the
                 // null-conditional comparison is then false.
-                if (compSyracuse?.Status == CAdxComponentStatus.OK || xmlComp == null)
+                if (compSyracuse?.Status == CAdxComponentStatus.ACTIVE || xmlComp == null)
                 {
                     return;
                 }
@@ -801,7 +795,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                 ListViewItem lvSelectedItem = lvSyracuses.SelectedItems[0];
                 // Rows whose status column reads UPDATED, in any letter case, are recoloured when
                 // selected.
-                if (ModuleCtrl.ConvertStatus(lvSelectedItem.SubItems[6].Text.ToUpper()) == CAdxComponentStatus.UPDATED)
+                if (ModuleCtrl.ConvertStatus(lvSelectedItem.SubItems[6].Text.ToUpper()) == CAdxComponentStatus.UPDATE)
                 {
                     lvSelectedItem.BackColor = ConfigCST.UpdateColor;
                 }
@@ -898,16 +892,16 @@ namespace BeldeLix.Console.Solution.ResultPanes
             }
 
             // Creation syracuse
-            AdxFrmSyrInstallation frmAddComponent = new AdxFrmSyrInstallation(AdxFrmSyrInstallation.InstallationType.SYRACUSE,
+            AdxFrmInstallation frmAddComponent = new AdxFrmInstallation(AdxFrmInstallation.InstallationType.Component,
                 null,
                 _solutionCtrl.GetItemComponentDelegate,
                 new string[] {"SYRACUSE"},
                 null,
-                _cfgConfig);
+                false, false, _cfgConfig);
 
             if (frmAddComponent.ShowDialog() == DialogResult.OK)
             {
-                IAdxComponent newCompSyracuse = frmAddComponent.SelectedObject;
+                IAdxComponent newCompSyracuse = (IAdxComponent)frmAddComponent.SelectedObject;
                 // The new component is added to the solution and saved at once. The list is not
                 // reloaded here.
                 this._adxSolution.Components.Add(newCompSyracuse);

@@ -168,7 +168,7 @@ namespace BeldeLix.Console.Comm.Client
                 // again; it is lowered afterwards and raised for good only on success.
                 _adxdWhatConnected = true;
                 
-                string sResponse = AskWhat(BeldeLix.Console.Comm.Client.CommCST.CST_ADXDIR);
+                string sResponse = AskWhat(BeldeLix.Console.Comm.CommCST.CST_ADXDIR);
 
                 string arch32 = null;
                 if (sResponse != null && !sResponse.StartsWith(CommCST.CST_ERR_MESSAGE_PREFIX))

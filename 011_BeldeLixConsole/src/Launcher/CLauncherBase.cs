@@ -833,7 +833,7 @@ namespace BeldeLix.Console.Launcher
             _cfgConfig.MODULETRACE.Info(@"---------------------------------------------------------------------");
             System.Console.ForegroundColor = Trace.ForegroundColorDefault;
 
-            if (Trace.RunMode != Trace.RunningMode.Silent)
+            if (Trace.RunMode != Trace.RunningMode.UIMode)
             {
                 // For example, exitCode 26 with friendlyMesg "X" and no other message shows "X",
                 // then "Exit code : 26 - ERROR".

@@ -879,7 +879,7 @@ namespace BeldeLix.Console.Webserver.Configurators
 
                             // The client is closed right after the single call, whatever its
                             // outcome.
-                            strResponse = adxClt.SendCallRemote(strRequest, alParam, ref alResponse);
+                            strResponse = adxClt.SendCallRemote(strRequest, alParam, out alResponse);
                             adxClt.Close();
 
                             if (strResponse != AdxServer.CST_RESPONSE_OK)
@@ -1183,7 +1183,7 @@ namespace BeldeLix.Console.Webserver.Configurators
                 }
 
                 CAdxSolutionList adxSolutionList = null;
-                strResponse = _adxAdmSolution.GetListSolutions(ref adxSolutionList);
+                strResponse = _adxAdmSolution.GetListSolutions(out adxSolutionList);
                 if (strResponse != AdxServer.CST_RESPONSE_OK)
                 {
                     _adxAdmSolution.Close();

@@ -88,7 +88,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
             InitializeComponent();
 
             labelMainTitle.Text = _txtHelper.GetText("tbcPublications");
-            icoSol.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "pub32.ico", _cfgConfig)).ToBitmap();
+            icoSol.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "pub32.ico", _cfgConfig)).ToBitmap();
             column1.Text = _txtHelper.GetText("hdrIdSolution");
             column2.Text = _txtHelper.GetText("hdrLabelSolution");
             column3.Text = _txtHelper.GetText("hdrPublishFolders"); // "Published folders";
@@ -112,19 +112,19 @@ namespace BeldeLix.Console.Webserver.ResultPanes
             label5.Text = _txtHelper.GetText("lblDefaultSrvReport");
 			label6.Text = _txtHelper.GetText("lblDefaultDocSrv");
 
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "appliverrou16.ico", _cfgConfig));
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "fld16.ico", _cfgConfig));
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "hfld16.ico", _cfgConfig));
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "main16.ico", _cfgConfig));
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "runtime16.ico", _cfgConfig));
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "test16.ico", _cfgConfig));
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "lstfld16.ico", _cfgConfig));
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "2servers16.ico", _cfgConfig));
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "odbc16.ico", _cfgConfig));
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "pub16.ico", _cfgConfig));
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "report16.ico", _cfgConfig));
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "doc16.ico", _cfgConfig));
-            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICO, "verrou16.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "appliverrou16.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "fld16.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "hfld16.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "main16.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "runtime16.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "test16.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "lstfld16.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "2servers16.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "odbc16.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "pub16.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "report16.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "doc16.ico", _cfgConfig));
+            imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "verrou16.ico", _cfgConfig));
 
             tabDossiers.ImageIndex = 6;
             tabAdxSrv.ImageIndex = 7;
@@ -513,14 +513,14 @@ namespace BeldeLix.Console.Webserver.ResultPanes
         protected override void ConstructActionMenu()
         {
             CMenuEntry lnkAdd = new CMenuEntry(_txtHelper.GetText("tipAddPublish"),
-                                               (Icon)(ResourceHelper.GetResource(ResourceTypes.ICO, "applinew16.ico", _cfgConfig)));
+                                               (Icon)(ResourceHelper.GetResource(ResourceTypes.ICON, "applinew16.ico", _cfgConfig)));
             lnkAdd.Clicked += new EventHandler(this.ButtonAdd_Click);
 
             CMenuEntry lnkDel = new CMenuEntry(_txtHelper.GetText("tipDelPublish"),
-                                               (Icon)(ResourceHelper.GetResource(ResourceTypes.ICO, "applidel16.ico", _cfgConfig)));
+                                               (Icon)(ResourceHelper.GetResource(ResourceTypes.ICON, "applidel16.ico", _cfgConfig)));
             lnkDel.Clicked += new EventHandler(this.ButtonDel_Click);
             CMenuEntry lnkPublish = new CMenuEntry(_txtHelper.GetText("tipApplyPublish"),
-                                               (Icon)(ResourceHelper.GetResource(ResourceTypes.ICO, "pub16.ico", _cfgConfig)));
+                                               (Icon)(ResourceHelper.GetResource(ResourceTypes.ICON, "pub16.ico", _cfgConfig)));
             lnkPublish.Clicked += new EventHandler(this.ButtonPublish_Click);
 
             CMenuEntry lnkSep4 = new CMenuEntry();
@@ -528,10 +528,10 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 
 
             CMenuEntry lnkHelp = new CMenuEntry(_txtHelper.GetText("btnHelp"),
-                                               (Icon)(ResourceHelper.GetResource(ResourceTypes.ICO, "help16.ico", _cfgConfig)),
+                                               (Icon)(ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig)),
                                                new EventHandler(this.HelpWeb));
             CMenuEntry lnkRefresh = new CMenuEntry(_txtHelper.GetText("btnRefresh"),
-                                                 (Icon)(ResourceHelper.GetResource(ResourceTypes.ICO, "refresh16.ico", _cfgConfig)),
+                                                 (Icon)(ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig)),
                                                  new EventHandler(this.Refresh_ButtonClick));
 
             _actionMenu = new IMenuEntry[] { lnkAdd, lnkDel, lnkPublish, lnkSep4, lnkRefresh, lnkHelp };
@@ -542,17 +542,17 @@ namespace BeldeLix.Console.Webserver.ResultPanes
         /// </summary>
         protected override void ContructActionToolBar()
         {
-            CToolBarButton lnkAdd = new CToolBarButton((Icon)(ResourceHelper.GetResource(ResourceTypes.ICO, "applinew16.ico", _cfgConfig)));
+            CToolBarButton lnkAdd = new CToolBarButton((Icon)(ResourceHelper.GetResource(ResourceTypes.ICON, "applinew16.ico", _cfgConfig)));
             lnkAdd.Clicked += new EventHandler(ButtonAdd_Click);
             lnkAdd.ToolTipText = _txtHelper.GetText("tipAddPublish");
             lnkAdd.Text = _txtHelper.GetText("btnAddPublish");
 
-            CToolBarButton lnkDel = new CToolBarButton((Icon)(ResourceHelper.GetResource(ResourceTypes.ICO, "applidel16.ico", _cfgConfig)));
+            CToolBarButton lnkDel = new CToolBarButton((Icon)(ResourceHelper.GetResource(ResourceTypes.ICON, "applidel16.ico", _cfgConfig)));
             lnkDel.Clicked += new EventHandler(ButtonDel_Click);
             lnkDel.ToolTipText = _txtHelper.GetText("tipDelPublish");
             lnkDel.Text = _txtHelper.GetText("btnUnpublish");
 
-            CToolBarButton lnkPublish = new CToolBarButton((Icon)(ResourceHelper.GetResource(ResourceTypes.ICO, "pub16.ico", _cfgConfig)));
+            CToolBarButton lnkPublish = new CToolBarButton((Icon)(ResourceHelper.GetResource(ResourceTypes.ICON, "pub16.ico", _cfgConfig)));
             lnkPublish.Clicked += new EventHandler(ButtonPublish_Click);
             lnkPublish.ToolTipText = _txtHelper.GetText("tipApplyPublish");
             lnkPublish.Text = _txtHelper.GetText("btnPublish");
@@ -560,12 +560,12 @@ namespace BeldeLix.Console.Webserver.ResultPanes
             CToolBarButton lnkSep3 = new CToolBarButton();
             lnkSep3.Separator = true;
 
-            CToolBarButton lnkRefresh = new CToolBarButton((Icon)(ResourceHelper.GetResource(ResourceTypes.ICO, "refresh16.ico", _cfgConfig)),
+            CToolBarButton lnkRefresh = new CToolBarButton((Icon)(ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig)),
                                                    new EventHandler(this.Refresh_ButtonClick));
             lnkRefresh.Text = _txtHelper.GetText("btnRefresh");
             lnkRefresh.ToolTipText = _txtHelper.GetText("tipRefreshScreen");
 
-            CToolBarButton lnkHelp = new CToolBarButton((Icon)(ResourceHelper.GetResource(ResourceTypes.ICO, "help16.ico", _cfgConfig)),
+            CToolBarButton lnkHelp = new CToolBarButton((Icon)(ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig)),
                                                    new EventHandler(this.HelpWeb));
             lnkHelp.Text = _txtHelper.GetText("btnHelp");
             lnkHelp.ToolTipText = _txtHelper.GetText("tipHelp");
@@ -614,7 +614,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
             xmlNode.LoadXml(_xmlWebServer.DocumentElement.SelectSingleNode("./module").OuterXml);
             // If the web component configuration is not valid, the base still loads, but false is
             // returned so the caller can skip Launch.
-            if (CAdxComponentFactory.GetAdxComponentFromType("WEB", true, _cfgConfig).FromXml(xmlNode).Status != CAdxComponentStatus.Ok)
+            if (CAdxComponentFactory.GetAdxComponentFromType("WEB", true, _cfgConfig).FromXml(xmlNode).Status != CAdxComponentStatus.ACTIVE)
             {
                 base.Load();
                 MessageBox.Show(_txtHelper.GetText("msgWebNeedConfig"),
@@ -1979,9 +1979,9 @@ namespace BeldeLix.Console.Webserver.ResultPanes
         /// <param name="e">e</param>
         public void HelpWeb(Object sender, EventArgs e)
         {
-            HelpObject help = (HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP, ResourceHelper.CST_RF_HELP_RESSOURCE_NAME_SETUP, _cfgConfig);
+            HelpObject help = (HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP, ModuleWebServer.CST_HELP_FILE, _cfgConfig);
             if (help != null)
-                help.ShowHelpTopic(new Button(), ConfigCST.CST_SETUP_WEB_HELPFILE);
+                help.ShowHelpTopic(new Button(), "CONSOLE/SRVWEB.htm");
         }
 
 		/// <summary>

@@ -92,17 +92,17 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 
     protected override void ConstructActionMenu()
     {
-      var btnConfig = new CMenuEntry(_txtHelper.GetText("btnConf"), (Icon)Resources.ResourceHelper.GetResource(ResourceTypes.BINARY, "webconfig16.ico", _cfgConfig));
+      var btnConfig = new CMenuEntry(_txtHelper.GetText("btnConf"), (Icon)Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "webconfig16.ico", _cfgConfig));
       btnConfig.Clicked += new EventHandler(Configure_ButtonClick);
 
-      var btnUnconfig = new CMenuEntry(_txtHelper.GetText("btnDeconf"), (Icon)Resources.ResourceHelper.GetResource(ResourceTypes.BINARY, "webdeconfig16.ico", _cfgConfig));
+      var btnUnconfig = new CMenuEntry(_txtHelper.GetText("btnDeconf"), (Icon)Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "webdeconfig16.ico", _cfgConfig));
       btnUnconfig.Clicked += new EventHandler(Unconfigure_ButtonClick);
 
       var cmSep1 = new CMenuEntry();
       cmSep1.Separator = true;
 
-      var btnHelp = new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)Resources.ResourceHelper.GetResource(ResourceTypes.BINARY, "help16.ico", _cfgConfig), new EventHandler(HelpWeb));
-      var btnRefreshPoolPrintersFromWeb = new CMenuEntry(_txtHelper.GetText("btnRefresh"), (Icon)Resources.ResourceHelper.GetResource(ResourceTypes.BINARY, "refresh16.ico", _cfgConfig), new EventHandler(Refresh_ButtonClick));
+      var btnHelp = new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), new EventHandler(HelpWeb));
+      var btnRefreshPoolPrintersFromWeb = new CMenuEntry(_txtHelper.GetText("btnRefresh"), (Icon)Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig), new EventHandler(Refresh_ButtonClick));
       var gpbBatch = new CMenuEntry(_txtHelper.GetText("lblCopyCommandForBatchScript") + " to Configure WebServer", new EventHandler(ConfigForBatchJavaWebServer_Click));
       // Only these five entries are shown; the batch entry and Help-related extras built above are
       // not placed in the array.
@@ -112,14 +112,14 @@ namespace BeldeLix.Console.Webserver.ResultPanes
     protected override void ContructActionToolBar()
     {
       #region Configure Web Server
-      var btnConfigureWebServer = new CToolBarButton((Icon)Resources.ResourceHelper.GetResource(ResourceTypes.BINARY, "webconfig16.ico", _cfgConfig));
+      var btnConfigureWebServer = new CToolBarButton((Icon)Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "webconfig16.ico", _cfgConfig));
       btnConfigureWebServer.ToolTipText = _txtHelper.GetText("tipConfigWeb");
       btnConfigureWebServer.Text = _txtHelper.GetText("btnConfigWeb");
       btnConfigureWebServer.Clicked += new EventHandler(Configure_ButtonClick);
       #endregion
 
       #region Unconfigure Web Server
-      var btnUnconfigureWebServer = new CToolBarButton((Icon)Resources.ResourceHelper.GetResource(ResourceTypes.BINARY, "webdeconfig16.ico", _cfgConfig));
+      var btnUnconfigureWebServer = new CToolBarButton((Icon)Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "webdeconfig16.ico", _cfgConfig));
       btnUnconfigureWebServer.ToolTipText = _txtHelper.GetText("tipDeconfWeb");
       btnUnconfigureWebServer.Text = _txtHelper.GetText("btnDeconfWeb");
       btnUnconfigureWebServer.Clicked += new EventHandler(Unconfigure_ButtonClick);
@@ -131,13 +131,13 @@ namespace BeldeLix.Console.Webserver.ResultPanes
       #endregion
 
       #region Refresh WebServer screen
-      var btnRefreshWebServerScreen = new CToolBarButton((Icon)Resources.ResourceHelper.GetResource(ResourceTypes.BINARY, "refresh16.ico", _cfgConfig), new EventHandler(Refresh_ButtonClick));
+      var btnRefreshWebServerScreen = new CToolBarButton((Icon)Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig), new EventHandler(Refresh_ButtonClick));
       btnRefreshWebServerScreen.Text = _txtHelper.GetText("btnRefresh");
       btnRefreshWebServerScreen.ToolTipText = _txtHelper.GetText("tipRefreshScreen");
       #endregion
 
       #region Help Web server screen
-      var btnHelpOnWeb = new CToolBarButton((Icon)Resources.ResourceHelper.GetResource(ResourceTypes.BINARY, "help16.ico", _cfgConfig), new EventHandler(HelpWeb));
+      var btnHelpOnWeb = new CToolBarButton((Icon)Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), new EventHandler(HelpWeb));
       btnHelpOnWeb.Text = _txtHelper.GetText("btnHelp");
       btnHelpOnWeb.ToolTipText = _txtHelper.GetText("tipHelp");
       #endregion
@@ -165,7 +165,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
     public override void Launch()
     {
       _webScopePane.Console.SetStatusText(_txtHelper.GetText("msgWebDict"));
-      _webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Information, _txtHelper.GetText("msgWebDict"));
+      _webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgWebDict"));
       try
       {
         _xmlDictionnary = _webCtrl.GetXmlValueFromComponent(_xmlWebServer);
@@ -337,7 +337,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
         if (TestSadfsqConnection(oSrvWeb, ref sadClient))
         {
           string strResult = "OK";
-          _webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Information, _txtHelper.GetText("msgWebVerifPublish"));
+          _webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgWebVerifPublish"));
           XmlDocument xmlReply;
           // A getx3world reply already cached in the document is reused instead of asking the
           // server again.

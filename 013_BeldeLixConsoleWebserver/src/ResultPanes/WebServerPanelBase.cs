@@ -14,7 +14,6 @@ using BeldeLix.Console.ModulesCommons.ResultPanes;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
 using BeldeLix.Console.Resources.Help;
-using BeldeLix.Console.Resources.Tools;
 
 #endregion Usings
 
@@ -44,7 +43,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
       InitializeComponent();
       SuspendLayout();
 
-      icoSol.Image = ((Icon)Resources.ResourceHelper.GetResource(ResourceTypes.BINARY, "web32.ico", _cfgConfig)).ToBitmap();
+      icoSol.Image = ((Icon)Resources.ResourceHelper.GetResource(ResourceTypes.ICON, "web32.ico", _cfgConfig)).ToBitmap();
       // The server document needs a name attribute on its root and a version child, because both
       // are read without a check.
       labelRightTitle.Text = pxmlWebServer.DocumentElement.Attributes["name"].InnerText;

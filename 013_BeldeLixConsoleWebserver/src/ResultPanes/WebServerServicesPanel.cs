@@ -265,7 +265,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
                     }
 
                     // execution de la commande
-                    this._webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.IMG_SAGEX3, this._txtHelper.GetText("msgLoadWebServices"));
+                    this._webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, this._txtHelper.GetText("msgLoadWebServices"));
                     XmlDocument xmlReply;
                     result = this._webCtrl.AdxAdminRequest(this._xmlWebServer, adxCnx, this._webCtrl.GetXmlRequest(this._xmlWebServer, "getservices"), out xmlReply);
                     // A successful reply with no service nodes simply leaves the list empty.
@@ -411,7 +411,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
         /// </summary>
         public void HelpWeb(object sender, EventArgs e)
         {
-            ((HelpObject)ResourceHelper.GetResource(ResourceTypes.CONSOLE_HELP_FILE, "ADX_Help_Install.chm", this._cfgConfig)).ShowHelpTopic(new Button(), "CONSOLE/SRVWEB.htm");
+            ((HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP, "ADX_Help_Install.chm", this._cfgConfig)).ShowHelpTopic(new Button(), "CONSOLE/SRVWEB.htm");
         }
 
         private void ToolBar1ButtonClick(object sender, ToolBarButtonClickEventArgs e)
@@ -522,9 +522,9 @@ namespace BeldeLix.Console.Webserver.ResultPanes
                 {
                     // execution de la commande
                     if (pstrCommand == "start")
-                        this._webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.IMG_SAGEX3, this._txtHelper.GetText("msgCommandLaunchStart"));
+                        this._webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, this._txtHelper.GetText("msgCommandLaunchStart"));
                     else
-                        this._webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.IMG_SAGEX3, this._txtHelper.GetText("msgCommandLaunchStop"));
+                        this._webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, this._txtHelper.GetText("msgCommandLaunchStop"));
                     XmlDocument xmlRequest = new XmlDocument();
                     // The command and service id are escaped so that quotes, angle brackets or
                     // ampersands in them cannot break the request XML.

@@ -55,7 +55,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 			InitializeComponent();
 			
 			labelMainTitle.Text = _txtHelper.GetText("tbcWebServices");
-			icoSol.Image=((Icon)ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"weblink32.ico",_cfgConfig)).ToBitmap();		
+			icoSol.Image=((Icon)ResourceHelper.GetResource(ResourceTypes.ICON,"weblink32.ico",_cfgConfig)).ToBitmap();		
 	
 			#region suppression du panel d'édition	
 			this.panel3.Height = 0;
@@ -88,27 +88,27 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 			  17 ->	Menu des solutions : noeud de connexion (reste du monde)
 			  18 ->	Limitation quantitative de la taille du pool
 			*/
-			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"webservices_add.ico",_cfgConfig) );
-			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"webservices_del.ico",_cfgConfig) );
-			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"webservices_start.ico",_cfgConfig) );
-			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"webservices_stop.ico",_cfgConfig) );
-			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"webservices_update.ico",_cfgConfig) );
-			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"webservices_warning.ico",_cfgConfig) );
-			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"webservices_lock.ico",_cfgConfig) );
-			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"start16.ico",_cfgConfig) );
-			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"stop16.ico",_cfgConfig) );
-			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"restart16.ico",_cfgConfig) );
-			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"pause16.ico",_cfgConfig) );
-			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"refresh16.ico",_cfgConfig) );
-			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"appliverrou16.ico",_cfgConfig) );
-			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"fld16.ico",_cfgConfig) );
+			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"webservices_add.ico",_cfgConfig) );
+			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"webservices_del.ico",_cfgConfig) );
+			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"webservices_start.ico",_cfgConfig) );
+			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"webservices_stop.ico",_cfgConfig) );
+			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"webservices_update.ico",_cfgConfig) );
+			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"webservices_warning.ico",_cfgConfig) );
+			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"webservices_lock.ico",_cfgConfig) );
+			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"start16.ico",_cfgConfig) );
+			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"stop16.ico",_cfgConfig) );
+			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"restart16.ico",_cfgConfig) );
+			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"pause16.ico",_cfgConfig) );
+			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"refresh16.ico",_cfgConfig) );
+			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"appliverrou16.ico",_cfgConfig) );
+			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"fld16.ico",_cfgConfig) );
 			
-			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"hfld16.ico",_cfgConfig) );
-			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"main16.ico",_cfgConfig) );
-			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"runtime16.ico",_cfgConfig) );
-			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"test16.ico",_cfgConfig) );
-			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"weblink16.ico",_cfgConfig) );
-			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"webservices.ico",_cfgConfig) );
+			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"hfld16.ico",_cfgConfig) );
+			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"main16.ico",_cfgConfig) );
+			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"runtime16.ico",_cfgConfig) );
+			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"test16.ico",_cfgConfig) );
+			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"weblink16.ico",_cfgConfig) );
+			imageList1.Images.Add( (Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"webservices.ico",_cfgConfig) );
 	
 			// Image indexes follow the order of the Add calls above: 0 to 6 are pool states, 7 to
 			// 12 are actions and the unmatched-solution marker, 13 to 18 are tree node kinds, and
@@ -249,18 +249,18 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 		/// </summary>
 		protected override void ConstructActionMenu()
 		{
-			CMenuEntry entryAddNew = new CMenuEntry(_txtHelper.GetText("btnAddPublish"),(Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"webservices_add.ico",_cfgConfig));
+			CMenuEntry entryAddNew = new CMenuEntry(_txtHelper.GetText("btnAddPublish"),(Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"webservices_add.ico",_cfgConfig));
 			entryAddNew.Clicked += new EventHandler(ButtonAdd_Click);
 			
-			CMenuEntry entryDel = new CMenuEntry(_txtHelper.GetText("btnDelPublish"),(Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"webservices_del.ico",_cfgConfig));
+			CMenuEntry entryDel = new CMenuEntry(_txtHelper.GetText("btnDelPublish"),(Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"webservices_del.ico",_cfgConfig));
 			entryDel.Clicked += new EventHandler(ButtonDel_Click);
 			
-			CMenuEntry entryPublish = new CMenuEntry(_txtHelper.GetText("btnPublish"),(Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"writerweb16.ico",_cfgConfig));
+			CMenuEntry entryPublish = new CMenuEntry(_txtHelper.GetText("btnPublish"),(Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"writerweb16.ico",_cfgConfig));
 			entryPublish.Clicked += new EventHandler(ButtonPublish_Click);
 			
-			CMenuEntry entryRefresh = new CMenuEntry(_txtHelper.GetText("btnRefresh"),(Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"refresh16.ico",_cfgConfig) ,new EventHandler(this.Refresh_ButtonClick) );	
+			CMenuEntry entryRefresh = new CMenuEntry(_txtHelper.GetText("btnRefresh"),(Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"refresh16.ico",_cfgConfig) ,new EventHandler(this.Refresh_ButtonClick) );	
 
-			CMenuEntry entryHelp = new CMenuEntry(_txtHelper.GetText("btnHelp"),(Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"help16.ico",_cfgConfig) ,new EventHandler(this.HelpWeb));
+			CMenuEntry entryHelp = new CMenuEntry(_txtHelper.GetText("btnHelp"),(Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"help16.ico",_cfgConfig) ,new EventHandler(this.HelpWeb));
 			
 			CMenuEntry entrySep = new CMenuEntry();
 			entrySep.Separator = true;
@@ -276,19 +276,19 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 		/// </summary>
 		protected override void ContructActionToolBar()
 		{
-			CToolBarButton toolItemAddNew = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"webservices_add.ico",_cfgConfig));
+			CToolBarButton toolItemAddNew = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"webservices_add.ico",_cfgConfig));
 			toolItemAddNew.Clicked += new EventHandler(ButtonAdd_Click);
 			toolItemAddNew.ToolTipText = _txtHelper.GetText("msgAddNewWSSPool");
 			toolItemAddNew.Text = _txtHelper.GetText("btnAddPublish");
 			toolItemAddNew.Tag = "btnAddPublish";
 			
-			CToolBarButton toolItemDel = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"webservices_del.ico",_cfgConfig));
+			CToolBarButton toolItemDel = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"webservices_del.ico",_cfgConfig));
 			toolItemDel.Clicked += new EventHandler(ButtonDel_Click);
 			toolItemDel.ToolTipText = _txtHelper.GetText("msgDelWSSPool");
 			toolItemDel.Text = _txtHelper.GetText("btnDelPublish");
 			toolItemDel.Tag = "btnDelPublish";
 			
-			CToolBarButton toolItemPublish = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"writerweb16.ico",_cfgConfig));
+			CToolBarButton toolItemPublish = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"writerweb16.ico",_cfgConfig));
 			toolItemPublish.Clicked += new EventHandler(ButtonPublish_Click);
 			toolItemPublish.ToolTipText = _txtHelper.GetText("msgSetPoolWSSPool");
 			toolItemPublish.Text = _txtHelper.GetText("btnPublish");
@@ -297,12 +297,12 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 			CToolBarButton toolItemSeparator = new CToolBarButton();
 			toolItemSeparator.Separator = true;
 			
-			CToolBarButton toolItemRefresh = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"refresh16.ico",_cfgConfig));
+			CToolBarButton toolItemRefresh = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.ICON,"refresh16.ico",_cfgConfig));
 			toolItemRefresh.Clicked += new EventHandler(this.Refresh_ButtonClick);  
 			toolItemRefresh.Text =  _txtHelper.GetText("btnRefresh");
 			toolItemRefresh.ToolTipText = _txtHelper.GetText("tipRefreshScreen");
 
-			CToolBarButton itemHelp = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.Icon_16_16,"help16.ico",_cfgConfig),new EventHandler(this.HelpWeb));
+			CToolBarButton itemHelp = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON,"help16.ico",_cfgConfig),new EventHandler(this.HelpWeb));
 			itemHelp.Text = _txtHelper.GetText("btnHelp");
 			itemHelp.ToolTipText = _txtHelper.GetText("tipHelp");
 
@@ -460,7 +460,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 			// The module node is copied into a standalone document because the component factory
 			// reads a whole XmlDocument.
 			xmlModule.LoadXml(_xmlWebServer.DocumentElement.SelectSingleNode("./module").OuterXml);
-			if(CAdxComponentFactory.GetAdxComponentFromType("WEB", true, _cfgConfig).FromXml(xmlModule).Status != CAdxComponentStatus.STATUS_OK)
+			if(CAdxComponentFactory.GetAdxComponentFromType("WEB", true, _cfgConfig).FromXml(xmlModule).Status != CAdxComponentStatus.ACTIVE)
 			{
 				base.Load();
 				MessageBox.Show(_txtHelper.GetText("msgWebNeedConfig"),_txtHelper.GetText("msgLoadWebService"),MessageBoxButtons.OK , MessageBoxIcon.Error);
@@ -499,7 +499,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 				}
 				
 				#region message d'information
-				_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO,_txtHelper.GetText("msgRecupPub"));
+				_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info,_txtHelper.GetText("msgRecupPub"));
 				#endregion
 
 				#region interrogation de l'assistant : recupération des informations de publications en cours
@@ -537,7 +537,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 						_xmlWebServer.DocumentElement.AppendChild(nodeCache);
 					}
 				
-					_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO,_txtHelper.GetText("msgLoadRepositoryWSSPool"));
+					_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info,_txtHelper.GetText("msgLoadRepositoryWSSPool"));
 					
 					if(_xmlWebServer.DocumentElement.SelectSingleNode("./poolgetrepository") != null)
 					{
@@ -569,7 +569,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 					// BuildSolutionNodes and BuildWebserviceNodes build their XPath filters and
 					// child lookups from the _wssId fields that this call sets.
 					this.LoadDicoDefs(this._xmlPoolRepository);
-					_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO,_txtHelper.GetText("msgLoadDefWSSPool"));
+					_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info,_txtHelper.GetText("msgLoadDefWSSPool"));
 					
 					if(_xmlWebServer.DocumentElement.SelectSingleNode("./poolgetdef") != null)
 					{
@@ -597,7 +597,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 						_xmlWebServer.DocumentElement.AppendChild(nodeCache);
 					}	
 				
-					_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO,_txtHelper.GetText("msgLoadStateWSSPool"));
+					_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info,_txtHelper.GetText("msgLoadStateWSSPool"));
 					
 					responseCode = _webCtrl.AdxAdminRequest(	_xmlWebServer,
 															fsq,
@@ -660,7 +660,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 					TreeNode itemSol = null;
 					
 					//Recherche de la solution correspondant avec la solution courante des pool de service
-					_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO,_txtHelper.GetText("msgRecupPub"));
+					_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info,_txtHelper.GetText("msgRecupPub"));
 					// A solution counts as matched only if the console knows its ID and its server
 					// equals the application server host resolved above.
 					if(adxConsoleSolList.Contains(curSolID) && ((IAdxSolution)adxConsoleSolList[curSolID]).Server == hostNameMain  )
@@ -686,7 +686,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 						itemSol.ForeColor = SystemColors.GrayText;
 					}
 					
-					_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO,_txtHelper.GetText("msgRecupPub"));
+					_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info,_txtHelper.GetText("msgRecupPub"));
 					itemSol.Tag = nodeSvc;
 					
 					string existsFolder ="";
@@ -1192,7 +1192,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 					IServer lobjAdxServer = ServerProvider.GetServer( strHostnameTmp ,_cfgConfig);
 					if(_webCtrl.LoadServer(lobjAdxServer ,_cfgConfig))
 					{
-						_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO,_txtHelper.GetText("msgCheckUser") + " - " + strAlias);
+						_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info,_txtHelper.GetText("msgCheckUser") + " - " + strAlias);
 										
 						// The port comes from the entry, so each pool is checked on its own port.
 						lobjAdxServer.SetPort(strPort);
@@ -1373,7 +1373,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 
 		public void HelpWeb( object sender , EventArgs e )
 		{
-			HelpObject obj = (HelpObject)ResourceHelper.GetResource(ResourceTypes.Help,"ADX_Help_Install.chm",_cfgConfig);
+			HelpObject obj = (HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP,"ADX_Help_Install.chm",_cfgConfig);
 
 			if(obj != null)
 				obj.ShowHelpTopic( new Button(), "CONSOLE/SRVWSS.htm");
@@ -1427,6 +1427,23 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 			
 			
 			this.SelectNode(nodeData);	
+		}
+		
+		/// <summary>
+		/// Makes the data node the one the parameter editor works on (its Tag, which
+		/// AdxComposant_ValueChanged writes back into) and shows its values there. The editor
+		/// panel is taken out in the constructor, so without an editor nothing is shown.
+		/// </summary>
+		private void SelectNode(XmlNode pxmlNode)
+		{
+			if(adxComposant1 == null || pxmlNode == null)
+				return;
+			adxComposant1.Tag = pxmlNode;
+			foreach(XmlNode child in pxmlNode.ChildNodes)
+			{
+				if(child.NodeType == XmlNodeType.Element)
+					adxComposant1.SetValue(child.Name, child.InnerText);
+			}
 		}
 		
 		protected void TreeNode_AfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e)
@@ -1655,19 +1672,19 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 					#region message d'information
 					if( pstrCommand == "poolstart" )
 					{
-						_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO ,_txtHelper.GetText("msgCommandLaunchStart"));
+						_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info ,_txtHelper.GetText("msgCommandLaunchStart"));
 					}
 					else if( pstrCommand == "poolstop" )
 					{
-						_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO ,_txtHelper.GetText("msgCommandLaunchStop"));
+						_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info ,_txtHelper.GetText("msgCommandLaunchStop"));
 					}
 					else if( pstrCommand == "poollock" )
 					{
-						_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO ,_txtHelper.GetText("msgCommandLaunchLock"));
+						_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info ,_txtHelper.GetText("msgCommandLaunchLock"));
 					}
 					else if( pstrCommand == "poolunlock" )
 					{
-						_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO ,_txtHelper.GetText("msgCommandLaunchUnLock"));
+						_webScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info ,_txtHelper.GetText("msgCommandLaunchUnLock"));
 					}
 					#endregion
 													

@@ -405,7 +405,7 @@ namespace BeldeLix.Console.AdxScreens
 		bool IModuleResultPane.Load()
 		{
 			// initialisation des objets pour le datagrid
-			ArrayList tb = Config.GetConfigKeys();
+			ArrayList tb = new ArrayList(Config.GetConfigKeys());
 			foreach (var name in tb)
 			{
 				TabPage myTabPage = new TabPage();
@@ -466,7 +466,7 @@ namespace BeldeLix.Console.AdxScreens
 				// On ajoute les lignes, on se limite aux lignes commençant
 				// par config.<nom de la config> ou config.default
 
-				foreach (var key in cfgConf.Getkeys())
+				foreach (string key in cfgConf.Getkeys())
 				{
                     if (!key.StartsWith(ConfigCST.CST_CONSTANT_PREFIX))
 					{ 

@@ -3,10 +3,8 @@ using System.Windows.Forms;
 using BeldeLix.Console.AdxComponents;
 using BeldeLix.Console.Comm;
 using BeldeLix.Console.CommonControls;
-using BeldeLix.Console.CommonControls.Dialogs;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
-using BeldeLix.Console.Resources.Exceptions;
 
 namespace BeldeLix.Console.Solution.Forms.Components {
 	partial class WizardFrameCopy : WizardFrameBase {

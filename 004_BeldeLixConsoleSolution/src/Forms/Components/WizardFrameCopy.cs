@@ -6,10 +6,8 @@ using System.IO;
 using BeldeLix.Console.AdxComponents;
 using BeldeLix.Console.Comm;
 using BeldeLix.Console.CommonControls;
-using BeldeLix.Console.CommonControls.Dialogs;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
-using BeldeLix.Console.Resources.Exceptions;
 
 namespace BeldeLix.Console.Solution.Forms.Components {
 	public partial class WizardFrameCopy : WizardFrameBase {
@@ -29,7 +27,7 @@ namespace BeldeLix.Console.Solution.Forms.Components {
             lbFolderNewName.Text = _txtHelper.GetText("lblFoldNewName");
 
             InitControls();
-            pictureBox1.Image = (System.Drawing.Image)ResourceHelper.GetResource(ResourceTypes.bmp, "wizard.png", _cfgConfig);
+            pictureBox1.Image = (System.Drawing.Image)ResourceHelper.GetResource(ResourceTypes.IMAGE, "wizard.png", _cfgConfig);
 
         }
 

@@ -149,7 +149,7 @@ namespace BeldeLix.Console.Solution.Forms.Components
 
             if (sadCli != null)
             {
-                _solutionCtrl.ModuleSolution.ModuleScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO, _txtHelper.GetText("msgCheckFolders"));
+                _solutionCtrl.ModuleSolution.ModuleScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgCheckFolders"));
 
                 if (sadCli.Connect() != AdxServer.CST_RESPONSE_OK)
                 {
@@ -207,7 +207,7 @@ namespace BeldeLix.Console.Solution.Forms.Components
             labelFolderSVG.Text = _txtHelper.GetText("lblSVGFolder");
             cbSVGNoData.Text = _txtHelper.GetText("lblSVGNoData2");
             Reinitialize();
-            pictureBox1.Image = ResourceHelper.GetResource(ResourceTypes.IMAGE, "wizard.png", _cfgConfig);
+            pictureBox1.Image = (Image)ResourceHelper.GetResource(ResourceTypes.IMAGE, "wizard.png", _cfgConfig);
 
         }
 
@@ -511,7 +511,7 @@ namespace BeldeLix.Console.Solution.Forms.Components
             }
             if (sadCli != null)
             {
-                _solutionCtrl.ModuleSolution.ModuleScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO, _txtHelper.GetText("msgCheckFolders"));
+                _solutionCtrl.ModuleSolution.ModuleScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgCheckFolders"));
 
                 if (sadCli.Connect() != AdxServer.CST_RESPONSE_OK)
                 {
@@ -588,7 +588,7 @@ namespace BeldeLix.Console.Solution.Forms.Components
                         string strprojHistoSVG;
                         string strstrip = (string)objItems["sandbox"]["directories"][i]["path"];
 
-                        _solutionCtrl.ModuleSolution.ModuleScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO, _txtHelper.GetText("msgCheckFolders"));
+                        _solutionCtrl.ModuleSolution.ModuleScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgCheckFolders"));
                         strslash = strstrip;
                         strproj = strslash + sadCli.PfSeparator + pStrFolder;
                         strprojrenamed = strslash + sadCli.PfSeparator + pStrFolderHisto;
@@ -680,7 +680,7 @@ namespace BeldeLix.Console.Solution.Forms.Components
                 // The loop and prompt rules are the same as in CheckSVGNewVersion.
                 while (objFichTemp.Peek() > 0)
                 {
-                    _solutionCtrl.ModuleSolution.ModuleScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO, _txtHelper.GetText("msgCheckFolders"));
+                    _solutionCtrl.ModuleSolution.ModuleScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgCheckFolders"));
                     string lignedonnees = objFichTemp.ReadLine().Trim();
 
                     if (!lignedonnees.Trim().StartsWith("#"))
@@ -759,7 +759,7 @@ namespace BeldeLix.Console.Solution.Forms.Components
 
             if (sadCli != null)
             {
-                _solutionCtrl.ModuleSolution.ModuleScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFO, _txtHelper.GetText("msgCheckUser"));
+                _solutionCtrl.ModuleSolution.ModuleScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgCheckUser"));
 
                 string strResu = sadCli.Connect();
                 if (strResu != AdxServer.CST_RESPONSE_OK)

@@ -4,6 +4,11 @@ namespace com.lornetro.scripting
 {
 	public class CXJsEngine : global::com.lornetro.util.CXDescrUtil
 	{
+		[global::System.Runtime.CompilerServices.SpecialName]
+		public static void ensureClassInit()
+		{
+		}
+
 		/// <summary>
 		/// After this call every member that uses pEngine or pFactory, including getLanguage and
 		/// descrToBuilder, fails with a null reference.

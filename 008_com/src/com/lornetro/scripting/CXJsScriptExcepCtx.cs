@@ -9,6 +9,11 @@ namespace com.lornetro.scripting
 	/// </summary>
 	public class CXJsScriptExcepCtx : CXDescrUtil
 	{
+		[global::System.Runtime.CompilerServices.SpecialName]
+		public static void ensureClassInit()
+		{
+		}
+
 		private CXJsSource.CXJsSourceLocalization pWhere;
 
 		private CXJsSourceMain pSrcMain;

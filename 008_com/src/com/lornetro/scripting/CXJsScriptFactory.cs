@@ -16,7 +16,7 @@ namespace com.lornetro.scripting
 		/*JAVA UNMAPPED ATTRIBUTE: Ljava/util/ArrayList<Ljava/lang/String;>;*/
 		public global::java.util.ArrayList pNamesLowCase = new global::java.util.ArrayList();
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static bool checkName(javax.script.ScriptEngineFactory aFactory, string aName)
 		{
 			global::java.util.List names = aFactory.getNames();
@@ -29,7 +29,7 @@ namespace com.lornetro.scripting
 			return false;
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static CXJsScriptFactory newInstance(javax.script.ScriptEngineFactory aFactory, string aName)
 		{
 			// Factories whose engine name is Mozilla Rhino, compared ignoring case, get the Rhino
@@ -40,7 +40,7 @@ namespace com.lornetro.scripting
 			return new CXJsScriptFactory(aFactory, aName);
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public virtual CXJsEngine getScriptEngine()
 		{
 			// May block until another caller frees an engine when the pool is full.
@@ -65,17 +65,17 @@ namespace com.lornetro.scripting
 			return pIsMultiThreaded;
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public CXJsScriptFactory(javax.script.ScriptEngineFactory aFactory) : this(aFactory, aFactory.getLanguageName())
 		{
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public CXJsScriptFactory(javax.script.ScriptEngineFactory aFactory, string aCallName) : this(aFactory, aCallName, POOL_DEFAULT_SIZE)
 		{
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public CXJsScriptFactory(javax.script.ScriptEngineFactory aFactory, string aCallName, int aPoolCapacity)
 		{
 			pIsMultiThreaded = false;
@@ -105,7 +105,7 @@ namespace com.lornetro.scripting
 		/// engine is created on first use and shared by every caller without being removed from the
 		/// list.
 		/// </summary>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining | System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining | global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public virtual javax.script.ScriptEngine poolGetScriptEngine()
 		{
 			if (isMultiThreaded()) {
@@ -130,13 +130,13 @@ namespace com.lornetro.scripting
 			}
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		protected internal virtual CXJsEngine newScriptEngine(javax.script.ScriptEngine aScriptEngine)
 		{
 			return new CXJsEngine(aScriptEngine, this);
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public virtual void poolWaiting()
 		{
 			try {
@@ -171,7 +171,7 @@ namespace com.lornetro.scripting
 		/// For a multi-threaded factory the shared engine stays in the list and nothing is added,
 		/// so waiting callers are never involved; a null engine is ignored.
 		/// </summary>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining | System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining | global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public virtual void poolFreeScriptEngine(CXJsEngine eng)
 		{
 			if (!isMultiThreaded() && eng != null) {
@@ -182,7 +182,7 @@ namespace com.lornetro.scripting
 			}
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public override StringBuilder descrToBuilder(StringBuilder aSB)
 		{
 			aSB = base.descrToBuilder(aSB);

@@ -10,7 +10,7 @@ namespace com.lornetro.scripting
 	/// </summary>
 	public class CXJsScriptFactoryRhino : global::com.lornetro.scripting.CXJsScriptFactory
 	{
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public CXJsScriptFactoryRhino(javax.script.ScriptEngineFactory aFactory, string aCallName) : base(aFactory, aCallName)
 		{
 		}
@@ -19,7 +19,7 @@ namespace com.lornetro.scripting
 		/// Overrides the base hook that wraps pooled engines; the result is built the same way as
 		/// in the base class.
 		/// </summary>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		protected internal override CXJsEngine newScriptEngine(javax.script.ScriptEngine aScriptEngine)
 		{
 			return new CXJsEngine(aScriptEngine, this);

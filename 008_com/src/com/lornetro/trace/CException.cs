@@ -36,6 +36,11 @@ private int pWhy;
 //______________________________________________________________________ constructor
 /// <param name="aWhy">
 /// </param>
+[IKVM.Attributes.HideFromJava]
+protected CException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) :base( info, context)
+{
+}
+
 public CException( int aWhy ) :base( (System.String)null)
 {
   //============

@@ -1,5 +1,6 @@
 using System.Runtime.CompilerServices;
 using com.lornetro.tracecli;
+using com.lornetro.util.xml;
 using ikvm.@internal;
 using java.io;
 using java.lang;

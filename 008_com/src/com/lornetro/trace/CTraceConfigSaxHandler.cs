@@ -3,6 +3,7 @@ using System.Runtime.CompilerServices;
 using IKVM.Attributes;
 using com.lornetro.trace;
 using com.lornetro.tracecli;
+using com.lornetro.util.xml;
 using java.lang;
 using java.util;
 
@@ -15,6 +16,7 @@ namespace com.lornetro.trace {
 public class CTraceConfigSaxHandler
    : java.lang.Object
    , CXmlSaxHandler
+   , com.lornetro.util.xml.CXmlSaxHandler
 {
    private const string TAG_SERVER = "TS:SERVER";
    private const string TAG_SERVER_ID = "ID";
@@ -271,6 +273,15 @@ public class CTraceConfigSaxHandler
       249, 69
    })]
    [MethodImpl(MethodImplOptions.NoInlining)]
+   // Text and comments between the tags are not part of the trace configuration.
+   public virtual void elementData(string aContent)
+   {
+   }
+
+   public virtual void elementComment(string aContent)
+   {
+   }
+
    public virtual void endElement(string aTagName)
    {
       // The casts assume the end tag closes the same kind of element its start tag created, which

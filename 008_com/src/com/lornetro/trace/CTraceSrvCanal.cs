@@ -257,7 +257,7 @@ namespace com.lornetro.trace
 			while (enumVectorMergers.hasMoreElements())
 			{
 				var obj = (CTraceMerger)enumVectorMergers.nextElement();
-				stringBuilder.append("\n - ").append(obj.toString());
+				stringBuilder.append("\n - ").append(obj.ToString());
 			}
 
 			return stringBuilder.toString();

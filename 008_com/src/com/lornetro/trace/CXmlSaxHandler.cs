@@ -1,4 +1,5 @@
 using IKVM.Attributes;
+using com.lornetro.util.xml;
 
 namespace com.lornetro.trace
 {

@@ -16,6 +16,11 @@ namespace com.lornetro.util
 	[System.Serializable]
 	public class CConfig : CConfigBase, Cloneable.__Interface
 	{
+		[global::System.Runtime.CompilerServices.SpecialName]
+		public static void hc()
+		{
+		}
+
 		private static string INSTALL_PROGROOT;
 
 		private static string ECLISPSE_MODE_KEY_PATH;

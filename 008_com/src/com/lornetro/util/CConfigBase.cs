@@ -1,11 +1,11 @@
 namespace com.lornetro.util
 {
 	using java.lang;
-	using System.Runtime.CompilerServices;
+	using global::System.Runtime.CompilerServices;
 	using IKVM.Attributes;
     using IKVM.Runtime;
 	
-	[System.Serializable]
+	[global::System.Serializable]
 	[ImplementsAttribute(new string[] { "com.lornetro.util.IDescriber", "com.lornetro.tracecli.ITraceDescriber" })]
 	public class CConfigBase : java.util.Properties, IDescriber, com.lornetro.tracecli.ITraceDescriber
 	{
@@ -243,7 +243,7 @@ namespace com.lornetro.util
 				// aDefaultValue, like malformed text.
 				return Float.parseFloat(getParam(aParamName));
 			}
-			catch (System.Exception ex)
+			catch (global::System.Exception ex)
 			{
 				// MapException returns null only for exceptions that must not be treated as Java
 				// exceptions; those are rethrown unchanged, and every other failure falls back to
@@ -303,7 +303,7 @@ namespace com.lornetro.util
                     return Integer.parseInt(value);
                 }
             }
-            catch (System.Exception ex)
+            catch (global::System.Exception ex)
             {
                 Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
                 if (ex2 == null)
@@ -355,7 +355,7 @@ namespace com.lornetro.util
 				// warnings are traced at level 5, not level 9.
 				return Long.parseLong(getParam(aParamName));
 			}
-			catch (System.Exception ex)
+			catch (global::System.Exception ex)
 			{
 				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
 				if (ex2 == null)
@@ -546,7 +546,7 @@ namespace com.lornetro.util
 				}
 				setProperty(aKey, com.lornetro.util.encoder.CCrypton.X3Crypt(aValue));
 			}
-			catch (System.Exception ex)
+			catch (global::System.Exception ex)
 			{
 				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
 				if (ex2 == null)
@@ -894,7 +894,7 @@ namespace com.lornetro.util
 				}
 				return com.lornetro.util.encoder.CCrypton.X3Crypt(text);
 			}
-			catch (System.Exception ex)
+			catch (global::System.Exception ex)
 			{
 				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
 				if (ex2 == null)
@@ -921,7 +921,7 @@ namespace com.lornetro.util
 			string param = getParam(aKey);
 			// Matching is case-insensitive here, unlike isTrueValue. A missing key makes param
 			// null and the call throws.
-			return param.Equals(YES, System.StringComparison.OrdinalIgnoreCase);
+			return param.Equals(YES, global::System.StringComparison.OrdinalIgnoreCase);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -950,7 +950,7 @@ namespace com.lornetro.util
 				}
 				return com.lornetro.util.encoder.CCrypton.X3Decrypt(text);
 			}
-			catch (System.Exception ex)
+			catch (global::System.Exception ex)
 			{
 				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
 				if (ex2 == null)
@@ -1168,6 +1168,11 @@ namespace com.lornetro.util
             98,
             110
 		})]
+		[IKVM.Attributes.HideFromJava]
+		protected CConfigBase(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : base(info, context)
+		{
+		}
+
 		public CConfigBase() : this(com.lornetro.tracecli.CTracerNull.getInstance())
 		{
 			return;

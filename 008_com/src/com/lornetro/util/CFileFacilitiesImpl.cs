@@ -476,6 +476,11 @@ namespace com.lornetro.util
 	})]
 	public class CFindRule : com.lornetro.util.CObjectBase, com.lornetro.util.IDescriber, com.lornetro.tracecli.ITraceDescriber
 	{
+		[global::System.Runtime.CompilerServices.SpecialName]
+		public static void ho()
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] {
 			159, 134, 65, 70, 111, 104, 104, 104

@@ -16,6 +16,11 @@ namespace com.lornetro.util
 	})]
 	public class CObject : java.lang.Object, IDescriber, com.lornetro.tracecli.ITraceDescriber, IIdentifiable
 	{
+		[global::System.Runtime.CompilerServices.SpecialName]
+		public static void hv()
+		{
+		}
+
 		// aFather must not be null: its tracer is read before the object is built.
 		[LineNumberTable(new byte[]
 		{

@@ -19,6 +19,10 @@ namespace com.lornetro.util{
 			pSortByKey = true;
 		}
 
+		public CPropertiesComparator(bool aSortAsc, bool aSortByKey) : base(aSortAsc){
+			pSortByKey = aSortByKey;
+		}
+
 		/// <summary>
 		/// Equality is always by key, even when sorting by value.
 		/// </summary>

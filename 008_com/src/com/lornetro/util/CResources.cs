@@ -11,6 +11,11 @@ namespace com.lornetro.util {
     /// the position of the code in LANGS and LANGS_P, so the three must stay in step.
     /// </summary>
     public class CResources : java.lang.Object {
+        [global::System.Runtime.CompilerServices.SpecialName]
+        public static void ib()
+        {
+        }
+
         public const string LANG_ARA = "ARA";
         private const int LANG_ARA_N = 11;
         private const string LANG_ARA_P = "ARE";

@@ -8,6 +8,11 @@ namespace com.lornetro.util
 
 	public class CXDescrUtil : Object, IXDescriber
 	{
+		[global::System.Runtime.CompilerServices.SpecialName]
+		public static void iv()
+		{
+		}
+
 		/// <summary>
 		/// This is the prefix written before an upper-cased title inside the star banner.
 		/// </summary>

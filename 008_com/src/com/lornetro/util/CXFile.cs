@@ -15,6 +15,16 @@ namespace com.lornetro.util
 	[Serializable]
 	public class CXFile : CXFileBase
 	{
+		[global::System.Runtime.CompilerServices.SpecialName]
+		public static void ix()
+		{
+		}
+
+		[global::System.Runtime.CompilerServices.SpecialName]
+		public static void __clinit__()
+		{
+		}
+
 		[HideFromJava]
 		protected CXFile(SerializationInfo serializationInfo, StreamingContext streamingContext)
 			: base(serializationInfo, streamingContext)

@@ -19,6 +19,11 @@ namespace com.lornetro.util
 	[Implements(new String[]{"com.lornetro.util.IXFilesContainer"})]
 	public class CXFileDir : CXFileBase, IXFilesContainer
 	{
+		[global::System.Runtime.CompilerServices.SpecialName]
+		public static void iz()
+		{
+		}
+
 		private const Long serialVersionUID = 3257562910606570550L;
 
 		private IXDirScanListener pDirScanListener;

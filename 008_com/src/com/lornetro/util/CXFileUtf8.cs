@@ -12,6 +12,11 @@ namespace com.lornetro.util
     [Serializable]
     public class CXFileUtf8 : CXFileText
     {
+        [global::System.Runtime.CompilerServices.SpecialName]
+        public static void je()
+        {
+        }
+
         private const long serialVersionUID = 3617289017402931254L;
         
         [LineNumberTable(new byte[] { 159, 131, 98, 106, 103 })]

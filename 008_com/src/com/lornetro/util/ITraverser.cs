@@ -76,6 +76,27 @@ namespace com.lornetro.util
 				When.pIntermediate = new When("INTERMEDIATE");
 			}
 
+			// Short names of the three instances.
+			internal static When jy
+			{
+				get => When.pStart;
+			}
+
+			internal static When @in
+			{
+				get => When.pStart;
+			}
+
+			internal static When ka
+			{
+				get => When.pIntermediate;
+			}
+
+			internal static When jz
+			{
+				get => When.pEnd;
+			}
+
 			internal static global::com.lornetro.util.ITraverser.When pStart;
 
 			internal static global::com.lornetro.util.ITraverser.When pEnd;

@@ -5,6 +5,11 @@ namespace com.lornetro.util
     
     public class CXDomUtils : global::java.lang.Object, global::org.xml.sax.ErrorHandler
     {
+        [global::System.Runtime.CompilerServices.SpecialName]
+        public static void iw()
+        {
+        }
+
         public const bool WITH_SUB_TREE = true;
         
         public const string ATTR_ID = "id";

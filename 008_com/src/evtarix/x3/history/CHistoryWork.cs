@@ -1,7 +1,6 @@
 using System;
 using com.lornetro.util;
 using com.lornetro.tracecli;
-using com.lornetro.xml;
 using org.w3c.dom;
 using ikvm.@internal;
 using java.lang;

@@ -2,7 +2,6 @@ using System;
 
 
 
-using com.lornetro.xml;
 using com.lornetro.util;
 using com.lornetro.tracecli;
 

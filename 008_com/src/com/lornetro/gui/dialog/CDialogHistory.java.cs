@@ -7,7 +7,7 @@ namespace com.lornetro.gui.dialog
 {
 	[Serializable]
 	[SourceFile("CDialogHistory.java")]
-	internal class CHistoryScrollableTextPane : global::com.lornetro.gui.dialog.CScrollableTextPane
+	internal class CHistoryScrollableTextPane : global::com.lornetro.gui.CScrollableTextPane
 	{
 		/// <summary>
 		/// Passes true to the base pane; its meaning lies in that class.

@@ -1,7 +1,5 @@
 using System;
 using com.lornetro.util;
-using com.lornetro.util.io;
-using com.lornetro.util.var;
 using IKVM.Attributes;
 using java.io;
 using java.lang;
@@ -19,6 +17,11 @@ namespace com.lornetro.util.archive
     [Serializable]
     public abstract class CXFileArch : CXFile, IXFilesContainer, IXArchive
     {
+        [global::System.Runtime.CompilerServices.SpecialName]
+        public static void kd()
+        {
+        }
+
         public const bool WITH_FILES = true;
         private new const long serialVersionUID = 5475030944661780215L;
 

@@ -1,5 +1,4 @@
 using com.lornetro.util;
-using com.lornetro.util.io;
 using IKVM.Attributes;
 using java.io;
 

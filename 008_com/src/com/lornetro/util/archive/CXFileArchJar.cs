@@ -1,6 +1,5 @@
 using System;
 using com.lornetro.util;
-using com.lornetro.util.io;
 using IKVM.Attributes;
 using java.io;
 using java.lang;

@@ -1,7 +1,5 @@
 using System;
 using com.lornetro.util;
-using com.lornetro.util.encoding;
-using com.lornetro.util.io;
 using IKVM.Attributes;
 using java.io;
 using java.lang;
@@ -15,6 +13,11 @@ namespace com.lornetro.util.archive
     [Serializable]
     public abstract class CXFileArchNode : CXFileBase
     {
+        [global::System.Runtime.CompilerServices.SpecialName]
+        public static void __clinit__()
+        {
+        }
+
         public static char ARCHFILE_SEP;
         public static char ARCHPATH_SEP;
         private string pArchCompositePath;

@@ -46,7 +46,7 @@ namespace com.lornetro.util.archive
             CXFileArchNode.__clinit__();
             // Every nested-archive node reports the same node kind; the archive format is told
             // apart by getArchKind instead.
-            ARCHNODEKIND_Field = EArchNodeKind.EIOKJAR;
+            ARCHNODEKIND_Field = EArchNodeKind.ARCH;
         }
 
         [LineNumberTable(new byte[] {

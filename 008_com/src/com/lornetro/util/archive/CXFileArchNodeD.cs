@@ -18,6 +18,11 @@ namespace com.lornetro.util.archive
     [Serializable]
     public class CXFileArchNodeD : CXFileArchNode
     {
+        [global::System.Runtime.CompilerServices.SpecialName]
+        public static void kk()
+        {
+        }
+
         internal static EArchNodeKind ARCHNODEKIND_Field;
         private const long serialVersionUID = -7049089970779565184L;
 
@@ -41,7 +46,7 @@ namespace com.lornetro.util.archive
         static CXFileArchNodeD()
         {
             CXFileArchNode.__clinit__();
-            ARCHNODEKIND_Field = EArchNodeKind.EIODIR;
+            ARCHNODEKIND_Field = EArchNodeKind.DIR;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -41,7 +41,7 @@ namespace com.lornetro.util.archive
         static CXFileArchNodeF()
         {
             CXFileArchNode.__clinit__();
-            ARCHNODEKIND_Field = EArchNodeKind.EIOFILE;
+            ARCHNODEKIND_Field = EArchNodeKind.FILE;
         }
 
         [LineNumberTable(new byte[] {

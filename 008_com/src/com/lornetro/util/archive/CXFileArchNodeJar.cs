@@ -45,7 +45,7 @@ namespace com.lornetro.util.archive
         {
             // The zip class must be initialised first because this class builds on it.
             CXFileArchNodeZip.__clinit__();
-            ARCHKIND_Field = EArchKind.EARCHJAR;
+            ARCHKIND_Field = EArchKind.JAR;
         }
 
         [LineNumberTable(new byte[] {

@@ -44,7 +44,7 @@ namespace com.lornetro.util.archive
         static CXFileArchNodeTar()
         {
             CXFileArchNodeA.__clinit__();
-            ARCHKIND_Field = EArchKind.EARCHTAR;
+            ARCHKIND_Field = EArchKind.TAR;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

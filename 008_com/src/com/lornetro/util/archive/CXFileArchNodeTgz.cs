@@ -44,7 +44,7 @@ namespace com.lornetro.util.archive
         static CXFileArchNodeTgz()
         {
             CXFileArchNodeTar.__clinit__();
-            ARCHKIND_Field = EArchKind.EARCHTGZ;
+            ARCHKIND_Field = EArchKind.TGZ;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

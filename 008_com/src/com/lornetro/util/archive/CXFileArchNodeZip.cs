@@ -44,7 +44,7 @@ namespace com.lornetro.util.archive
         static CXFileArchNodeZip()
         {
             CXFileArchNodeA.__clinit__();
-            ARCHKIND_Field = EArchKind.EARCHZIP;
+            ARCHKIND_Field = EArchKind.ZIP;
         }
 
         [LineNumberTable(new byte[] {
@@ -85,7 +85,7 @@ namespace com.lornetro.util.archive
             stringBuilder.append('_');
             stringBuilder.append(calcFilenamePart2());
             stringBuilder.append(calcFilenamePart3());
-            stringBuilder.append(EArchKind.EARCHZIP.getExt());
+            stringBuilder.append(EArchKind.ZIP.getExt());
             return stringBuilder.toString();
         }
 

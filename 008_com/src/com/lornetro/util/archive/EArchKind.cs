@@ -154,6 +154,14 @@ namespace com.lornetro.util.archive
 			get { return zipKind; }
 		}
 
+		internal static EArchKind lc
+		{
+			get { return tarKind; }
+		}
+		internal static EArchKind ld
+		{
+			get { return tgzKind; }
+		}
         internal static EArchKind jarKind;
 
         internal static EArchKind tarKind;

@@ -33,6 +33,21 @@ namespace com.lornetro.util.http
 			159, 125, 66, 234, 9, 136, 200, 136, 137, 233,
 			110
 		})]
+		public CReplyHttp(bool aOk, string aMessage, byte[] aData) : base(aOk ? 1 : 0)
+		{
+			// A successful read keeps the body; the status text goes in as an info message.
+			pContentEncoding = null;
+			pContentType = null;
+			pData = aData;
+			pException = null;
+			pTotalDuration = 0L;
+			pServerDuration = 0L;
+			if (aMessage != null)
+			{
+				getMessages().addMessageInfo(aMessage);
+			}
+		}
+
 		public CReplyHttp(java.lang.Exception e) : base(e)
 		{
 			pContentEncoding = null;

@@ -1,4 +1,629 @@
-namespace com.lornetro.util.json {
-public class JSONObject : java.lang.Object {
-}
+using System;
+using System.Globalization;
+using System.Runtime.CompilerServices;
+
+namespace com.lornetro.util.json
+{
+	/// <summary>
+	/// A JSON object: names mapped to values (string, number, boolean, JSONObject, list of values
+	/// or NULL). It reads JSON text with the JSONObject(string) constructor and writes it with
+	/// toString(), compact, or toString(indent), one member a line.
+	/// </summary>
+	public class JSONObject : java.lang.Object
+	{
+		/// <summary>
+		/// The JSON null value, kept in place of a null so that the name stays in the object.
+		/// </summary>
+		public static readonly object NULL = new JSONNull();
+
+		private java.util.HashMap pMap;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public JSONObject()
+		{
+			pMap = new java.util.HashMap();
+		}
+
+		/// <summary>
+		/// Reads the JSON text of an object; JSONException when the text is not one.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public JSONObject(string aSource)
+			: this()
+		{
+			Reader reader = new Reader(aSource);
+			reader.skipSpaces();
+			if (reader.peek() != '{')
+			{
+				throw reader.error("A JSONObject text must begin with '{'");
+			}
+			reader.readObject(this);
+			reader.skipSpaces();
+			if (!reader.atEnd())
+			{
+				throw reader.error("Unexpected text after the JSONObject");
+			}
+		}
+
+		public virtual java.util.Set keySet()
+		{
+			return pMap.keySet();
+		}
+
+		public virtual int length()
+		{
+			return pMap.size();
+		}
+
+		public virtual bool has(string aKey)
+		{
+			return pMap.containsKey(aKey);
+		}
+
+		/// <summary>
+		/// Sets the value of aKey; a null value removes the name.
+		/// </summary>
+		public virtual JSONObject put(string aKey, object aValue)
+		{
+			if (aKey == null)
+			{
+				throw new JSONException("Null key.");
+			}
+			if (aValue == null)
+			{
+				pMap.remove(aKey);
+			}
+			else
+			{
+				pMap.put(aKey, aValue);
+			}
+			return this;
+		}
+
+		public virtual JSONObject put(string aKey, int aValue)
+		{
+			return put(aKey, (object)aValue);
+		}
+
+		public virtual JSONObject put(string aKey, long aValue)
+		{
+			return put(aKey, (object)aValue);
+		}
+
+		public virtual JSONObject put(string aKey, bool aValue)
+		{
+			return put(aKey, (object)aValue);
+		}
+
+		public virtual JSONObject put(string aKey, double aValue)
+		{
+			return put(aKey, (object)aValue);
+		}
+
+		/// <summary>
+		/// Puts the value under a new name; under a name that has a value already, the values are
+		/// gathered in a list.
+		/// </summary>
+		public virtual JSONObject accumulate(string aKey, object aValue)
+		{
+			object obj = opt(aKey);
+			if (obj == null)
+			{
+				return put(aKey, aValue);
+			}
+			if (obj is java.util.List)
+			{
+				((java.util.List)obj).add(aValue ?? NULL);
+				return this;
+			}
+			java.util.ArrayList arrayList = new java.util.ArrayList();
+			arrayList.add(obj);
+			arrayList.add(aValue ?? NULL);
+			return put(aKey, arrayList);
+		}
+
+		public virtual object opt(string aKey)
+		{
+			return (aKey != null) ? pMap.get(aKey) : null;
+		}
+
+		public virtual object get(string aKey)
+		{
+			object obj = opt(aKey);
+			if (obj == null)
+			{
+				throw new JSONException(new java.lang.StringBuilder().append("JSONObject[").append(quote(aKey)).append("] not found.").toString());
+			}
+			return obj;
+		}
+
+		public virtual bool isNull(string aKey)
+		{
+			object obj = opt(aKey);
+			return obj == null || obj == NULL;
+		}
+
+		/// <summary>
+		/// The value as a string; JSONException when it is not a string.
+		/// </summary>
+		public virtual string getString(string aKey)
+		{
+			object obj = get(aKey);
+			if (obj is string)
+			{
+				return (string)obj;
+			}
+			throw new JSONException(new java.lang.StringBuilder().append("JSONObject[").append(quote(aKey)).append("] not a string.").toString());
+		}
+
+		public virtual string optString(string aKey)
+		{
+			return optString(aKey, "");
+		}
+
+		public virtual string optString(string aKey, string aDefault)
+		{
+			object obj = opt(aKey);
+			if (obj == null || obj == NULL)
+			{
+				return aDefault;
+			}
+			return (obj is string) ? ((string)obj) : valueToString(obj, 0, 0);
+		}
+
+		/// <summary>
+		/// The value as an int: a number, or a string holding a number.
+		/// </summary>
+		public virtual int getInt(string aKey)
+		{
+			object obj = get(aKey);
+			try
+			{
+				if (obj is string)
+				{
+					return (int)double.Parse((string)obj, CultureInfo.InvariantCulture);
+				}
+				if (obj is int || obj is long || obj is double)
+				{
+					return Convert.ToInt32(obj, CultureInfo.InvariantCulture);
+				}
+			}
+			catch (FormatException)
+			{
+			}
+			catch (OverflowException)
+			{
+			}
+			throw new JSONException(new java.lang.StringBuilder().append("JSONObject[").append(quote(aKey)).append("] is not an int.").toString());
+		}
+
+		public override string toString()
+		{
+			return valueToString(this, 0, 0);
+		}
+
+		/// <summary>
+		/// The JSON text with one member a line, each level indented by aIndent more spaces.
+		/// </summary>
+		public virtual string toString(int aIndent)
+		{
+			return valueToString(this, aIndent, 0);
+		}
+
+		public override string ToString()
+		{
+			return toString();
+		}
+
+		/// <summary>
+		/// The text in double quotes, with the JSON escapes.
+		/// </summary>
+		public static string quote(string aString)
+		{
+			if (aString == null)
+			{
+				return "\"\"";
+			}
+			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(aString.Length + 2);
+			stringBuilder.Append('"');
+			char c = '\0';
+			foreach (char c2 in aString)
+			{
+				switch (c2)
+				{
+				case '"':
+				case '\\':
+					stringBuilder.Append('\\').Append(c2);
+					break;
+				case '/':
+					if (c == '<')
+					{
+						stringBuilder.Append('\\');
+					}
+					stringBuilder.Append(c2);
+					break;
+				case '\b':
+					stringBuilder.Append("\\b");
+					break;
+				case '\t':
+					stringBuilder.Append("\\t");
+					break;
+				case '\n':
+					stringBuilder.Append("\\n");
+					break;
+				case '\f':
+					stringBuilder.Append("\\f");
+					break;
+				case '\r':
+					stringBuilder.Append("\\r");
+					break;
+				default:
+					if (c2 < ' ' || (c2 >= '\u0080' && c2 < '\u00a0') || (c2 >= '\u2000' && c2 < '\u2100'))
+					{
+						stringBuilder.Append("\\u").Append(((int)c2).ToString("x4"));
+					}
+					else
+					{
+						stringBuilder.Append(c2);
+					}
+					break;
+				}
+				c = c2;
+			}
+			stringBuilder.Append('"');
+			return stringBuilder.ToString();
+		}
+
+		private static void newLine(System.Text.StringBuilder aSB, int aIndent, int aLevel)
+		{
+			if (aIndent > 0)
+			{
+				aSB.Append('\n').Append(' ', aIndent * aLevel);
+			}
+		}
+
+		private static string valueToString(object aValue, int aIndent, int aLevel)
+		{
+			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
+			writeValue(stringBuilder, aValue, aIndent, aLevel);
+			return stringBuilder.ToString();
+		}
+
+		private static void writeValue(System.Text.StringBuilder aSB, object aValue, int aIndent, int aLevel)
+		{
+			if (aValue == null || aValue == NULL)
+			{
+				aSB.Append("null");
+			}
+			else if (aValue is JSONObject)
+			{
+				JSONObject jSONObject = (JSONObject)aValue;
+				aSB.Append('{');
+				java.util.Iterator iterator = jSONObject.keySet().iterator();
+				bool flag = true;
+				while (iterator.hasNext())
+				{
+					string text = (string)iterator.next();
+					if (!flag)
+					{
+						aSB.Append(',');
+					}
+					flag = false;
+					newLine(aSB, aIndent, aLevel + 1);
+					aSB.Append(quote(text)).Append(':');
+					if (aIndent > 0)
+					{
+						aSB.Append(' ');
+					}
+					writeValue(aSB, jSONObject.opt(text), aIndent, aLevel + 1);
+				}
+				if (!flag)
+				{
+					newLine(aSB, aIndent, aLevel);
+				}
+				aSB.Append('}');
+			}
+			else if (aValue is java.util.List)
+			{
+				java.util.List list = (java.util.List)aValue;
+				aSB.Append('[');
+				int num = list.size();
+				for (int i = 0; i < num; i++)
+				{
+					if (i > 0)
+					{
+						aSB.Append(',');
+					}
+					newLine(aSB, aIndent, aLevel + 1);
+					writeValue(aSB, list.get(i), aIndent, aLevel + 1);
+				}
+				if (num > 0)
+				{
+					newLine(aSB, aIndent, aLevel);
+				}
+				aSB.Append(']');
+			}
+			else if (aValue is bool)
+			{
+				aSB.Append(((bool)aValue) ? "true" : "false");
+			}
+			else if (aValue is int || aValue is long || aValue is short || aValue is byte)
+			{
+				aSB.Append(Convert.ToString(aValue, CultureInfo.InvariantCulture));
+			}
+			else if (aValue is double || aValue is float)
+			{
+				double num2 = Convert.ToDouble(aValue, CultureInfo.InvariantCulture);
+				if (double.IsNaN(num2) || double.IsInfinity(num2))
+				{
+					throw new JSONException("JSON does not allow non-finite numbers.");
+				}
+				aSB.Append(num2.ToString("R", CultureInfo.InvariantCulture));
+			}
+			else if (aValue is JSONString)
+			{
+				aSB.Append(((JSONString)aValue).toJSONString());
+			}
+			else if (aValue is java.lang.Object)
+			{
+				aSB.Append(quote(((java.lang.Object)aValue).toString()));
+			}
+			else
+			{
+				aSB.Append(quote(aValue.ToString()));
+			}
+		}
+
+		/// <summary>
+		/// The JSON null.
+		/// </summary>
+		private sealed class JSONNull : java.lang.Object
+		{
+			public override string toString()
+			{
+				return "null";
+			}
+		}
+
+		/// <summary>
+		/// Reads JSON text: objects, arrays (as lists), strings, numbers, true, false and null.
+		/// </summary>
+		private sealed class Reader
+		{
+			private readonly string pText;
+
+			private int pPos;
+
+			internal Reader(string aText)
+			{
+				pText = aText ?? "";
+				pPos = 0;
+			}
+
+			internal bool atEnd()
+			{
+				return pPos >= pText.Length;
+			}
+
+			internal char peek()
+			{
+				return atEnd() ? '\0' : pText[pPos];
+			}
+
+			internal JSONException error(string aMessage)
+			{
+				return new JSONException(new java.lang.StringBuilder().append(aMessage).append(" at character ").append(pPos).toString());
+			}
+
+			internal void skipSpaces()
+			{
+				while (!atEnd() && char.IsWhiteSpace(pText[pPos]))
+				{
+					pPos++;
+				}
+			}
+
+			private void expect(char aChar)
+			{
+				skipSpaces();
+				if (peek() != aChar)
+				{
+					throw error(new java.lang.StringBuilder().append("Expected '").append(aChar).append("'").toString());
+				}
+				pPos++;
+			}
+
+			internal void readObject(JSONObject aObject)
+			{
+				expect('{');
+				skipSpaces();
+				if (peek() == '}')
+				{
+					pPos++;
+					return;
+				}
+				while (true)
+				{
+					skipSpaces();
+					if (peek() != '"')
+					{
+						throw error("A JSONObject name must be a string");
+					}
+					string aKey = readString();
+					expect(':');
+					object obj = readValue();
+					if (aObject.has(aKey))
+					{
+						throw error(new java.lang.StringBuilder().append("Duplicate key ").append(quote(aKey)).toString());
+					}
+					aObject.put(aKey, obj);
+					skipSpaces();
+					char c = peek();
+					pPos++;
+					if (c == '}')
+					{
+						return;
+					}
+					if (c != ',')
+					{
+						pPos--;
+						throw error("Expected ',' or '}'");
+					}
+				}
+			}
+
+			private java.util.ArrayList readArray()
+			{
+				expect('[');
+				java.util.ArrayList arrayList = new java.util.ArrayList();
+				skipSpaces();
+				if (peek() == ']')
+				{
+					pPos++;
+					return arrayList;
+				}
+				while (true)
+				{
+					arrayList.add(readValue());
+					skipSpaces();
+					char c = peek();
+					pPos++;
+					if (c == ']')
+					{
+						return arrayList;
+					}
+					if (c != ',')
+					{
+						pPos--;
+						throw error("Expected ',' or ']'");
+					}
+				}
+			}
+
+			private object readValue()
+			{
+				skipSpaces();
+				char c = peek();
+				switch (c)
+				{
+				case '"':
+					return readString();
+				case '{':
+				{
+					JSONObject jSONObject = new JSONObject();
+					readObject(jSONObject);
+					return jSONObject;
+				}
+				case '[':
+					return readArray();
+				default:
+				{
+					int num = pPos;
+					while (!atEnd() && ",:]}/\\\"[{;=#".IndexOf(pText[pPos]) < 0 && !char.IsWhiteSpace(pText[pPos]))
+					{
+						pPos++;
+					}
+					string text = pText.Substring(num, pPos - num);
+					if (text.Length == 0)
+					{
+						throw error("Missing value");
+					}
+					if (text == "true")
+					{
+						return true;
+					}
+					if (text == "false")
+					{
+						return false;
+					}
+					if (text == "null")
+					{
+						return NULL;
+					}
+					long num2;
+					if (long.TryParse(text, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out num2))
+					{
+						if (num2 >= int.MinValue && num2 <= int.MaxValue)
+						{
+							return (int)num2;
+						}
+						return num2;
+					}
+					double num3;
+					if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out num3))
+					{
+						return num3;
+					}
+					pPos = num;
+					throw error(new java.lang.StringBuilder().append("Bad value [").append(text).append("]").toString());
+				}
+				}
+			}
+
+			private string readString()
+			{
+				expect('"');
+				System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
+				while (true)
+				{
+					if (atEnd())
+					{
+						throw error("Unterminated string");
+					}
+					char c = pText[pPos++];
+					if (c == '"')
+					{
+						return stringBuilder.ToString();
+					}
+					if (c != '\\')
+					{
+						stringBuilder.Append(c);
+						continue;
+					}
+					if (atEnd())
+					{
+						throw error("Unterminated string");
+					}
+					char c2 = pText[pPos++];
+					switch (c2)
+					{
+					case 'b':
+						stringBuilder.Append('\b');
+						break;
+					case 't':
+						stringBuilder.Append('\t');
+						break;
+					case 'n':
+						stringBuilder.Append('\n');
+						break;
+					case 'f':
+						stringBuilder.Append('\f');
+						break;
+					case 'r':
+						stringBuilder.Append('\r');
+						break;
+					case 'u':
+					{
+						int num;
+						if (pPos + 4 > pText.Length || !int.TryParse(pText.Substring(pPos, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out num))
+						{
+							throw error("Illegal escape");
+						}
+						stringBuilder.Append((char)num);
+						pPos += 4;
+						break;
+					}
+					case '"':
+					case '\'':
+					case '/':
+					case '\\':
+						stringBuilder.Append(c2);
+						break;
+					default:
+						throw error("Illegal escape");
+					}
+				}
+			}
+		}
+	}
 }

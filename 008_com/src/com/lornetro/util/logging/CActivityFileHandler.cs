@@ -14,6 +14,11 @@ namespace com.lornetro.util.logging
 	})]
 	public partial class CActivityFileHandler : java.util.logging.FileHandler, IDescriber, com.lornetro.tracecli.ITraceDescriber
 	{
+		[global::System.Runtime.CompilerServices.SpecialName]
+		public static void mv()
+		{
+		}
+
 		private string MESS_NOT_A_VARID;
 		private string MESS_PARENT_DOESNT_EXIST;
 		private string MESS_UNABLE_FIND_VARID;

@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using IKVM.Attributes;
 using com.lornetro.tracecli;
-using com.lornetro.tracecli.jclextra;
 using java.lang;
 using java.util.logging;
 

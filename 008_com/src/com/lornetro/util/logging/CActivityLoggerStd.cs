@@ -3,7 +3,6 @@ using IKVM.Attributes;
 using java.lang;
 using java.util.logging;
 using com.lornetro.tracecli;
-using com.lornetro.tracecli.jclextra;
 using ikvm.@internal;
 using FileHandler = java.util.logging.FileHandler;
 using Handler = java.util.logging.Handler;

@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 using IKVM.Attributes;
 using java.lang;
 using com.lornetro.tracecli;
-using com.lornetro.tracecli.jclextra;
 
 namespace com.lornetro.util.logging
 {

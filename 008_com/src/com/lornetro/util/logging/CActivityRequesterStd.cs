@@ -15,6 +15,11 @@ namespace com.lornetro.util.logging;
     "com.lornetro.util.logging.IActivityRequester"})]
 public class CActivityRequesterStd : CObject, IActivityRequester, IDescriber, com.lornetro.tracecli.ITraceDescriber
 {
+	[global::System.Runtime.CompilerServices.SpecialName]
+	public static void nl()
+	{
+	}
+
     /// <summary> Log file handler.
     /// </summary>
     private CActivityFileHandler pFileHandler;

@@ -8,10 +8,21 @@ namespace com.lornetro.util.rsrc
     public class CXHttpAddress : CXRsrcUrlAddress
     {
         #region Attributs
+        public const string PROTOCOL = "http";
+
+        public const int DEF_PORT = 80;
+
+        public const string PROTOCOL_URL = PROTOCOL + PROT_SEP;
+
         /// <summary>
         /// Length of the protocol prefix, cached so that URLs can be sliced without recomputing it.
         /// </summary>
         public static readonly int PROTOCOL_URL_LEN = PROTOCOL_URL.Length;
+
+        internal static int og
+        {
+            get { return PROTOCOL_URL_LEN; }
+        }
         #endregion
 
         #region Proprietes
@@ -27,7 +38,7 @@ namespace com.lornetro.util.rsrc
         #endregion
 
         #region Methodes
-        public virtual CXHttpAddress clone()
+        public override CXRsrcUrlAddress clone()
         {
             return new CXHttpAddress(this);
         }

@@ -9,6 +9,7 @@ namespace com.lornetro.util.rsrc
     public class CXHttpAuthentBasic : CXHttpAuthentication
     {
         #region Attributs
+        private const string AUTHENT_TYPE = "Basic";
         #endregion
 
         #region Proprietes
@@ -29,7 +30,7 @@ namespace com.lornetro.util.rsrc
 
         #region Methodes
 
-        public virtual CXHttpAuthentBasic clone()
+        public override CXHttpAuthentication clone()
         {
             return new CXHttpAuthentBasic((CXHttpAuthentication)this);
         }

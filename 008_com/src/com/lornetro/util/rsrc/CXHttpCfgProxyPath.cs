@@ -55,15 +55,6 @@ namespace com.lornetro.util.rsrc
 			return new CXHttpCfgProxyPath((aPath == null) ? null : aPath.concat(aSuffix).getPath());
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic)]
-		[EditorBrowsable(EditorBrowsableState.Never)]
-		[LineNumberTable(6)]
-		public virtual CXRsrcUriDir __n5a29863c39811c002e3c2751()
-		{
-			return clone();
-		}
-
 		/// <summary>
 		/// Both bridges return the same copy through clone(), so callers typed as the base
 		/// directory or as object get this subtype.

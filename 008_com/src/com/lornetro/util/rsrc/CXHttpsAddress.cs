@@ -2,12 +2,20 @@ namespace com.lornetro.util.rsrc
 {
     public partial class CXHttpsAddress : com.lornetro.util.rsrc.CXRsrcUrlAddress
     {
+        public const string PROTOCOL = "https";
+
+        public const int DEF_PORT = 443;
+
+        public const string PROTOCOL_URL = PROTOCOL + PROT_SEP;
+
+        internal static int oo;
+
         /// <summary>
         /// Empty static hook with no body. Calling it only makes the runtime load the type and run
         /// its static initializer.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [System.Runtime.CompilerServices.SpecialName]
+        [global::System.Runtime.CompilerServices.SpecialName]
         public static void op()
         {
         }
@@ -29,7 +37,7 @@ namespace com.lornetro.util.rsrc
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(26)]
-        public virtual com.lornetro.util.rsrc.CXHttpsAddress clone()
+        public override com.lornetro.util.rsrc.CXRsrcUrlAddress clone()
         {
             return new com.lornetro.util.rsrc.CXHttpsAddress(this);
         }
@@ -64,19 +72,6 @@ namespace com.lornetro.util.rsrc
         public override bool isSecured()
         {
             return true;
-        }
-
-        /// <summary>
-        /// Same copy as clone(), returned under the base address type so callers holding a
-        /// CXRsrcUrlAddress get an HTTPS copy.
-        /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Public | IKVM.Attributes.Modifiers.Bridge | IKVM.Attributes.Modifiers.Synthetic)]
-        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        [IKVM.Attributes.LineNumberTableAttribute(6)]
-        public virtual com.lornetro.util.rsrc.CXRsrcUrlAddress __n5a29863c39811c002e3c2751()
-        {
-            return clone();
         }
 
         /// <summary>

@@ -8,6 +8,11 @@ namespace com.lornetro.util.rsrc {
     
     
     public abstract class CXRsrcProvider : CXDescrUtil, java.lang.Cloneable.__Interface {
+        [global::System.Runtime.CompilerServices.SpecialName]
+        public static void pn()
+        {
+        }
+
         
         private int pReadTimeoutMs;
         
@@ -24,6 +29,14 @@ namespace com.lornetro.util.rsrc {
         public abstract string urlGetAddress();
 
         protected internal abstract bool existsFulPath(CXRsrcUriPath aPath);
+
+        /// <summary>
+        /// The copy made by clone(), returned as object for the generic cloning contract.
+        /// </summary>
+        public virtual object __n5a29863c39811c002e3c2751()
+        {
+        	return clone();
+        }
 
         public abstract CXRsrcProvider clone();
 

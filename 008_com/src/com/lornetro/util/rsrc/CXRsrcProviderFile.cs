@@ -6,7 +6,7 @@ namespace com.lornetro.util.rsrc
         /// Empty static hook that only forces the type and its static initializer to load.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [System.Runtime.CompilerServices.SpecialName]
+        [global::System.Runtime.CompilerServices.SpecialName]
         public static void po()
         {
         }
@@ -137,7 +137,7 @@ namespace com.lornetro.util.rsrc
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(46)]
-        public virtual com.lornetro.util.rsrc.CXRsrcProviderFile clone()
+        public override com.lornetro.util.rsrc.CXRsrcProvider clone()
         {
             return new com.lornetro.util.rsrc.CXRsrcProviderFile(this);
         }
@@ -212,18 +212,6 @@ namespace com.lornetro.util.rsrc
         }
 
         /// <summary>
-        /// Same copy as clone(), returned under the provider base type.
-        /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Public | IKVM.Attributes.Modifiers.Bridge | IKVM.Attributes.Modifiers.Synthetic)]
-        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        [IKVM.Attributes.LineNumberTableAttribute(14)]
-        public virtual com.lornetro.util.rsrc.CXRsrcProvider __n5a29863c39811c002e3c2751()
-        {
-            return clone();
-        }
-
-        /// <summary>
         /// Same copy as clone(), returned as object.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -235,6 +223,8 @@ namespace com.lornetro.util.rsrc
         {
             return clone();
         }
+
+        private string pAddress;
 
         [IKVM.Attributes.HideFromJava]
         static CXRsrcProviderFile()

@@ -6,7 +6,7 @@ namespace com.lornetro.util.rsrc
         /// Empty static hook that only forces the type and its static initializer to load.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [System.Runtime.CompilerServices.SpecialName]
+        [global::System.Runtime.CompilerServices.SpecialName]
         public static void pp()
         {
         }
@@ -194,7 +194,7 @@ namespace com.lornetro.util.rsrc
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(63)]
-        public virtual com.lornetro.util.rsrc.CXRsrcProviderHttp clone()
+        public override com.lornetro.util.rsrc.CXRsrcProvider clone()
         {
             return new com.lornetro.util.rsrc.CXRsrcProviderHttp(this);
         }
@@ -302,19 +302,19 @@ namespace com.lornetro.util.rsrc
         public override java.lang.StringBuilder descrToBuilder(java.lang.StringBuilder aSB)
         {
             java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder();
-            com.lornetro.util.rsrc.CXDescrUtil.descrAddLine(stringBuilder, "Address", ((object)pAddress != null) ? pAddress.getAddress() : "");
+            com.lornetro.util.CXDescrUtil.descrAddLine(stringBuilder, "Address", ((object)pAddress != null) ? pAddress.getAddress() : "");
             base.descrToBuilder(stringBuilder);
-            com.lornetro.util.rsrc.CXDescrUtil.descrAddLine(stringBuilder, "Authentication", hasAuthentication() ? "yes" : "no");
+            com.lornetro.util.CXDescrUtil.descrAddLine(stringBuilder, "Authentication", hasAuthentication() ? "yes" : "no");
             if (hasAuthentication())
             {
-                com.lornetro.util.rsrc.CXDescrUtil.descrAddLine(stringBuilder, "Authentication", getAuthentication().toString());
+                com.lornetro.util.CXDescrUtil.descrAddLine(stringBuilder, "Authentication", getAuthentication().toString());
             }
-            com.lornetro.util.rsrc.CXDescrUtil.descrAddLine(stringBuilder, "Proxy", hasProxy() ? "yes" : "no");
+            com.lornetro.util.CXDescrUtil.descrAddLine(stringBuilder, "Proxy", hasProxy() ? "yes" : "no");
             if (hasProxy())
             {
-                com.lornetro.util.rsrc.CXDescrUtil.descrAddLine(stringBuilder, getProxy().toString());
+                com.lornetro.util.CXDescrUtil.descrAddLine(stringBuilder, getProxy().toString());
             }
-            return com.lornetro.util.rsrc.CXDescrUtil.descrAddLine(aSB, stringBuilder);
+            return com.lornetro.util.CXDescrUtil.descrAddLine(aSB, stringBuilder);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -403,18 +403,6 @@ namespace com.lornetro.util.rsrc
         }
 
         /// <summary>
-        /// Same copy as clone(), returned under the provider base type.
-        /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Public | IKVM.Attributes.Modifiers.Bridge | IKVM.Attributes.Modifiers.Synthetic)]
-        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        [IKVM.Attributes.LineNumberTableAttribute(12)]
-        public virtual com.lornetro.util.rsrc.CXRsrcProvider __n5a29863c39811c002e3c2751()
-        {
-            return clone();
-        }
-
-        /// <summary>
         /// Same copy as clone(), returned as object.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -426,6 +414,12 @@ namespace com.lornetro.util.rsrc
         {
             return clone();
         }
+
+        private com.lornetro.util.rsrc.CXRsrcUrlAddress pAddress;
+
+        private com.lornetro.util.rsrc.CXHttpAuthentication pAuthentication;
+
+        private com.lornetro.util.rsrc.CXHttpProxy pHttpProxy;
 
         [IKVM.Attributes.HideFromJava]
         static CXRsrcProviderHttp()

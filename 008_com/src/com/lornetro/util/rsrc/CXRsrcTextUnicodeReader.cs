@@ -113,6 +113,11 @@ namespace com.lornetro.util.rsrc
 				{
 					encoding = EXUnicodeEncoding.pz;
 				}
+				else if (checkBOM(head, EXUnicodeEncoding.qc.getBom()))
+				{
+					// UTF-32LE before UTF-16LE: its mark starts with the UTF-16LE one.
+					encoding = EXUnicodeEncoding.qc;
+				}
 				else if (checkBOM(head, EXUnicodeEncoding.qa.getBom()))
 				{
 					encoding = EXUnicodeEncoding.qa;
@@ -120,10 +125,6 @@ namespace com.lornetro.util.rsrc
 				else if (checkBOM(head, EXUnicodeEncoding.qb.getBom()))
 				{
 					encoding = EXUnicodeEncoding.qb;
-				}
-				else if (checkBOM(head, EXUnicodeEncoding.qc.getBom()))
-				{
-					encoding = EXUnicodeEncoding.qc;
 				}
 				else if (checkBOM(head, EXUnicodeEncoding.qd.getBom()))
 				{

@@ -5,6 +5,11 @@ namespace com.lornetro.util.rsrc
 {
 	public class CXRsrcUriDir : CXDescrUtil, java.lang.Cloneable.__Interface
 	{
+		[global::System.Runtime.CompilerServices.SpecialName]
+		public static void pv()
+		{
+		}
+
 		public const string SEPARATORS = "/\\";
 		public const char SEPARATOR = '/';
 		public const string SEPARATOR_STR = "/";
@@ -243,6 +248,14 @@ namespace com.lornetro.util.rsrc
 		private CXRsrcUriDir newRsrcUriDir(string aPath)
 		{
 			return new CXRsrcUriDir(aPath, pStartWithSep, pEndWithSep);
+		}
+
+		/// <summary>
+		/// The copy made by clone(), returned as object for the generic cloning contract.
+		/// </summary>
+		public virtual object __n5a29863c39811c002e3c2751()
+		{
+			return clone();
 		}
 
 		public virtual CXRsrcUriDir clone()

@@ -7,6 +7,11 @@ namespace com.lornetro.util.rsrc
 	/// </summary>
 	public abstract class CXRsrcUrlAddress : CXDescrUtil, java.lang.Cloneable.__Interface
 	{
+		[global::System.Runtime.CompilerServices.SpecialName]
+		public static void px()
+		{
+		}
+
 		public const string PROT_SEP = "://";
 
 		public const string PORT_SEP = ":";
@@ -27,6 +32,14 @@ namespace com.lornetro.util.rsrc
 		protected internal abstract string getProtocol();
 
 		protected internal abstract int getDefaultPort();
+
+		/// <summary>
+		/// The copy made by clone(), returned as object for the generic cloning contract.
+		/// </summary>
+		public virtual object __n5a29863c39811c002e3c2751()
+		{
+			return clone();
+		}
 
 		public abstract CXRsrcUrlAddress clone();
 

@@ -189,6 +189,27 @@ namespace com.lornetro.util.rsrc
             get { return s_utf8; }
         }
 
+        // Short names of the constants, in declaration order.
+        internal static EXUnicodeEncoding pz
+        {
+            get { return s_utf16BE; }
+        }
+        internal static EXUnicodeEncoding qa
+        {
+            get { return s_utf16LE; }
+        }
+        internal static EXUnicodeEncoding qb
+        {
+            get { return s_utf32BE; }
+        }
+        internal static EXUnicodeEncoding qc
+        {
+            get { return s_utf32LE; }
+        }
+        internal static EXUnicodeEncoding qd
+        {
+            get { return s_utf8; }
+        }
         [Serializable]
         [HideFromJava]
         public enum __Enum : int

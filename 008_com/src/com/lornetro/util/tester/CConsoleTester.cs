@@ -175,7 +175,7 @@ namespace com.lornetro.util.tester
 			addText(0, PROMPT);
 		}
 
-		protected virtual void buildHelp(StringBuilder aHelp)
+		protected internal virtual void buildHelp(StringBuilder aHelp)
 		{
 		}
 
@@ -356,7 +356,7 @@ namespace com.lornetro.util.tester
 			return pTraceChanel;
 		}
 
-		protected virtual string getTraceClientName()
+		protected internal virtual string getTraceClientName()
 		{
 			return "TEST";
 		}

@@ -181,42 +181,42 @@ namespace com.lornetro.util.xml
 
 		org.w3c.dom.Node org.w3c.dom.Node.getParentNode()
 		{
-			return this.__ne14ead7a446615c84711252a();
+			return this.getParentNode();
 		}
 
 		org.w3c.dom.NodeList org.w3c.dom.Node.getChildNodes()
 		{
-			return this.__n8630a8dbb648cdff2d3b672c();
+			return this.getChildNodes();
 		}
 
 		org.w3c.dom.Node org.w3c.dom.Node.getFirstChild()
 		{
-			return this.__n9524a422d547f835bd04b079();
+			return this.getFirstChild();
 		}
 
 		org.w3c.dom.Node org.w3c.dom.Node.getLastChild()
 		{
-			return this.__n51fbc5ad643fc45c074f1954();
+			return this.getLastChild();
 		}
 
 		org.w3c.dom.Node org.w3c.dom.Node.getPreviousSibling()
 		{
-			return this.__n633964b74bb2dd5362ed9edc();
+			return this.getPreviousSibling();
 		}
 
 		org.w3c.dom.Node org.w3c.dom.Node.getNextSibling()
 		{
-			return this.__n35c55593a083e5ed2b06c492();
+			return this.getNextSibling();
 		}
 
 		org.w3c.dom.Document org.w3c.dom.Node.getOwnerDocument()
 		{
-			return this.__n5944ca650de3c1aac7ca5ea6();
+			return this.getOwnerDocument();
 		}
 
 		org.w3c.dom.Node org.w3c.dom.Node.cloneNode(bool deep)
 		{
-			return this.__n590d187690491098704c0402(deep);
+			return this.cloneNode(deep);
 		}
 
 		internal const string ATTR_ID = "id";

@@ -259,27 +259,27 @@ namespace com.lornetro.util.xml
 
 		org.w3c.dom.NodeList org.w3c.dom.Node.getChildNodes()
 		{
-			return this.__n8630a8dbb648cdff2d3b672c();
+			return this.getChildNodes();
 		}
 
 		org.w3c.dom.Node org.w3c.dom.Node.getFirstChild()
 		{
-			return this.__n9524a422d547f835bd04b079();
+			return this.getFirstChild();
 		}
 
 		org.w3c.dom.Node org.w3c.dom.Node.getLastChild()
 		{
-			return this.__n51fbc5ad643fc45c074f1954();
+			return this.getLastChild();
 		}
 
 		org.w3c.dom.Document org.w3c.dom.Node.getOwnerDocument()
 		{
-			return this.__n5944ca650de3c1aac7ca5ea6();
+			return this.getOwnerDocument();
 		}
 
 		org.w3c.dom.Node org.w3c.dom.Node.cloneNode(bool a)
 		{
-			return this.__n590d187690491098704c0402(a);
+			return this.cloneNode(a);
 		}
 	}
 }

@@ -14,6 +14,21 @@ namespace com.lornetro.util.xml
 	[Implements(new string[] { "org.w3c.dom.CharacterData", "com.lornetro.util.IDescriber", "com.lornetro.tracecli.ITraceDescriber" })]
 	public abstract class CLDomCharacters : CLDomNodeChildable, org.w3c.dom.CharacterData, org.w3c.dom.Node, IDescriber, com.lornetro.tracecli.ITraceDescriber
 	{
+		[global::System.Runtime.CompilerServices.SpecialName]
+		public static void rb()
+		{
+		}
+
+		/// <summary>
+		/// A character node of the given type; its name is the DOM name of the type ("#text" ...)
+		/// and aText its content.
+		/// </summary>
+		internal CLDomCharacters(CLDomDocument aLDomDocument, short aNodeType, string aText)
+			: base(aLDomDocument, aNodeType, NO_NAME)
+		{
+			pText = aText;
+		}
+
 		[LineNumberTable(new byte[]
 		{
 			159, 107, 98, 104
@@ -179,27 +194,27 @@ namespace com.lornetro.util.xml
 
 		org.w3c.dom.NodeList org.w3c.dom.Node.getChildNodes()
 		{
-			return __n8630a8dbb648cdff2d3b672c();
+			return getChildNodes();
 		}
 
 		org.w3c.dom.Node org.w3c.dom.Node.getFirstChild()
 		{
-			return __n9524a422d547f835bd04b079();
+			return getFirstChild();
 		}
 
 		org.w3c.dom.Node org.w3c.dom.Node.getLastChild()
 		{
-			return __n51fbc5ad643fc45c074f1954();
+			return getLastChild();
 		}
 
 		org.w3c.dom.Document org.w3c.dom.Node.getOwnerDocument()
 		{
-			return __n5944ca650de3c1aac7ca5ea6();
+			return getOwnerDocument();
 		}
 
 		org.w3c.dom.Node org.w3c.dom.Node.cloneNode(bool deep)
 		{
-			return __n590d187690491098704c0402(deep);
+			return cloneNode(deep);
 		}
 
 		internal const string LABEL_TEXT = "text";

@@ -79,7 +79,7 @@ namespace com.lornetro.util.xml {
     [global::IKVM.Attributes.Throws(new string[] { "com.lornetro.util.CException" })]
     [global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Bridge | global::IKVM.Attributes.Modifiers.Synthetic)]
     [global::IKVM.Attributes.LineNumberTable(19)]
-    public override bool traverseNode(global::com.lornetro.util.xml.CTraverser ct, int i) {
+    public override bool traverseNode(global::com.lornetro.util.CTraverser ct, int i) {
       return base.traverseNode(ct, i);
     }
     

@@ -14,6 +14,11 @@ namespace com.lornetro.util.xml
     /// </summary>
     public class CLDomDocument : CLDomNode, global::org.w3c.dom.Document, global::org.w3c.dom.Node, global::org.w3c.dom.DocumentFragment, global::com.lornetro.util.IDescriber, global::com.lornetro.tracecli.ITraceDescriber
     {
+        [global::System.Runtime.CompilerServices.SpecialName]
+        public static void rk()
+        {
+        }
+
         private const string XML_DEF_PREFIX = @"<?xml";
         private const string XML_DEF_SUFFIX = @" ?>";
         private const string XML_ID_ENCODING = @"encoding";
@@ -99,6 +104,14 @@ namespace com.lornetro.util.xml
         /// </summary>
         public CLDomDocument(global::com.lornetro.tracecli.ITracer aTracer)
             : base(aTracer, (short)9)
+        {
+        }
+
+        /// <summary>
+        /// For the document fragment, which is a document of another node type.
+        /// </summary>
+        protected internal CLDomDocument(global::com.lornetro.tracecli.ITracer aTracer, short aNodeType)
+            : base(aTracer, aNodeType)
         {
         }
 

@@ -74,6 +74,23 @@ namespace com.lornetro.util.xml {
             this.pName = aNodeName == NO_NAME ? nodeTypeToName(aNodeType) : aNodeName;
         }
 
+        /// <summary>
+        /// A node that belongs to aLDomDocument and traces with its tracer.
+        /// </summary>
+        internal CLDomNode(global::com.lornetro.util.xml.CLDomDocument aLDomDocument, short aNodeType, string aNodeName)
+            : this(aLDomDocument.pTracer, aNodeType, aNodeName)
+        {
+            this.pLDomDocument = aLDomDocument;
+        }
+
+        /// <summary>
+        /// A node named after its type, for documents and fragments.
+        /// </summary>
+        internal CLDomNode(global::com.lornetro.tracecli.ITracer aTracer, short aNodeType)
+            : this(aTracer, aNodeType, NO_NAME)
+        {
+        }
+
         public static short[] TYPES
         {
             get
@@ -82,7 +99,7 @@ namespace com.lornetro.util.xml {
             }
         }
 
-        public abstract bool traverseNode(global::com.lornetro.util.xml.CTraverser aTraverser, int aLevel);
+        public abstract bool traverseNode(global::com.lornetro.util.CTraverser aTraverser, int aLevel);
 
         protected internal abstract void serializeStart(global::java.io.Writer aWriter, global::com.lornetro.util.xml.CLDomOutputFormat aOutputFormat);
 
@@ -1059,7 +1076,7 @@ namespace com.lornetro.util.xml {
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal virtual bool traverseChildNodes(global::com.lornetro.util.xml.CTraverser aTraverser, int aLevel)
+        internal virtual bool traverseChildNodes(global::com.lornetro.util.CTraverser aTraverser, int aLevel)
         {
             // Only the first child is visited here. Its own traverseNode is expected to move on to
             // the following siblings, and each child level is one deeper than this node.
@@ -1074,7 +1091,7 @@ namespace com.lornetro.util.xml {
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal virtual bool traverseSiblingNodes(global::com.lornetro.util.xml.CTraverser aTraverser, int aLevel)
+        internal virtual bool traverseSiblingNodes(global::com.lornetro.util.CTraverser aTraverser, int aLevel)
         {
             var traverseSibling = 0;
             if (hasNextSibling())

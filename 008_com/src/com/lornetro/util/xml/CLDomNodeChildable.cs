@@ -8,6 +8,24 @@ namespace com.lornetro.util.xml
     public abstract class CLDomNodeChildable : CLDomNode, Node, IDescriber, com.lornetro.tracecli.ITraceDescriber {
         protected internal CLDomNodeChildable pNextSibling;
         protected internal CLDomNodeChildable pPreviousSibling;
+
+        internal CLDomNodeChildable(CLDomDocument aLDomDocument, short aNodeType, string aNodeName)
+            : base(aLDomDocument, aNodeType, aNodeName)
+        {
+        }
+
+        // Short names of the sibling links, as the subclasses use them.
+        internal CLDomNodeChildable rw
+        {
+            get { return pNextSibling; }
+            set { pNextSibling = value; }
+        }
+
+        internal CLDomNodeChildable rx
+        {
+            get { return pPreviousSibling; }
+            set { pPreviousSibling = value; }
+        }
         [LineNumberTable(99)]
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool isFirstChild() {

@@ -118,7 +118,7 @@ namespace com.lornetro.util.xml
         [global::IKVM.Attributes.ThrowsAttribute(new string[] { "com.lornetro.util.CException" })]
         [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Bridge | global::IKVM.Attributes.Modifiers.Synthetic)]
         [global::IKVM.Attributes.LineNumberTableAttribute((ushort)21)]
-        public override bool traverseNode(global::com.lornetro.util.xml.CTraverser ct, int i)
+        public override bool traverseNode(global::com.lornetro.util.CTraverser ct, int i)
         {
             return base.traverseNode(ct, i);
         }

@@ -177,6 +177,14 @@ namespace com.lornetro.util.xml
 		{
 			"java.lang.Exception"
 		})]
+		/// <summary>
+		/// Value of the attribute aName, or null when the element does not have it.
+		/// </summary>
+		public virtual string getValue(string aName)
+		{
+			return getProperty(aName);
+		}
+
 		public virtual int getIntProperty(string aName)
 		{
 			// Throws when the attribute is missing or is not a decimal int.

@@ -18,6 +18,11 @@ namespace evtarix.x3.apptool.utils
     /// </summary>
     public class CXObject : java.lang.Object, IDescriber, IXLogger
     {
+        [global::System.Runtime.CompilerServices.SpecialName]
+        public static void tb()
+        {
+        }
+
 		static CXObject()
 		{
 			EMPTY = "";
@@ -69,7 +74,7 @@ namespace evtarix.x3.apptool.utils
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual bool isLogInfoOn()
 		{
-			bool flag = this.logLevelFilter(EXLogLevel.INFORMATION);
+			bool flag = this.logLevelFilter(EXLogLevel.INFO);
 			return flag;
 		}
 
@@ -156,7 +161,7 @@ namespace evtarix.x3.apptool.utils
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void logInfo(string aLine)
 		{
-			this.logAtStepLevel(EXLogLevel.INFORMATION, aLine);
+			this.logAtStepLevel(EXLogLevel.INFO, aLine);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -245,7 +250,7 @@ namespace evtarix.x3.apptool.utils
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual bool isLogBufferOn()
 		{
-			bool flag = this.logLevelFilter(EXLogLevel.DATA);
+			bool flag = this.logLevelFilter(EXLogLevel.BUFFER);
 			return flag;
 		}
 
@@ -260,7 +265,7 @@ namespace evtarix.x3.apptool.utils
 				CXLoggerStep stepInfo = this.pLogger.pushStep(Thread.currentThread().getId(), line);
 				// The begin line is logged after the push and uses the new step's begin/end
 				// indent.
-				this.pLogger.log(java.lang.Object.instancehelper_getClass(this), EXLogLevel.INFORMATION, "%sStepBegin: %s", new object[]
+				this.pLogger.log(java.lang.Object.instancehelper_getClass(this), EXLogLevel.INFO, "%sStepBegin: %s", new object[]
 				{
 					stepInfo.getPrefixBeginEnd(),
 					stepInfo.getLine()
@@ -271,7 +276,7 @@ namespace evtarix.x3.apptool.utils
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void logBuffer(string aLine)
 		{
-			this.pLogger.log(java.lang.Object.instancehelper_getClass(this), EXLogLevel.DATA, aLine);
+			this.pLogger.log(java.lang.Object.instancehelper_getClass(this), EXLogLevel.BUFFER, aLine);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -279,7 +284,7 @@ namespace evtarix.x3.apptool.utils
 		{
 			// The level is checked before formatting so no string is built for a message that
 			// would be dropped.
-			if (this.pLogger.logLevelFilter(EXLogLevel.DATA))
+			if (this.pLogger.logLevelFilter(EXLogLevel.BUFFER))
 			{
 				this.logBuffer(java.lang.String.format(aFormat, aArgs));
 			}
@@ -302,7 +307,7 @@ namespace evtarix.x3.apptool.utils
 				CXLoggerStep stepInfo = this.pLogger.popStep(Thread.currentThread().getId());
 				// The end line reuses the popped step's indent and label, so it lines up with its
 				// begin line.
-				this.pLogger.log(java.lang.Object.instancehelper_getClass(this), EXLogLevel.INFORMATION, "%sStepEnd..: %s", new object[]
+				this.pLogger.log(java.lang.Object.instancehelper_getClass(this), EXLogLevel.INFO, "%sStepEnd..: %s", new object[]
 				{
 					stepInfo.getPrefixBeginEnd(),
 					stepInfo.getLine()
@@ -334,7 +339,7 @@ namespace evtarix.x3.apptool.utils
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void logInfo(string aFormat, params object[] aArgs)
 		{
-			if (this.pLogger.logLevelFilter(EXLogLevel.INFORMATION))
+			if (this.pLogger.logLevelFilter(EXLogLevel.INFO))
 			{
 				this.logInfo(java.lang.String.format(aFormat, aArgs));
 			}

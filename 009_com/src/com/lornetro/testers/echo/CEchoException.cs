@@ -4,7 +4,7 @@ using com.lornetro.util;
 
 namespace com.lornetro.testers.echo {
 	[System.Serializable]
-	public class CEchoException : CException {
+	public class CEchoException : com.lornetro.util.CException {
 		private const long serialVersionUID = 1959254319207397643L;
 
 		/// <summary>

@@ -15,6 +15,12 @@ namespace evtarix.x3.comm.protocol
 	})]
 	public class Connection : global::java.lang.Thread, global::evtarix.x3.comm.protocol.client.IX3Connection, global::evtarix.x3.comm.protocol.client.IConnection
 	{
+		// Static-initialiser trigger called by the generated code of other classes.
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public static void pk()
+		{
+		}
+
 		private readonly string address;
 
 		// Scratch list reused by readSegment to join carried-over bytes with new ones; it is

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using com.lornetro.net;
 using com.lornetro.tracecli;
 using com.lornetro.x3.comm.util;
 using CharSequence = java.lang.CharSequence;

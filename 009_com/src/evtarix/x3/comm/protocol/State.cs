@@ -4,7 +4,6 @@ using com.lornetro.util;
 using com.lornetro.x3.comm.protocol;
 using com.lornetro.x3.comm.protocol.defs;
 using com.lornetro.x3.comm.util;
-using com.lornetro.x3.comm.xstate;
 using IKVM.Attributes;
 using IKVM.Attributes;
 using IKVM.Runtime;

@@ -22,6 +22,11 @@ namespace com.lornetro.testers.gui.splash
     {
         private const long serialVersionUID = 4051050778360035123L;
 
+        public CDialogAuthorOG(CSplashResource aResources)
+			: base(aResources.getCurrentLocale(), aResources.getTitle(CSplashResource.KEY_TITLE_AUTHOR))
+		{
+		}
+
         [HideFromJava]
 		static CDialogAuthorOG()
 		{

@@ -50,14 +50,14 @@ namespace com.lornetro.testers.util.xml {
 			if (aSelectorId.Equals("2"))
 			{
 				string text = "Admin AND impossible";
-				return new CHistorySelector(pTracer, EHistoryKindOfSelection.FIND, EHistorySelectionOperator.NONE, text, false, true);
+				return new CHistorySelector(pTracer, EHistoryKindOfSelection.KOS_FIND, EHistorySelectionOperator.UNDEFINED, text, false, true);
 			}
 			if (aSelectorId.Equals("3"))
 			{
 				string text = "159001300";
-				return new CHistorySelector(pTracer, EHistoryKindOfSelection.LIST, EHistorySelectionOperator.GREATER_EQUAL, text, false, true);
+				return new CHistorySelector(pTracer, EHistoryKindOfSelection.KOS_LIST, EHistorySelectionOperator.GREATER_OR_EQUAL, text, false, true);
 			}
-			return new CHistorySelector(pTracer, EHistoryKindOfSelection.ALL, EHistorySelectionOperator.NONE, "", false, true);
+			return new CHistorySelector(pTracer, EHistoryKindOfSelection.KOS_ALL, EHistorySelectionOperator.UNDEFINED, "", false, true);
 		}
 		[LineNumberTable(new byte[] {
 			159, 64, 130, 136, 103, 105, 141, 103, 
@@ -72,7 +72,7 @@ namespace com.lornetro.testers.util.xml {
 			// Defaults when tokens are missing: operator GREATER_EQUAL and value "159001300", so
 			// "search list" alone behaves like id "3".
 			EHistoryKindOfSelection selectionOperator = EHistoryKindOfSelection.getSelectionOperator(aKosLib);
-			EHistorySelectionOperator uj = EHistorySelectionOperator.GREATER_EQUAL;
+			EHistorySelectionOperator uj = EHistorySelectionOperator.GREATER_OR_EQUAL;
 			if (aST.hasMoreTokens())
 			{
 				uj = EHistorySelectionOperator.getSelectionOperator(aST.nextToken());
@@ -503,7 +503,7 @@ namespace com.lornetro.testers.util.xml {
 					string message = "pHistoryDelivries not loaded !";
 					throw new java.lang.Exception(message);
 				}
-				string text = EHistoryKindOfSelection.ALL.getLib();
+				string text = EHistoryKindOfSelection.KOS_ALL.getLib();
 				if (aST.hasMoreTokens())
 				{
 					text = aST.nextToken();

@@ -5,7 +5,6 @@ using java.lang.reflect;
 using java.lang.annotation;
 using org.w3c.dom;
 using ikvm.runtime;
-using evtarix.x3.util.x3;
 using evtarix.x3.xml;
 using evtarix.x3.xml.ann;
 namespace com.lornetro.util.xml.serialiser
@@ -123,6 +122,8 @@ namespace com.lornetro.util.xml.serialiser
 
 
 
+
+        private CXSerialiserXmlDefault pSerialiserDefault;
 
         public override void setSerialiser(CXSerialiserXmlTo pSerialiser)
         {

@@ -2,7 +2,6 @@ using java.util;
 using java.lang.reflect;
 using org.w3c.dom;
 using evtarix.x3.xml;
-using evtarix.x3.util.x3;
 namespace com.lornetro.util.xml.serialiser
 {
     /// <summary>

@@ -7,7 +7,7 @@ namespace com.lornetro.util.xml.serialiser
     public class CXSerialiserXmlBasic : com.lornetro.util.xml.serialiser.CXSerialiserXmlDefault
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [System.Runtime.CompilerServices.SpecialName]
+        [global::System.Runtime.CompilerServices.SpecialName]
         public static void sp()
         {
         }
@@ -26,8 +26,8 @@ namespace com.lornetro.util.xml.serialiser
         {
             com.lornetro.util.xml.serialiser.CXSerialiserXmlBasic cXSerialiserXmlBasic = this;
             ((com.lornetro.util.xml.serialiser.CXSerialiserHandlerXmlDefault)(object)getHandler((object)null)).setSerialiser((com.lornetro.util.xml.serialiser.CXSerialiserXmlTo)cXSerialiserXmlBasic);
-            getHandlerMap().addAnnotationHandler(ikvm.@internal.ClassLiteral<evtarix.x3.xml.ann.IXMLElement>.Value, (com.lornetro.util.xml.serialiser.CXSerialiserHandlerXml)getHandler((object)null));
-            getHandlerMap().addAnnotationHandler(ikvm.@internal.ClassLiteral<evtarix.x3.xml.ann.IXMLElementObject>.Value, (com.lornetro.util.xml.serialiser.CXSerialiserHandlerXml)getHandler((object)null));
+            getHandlerMap().addAnnotationHandler(ikvm.@internal.ClassLiteral<evtarix.x3.xml.ann.IXMLElement>.Value, (com.lornetro.util.xml.serialiser.CXSerialiserHandlerXmlTo)getHandler((object)null));
+            getHandlerMap().addAnnotationHandler(ikvm.@internal.ClassLiteral<evtarix.x3.xml.ann.IXMLElementObject>.Value, (com.lornetro.util.xml.serialiser.CXSerialiserHandlerXmlTo)getHandler((object)null));
         }
 
         [IKVM.Attributes.HideFromJava]

@@ -42,6 +42,10 @@ namespace com.lornetro.util.xml.serialiser
             return false;
         }
         
+        private string prefMethodget;
+
+        private global::com.lornetro.util.xml.serialiser.CXSerialiserHandlerXmlDefault pHandler;
+
         [global::IKVM.Attributes.HideFromJava]
         static CXSerialiserXmlDefault() => sv();
     }

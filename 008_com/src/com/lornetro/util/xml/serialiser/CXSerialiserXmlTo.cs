@@ -285,7 +285,7 @@ namespace com.lornetro.util.xml.serialiser
         {
             "java.lang.Exception"
         })]
-        public virtual Element serialize(object aObject)
+        public override object serialize(object aObject)
         {
             this.pElementMap = new TreeMap();
             return this.serialize(aObject, java.lang.Object.instancehelper_getClass(aObject), this.pElementMap);
@@ -335,6 +335,11 @@ namespace com.lornetro.util.xml.serialiser
         public virtual void setDom(CXDomUtils pDom)
         {
             this.pDom = pDom;
+        }
+
+        [global::System.Runtime.CompilerServices.SpecialName]
+        public static void __n3f1040d18b54b1c2cd1e4b5e()
+        {
         }
 
         static CXSerialiserXmlTo()

@@ -11,6 +11,11 @@ namespace com.lornetro.util.xml.serialiser
     [Signature("Lcom/lornetro/util/xml/serialiser/CXSerialiserXmlTo<Lorg/w3c/dom/Element;>;")]
     public abstract class CXSerialiserXmlToXml : CXSerialiserXmlTo
     {
+        [global::System.Runtime.CompilerServices.SpecialName]
+        public static void sv()
+        {
+        }
+
         internal static CXSerialiserXmlToXml sSerializer;
 
         [LineNumberTable(60)]

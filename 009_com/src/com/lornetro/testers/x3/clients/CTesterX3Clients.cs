@@ -11,6 +11,26 @@ namespace com.lornetro.testers.x3.clients
 {
 	public partial class CTesterX3Clients : com.lornetro.util.tester.CConsoleTester, global::com.lornetro.x3.comm.protocol.ISegmentListner, global::com.lornetro.x3.comm.protocol.IListner
 	{
+		// State of the tester: the clients and pools opened by the commands, the loaded
+		// configuration documents, the automatic-execution flag and the request counter.
+		internal global::com.lornetro.x3.comm.client.lornetro.CLornetroClient pLornetroClient;
+
+		internal global::com.lornetro.x3.comm.client.lornetro.pool.CLornetroPool pLornetroPool;
+
+		internal global::com.lornetro.x3.comm.client.sadfsq.CSadfsqClient pSadfsqClient;
+
+		internal global::com.lornetro.x3.comm.client.sadfsq.pool.CSadfsqPool pSadfsqPool;
+
+		internal global::com.lornetro.x3.comm.client.printsrv.CX3impClient pX3ImpClient;
+
+		internal global::com.lornetro.util.xml.CLDomDocument pLornetroConfigDocument;
+
+		internal global::com.lornetro.util.xml.CLDomDocument pX3ImpConfigDocument;
+
+		internal bool pExecAuto;
+
+		internal int pRequestId;
+
 		[LineNumberTable(new byte[] {157, 191, 130, 173, 105, 178, 103, 105, 159, 2, 142, 255, 11, 70, 227, 60, 130, 211})]
 		internal virtual void displayLornetroPoolGetInfos(j.util.StringTokenizer aST)
 		{

@@ -14,6 +14,12 @@ namespace com.lornetro.x3.comm.protocol
 	/// </summary>
 	public abstract class CConnClient : CConnection, evtarix.x3.comm.protocol.client.IConnClient, ISegmentListner
 	{
+		// Static-initialiser trigger called by the generated code of other classes.
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public static void ib()
+		{
+		}
+
 		internal const string LIB_HOST = "host";
 		
 		internal const string LIB_INET = "HostInetaddress";

@@ -7,7 +7,7 @@ namespace com.lornetro.x3.comm.protocol
 		/// <summary>
 		/// Binary connections are traced by default.
 		/// </summary>
-		public CConnClientBinary(ITracer aTracer, IConnConfig aConnConfig, string aHost, int aPort, string aConnectionUsage) : base(aTracer, ESegmentKind.kBinary, aConnConfig, aHost, aPort, aConnectionUsage)
+		public CConnClientBinary(ITracer aTracer, IConnConfig aConnConfig, string aHost, int aPort, string aConnectionUsage) : base(aTracer, ESegmentKind.SEGBIN, aConnConfig, aHost, aPort, aConnectionUsage)
 		{
 			setTraceThisConnectionOn();
 		}

@@ -7,7 +7,7 @@ namespace com.lornetro.x3.comm.protocol
 		/// <summary>
 		/// Flow connections start with tracing off, unlike binary ones.
 		/// </summary>
-		public CConnClientFlow(ITracer aTracer, IConnConfig aConnConfig, string aHost, int aPort, string aConnectionUsage) : base(aTracer, ESegmentKind.kFlow, aConnConfig, aHost, aPort, aConnectionUsage)
+		public CConnClientFlow(ITracer aTracer, IConnConfig aConnConfig, string aHost, int aPort, string aConnectionUsage) : base(aTracer, ESegmentKind.SEGFLOW, aConnConfig, aHost, aPort, aConnectionUsage)
 		{
 			setTraceThisConnectionOff();
 		}

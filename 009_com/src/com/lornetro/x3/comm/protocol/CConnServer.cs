@@ -172,7 +172,7 @@ namespace com.lornetro.x3.comm.protocol
         [global::IKVM.Attributes.LineNumberTableAttribute(new byte[] {
             159, 106, 98, 137, 109, 109, 115, 112, 141, 111
         })]
-        protected internal override void dispatchException(global::System.Exception aException)
+        internal override void dispatchException(global::System.Exception aException)
         {
             if (isTraceDebugOn())
             {

@@ -142,7 +142,7 @@ namespace com.lornetro.x3.comm.protocol
 
         static CNodeArgIst()
         {
-            STREAM_LENGTH = CBytesFacilities.LEN_OF_IST;
+            STREAM_LENGTH = CStructIst.LEN_OF_IST;
         }
     }
 }

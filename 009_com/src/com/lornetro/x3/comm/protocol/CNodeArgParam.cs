@@ -66,7 +66,7 @@ namespace com.lornetro.x3.comm.protocol
             return aTB;
         }
 
-        public override java.lang.StringBuilder addXmlViewInSB(java.lang.StringBuilder aSB)
+        internal override java.lang.StringBuilder addXmlViewInSB(java.lang.StringBuilder aSB)
         {
             addXmlTagStartInSB(aSB);
             if (hasResu())

@@ -88,7 +88,7 @@ namespace com.lornetro.x3.comm.protocol
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 125, 162, 137, 105, 174, 137 })]
-		public override StringBuilder addXmlViewInSB(StringBuilder aSB)
+		internal override StringBuilder addXmlViewInSB(StringBuilder aSB)
 		{
 			addXmlTagStartInSB(aSB);
 			if (hasResu())

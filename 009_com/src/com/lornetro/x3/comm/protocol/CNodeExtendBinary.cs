@@ -1,6 +1,5 @@
 using com.lornetro.tracecli;
 using com.lornetro.util;
-using com.lornetro.util.exception;
 using com.lornetro.x3.comm.protocol.defs;
 using IKVM.Attributes;
 using IKVM.Runtime;

@@ -52,7 +52,7 @@ namespace com.lornetro.x3.comm.protocol {
         }
         
         [LineNumberTable(89)]
-        public override string getValue() {
+        internal override string getValue() {
             return (string)this.pValue;
         }
         

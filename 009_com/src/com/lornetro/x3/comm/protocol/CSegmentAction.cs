@@ -3,7 +3,6 @@ using ikvm.extensions;
 
 namespace com.lornetro.x3.comm.protocol
 {
-	using FieldException = com.lornetro.datas.FieldException;
 	using CCommException = com.lornetro.x3.comm.util.CCommException;
 	using CBytesFacilities = com.lornetro.util.CBytesFacilities;
 	using CStringFacilities = com.lornetro.util.CStringFacilities;

@@ -11,6 +11,25 @@ namespace com.lornetro.x3.comm.protocol
 
 		internal int pCompleteSize;
 
+		/// <summary>
+		/// Segment to read: complete once aCompleteSize bytes have been added.
+		/// </summary>
+		public CSegmentBinary(ITracer aTracer, bool aTraceThisSegmentOn, int aCompleteSize)
+			: base(aTracer, aTraceThisSegmentOn, ESegmentKind.SEGBIN)
+		{
+			pCompleteSize = aCompleteSize;
+		}
+
+		/// <summary>
+		/// Segment to write: holds the given bytes and is complete at once.
+		/// </summary>
+		public CSegmentBinary(ITracer aTracer, bool aTraceThisSegmentOn, byte[] aStream)
+			: base(aTracer, aTraceThisSegmentOn, ESegmentKind.SEGBIN)
+		{
+			pCompleteSize = aStream.Length;
+			addStream(aStream, 0, aStream.Length);
+		}
+
 		public override byte[] getStream()
 		{
 			return pStream;

@@ -36,6 +36,16 @@ namespace com.lornetro.x3.comm.protocol
 
 		private string pUserRemoteId;
 
+		public CSegmentLaunch(ITracer aTracer, bool aTraceThisSegmentOn)
+			: base(aTracer, aTraceThisSegmentOn, ESegmentKind.SEGLAUNCH)
+		{
+			pLaunchSecured = false;
+			pServerKind = null;
+			pUserLocalId = null;
+			pUserLocalPass = null;
+			pUserRemoteId = null;
+		}
+
         public virtual EServerKind getServerKind()
 		{
 			return pServerKind;

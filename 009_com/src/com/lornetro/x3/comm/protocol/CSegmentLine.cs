@@ -27,6 +27,12 @@ namespace com.lornetro.x3.comm.protocol
 		
 		private string pLine;
 
+		public CSegmentLine(ITracer aTracer, bool aTraceThisSegmentOn)
+			: base(aTracer, aTraceThisSegmentOn, ESegmentKind.SEGLINE)
+		{
+			pLine = null;
+		}
+
 		internal virtual int getLength()
 		{
 			// -1 means no complete line has been decoded yet, which is different from an empty

@@ -24,6 +24,12 @@ namespace com.lornetro.x3.comm.protocol
 	public partial class CStructResu : java.lang.Object,
         java.lang.Cloneable.__Interface, com.lornetro.util.IDescriber, com.lornetro.tracecli.ITraceDescriber
 	{
+		// Static-initialiser trigger called by the generated code of other classes.
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public static void jx()
+		{
+		}
+
 		[LineNumberTable(1821)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static int resuSizeToLength(int aResuSize)

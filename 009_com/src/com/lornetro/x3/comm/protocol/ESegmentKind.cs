@@ -292,6 +292,27 @@ namespace com.lornetro.x3.comm.protocol
 			}
 		}
 
+		// Short names under which the generated callers reach the constants, in declaration order
+		// (ke SEGBIN, kf SEGFLOW, kh SEGLINE, ki SEGNODE, kl SEGREPLY_PROPERTIES,
+		// km SEGREQUEST_ACTION).
+		[HideFromJava]
+		internal static ESegmentKind ke => segBin;
+
+		[HideFromJava]
+		internal static ESegmentKind kf => segFlow;
+
+		[HideFromJava]
+		internal static ESegmentKind kh => segLine;
+
+		[HideFromJava]
+		internal static ESegmentKind ki => segNode;
+
+		[HideFromJava]
+		internal static ESegmentKind kl => segReplyProperties;
+
+		[HideFromJava]
+		internal static ESegmentKind km => segRequestAction;
+
 		/// <summary>
 		/// Mirrors the Java constants for .NET callers, and its member order must stay in step with
 		/// the ordinals given in the static constructor.

@@ -10,7 +10,7 @@ namespace com.lornetro.x3.comm.util
 	/// 
 	/// </summary>
 	[Implements(new[] { "com.lornetro.util.IDescriber", "com.lornetro.tracecli.ITraceDescriber" })]
-	public class CCommContext : object, IDescriber, ITraceDescriber
+	public class CCommContext : java.lang.Object, IDescriber, ITraceDescriber
 	{
 		/// <seealso cref="getOSUserId()">
 		/// 

@@ -8,6 +8,12 @@ using java.text;
 
 namespace com.lornetro.x3.comm.util {
   public class CCommReply: CReply, IDescriber {
+		// Static-initialiser trigger called by the generated code of other classes.
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public static void ou()
+		{
+		}
+
     private const string DURATION_FORMAT = "###0.###";
     
     public const string LABEL_BIN = "binary";

@@ -478,7 +478,7 @@ namespace com.lornetro.x3.comm.util
 				.toString());
 		}
 
-		protected internal override void finalize()
+		public override void finalize()
 		{
 			CSequenceCleaner.finalizeSeq(this);
 			base.finalize();

@@ -40,6 +40,12 @@ namespace com.lornetro.x3.comm.util
         protected internal int pServerId;
         private string pUSER;
 
+        // Static-initialiser trigger called by the subclasses' static constructors.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static void ox()
+        {
+        }
+
         public CSequenceAdxd(com.lornetro.tracecli.ITracer aTracer, ICommClient aCommClient, com.lornetro.x3.comm.protocol.ISegmentSender aSegmentSender, long aTimeoutSequence, long aTimeout)
             : base(aTracer, aCommClient, aTimeoutSequence, aTimeout)
         {
@@ -62,7 +68,7 @@ namespace com.lornetro.x3.comm.util
         //
         //   aCommReply:
         //     send back the last order of this request
-        public override CCommReply runSequence(int aOrderAfterLaunch, CCommReply aCommReply)
+        protected internal override CCommReply runSequence(int aOrderAfterLaunch, CCommReply aCommReply)
         {
             this.pOrderAfterLaunch = aOrderAfterLaunch;
 

@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using ikvm.@internal;
 using ikvm.runtime;
 using evtarix.x3.comm.protocol.@object.descr;
-using java = global::java;
 
 namespace evtarix.x3.comm.protocol.@object
 {

@@ -1,5 +1,4 @@
 using System.Collections;
-using java = global::java;
 using com.lornetro.util;
 using com.lornetro.tracecli;
 using System.Runtime.CompilerServices;

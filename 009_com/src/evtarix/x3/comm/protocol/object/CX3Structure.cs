@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using IKVM.Attributes;
 using IKVM.Runtime;
-using com.lornetro.x3.comm.protocol.@object;
 using com.lornetro.x3.comm.util;
 
 namespace evtarix.x3.comm.protocol.@object

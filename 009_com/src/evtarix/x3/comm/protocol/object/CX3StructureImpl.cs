@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using com.lornetro.x3.comm.protocol.@object;
 using com.lornetro.x3.comm.util;
 using IKVM.Attributes;
 using IKVM.Runtime;

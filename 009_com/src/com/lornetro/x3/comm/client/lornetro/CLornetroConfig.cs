@@ -13,7 +13,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 	/// Instances are serializable, so renaming a key constant changes what older stored or
 	/// serialized data maps to.
 	/// </summary>
-	[System.Serializable]
+	[global::System.Serializable]
 	public class CLornetroConfig:CCommConfig
 	{
 		public const string LORNETRO_HOST_KEY = "lornetro.host";
@@ -100,6 +100,9 @@ namespace com.lornetro.x3.comm.client.lornetro
 		private const string UI_1_UNDEFINED_PARAM = " : undefined param";
 		
 		private const string UI_UNSUPPORTED_PARAM = " : unsupported param";
+
+		// Short name under which the generated callers read UI_INFOIDS.
+		internal static string[] an => pUiInfoIds;
 
 		public static string[] UI_INFOIDS
 		{

@@ -3,7 +3,6 @@ using System;
 using java.lang;
 using java.util;
 
-using com.lornetro.dom;
 using com.lornetro.tracecli;
 using com.lornetro.util;
 using com.lornetro.util.xml;

@@ -903,7 +903,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 			return this.pLornetroClient.isTypeInAckCallDefs() ? 4 : 3;
 		}
 
-		public override void listenSendingArgs(int aRequestId, com.lornetro.x3.comm.util.ICommClient aCommClient, ArrayList aParams)
+		protected internal override void listenSendingArgs(int aRequestId, com.lornetro.x3.comm.util.ICommClient aCommClient, ArrayList aParams)
 		{
 		}
 

@@ -260,9 +260,9 @@ namespace com.lornetro.x3.comm.client.sadfsq
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable((ushort) 234)]
-		internal override CSequenceSadfsq.Kind getKindOf()
+		internal override CSequenceSadfsqFile.Kind getKindOf()
 		{
-			return CSequenceSadfsq.Kind.FILEPUT;
+			return CSequenceSadfsqFile.Kind.FILEPUT;
 		}
 	}
 }

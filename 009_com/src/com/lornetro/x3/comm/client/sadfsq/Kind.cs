@@ -12,6 +12,8 @@ namespace com.lornetro.x3.comm.client.sadfsq
   /// <summary>
   /// Fixed set of labels for file requests; instances are created only by the static initializer.
   /// </summary>
+  public abstract partial class CSequenceSadfsqFile
+  {
   [SourceFile("CSequenceSadfsqFile.java")]
   internal class Kind : java.lang.Object
   {
@@ -45,4 +47,5 @@ namespace com.lornetro.x3.comm.client.sadfsq
       Kind.FILEINFOS = new Kind("FileInfos");
     }
   }
+}
 }

@@ -949,7 +949,7 @@ namespace com.lornetro.x3.comm.protocol.defs
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Modifiers(Modifiers.Synthetic | Modifiers.Public | Modifiers.Final)]
 		[LineNumberTable(89)]
-		public override IComparable __naa18cf577401c937b19471fd()
+		public override IComparable getDefIdAsComparable()
 		{
 			return getDefId();
 		}

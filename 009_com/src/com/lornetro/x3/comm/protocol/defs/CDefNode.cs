@@ -13,6 +13,12 @@ namespace com.lornetro.x3.comm.protocol.defs
 	[Implements(new string[] { "com.lornetro.util.IDescriber" })]
 	public class CDefNode : CDefIntId, IDescriber
 	{
+		// Static-initialiser trigger called by the generated code of other classes.
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public static void kv()
+		{
+		}
+
 		public const int WHY_ERR_NODE_PROTOCOL = 300;
 		private const string LIB_LASTBYTE1VAL = "LastByte_1_val";
 		private const string LIB_LASTBYTE2VAL = "LastByte_2_val";

@@ -116,7 +116,7 @@ public class CDefNodeArg : CDefNodeElement, IDescriber, ITraceDescriber
 		113, 113, 113, 113, 116, 116, 113, 113, 113, 113,
 		116, 113
 	})]
-	public override int typeInStringToStype(string aType)
+	internal override int typeInStringToStype(string aType)
 	{
 		if (java.lang.String.instancehelper_equalsIgnoreCase(aType, "car"))
 		{
@@ -203,7 +203,7 @@ public class CDefNodeArg : CDefNodeElement, IDescriber, ITraceDescriber
 		99, 99, 99, 99, 99, 99, 99, 99, 99, 99,
 		99, 99, 99, 99
 	})]
-	public override int typeToLength(int aType)
+	internal override int typeToLength(int aType)
 	{
 		switch (aType)
 		{

@@ -36,7 +36,7 @@ namespace com.lornetro.x3.comm.server.adxd
 		[LineNumberTable(new byte[] { 159, 134, 66, 115, 137, 135, 109, 104, 105, 112, 111 })]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public CAdxdConnServer(ITracer aTracer, Socket aSocket, CConnDeamon aDeamon, CAdxdService aAdxdService, string aConnectionUsage)
-			: base(aTracer, ESegmentKind.LAUNCH, aSocket, aDeamon, aConnectionUsage)
+			: base(aTracer, ESegmentKind.SEGLAUNCH, aSocket, aDeamon, aConnectionUsage)
 		{
 			pAdxdService = aAdxdService;
 			// The socket is passed on to the launched session, so this connection must not close

@@ -155,6 +155,19 @@ namespace com.lornetro.x3.comm.server.lornetro
 			 | global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Enum)]
 		public static readonly com.lornetro.x3.comm.server.lornetro.EParameterId TECHNO_PROTOCOLNUM;
 
+		// Short names under which the generated callers reach the constants (declaration order:
+		// ml UNKNOWN, mm LAUNCHLOCALUSERID ... nu TECHNO_PROTOCOLNUM).
+		internal static EParameterId mm => LAUNCHLOCALUSERID;
+		internal static EParameterId mn => LAUNCHLOCALUSERPASS;
+		internal static EParameterId mo => LAUNCHREMOTEUSERID;
+		internal static EParameterId mp => DOSSIER;
+		internal static EParameterId mq => CLIENTPROTOCOLID;
+		internal static EParameterId mr => LANG;
+		internal static EParameterId np => TECHNO_SESSION_VERSION;
+		internal static EParameterId nq => TECHNO_SESSION_PID;
+		internal static EParameterId nr => TECHNO_SESSION_ID;
+		internal static EParameterId nu => TECHNO_PROTOCOLNUM;
+
 		/// <summary>
 		/// These labels are the same texts both description methods write, so trace output stays
 		/// consistent if they change together.

@@ -247,7 +247,7 @@ namespace evtarix.x3.comm.protocol.@object.descr
 						// other type becomes a simple field.
 						if (document != null)
 						{
-							global::evtarix.x3.comm.protocol.@object.descr.IX3Element ix3Element = this.newNode(document.getDocumentElement());
+							global::evtarix.x3.comm.protocol.@object.IX3Element ix3Element = this.newNode(document.getDocumentElement());
 							this.initNewNode(aElt, ix3Element);
 							this.addX3Element(ix3Element);
 						}
@@ -311,7 +311,7 @@ namespace evtarix.x3.comm.protocol.@object.descr
 		{
 			"java.lang.Exception"
 		})]
-		protected internal virtual global::evtarix.x3.comm.protocol.@object.descr.IX3Element newTab(global::org.w3c.dom.Element aElement)
+		protected internal virtual global::evtarix.x3.comm.protocol.@object.IX3Element newTab(global::org.w3c.dom.Element aElement)
 		{
 			// The tab gets this node as its father and shares the schema and complex-type maps and
 			// the structure list.
@@ -344,7 +344,7 @@ namespace evtarix.x3.comm.protocol.@object.descr
 		{
 			"java.lang.Exception"
 		})]
-		protected internal virtual global::evtarix.x3.comm.protocol.@object.descr.IX3Element newNode(global::org.w3c.dom.Element aElement)
+		protected internal virtual global::evtarix.x3.comm.protocol.@object.IX3Element newNode(global::org.w3c.dom.Element aElement)
 		{
 			// Construction and init are kept apart so that subclasses can override callInit.
 			global::evtarix.x3.comm.protocol.@object.descr.CDescrStructure cDescrStructure = new global::evtarix.x3.comm.protocol.@object.descr.CDescrStructure(this, aElement, this.getListDom(), this.getListcomplexType(), base.getAllStructure());
@@ -361,7 +361,7 @@ namespace evtarix.x3.comm.protocol.@object.descr
 		{
 			"java.lang.Exception"
 		})]
-		protected internal virtual void initNewNode(global::org.w3c.dom.Element aElt, global::evtarix.x3.comm.protocol.@object.descr.IX3Element aNode)
+		protected internal virtual void initNewNode(global::org.w3c.dom.Element aElt, global::evtarix.x3.comm.protocol.@object.IX3Element aNode)
 		{
 			string attribute = aElt.getAttribute("name");
 			// The name id tells apart several sons that use the same structure type. It becomes
@@ -376,7 +376,7 @@ namespace evtarix.x3.comm.protocol.@object.descr
 			109, 127, 1, 105, 191, 3, 135, 237, 
 			53, 234, 79, 187
 		})]
-		protected internal virtual global::evtarix.x3.comm.protocol.@object.descr.IX3Element newSheet(global::org.w3c.dom.Element aElement)
+		protected internal virtual global::evtarix.x3.comm.protocol.@object.IX3Element newSheet(global::org.w3c.dom.Element aElement)
 		{
 			global::evtarix.x3.comm.protocol.@object.descr.CDescrRestriction cDescrRestriction = null;
 			// Each xs:restriction child chooses a restriction kind from the element's base
@@ -437,7 +437,7 @@ namespace evtarix.x3.comm.protocol.@object.descr
 			159, 131, 162, 235, 51, 232, 78, 105, 
 			146, 108, 108
 		})]
-		public CX3ElementNodeDescr(global::evtarix.x3.comm.protocol.@object.descr.IX3Element aFather, global::evtarix.x3.comm.protocol.@object.descr.CListOfStructure aListOf) : base(aFather, aListOf)
+		public CX3ElementNodeDescr(global::evtarix.x3.comm.protocol.@object.IX3Element aFather, global::evtarix.x3.comm.protocol.@object.CListOfStructure aListOf) : base(aFather, aListOf)
 		{
 			this.hasDescr = false;
 			if (aFather is global::evtarix.x3.comm.protocol.@object.descr.CX3ElementNodeDescr)

@@ -570,7 +570,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 
 		/// <exception cref="CException">  
 		///  </exception>
-		public override void dispose()
+		protected internal override void dispose()
 		{
 			base.traceStartDispose();
 			// The dispose is logged while the entries still exist, so the pool description in the

@@ -49,7 +49,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
     #endregion
 
 
-    [AutoAttribute(name = "IFusionClient")]
+    [AutoAttribute("IFusionClient")]
     public class CPoolClientSafeV2 : CPoolClient
     {
         #region Constants

@@ -86,6 +86,28 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		internal string pUserPass;
 		private bool ssoXtend;
 
+		// Every request starts with its own reply, a timer and an empty list of tries; the
+		// context fields tell the distributor which entry context the request needs.
+		private CPoolRequest(CPoolObjectBase aFather, bool aAnonymousRequest, string aRequestId, string aSpgmId, string aUserId, string aUserPass, string aLang, ArrayList aLornetroActionArgs)
+			: base(aFather, aRequestId)
+		{
+			this.pFather = aFather;
+			this.pAnonymousRequest = aAnonymousRequest;
+			this.pRequestId = aRequestId;
+			this.pSpgmId = aSpgmId;
+			this.pUserId = aUserId;
+			this.pUserPass = aUserPass;
+			this.pLanguage = aLang;
+			this.pEmail = "*";
+			this.pDebugFlag = -1;
+			this.pPoolEntryIdx = -1;
+			this.pLornetroActionArgs = (aLornetroActionArgs == null) ? new ArrayList() : aLornetroActionArgs;
+			this.pListTry = new CPoolRequestTries();
+			this.pTraceTimer = new CTraceTimer();
+			this.pTraceTimer.start();
+			this.setReply(new CLornetroPoolReply(((CObject)aFather).getTracer()));
+		}
+
 		// "*" for user, password and language means any entry context is accepted, so these
 		// requests never force a context change.
 		internal CPoolRequest(CPoolObjectBase aFather, string aRequestId, string aSpgmId, ArrayList aLornetroActionArgs)

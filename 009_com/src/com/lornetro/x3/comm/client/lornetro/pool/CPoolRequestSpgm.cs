@@ -1,6 +1,6 @@
 namespace com.lornetro.x3.comm.client.lornetro.pool
 {
-	using CLornetroSpgmResult = com.lornetro.x3.comm.protocol.CLornetroSpgmResult;
+	using CLornetroSpgmResult = com.lornetro.x3.comm.client.lornetro.CLornetroSpgmResult;
 	using CStructParam = com.lornetro.x3.comm.protocol.CStructParam;
 	using CCommException = com.lornetro.x3.comm.util.CCommException;
 	using CStringFacilities = com.lornetro.util.CStringFacilities;
@@ -46,7 +46,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			this.pTypeChangeCtx = aTypeChangeCtx;
 		}
 
-		[System.Obsolete]
+		[global::System.Obsolete]
 		internal CPoolRequestSpgm(CPoolObjectBase aFather, string aRequestId, string aSpgmId, string aUserId, string aUserPass, string aLang, ArrayList aLornetroActionArgs) : base(aFather, aRequestId, aSpgmId, aUserId, aUserPass, aLang, aLornetroActionArgs)
 		{
 			pIsWsWrapper = false;
@@ -339,7 +339,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			return base.getServerStatus();
 		}
 
-		[System.Serializable]
+		[global::System.Serializable]
 		[InnerClass(null, Modifiers.Public | Modifiers.Final | Modifiers.Static | Modifiers.Enum)]
 		public sealed class ETypeCtx : Enum
 		{

@@ -20,6 +20,12 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 	})]
 	public abstract class CPoolThread : CPoolObjectBase, com.lornetro.util.IDescriber, com.lornetro.tracecli.ITraceDescriber, Runnable
 	{
+		// Static-initialiser trigger called by the generated code of other classes.
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public static void eg()
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
 		{

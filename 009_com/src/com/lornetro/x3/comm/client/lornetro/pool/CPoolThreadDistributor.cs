@@ -98,7 +98,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 158, 200, 162, 112, 109, 109, 112, 173, 109, 190, 3, 98, 146 })]
 		[global::IKVM.Attributes.Throws(new string[] { "com.lornetro.util.CException" })]
-		public override void startPoolThread()
+		internal override void startPoolThread()
 		{
 			if (pTracer.traceLevelFilter(9))
 			{

@@ -88,7 +88,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			159, 24, 162, 105
 		})]
 		[ThrowsAttribute(typeof(com.lornetro.util.CException))]
-		protected internal override void startPoolThread()
+		internal override void startPoolThread()
 		{
 			base.startPoolThread();
 		}
@@ -165,7 +165,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			110, 110, 111, 105, 38, 135, 144, 113,
 			238, 71, 141, 140, 135, 103
 		})]
-		public override void doExecute()
+		protected internal override void doExecute()
 		{
 			// Counts passes for getNbExecution, which is exposed through the Jmx attribute.
 			pNbExec++;

@@ -17,7 +17,7 @@ using System.Runtime.CompilerServices;
     /// </summary>
     public abstract class CPoolThreadLock : CPoolThread
     {
-        internal const System.String LIB_METHOD_STARTEXEC = "startExecutor";
+        internal const global::System.String LIB_METHOD_STARTEXEC = "startExecutor";
 
         protected internal CLockerBase pLock;
         protected internal CPoolStack pPoolStack;
@@ -147,7 +147,7 @@ using System.Runtime.CompilerServices;
                 159, 125, 98, 235, 22, 136, 104, 232, 104, 104,
                 114
             })]
-        protected internal CPoolThreadLock(CPoolObjectBase aFather, System.String aId, CPoolStack aStack)
+        protected internal CPoolThreadLock(CPoolObjectBase aFather, global::System.String aId, CPoolStack aStack)
             : base(aFather, aId)
         {
             pStop = true;
@@ -167,7 +167,7 @@ using System.Runtime.CompilerServices;
                 159, 122, 98, 144, 109, 109, 112, 237, 69, 109,
                 108, 250, 70, 227, 60, 130, 127, 2, 143
             })]
-        protected internal override void startPoolThread()
+        internal override void startPoolThread()
         {
             if (pTracer.traceLevelFilter(9))
             {

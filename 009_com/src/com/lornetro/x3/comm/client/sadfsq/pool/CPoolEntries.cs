@@ -1,6 +1,5 @@
 using com.lornetro.tracecli;
 using com.lornetro.util;
-using com.lornetro.util.ex;
 using com.lornetro.util.xml;
 using com.lornetro.x3.comm.util;
 using System.Runtime.CompilerServices;

@@ -25,6 +25,12 @@ using IKVM.Runtime;
 
 [Implements(new string[] {"com.lornetro.util.IDescriber", "com.lornetro.tracecli.ITraceDescriber"})]
 public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
+		// Static-initialiser trigger called by the generated code of other classes.
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public static void hl()
+		{
+		}
+
 	// "*" means any language, and the next constant means any user.
 	internal const string EVRY_LANG = "*";
 

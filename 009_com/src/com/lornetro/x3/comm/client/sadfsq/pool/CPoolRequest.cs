@@ -14,6 +14,21 @@ using com.lornetro.x3.comm.util;
 /// </summary>
 public class CPoolRequest : CWaiter, IDescriber, ITraceDescriber
 {
+	/// <summary>
+	/// A request for the stamp (ORDER_GETSTAMP) or the size (ORDER_GETSIZE) of one file; its
+	/// reply is created here and carries the order.
+	/// </summary>
+	internal CPoolRequest(CPoolObjectBase aFather, int aOrderId, CSadFsqFile aSadFsqFile) : base(aFather, aFather.getId())
+	{
+		pFather = aFather;
+		pOrderId = aOrderId;
+		pSadFsqFile = aSadFsqFile;
+		pPoolEntryIdx = -1;
+		pTraceTimer = new CTraceTimer();
+		pTraceTimer.start();
+		setReply(new CSadfsqPoolReply(aFather.getTracer(), aOrderId, getOrderLib()));
+	}
+
 	internal virtual string getOrderLib()
 	{
 		// Only order 330 has a label; any other order id reads as "???".

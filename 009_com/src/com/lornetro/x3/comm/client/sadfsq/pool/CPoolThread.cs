@@ -9,6 +9,12 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 {
 	public abstract class CPoolThread : CPoolObjectBase, IDescriber, ITraceDescriber, Runnable
 	{
+		// Static-initialiser trigger called by the generated code of other classes.
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public static void ho()
+		{
+		}
+
 		[LineNumberTable(new byte[] { 159, 95, 98, 105, 115, 115 })]
 		public override CTraceBuffer addDescrInTB(CTraceBuffer aTB)
 		{

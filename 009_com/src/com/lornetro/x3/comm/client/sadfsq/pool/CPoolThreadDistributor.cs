@@ -1,8 +1,6 @@
 namespace com.lornetro.x3.comm.client.sadfsq.pool
 {
-	using CPoolSadfsqReply = com.lornetro.x3.comm.client.sadfsq.msg.CPoolSadfsqReply;
 	
-	using CAdxString = com.lornetro.util.CAdxString;
 	using CLocker = com.lornetro.util.CLocker;
 	using CObject = com.lornetro.util.CObject;
 	using CStringFacilities = com.lornetro.util.CStringFacilities;
@@ -97,7 +95,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			return numRequests;
 		}
 		
-		public override void  startPoolThread()
+		internal override void  startPoolThread()
 		{
 			if (pTracer.traceLevelFilter(9))
 			{

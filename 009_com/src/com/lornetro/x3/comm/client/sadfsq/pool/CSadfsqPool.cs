@@ -347,7 +347,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 				158, 242, 98, 135, 135,
 				135, 105
 			})]
-		public override void dispose()
+		internal override void dispose()
 		{
 			traceStartDispose();
 			logPoolDispose();

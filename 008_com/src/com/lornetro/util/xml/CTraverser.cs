@@ -1,4 +1,0 @@
-namespace com.lornetro.util.xml {
-public class CTraverser : java.lang.Object {
-}
-}
