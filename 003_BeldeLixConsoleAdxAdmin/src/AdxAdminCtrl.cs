@@ -105,7 +105,7 @@ namespace BeldeLix.Console.AdxAdmin
             {
                 return;
             }
-            _moduleAdxAdminScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.alrtInformation,_textHelper.GetText("msgLoadFile"));
+            _moduleAdxAdminScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info,_textHelper.GetText("msgLoadFile"));
             // The using block disposes the admin client whether the connection fails or the panel
             // is swapped.
             using (IAdxAdmin ladxAdm = ClientBuilder.NewAdxAdmin(lserServeur.GetHostName(), lserServeur.GetPort(), lserServeur.GetUser(), lserServeur.GetPwd(), _cfgConfig))
@@ -150,7 +150,7 @@ namespace BeldeLix.Console.AdxAdmin
             {
                 return;
             }
-            _moduleAdxAdminScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.alrtInformation, _textHelper.GetText("msgLoadFile"));
+            _moduleAdxAdminScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _textHelper.GetText("msgLoadFile"));
             using (IAdxAdmin ladxAdm = ClientBuilder.NewAdxAdmin(lserServeur.GetHostName(), lserServeur.GetPort(), lserServeur.GetUser(), lserServeur.GetPwd(), _cfgConfig))
             {
                 string strConnectResult = ladxAdm.Connect();
@@ -190,7 +190,7 @@ namespace BeldeLix.Console.AdxAdmin
                 return;
             }
 
-            _moduleAdxAdminScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.alrtInformation, _textHelper.GetText("msgLoadFile"));
+            _moduleAdxAdminScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _textHelper.GetText("msgLoadFile"));
 
             using (IAdxAdmin ladxAdm = ClientBuilder.NewAdxAdmin(lserServeur.GetHostName(), lserServeur.GetPort(), lserServeur.GetUser(), lserServeur.GetPwd(), _cfgConfig))
             {
@@ -245,7 +245,7 @@ namespace BeldeLix.Console.AdxAdmin
                 return false;
             }
 
-            _moduleAdxAdminScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.alrtInformation, _textHelper.GetText("msgDelFiles"));
+            _moduleAdxAdminScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _textHelper.GetText("msgDelFiles"));
             // Unlike the Load methods, this client is not in a using block. Close is called only
             // on the connected branch.
             IAdxAdmin ladxAdm = ClientBuilder.NewAdxAdmin(lserServeur.GetHostName(), lserServeur.GetPort(), lserServeur.GetUser(), lserServeur.GetPwd(), _cfgConfig);

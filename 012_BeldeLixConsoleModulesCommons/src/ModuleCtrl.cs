@@ -94,7 +94,7 @@ namespace BeldeLix.Console.ModulesCommons
 			}
 			
 			// chargement de l'adxinstall associé normalement
-			_console.FastDialog.Alert(IConsoleAlertIcon.Working, _textHelper.GetText("msgLoadServer")); //"Chargement du serveur AdxAdmin ..."
+			_console.FastDialog.Alert(IConsoleAlertIcon.Wait, _textHelper.GetText("msgLoadServer")); //"Chargement du serveur AdxAdmin ..."
 
 		    IAdxComponent componentInAdxInsall = null;
 			CAdxInstall adxInstallInConfig;
@@ -188,7 +188,7 @@ namespace BeldeLix.Console.ModulesCommons
             if (padxInst == null)
             {
                 // load adxinstall distant à partir d'AdxAdmin
-                _console.FastDialog.Alert(IConsoleAlertIcon.Working, string.Format(_textHelper.GetText("msgLoadAdxInstall"), (psrvAdxinst.GetHostName() + ":" + psrvAdxinst.GetPort())));//"Chargement AdxInstall"
+                _console.FastDialog.Alert(IConsoleAlertIcon.Wait, string.Format(_textHelper.GetText("msgLoadAdxInstall"), (psrvAdxinst.GetHostName() + ":" + psrvAdxinst.GetPort())));//"Chargement AdxInstall"
                 using (IAdxAdmin adxAdmin = ClientBuilder.NewAdxAdmin(psrvAdxinst.GetHostName(), psrvAdxinst.GetPort(), psrvAdxinst.GetUser(), psrvAdxinst.GetPwd(), _cfgConfig))
                 {
                     string retour = adxAdmin.GetAdxInstall(out padxInst);
@@ -243,7 +243,7 @@ namespace BeldeLix.Console.ModulesCommons
 					
                     if (adxComp == null)
 					{
-					    if (Trace.RunMode == Trace.RunningMode.Console)
+					    if (Trace.RunMode == Trace.RunningMode.UIMode)
 					    {
                             MessageBox.Show(_textHelper.GetText("errCompNotFoundAdxInstall"),
                                 _textHelper.GetText("titAdxInstallSave"), MessageBoxButtons.OK,
@@ -258,7 +258,7 @@ namespace BeldeLix.Console.ModulesCommons
 					if (pstrRetour != AdxServer.CST_RESPONSE_OK)
 					{
                         _traceHelper.Error(_textHelper.GetText("errPutSolution") + Config.LocalPlatformBr + pstrRetour);
-					    if (Trace.RunMode == Trace.RunningMode.Console)
+					    if (Trace.RunMode == Trace.RunningMode.UIMode)
 					    {
                             MessageBox.Show( _textHelper.GetText("errPutSolution") + Config.LocalPlatformBr + pstrRetour, 
                                             _textHelper.GetText("titAdxInstallSave"), MessageBoxButtons.OK, MessageBoxIcon.Error) ;
@@ -484,7 +484,7 @@ namespace BeldeLix.Console.ModulesCommons
             IServer existingServer = ServerProvider.GetServer(psrv.GetHostName(), _cfgConfig);
             if (string.IsNullOrEmpty(psrv.GetPort()) || string.IsNullOrEmpty(psrv.GetUser()) || string.IsNullOrEmpty(psrv.GetPwd()) || psrv.GetPwd() == "CRYPT:")
             {
-                if (Trace.RunMode == Trace.RunningMode.Cli || Trace.RunMode == Trace.RunningMode.Admin)
+                if (Trace.RunMode == Trace.RunningMode.PromptMode || Trace.RunMode == Trace.RunningMode.BatchMode)
                 {
                     string userToTest = psrv.GetUser();
                     string serverPort = psrv.GetPort();
@@ -603,7 +603,7 @@ namespace BeldeLix.Console.ModulesCommons
             if (LoadServer(serverApacheDirHisto, _cfgConfig))
             {
                 //recupere l'histo sur le serveurdistant
-                _console.FastDialog.Alert(IConsoleAlertIcon.Working, _textHelper.GetText("msgLoadingChoices"));//"Chargement des choix possibles ..." );
+                _console.FastDialog.Alert(IConsoleAlertIcon.Wait, _textHelper.GetText("msgLoadingChoices"));//"Chargement des choix possibles ..." );
                 using (ISadFsq sadfs = ClientBuilder.NewSadfsq(serverApacheDirHisto, _cfgConfig))
                 {
                     // connection
@@ -1042,7 +1042,7 @@ namespace BeldeLix.Console.ModulesCommons
                 return false;
             }
 
-            bool bRet = ConfigReadWriteHelper.GetReportVersion(pReportComponent, ref printServerVersion, ClientBuilder.NewSadfsq(pReportServer, pConfig));
+            bool bRet = ConfigReadWriteHelper.GetReportVersion(pReportComponent, out printServerVersion, ClientBuilder.NewSadfsq(pReportServer, pConfig));
             if (!bRet) //impossible de lire les infos du fichier de config sur le serv dist ?
             {
                 _scopePane.Console.SetStatusText(_textHelper.GetText("errCanGetReportVersion"));
@@ -1300,18 +1300,18 @@ namespace BeldeLix.Console.ModulesCommons
 					}
 					break ;
                 default:
-                    return (Icon)ResourceHelper.GetResource(ResourceTypes.Images, "unknow16.ico", pConfig);
+                    return (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "unknow16.ico", pConfig);
 			}
 
 			switch (pStatus)
 			{
-				case CAdxComponentStatus.Active :
+				case CAdxComponentStatus.ACTIVE :
 					strIco += "active.ico" ;
 					break ;
-				case CAdxComponentStatus.Idle :
+				case CAdxComponentStatus.IDLE :
 					strIco += "idle.ico" ;
 					break ;
-				case CAdxComponentStatus.Update :
+				case CAdxComponentStatus.UPDATE :
 					strIco += "update.ico" ;
 					break ;
 				default :
@@ -1320,7 +1320,7 @@ namespace BeldeLix.Console.ModulesCommons
 			}
 			#endregion
 
-            return (Icon)ResourceHelper.GetResource(ResourceTypes.Images, strIco, pConfig);
+            return (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, strIco, pConfig);
 		}
 
 		/// <summary>
@@ -1336,7 +1336,7 @@ namespace BeldeLix.Console.ModulesCommons
             }
             else
             {
-                icnRet = (Icon)ResourceHelper.GetResource(ResourceTypes.Images, "unknow16.ico", pConfig);
+                icnRet = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "unknow16.ico", pConfig);
             }
             return icnRet;
         }
@@ -1401,25 +1401,25 @@ namespace BeldeLix.Console.ModulesCommons
             switch (strProduct)
             {
                 case "ADX":
-                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.Images, "x332.ico", pConfig);
+                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "x332.ico", pConfig);
                     break;
                 case "X3":
-                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.Images, "x332.ico", pConfig);
+                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "x332.ico", pConfig);
                     break;
                 case "INN":
-                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.Images, "inn32.ico", pConfig);
+                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "inn32.ico", pConfig);
                     break;
                 case "GEO":
-                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.Images, "geo32.ico", pConfig);
+                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "geo32.ico", pConfig);
                     break;
                 case "ABE":
-                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.Images, "abe32.ico", pConfig);
+                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "abe32.ico", pConfig);
                     break;
                 case "BI":
-                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.Images, "bi32.ico", pConfig);
+                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "bi32.ico", pConfig);
                     break;
                 default:
-                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.Images, "unknow32.ico", pConfig);
+                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "unknow32.ico", pConfig);
                     break;
             }
             return icn;
@@ -1434,25 +1434,25 @@ namespace BeldeLix.Console.ModulesCommons
             switch (strProduct)
             {
                 case "ADX":
-                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.Images, "x316.ico", pConfig);
+                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "x316.ico", pConfig);
                     break;
                 case "X3":
-                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.Images, "x316.ico", pConfig);
+                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "x316.ico", pConfig);
                     break;
                 case "INN":
-                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.Images, "inn16.ico", pConfig);
+                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "inn16.ico", pConfig);
                     break;
                 case "GEO":
-                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.Images, "geo16.ico", pConfig);
+                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "geo16.ico", pConfig);
                     break;
                 case "ABE":
-                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.Images, "abe16.ico", pConfig);
+                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "abe16.ico", pConfig);
                     break;
                 case "BI":
-                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.Images, "bi16.ico", pConfig);
+                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "bi16.ico", pConfig);
                     break;
                 default:
-                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.Images, "unknow32.ico", pConfig);
+                    icn = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "unknow32.ico", pConfig);
                     break;
             }
             return icn;
@@ -1468,16 +1468,16 @@ namespace BeldeLix.Console.ModulesCommons
             switch (pstrStatus.ToUpper())
             {
                 case "UPDATE":
-                    iRet = CAdxComponentStatus.Update;
+                    iRet = CAdxComponentStatus.UPDATE;
                     break;
                 case "IDLE":
-                    iRet = CAdxComponentStatus.Idle;
+                    iRet = CAdxComponentStatus.IDLE;
                     break;
                 case "ACTIVE":
-                    iRet = CAdxComponentStatus.Active;
+                    iRet = CAdxComponentStatus.ACTIVE;
                     break;
                 default:
-                    iRet = CAdxComponentStatus.Unknow;
+                    iRet = CAdxComponentStatus.UNKNOW;
                     break;
             }
             return iRet;
@@ -1772,7 +1772,7 @@ namespace BeldeLix.Console.ModulesCommons
                 }
             }
             // run script
-            strRetour = cliSad.RunScriptFile(pstrCmdeFile, ref strCmd, ref sOut);
+            strRetour = cliSad.RunScriptFile(pstrCmdeFile, out strCmd, out sOut);
             if (strRetour != AdxServer.CST_RESPONSE_OK || !string.IsNullOrEmpty(sOut))
             {
                 AdxAdminForceLock(pxmlServer, cliSad);
@@ -1784,7 +1784,7 @@ namespace BeldeLix.Console.ModulesCommons
             {
                 if (cliSad.IsFileExist(pstrErrorFile) == AdxServer.CST_RESPONSE_OK)
                 {
-                    strRetour = cliSad.ReadFile(pstrErrorFile, ref sOut, AdxServer.ENCODING_ISO_8859_1);
+                    strRetour = cliSad.ReadFile(pstrErrorFile, out sOut, AdxServer.ENCODING_ISO_8859_1);
                     AdxAdminForceLock(pxmlServer, cliSad);
                     if (strRetour != AdxServer.CST_RESPONSE_OK)
                     {

@@ -164,8 +164,8 @@ namespace BeldeLix.Console.Documentation
         /// <returns></returns>
         public override int Init(string[] cmdLine)
         {
-            // Switches tracing to library mode before any message is written by this launcher.
-            Trace.RunMode = Trace.RunningMode.library;
+            // Switches tracing to batch mode before any message is written by this launcher.
+            Trace.RunMode = Trace.RunningMode.BatchMode;
 
             if (log.IsDebugEnabled)
                 log.Debug(System.Reflection.MethodBase.GetCurrentMethod().Name + ": " +
@@ -454,8 +454,8 @@ namespace BeldeLix.Console.Documentation
                                 + "'>" +
                                 "<label />" +
                                 "<comment />" +
-                                "<configpath>" + docNode.SelectSingleNode("./component.documentation.path").InnerText + "</configpath>" +
-                                "<servername>" + Server.GetFullHostName(docNode.SelectSingleNode("./component.documentation.servername").InnerText, _cfgConfig) + "</servername>" +
+                                "<configpath>" + docNode.SelectSingleNode("./component.doc.path").InnerText + "</configpath>" +
+                                "<servername>" + Server.GetFullHostName(docNode.SelectSingleNode("./component.doc.servername").InnerText, _cfgConfig) + "</servername>" +
                                 "</documentation>"
                                 );
 
@@ -773,7 +773,7 @@ namespace BeldeLix.Console.Documentation
             IAdxComponent docCmp = LoadDocumentationFromHost();
             // Publish and unpublish need the component to be ready, whereas configure and compress
             // do not check its status.
-            if (docCmp.Status != CAdxComponentStatus.Ready)
+            if (docCmp.Status != CAdxComponentStatus.ACTIVE)
             {
                 ExitWithMessage((int)CST_LAUNCHER_STATUS.CONTEXT_ERROR, "Documentation component is not active !");
                 return;
@@ -876,7 +876,7 @@ namespace BeldeLix.Console.Documentation
             string[] strSplit = args.Name.Split(new char[] { ',' });
             // Missing assemblies are looked up only in the modules folder under the application
             // base directory.
-            string asmPath = strBaseDir + "\\modules\\" + strSplit[0] + ".dll";
+            string asmPath = Path.Combine(strBaseDir, "modules", strSplit[0] + ".dll");
 
             if ( File.Exists( asmPath ) )
             {

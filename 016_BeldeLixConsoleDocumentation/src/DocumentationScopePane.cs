@@ -129,7 +129,7 @@ namespace BeldeLix.Console.Documentation
             // ToolBar en haut
             // Bouton Nouveau
             CToolBarButton tnewBtn = new CToolBarButton(
-                (Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "doc16new.ico", _cfgConfig),
+                (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "doc16new.ico", _cfgConfig),
                 new EventHandler(NewDoc))
             {
                 ToolTipText = _consoleTextHelper.GetText("tipAddDoc"),
@@ -138,7 +138,7 @@ namespace BeldeLix.Console.Documentation
 
             // Bouton Delete
             CToolBarButton tdeleteBtn = new CToolBarButton(
-                (Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "doc16del.ico", _cfgConfig),
+                (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "doc16del.ico", _cfgConfig),
                 new EventHandler(DelDoc))
             {
                 ToolTipText = _consoleTextHelper.GetText("tipDelDoc"),
@@ -148,7 +148,7 @@ namespace BeldeLix.Console.Documentation
             // ToolBar en bas
             // Bouton Nouveau
             CToolBarButton tnewBtnBig = new CToolBarButton(
-                (Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "docsrv32new.ico", _cfgConfig),
+                (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "docsrv32new.ico", _cfgConfig),
                 new EventHandler(NewDoc))
             {
                 ToolTipText = _consoleTextHelper.GetText("tipAddDoc"),
@@ -157,7 +157,7 @@ namespace BeldeLix.Console.Documentation
 
             // Bouton Delete
             CToolBarButton tdeleteBtnBig = new CToolBarButton(
-                (Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "docsrv32del.ico", _cfgConfig),
+                (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "docsrv32del.ico", _cfgConfig),
                 new EventHandler(DelDoc))
             {
                 ToolTipText = _consoleTextHelper.GetText("tipDelDoc"),
@@ -172,7 +172,7 @@ namespace BeldeLix.Console.Documentation
 
             // Bouton Rafraichir la Solution List
             CToolBarButton tRefreshBtnBig = new CToolBarButton(
-                (Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "refresh16.ico", _cfgConfig),
+                (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig),
                 RefreshDoc)
             {
                 ToolTipText = _consoleTextHelper.GetText("tipRefreshDoc")
@@ -180,7 +180,7 @@ namespace BeldeLix.Console.Documentation
 
             // Bouton Help Documentation
             CToolBarButton thelpDocBtnBig = new CToolBarButton(
-                (Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "help16.ico", _cfgConfig),
+                (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig),
                 new EventHandler(HelpDoc))
             {
                 ToolTipText = _consoleTextHelper.GetText("tipHelpDoc")
@@ -190,13 +190,13 @@ namespace BeldeLix.Console.Documentation
             //    Menu Nouveau
             CMenuEntry menuNewDoc = new CMenuEntry(
                 _consoleTextHelper.GetText("mnuNewDoc"),
-                (Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "doc16new.ico", _cfgConfig),
+                (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "doc16new.ico", _cfgConfig),
                 new EventHandler(NewDoc));
             
             // Menu Supprimer
             CMenuEntry menuDeleteDoc = new CMenuEntry(
                 _consoleTextHelper.GetText("mnuSupprDoc"),
-                (Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "doc16del.ico", _cfgConfig),
+                (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "doc16del.ico", _cfgConfig),
                 new EventHandler(DelDoc));
 
             // Menu Separator
@@ -208,7 +208,7 @@ namespace BeldeLix.Console.Documentation
             // Menu Rafraichir 
             CMenuEntry menuRefreshSLDoc = new CMenuEntry
                                           (_consoleTextHelper.GetText("mnuRefreshDoc"),
-                                           (Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "refresh16.ico", _cfgConfig),
+                                           (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig),
                                            new EventHandler(RefreshDoc));
 
             // Combinaison de menu et Association aux menus
@@ -223,12 +223,12 @@ namespace BeldeLix.Console.Documentation
                 // Menu Documentation Sera
                 CMenuEntry menuDocSer = new CMenuEntry
                                         (_consoleTextHelper.GetText("mnuAffDocumentationServer"),
-                                         (Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "docsrv16.ico", _cfgConfig),
+                                         (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "docsrv16.ico", _cfgConfig),
                                          new EventHandler(menuDocumentationServer_Clicked));
 
                 //Menu Gestion Documentation Sera
                 CToolBarButton menuDocSerBigToolBar = new CToolBarButton(
-                    (Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "docsrv32.ico", _cfgConfig),
+                    (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "docsrv32.ico", _cfgConfig),
                     new EventHandler(menuDocumentationServer_Clicked))
                 {
                     ToolTipText = _consoleTextHelper.GetText("tbcConfig"),
@@ -238,12 +238,12 @@ namespace BeldeLix.Console.Documentation
                 // Menu Publications Documentation 
                 CMenuEntry menuPubli = new CMenuEntry
                                        (_consoleTextHelper.GetText("mnuAffDocPublications"),
-                                        (Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "doclink16.ico", _cfgConfig),
+                                        (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "doclink16.ico", _cfgConfig),
                                         new EventHandler(menuPublications_Clicked));
 
                 //Menu publicatiosn
                 CToolBarButton menuPubliBigToolBar = new CToolBarButton(
-                    (Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "doclink24.ico", _cfgConfig),
+                    (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "doclink24.ico", _cfgConfig),
                     new EventHandler(menuPublications_Clicked))
                 {
                     ToolTipText = _consoleTextHelper.GetText("tbcPublications"),
@@ -350,7 +350,7 @@ namespace BeldeLix.Console.Documentation
                 // Complete le server avec le full server name
                 string _sServerName = Server.GetFullHostName(_sServerName1, _cfgConfig);
                 // Sélection du type d'icône à mettre au Serveur de documentation
-                Icon _docServerIcone = (Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "docsrv16.ico", _cfgConfig);
+                Icon _docServerIcone = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "docsrv16.ico", _cfgConfig);
 
 
                 //Gestion du nom du Serveur de documentation
@@ -413,7 +413,7 @@ namespace BeldeLix.Console.Documentation
 
             // Appel fereter pour remplir la liste des documentations
             AdxFrmInstallation frmDocSer = new AdxFrmInstallation(
-                        AdxFrmInstallation.InstallationType.AddDocumentation,
+                        AdxFrmInstallation.InstallationType.Component,
                         (string)null,
                         DocumentationCtrl.GetItemComponentDelegate,
                         new[] { "DOC" },
@@ -488,7 +488,7 @@ namespace BeldeLix.Console.Documentation
                     // Création de l'élément du Scope de la console Documentation
                     CModuleScopeElement _msElement =
                         new CModuleScopeElement
-                            (_sImportName1,(Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "docsrv16.ico", _cfgConfig));
+                            (_sImportName1,(Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "docsrv16.ico", _cfgConfig));
 
                     // Défini la gestion des évènements pour l'élément
                     _msElement.Select += elem_Select;
@@ -612,7 +612,7 @@ namespace BeldeLix.Console.Documentation
         public void HelpDoc(Object sender, EventArgs e)
         {
             // Récupération du fichier d'aide en fonction de la langue et OS (Win ou Linux)
-            HelpObject _solHelper = (HelpObject)ResourceHelper.GetResource(ResourceTypes.Help, "ADX_Help_Install.chm", _cfgConfig);
+            HelpObject _solHelper = (HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP, "ADX_Help_Install.chm", _cfgConfig);
             // A null help resource is ignored silently.
             if (_solHelper != null)
             {
@@ -679,7 +679,7 @@ namespace BeldeLix.Console.Documentation
                     {
                         //Modif 30147 -Message dans la liste des publications
                         // + 31837 - pas le bon ancien libellé
-                        Console.FastDialog.Alert(IConsoleAlertIcon.INFO, _consoleTextHelper.GetText("msgLoadDocPubs"));
+                        Console.FastDialog.Alert(IConsoleAlertIcon.Info, _consoleTextHelper.GetText("msgLoadDocPubs"));
 
                         // Définition du path pour les publications
                         string _sPubFile = pxmlDocServer.DocumentElement.SelectSingleNode("./module/component.doc.path").InnerText;
@@ -800,7 +800,7 @@ namespace BeldeLix.Console.Documentation
                                                 // server differs.
                                                 _csme.ElementIcon =
                                                     (Icon)
-                                                    ResourceHelper.GetResource(ResourceTypes.Icon,
+                                                    ResourceHelper.GetResource(ResourceTypes.ICON,
                                                                                  "appliverrou16.ico", _cfgConfig);
                                             }
 

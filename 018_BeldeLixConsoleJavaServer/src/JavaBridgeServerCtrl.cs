@@ -12,7 +12,6 @@ using System.IO;
 using BeldeLix.Console.AdxComponents;
 using BeldeLix.Console.Resources.Configuration;
 using BeldeLix.Console.JavaServer.ResultPanes;
-using BeldeLix.Console.JavaServer.Navigation;
 
 namespace BeldeLix.Console.JavaServer
 {
@@ -114,7 +113,7 @@ namespace BeldeLix.Console.JavaServer
             // with no dialog shown here.
             if (base.LoadServer(pxmlServer))
             {
-                _console.FastDialog.Alert(ConsoleAlertIconEnum.COMMON_INFORMATION_ICON, _textHelper.GetText("msgLoadJavaServerVersion"));
+                _console.FastDialog.Alert(IConsoleAlertIcon.Info, _textHelper.GetText("msgLoadJavaServerVersion"));
 
                 //Création d'un document AdxComponent pour Appeler la méthode qui récupère la version du serveur
 
@@ -259,7 +258,7 @@ namespace BeldeLix.Console.JavaServer
                     return null;
                 }
 
-                _moduleJavaServerScopePane.Console.FastDialog.Alert(ConsoleAlertIconEnum.COMMON_WAIT_ICON, _textHelper.GetText("msgUpdateSolution") + "(" + pAdxSol.Name + ")");
+                _moduleJavaServerScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, _textHelper.GetText("msgUpdateSolution") + "(" + pAdxSol.Name + ")");
 
                 // The using block disposes the file connection on every return inside it.
                 using (ISadFsq sadfsq = ClientBuilder.NewSadfsq(serv.GetHostName(), serv.GetPort(), serv.GetUser(), serv.GetPwd(), _cfgConfig))
@@ -407,7 +406,7 @@ namespace BeldeLix.Console.JavaServer
                     return null;
                 }
 
-                _moduleJavaServerScopePane.Console.FastDialog.Alert(ConsoleAlertIconEnum.COMMON_WAIT_ICON, _textHelper.GetText("msgUpdateSolution") + "(" + pAdxSol.Name + ")");
+                _moduleJavaServerScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, _textHelper.GetText("msgUpdateSolution") + "(" + pAdxSol.Name + ")");
 
                 // Both documents are filled inside the using block and read after the connection
                 // is disposed.

@@ -11,7 +11,6 @@ using BeldeLix.Console.Modules;
 using BeldeLix.Console.CommonControls;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
-using BeldeLix.Console.Resources.Icons;
 using BeldeLix.Console.Resources.Help;
 using BeldeLix.Console.Resources.Texts;
 using BeldeLix.Console.Traces;
@@ -95,32 +94,32 @@ namespace BeldeLix.Console.JavaServer
         public void InitMenu()
 		{
 			//"1-Add";
-			CToolBarButton tbbtnAdd = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "serverjava16new.ico", _cfgConfig), 
+			CToolBarButton tbbtnAdd = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "serverjava16new.ico", _cfgConfig), 
 												new EventHandler(NewJavaServer));
 			tbbtnAdd.ToolTipText = _consoleTextHelper.GetText("tipAddJavaServer");
 			tbbtnAdd.Text = _consoleTextHelper.GetText("btnAddJavaServer");
 			
 			//"2-Delete";
-			CToolBarButton tbbtnDelete = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "serverjava16del.ico", _cfgConfig), 
+			CToolBarButton tbbtnDelete = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "serverjava16del.ico", _cfgConfig), 
 													new EventHandler(DelJavaServer));			
 			tbbtnDelete.ToolTipText = _consoleTextHelper.GetText("tipDelJavaServer");
 			tbbtnDelete.Text = _consoleTextHelper.GetText("btnDelJavaServer");
 			
 			//"3-Add";
-			CToolBarButton tbbtnAddBig = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "serverjava24new.ico", _cfgConfig), 
+			CToolBarButton tbbtnAddBig = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "serverjava24new.ico", _cfgConfig), 
 											new EventHandler(NewJavaServer));			
 			tbbtnAddBig.ToolTipText = _consoleTextHelper.GetText("tipAddJavaServer");
 			tbbtnAddBig.Text = _consoleTextHelper.GetText("btnAddJavaServer");
 			
 			//"4-Delete";
 			CToolBarButton tbbtnDeleteBig = new CToolBarButton(
-				(Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "serverjava24del.ico", _cfgConfig), 
+				(Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "serverjava24del.ico", _cfgConfig), 
 				new EventHandler(DelJavaServer));			
 			tbbtnDeleteBig.ToolTipText = _consoleTextHelper.GetText("tipDelJavaServer");
 			tbbtnDeleteBig.Text = _consoleTextHelper.GetText("btnDelJavaServer");
 
 			//"5-Refresh";
-			CToolBarButton tbbtnRefresh = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "refresh16.ico", _cfgConfig), 
+			CToolBarButton tbbtnRefresh = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig), 
 														new EventHandler(RefreshJavaServer));
 			tbbtnRefresh.Text = _consoleTextHelper.GetText("btnRefresh");
 			tbbtnRefresh.ToolTipText = _consoleTextHelper.GetText("tipRefreshJavaServer");
@@ -130,19 +129,19 @@ namespace BeldeLix.Console.JavaServer
 			tbbtnSep.Separator = true;
 			
 			//"6-"Help";";
-			CToolBarButton tbbtnHelp = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "help16.ico", _cfgConfig), 
+			CToolBarButton tbbtnHelp = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), 
 				new EventHandler(HelpJavaServer));
 			tbbtnHelp.Text = _consoleTextHelper.GetText("tipHelpJavaServer");
 			tbbtnHelp.ToolTipText = _consoleTextHelper.GetText("tipHelpJavaServer");
 			
 			//"1-Add";
 			CMenuEntry menuNew = new CMenuEntry(_consoleTextHelper.GetText("mnuNewJavaServer"), 
-				(Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "serverjava16new.ico", _cfgConfig), 
+				(Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "serverjava16new.ico", _cfgConfig), 
 				new EventHandler(NewJavaServer));
 			
 			//"2-Suppr";
 			CMenuEntry menuSuppr = new CMenuEntry(_consoleTextHelper.GetText("mnuSupprJavaServer"), 
-				(Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "serverjava16del.ico", _cfgConfig), 
+				(Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "serverjava16del.ico", _cfgConfig), 
 				new EventHandler(DelJavaServer));
 			
 			CMenuEntry menuSep = new CMenuEntry();
@@ -150,7 +149,7 @@ namespace BeldeLix.Console.JavaServer
 			
 			//"3-Rafraichir";
 			CMenuEntry menuRefresh = new CMenuEntry(_consoleTextHelper.GetText("mnuRefreshJavaServer"), 
-				(Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "refresh16.ico", _cfgConfig), 
+				(Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig), 
 				new EventHandler(RefreshJavaServer));
 			
 			CMenuEntry menuModule = new CMenuEntry(Module.ModuleText);
@@ -162,10 +161,10 @@ namespace BeldeLix.Console.JavaServer
 				GetSelectedElement();
 				
 				CMenuEntry menuAffJavaServer = new CMenuEntry(_consoleTextHelper.GetText("mnuAffJavaServer"), 
-					(Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "serverjava16.ico", _cfgConfig), 
+					(Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "serverjava16.ico", _cfgConfig), 
 					new EventHandler(this.MenuJavaServer_Clicked));
 				
-				CToolBarButton tbbtnAffJavaServer = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "serverjava24.ico", _cfgConfig), 
+				CToolBarButton tbbtnAffJavaServer = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "serverjava24.ico", _cfgConfig), 
 																		 new EventHandler(this.MenuJavaServer_Clicked));
 				// RefreshJavaServer finds the pushed pane button by comparing its Text with these
 				// same texts. If a button text changes here, it must change there too.
@@ -173,19 +172,19 @@ namespace BeldeLix.Console.JavaServer
 				tbbtnAffJavaServer.Text = _consoleTextHelper.GetText("btnConfig");
 				
 				CMenuEntry menuServices = new CMenuEntry(_consoleTextHelper.GetText("mnuAffJavaServerServices"), 
-					(Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "services16.ico", _cfgConfig), 
+					(Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "services16.ico", _cfgConfig), 
 					new EventHandler(MenuServices_Clicked));
 				
-				CToolBarButton tbbtnServices = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "services32.ico", _cfgConfig), 
+				CToolBarButton tbbtnServices = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "services32.ico", _cfgConfig), 
 																 new EventHandler(this.MenuServices_Clicked));
 				tbbtnServices.ToolTipText = _consoleTextHelper.GetText("tbcAdminSvc");
 				tbbtnServices.Text = _consoleTextHelper.GetText("btnAdmin");
 				
 				CMenuEntry menuPub = new CMenuEntry(_consoleTextHelper.GetText("mnuAffjavaServerPublication"), 
-					(Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "pub16.ico", _cfgConfig), 
+					(Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "pub16.ico", _cfgConfig), 
 					new EventHandler(MenuPublications_Clicked));
 				
-				CToolBarButton tbbtnPub = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "pub32.ico", _cfgConfig), 
+				CToolBarButton tbbtnPub = new CToolBarButton((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "pub32.ico", _cfgConfig), 
 															  new EventHandler(this.MenuPublications_Clicked));
 				tbbtnPub.ToolTipText = _consoleTextHelper.GetText("tbcPublications");
 				tbbtnPub.Text = _consoleTextHelper.GetText("btnPublications");
@@ -246,7 +245,7 @@ namespace BeldeLix.Console.JavaServer
 				string javaServerName = docJavaServer.Attributes["name"].InnerText;
 				string javaserverlabel = docJavaServer.SelectSingleNode("./label").InnerText;
 				string serverName = Server.GetFullHostName(docJavaServer.SelectSingleNode("./servername").InnerText, _cfgConfig);
-				Icon mElementIcon = (Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "serverjava32.ico", _cfgConfig);
+				Icon mElementIcon = (Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "serverjava32.ico", _cfgConfig);
 				
 				// Example: label "Prod" and name "JS1" give "Prod [ID : JS1]". With no label, the
 				// text becomes "JS1 <motOn text> <full host> [ID : JS1]".
@@ -300,7 +299,7 @@ namespace BeldeLix.Console.JavaServer
 
 			_traceHelper.Info(System.Reflection.MethodBase.GetCurrentMethod().Name);
 			
-			frmChooseObject = new AdxFrmInstallation(AdxFrmInstallation.InstallationType.AssignVar, // type installation
+			frmChooseObject = new AdxFrmInstallation(AdxFrmInstallation.InstallationType.Component, // type installation
 				null, // titre
                 JavaServerCtrl.GetItemComponentDelegate,
 				new string[]{"SERVERJAVA"}, // types to search in result (catégorie d'objets à utiliser dans les composants)
@@ -347,7 +346,7 @@ namespace BeldeLix.Console.JavaServer
 	                string mElementText = "[ID : " + component.Name + "]";
 	                mElementText = sJavaServerName + " " + _consoleTextHelper.GetText("motOn") + " " + sServerName + " " + mElementText;
 					CModuleScopeElement objModuleScopeElement = new CModuleScopeElement(mElementText, 
-                                                                                     (Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "serverjava16.ico", _cfgConfig));
+                                                                                     (Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "serverjava16.ico", _cfgConfig));
 					objModuleScopeElement.Select += new CancelEventHandler(Elem_Select);
 					objModuleScopeElement.DoubleClick += new EventHandler(Elem_DoubleClick);
 					
@@ -449,7 +448,7 @@ namespace BeldeLix.Console.JavaServer
 		/// </summary>
 		public void HelpJavaServer(object sender, EventArgs e)
         {
-            HelpObject lobjHelp = (HelpObject) ResourceHelper.GetResource(ResourceTypes.HelpFile, "ADX_Help_Install.chm", _cfgConfig);
+            HelpObject lobjHelp = (HelpObject) ResourceHelper.GetResource(ResourceTypes.HELP, "ADX_Help_Install.chm", _cfgConfig);
 			
 			if (lobjHelp != null)
 				lobjHelp.ShowHelpTopic(new Button(), "CONSOLE/SRVJAVA.htm");
@@ -475,7 +474,7 @@ namespace BeldeLix.Console.JavaServer
 			{
 				// The progress alert is shown only when a new lock is being taken. Each failure
 				// path below closes it.
-				if (bnewlock) _console.FastDialog.Alert(IConsoleAlertIcon.MediumShield, _consoleTextHelper.GetText("msgCommandLaunchLock"));
+				if (bnewlock) _console.FastDialog.Alert(IConsoleAlertIcon.Info, _consoleTextHelper.GetText("msgCommandLaunchLock"));
 				ISadFsq objSADFSQ = ClientBuilder.NewSadfsq(objServer, _cfgConfig);
 				string response = objSADFSQ.Connect();
 				if (response != AdxServer.CST_RESPONSE_OK) 
@@ -639,7 +638,7 @@ namespace BeldeLix.Console.JavaServer
 				IServer objServer = ServerProvider.GetServer(xmlWeb.DocumentElement.SelectSingleNode("./servername").InnerText, _cfgConfig);
 				if (JavaServerCtrl.LoadServer(objServer, _cfgConfig))
 				{
-					_console.FastDialog.Alert(IConsoleAlertIcon.MediumShield, _consoleTextHelper.GetText("msgCommandLaunchLock"));
+					_console.FastDialog.Alert(IConsoleAlertIcon.Info, _consoleTextHelper.GetText("msgCommandLaunchLock"));
 					// The using block disposes the connection on every return path, including the
 					// error returns.
 					using (ISadFsq objSADFSQ = ClientBuilder.NewSadfsq(objServer, _cfgConfig))
@@ -688,7 +687,7 @@ namespace BeldeLix.Console.JavaServer
 			IServer objServer = ServerProvider.GetServer(xmlOldWeb.DocumentElement.SelectSingleNode("./servername").InnerText, _cfgConfig);
 			if (JavaServerCtrl.LoadServer(objServer, _cfgConfig))
 			{
-				_console.FastDialog.Alert(IConsoleAlertIcon.MediumShield, _consoleTextHelper.GetText("msgCommandLaunchUnLock"));
+				_console.FastDialog.Alert(IConsoleAlertIcon.Info, _consoleTextHelper.GetText("msgCommandLaunchUnLock"));
 				using (ISadFsq objSADFSQ = ClientBuilder.NewSadfsq(objServer, _cfgConfig))
 				{
 					string response = objSADFSQ.Connect();
@@ -757,7 +756,7 @@ namespace BeldeLix.Console.JavaServer
 				IServer objServer = ServerProvider.GetServer(xmlWeb.DocumentElement.SelectSingleNode("./servername").InnerText, _cfgConfig);
 				if (JavaServerCtrl.LoadServer(objServer, _cfgConfig))
 				{
-					_console.FastDialog.Alert(IConsoleAlertIcon.MediumShield, _consoleTextHelper.GetText("msgCommandLaunchLock"));
+					_console.FastDialog.Alert(IConsoleAlertIcon.Info, _consoleTextHelper.GetText("msgCommandLaunchLock"));
 					ISadFsq objSADFSQ = ClientBuilder.NewSadfsq(objServer, _cfgConfig);
 					string response = objSADFSQ.Connect();
 					if (response != AdxServer.CST_RESPONSE_OK) 
@@ -834,7 +833,7 @@ namespace BeldeLix.Console.JavaServer
 						}
 						else
 						{
-							_console.FastDialog.Alert(IConsoleAlertIcon.MediumShield, _consoleTextHelper.GetText("msgRecupPub"));
+							_console.FastDialog.Alert(IConsoleAlertIcon.Info, _consoleTextHelper.GetText("msgRecupPub"));
 							XmlDocument xmlReply = null;
 							// ne pas refaire le getx3world si la connexion est différente de la connexion par défaut
 							if(pxmlJavaServer.DocumentElement.SelectSingleNode("./getx3world") != null)
@@ -915,7 +914,7 @@ namespace BeldeLix.Console.JavaServer
 					
 					string mElementText = "";
 					
-					this.Console.FastDialog.Alert(IConsoleAlertIcon.MediumShield, _consoleTextHelper.GetText("msgRecupPub"));
+					this.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _consoleTextHelper.GetText("msgRecupPub"));
 					
 					CModuleScopeElement objModuleScopeElement = new CModuleScopeElement();
 					objModuleScopeElement.DoubleClick += new EventHandler(ElemFold_DoubleClick);
@@ -964,7 +963,7 @@ namespace BeldeLix.Console.JavaServer
 					{
 						mElementText = "[ID:" + id + "]";
 
-						objModuleScopeElement.ElementIcon = (Icon) ResourceHelper.GetResource(ResourceTypes.Icon, "appliverrou16.ico", _cfgConfig);
+						objModuleScopeElement.ElementIcon = (Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "appliverrou16.ico", _cfgConfig);
 						objModuleScopeElement.ElementText = mElementText;
 					}
 					

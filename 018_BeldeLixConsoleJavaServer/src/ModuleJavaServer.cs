@@ -49,7 +49,7 @@ namespace BeldeLix.Console.JavaServer
 			_consoleTextHelper = ResourceHelper.GetText(_moduleConfig);
 			ModuleText = _consoleTextHelper.GetText("lblModule" + ModuleName);
 			_consoleTraceHelper = _moduleConfig.MODULETRACE;
-			Icon icon = (Icon)ResourceHelper.GetResource(ResourceTypes.icon, CST_MODULE_ICON_NAME, _moduleConfig);
+			Icon icon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, CST_MODULE_ICON_NAME, _moduleConfig);
 			if (icon != null)
 			{
 				ModuleIcon = icon;
@@ -58,7 +58,7 @@ namespace BeldeLix.Console.JavaServer
 			else
 			{
 				_consoleTraceHelper.Error("Module " + ModuleName + " icon not found, using defaults");
-				ModuleIcon = (Icon)ResourceHelper.GetResource(ResourceTypes.icon, "unknow32.ico", _moduleConfig);
+				ModuleIcon = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "unknow32.ico", _moduleConfig);
 			}
 			return true;
 		}

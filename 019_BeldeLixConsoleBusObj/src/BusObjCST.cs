@@ -38,6 +38,16 @@ namespace BeldeLix.Console.BusObj
         /// </summary>
         public static readonly string CST_PUBLISH_FILENAME = "boworld.xml";
 
+        /// <summary>
+        /// Help file of the module
+        /// </summary>
+        public static readonly string CST_HELP_CHM = "ADX_Help_Install.chm";
+
+        /// <summary>
+        /// Help topic of the business objects server screen
+        /// </summary>
+        public static readonly string CST_HELP_HTM_SERVER = "CONSOLE/SRVBUSOBJ.htm";
+
 
     }
 }

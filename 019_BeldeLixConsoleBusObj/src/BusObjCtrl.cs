@@ -8,7 +8,6 @@ using SD = System.Diagnostics;
 using log4net;
 using System.IO;
 
-using BeldeLix.Console.Corecontrols;
 
 using BeldeLix.Console.Comm;
 using BeldeLix.Console.Comm.Client;

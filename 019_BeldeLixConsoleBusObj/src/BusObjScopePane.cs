@@ -93,7 +93,7 @@ namespace BeldeLix.Console.BusObj
 		{
 			CToolBarButton tbcNewBusObj16 = new CToolBarButton(
 				(Icon)Resources.ResourceHelper.GetResource(
-				Resources.ResourceTypes.IconType, "bo16add.ico", _cfgConfig),
+				Resources.ResourceTypes.ICON, "bo16add.ico", _cfgConfig),
 				new EventHandler(NewBusObj));
 
 			tbcNewBusObj16.ToolTipText = _txtHelper.GetText("tipAddBusObj");
@@ -101,7 +101,7 @@ namespace BeldeLix.Console.BusObj
 
 			CToolBarButton tbcDelBusObj16 = new CToolBarButton(
 				(Icon)Resources.ResourceHelper.GetResource(
-				Resources.ResourceTypes.IconType, "bo16del.ico", _cfgConfig),
+				Resources.ResourceTypes.ICON, "bo16del.ico", _cfgConfig),
 				new EventHandler(DelBusObj));
 
 			tbcDelBusObj16.ToolTipText = _txtHelper.GetText("tipDelBusObj");
@@ -109,7 +109,7 @@ namespace BeldeLix.Console.BusObj
 
 			CToolBarButton tbcNewBusObj24 = new CToolBarButton(
 				(Icon)Resources.ResourceHelper.GetResource(
-				Resources.ResourceTypes.IconType, "bo24add.ico", _cfgConfig),
+				Resources.ResourceTypes.ICON, "bo24add.ico", _cfgConfig),
 				new EventHandler(NewBusObj));
 
 			tbcNewBusObj24.ToolTipText = _txtHelper.GetText("tipAddBusObj");
@@ -117,7 +117,7 @@ namespace BeldeLix.Console.BusObj
 
 			CToolBarButton tbcDelBusObj24 = new CToolBarButton(
 				(Icon)Resources.ResourceHelper.GetResource(
-				Resources.ResourceTypes.IconType, "bo24del.ico", _cfgConfig),
+				Resources.ResourceTypes.ICON, "bo24del.ico", _cfgConfig),
 				new EventHandler(DelBusObj));
 
 			tbcDelBusObj24.ToolTipText = _txtHelper.GetText("tipDelBusObj");
@@ -128,26 +128,26 @@ namespace BeldeLix.Console.BusObj
 
 			CToolBarButton tbcRefresh16 = new CToolBarButton(
 				(Icon)Resources.ResourceHelper.GetResource(
-				Resources.ResourceTypes.IconType, "refresh16.ico", _cfgConfig),
+				Resources.ResourceTypes.ICON, "refresh16.ico", _cfgConfig),
 				new EventHandler(RefreshBusObj));
 
 			tbcRefresh16.ToolTipText = _txtHelper.GetText("tipRefreshBusObj");
 
 			CToolBarButton tbcHelp16 = new CToolBarButton(
 				(Icon)Resources.ResourceHelper.GetResource(
-				Resources.ResourceTypes.IconType, "help16.ico", _cfgConfig),
+				Resources.ResourceTypes.ICON, "help16.ico", _cfgConfig),
 				new EventHandler(HelpBusObj));
 
 			tbcHelp16.ToolTipText = _txtHelper.GetText("tipHelpBusObj");
 
 			CMenuEntry mnuNewBusObj = new CMenuEntry(_txtHelper.GetText("mnuNewBusObj"),
 				(Icon)Resources.ResourceHelper.GetResource(
-				Resources.ResourceTypes.IconType, "bo16add.ico", _cfgConfig),
+				Resources.ResourceTypes.ICON, "bo16add.ico", _cfgConfig),
 				new EventHandler(NewBusObj));
 
 			CMenuEntry mnuDelBusObj = new CMenuEntry(_txtHelper.GetText("mnuSupprBusObj"),
 				(Icon)Resources.ResourceHelper.GetResource(
-				Resources.ResourceTypes.IconType, "bo16del.ico", _cfgConfig),
+				Resources.ResourceTypes.ICON, "bo16del.ico", _cfgConfig),
 				new EventHandler(DelBusObj));
 
 			CMenuEntry mnuSep163 = new CMenuEntry();
@@ -155,7 +155,7 @@ namespace BeldeLix.Console.BusObj
 
 			CMenuEntry mnuRefreshBusObj = new CMenuEntry(_txtHelper.GetText("mnuRefreshBusObj"),
 				(Icon)Resources.ResourceHelper.GetResource(
-				Resources.ResourceTypes.IconType, "refresh16.ico", _cfgConfig),
+				Resources.ResourceTypes.ICON, "refresh16.ico", _cfgConfig),
 				new EventHandler(RefreshBusObj));
 
 			// Construction du menu
@@ -178,12 +178,12 @@ namespace BeldeLix.Console.BusObj
 			{
 				mnuBusObjServer = new CMenuEntry(_txtHelper.GetText("mnuAffBusObjServer"),
 					(Icon)Resources.ResourceHelper.GetResource(
-					Resources.ResourceTypes.IconType, "bo16config.ico", _cfgConfig),
+					Resources.ResourceTypes.ICON, "bo16config.ico", _cfgConfig),
 					new EventHandler(MenuBusObjServer_Clicked));
 
 				tbcBusObjServer = new CToolBarButton(
 					(Icon)Resources.ResourceHelper.GetResource(
-					Resources.ResourceTypes.IconType, "bo24config.ico", _cfgConfig),
+					Resources.ResourceTypes.ICON, "bo24config.ico", _cfgConfig),
 					new EventHandler(MenuBusObjServer_Clicked));
 
 				tbcBusObjServer.ToolTipText = _txtHelper.GetText("tbcConfig");
@@ -191,12 +191,12 @@ namespace BeldeLix.Console.BusObj
 
 				mnuBusObjPubs = new CMenuEntry(_txtHelper.GetText("mnuAffBusObjPublications"),
 					(Icon)Resources.ResourceHelper.GetResource(
-					Resources.ResourceTypes.IconType, "bo16link.ico", _cfgConfig),
+					Resources.ResourceTypes.ICON, "bo16link.ico", _cfgConfig),
 					new EventHandler(menuPublications_Clicked));
 
 				tbcBusObjPubs = new CToolBarButton(
 					(Icon)Resources.ResourceHelper.GetResource(
-					Resources.ResourceTypes.IconType, "bo24link.ico", _cfgConfig),
+					Resources.ResourceTypes.ICON, "bo24link.ico", _cfgConfig),
 					new EventHandler(menuPublications_Clicked));
 
 				tbcBusObjPubs.ToolTipText = _txtHelper.GetText("tbcPublications");
@@ -289,7 +289,7 @@ namespace BeldeLix.Console.BusObj
 				}
 
 				Icon icoDataSource = (Icon)Resources.ResourceHelper.GetResource(
-					Resources.ResourceTypes.IconType, "bo16.ico", _cfgConfig);
+					Resources.ResourceTypes.ICON, "bo16.ico", _cfgConfig);
 
 				string strSrvInfo = "[ID : " + strName + "]";
 
@@ -337,7 +337,7 @@ namespace BeldeLix.Console.BusObj
 		/// <param name="e">EventArgs</param>
 		public void NewBusObj(object sender, EventArgs e)
 		{
-			AdxFrmInstallation frmChoice = new AdxFrmInstallation(AdxFrmInstallation.InstallationType.BusObject,
+			AdxFrmInstallation frmChoice = new AdxFrmInstallation(AdxFrmInstallation.InstallationType.Component,
 				null, BusObjCtrl.GetItemComponentDelegate, new string[] { "BUSOBJ" },
 				null, false, true, _cfgConfig);
 
@@ -392,7 +392,7 @@ namespace BeldeLix.Console.BusObj
 
 					CModuleScopeElement cmdsDataSource = new CModuleScopeElement(strSrvInfo,
 						(Icon)Resources.ResourceHelper.GetResource(
-						Resources.ResourceTypes.IconType, "bo16.ico", _cfgConfig));
+						Resources.ResourceTypes.ICON, "bo16.ico", _cfgConfig));
 
 					cmdsDataSource.Select += new System.ComponentModel.CancelEventHandler(elem_Select);
 					cmdsDataSource.DoubleClick += new EventHandler(elem_DoubleClick);
@@ -494,7 +494,7 @@ namespace BeldeLix.Console.BusObj
 		/// <param name="e">EventArg.Empty</param>
 		public void HelpBusObj(object sender, EventArgs e)
 		{
-			((HelpObject)Resources.ResourceHelper.GetResource(Resources.ResourceTypes.HelpFile,
+			((HelpObject)Resources.ResourceHelper.GetResource(Resources.ResourceTypes.HELP,
 				"ADX_Help_Install.chm", _cfgConfig))?.ShowHelpTopic(new System.Windows.Forms.Button(), "CONSOLE/SRVBUSOBJ.htm");
 		}
 
@@ -637,7 +637,7 @@ namespace BeldeLix.Console.BusObj
 					// connection is not closed here.
 					if (strResponse == Comm.Client.AdxServer.CST_RESPONSE_OK)
 					{
-						Console.FastDialog.Alert(IConsoleAlertIcon.Information, _txtHelper.GetText("msgLoadBusObjPubs"));
+						Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgLoadBusObjPubs"));
 
 						string strWorkingFolder = pxmlBusObj.DocumentElement.SelectSingleNode("./module/component.busobj.path").InnerText;
 						// The publish file is found by joining the working folder and the file
@@ -763,7 +763,7 @@ namespace BeldeLix.Console.BusObj
 					else
 					{
 						icoSol = (Icon)Resources.ResourceHelper.GetResource(
-							Resources.ResourceTypes.IconType, "appliverrou16.ico", _cfgConfig);
+							Resources.ResourceTypes.ICON, "appliverrou16.ico", _cfgConfig);
 					}
 
 					CModuleScopeElement elem = new CModuleScopeElement(strSrvInfo);
@@ -853,7 +853,7 @@ namespace BeldeLix.Console.BusObj
 					else
 					{
 						icoSol = (Icon)Resources.ResourceHelper.GetResource(
-							Resources.ResourceTypes.IconType, "appliverrou16.ico", _cfgConfig);
+							Resources.ResourceTypes.ICON, "appliverrou16.ico", _cfgConfig);
 					}
 
 					CModuleScopeElement elem = new CModuleScopeElement(strSrvInfo);

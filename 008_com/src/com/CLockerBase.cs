@@ -5,8 +5,6 @@ using IKVM.Runtime;
 using com.lornetro.tracecli;
 using java.lang;
 using java.util.concurrent;
-using java.util.concurrent.atomic;
-using java.util.concurrent.locks;
 
 namespace com
 {

@@ -72,7 +72,7 @@ namespace BeldeLix.Console.ModulesCommons.ResultPanes
 			FileInfo currentApp = new FileInfo(Application.ExecutablePath);
 			// The SciTE settings are optional; when the file is absent, scintillaConfig keeps its
 			// previous value, which is null on first use.
-			FileInfo file = new FileInfo( currentApp.Directory.FullName + @"\resources\SCi\Configuration\global.properties" );
+			FileInfo file = new FileInfo( currentApp.Directory.FullName + Config.LocalPlatformSep + "resources" + Config.LocalPlatformSep + "SCi" + Config.LocalPlatformSep + "Configuration" + Config.LocalPlatformSep + "global.properties" );
 			if (file.Exists)
 			{
 				properties = new SciTEProperties();
@@ -248,7 +248,7 @@ namespace BeldeLix.Console.ModulesCommons.ResultPanes
 		{
 			// The alert stays up until CloseAlert, so every exit path below closes it before
 			// showing an error.
-			_scopePane.Console.FastDialog.Alert( IConsoleAlertIcon.Information,  _txtHelper.GetText( "msgLoadFile" ) );
+			_scopePane.Console.FastDialog.Alert( IConsoleAlertIcon.Info,  _txtHelper.GetText( "msgLoadFile" ) );
 			ISadFsq server = ClientBuilder.NewSadfsq(_serveur, _cfgConfig);
 			string resultCnx = server.Connect();
 			if (resultCnx != AdxServer.CST_RESPONSE_OK)
@@ -261,7 +261,7 @@ namespace BeldeLix.Console.ModulesCommons.ResultPanes
 				return ;
 			}
 
-			_scopePane.Console.FastDialog.Alert( IConsoleAlertIcon.Information, _txtHelper.GetText( "msgLoadFiles" ) );
+			_scopePane.Console.FastDialog.Alert( IConsoleAlertIcon.Info, _txtHelper.GetText( "msgLoadFiles" ) );
 
 			// Clears the previous file before listing, so a save cannot target a file from an
 			// earlier listing.
@@ -459,7 +459,7 @@ namespace BeldeLix.Console.ModulesCommons.ResultPanes
 
 		private void LoadFile(string pstrFile)
 		{
-			_scopePane.Console.FastDialog.Alert( IConsoleAlertIcon.Information, _txtHelper.GetText( "msgLoadFile" ) );
+			_scopePane.Console.FastDialog.Alert( IConsoleAlertIcon.Info, _txtHelper.GetText( "msgLoadFile" ) );
 			ISadFsq server = ClientBuilder.NewSadfsq(_serveur, _cfgConfig);
 			string temp = server.Connect();
 			if (temp != AdxServer.CST_RESPONSE_OK)
@@ -498,7 +498,7 @@ namespace BeldeLix.Console.ModulesCommons.ResultPanes
 							this.scintillaEditor.TabIndex = 1;
 							// SCiTE
 							FileInfo currentApp = new FileInfo(Application.ExecutablePath);
-							FileInfo file = new FileInfo( currentApp.Directory.FullName + @"\resources\SCi\Configuration\global.properties" );
+							FileInfo file = new FileInfo( currentApp.Directory.FullName + Config.LocalPlatformSep + "resources" + Config.LocalPlatformSep + "SCi" + Config.LocalPlatformSep + "Configuration" + Config.LocalPlatformSep + "global.properties" );
 							if (file.Exists)
 							{
 								properties = new SciTEProperties();
@@ -584,7 +584,7 @@ namespace BeldeLix.Console.ModulesCommons.ResultPanes
 
 		public void ClickMnuSave(object sender, System.EventArgs e)
 		{
-			_scopePane.Console.FastDialog.Alert( IConsoleAlertIcon.Information, _txtHelper.GetText( "msgSaveFile" ) );
+			_scopePane.Console.FastDialog.Alert( IConsoleAlertIcon.Info, _txtHelper.GetText( "msgSaveFile" ) );
 			// The using block disposes the connection on every path, including failed connects.
 			using (ISadFsq server = ClientBuilder.NewSadfsq(_serveur, _cfgConfig))
 			{

@@ -90,7 +90,7 @@ namespace BeldeLix.Console.ModulesCommons.ResultPanes
             // properties and scintillaConfig stay null, the editor gets a null configuration, and
             // Load throws on any language lookup.
             FileInfo executable = new FileInfo(System.Windows.Forms.Application.ExecutablePath);
-            string filePropertiesPath = executable.Directory.FullName + "\\resources\\SCi\\Configuration\\global.properties";
+            string filePropertiesPath = executable.Directory.FullName + Config.LocalPlatformSep + "resources" + Config.LocalPlatformSep + "SCi" + Config.LocalPlatformSep + "Configuration" + Config.LocalPlatformSep + "global.properties";
             FileInfo fileProperties = new FileInfo(filePropertiesPath);
             if (fileProperties.Exists) {
                 properties = new Scintilla.Configuration.SciTE.SciTEProperties();
@@ -195,7 +195,7 @@ namespace BeldeLix.Console.ModulesCommons.ResultPanes
 
 
             HasBeenModified = false;
-            _scopePane.Console.FastDialog.Alert(IConsoleAlertIcon.I_EYES, _txtHelper.GetText("msgLoadFile"));
+            _scopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, _txtHelper.GetText("msgLoadFile"));
 
 
             // Not wrapped in using here, unlike in ClickMnuSave, so the cast Close below is the
@@ -469,7 +469,7 @@ namespace BeldeLix.Console.ModulesCommons.ResultPanes
         /// </summary>
         public void ClickMnuSave(object sender, System.EventArgs e)
         {
-            _scopePane.Console.FastDialog.Alert(IConsoleAlertIcon.I_EYES, _txtHelper.GetText("msgSaveFile"));
+            _scopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, _txtHelper.GetText("msgSaveFile"));
 
             // Disposed by using; Load uses a cast Close instead.
             using (ISadFsq fs = ClientBuilder.NewSadfsq(_serveur, _cfgConfig))

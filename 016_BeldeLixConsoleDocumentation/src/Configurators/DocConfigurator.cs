@@ -1041,7 +1041,7 @@ namespace BeldeLix.Console.Documentation.Configurators {
 
 			//getting the remote repository
 			CAdxInstall adxinstall = null;
-			strAnswer = _adxAdmAdxInstall.GetAdxInstall(ref adxinstall);
+			strAnswer = _adxAdmAdxInstall.GetAdxInstall(out adxinstall);
 			if( strAnswer != AdxServer.CST_RESPONSE_OK) {
 				_traceHelper.Error(_txtHelper.GetText("errCanGetAdxInstall"));
 				_traceHelper.Error(strAnswer);

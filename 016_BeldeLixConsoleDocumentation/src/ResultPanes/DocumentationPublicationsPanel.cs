@@ -8,7 +8,6 @@ using BeldeLix.Console.Resources;
 using BeldeLix.Console.Documentation.Configurators;
 using BeldeLix.Console.Resources.Configuration;
 using BeldeLix.Console.ModulesCommons;
-using BeldeLix.Console.ModulesCommons.Interfaces;
 using BeldeLix.Console.AdxComponents;
 using BeldeLix.Console.Modules;
 using BeldeLix.Console.Comm;
@@ -133,20 +132,20 @@ namespace BeldeLix.Console.Documentation.ResultPanes
 		#region Actions onglet
 		protected override void ConstructActionMenu()
 		{
-			IMenuEntry matmenuActionAdd = new CMenuEntry(_txtHelper.GetText("tipAddPublish"),(Icon)ResourceHelper.GetResource(ResourceTypes.ICON,"applinew16.ico",_cfgConfig));
+			CMenuEntry matmenuActionAdd = new CMenuEntry(_txtHelper.GetText("tipAddPublish"),(Icon)ResourceHelper.GetResource(ResourceTypes.ICON,"applinew16.ico",_cfgConfig));
 			matmenuActionAdd.Clicked += new System.EventHandler(ButtonAdd_Click);
 
-			IMenuEntry matmenuActionDel = new CMenuEntry(_txtHelper.GetText("tipDelPublish"),(Icon)ResourceHelper.GetResource(ResourceTypes.ICON,"applidel16.ico",_cfgConfig));			
+			CMenuEntry matmenuActionDel = new CMenuEntry(_txtHelper.GetText("tipDelPublish"),(Icon)ResourceHelper.GetResource(ResourceTypes.ICON,"applidel16.ico",_cfgConfig));			
 			matmenuActionDel.Clicked += new System.EventHandler(ButtonDel_Click);
 
-			IMenuEntry matmenuSep = new CMenuEntry();
+			CMenuEntry matmenuSep = new CMenuEntry();
 			matmenuSep.Separator = true;
 
-			IMenuEntry matmenuHelp = new CMenuEntry(_txtHelper.GetText("btnHelp"),
+			CMenuEntry matmenuHelp = new CMenuEntry(_txtHelper.GetText("btnHelp"),
 				(Icon)ResourceHelper.GetResource(ResourceTypes.ICON,"help16.ico",_cfgConfig),
 				new EventHandler(HelpDoc));
 
-			IMenuEntry matmenuRefresh = new CMenuEntry(_txtHelper.GetText("btnRefresh"),
+			CMenuEntry matmenuRefresh = new CMenuEntry(_txtHelper.GetText("btnRefresh"),
 				(Icon)ResourceHelper.GetResource(ResourceTypes.ICON,"refresh16.ico",_cfgConfig),
 				new EventHandler(base.Refresh_ButtonClick));
 
@@ -160,28 +159,28 @@ namespace BeldeLix.Console.Documentation.ResultPanes
 		}
 		protected override void ContructActionToolBar()
 		{
-			IToolBarButton matoolbar = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON,
+			CToolBarButton matoolbar = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON,
 							   "applinew16.ico",_cfgConfig));
 			matoolbar.Clicked+= new System.EventHandler(ButtonAdd_Click);
 			matoolbar.ToolTipText = _txtHelper.GetText("tipAddPublish");
 			matoolbar.Text = _txtHelper.GetText("btnAddPublish");
 			
-			IToolBarButton matoolbarDel = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON,
+			CToolBarButton matoolbarDel = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON,
 				"applidel16.ico",_cfgConfig));
 			matoolbarDel.Clicked+= new System.EventHandler(ButtonDel_Click);
 			matoolbarDel.ToolTipText = _txtHelper.GetText("tipDelPublish");
 			matoolbarDel.Text = _txtHelper.GetText("btnUnpublish");
 
-			IToolBarButton matoolbarSep = new CToolBarButton();
+			CToolBarButton matoolbarSep = new CToolBarButton();
 			matoolbarSep.Separator = true;
 
-			IToolBarButton matoolbarRefresh = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON,
+			CToolBarButton matoolbarRefresh = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON,
 				"refresh16.ico",_cfgConfig),
 				new System.EventHandler(base.Refresh_ButtonClick));
 			matoolbarRefresh.Text = _txtHelper.GetText("btnRefresh");
 			matoolbarRefresh.ToolTipText = _txtHelper.GetText("tipRefreshScreen");
 			
-			IToolBarButton matoolbarHelp = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON,
+			CToolBarButton matoolbarHelp = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON,
 				"help16.ico",_cfgConfig),
 				new System.EventHandler(HelpDoc));
 			matoolbarHelp.Text = _txtHelper.GetText("btnHelp");
@@ -227,7 +226,7 @@ namespace BeldeLix.Console.Documentation.ResultPanes
 				}
 				else
 				{
-					_documentationScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.AUTH,_txtHelper.GetText("msgLoadDocPubs"));
+					_documentationScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait,_txtHelper.GetText("msgLoadDocPubs"));
 					string sstrFilePath;
 					sstrFilePath = _xmlDocServer.DocumentElement.SelectSingleNode("./module/component." +
 						"doc.path").InnerText;
@@ -351,7 +350,7 @@ namespace BeldeLix.Console.Documentation.ResultPanes
 			docComponent = docComponent.FromXml(mAdx);
 			// Publications can be shown only once the DOC component of the server is READY;
 			// otherwise Load returns false.
-			if (docComponent.Status != CAdxComponentStatus.READY)
+			if (docComponent.Status != CAdxComponentStatus.ACTIVE)
 			{
 				MessageBox.Show(_txtHelper.GetText("msgDocServerNeedConfig"), _txtHelper.GetText("msgLoadDocPubs"),MessageBoxButtons.OK,MessageBoxIcon.Error);
 				return false;
@@ -378,7 +377,7 @@ namespace BeldeLix.Console.Documentation.ResultPanes
 				else
 				{
 
-					_documentationScopePane.Console.FastDialog.Alert (IConsoleAlertIcon.INFORMATION,_txtHelper.GetText("msgUpdateSolution") + "(" + pAdxSol.Name + ")");
+					_documentationScopePane.Console.FastDialog.Alert (IConsoleAlertIcon.Info,_txtHelper.GetText("msgUpdateSolution") + "(" + pAdxSol.Name + ")");
 					// The connection is disposed by the using block even when one of the returns
 					// below leaves early.
 					using (ISadFsq mSadfsq = ClientBuilder.NewSadfsq(mServer.GetHostName(),mServer.GetPort(),mServer.GetUser(),mServer.GetPwd(),_cfgConfig))
@@ -557,7 +556,7 @@ namespace BeldeLix.Console.Documentation.ResultPanes
 		/// </summary>
 		public void HelpDoc (object sender, EventArgs e)
 		{
-			HelpObject mHelpObj = (HelpObject)ResourceHelper.GetResource(ResourceTypes.HTMLHELP,"ADX_Help_Install.chm",_cfgConfig);
+			HelpObject mHelpObj = (HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP,"ADX_Help_Install.chm",_cfgConfig);
 			// The help object may be null when the help file resource is not found, in which case
 			// nothing is shown.
 			if (mHelpObj != null) mHelpObj.ShowHelpTopic(new Button(),"CONSOLE/SRVDOC.htm");

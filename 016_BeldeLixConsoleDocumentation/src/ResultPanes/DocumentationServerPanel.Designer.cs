@@ -2,7 +2,6 @@ using BeldeLix.Console.CommonControls;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
 using BeldeLix.Console.Modules;
-using BeldeLix.Console.Resources.Configuration.Xml;
 using BeldeLix.Console.Resources.Help;
 using BeldeLix.Console.Documentation.Forms;
 namespace BeldeLix.Console.Documentation.ResultPanes

@@ -9,20 +9,14 @@ using BeldeLix.Console.CommonControls;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
 using BeldeLix.Console.Modules;
-using BeldeLix.Console.Resources.Configuration.Xml;
 using BeldeLix.Console.Resources.Help;
 using BeldeLix.Console.Documentation.Forms;
 using BeldeLix.Console.Documentation.Configurators;
 using BeldeLix.Console.ModulesCommons;
 using BeldeLix.Console.Configuration;
-using BeldeLix.Console.Modules.Security;
 using BeldeLix.Console.Comm;
 using BeldeLix.Console.Comm.Client;
-using BeldeLix.Console.Resources.SadMessage.MessagePart;
-using BeldeLix.Console.Resources.SadMessage;
 using System.ComponentModel;
-using BeldeLix.Console.Comm.Messages;
-using BeldeLix.Console.Modules.ToolsPanel;
 
 namespace BeldeLix.Console.Documentation.ResultPanes
 {
@@ -709,7 +703,7 @@ namespace BeldeLix.Console.Documentation.ResultPanes
     public void HelpDoc(object sender, EventArgs e)
     {
       //on utilise un bouton pour que l'on retourne bien sur le topic en cliquant depuis l'aide
-      ((HelpObject)ResourceHelper.GetResource(ResourceTypes.CHM, "ADX_Help_Install.chm", this._cfgConfig))?.ShowHelpTopic(new Button(), "CONSOLE/SRVDOC.htm");
+      ((HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP, "ADX_Help_Install.chm", this._cfgConfig))?.ShowHelpTopic(new Button(), "CONSOLE/SRVDOC.htm");
     }
 
         #endregion

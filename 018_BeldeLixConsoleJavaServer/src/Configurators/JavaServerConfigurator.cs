@@ -630,7 +630,7 @@ namespace BeldeLix.Console.JavaServer.Configurators
                 }
 
                 CAdxSolutionList adxSolutionList = null;
-                strHttpCode2 = _adxAdmSolution.GetListSolutions(ref adxSolutionList);
+                strHttpCode2 = _adxAdmSolution.GetListSolutions(out adxSolutionList);
                 if ( strHttpCode2 != AdxServer.CST_RESPONSE_OK )
                 {
                     _adxAdmSolution.Close();

@@ -388,7 +388,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       this.HasBeenModified = false;
       XmlDocument xmlJavaserver = new XmlDocument();
       xmlJavaserver.LoadXml(this._xmlJavaServer.DocumentElement.SelectSingleNode("./module").OuterXml);
-      if (CAdxComponentFactory.GetAdxComponentFromType("JAVASERVER", true, this._cfgConfig).FromXml(xmlJavaserver).Status != CAdxComponentStatus.SUCCESS_READY)
+      if (CAdxComponentFactory.GetAdxComponentFromType("JAVASERVER", true, this._cfgConfig).FromXml(xmlJavaserver).Status != CAdxComponentStatus.ACTIVE)
       {
         base.Load();
         int num = (int) MessageBox.Show(this._txtHelper.GetText("msgJavaServerNeedConfig"), this._txtHelper.GetText("msgLoadJavaServerPubs"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -413,7 +413,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       }
       else
       {
-        this._javaserverScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.ALERTINFO, this._txtHelper.GetText("msgRecupPub"));
+        this._javaserverScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, this._txtHelper.GetText("msgRecupPub"));
         XmlDocument document;
         // A cached "getx3world" child is reused instead of asking the server again; the add,
         // publish and withdraw handlers remove it so the next refresh reloads from the server.
@@ -457,7 +457,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
               }
               string str2 = "";
               string text1 = this._txtHelper.GetText("motNo");
-              this._javaserverScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.ALERTINFO, this._txtHelper.GetText("msgRecupPub"));
+              this._javaserverScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, this._txtHelper.GetText("msgRecupPub"));
               if (solList.Contains((object) innerText1))
                 str2 = ((IAdxSolution) solList[(object) innerText1]).Server;
               ListViewItem lvi;

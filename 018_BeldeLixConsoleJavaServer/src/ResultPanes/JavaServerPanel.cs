@@ -11,19 +11,14 @@ using log4net.Filter;
 using log4net.Core;
 using log4net.Appender;
 
-using ConsoleResourcesDll;
 
 using BeldeLix;
 using BeldeLix.Console.Configuration;
-using BeldeLix.Console.Configuration.Providers;
 using BeldeLix.Console.CommonControls;
 using BeldeLix.Console.Comm;
-using BeldeLix.Console.Comm.Query;
 using BeldeLix.Console.Comm.Client;
-using BeldeLix.Console.Console;
 using BeldeLix.Console.ModulesCommons.ResultPanes;
 using BeldeLix.Console.Modules;
-using BeldeLix.Console.Tools;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
 using BeldeLix.Console.Resources.Help;
@@ -120,12 +115,12 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
             CMenuEntry menuSeparator;
             // Create Java server conf menu
             CMenuEntry menuJavaServer = new CMenuEntry(_txtHelper.GetText("btnConf"),
-                (Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "serverjavaconfig16.ico", this._cfgConfig));
+                (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "serverjavaconfig16.ico", this._cfgConfig));
             menuJavaServer.Clicked += new System.EventHandler(Configure_ButtonClick);
 
             // Create Java server deconf menu
             CMenuEntry menuJavaServerdecnof = new CMenuEntry(_txtHelper.GetText("btnDeconf"),
-                (Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "serverjavadeconfig16.ico", this._cfgConfig));
+                (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "serverjavadeconfig16.ico", this._cfgConfig));
             menuJavaServerdecnof.Clicked += new System.EventHandler(Unconfigure_ButtonClick);
 
             // Create a separator
@@ -134,12 +129,12 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
 
             // Create Help menu
             CMenuEntry menuHelp = new CMenuEntry(_txtHelper.GetText("btnHelp"),
-                (Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "help16.ico", this._cfgConfig),
+                (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", this._cfgConfig),
                 new EventHandler(HelpJavaServer));
 
             // Create Refresh menu
             CMenuEntry menuRefresh = new CMenuEntry(_txtHelper.GetText("btnRefresh"),
-                (Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "refresh16.ico", this._cfgConfig),
+                (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", this._cfgConfig),
                 new EventHandler(Refresh_ButtonClick));
 
             // Save this action menu
@@ -159,13 +154,13 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
         protected override void ContructActionToolBar()
         {//--------------------------------------------------------------------------------------
             // Create Java server conf button
-            CToolBarButton buttonJavaServer = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "serverjavaconfig16.ico", this._cfgConfig));
+            CToolBarButton buttonJavaServer = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "serverjavaconfig16.ico", this._cfgConfig));
             buttonJavaServer.ToolTipText = _txtHelper.GetText("tipConfigJavaServer");
             buttonJavaServer.Text = _txtHelper.GetText("btnConfigJavaServer");
             buttonJavaServer.Clicked += new EventHandler(Configure_ButtonClick);
 
             // Create Java server deconf
-            CToolBarButton buttonJavaServerdeconf = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "serverjavadeconfig16.ico", this._cfgConfig));
+            CToolBarButton buttonJavaServerdeconf = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "serverjavadeconfig16.ico", this._cfgConfig));
             buttonJavaServerdeconf.ToolTipText = _txtHelper.GetText("tipDeconfJavaServer");
             buttonJavaServerdeconf.Text = _txtHelper.GetText("btnDeconfJavaServer");
             buttonJavaServerdeconf.Clicked += new EventHandler(Unconfigure_ButtonClick);
@@ -175,12 +170,12 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
             toolbarSeparator.Separator = true;
 
             // Create Refresh button
-            CToolBarButton buttonRefresh = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "refresh16.ico", this._cfgConfig),
+            CToolBarButton buttonRefresh = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", this._cfgConfig),
                 new EventHandler(Refresh_ButtonClick));
             buttonRefresh.ToolTipText = _txtHelper.GetText("tipRefreshScreen");
 
             // Create Help button
-            CToolBarButton buttonHelp = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "help16.ico", this._cfgConfig),
+            CToolBarButton buttonHelp = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", this._cfgConfig),
                 new EventHandler(HelpJavaServer));
             buttonHelp.ToolTipText = _txtHelper.GetText("tipHelp");
            
@@ -216,7 +211,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
             // Display the wait status
             this._javaserverScopePane.Console.SetStatusText(_txtHelper.GetText("msgJavaServerDict"));
             // The wait alert stays up while the XML is read; the finally block always closes it.
-            this._javaserverScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Information, _txtHelper.GetText("msgJavaServerDict"));
+            this._javaserverScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgJavaServerDict"));
             try
             {
                 // The values are taken from the reply/data node of the component's response
@@ -362,7 +357,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
                     // An unreachable server counts as still published, so the reset is refused.
                     return isUnpublish;
                 }
-                _javaserverScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Information, _txtHelper.GetText("msgJavaServerVerifPublish"));
+                _javaserverScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgJavaServerVerifPublish"));
 
                 // Load ADXSOL list of the component
                 XmlDocument xmlReplyAdxSol;
@@ -532,7 +527,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
         public void HelpJavaServer(object sender, EventArgs e)
         {//--------------------------------------------------------------------------------------
             // Nothing happens when the help resource cannot be found.
-            HelpObject helpObject = (HelpObject)ResourceHelper.GetResource(ResourceTypes.Help, "ADX_Help_Install.chm", this._cfgConfig);
+            HelpObject helpObject = (HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP, "ADX_Help_Install.chm", this._cfgConfig);
             if (helpObject != null)
             {
                 // A throwaway button acts as the parent control the help call needs; it is never

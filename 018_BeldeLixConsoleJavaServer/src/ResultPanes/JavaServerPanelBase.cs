@@ -9,12 +9,9 @@ using log4net.Filter;
 using log4net.Core;
 using log4net.Appender;
 
-using ConsoleResourcesDll;
 
 using BeldeLix;
 using BeldeLix.Console.Configuration;
-using BeldeLix.Console.Configuration.Providers;
-using BeldeLix.Console.Console;
 using BeldeLix.Console.ModulesCommons.ResultPanes;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
@@ -67,7 +64,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
             this.SuspendLayout();
 
             // Icon Solution
-            this.icoSol.Image = (Bitmap)((Icon)ResourceHelper.GetResource(ResourceTypes.Icon, "serverjava32.ico", this._cfgConfig)).ToBitmap();
+            this.icoSol.Image = (Bitmap)((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "serverjava32.ico", this._cfgConfig)).ToBitmap();
             // The root element must carry a name attribute, or a NullReferenceException is thrown.
             this.labelRightTitle.Text = pxmlJavaServer.DocumentElement.Attributes["name"].InnerText;
             this.labelServerVersion.Text = "";

@@ -17,7 +17,6 @@ using BeldeLix.Console.CommonControls;
 using BeldeLix.Console.Resources.Help;
 using BeldeLix.Console.ModulesCommons;
 using BeldeLix.Console.ModulesCommons.Forms;
-using BeldeLix.Console.Instances;
 using BeldeLix.Console.AdxComponents;
 
 
@@ -67,10 +66,10 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
 			InitializeComponent();
 
 			this.labelMainTitle.Text = this._txtHelper.GetText("tbcPublications");
-			this.icoSol.Image = ResourceHelper.GetResource(ResourceTypes.IMAGE, "pub32.ico", this._cfgConfig).ToBitmap();
+			this.icoSol.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "pub32.ico", this._cfgConfig)).ToBitmap();
 			// This must be the first image in the list, because locked rows in Launch refer to it
 			// by index 0.
-			this.listView1.SmallImageList.Images.Add(ResourceHelper.GetResource(ResourceTypes.IMAGE, "appliverrou16.ico", this._cfgConfig));
+			this.listView1.SmallImageList.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "appliverrou16.ico", this._cfgConfig));
 
          this.columnHeader1.Text = this._txtHelper.GetText("hdrIdSolution");
          this.columnHeader2.Text = this._txtHelper.GetText("hdrLabelSolution");
@@ -153,16 +152,16 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       protected override void ConstructActionMenu()
       {
          // JavaServer actions
-         CMenuEntry lAdd = new CMenuEntry(_txtHelper.GetText("tipAddPublish"), ResourceHelper.GetResource(ResourceTypes.IMAGE, "applinew16.ico", _cfgConfig));
+         CMenuEntry lAdd = new CMenuEntry(_txtHelper.GetText("tipAddPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applinew16.ico", _cfgConfig));
          lAdd.Clicked += new EventHandler(this.ButtonAdd_Click);
-         CMenuEntry lDel = new CMenuEntry(_txtHelper.GetText("tipDelPublish"), ResourceHelper.GetResource(ResourceTypes.IMAGE, "applidel16.ico", _cfgConfig));
+         CMenuEntry lDel = new CMenuEntry(_txtHelper.GetText("tipDelPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applidel16.ico", _cfgConfig));
          lDel.Clicked += new EventHandler(this.ButtonDel_Click);
          CMenuEntry lseparator1 = new CMenuEntry();
          lseparator1.Separator = true;
-         CMenuEntry lHelp = new CMenuEntry(_txtHelper.GetText("btnHelp"), ResourceHelper.GetResource(ResourceTypes.IMAGE, "help16.ico", _cfgConfig), new System.EventHandler(HelpJavaServer));
+         CMenuEntry lHelp = new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), new System.EventHandler(HelpJavaServer));
 
          // Screen actions
-         CMenuEntry lRefresh = new CMenuEntry(_txtHelper.GetText("btnRefresh"), ResourceHelper.GetResource(ResourceTypes.IMAGE, "refresh16.ico", _cfgConfig), new EventHandler(this.Refresh_ButtonClick));
+         CMenuEntry lRefresh = new CMenuEntry(_txtHelper.GetText("btnRefresh"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig), new EventHandler(this.Refresh_ButtonClick));
 
          // The order of this array is the order shown in the action menu.
          this._actionMenu = new IMenuEntry[]{lAdd, lDel, lseparator1, lRefresh, lHelp};
@@ -173,11 +172,11 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       /// </summary>
       protected override void ContructActionToolBar()
       {
-         CToolBarButton lAdd = new CToolBarButton(ResourceHelper.GetResource(ResourceTypes.IMAGE, "applinew16.ico", _cfgConfig));
+         CToolBarButton lAdd = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applinew16.ico", _cfgConfig));
          lAdd.Clicked += new EventHandler(this.ButtonAdd_Click);
          lAdd.ToolTipText = _txtHelper.GetText("tipAddPublish");
          lAdd.Text = _txtHelper.GetText("btnAddPublish");
-         CToolBarButton lDel = new CToolBarButton(ResourceHelper.GetResource(ResourceTypes.IMAGE, "applidel16.ico", _cfgConfig));
+         CToolBarButton lDel = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applidel16.ico", _cfgConfig));
          lDel.Clicked += new EventHandler(this.ButtonDel_Click);
          lDel.ToolTipText = _txtHelper.GetText("tipDelPublish");
          lDel.Text = _txtHelper.GetText("btnUnpublish");
@@ -185,9 +184,9 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
          // Screen actions
          CToolBarButton lseparator1 = new CToolBarButton();
          lseparator1.Separator = true;
-         CToolBarButton lRefresh = new CToolBarButton(ResourceHelper.GetResource(ResourceTypes.IMAGE, "refresh16.ico", _cfgConfig), new System.EventHandler(this.Refresh_ButtonClick));
+         CToolBarButton lRefresh = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig), new System.EventHandler(this.Refresh_ButtonClick));
          lRefresh.ToolTipText = _txtHelper.GetText("tipRefreshScreen");
-         CToolBarButton lHelp = new CToolBarButton(ResourceHelper.GetResource(ResourceTypes.IMAGE, "help16.ico", _cfgConfig), new System.EventHandler(HelpJavaServer));
+         CToolBarButton lHelp = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), new System.EventHandler(HelpJavaServer));
          lHelp.ToolTipText = _txtHelper.GetText("tipHelp");
 
          // The toolbar uses the same order as the action menu, with help last.
@@ -226,7 +225,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
                return;
             }
             
-            _javaserverScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.AdxConsoleAlertBusy,_txtHelper.GetText("msgLoadJavaServerPubs"));
+            _javaserverScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait,_txtHelper.GetText("msgLoadJavaServerPubs"));
             XmlDocument lxmlWebResult = null;
 
             // A getx3world node left in the server XML is a cached reply from an earlier load. It
@@ -348,9 +347,9 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
          XmlDocument xmldef = new XmlDocument();
          xmldef.LoadXml(this._xmlJavaServer.DocumentElement.SelectSingleNode("./module").OuterXml);
          var component = CAdxComponentFactory.GetAdxComponentFromType("JAVASERVER", true, _cfgConfig).FromXml(xmldef);
-         // The module definition is read from the server XML. Only a STARTED Java server has its
+         // The module definition is read from the server XML. Only an ACTIVE Java server has its
          // publications loaded.
-         if (component.Status != CAdxComponentStatus.STARTED)
+         if (component.Status != CAdxComponentStatus.ACTIVE)
          {
             // The base load still runs so the panel is initialised before the error is shown and
             // false is returned.

@@ -6,7 +6,6 @@ using System.Security;
 using System.Windows.Forms;
 using System.Xml;
 using BeldeLix.Console.CommonControls;
-using BeldeLix.Console.JavaServer.PaneParam;
 using BeldeLix.Console.Modules;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Comm;
@@ -45,7 +44,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
 	        InitializeComponent();
 
 	        labelMainTitle.Text = _txtHelper.GetText("tbcAdminSvc");
-	        icoSol.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.ICO, "services32.ico", _cfgConfig)).ToBitmap();
+	        icoSol.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "services32.ico", _cfgConfig)).ToBitmap();
 	        column1.Text = _txtHelper.GetText("hdrServices");
 	        column2.Text = _txtHelper.GetText("hdrId");
 	        column3.Text = _txtHelper.GetText("hdrState");
@@ -53,11 +52,11 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
 
 	        // Start is added twice so positions 0 to 4 line up one to one with the ImageIndex
 	        // values set below.
-	        imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICO, "start16.ico", _cfgConfig));
-	        imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICO, "start16.ico", _cfgConfig));
-	        imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICO, "stop16.ico", _cfgConfig));
-	        imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICO, "restart16.ico", _cfgConfig));
-	        imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICO, "refresh16.ico", _cfgConfig));
+	        imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "start16.ico", _cfgConfig));
+	        imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "start16.ico", _cfgConfig));
+	        imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "stop16.ico", _cfgConfig));
+	        imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "restart16.ico", _cfgConfig));
+	        imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig));
 
 	        btStart.ImageIndex = 0;
 	        btStartArgs.ImageIndex = 1;
@@ -227,7 +226,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
                         _txtHelper.GetText("errConnectEchec"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
-                _javaserverScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFORMATION, _txtHelper.GetText("msgLoadJavaServerServices"));
+                _javaserverScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgLoadJavaServerServices"));
 
                 // RETRIEVE THE CONTENT
                 XmlDocument xmlResult;
@@ -441,11 +440,11 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
                 {
                     if (pstrCommand == "start")
                     {
-                        _javaserverScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFORMATION, _txtHelper.GetText("msgCommandLaunchStart"));
+                        _javaserverScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgCommandLaunchStart"));
                     }
                     else
                     {
-                        _javaserverScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.INFORMATION, _txtHelper.GetText("msgCommandLaunchStop"));
+                        _javaserverScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgCommandLaunchStop"));
                     }
 
                     XmlDocument xmlRequest = new XmlDocument();

@@ -406,7 +406,7 @@ namespace BeldeLix.Console.BusObj.Configurators {
             regContentReg = regContentReg + "\"Database\"=\"" + _solBipublished.SelectSingleNode("/solutionbi/database/name").InnerText + "\"" + "\r\n";
             regContentReg = regContentReg + "\"LastUser\"=\"sa\"" + "\r\n";
 
-            strResult = BusobjCtrl.AdxRegistryImport(AdxAdmAdxInstall.AdxSadfsqCli, regContentReg, ModuleCtrl.Architecture.Is64bits, CfgConfig);
+            strResult = BusobjCtrl.AdxRegistryImport(AdxAdmAdxInstall.AdxSadfsqCli, regContentReg, ModuleCtrl.Architecture.Bit64x, CfgConfig);
             if (strResult != AdxServer.CST_RESPONSE_OK)
             {
                 this.ConfiguratorTrace.Error(this._txtHelper.GetText("errBoPutOdbc"));

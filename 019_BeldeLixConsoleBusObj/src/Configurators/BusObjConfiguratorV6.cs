@@ -606,7 +606,7 @@ namespace BeldeLix.Console.BusObj.Configurators
                     strExec = "chmod 755 " + strDestChgPwd + ";" + strExec;
                 }
 
-                strResponse = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(strExec, ref strOutPut, ref strMsgErr);
+                strResponse = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(strExec, out strOutPut, out strMsgErr);
                 if (strResponse != AdxServer.CST_RESPONSE_OK || strMsgErr != "")
                 {
                     ConfiguratorTrace.Error(_txtHelper.GetText("errBusObjPwdScrExec") + " - " + strDestChgPwd);
@@ -617,7 +617,7 @@ namespace BeldeLix.Console.BusObj.Configurators
                 // Recherche du résultat
 
                 string strContent = "";
-                strResponse = AdxAdmAdxInstall.AdxSadfsqCli.ReadFile(strDestChgPwd.Replace(".js", ".log"), ref strContent, AdxServer.ENCODING_ISO_8859_1);
+                strResponse = AdxAdmAdxInstall.AdxSadfsqCli.ReadFile(strDestChgPwd.Replace(".js", ".log"), out strContent, AdxServer.ENCODING_ISO_8859_1);
                 if (strResponse != AdxServer.CST_RESPONSE_OK)
                 {
                     AdxAdmAdxInstall?.Close();
@@ -693,7 +693,7 @@ namespace BeldeLix.Console.BusObj.Configurators
                 string strMsgErr = "";
 
                 ConfiguratorTrace.Info(_txtHelper.GetText("msgBusObjLicScrExec"));
-                strResponse = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(strExec, ref strOutPut, ref strMsgErr);
+                strResponse = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(strExec, out strOutPut, out strMsgErr);
                 if (strResponse != AdxServer.CST_RESPONSE_OK || strMsgErr != "")
                 {
                     ConfiguratorTrace.Error(_txtHelper.GetText("errBusObjLicScrExec"));
@@ -723,7 +723,7 @@ namespace BeldeLix.Console.BusObj.Configurators
 
                 string strContent = "";
                 string strFileSR = strDestTmpDir + strFile;
-                strResponse = AdxAdmAdxInstall.AdxSadfsqCli.ReadFile(strFileSR, ref strContent, AdxServer.ENCODING_ISO_8859_1);
+                strResponse = AdxAdmAdxInstall.AdxSadfsqCli.ReadFile(strFileSR, out strContent, AdxServer.ENCODING_ISO_8859_1);
                 if (strResponse != AdxServer.CST_RESPONSE_OK)
                 {
                     AdxAdmAdxInstall?.Close();
@@ -809,7 +809,7 @@ namespace BeldeLix.Console.BusObj.Configurators
                     strExec = "chmod 755 " + strDestLicKey + ";" + strExec;
                 }
 
-                strResponse = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(strExec, ref strOutPut, ref strMsgErr);
+                strResponse = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(strExec, out strOutPut, out strMsgErr);
                 if (strResponse != AdxServer.CST_RESPONSE_OK || strMsgErr != "")
                 {
                     ConfiguratorTrace.Error(_txtHelper.GetText("errBusObjLicScrExec"));
@@ -838,7 +838,7 @@ namespace BeldeLix.Console.BusObj.Configurators
 
                 string strContent = "";
                 string strFileSR = strDestTmpDir + strFile;
-                strResponse = AdxAdmAdxInstall.AdxSadfsqCli.ReadFile(strFileSR, ref strContent, AdxServer.ENCODING_ISO_8859_1);
+                strResponse = AdxAdmAdxInstall.AdxSadfsqCli.ReadFile(strFileSR, out strContent, AdxServer.ENCODING_ISO_8859_1);
                 if (strResponse != AdxServer.CST_RESPONSE_OK)
                 {
                     AdxAdmAdxInstall?.Close();
@@ -960,7 +960,7 @@ namespace BeldeLix.Console.BusObj.Configurators
                 // Lecture du fichier de trace
                 string strContent = null;
                 bool blnFound = false;
-                strResponse = AdxAdmSolution.AdxSadfsqCli.ReadFile(strPathSupLog, ref strContent);
+                strResponse = AdxAdmSolution.AdxSadfsqCli.ReadFile(strPathSupLog, out strContent);
                 if (strResponse != AdxServer.CST_RESPONSE_OK)
                 {
                     ConfiguratorTrace.Error(_txtHelper.GetText("errReadSupTrace") + " - (" + alReturn[2] + ")");

@@ -10,13 +10,9 @@ using BeldeLix.Console.AdxComponents;
 using BeldeLix.Console.BusObj.ResultPanes;
 using BeldeLix.Console.Comm;
 using BeldeLix.Console.Comm.Client;
-using BeldeLix.Console.Comm.Controls;
 using BeldeLix.Console.ModulesCommons;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
-using BeldeLix.Console.Resources.Exceptions;
-using BeldeLix.Console.Resources.Text;
-using BeldeLix.Console.Resources.Tree;
 using BeldeLix.Console.Traces;
 
 namespace BeldeLix.Console.BusObj.Configurators

@@ -8,7 +8,7 @@
 	
 	
 	using log4net;
-	using BeldeLix.Console.ObdelixComponents;
+	using BeldeLix.Console.AdxComponents;
 	using BeldeLix.Console.CommonControls;
 	using BeldeLix.Console.ModulesCommons;
 	using BeldeLix.Console.ModulesCommons.Forms;
@@ -29,12 +29,12 @@ namespace BeldeLix.Console.BusObj.Forms
 		/// </summary>
 		/// <param name="plstSols">list of solutions</param>
 		/// <param name="pConfig">Object with the configuration</param>
-		public FrmLstSolBi(CObdelixSolutionList plstSols, Config pConfig) : base(plstSols, pConfig)  {
+		public FrmLstSolBi(CAdxSolutionList plstSols, Config pConfig) : base(plstSols, pConfig)  {
 
 		}
 		protected override void LoadSolutions(ICollection pLstSol) {
 			// fill list
-			foreach (IObdelixSolution solution in pLstSol) {
+			foreach (IAdxSolution solution in pLstSol) {
 				int imgIdx=this.listView1.SmallImageList.Images.Add(ModuleCtrl.GetProductIcon(solution.Type,true,_cfgConfig).ToBitmap(),Color.Transparent);
 				ListViewItem item=new ListViewItem(new string[] {solution.Name,solution.Label,""},imgIdx);
 				item.Tag=solution;

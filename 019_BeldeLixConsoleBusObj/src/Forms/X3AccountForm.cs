@@ -17,7 +17,7 @@ namespace BeldeLix.Console.BusObj.Forms
 	/// <summary>
 	/// This class contains login frm after choose x3 server in panel.
 	/// </summary>
-	public class X3AccountForm : ObdelixAccountForm
+	public class X3AccountForm : AdxAccountForm
 	{
 		protected string _strFolder;
 		protected string _strLang;
@@ -41,7 +41,7 @@ namespace BeldeLix.Console.BusObj.Forms
 			this.resultLabel.Text="";
 			this.userTextBox.Text="Admin";
 			this.pwdTextBox.Text="";
-			this.panel1.BackgroundImage=(Image)ResourceHelper.GetResource(ResourceTypes.IMAGE_RESOURCE,"account.png", _cfgConfig);
+			this.panel1.BackgroundImage=(Image)ResourceHelper.GetResource(ResourceTypes.IMAGE,"account.png", _cfgConfig);
 			this.resultLabel.ImageAlign=ContentAlignment.TopLeft;
 			this.resultLabel.TextAlign=ContentAlignment.TopCenter;
 			this.serverLabel.BackColor=Color.Transparent;
@@ -57,7 +57,7 @@ namespace BeldeLix.Console.BusObj.Forms
 				string ret;
 				Cursor.Current=Cursors.WaitCursor;
 				try {
-					using (ObdelixClient cnx=new ObdelixClient(this._strFolder, userTextBox.Text, pwdTextBox.Text, this._strLang, base.ObdelixServer, this._cfgConfig)) {
+					using (AdxClient cnx=new AdxClient(this._strFolder, userTextBox.Text, pwdTextBox.Text, this._strLang, base.AdxServer, this._cfgConfig)) {
 						ret=cnx.Connect();
 					}
 				}
@@ -67,7 +67,7 @@ namespace BeldeLix.Console.BusObj.Forms
 				}
 				Cursor.Current=Cursors.Arrow;
 				if (ret.StartsWith(CommCST.CST_ERR_MESSAGE_PREFIX)) {
-					this.resultLabel.Image=((Icon)ResourceHelper.GetResource(ResourceTypes.GEN_RESOURCE,@"error16.ico", this._cfgConfig)).ToBitmap();
+					this.resultLabel.Image=((Icon)ResourceHelper.GetResource(ResourceTypes.ICON,@"error16.ico", this._cfgConfig)).ToBitmap();
 					this.resultLabel.Text=_txtHelper.GetText("errConnectEchec");
 					switch(ret)
 					{
@@ -95,7 +95,7 @@ namespace BeldeLix.Console.BusObj.Forms
 					}
 				}
 				else {
-					this.resultLabel.Image=((Icon)ResourceHelper.GetResource(ResourceTypes.GEN_RESOURCE,@"check16.ico", this._cfgConfig)).ToBitmap();
+					this.resultLabel.Image=((Icon)ResourceHelper.GetResource(ResourceTypes.ICON,@"check16.ico", this._cfgConfig)).ToBitmap();
 					this.resultLabel.Text=_txtHelper.GetText("msgTitConnectOk");
 					Thread.Sleep(500);
 					this.DialogResult=DialogResult.OK;

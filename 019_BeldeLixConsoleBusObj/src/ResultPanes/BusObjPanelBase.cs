@@ -13,7 +13,6 @@ using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
 using BeldeLix.Console.Resources.Texts;
 
-using BeldeLix.Console.ConsoleCST;
 
 namespace BeldeLix.Console.BusObj.ResultPanes
 {

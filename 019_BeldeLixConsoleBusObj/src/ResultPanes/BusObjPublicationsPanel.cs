@@ -58,7 +58,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
         {
             this.InitializeComponent();
             this.labelMainTitle.Text = this._txtHelper.GetText("tbcPublications");
-            this.icoSol.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.Image_Icon, "bo32link.ico", this._cfgConfig)).ToBitmap();
+            this.icoSol.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "bo32link.ico", this._cfgConfig)).ToBitmap();
             this.column1.Text = this._txtHelper.GetText("hdrIdSolution");
             this.column2.Text = this._txtHelper.GetText("hdrLabelSolution");
             this.column3.Text = this._txtHelper.GetText("hdrSolBi");
@@ -72,20 +72,20 @@ namespace BeldeLix.Console.BusObj.ResultPanes
             this.columnHeader7.Text = this._txtHelper.GetText("hdrDbType");
             this.columnHeader8.Text = this._txtHelper.GetText("hdrDbLink");
             this.tabSolBi.Text = this._txtHelper.GetText("tbcSolBi");
-            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Image_Icon, "appliverrou16.ico", this._cfgConfig));
-            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Image_Icon, "fld16.ico", this._cfgConfig));
-            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Image_Icon, "hfld16.ico", this._cfgConfig));
-            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Image_Icon, "main16.ico", this._cfgConfig));
-            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Image_Icon, "runtime16.ico", this._cfgConfig));
-            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Image_Icon, "test16.ico", this._cfgConfig));
-            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Image_Icon, "lstfld16.ico", this._cfgConfig));
-            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Image_Icon, "2servers16.ico", this._cfgConfig));
-            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Image_Icon, "odbc16.ico", this._cfgConfig));
-            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Image_Icon, "pub16.ico", this._cfgConfig));
-            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Image_Icon, "report16.ico", this._cfgConfig));
-            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Image_Icon, "doc16.ico", this._cfgConfig));
-            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Image_Icon, "verrou16.ico", this._cfgConfig));
-            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.Image_Icon, "bi16.ico", this._cfgConfig));
+            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "appliverrou16.ico", this._cfgConfig));
+            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "fld16.ico", this._cfgConfig));
+            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "hfld16.ico", this._cfgConfig));
+            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "main16.ico", this._cfgConfig));
+            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "runtime16.ico", this._cfgConfig));
+            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "test16.ico", this._cfgConfig));
+            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "lstfld16.ico", this._cfgConfig));
+            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "2servers16.ico", this._cfgConfig));
+            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "odbc16.ico", this._cfgConfig));
+            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "pub16.ico", this._cfgConfig));
+            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "report16.ico", this._cfgConfig));
+            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "doc16.ico", this._cfgConfig));
+            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "verrou16.ico", this._cfgConfig));
+            this.imageList1.Images.Add((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "bi16.ico", this._cfgConfig));
             // Index 13 is bi16.ico, the fourteenth icon added above, so the add order must be
             // kept.
             this.tabSolBi.ImageIndex = 13;
@@ -231,16 +231,16 @@ namespace BeldeLix.Console.BusObj.ResultPanes
 
         protected override void ConstructActionMenu()
         {
-            CMenuEntry cmenuEntry = new CMenuEntry(this._txtHelper.GetText("tipAddPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.Image_Icon, "applinew16.ico", this._cfgConfig));
+            CMenuEntry cmenuEntry = new CMenuEntry(this._txtHelper.GetText("tipAddPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applinew16.ico", this._cfgConfig));
             cmenuEntry.Clicked += this.ButtonAdd_Click;
-            CMenuEntry cmenuEntry2 = new CMenuEntry(this._txtHelper.GetText("tipDelPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.Image_Icon, "applidel16.ico", this._cfgConfig));
+            CMenuEntry cmenuEntry2 = new CMenuEntry(this._txtHelper.GetText("tipDelPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applidel16.ico", this._cfgConfig));
             cmenuEntry2.Clicked += this.ButtonDel_Click;
-            CMenuEntry cmenuEntry3 = new CMenuEntry(this._txtHelper.GetText("tipApplyPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.Image_Icon, "bo16link.ico", this._cfgConfig));
+            CMenuEntry cmenuEntry3 = new CMenuEntry(this._txtHelper.GetText("tipApplyPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "bo16link.ico", this._cfgConfig));
             cmenuEntry3.Clicked += this.ButtonPublish_Click;
             CMenuEntry imenuEntry = new CMenuEntry();
             imenuEntry.Separator = true;
-            CMenuEntry imenuEntry2 = new CMenuEntry(this._txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(ResourceTypes.Image_Icon, "help16.ico", this._cfgConfig), new EventHandler(this.HelpBusObj));
-            CMenuEntry cmenuEntry4 = new CMenuEntry(this._txtHelper.GetText("btnRefresh"), (Icon)ResourceHelper.GetResource(ResourceTypes.Image_Icon, "refresh16.ico", this._cfgConfig), new EventHandler(this.Refresh_ButtonClick));
+            CMenuEntry imenuEntry2 = new CMenuEntry(this._txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", this._cfgConfig), new EventHandler(this.HelpBusObj));
+            CMenuEntry cmenuEntry4 = new CMenuEntry(this._txtHelper.GetText("btnRefresh"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", this._cfgConfig), new EventHandler(this.Refresh_ButtonClick));
             BusObjPublicationsPanel busObjPublicationsPanel = this;
             IMenuEntry[] array = new CMenuEntry[]
             {
@@ -255,24 +255,24 @@ namespace BeldeLix.Console.BusObj.ResultPanes
 
         protected override void ContructActionToolBar()
         {
-            CToolBarButton ctoolBarButton = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.Image_Icon, "applinew16.ico", this._cfgConfig));
+            CToolBarButton ctoolBarButton = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applinew16.ico", this._cfgConfig));
             ctoolBarButton.Clicked += this.ButtonAdd_Click;
             ctoolBarButton.ToolTipText = this._txtHelper.GetText("tipAddPublish");
             ctoolBarButton.Text = this._txtHelper.GetText("btnAddPublish");
-            CToolBarButton ctoolBarButton2 = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.Image_Icon, "applidel16.ico", this._cfgConfig));
+            CToolBarButton ctoolBarButton2 = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applidel16.ico", this._cfgConfig));
             ctoolBarButton2.Clicked += this.ButtonDel_Click;
             ctoolBarButton2.ToolTipText = this._txtHelper.GetText("tipDelPublish");
             ctoolBarButton2.Text = this._txtHelper.GetText("btnUnpublish");
-            CToolBarButton ctoolBarButton3 = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.Image_Icon, "bo16link.ico", this._cfgConfig));
+            CToolBarButton ctoolBarButton3 = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "bo16link.ico", this._cfgConfig));
             ctoolBarButton3.Clicked += this.ButtonPublish_Click;
             ctoolBarButton3.ToolTipText = this._txtHelper.GetText("tipApplyPublish");
             ctoolBarButton3.Text = this._txtHelper.GetText("btnPublish");
             CToolBarButton separator = new CToolBarButton();
             separator.Separator = true;
-            CToolBarButton ctoolBarButton4 = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.Image_Icon, "refresh16.ico", this._cfgConfig), new EventHandler(this.Refresh_ButtonClick));
+            CToolBarButton ctoolBarButton4 = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", this._cfgConfig), new EventHandler(this.Refresh_ButtonClick));
             ctoolBarButton4.Text = this._txtHelper.GetText("btnRefresh");
             ctoolBarButton4.ToolTipText = this._txtHelper.GetText("tipRefreshScreen");
-            CToolBarButton ctoolBarButton5 = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.Image_Icon, "help16.ico", this._cfgConfig), new EventHandler(this.HelpBusObj));
+            CToolBarButton ctoolBarButton5 = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", this._cfgConfig), new EventHandler(this.HelpBusObj));
             ctoolBarButton5.Text = this._txtHelper.GetText("btnHelp");
             ctoolBarButton5.ToolTipText = this._txtHelper.GetText("tipHelp");
             BusObjPublicationsPanel busObjPublicationsPanel = this;
@@ -313,7 +313,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                     MessageBox.Show(this._txtHelper.GetText("errConnectEchec") + Config.LocalPlatformBr + text, this._txtHelper.GetText("errConnectEchec"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return;
                 }
-                this._busobjScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.IconLoadDoc, this._txtHelper.GetText("msgLoadDocPubs"));
+                this._busobjScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, this._txtHelper.GetText("msgLoadDocPubs"));
                 string text2 = this._xmlBusObjServer.DocumentElement.SelectSingleNode("./module/component.busobj.path").InnerText;
                 text2 = text2 + ((IServer)sadFsq).PfSeparator + BusObjCST.CST_PUBLISH_FILENAME;
                 // A missing publish file is not an error: the list simply stays empty.
@@ -371,7 +371,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                                     catch (Exception)
                                     {
                                     }
-                                    this._busobjScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.IconLoadDoc, this._txtHelper.GetText("msgRecupPub"));
+                                    this._busobjScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, this._txtHelper.GetText("msgRecupPub"));
                                     if (getSolutionListDelegate.Contains((object)innerText))
                                     {
                                         text4 = Server.GetFullHostName(((IAdxSolution)getSolutionListDelegate[(object)innerText]).Server, this._cfgConfig);
@@ -520,9 +520,9 @@ namespace BeldeLix.Console.BusObj.ResultPanes
             this.HasBeenModified = false;
             XmlDocument xmlDocument = new XmlDocument();
             xmlDocument.LoadXml(this._xmlBusObjServer.DocumentElement.SelectSingleNode("./module").OuterXml);
-            // The panel loads only when the BUSOBJ module component parses to Configured. On false
+            // The panel loads only when the BUSOBJ module component parses to ACTIVE (configured). On false
             // the list stays empty and Launch should not be relied on.
-            if (CAdxComponentFactory.GetAdxComponentFromType("BUSOBJ", true, this._cfgConfig).FromXml(xmlDocument).Status != CAdxComponentStatus.Configured)
+            if (CAdxComponentFactory.GetAdxComponentFromType("BUSOBJ", true, this._cfgConfig).FromXml(xmlDocument).Status != CAdxComponentStatus.ACTIVE)
             {
                 MessageBox.Show(this._txtHelper.GetText("msgBusObjServerNeedConfig"), this._txtHelper.GetText("msgLoadBusObjPubs"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return false;
@@ -549,7 +549,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                     this._busobjScopePane.Console.FastDialog.CloseAlert();
                     return false;
                 }
-                this._busobjScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.IconExecute, this._txtHelper.GetText("msgUpdateSolution") + "(" + pAdxSol.Name + ")");
+                this._busobjScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, this._txtHelper.GetText("msgUpdateSolution") + "(" + pAdxSol.Name + ")");
                 ISadFsq sadFsq = ClientBuilder.NewSadfsq(iserver.GetHostName(), iserver.GetPort(), iserver.GetUser(), iserver.GetPwd(), this._cfgConfig);
                 string text = ((IFSServer)sadFsq).Connect();
                 if (text != AdxServer.CST_RESPONSE_OK)
@@ -586,7 +586,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                     MessageBox.Show(this._txtHelper.GetText("errSolDejaBoPub"), this._txtHelper.GetText("titPubSol"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return false;
                 }
-                if (cadxSolution.ComponentApplication.Status != CAdxComponentStatus.Configured)
+                if (cadxSolution.ComponentApplication.Status != CAdxComponentStatus.ACTIVE)
                 {
                     ((IAdxServer)sadFsq).Close();
                     this._busobjScopePane.Console.FastDialog.CloseAlert();
@@ -675,7 +675,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                     this._busobjScopePane.Console.FastDialog.CloseAlert();
                     return null;
                 }
-                this._busobjScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.IconExecute, this._txtHelper.GetText("msgUpdateSolution") + "(" + padxSolBi.Name + ")");
+                this._busobjScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, this._txtHelper.GetText("msgUpdateSolution") + "(" + padxSolBi.Name + ")");
                 ISadFsq sadFsq = ClientBuilder.NewSadfsq(iserver.GetHostName(), iserver.GetPort(), iserver.GetUser(), iserver.GetPwd(), this._cfgConfig);
                 string text = ((IFSServer)sadFsq).Connect();
                 if (text != AdxServer.CST_RESPONSE_OK)
@@ -701,7 +701,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                 CAdxSolution cadxSolution = new CAdxSolution(this._cfgConfig);
                 cadxSolution.FromXml(xmlDocument);
                 SolutionHelper solutionHelper = new SolutionHelper((IAdxSolution)cadxSolution, (XmlDocument)null, this._cfgConfig);
-                if (cadxSolution.ComponentApplication.Status != CAdxComponentStatus.Configured)
+                if (cadxSolution.ComponentApplication.Status != CAdxComponentStatus.ACTIVE)
                 {
                     this._busobjScopePane.Console.FastDialog.CloseAlert();
                     MessageBox.Show(this._txtHelper.GetText("errSolMustConfigure"), this._txtHelper.GetText("titPubSol"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -1017,7 +1017,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
 
         public void HelpBusObj(object sender, EventArgs e)
         {
-            ((HelpObject)ResourceHelper.GetResource(ResourceTypes.Help, "ADX_Help_Install.chm", this._cfgConfig))?.ShowHelpTopic(new Button(), "CONSOLE/SRVBUSOBJ.htm");
+            ((HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP, "ADX_Help_Install.chm", this._cfgConfig))?.ShowHelpTopic(new Button(), "CONSOLE/SRVBUSOBJ.htm");
         }
     }
 }

@@ -11,7 +11,7 @@
 	//
 	using log4net;
 	using BeldeLix.Console.ModulesCommons;
-	using BeldeLix.Console.ObdelixComponents;
+	using BeldeLix.Console.AdxComponents;
 	using BeldeLix.Console.CommonControls;
 	using BeldeLix.Console.Resources;
 	using BeldeLix.Console.Resources.Configuration;
@@ -26,7 +26,7 @@
 
 namespace BeldeLix.Console.BusObj.ResultPanes {
 	/// <summary>
-	/// Result pane of a business objects server, showing its parameters in a <see cref="ObdelixComposant"/>
+	/// Result pane of a business objects server, showing its parameters in a <see cref="AdxComposant"/>
 	/// </summary>
 	public class BusObjServerPanel : BusObjPanelBase {
 		private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -51,10 +51,10 @@ namespace BeldeLix.Console.BusObj.ResultPanes {
 		}
 
 		/// <summary>
-		///	Method for creating the ObdelixComposant of the pane
+		///	Method for creating the AdxComposant of the pane
 		/// </summary>
 		private void InitializeComponent() {
-			this.obdelixComposant1 = new BeldeLix.Console.CommonControls.ObdelixComposant();
+			this.obdelixComposant1 = new BeldeLix.Console.CommonControls.AdxComposant();
 			this.panel1.SuspendLayout();
 			this.panelMain.SuspendLayout();
 			this.SuspendLayout();
@@ -84,10 +84,10 @@ namespace BeldeLix.Console.BusObj.ResultPanes {
 		protected override void ConstructActionMenu() 
 		{
 			ArrayList lst = new ArrayList();
-			CMenuEntry mEnt = new CMenuEntry(_txtHelper.GetText("btnConf"), (Icon)ResourceHelper.GetResource(ResourceTypes.GEN_RESOURCE, @"boconfigure16.ico",_cfgConfig));
+			CMenuEntry mEnt = new CMenuEntry(_txtHelper.GetText("btnConf"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"boconfigure16.ico",_cfgConfig));
 			mEnt.Clicked += new EventHandler(this.ButtonConfigure_Click);
 			lst.Add(mEnt);
-			mEnt = new CMenuEntry(_txtHelper.GetText("btnDeconf"), (Icon)ResourceHelper.GetResource(ResourceTypes.GEN_RESOURCE, @"bounconfigure16.ico", _cfgConfig));
+			mEnt = new CMenuEntry(_txtHelper.GetText("btnDeconf"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"bounconfigure16.ico", _cfgConfig));
 			mEnt.Clicked += new EventHandler(this.ButtonUnConfigure_Click);
 			lst.Add(mEnt);
 			// add separator
@@ -95,10 +95,10 @@ namespace BeldeLix.Console.BusObj.ResultPanes {
 			mEnt.Separator = true;
 			lst.Add(mEnt);
 			// others
-			mEnt=new CMenuEntry(_txtHelper.GetText("btnRefresh"), (Icon)ResourceHelper.GetResource(ResourceTypes.GEN_RESOURCE, @"refresh16.ico", _cfgConfig), new EventHandler(Refresh_ButtonClick));
+			mEnt=new CMenuEntry(_txtHelper.GetText("btnRefresh"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"refresh16.ico", _cfgConfig), new EventHandler(Refresh_ButtonClick));
 			lst.Add(mEnt);
 
-			mEnt=new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(ResourceTypes.GEN_RESOURCE, @"help16.ico", _cfgConfig), new EventHandler(this.HelpBusObj));
+			mEnt=new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"help16.ico", _cfgConfig), new EventHandler(this.HelpBusObj));
 			lst.Add(mEnt);
 			this._actionMenu=(IMenuEntry[])lst.ToArray(typeof(CMenuEntry));
 			return;
@@ -107,13 +107,13 @@ namespace BeldeLix.Console.BusObj.ResultPanes {
 		protected override void ContructActionToolBar() 
 		{
 			ArrayList lst = new ArrayList();
-			CToolBarButton tbBut = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.GEN_RESOURCE, @"boconfigure16.ico", _cfgConfig));
+			CToolBarButton tbBut = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"boconfigure16.ico", _cfgConfig));
 			tbBut.Clicked += new EventHandler(this.ButtonConfigure_Click);
 			tbBut.ToolTipText=_txtHelper.GetText("tipConfigBusObj");
 			tbBut.Text=_txtHelper.GetText("btnConfigBusObj");
 			lst.Add(tbBut);
 
-			tbBut = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.GEN_RESOURCE, @"bounconfigure16.ico", _cfgConfig));
+			tbBut = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"bounconfigure16.ico", _cfgConfig));
 			tbBut.Clicked += new EventHandler(this.ButtonUnConfigure_Click);
 			tbBut.ToolTipText=_txtHelper.GetText("tipDeconfBusObj");
 			tbBut.Text=_txtHelper.GetText("btnDeconfBusObj");
@@ -122,12 +122,12 @@ namespace BeldeLix.Console.BusObj.ResultPanes {
 			tbBut = new CToolBarButton();
 			tbBut.Separator=true;
 			lst.Add(tbBut);
-			tbBut = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.GEN_RESOURCE, @"refresh16.ico", _cfgConfig), new EventHandler(Refresh_ButtonClick));
+			tbBut = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"refresh16.ico", _cfgConfig), new EventHandler(Refresh_ButtonClick));
 			tbBut.Text=_txtHelper.GetText("btnRefresh");
 			tbBut.ToolTipText=_txtHelper.GetText("tipRefreshScreen");
 			lst.Add(tbBut);
 
-			tbBut = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.GEN_RESOURCE, @"help16.ico", _cfgConfig), new EventHandler(HelpBusObj));
+			tbBut = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"help16.ico", _cfgConfig), new EventHandler(HelpBusObj));
 			tbBut.Text=_txtHelper.GetText("btnHelp");
 			tbBut.ToolTipText=_txtHelper.GetText("tipHelp");
 			lst.Add(tbBut);
@@ -151,10 +151,10 @@ namespace BeldeLix.Console.BusObj.ResultPanes {
 			};
 			if (MessageBox.Show(_txtHelper.GetText("msgConfirmConfig"), _txtHelper.GetText("titConfirmAsk"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
 				if (this.ConfigVerifBusObj()) {
-					IObdelixConfigurator c=null;
+					IAdxConfigurator c=null;
 					// check version
 					XmlDocument busobj=GetUpdatedBusinessObject();
-					IObdelixComponent comp=CObdelixComponentFactory.GetObdelixComponentFromType("BUSOBJ",true,_cfgConfig);
+					IAdxComponent comp=CAdxComponentFactory.GetAdxComponentFromType("BUSOBJ",true,_cfgConfig);
 					comp.FromXml(busobj);
 					if (comp.Version.StartsWith("V16") || comp.Version.StartsWith("16") || comp.Version.StartsWith("V6")) {
 						c=new BusObjConfiguratorV6(GetUpdatedBusinessObject(),"config",null,this._busobjCtrl, _cfgConfig);
@@ -162,7 +162,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes {
 					else {
 						c=new BusObjNewConfigurator(GetUpdatedBusinessObject(),"config",null,this._busobjCtrl, _cfgConfig);
 					}
-					var frm= new ObdelixFrmProgress(c, _cfgConfig);
+					var frm= new AdxFrmProgress(c, _cfgConfig);
 					frm.ShowDialog();
 					if (_traceHelper != Config.GLOBALTRACE) _traceHelper.Info("------------------------------------------------------------------\r\n" + frm.StrTrace);
 					this._busobjScopePane.LoadBusObjServer(this._xmlBusObjServer);
@@ -174,10 +174,10 @@ namespace BeldeLix.Console.BusObj.ResultPanes {
 
 		protected virtual void Unconfigure() {
 			if (MessageBox.Show(_txtHelper.GetText("msgConfirmUnConfig"), _txtHelper.GetText("titConfirmAsk"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
-				IObdelixConfigurator c=null;
+				IAdxConfigurator c=null;
 				// check version
 				XmlDocument busobj=GetUpdatedBusinessObject();
-				IObdelixComponent comp=CObdelixComponentFactory.GetObdelixComponentFromType("BUSOBJ",true,_cfgConfig);
+				IAdxComponent comp=CAdxComponentFactory.GetAdxComponentFromType("BUSOBJ",true,_cfgConfig);
 				comp.FromXml(busobj);
 				if (comp.Version.StartsWith("V16") || comp.Version.StartsWith("16") || comp.Version.StartsWith("V6")) {
 					c=new BusObjConfiguratorV6(GetUpdatedBusinessObject(),"unconfig",null,this._busobjCtrl, _cfgConfig);
@@ -185,7 +185,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes {
 				else {
 					c=new BusObjNewConfigurator(GetUpdatedBusinessObject(),"unconfig",null,this._busobjCtrl, _cfgConfig);
 				}
-				var frm= new ObdelixFrmProgress(c, _cfgConfig);
+				var frm= new AdxFrmProgress(c, _cfgConfig);
 				frm.ShowDialog();
 				if (_traceHelper != Config.GLOBALTRACE) _traceHelper.Info("------------------------------------------------------------------\r\n" + frm.StrTrace);
 
@@ -216,7 +216,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes {
 
 		protected virtual bool ConfigVerifBusObj() {
 			// check the login password length, then the login for busobj version <v16
-			IObdelixComponent comp=CObdelixComponentFactory.GetObdelixComponentFromType("BUSOBJ",true,_cfgConfig);
+			IAdxComponent comp=CAdxComponentFactory.GetAdxComponentFromType("BUSOBJ",true,_cfgConfig);
 			comp.FromXml(GetUpdatedBusinessObject());
 			bool getX3=(comp.Version.StartsWith("V16") || comp.Version.StartsWith("16") || comp.Version.StartsWith("V6"));
 			string Pwd=this.obdelixComposant1.GetValue("busobj.login.adminpwd");
@@ -234,7 +234,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes {
 					uri="http://" + GetUpdatedBusinessObject().SelectSingleNode("/module/component.busobj.servername").InnerText.Trim() + ":" +
 						GetUpdatedBusinessObject().SelectSingleNode("/module/busobj.rest.port").InnerText.Trim() +
 						"/biprws/logon/long";
-					string jsonResult=ModuleCtrl.HttpPost(uri, null, null, new string[] {"userName","password","auth"}, new string[] {user, BeldeLix.Console.Comm.Client.ObdelixServer.DecryptPasswd(pwd),"secEnterprise"});
+					string jsonResult=ModuleCtrl.HttpPost(uri, null, null, new string[] {"userName","password","auth"}, new string[] {user, AdxServer.DecryptPasswd(pwd),"secEnterprise"});
 					XmlDocument xmlResult=new XmlDocument();														
 					XmlNamespaceManager nsm=new XmlNamespaceManager(xmlResult.NameTable);
 					nsm.AddNamespace("atom","http://www.w3.org/2005/Atom");
@@ -270,17 +270,17 @@ namespace BeldeLix.Console.BusObj.ResultPanes {
 				// analyse content
 				ISadFsq CsFs=ClientBuilder.NewSadfsq(srv, _cfgConfig) as ISadFsq;
 				string strRetCall=CsFs.Connect();
-				if (strRetCall!=ObdelixServer.CST_RESPONSE_OK) {
+				if (strRetCall!=AdxServer.CST_RESPONSE_OK) {
 					this._busobjScopePane.Console.SetStatusText(_txtHelper.GetText("errConnectEchec"));
 					MessageBox.Show(_txtHelper.GetText("errConnectEchec") + Config.LocalPlatformBr + strRetCall, _txtHelper.GetText("errConnectEchec"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 				else {
 					string strPublishPath=_xmlBusObjServer.DocumentElement.SelectSingleNode("./module/component.busobj.path").InnerText;
 					strPublishPath=strPublishPath+CsFs.PfSeparator+BusObjCST.CST_PUBLISH_FILENAME;
-					if (CsFs.IsFileExist(strPublishPath)==ObdelixServer.CST_RESPONSE_OK) {
+					if (CsFs.IsFileExist(strPublishPath)==AdxServer.CST_RESPONSE_OK) {
 						byte[] bBytes=null;
 						strRetCall=CsFs.GetFile(strPublishPath, out bBytes);
-						if (strRetCall!=ObdelixServer.CST_RESPONSE_OK) {
+						if (strRetCall!=AdxServer.CST_RESPONSE_OK) {
 							this._busobjScopePane.Console.SetStatusText(_txtHelper.GetText("errVerifBusObjPubs"));
 							MessageBox.Show(_txtHelper.GetText("errVerifBusObjPubs") + Config.LocalPlatformBr + strRetCall, _txtHelper.GetText("titConfAbort"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 						}
@@ -301,7 +301,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes {
 					else {
 						retValue=false;
 					}
-					((IObdelixServer)CsFs).Close();
+					((IAdxServer)CsFs).Close();
 				}
 			}
 			return retValue;
@@ -334,13 +334,13 @@ namespace BeldeLix.Console.BusObj.ResultPanes {
 		/// Launch the BusObj module helper file
 		/// </summary>
 		public void HelpBusObj(object sender, System.EventArgs e) {
-			HelpObject helper=(HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP_RESOURCE,BusObjCST.CST_HELP_CHM,_cfgConfig);
+			HelpObject helper=(HelpObject)ResourceHelper.GetResource(ResourceTypes.HELP,BusObjCST.CST_HELP_CHM,_cfgConfig);
 			helper.ShowHelpTopic(new Button(), BusObjCST.CST_HELP_HTM_SERVER);
 			return;
 		}
 		#endregion
 		#region variables
-		private BeldeLix.Console.CommonControls.ObdelixComposant obdelixComposant1;
+		private BeldeLix.Console.CommonControls.AdxComposant obdelixComposant1;
 		#endregion
 	}
 }

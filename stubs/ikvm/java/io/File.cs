@@ -123,8 +123,6 @@ namespace java.io
             catch (Exception e) { throw IOException.map(e); }
         }
 
-        public virtual File getCanonicalFile() => new File(getCanonicalPath());
-
         public virtual java.net.URI toURI()
         {
             string p = getAbsolutePath().Replace(separatorChar, '/');

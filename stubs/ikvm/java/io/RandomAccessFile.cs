@@ -75,12 +75,6 @@ namespace java.io
 
         public virtual void write(byte[] b) => write(b, 0, b.Length);
 
-        public virtual long getFilePointer()
-        {
-            try { return fs.Position; }
-            catch (Exception e) { throw IOException.map(e); }
-        }
-
         public virtual void seek(long pos)
         {
             if (pos < 0) throw new IOException("Negative seek offset");

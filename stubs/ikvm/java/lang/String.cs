@@ -55,6 +55,15 @@ namespace java.lang
 			return Charsets.ForName(charsetName).GetString(bytes);
 		}
 
+		public static string newhelper(byte[] bytes, java.nio.charset.Charset charset)
+		{
+			if (charset == null)
+			{
+				throw new NullPointerException("charset");
+			}
+			return charset.encoding.GetString(bytes);
+		}
+
 		public static string newhelper(byte[] bytes, int offset, int length, string charsetName)
 		{
 			CheckRange(bytes.Length, offset, length);

@@ -62,17 +62,9 @@ namespace java.net
             return hostName;
         }
 
-        public virtual string getCanonicalHostName()
-        {
-            try { return Dns.GetHostEntry(address).HostName; }
-            catch (Exception) { return getHostAddress(); }
-        }
-
         public virtual string getHostAddress() => address.ToString();
 
         public virtual byte[] getAddress() => address.GetAddressBytes();
-
-        public virtual bool isLoopbackAddress() => IPAddress.IsLoopback(address);
 
         public override bool equals(object obj) => obj is InetAddress o && o.address.Equals(address);
 

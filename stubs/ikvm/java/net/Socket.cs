@@ -78,18 +78,10 @@ namespace java.net
             socket.ReceiveTimeout = timeout;
         }
 
-        public virtual int getSoTimeout() => socket.ReceiveTimeout;
-
         public virtual void setKeepAlive(bool on)
         {
             checkOpen();
             socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive, on);
-        }
-
-        public virtual void setTcpNoDelay(bool on)
-        {
-            checkOpen();
-            socket.NoDelay = on;
         }
 
         public virtual void setSoLinger(bool on, int linger)
@@ -108,20 +100,6 @@ namespace java.net
         public virtual bool isInputShutdown() => inputShut;
 
         public virtual bool isOutputShutdown() => outputShut;
-
-        public virtual void shutdownInput()
-        {
-            checkOpen();
-            socket.Shutdown(SocketShutdown.Receive);
-            inputShut = true;
-        }
-
-        public virtual void shutdownOutput()
-        {
-            checkOpen();
-            socket.Shutdown(SocketShutdown.Send);
-            outputShut = true;
-        }
 
         public virtual void close()
         {
@@ -185,8 +163,6 @@ namespace java.net
             if (timeout < 0) throw new java.lang.IllegalArgumentException("timeout < 0");
             soTimeout = timeout;
         }
-
-        public virtual int getSoTimeout() => soTimeout;
 
         public virtual InetAddress getInetAddress() =>
             listener.LocalEndPoint is IPEndPoint ep ? new InetAddress(null, ep.Address) : null;

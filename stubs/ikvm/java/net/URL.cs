@@ -126,12 +126,8 @@ namespace java.net
         public string getHost() => host;
         public int getPort() => port;
         public int getDefaultPort() => protocol == "http" ? 80 : protocol == "https" ? 443 : protocol == "ftp" ? 21 : -1;
-        public string getAuthority() => authority;
-        public string getUserInfo() => userInfo;
         public string getPath() => path;
-        public string getQuery() => query;
         public string getFile() => query == null ? path : path + "?" + query;
-        public string getRef() => @ref;
 
         public URLConnection openConnection()
         {

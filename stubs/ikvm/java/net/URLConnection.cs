@@ -32,15 +32,11 @@ namespace java.net
             doInput = doinput;
         }
 
-        public virtual bool getDoInput() => doInput;
-
         public virtual void setDoOutput(bool dooutput)
         {
             checkNotConnected();
             doOutput = dooutput;
         }
-
-        public virtual bool getDoOutput() => doOutput;
 
         public virtual void setAllowUserInteraction(bool allowuserinteraction)
         {
@@ -55,12 +51,6 @@ namespace java.net
         }
 
         public virtual bool getUseCaches() => useCaches;
-
-        public virtual void setIfModifiedSince(long ifmodifiedsince)
-        {
-            checkNotConnected();
-            ifModifiedSince = ifmodifiedsince;
-        }
 
         public virtual long getIfModifiedSince() => ifModifiedSince;
 
@@ -86,12 +76,6 @@ namespace java.net
             if (key == null) throw new java.lang.NullPointerException("key is null");
             requestProperties.RemoveAll(p => string.Equals(p.Key, key, StringComparison.OrdinalIgnoreCase));
             requestProperties.Add(new KeyValuePair<string, string>(key, value));
-        }
-
-        public virtual string getRequestProperty(string key)
-        {
-            foreach (var p in requestProperties) if (string.Equals(p.Key, key, StringComparison.OrdinalIgnoreCase)) return p.Value;
-            return null;
         }
 
         public virtual java.util.Map getRequestProperties()
@@ -223,10 +207,6 @@ namespace java.net
                     throw new ProtocolException("Invalid HTTP method: " + method);
             }
         }
-
-        public virtual string getRequestMethod() => method;
-
-        public virtual void setInstanceFollowRedirects(bool followRedirects) { instanceFollowRedirects = followRedirects; }
 
         public abstract int getResponseCode();
 

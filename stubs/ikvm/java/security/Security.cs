@@ -85,8 +85,6 @@ namespace java.security
             }
         }
 
-        public string getAlgorithm() => algorithm;
-
         private void check(AsymmetricKeyParameter p)
         {
             if (!string.Equals(BcKey.algorithmOf(p), algorithm, StringComparison.OrdinalIgnoreCase))
@@ -132,8 +130,6 @@ namespace java.security
             try { return new Signature(algorithm, SignerUtilities.GetSigner(algorithm)); }
             catch (SecurityUtilityException) { throw new NoSuchAlgorithmException(algorithm + " Signature not available"); }
         }
-
-        public string getAlgorithm() => algorithm;
 
         private static AsymmetricKeyParameter paramsOf(Key key)
         {

@@ -148,8 +148,6 @@ namespace java.text
             if (lit.Length > 0) tokens.Add(new KeyValuePair<char, string>('\0', lit.ToString()));
         }
 
-        public virtual string toPattern() => pattern;
-
         private static string pad(long v, int n) => v.ToString(CultureInfo.InvariantCulture).PadLeft(n, '0');
 
         public override string format(java.util.Date date)

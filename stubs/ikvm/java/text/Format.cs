@@ -20,7 +20,6 @@ namespace java.text
 
         public ParseException(string s, int errorOffset) : base(s) { this.errorOffset = errorOffset; }
 
-        public virtual int getErrorOffset() => errorOffset;
     }
 
     public abstract class NumberFormat : Format
@@ -62,13 +61,6 @@ namespace java.text
             if (minFrac > maxFrac) minFrac = maxFrac;
         }
 
-        public virtual void setMinimumIntegerDigits(int newValue) { minInt = Math.Max(0, newValue); }
-
-        public virtual void setGroupingUsed(bool newValue) { grouping = newValue; }
-
-        public virtual int getMinimumFractionDigits() => minFrac;
-
-        public virtual int getMaximumFractionDigits() => maxFrac;
     }
 
     public class DecimalFormat : NumberFormat
@@ -110,8 +102,6 @@ namespace java.text
                 if (c == '0' || c == '#') maxFrac++;
             }
         }
-
-        public virtual string toPattern() => pattern;
 
         public override string format(double number)
         {

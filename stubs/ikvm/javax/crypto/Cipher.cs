@@ -28,8 +28,6 @@ namespace javax.crypto
             catch (SecurityUtilityException) { throw new java.security.NoSuchAlgorithmException("Cannot find any provider supporting " + transformation); }
         }
 
-        public string getAlgorithm() => transformation;
-
         public void init(int opmode, java.security.Key key, java.security.spec.AlgorithmParameterSpec @params)
         {
             if (!(key is spec.SecretKeySpec sk)) throw new java.security.InvalidKeyException("Unsupported key type");

@@ -1,6 +1,6 @@
-// Stand-in for javax.script of the Java class library. The .NET runtime carries no script engine,
-// so a ScriptEngineManager finds only the engine factories registered on it (registerEngineName
-// and friends); getEngineFactories lists none, as a Java runtime with no engine installed would.
+// Stand-in for javax.script of the Java class library. A ScriptEngineManager finds the engine
+// factories registered on it (registerEngineName and friends) and, as Java finds the engines on its
+// class path, the factories this stand-in assembly carries (getEngineFactories).
 using System.Collections.Generic;
 
 namespace javax.script
@@ -269,10 +269,21 @@ namespace javax.script
             return pGlobalScope.get(key);
         }
 
-        private ScriptEngine Make(Dictionary<string, ScriptEngineFactory> aMap, string aKey)
+        private ScriptEngine Make(Dictionary<string, ScriptEngineFactory> aMap, string aKey, System.Func<ScriptEngineFactory, java.util.List> aKeysOf)
         {
             if (aKey == null) throw new java.lang.NullPointerException();
-            if (!aMap.TryGetValue(aKey, out ScriptEngineFactory factory)) return null;
+            if (!aMap.TryGetValue(aKey, out ScriptEngineFactory factory))
+            {
+                foreach (ScriptEngineFactory installed in Installed)
+                {
+                    if (aKeysOf(installed).contains(aKey))
+                    {
+                        factory = installed;
+                        break;
+                    }
+                }
+                if (factory == null) return null;
+            }
             ScriptEngine engine = factory.getScriptEngine();
             engine?.setBindings(getBindings(), ScriptContext.GLOBAL_SCOPE);
             return engine;
@@ -280,23 +291,45 @@ namespace javax.script
 
         public virtual ScriptEngine getEngineByName(string shortName)
         {
-            return Make(pNames, shortName);
+            return Make(pNames, shortName, f => f.getNames());
         }
 
         public virtual ScriptEngine getEngineByExtension(string extension)
         {
-            return Make(pExtensions, extension);
+            return Make(pExtensions, extension, f => f.getExtensions());
         }
 
         public virtual ScriptEngine getEngineByMimeType(string mimeType)
         {
-            return Make(pMimeTypes, mimeType);
+            return Make(pMimeTypes, mimeType, f => f.getMimeTypes());
         }
 
-        /// <summary>The engines found installed: none on this runtime.</summary>
+        // The engine factories this assembly carries: every public class implementing
+        // ScriptEngineFactory with a public no-argument constructor.
+        private static readonly List<ScriptEngineFactory> Installed = FindInstalled();
+
+        private static List<ScriptEngineFactory> FindInstalled()
+        {
+            var found = new List<ScriptEngineFactory>();
+            foreach (System.Type t in typeof(ScriptEngineManager).Assembly.GetExportedTypes())
+            {
+                if (!t.IsAbstract && typeof(ScriptEngineFactory).IsAssignableFrom(t) && t.GetConstructor(System.Type.EmptyTypes) != null)
+                {
+                    found.Add((ScriptEngineFactory)System.Activator.CreateInstance(t));
+                }
+            }
+            return found;
+        }
+
+        /// <summary>The engines found installed in this assembly.</summary>
         public virtual java.util.List getEngineFactories()
         {
-            return new java.util.ArrayList();
+            var list = new java.util.ArrayList();
+            foreach (ScriptEngineFactory factory in Installed)
+            {
+                list.add(factory);
+            }
+            return list;
         }
 
         public virtual void registerEngineName(string name, ScriptEngineFactory factory)

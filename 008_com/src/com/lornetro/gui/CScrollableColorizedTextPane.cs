@@ -221,6 +221,17 @@ namespace com.lornetro.gui
 		public CScrollableTextPane() : this(true)
 		{
 		}
+		/// <summary>
+		/// A pane over its own styled document, with the styles of initStyles. When
+		/// aHorizScrollable is false, long lines wrap at the viewport width.
+		/// </summary>
+		public CScrollableTextPane(bool aHorizScrollable)
+		{
+			pHorizScrollable = aHorizScrollable;
+			pDoc = new javax.swing.text.DefaultStyledDocument();
+			setStyledDocument(pDoc);
+			initStyles();
+		}
 		
 		public virtual void appendText(string aText)
 		{

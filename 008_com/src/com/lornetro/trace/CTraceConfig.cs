@@ -73,7 +73,7 @@ namespace com.lornetro.trace
 				// so the tables must exist before parsing starts.
 				CTraceConfigSaxHandler cTraceConfigSaxHandler = new CTraceConfigSaxHandler(this.pTracer, this);
 				CXmlParser cXmlParser = new CXmlParser(cTraceConfigSaxHandler);
-				cXmlParser.parseContent(aXmlConfig);
+				cXmlParser.parse(aXmlConfig);
 				bool flag2 = cTraceConfigSaxHandler.isExistError();
 				if (flag2)
 				{

@@ -179,6 +179,14 @@ public class CTraceCli : global::java.lang.Object, com.lornetro.tracecli.ITracer
         setDefaultConn(aDefaultHost, aDefaultPort);
     }
 
+    /// <summary>
+    /// Same, with aDefaultLevel as the level of the channels.
+    /// </summary>
+    public CTraceCli(String aClientName, bool aTraceOn, String aDefaultHost, int aDefaultPort, int aDefaultLevel) : this(aClientName, aTraceOn, aDefaultHost, aDefaultPort)
+    {
+        setDefaultLevel(aDefaultLevel);
+    }
+
     /// [UP]<summary>
     /// Donne des infos sur le TraceCli en tout petit ! </summary>
     /// <returns> String </returns>

@@ -9,6 +9,8 @@ namespace com.lornetro.util{
 internal class CAdminFileDateComparator : CXSortListFileAbstractComparator{
     public CAdminFileDateComparator() : base(){
     }
+    public CAdminFileDateComparator(bool aSortAsc) : base(aSortAsc){
+    }
     /// <summary>
     /// Orders by last-modified time, oldest first.
     /// </summary>

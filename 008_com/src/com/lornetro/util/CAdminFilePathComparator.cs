@@ -9,6 +9,8 @@ namespace com.lornetro.util{
 internal class CAdminFilePathComparator : CXSortListFileAbstractComparator{
     public CAdminFilePathComparator() : base(){
     }
+    public CAdminFilePathComparator(bool aSortAsc) : base(aSortAsc){
+    }
     /// <summary>
     /// Case is ignored, so paths differing only in letter case compare equal.
     /// </summary>

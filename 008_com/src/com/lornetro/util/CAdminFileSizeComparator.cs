@@ -9,6 +9,8 @@ namespace com.lornetro.util{
 internal class CAdminFileSizeComparator : CXSortListFileAbstractComparator{
     public CAdminFileSizeComparator() : base(){
     }
+    public CAdminFileSizeComparator(bool aSortAsc) : base(aSortAsc){
+    }
     /// <summary>
     /// Orders by length in bytes, smallest first.
     /// </summary>

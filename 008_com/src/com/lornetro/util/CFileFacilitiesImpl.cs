@@ -598,6 +598,10 @@ namespace com.lornetro.util
 		{
 		}
 
+		public CFindRules(com.lornetro.tracecli.ITracer aTracer, string aWords, bool aNoCase) : this(aTracer, null, aWords, aNoCase)
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] {
 			159, 126, 162, 114, 110

@@ -17,6 +17,11 @@ namespace com.lornetro.util
 	public class CObject : java.lang.Object, IDescriber, com.lornetro.tracecli.ITraceDescriber, IIdentifiable
 	{
 		[global::System.Runtime.CompilerServices.SpecialName]
+		public static void __n3f1040d18b54b1c2cd1e4b5e()
+		{
+		}
+
+		[global::System.Runtime.CompilerServices.SpecialName]
 		public static void hv()
 		{
 		}

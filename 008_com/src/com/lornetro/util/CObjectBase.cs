@@ -16,6 +16,11 @@ namespace com.lornetro.util
 	})]
 	public class CObjectBase : CObject, IDescriber, com.lornetro.tracecli.ITraceDescriber
 	{
+		[global::System.Runtime.CompilerServices.SpecialName]
+		public static void __n3f1040d18b54b1c2cd1e4b5e()
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
 		public static void hw()

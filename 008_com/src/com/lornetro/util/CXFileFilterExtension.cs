@@ -10,6 +10,11 @@ namespace com.lornetro.util
     {
         private CExtensions pListExt;
 
+        public CXFileFilterExtension(string aListExt, FileFilter aSubFileFilter, bool aInclude) : base(aSubFileFilter, aInclude)
+        {
+            this.pListExt = new CExtensions(aListExt, SEPARATOR);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 100, 98, 108 })]
         public CXFileFilterExtension(string aListExt) : this(aListExt, null, true)
         {

@@ -11,6 +11,12 @@ namespace com.lornetro.util
         [Signature("Ljava/util/HashSet<Ljava/lang/String;>;")]
         private java.util.HashSet pListRegExp;
 
+        public CXFileFilterName(string aListRegExp, FileFilter aSubFileFilter, bool aInclude) : base(aSubFileFilter, aInclude)
+        {
+            this.pListRegExp = new java.util.HashSet();
+            CXListUtils.loadStrCollection(this.pListRegExp, aListRegExp, SEPARATOR);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 137, 66, 120, 103, 127, 11, 105, 125 })]
         public override string toString()
         {

@@ -10,6 +10,11 @@ namespace com.lornetro.util
     {
         private int pMaxSubLevel;
 
+        public CXFileFilterSubLevel(int aMaxSubLevel, FileFilter aSubFileFilter, bool aInclude) : base(aSubFileFilter, aInclude)
+        {
+            this.pMaxSubLevel = aMaxSubLevel;
+        }
+
         [LineNumberTable(0x1f)]
         protected internal virtual int getMaxSubLevel() => 
             this.pMaxSubLevel;

@@ -11,6 +11,13 @@ namespace com.lornetro.util
 		[Signature("Ljava/util/HashSet<Ljava/lang/String;>;")]
 		private java.util.HashSet pListSubPath;
 
+		public CXFileFilterSubPath(string aListSubPath, java.io.FileFilter aSubFileFilter, bool aInclude)
+			: base(aSubFileFilter, aInclude)
+		{
+			pListSubPath = new java.util.HashSet();
+			CXListUtils.loadStrCollection(pListSubPath, aListSubPath, SEPARATOR);
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override string toString()
 		{

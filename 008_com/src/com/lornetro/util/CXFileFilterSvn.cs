@@ -14,6 +14,11 @@ namespace com.lornetro.util
 	{
 		private const string SVN_DIR_NAME = ".svn";
 
+		public CXFileFilterSvn(java.io.FileFilter aSubFileFilter, bool aInclude)
+			: base(SVN_DIR_NAME, aSubFileFilter, aInclude)
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override string toString()
 		{

@@ -16,6 +16,11 @@ namespace com.lornetro.util
 		{
 		}
 
+		public CXSortListFileAbstractComparator(bool aSortAsc)
+			: base(aSortAsc)
+		{
+		}
+
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.LineNumberTable(45)]
 		protected internal override int compareObjects(object a, object b)

@@ -27,6 +27,14 @@ namespace com.lornetro.util
 		{
 		}
 
+		/// <summary>
+		/// Sorted by path, ascending or descending.
+		/// </summary>
+		public CXSortListFiles(bool aSortAsc)
+			: base(aSortAsc)
+		{
+		}
+
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 122, 130, 110 })]
 		public virtual void sortByDateAsc()

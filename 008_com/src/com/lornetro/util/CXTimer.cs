@@ -102,6 +102,14 @@ namespace com.lornetro.util
 		{
 		}
 
+		/// <summary>
+		/// A timer with no time reference, started at once when aStart is true.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public CXTimer(string aDescr, bool aStart) : this(aDescr, 0L, aStart)
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public CXTimer(string aDescr, long aTimeRefNano, bool aStart)
 		{

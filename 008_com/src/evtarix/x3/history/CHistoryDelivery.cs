@@ -336,7 +336,7 @@ namespace evtarix.x3.history
 				this.addWork(cHistoryWork);
 				// getContentElmt returns null when there is no content child, so that child must
 				// be present before works are loaded.
-				CXDomUtils.attachElement(cHistoryWork.getElmt(), (Node)this.getContentElmt());
+				CXDomUtils.attachElement(cHistoryWork.getElmt(), this.getContentElmt());
 			}
 		}
 

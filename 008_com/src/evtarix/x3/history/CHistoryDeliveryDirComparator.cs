@@ -20,6 +20,11 @@ namespace evtarix.x3.history
 		{
 		}
 
+		public CHistoryDeliveryDirComparator(bool aSortAsc)
+			: base(aSortAsc)
+		{
+		}
+
 		[LineNumberTable(new byte[]
 		{
 			159, 127, 130, 109, 141

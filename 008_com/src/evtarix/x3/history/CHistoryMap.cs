@@ -82,5 +82,10 @@ namespace evtarix.x3.history
 		{
 			pTracer = aTracer;
 		}
+
+		[IKVM.Attributes.HideFromJava]
+		protected CHistoryMap(System.Runtime.Serialization.SerializationInfo aInfo, System.Runtime.Serialization.StreamingContext aContext) : base(aInfo, aContext)
+		{
+		}
 	}
 }

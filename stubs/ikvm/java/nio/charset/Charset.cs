@@ -118,8 +118,6 @@ namespace java.nio.charset
         private readonly string charsetName;
 
         public UnsupportedCharsetException(string charsetName) : base(charsetName) { this.charsetName = charsetName; }
-
-        public virtual string getCharsetName() => charsetName;
     }
 
     public sealed class StandardCharsets

@@ -1,5 +1,6 @@
-// Stand-in for java.util.logging.Handler, Formatter, SimpleFormatter, ConsoleHandler and FileHandler of
-// the Java class library: formatted records written to the console or to rotating files (System.IO).
+// Stand-in for java.util.logging.Handler, Formatter, SimpleFormatter, XMLFormatter, ConsoleHandler and
+// FileHandler of the Java class library: formatted records written to the console or to rotating files
+// (System.IO).
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Text;
@@ -157,6 +158,65 @@ namespace java.util.logging
 				i = j;
 			}
 			return sb.ToString();
+		}
+	}
+
+	// One <record> element per record, inside a <log> document of the logger.dtd layout.
+	public class XMLFormatter : Formatter
+	{
+		public XMLFormatter()
+		{
+		}
+
+		private static void element(StringBuilder sb, string name, string value)
+		{
+			sb.Append("  <").Append(name).Append('>').Append(System.Security.SecurityElement.Escape(value)).Append("</").Append(name).Append(">\n");
+		}
+
+		public override string format(LogRecord record)
+		{
+			StringBuilder sb = new StringBuilder("<record>\n");
+			element(sb, "date", System.DateTimeOffset.FromUnixTimeMilliseconds(record.getMillis()).ToLocalTime().ToString("yyyy-MM-dd'T'HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
+			element(sb, "millis", record.getMillis().ToString());
+			element(sb, "sequence", record.getSequenceNumber().ToString());
+			if (record.getLoggerName() != null)
+				element(sb, "logger", record.getLoggerName());
+			element(sb, "level", record.getLevel().getName());
+			if (record.getSourceClassName() != null)
+				element(sb, "class", record.getSourceClassName());
+			if (record.getSourceMethodName() != null)
+				element(sb, "method", record.getSourceMethodName());
+			element(sb, "thread", record.getThreadID().ToString());
+			if (record.getMessage() != null)
+				element(sb, "message", formatMessage(record));
+			java.lang.Throwable thrown = record.getThrown();
+			if (thrown != null)
+			{
+				sb.Append("  <exception>\n");
+				element(sb, "message", thrown.ToString());
+				foreach (java.lang.StackTraceElement frame in thrown.getStackTrace())
+				{
+					sb.Append("  <frame>\n");
+					element(sb, "class", frame.getClassName());
+					element(sb, "method", frame.getMethodName());
+					if (frame.getLineNumber() >= 0)
+						element(sb, "line", frame.getLineNumber().ToString());
+					sb.Append("  </frame>\n");
+				}
+				sb.Append("  </exception>\n");
+			}
+			return sb.Append("</record>\n").ToString();
+		}
+
+		public override string getHead(Handler h)
+		{
+			string encoding = h == null ? "UTF-8" : h.getEncoding() ?? h.textEncoding().WebName;
+			return "<?xml version=\"1.0\" encoding=\"" + encoding + "\" standalone=\"no\"?>\n<!DOCTYPE log SYSTEM \"logger.dtd\">\n<log>\n";
+		}
+
+		public override string getTail(Handler h)
+		{
+			return "</log>\n";
 		}
 	}
 

@@ -47,6 +47,22 @@ namespace com.lornetro.util.logging
 		{
 		}
 
+		/// <summary>
+		/// Rotating handler over aCount generations of at most aLimit bytes; the files of every
+		/// generation are worked out from the pattern at once.
+		/// </summary>
+		[Throws(new string[]{ "java.lang.Exception" })]
+		internal CActivityFileHandler(string aPattern, int aLimit, int aCount, bool aAppend) : base(aPattern, aLimit, aCount, aAppend)
+		{
+			this.MESS_NOT_A_VARID = "[%s] is not a known pattern variable.";
+			this.MESS_PARENT_DOESNT_EXIST = "The parent folder [%s] does not exist.";
+			this.MESS_UNABLE_FIND_VARID = "No variable id after the '%%' at position [%d] of a pattern of length [%d].";
+			this.pPattern = aPattern;
+			this.pCount = aCount;
+			this.pFiles = new CXFileText[aCount];
+			this.intFiles();
+		}
+
 		[LineNumberTable(new byte[]
 		{
 			159,

@@ -224,6 +224,11 @@ namespace com.lornetro.util.rsrc
             return clone();
         }
 
+        private const string URL_FILE = "file";
+
+        // URL path of a file on a network share (\\server\share).
+        private const string NETWORK_DRIVE = "//";
+
         private string pAddress;
 
         [IKVM.Attributes.HideFromJava]

@@ -100,6 +100,12 @@ namespace com.lornetro.util.tester
 		}
 
 		[HideFromJava]
+		protected CConfigTester(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
+		[HideFromJava]
 		[LineNumberTable(new byte[] { 159, 125, 162, 135, 104, 104, 99, 105, 110, 159,
 			0 })]
 		public virtual string toStringDescr()

@@ -434,7 +434,7 @@ namespace com.lornetro.util.tester
 			return CXStringUtils.strKeepCharGreaterThan(aLine, ' ');
 		}
 		
-		protected virtual bool execLine(string aLine)
+		public virtual bool execLine(string aLine)
 		{
 			bool execSuite = true;
 			StringTokenizer st = new StringTokenizer(aLine);

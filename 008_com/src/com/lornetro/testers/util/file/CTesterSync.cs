@@ -187,7 +187,6 @@ namespace com.lornetro.testers.util.file
 	using CXFileDir = com.lornetro.util.CXFileDir;
 	using CException = com.lornetro.util.CException;
 	using CConsoleTester = com.lornetro.util.tester.CConsoleTester;
-	using CConfigTesterFile = com.lornetro.testers.util.file.CConfigTesterFile;
 	using CTesterException = com.lornetro.util.tester.CTesterException;
 	using File = java.io.File;
 	using FilenameFilter = java.io.FilenameFilter;

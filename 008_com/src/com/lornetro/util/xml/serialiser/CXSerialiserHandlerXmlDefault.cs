@@ -1,6 +1,5 @@
 using java.lang;
 using java.util;
-using java.util.concurrent.atomic;
 using java.lang.reflect;
 using java.lang.annotation;
 using org.w3c.dom;

@@ -15,6 +15,11 @@ namespace com.lornetro.x3.comm.protocol
 	[Implements(new string[] { "com.lornetro.util.IDescriber", "com.lornetro.tracecli.ITraceDescriber" })]
 	public partial class CNodeArgBooleans : CNodeArg
 	{
+		internal CNodeArgBooleans(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisArgOn, global::com.lornetro.x3.comm.protocol.defs.CDefNodeArg aNodeDefinitionArg, int protocolVersion)
+			: base(aTracer, aTraceThisArgOn, aNodeDefinitionArg, protocolVersion)
+		{
+		}
+
 		
 		// Eight flags are packed in one byte, so the argument always uses one byte in the stream.
 		public static int STREAM_LENGTH;

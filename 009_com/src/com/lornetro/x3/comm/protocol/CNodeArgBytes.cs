@@ -9,6 +9,11 @@ namespace com.lornetro.x3.comm.protocol
     /// </summary>
     public class CNodeArgBytes : CNodeArg, com.lornetro.util.IDescriber, com.lornetro.tracecli.ITraceDescriber
     {
+		internal CNodeArgBytes(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisArgOn, global::com.lornetro.x3.comm.protocol.defs.CDefNodeArg aNodeDefinitionArg, int protocolVersion)
+			: base(aTracer, aTraceThisArgOn, aNodeDefinitionArg, protocolVersion)
+		{
+		}
+
         private byte[] pValue;
 
         public virtual byte[] getBytesValue()

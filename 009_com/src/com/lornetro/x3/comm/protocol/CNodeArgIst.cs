@@ -10,6 +10,11 @@ namespace com.lornetro.x3.comm.protocol
     /// </summary>
     public class CNodeArgIst : CNodeArg, com.lornetro.util.IDescriber, com.lornetro.tracecli.ITraceDescriber
     {
+		internal CNodeArgIst(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisArgOn, global::com.lornetro.x3.comm.protocol.defs.CDefNodeArg aNodeDefinitionArg, int protocolVersion)
+			: base(aTracer, aTraceThisArgOn, aNodeDefinitionArg, protocolVersion)
+		{
+		}
+
         public static int STREAM_LENGTH;
 
         private CStructIst pAdxid;

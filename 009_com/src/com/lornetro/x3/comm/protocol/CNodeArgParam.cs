@@ -11,6 +11,11 @@ namespace com.lornetro.x3.comm.protocol
     /// </summary>
     public class CNodeArgParam : CNodeArg, com.lornetro.util.IDescriber, com.lornetro.tracecli.ITraceDescriber
     {
+		internal CNodeArgParam(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisArgOn, global::com.lornetro.x3.comm.protocol.defs.CDefNodeArg aNodeDefinitionArg, int protocolVersion)
+			: base(aTracer, aTraceThisArgOn, aNodeDefinitionArg, protocolVersion)
+		{
+		}
+
         private CStructParam pParam;
 
         internal virtual bool hasResu()

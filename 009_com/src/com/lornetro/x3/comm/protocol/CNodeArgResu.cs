@@ -13,6 +13,11 @@ namespace com.lornetro.x3.comm.protocol
 	[Implements(new string[] { "com.lornetro.util.IDescriber", "com.lornetro.tracecli.ITraceDescriber" })]
 	public class CNodeArgResu : CNodeArg, com.lornetro.util.IDescriber, com.lornetro.tracecli.ITraceDescriber
 	{
+		internal CNodeArgResu(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisArgOn, global::com.lornetro.x3.comm.protocol.defs.CDefNodeArg aNodeDefinitionArg, int protocolVersion)
+			: base(aTracer, aTraceThisArgOn, aNodeDefinitionArg, protocolVersion)
+		{
+		}
+
 		// Null until a result is loaded from a stream or set through setArgValue; the describe and
 		// XML methods emit nothing for it while null.
 		private CStructResu pResu;

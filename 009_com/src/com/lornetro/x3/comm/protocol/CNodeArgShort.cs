@@ -13,6 +13,11 @@ namespace com.lornetro.x3.comm.protocol
 	[Implements(new string[] { "com.lornetro.util.IDescriber", "com.lornetro.tracecli.ITraceDescriber" })]
 	public class CNodeArgShort : CNodeArg, com.lornetro.util.IDescriber, com.lornetro.tracecli.ITraceDescriber
 	{
+		internal CNodeArgShort(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisArgOn, global::com.lornetro.x3.comm.protocol.defs.CDefNodeArg aNodeDefinitionArg, int protocolVersion)
+			: base(aTracer, aTraceThisArgOn, aNodeDefinitionArg, protocolVersion)
+		{
+		}
+
 		// Number of bytes a short occupies on the wire, set once from the shared byte helper.
 		public static int STREAM_LENGTH;
 

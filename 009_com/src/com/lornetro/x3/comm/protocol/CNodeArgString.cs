@@ -21,6 +21,11 @@ namespace com.lornetro.x3.comm.protocol
 	"com.lornetro.tracecli.ITraceDescriber"})]
 	public class CNodeArgString : CNodeArg, IDescriber, ITraceDescriber
 	{
+		internal CNodeArgString(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisArgOn, global::com.lornetro.x3.comm.protocol.defs.CDefNodeArg aNodeDefinitionArg, int protocolVersion)
+			: base(aTracer, aTraceThisArgOn, aNodeDefinitionArg, protocolVersion)
+		{
+		}
+
 		[Modifiers(Modifiers.Static | Modifiers.Final)]
 		internal static int STRING_NBBYTES_LENGTH;
 

@@ -19,6 +19,11 @@ namespace com.lornetro.x3.comm.protocol
 		"com.lornetro.tracecli.ITraceDescriber"})]
 	public abstract class CNodeArgTbl : CNodeArg, IDescriber, ITraceDescriber
 	{
+		internal CNodeArgTbl(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisArgOn, global::com.lornetro.x3.comm.protocol.defs.CDefNodeArg aNodeDefinitionArg, int protocolVersion)
+			: base(aTracer, aTraceThisArgOn, aNodeDefinitionArg, protocolVersion)
+		{
+		}
+
 		private int pNbElement;
 
 		private int pNbReceivedElement;

@@ -12,6 +12,11 @@ namespace com.lornetro.x3.comm.protocol
     /// </summary>
     public class CNodeArgTblBooleans : CNodeArgTblByte, IDescriber, com.lornetro.tracecli.ITraceDescriber
     {
+		internal CNodeArgTblBooleans(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisArgOn, global::com.lornetro.x3.comm.protocol.defs.CDefNodeArg aNodeDefinitionArg, int protocolVersion)
+			: base(aTracer, aTraceThisArgOn, aNodeDefinitionArg, protocolVersion)
+		{
+		}
+
         public virtual string getStringValue(int aIdx, int aIdy)
         {
             return java.lang.String.valueOf(getBooleanValue(aIdx, aIdy));

@@ -13,6 +13,11 @@ namespace com.lornetro.x3.comm.protocol
     /// </summary>
     public class CNodeArgTblByte : CNodeArgTbl, IDescriber, ITraceDescriber
     {
+		internal CNodeArgTblByte(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisArgOn, global::com.lornetro.x3.comm.protocol.defs.CDefNodeArg aNodeDefinitionArg, int protocolVersion)
+			: base(aTracer, aTraceThisArgOn, aNodeDefinitionArg, protocolVersion)
+		{
+		}
+
         protected internal byte[] pValues;
 
         public virtual byte[] getBytes()

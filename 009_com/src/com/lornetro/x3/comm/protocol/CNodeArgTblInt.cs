@@ -13,6 +13,11 @@ namespace com.lornetro.x3.comm.protocol
     /// </summary>
     public class CNodeArgTblInt : CNodeArgTblShort, IDescriber, ITraceDescriber
     {
+		internal CNodeArgTblInt(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisArgOn, global::com.lornetro.x3.comm.protocol.defs.CDefNodeArg aNodeDefinitionArg, int protocolVersion)
+			: base(aTracer, aTraceThisArgOn, aNodeDefinitionArg, protocolVersion)
+		{
+		}
+
         internal override int getSerializedContentLength()
         {
             // The content length is in bytes, so three integers take 3 * CNodeArgInt.STREAM_LENGTH

@@ -14,6 +14,11 @@ namespace com.lornetro.x3.comm.protocol
 	[Implements(new string[] { "com.lornetro.util.IDescriber", "com.lornetro.tracecli.ITraceDescriber" })]
 	public class CNodeArgTblParam : CNodeArgTbl, IDescriber, ITraceDescriber
 	{
+		internal CNodeArgTblParam(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisArgOn, global::com.lornetro.x3.comm.protocol.defs.CDefNodeArg aNodeDefinitionArg, int protocolVersion)
+			: base(aTracer, aTraceThisArgOn, aNodeDefinitionArg, protocolVersion)
+		{
+		}
+
 		[LineNumberTable(new byte[]
 		{
 			159, 103, 162, 112

@@ -10,6 +10,11 @@ namespace com.lornetro.x3.comm.protocol
 	[Implements(new string[] { "com.lornetro.util.IDescriber", "com.lornetro.tracecli.ITraceDescriber" })]
 	public partial class CNodeArgTblResu : CNodeArgTbl, com.lornetro.util.IDescriber, com.lornetro.tracecli.ITraceDescriber
 	{
+		internal CNodeArgTblResu(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisArgOn, global::com.lornetro.x3.comm.protocol.defs.CDefNodeArg aNodeDefinitionArg, int protocolVersion)
+			: base(aTracer, aTraceThisArgOn, aNodeDefinitionArg, protocolVersion)
+		{
+		}
+
 		// One slot per result, sized from the element count. Load leaves a slot null when the
 		// payload ends before that index.
 		internal CStructResu[] pValues;

@@ -11,6 +11,17 @@ namespace com.lornetro.x3.comm.protocol
 	[Implements(new string[] { "com.lornetro.util.IDescriber", "com.lornetro.tracecli.ITraceDescriber" })]
 	public class CNodeArgTblResuAct : CNodeArgTblResu, com.lornetro.util.IDescriber, com.lornetro.tracecli.ITraceDescriber
 	{
+		internal CNodeArgTblResuAct(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisArgOn, global::com.lornetro.x3.comm.protocol.defs.CDefNodeArg aNodeDefinitionArg, int protocolVersion)
+			: base(aTracer, aTraceThisArgOn, aNodeDefinitionArg, protocolVersion)
+		{
+		}
+
+		// Table of results that travels with the data of an ist, under its own definition.
+		internal CNodeArgTblResuAct(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisArgOn, int protocolVersion)
+			: this(aTracer, aTraceThisArgOn, instaciateDefNodeArgTblResuAct(), protocolVersion)
+		{
+		}
+
 		private const string ID_RESU_TBL_ACT = "TblResuAct";
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -10,6 +10,11 @@ namespace com.lornetro.x3.comm.protocol
 	[Implements(new string[] { "com.lornetro.util.IDescriber", "com.lornetro.tracecli.ITraceDescriber" })]
 	public class CNodeArgTblResuOld : CNodeArgTblResu, com.lornetro.util.IDescriber, com.lornetro.tracecli.ITraceDescriber
 	{
+		internal CNodeArgTblResuOld(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisArgOn, global::com.lornetro.x3.comm.protocol.defs.CDefNodeArg aNodeDefinitionArg, int protocolVersion)
+			: base(aTracer, aTraceThisArgOn, aNodeDefinitionArg, protocolVersion)
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
 		public static void je()

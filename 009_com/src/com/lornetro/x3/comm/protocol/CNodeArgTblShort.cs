@@ -12,6 +12,11 @@ namespace com.lornetro.x3.comm.protocol
     public class CNodeArgTblShort: com.lornetro.x3.comm.protocol.CNodeArgTbl, com.lornetro.util.IDescriber, 
         com.lornetro.tracecli.ITraceDescriber
     {
+		internal CNodeArgTblShort(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisArgOn, global::com.lornetro.x3.comm.protocol.defs.CDefNodeArg aNodeDefinitionArg, int protocolVersion)
+			: base(aTracer, aTraceThisArgOn, aNodeDefinitionArg, protocolVersion)
+		{
+		}
+
         protected internal int[] pValues;
         internal virtual int load(byte[] aStream, int aOffset, int aAvailable)
         {

@@ -17,6 +17,11 @@ namespace com.lornetro.x3.comm.protocol
 	})]
 	public class CNodeExtendBinary : CNodeExtend, IDescriber, ITraceDescriber
 	{
+		internal CNodeExtendBinary(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisExtendOn, int aIdx, CSegmentArgs aSegmentArgs, global::com.lornetro.x3.comm.protocol.defs.CDefNodeExtend aNodeDefinitionExtend, int protocolVersion)
+			: base(aTracer, aTraceThisExtendOn, aIdx, aSegmentArgs, aNodeDefinitionExtend, protocolVersion)
+		{
+		}
+
 		[LineNumberTable(new byte[]
 		{
 			159,

@@ -14,6 +14,11 @@ namespace com.lornetro.x3.comm.protocol
     [Implements(new String[] {  "com.lornetro.util.IDescriber",  "com.lornetro.tracecli.ITraceDescriber" })]
     public class CNodeExtendProperties : com.lornetro.x3.comm.protocol.CNodeExtend, com.lornetro.util.IDescriber, com.lornetro.tracecli.ITraceDescriber
     {
+		internal CNodeExtendProperties(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisExtendOn, int aIdx, CSegmentArgs aSegmentArgs, global::com.lornetro.x3.comm.protocol.defs.CDefNodeExtend aNodeDefinitionExtend, int protocolVersion)
+			: base(aTracer, aTraceThisExtendOn, aIdx, aSegmentArgs, aNodeDefinitionExtend, protocolVersion)
+		{
+		}
+
         internal const String LIB_METHOD_AP = "addProperty";
         internal const System.String LIB_METHOD_ASP = "addStringedProperties";
         internal const System.String LIB_NB_PROPS = "NbProperties";

@@ -13,6 +13,11 @@ namespace com.lornetro.x3.comm.protocol
     [Implements(new String[] { "com.lornetro.util.IDescriber", "com.lornetro.tracecli.ITraceDescriber" })]
     public class CNodeExtendProperties2 : com.lornetro.x3.comm.protocol.CNodeExtendProperties
     {
+		internal CNodeExtendProperties2(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisExtendOn, int aIdx, CSegmentArgs aSegmentArgs, global::com.lornetro.x3.comm.protocol.defs.CDefNodeExtend aNodeDefinitionExtend, int protocolVersion)
+			: base(aTracer, aTraceThisExtendOn, aIdx, aSegmentArgs, aNodeDefinitionExtend, protocolVersion)
+		{
+		}
+
         private const int STREAM_LENGTH_MINI = 1;
         [MethodImpl(MethodImplOptions.NoInlining)]
         [LineNumberTable(new byte[]

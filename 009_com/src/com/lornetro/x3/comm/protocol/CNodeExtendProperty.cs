@@ -13,6 +13,11 @@ namespace com.lornetro.x3.comm.protocol
     [Implements(new String[] { "com.lornetro.util.IDescriber", "com.lornetro.tracecli.ITraceDescriber" })]
     public class CNodeExtendProperty : com.lornetro.x3.comm.protocol.CNodeExtend
     {
+		internal CNodeExtendProperty(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisExtendOn, int aIdx, CSegmentArgs aSegmentArgs, global::com.lornetro.x3.comm.protocol.defs.CDefNodeExtend aNodeDefinitionExtend, int protocolVersion)
+			: base(aTracer, aTraceThisExtendOn, aIdx, aSegmentArgs, aNodeDefinitionExtend, protocolVersion)
+		{
+		}
+
         private const int STREAM_LENGTH_MINI = 5;
         [MethodImpl(MethodImplOptions.NoInlining)]
         [LineNumberTable(new byte[]

@@ -18,6 +18,11 @@ namespace com.lornetro.x3.comm.protocol
 	})]
 	public class CNodeExtendResu : CNodeExtendBinary, com.lornetro.util.IDescriber, com.lornetro.tracecli.ITraceDescriber
 	{
+		internal CNodeExtendResu(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisExtendOn, int aIdx, CSegmentArgs aSegmentArgs, global::com.lornetro.x3.comm.protocol.defs.CDefNodeExtend aNodeDefinitionExtend, int protocolVersion)
+			: base(aTracer, aTraceThisExtendOn, aIdx, aSegmentArgs, aNodeDefinitionExtend, protocolVersion)
+		{
+		}
+
 		
 		[LineNumberTable(91)]
 		public virtual CStructResu getValueResu()

@@ -19,6 +19,11 @@ namespace com.lornetro.x3.comm.protocol
 	})]
 	public abstract class CNodeExtendTbl : CNodeExtend, com.lornetro.util.IDescriber, com.lornetro.tracecli.ITraceDescriber
 	{
+		internal CNodeExtendTbl(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisExtendOn, int aIdx, CSegmentArgs aSegmentArgs, global::com.lornetro.x3.comm.protocol.defs.CDefNodeExtend aNodeDefinitionExtend, int protocolVersion)
+			: base(aTracer, aTraceThisExtendOn, aIdx, aSegmentArgs, aNodeDefinitionExtend, protocolVersion)
+		{
+		}
+
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(254)]

@@ -7,6 +7,11 @@ using java.util;
 
 namespace com.lornetro.x3.comm.protocol {
 	public class CNodeExtendTblParam : CNodeExtendTbl, IDescriber, ITraceDescriber {
+		internal CNodeExtendTblParam(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisExtendOn, int aIdx, CSegmentArgs aSegmentArgs, global::com.lornetro.x3.comm.protocol.defs.CDefNodeExtend aNodeDefinitionExtend, int protocolVersion)
+			: base(aTracer, aTraceThisExtendOn, aIdx, aSegmentArgs, aNodeDefinitionExtend, protocolVersion)
+		{
+		}
+
 
 		internal const string LIB_NUM_PARAM = "ElementNum";
 

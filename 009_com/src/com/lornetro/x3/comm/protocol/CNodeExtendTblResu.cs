@@ -1,6 +1,14 @@
 namespace com.lornetro.x3.comm.protocol {
 
     public partial class CNodeExtendTblResu : com.lornetro.x3.comm.protocol.CNodeExtendTbl, com.lornetro.util.IDescriber, com.lornetro.tracecli.ITraceDescriber {
+		// The action id decides, with the remote protocol, how the results of a remote call are
+		// read and written.
+		internal CNodeExtendTblResu(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisExtendOn, int aIdx, CSegmentArgs aSegmentArgs, global::com.lornetro.x3.comm.protocol.defs.CDefNodeExtend aNodeDefinitionExtend, int protocolVersion, int aActionId)
+			: base(aTracer, aTraceThisExtendOn, aIdx, aSegmentArgs, aNodeDefinitionExtend, protocolVersion)
+		{
+			this.pActionId = aActionId;
+		}
+
         
         internal const string LIB_NB_RESUS = "nbResus";
         

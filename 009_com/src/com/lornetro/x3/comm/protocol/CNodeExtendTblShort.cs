@@ -12,6 +12,11 @@ namespace com.lornetro.x3.comm.protocol {
             "com.lornetro.util.IDescriber",
             "com.lornetro.tracecli.ITraceDescriber"})]
     public class CNodeExtendTblShort : com.lornetro.x3.comm.protocol.CNodeExtendTbl, com.lornetro.util.IDescriber, com.lornetro.tracecli.ITraceDescriber {
+		internal CNodeExtendTblShort(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisExtendOn, int aIdx, CSegmentArgs aSegmentArgs, global::com.lornetro.x3.comm.protocol.defs.CDefNodeExtend aNodeDefinitionExtend, int protocolVersion)
+			: base(aTracer, aTraceThisExtendOn, aIdx, aSegmentArgs, aNodeDefinitionExtend, protocolVersion)
+		{
+		}
+
         
         internal const string LIB_ADJUSTED_NB_PARAMS = "adjustedNbElemnt";
         

@@ -13,6 +13,11 @@ namespace com.lornetro.x3.comm.protocol {
             "com.lornetro.util.IDescriber",
             "com.lornetro.tracecli.ITraceDescriber"})]
     public class CNodeExtendTextUtf8 : com.lornetro.x3.comm.protocol.CNodeExtend, com.lornetro.util.IDescriber, com.lornetro.tracecli.ITraceDescriber {
+		internal CNodeExtendTextUtf8(global::com.lornetro.tracecli.ITracer aTracer, bool aTraceThisExtendOn, int aIdx, CSegmentArgs aSegmentArgs, global::com.lornetro.x3.comm.protocol.defs.CDefNodeExtend aNodeDefinitionExtend, int protocolVersion)
+			: base(aTracer, aTraceThisExtendOn, aIdx, aSegmentArgs, aNodeDefinitionExtend, protocolVersion)
+		{
+		}
+
         
         public const int STREAM_LENGTH_MINI = 4;
         

@@ -240,6 +240,33 @@ namespace com.lornetro.x3.comm.protocol
         {
             
         }
+
+        /// <summary>
+        /// Action segment to write: its header is the 4-byte action header and it has no expected
+        /// size yet.
+        /// </summary>
+        public CSegmentAction(ITracer aTracer, bool aTraceThisSegmentOn, int aRemoteProtocolNum, int aActionId, com.lornetro.x3.comm.protocol.defs.CDefAction aDefAction, CStructIstDatas aIstDatas)
+            : this(aTracer, aTraceThisSegmentOn, aRemoteProtocolNum, aActionId, aDefAction, aIstDatas, ACTION_HEADER_LENGTH, 0)
+        {
+        }
+
+        /// <summary>
+        /// Action segment read from a stream: the arguments start at aHeaderSize and the segment
+        /// is complete at aCompleteSize. The argument list is built from the definition when it
+        /// has arguments; a null definition (unknown action) leaves the segment without one.
+        /// </summary>
+        public CSegmentAction(ITracer aTracer, bool aTraceThisSegmentOn, int aRemoteProtocolNum, int aActionId, com.lornetro.x3.comm.protocol.defs.CDefAction aDefAction, CStructIstDatas aIstDatas, int aHeaderSize, int aCompleteSize)
+            : base(aTracer, aTraceThisSegmentOn, ESegmentKind.SEGREQUEST_ACTION, aHeaderSize, aCompleteSize)
+        {
+            pRemoteProtocolNum = aRemoteProtocolNum;
+            pActionId = aActionId;
+            pDefAction = aDefAction;
+            pIstDatas = aIstDatas;
+            if (aDefAction != null && aDefAction.hasDefinitionArgs())
+            {
+                initArgs(aDefAction.getDefinitionArgs(), aRemoteProtocolNum);
+            }
+        }
         
 		/**
 		 * @see com.lornetro.x3.comm.protocol.CSegment#addDescrFullInSB(java.lang.StringBuilder)

@@ -143,6 +143,30 @@ namespace com.lornetro.x3.comm.protocol
             
         }
 
+        /// <summary>Action segment to write, with the definition of the action found for the remote protocol.</summary>
+        public CSegmentActionExtended(ITracer aTracer, bool aTraceThisSegmentOn, int aRemoteProtocolNum, int aActionId, CStructIstDatas aIstDatas) :
+            this(aTracer, aTraceThisSegmentOn, aRemoteProtocolNum, aActionId, com.lornetro.x3.comm.protocol.defs2.CProtocolDefs.getProtocoleDefs().getProtocolDef(aRemoteProtocolNum).findAction(aTracer, aActionId), aIstDatas)
+        {
+        }
+
+        /// <summary>Action segment to write.</summary>
+        public CSegmentActionExtended(ITracer aTracer, bool aTraceThisSegmentOn, int aRemoteProtocolNum, int aActionId, com.lornetro.x3.comm.protocol.defs.CDefAction aDefAction, CStructIstDatas aIstDatas) :
+            this(aTracer, aTraceThisSegmentOn, aRemoteProtocolNum, aActionId, aDefAction, aIstDatas, 4, 0)
+        {
+        }
+
+        /// <summary>
+        /// Action segment read from a stream; the extends of the definition follow the basic part.
+        /// </summary>
+        public CSegmentActionExtended(ITracer aTracer, bool aTraceThisSegmentOn, int aRemoteProtocolNum, int aActionId, com.lornetro.x3.comm.protocol.defs.CDefAction aDefAction, CStructIstDatas aIstDatas, int aHeaderSize, int aCompleteSize) :
+            base(aTracer, aTraceThisSegmentOn, aRemoteProtocolNum, aActionId, aDefAction, aIstDatas, aHeaderSize, aCompleteSize)
+        {
+            if (aDefAction != null && aDefAction.hasDefinitionExtends())
+            {
+                pNodeExtends = new CNodeListOfExtends(aTracer, aTraceThisSegmentOn, this, aDefAction.getDefinitionExtends(), aRemoteProtocolNum, aActionId);
+            }
+        }
+
         /// <summary>Pour l'instant on affiche juste le resu... peut etre devra t'on mettre la liste des extends dans la description donnee a l'utilisateur</summary>
         /// <returns></returns>
         public override StringBuilder addDescrFullInSB(StringBuilder aSB)

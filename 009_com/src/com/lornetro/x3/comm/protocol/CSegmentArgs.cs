@@ -28,14 +28,26 @@ namespace com.lornetro.x3.comm.protocol
 		internal const string LIB_METHOD_SETARGS = "setArgsValues";
 
 		/// <summary>
-		/// Raised only through extendSize, so it counts the extensions added and not the header or
-		/// argument sizes.
+		/// Set by the constructor to the size expected for the fixed part, then raised only through
+		/// extendSize as extensions are read.
 		/// </summary>
 		private int pCompleteSize;
 
 		internal int pHeaderSize;
 
 		protected internal CNodeListOfArgs pListOfArgs;
+
+		/// <summary>
+		/// The argument list is created later, by initArgs, only for definitions that have
+		/// arguments.
+		/// </summary>
+		protected internal CSegmentArgs(ITracer aTracer, bool aTraceThisSegmentOn, ESegmentKind aSegKind, int aHeaderSize, int aCompleteSize)
+			: base(aTracer, aTraceThisSegmentOn, aSegKind)
+		{
+			pHeaderSize = aHeaderSize;
+			pCompleteSize = aCompleteSize;
+			pListOfArgs = null;
+		}
 
 		public override CTraceBuffer addDescrInTB(CTraceBuffer aTB)
 		{

@@ -65,6 +65,19 @@ namespace com.lornetro.x3.comm.protocol
 		{
 		}
 
+		// Segment to write: holds the given bytes and is complete at once.
+		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
+		public CSegmentFlow(ITracer aTracer, bool aTraceThisSegmentOn, byte[] aStream) : base(aTracer, aTraceThisSegmentOn, ESegmentKind.SEGFLOW)
+		{
+			addStream(aStream, 0, aStream.Length);
+		}
+
+		// Segment to read: the buffer is sized ahead to the bytes available for it.
+		public CSegmentFlow(ITracer aTracer, bool aTraceThisSegmentOn, int aAvailableBytes) : base(aTracer, aTraceThisSegmentOn, ESegmentKind.SEGFLOW)
+		{
+			initStream(aAvailableBytes);
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 118, 162, 208, 159, 4, 130, 255, 15, 69 })]
 		public virtual string getContent(string aCharset)

@@ -16,6 +16,27 @@ namespace com.lornetro.x3.comm.protocol
         {
         }
 
+        /// <summary>
+        /// A node of the given definition, for the remote protocol number. aHeaderSize is where the
+        /// arguments start in the stream and aCompleteSize the size of the whole node when it is
+        /// read; the argument list is built from the definition when it has arguments.
+        /// </summary>
+        public CSegmentNode(ITracer aTracer, bool aTraceThisSegmentOn, int aRemoteProtocolNum, CDefNode aDefNode, int aHeaderSize, int aCompleteSize)
+            : base(aTracer, aTraceThisSegmentOn, ESegmentKind.SEGNODE, aHeaderSize, aCompleteSize)
+        {
+            pRemoteProtocolNum = aRemoteProtocolNum;
+            pNodeDefinition = aDefNode;
+            pNodeId = aDefNode.getId();
+            completeSize = aCompleteSize;
+            pAutoReplied = false;
+            pDoubleNodeFlag = false;
+            pLogicalErrFlag = false;
+            if (aDefNode.hasDefinitionArgs())
+            {
+                initArgs(aDefNode.getDefinitionArgs(), aRemoteProtocolNum);
+            }
+        }
+
         public virtual string getNodeIdInString()
         {
             return pNodeDefinition.getIdInString();

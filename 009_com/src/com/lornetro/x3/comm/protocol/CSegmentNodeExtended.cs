@@ -41,6 +41,15 @@ namespace com.lornetro.x3.comm.protocol
 			0)
 		{
 		}
+
+		// Same as the node constructor, plus the list of extends built from the definition; nodes
+		// carry no action id, so -1 is passed for it.
+		public CSegmentNodeExtended(ITracer aTracer, bool aTraceThisSegmentOn, int aRemoteProtocolNum, CDefNode aDefNode, int aHeaderSize, int aCompleteSize)
+			: base(aTracer, aTraceThisSegmentOn, aRemoteProtocolNum, aDefNode, aHeaderSize, aCompleteSize)
+		{
+			sizeExtends = 0;
+			pNodeExtends = new CNodeListOfExtends(aTracer, aTraceThisSegmentOn, this, aDefNode.getDefinitionExtends(), aRemoteProtocolNum, -1);
+		}
 		
 		[LineNumberTable(new byte[]{159, 111, 98, 106, 127, 2, 120, 110}), MethodImpl(MethodImplOptions.NoInlining)]
 		public override CTraceBuffer addDescrFullInTB(CTraceBuffer aTB, int aDescrLevel)

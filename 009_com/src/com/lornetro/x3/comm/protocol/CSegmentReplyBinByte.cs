@@ -18,6 +18,19 @@ namespace com.lornetro.x3.comm.protocol
         internal const string LABEL_REPLY_BIN = "BinByte";
 		private byte pByte;
 
+		// Segment to read: complete once its one byte has been added.
+		public CSegmentReplyBinByte(ITracer aTracer, bool aTraceThisSegmentOn)
+			: base(aTracer, aTraceThisSegmentOn, 1)
+		{
+		}
+
+		// Segment to write: holds the given byte and is complete at once.
+		public CSegmentReplyBinByte(ITracer aTracer, bool aTraceThisSegmentOn, byte aByte)
+			: base(aTracer, aTraceThisSegmentOn, newByteArray(aByte))
+		{
+			pByte = aByte;
+		}
+
         [LineNumberTable(new byte[]{159, 134, 97, 68, 104, 101})]
         private static byte[] newByteArray(byte aByte)
 		{

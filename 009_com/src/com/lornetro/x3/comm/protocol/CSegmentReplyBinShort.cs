@@ -10,6 +10,19 @@ namespace com.lornetro.x3.comm.protocol
 	{
 		private short pShort;
 		internal const string LABEL_REPLY_BIN = "BinShort";
+
+		// Segment to read: complete once its two bytes have been added.
+		public CSegmentReplyBinShort(ITracer aTracer, bool aTraceThisSegmentOn)
+			: base(aTracer, aTraceThisSegmentOn, 2)
+		{
+		}
+
+		// Segment to write: holds the given short, big-endian, and is complete at once.
+		public CSegmentReplyBinShort(ITracer aTracer, bool aTraceThisSegmentOn, short aShort)
+			: base(aTracer, aTraceThisSegmentOn, newByteArray(aShort))
+		{
+			pShort = aShort;
+		}
 		
 		[LineNumberTable(new byte[]
 		{

@@ -11,6 +11,28 @@ namespace com.lornetro.x3.comm.protocol
 	public class CSegmentReplyProperties : CSegment, ITraceDescriber
 	{
 		private CStructProperties pProperties;
+
+		// Segment to write: starts with no property; they are added through addProperty or
+		// addValue.
+		public CSegmentReplyProperties(ITracer aTracer, bool aTraceThisSegmentOn)
+			: base(aTracer, aTraceThisSegmentOn, ESegmentKind.SEGREPLY_PROPERTIES)
+		{
+			pProperties = new CStructProperties(aTracer, aTraceThisSegmentOn);
+		}
+
+		// Segment to write holding one property.
+		public CSegmentReplyProperties(ITracer aTracer, bool aTraceThisSegmentOn, string aId, string aValue)
+			: this(aTracer, aTraceThisSegmentOn)
+		{
+			addProperty(aId, aValue);
+		}
+
+		// Segment to read: the buffer is sized ahead to the length announced for the segment.
+		public CSegmentReplyProperties(ITracer aTracer, bool aTraceThisSegmentOn, int aSegmentLength)
+			: this(aTracer, aTraceThisSegmentOn)
+		{
+			initStream(aSegmentLength);
+		}
 		
 		[LineNumberTable(new byte[]
 		{

@@ -8,7 +8,6 @@ using IKVM.Runtime;
 using java.io;
 using java.lang;
 using java.lang.annotation;
-using java.lang.@ref;
 using java.lang.reflect;
 using java.util;
 
