@@ -335,6 +335,11 @@ namespace com.lornetro.tracecli
 			return appendDescrValues(aId, aValue, aValue2);
 		}
 
+		public virtual CTraceBuffer appendDescr(string aId, int aValue, int aValue2, int aValue3)
+		{
+			return appendDescrValues(aId, aValue, aValue2, aValue3);
+		}
+
 		public virtual CTraceBuffer appendDescr(string aId, long aValue, long aValue2)
 		{
 			return appendDescrValues(aId, aValue, aValue2);

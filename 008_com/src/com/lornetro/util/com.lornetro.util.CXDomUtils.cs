@@ -346,6 +346,10 @@ namespace com.lornetro.util
             return toXml(aNode, 0);
         }
         
+        public static string toXml(global::org.w3c.dom.Node aNode, bool aIndent) {
+            return toXml(aNode, aIndent ? 2 : 0);
+        }
+        
         protected internal virtual void parse(global::org.xml.sax.InputSource aInput) {
             this.pDom = this.getDocBuilder().parse(aInput);
         }

@@ -146,6 +146,24 @@ namespace com.lornetro.util.reply
 		}
 
 		/// <summary>
+		/// OK with aMessage added as an info message.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public virtual void setStatusOK(string aMessage)
+		{
+			pStatus = STATUS_OK;
+			if (aMessage != null)
+			{
+				pMessages.addMessageInfo(aMessage);
+			}
+		}
+
+		public virtual void setStatusNOTOK()
+		{
+			pStatus = STATUS_NOTOK;
+		}
+
+		/// <summary>
 		/// NOT OK because of e: the exception is kept and its messages added.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -185,6 +203,26 @@ namespace com.lornetro.util.reply
 		public virtual CReplyMessages getMessages()
 		{
 			return pMessages;
+		}
+
+		public virtual bool hasMessages()
+		{
+			return pMessages.hasMessages();
+		}
+
+		public virtual int getNbMessages()
+		{
+			return pMessages.getNbMessages();
+		}
+
+		/// <summary>
+		/// The text of message aIdx without its surrounding blanks and line ends.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public virtual string getCleanMess(int aIdx)
+		{
+			string mess = pMessages.getMess(aIdx);
+			return (mess != null) ? mess.Trim() : "";
 		}
 
 		/// <summary>

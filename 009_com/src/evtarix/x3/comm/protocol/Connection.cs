@@ -146,12 +146,12 @@ namespace evtarix.x3.comm.protocol
 				// byte is read, so the call blocks when nothing is available. Example: complete
 				// size 20, size 12 and 3 pending bytes give remaining 5, so available 9 becomes 5.
 				nbToRead = this.input.available();
-				int remaining = ((global::com.lornetro.x3.comm.protocol.ISegmentComplete)this.pcurrentSegment).getCompleteSize2() - this.pcurrentSegment.getSize();
+				int remaining = ((global::evtarix.x3.comm.protocol.ISegmentComplete)this.pcurrentSegment).getCompleteSize2() - this.pcurrentSegment.getSize();
 				if (pending != null)
 				{
 					remaining -= pending.Length;
 				}
-				if (this.pcurrentSegment is global::com.lornetro.x3.comm.protocol.ISegmentComplete && remaining < nbToRead)
+				if (this.pcurrentSegment is global::evtarix.x3.comm.protocol.ISegmentComplete && remaining < nbToRead)
 				{
 					nbToRead = remaining;
 				}

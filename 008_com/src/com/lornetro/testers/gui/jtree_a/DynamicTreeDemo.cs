@@ -7,6 +7,7 @@ using java.awt;
 using java.awt.@event;
 using java.util;
 using javax.swing;
+using javax.swing.tree;
 
 #pragma warning disable CS0109, CS1720
 

@@ -498,6 +498,271 @@ namespace com.lornetro.testers.x3.clients
 			internal CTesterX3Clients outerTester;
 		}
 
+		// Sub-folders of the configuration folder, folders of the install files, default names and
+		// the command words and messages of the tester.
+		internal const string DEFAULT_LORNETRO_CONFIG_FILENAME = "lornetro.xml";
+		internal const string FOLDER_CONFIGS = "configs";
+		internal const string FOLDER_CONF_ADO = "configsado";
+		internal const string FOLDER_CONF_FSQPOOL = "configsfsqpool";
+		internal const string FOLDER_CONF_CALLS = "sgmcalls";
+		internal const string FOLDER_CONF_CALLS_2 = "sgmcalls2";
+		internal const string FOLDER_CONF_CALLS_3 = "sgmcalls3";
+		internal const string FOLDER_SCRIPTS = "scripts";
+		internal const string FOLDER_DATA = "data";
+		internal const string FOLDER_TOOL = "tool";
+		internal const string FOLDER_SERIALS = "serials";
+		// A script includes another one with a tag <include name="other.js">.
+		internal const string INCLUDE_START = "<include name=\"";
+		internal const string CMDE_ADXWHAT_GET = "get";
+		internal const string CMDE_X3IMP_COMP = "comp";
+		internal const string CMDE_X3IMP_FILEVERS = "filevers";
+		internal const string CMDE_X3IMP_PING = "ping";
+		internal const string CMDE_X3IMP_VERIF = "verif";
+		internal const string CMDE_X3IMP_VERS = "vers";
+		internal const string MESS_NOT_TABLE = "The param [%s] is not a table: can't set its poste [%s] with [%s]";
+		internal const string MESS_CANT_FIND_POST = "The param [%s] has [%s] postes: can't find its poste [%s] to set [%s]";
+
+		internal static string PARAM_TESTER_CANAL_LEVEL;
+		internal static string PARAM_TESTER_CANAL_NAME;
+		internal static string PARAM_TESTER_CANAL_ON;
+		internal static string PARAM_TESTER_TRACE_CLIENT_ID;
+		internal static string PARAM_TESTER_TRACE_ON;
+		internal static string PARAM_TESTER_TRACE_SERVER_HOST;
+		internal static string PARAM_TESTER_TRACE_SERVER_PORT;
+
+		private static CallerID aa;
+
+		// Folder of the call definitions used by "lornetro call" and "lornetro calldefs"; changed
+		// by "lornetro switchdefs".
+		private string pCallDefsFolder = FOLDER_CONF_CALLS;
+
+		public CTesterX3Clients(string[] args) : base(args)
+		{
+		}
+
+		private string getCallDefsFolder()
+		{
+			return pCallDefsFolder;
+		}
+
+		private string getScriptsFolderName()
+		{
+			return FOLDER_SCRIPTS;
+		}
+
+		public virtual StringBuilder addSubConfigPathInSB(StringBuilder aSB, string aSubFolder)
+		{
+			return aSB.append(getConfigsDir().getAbsolutePath()).append(File.separatorChar).append(aSubFolder);
+		}
+
+		private ArrayList getXmlFilesInConfigFolder(string aSubFolder)
+		{
+			return getXmlFilesInConfigFolder(aSubFolder, "*.xml");
+		}
+
+		private List listJs()
+		{
+			return getXmlFilesInConfigFolder(getScriptsFolderName(), "*.js");
+		}
+
+		private static bool isScriptNameNumeric(string aScriptName)
+		{
+			for (int i = 0; i < aScriptName.Length; i++)
+			{
+				if (!Character.isDigit(aScriptName[i]))
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		private static bool isDoubleIsInteger(Double aValue)
+		{
+			double value = aValue.doubleValue();
+			return value == java.lang.Math.floor(value) && !java.lang.Double.isInfinite(value);
+		}
+
+		[IKVM.Attributes.Throws(new string[] { "java.lang.Exception" })]
+		private com.lornetro.util.xml.CLDomDocument loadConfigLornetro(string aConfigFileName)
+		{
+			return loadConfig(FOLDER_CONF_ADO, aConfigFileName);
+		}
+
+		[IKVM.Attributes.Throws(new string[] { "java.lang.Exception" })]
+		private void changeConfig(string aConfigFileName)
+		{
+			addLine(1, CStringFacilities.toStringDescr("FileName", aConfigFileName));
+			pLornetroConfigDocument = loadConfigLornetro(aConfigFileName);
+		}
+
+		/// <summary>
+		/// Creates the Lornetro client described by the configuration file and connects it.
+		/// </summary>
+		[IKVM.Attributes.Throws(new string[] { "java.lang.Exception" })]
+		public virtual void lornetroCreate(string aConfigFileName, evtarix.x3.comm.protocol.client.ILornetroClient.ETypeClient aType)
+		{
+			if (pLornetroClient != null)
+			{
+				lornetroDestroy();
+			}
+			changeConfig(aConfigFileName);
+			CTesterConfigLornetroClient configLornetroClient = new CTesterConfigLornetroClient(pTracer, pLornetroConfigDocument);
+			pLornetroClient = new CLornetroClient(pTracer, configLornetroClient.getLornetroConfig(), aType);
+			CLornetroReply reply = pLornetroClient.connect(configLornetroClient.getLornetroContext(), new CLornetroReply(pTracer, 1, 1));
+			addLine(1, reply.toStringDescr());
+		}
+
+		/// <summary>
+		/// Calls the subprogram aMethoId on the Lornetro client with the given values as its
+		/// parameters, and writes the returned parameters back into the same values.
+		/// </summary>
+		[IKVM.Attributes.Throws(new string[] { "java.lang.Throwable" })]
+		public virtual void funcext(string aMethoId, params object[] aArgs)
+		{
+			if (pLornetroClient == null)
+			{
+				throw new java.lang.Exception("no connection opened");
+			}
+			CLornetroSpgmArgs spgmArgs = funextBuildSpgmArgs(new CLornetroSpgmArgs(pTracer, pLornetroClient.getLornetroResources(), aMethoId, pLornetroClient.getRemoteProtocolNum()), aArgs);
+			CLornetroReply reply = pLornetroClient.sendActionCallRemote(spgmArgs);
+			if (!reply.isOk() || !reply.hasSpgmResult())
+			{
+				throw new java.lang.Exception(new StringBuilder().append("funcext ").append(aMethoId).append(" NOTOK\n").append(reply.toStringDescr()).toString());
+			}
+			funextRecupParams(reply.getLornetroSpgmResult(), aArgs);
+		}
+
+		/// <summary>
+		/// Runs one Lornetro sub-command (see the help of the "lornetro" command).
+		/// </summary>
+		private void displayLornetro(StringTokenizer aST)
+		{
+			string command = "???";
+			if (aST.hasMoreTokens())
+			{
+				command = aST.nextToken();
+			}
+			try
+			{
+				if (String.instancehelper_equals(command, "confs"))
+				{
+					displayConfigs(aST);
+				}
+				else if (String.instancehelper_equals(command, "create"))
+				{
+					string configFileName = DEFAULT_LORNETRO_CONFIG_FILENAME;
+					if (aST.hasMoreTokens())
+					{
+						configFileName = buildLornetroConfXmlId(aST.nextToken());
+					}
+					lornetroCreate(configFileName, evtarix.x3.comm.protocol.client.ILornetroClient.ETypeClient.qh);
+				}
+				else if (String.instancehelper_equals(command, "destroy"))
+				{
+					lornetroDestroy();
+					pLornetroClient = null;
+				}
+				else if (String.instancehelper_equals(command, "switchdefs"))
+				{
+					setCallDefsFolder(buildCallDefsFolderId(aST.hasMoreTokens() ? aST.nextToken() : null));
+					addLine(1, CStringFacilities.toStringDescr("CallDefsFolder", getCallDefsFolder()));
+				}
+				else if (String.instancehelper_equals(command, "calldefs"))
+				{
+					ArrayList callDefs = getXmlFilesInConfigFolder(getCallDefsFolder());
+					for (int i = 0; i < callDefs.size(); i++)
+					{
+						addLine("Call " + i + " : " + ((File)callDefs.get(i)).getName());
+					}
+				}
+				else if (String.instancehelper_equals(command, "call"))
+				{
+					string kind = aST.hasMoreTokens() ? aST.nextToken() : "xml";
+					CLornetroReply reply;
+					if (String.instancehelper_equals(kind, "array"))
+					{
+						reply = displayLornetroCallArray(aST);
+					}
+					else if (String.instancehelper_equals(kind, "test0"))
+					{
+						reply = displayLornetroCalTest0(aST);
+					}
+					else
+					{
+						reply = displayLornetroCallXml(aST);
+					}
+					addLine(1, reply.toStringDescr());
+				}
+				else if (String.instancehelper_equals(command, "dumpnodes"))
+				{
+					displayLornetroDumpNodes(aST);
+				}
+				else if (String.instancehelper_equals(command, "poolcall"))
+				{
+					displayLornetroPoolCall(aST);
+				}
+				else if (String.instancehelper_equals(command, "poolgetinfos"))
+				{
+					displayLornetroPoolGetInfos(aST);
+				}
+				else if (String.instancehelper_equals(command, "poolgetstate"))
+				{
+					displayLornetroPoolGetState(aST);
+				}
+				else if (String.instancehelper_equals(command, "poolstop"))
+				{
+					displayLornetroPoolStop(aST);
+				}
+				else if (String.instancehelper_equals(command, "poolstart"))
+				{
+					displayLornetroPoolStart(aST);
+				}
+				else if (String.instancehelper_equals(command, "poollock"))
+				{
+					displayLornetroPoolLock(aST);
+				}
+				else if (String.instancehelper_equals(command, "poolunlock"))
+				{
+					displayLornetroPoolUnlock(aST);
+				}
+				else
+				{
+					addLine(1, new StringBuilder().append("unknwon command[").append(command).append("]").toString());
+				}
+				// In automatic execution the success prompt is suppressed.
+				if (!pExecAuto)
+				{
+					addLineAndPrompt(1, "lornetro OK");
+				}
+			}
+			catch (System.Exception ex)
+			{
+				addLineAndPrompt(1, new StringBuilder().append("lornetro NOTOK\n").append(CException.eInString(ex)).toString());
+			}
+		}
+
+		/// <summary>
+		/// Asks the administration server, through the what client of the default configuration,
+		/// for its ADXDIR.
+		/// </summary>
+		public static void testAdxAdminConnection()
+		{
+			CTesterX3Clients tester = new CTesterX3Clients(new string[0]);
+			tester.execLine("adxwhat get ADXDIR");
+		}
+
+		/// <summary>
+		/// Opens and closes a file server client on the administration server of the default
+		/// configuration.
+		/// </summary>
+		public static void testAdxAdminConnection2()
+		{
+			CTesterX3Clients tester = new CTesterX3Clients(new string[0]);
+			tester.execLine("sadfsq create");
+			tester.execLine("sadfsq destroy");
+		}
+
 		private sealed class CallerIdImpl : CallerID
 		{
 			internal CallerIdImpl()

@@ -16,6 +16,19 @@ namespace com.lornetro.x3.comm.protocol
 		[Modifiers(Modifiers.Private | Modifiers.Final)]
 		private bool pWithCounters;
 		
+		// A client connection reading node segments; the node counters and the dispatch timer
+		// exist only when counters are asked for.
+		public CConnClientNode(ITracer aTracer, IConnConfig aConnConfig, string aHost, int aPort, bool aWithCounters, string aConnectionUsage)
+			: base(aTracer, ESegmentKind.SEGNODE, aConnConfig, aHost, aPort, aConnectionUsage)
+		{
+			pWithCounters = aWithCounters;
+			if (aWithCounters)
+			{
+				pConnectionNodeCounteur = new CConnectionNodeCounteurs(aTracer);
+				pDispatchTimer = new CTraceTimer();
+			}
+		}
+
 		[SpecialName]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void ih()

@@ -80,6 +80,116 @@ namespace com.lornetro.x3.comm.protocol
         {
         }
         
+
+        // Each constructor below sets the protocol number, the empty table of infos and the "no
+        // format" kind before any value is set.
+        public CStructIstDatas(ITracer aTracer, bool aTraceThisResuOn, int protocolVersion) : 
+                base(aTracer, aTraceThisResuOn)
+        {
+            pRemoteProtocolNum = protocolVersion;
+            pEditedFormatKind = EFormatKind.NONE;
+            pIstInfos = new CNodeArgTblResuAct(aTracer, aTraceThisResuOn, protocolVersion);
+        }
+        
+        /// <summary>
+        /// A typed string ("A^val") gives the value; a string with an ist in front ("ist^A^val")
+        /// gives the ist as well.
+        /// </summary>
+        public CStructIstDatas(ITracer aTracer, bool aTraceThisResuOn, string aIstDatasString, int protocolVersion) : 
+                base(aTracer, aTraceThisResuOn, isIstDatasString(aIstDatasString) ? extractResuTypedStringFromIstDatasString(aIstDatasString) : aIstDatasString)
+        {
+            pRemoteProtocolNum = protocolVersion;
+            pEditedFormatKind = EFormatKind.NONE;
+            pIstInfos = new CNodeArgTblResuAct(aTracer, aTraceThisResuOn, protocolVersion);
+            if (isIstDatasString(aIstDatasString))
+            {
+                pIst = buildIstFromIstDatasString(aTracer, aIstDatasString);
+            }
+        }
+        
+        public CStructIstDatas(ITracer aTracer, bool aTraceThisResuOn, int aTypeX3, string aStrValue, int protocolVersion) : 
+                base(aTracer, aTraceThisResuOn, aTypeX3, aStrValue)
+        {
+            pRemoteProtocolNum = protocolVersion;
+            pEditedFormatKind = EFormatKind.NONE;
+            pIstInfos = new CNodeArgTblResuAct(aTracer, aTraceThisResuOn, protocolVersion);
+        }
+        
+        public CStructIstDatas(ITracer aTracer, bool aTraceThisResuOn, int aTypeX3, int aIntValue, int protocolVersion) : 
+                base(aTracer, aTraceThisResuOn, aTypeX3, aIntValue)
+        {
+            pRemoteProtocolNum = protocolVersion;
+            pEditedFormatKind = EFormatKind.NONE;
+            pIstInfos = new CNodeArgTblResuAct(aTracer, aTraceThisResuOn, protocolVersion);
+        }
+        
+        public CStructIstDatas(ITracer aTracer, bool aTraceThisResuOn, int aTypeX3, byte[] aBytesValue, int protocolVersion) : 
+                base(aTracer, aTraceThisResuOn, aTypeX3, aBytesValue)
+        {
+            pRemoteProtocolNum = protocolVersion;
+            pEditedFormatKind = EFormatKind.NONE;
+            pIstInfos = new CNodeArgTblResuAct(aTracer, aTraceThisResuOn, protocolVersion);
+        }
+        
+        /// <summary>
+        /// Takes the ist, the edited value, its format and the offset described by the element,
+        /// as buildEditedIstDatas reads them.
+        /// </summary>
+        /// <exception cref="com.lornetro.x3.comm.util.CCommException"/>
+        [global::System.Obsolete()]
+        public CStructIstDatas(ITracer aTracer, bool aTraceThisResuOn, Element aElement, int protocolVersion) : 
+                base(aTracer, aTraceThisResuOn)
+        {
+            pRemoteProtocolNum = protocolVersion;
+            pEditedFormatKind = EFormatKind.NONE;
+            pIstInfos = new CNodeArgTblResuAct(aTracer, aTraceThisResuOn, protocolVersion);
+            CStructIstDatas wIstDatas = buildEditedIstDatas(aTracer, aElement, protocolVersion);
+            setValueWithResu(wIstDatas);
+            pIst = wIstDatas.pIst;
+            pEditedResuTyp = wIstDatas.pEditedResuTyp;
+            pEditedValue = wIstDatas.pEditedValue;
+            pEditedFormatKind = wIstDatas.pEditedFormatKind;
+            if (wIstDatas.hasInfos())
+            {
+                pIstInfos = wIstDatas.pIstInfos;
+            }
+        }
+        
+        /// <summary>
+        /// Reads the ist datas from a stream: the result first and then, for peers whose protocol
+        /// carries them, the infos that follow it.
+        /// </summary>
+        /// <exception cref="com.lornetro.x3.comm.util.CCommException"/>
+        public CStructIstDatas(ITracer aTracer, bool aTraceThisResuOn, int aRemoteProtocolNum, byte[] aStream, int aOffset, int aAvailable, int protocolVersion) : 
+                base(aTracer, aTraceThisResuOn, aStream, aOffset, CStructResu.getStreamSize(aStream, aOffset, aAvailable))
+        {
+            pRemoteProtocolNum = protocolVersion;
+            pEditedFormatKind = EFormatKind.NONE;
+            pIstInfos = new CNodeArgTblResuAct(aTracer, aTraceThisResuOn, protocolVersion);
+            pRemoteProtocolNum = aRemoteProtocolNum;
+            if (mustSerialiseInfos(aRemoteProtocolNum))
+            {
+                int wResuSize = CStructResu.getStreamSize(aStream, aOffset, aAvailable);
+                pIstInfos.load(aStream, aOffset + wResuSize, aAvailable - wResuSize, protocolVersion);
+            }
+        }
+        
+        /// <summary>
+        /// Sets the base result from an edited value; a value that does not read in the given
+        /// type leaves the result null rather than failing the whole build.
+        /// </summary>
+        internal virtual void setValueProtected(int aTypeX3, string aValue)
+        {
+            try
+            {
+                setValue(aTypeX3, aValue);
+            }
+            catch (global::System.Exception)
+            {
+                setValue(X3TYP_NULL, (string)null);
+            }
+        }
+        
         #endregion
 
         public static CStructIstDatas getIstDatasNull(ITracer aTracer, int protocolVersion)

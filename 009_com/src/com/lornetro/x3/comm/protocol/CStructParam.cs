@@ -290,6 +290,10 @@ namespace com.lornetro.x3.comm.protocol
 				}
 			}
 		}
+		// The value is given typed, and held in a result of that X3 type.
+		public CStructParam(com.lornetro.tracecli.ITracer aTracer, bool aTraceThisResuOn, int aNum, int aPoste, int aTypeX3, System.String aValue, int protocolVersion):this(aTracer, aTraceThisResuOn, aNum, aPoste, new CStructResu(aTracer, aTraceThisResuOn, aTypeX3, aValue), protocolVersion)
+		{
+		}
 		[LineNumberTable(new byte[]{159, 98, 97, 67, 105, 104, 104, 104, 105, 105, 169, 158, 109, 104, 115, 115, 127, 2, 112, 175})]
 		public CStructParam(com.lornetro.tracecli.ITracer aTracer, bool aTraceThisResuOn, int aNum, int aPoste, CStructResu aStructResu, int protocolVersion)
 		{

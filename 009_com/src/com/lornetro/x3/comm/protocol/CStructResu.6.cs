@@ -31,7 +31,7 @@ namespace com.lornetro.x3.comm.protocol
             if (this.pTracer.isTraceCallsOn())
             {
                 var builder = new java.lang.StringBuilder();
-                builder.append(String.format(NOT_VALID_TYP, new object[] { this.x3typeToString(aTypeX3) }));
+                builder.append(String.format(NOT_VALID_TYP, new object[] { CStructResu.x3typeToString(aTypeX3) }));
                 builder.append(' ');
                 builder.append(aInfo);
                 var message = builder.ToString();
@@ -74,7 +74,7 @@ namespace com.lornetro.x3.comm.protocol
         {
             // A value that names a file is checked first, so a file reference that also starts
             // with BLOB_PREFIX_EMPTY is still loaded as a file.
-            if (this.isBlobValueInFile(aBlobValue))
+            if (CStructResu.isBlobValueInFile(aBlobValue))
             {
                 this.setInternalValueBlobFile(aBlobValue);
                 return;
@@ -138,14 +138,14 @@ namespace com.lornetro.x3.comm.protocol
                 }
                 else
                 {
-                    // An empty string is read as the value held in jv instead of being passed to
-                    // BigDecimal, which would throw on "".
-                    this.pDecimalValue = jv;
+                    // An empty string is read as the shared zero decimal instead of being passed
+                    // to BigDecimal, which would throw on "".
+                    this.pDecimalValue = sharedDecimal;
                     this.pIntValue = 0;
                 }
-                // pValue is "0" whenever the decimal compares equal to jv; otherwise it is the
+                // pValue is "0" whenever the decimal compares equal to zero; otherwise it is the
                 // BigDecimal string form, so scale is kept (for example "1.50").
-                this.pValue = (this.pDecimalValue.compareTo(jv) != 0) ? this.pDecimalValue.ToString() : "0";
+                this.pValue = (this.pDecimalValue.compareTo(sharedDecimal) != 0) ? this.pDecimalValue.ToString() : "0";
             }
             catch (Exception ex)
             {

@@ -417,6 +417,38 @@ namespace com.lornetro.x3.comm.protocol
 		{
 			"com.lornetro.x3.comm.util.CCommException"
 		})]
+		/// <summary>
+		/// The value held, as the Java object natural to its X3 type: Byte for a libelle, Integer
+		/// for a short or an int, BigDecimal, Date, byte[] for a blob and String for the texts;
+		/// null for the null type.
+		/// </summary>
+		public virtual object getObjectValue()
+		{
+			switch (this.pTypeX3)
+			{
+				case X3TYP_NULL:
+					return null;
+				case X3TYP_LIBELLE:
+					return java.lang.Byte.valueOf(this.pByteValue);
+				case X3TYP_SHORT:
+				case X3TYP_INT:
+					return java.lang.Integer.valueOf(this.pIntValue);
+				case X3TYP_DCB:
+					return this.pDecimalValue;
+				case X3TYP_DATE:
+					return this.pDateValue;
+				case X3TYP_BLOB:
+					return this.pBlobValue;
+				default:
+					return this.pValue;
+			}
+		}
+
+		public virtual object getJavaValue()
+		{
+			return this.getObjectValue();
+		}
+
 		[IKVM.Attributes.Signature("(Ljava/lang/Class<*>;)Ljava/lang/Object;")]
 		public virtual object getJavaValue(java.lang.Class aClass)
 		{
@@ -542,6 +574,22 @@ namespace com.lornetro.x3.comm.protocol
 		}
 
 		internal static java.math.BigDecimal sharedDecimal;
+
+		// The shared zero decimal, the first bytes by which the image formats of a blob are
+		// recognised, the powers of two, the classes that map to X3 types and the null result.
+		static CStructResu()
+		{
+			sharedDecimal = new java.math.BigDecimal(0);
+			HEADER_BMP = new byte[] { (byte)'B', (byte)'M' };
+			HEADER_GIF = new byte[] { (byte)'G', (byte)'I', (byte)'F', (byte)'8' };
+			HEADER_JPEG = new byte[] { 0xFF, 0xD8, 0xFF };
+			HEADER_PNG = new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A };
+			HEADER_TIFF_MAC = new byte[] { (byte)'M', (byte)'M', 0x00, 0x2A };
+			HEADER_TIFF_PC = new byte[] { (byte)'I', (byte)'I', 0x2A, 0x00 };
+			POWERTWO = iniPowerTwo();
+			X3CLASSES = initX3Classes();
+			RESU_NULL = getResuNull(com.lornetro.tracecli.CTracerNull.getInstance());
+		}
 
 		internal const string BLOB_PREFIX_EMPTY = "EMPTY";
 		internal const string BLOB_PREFIX_FILE = "FILE=";

@@ -29,7 +29,7 @@ namespace com.lornetro.x3.comm.util
             CActionSender aActionSender = null;
             try
             {
-                aActionSender = new CActionSender(this.getFather(), nexElemIdx, this, this.getNbEmptyWhenPop());
+                aActionSender = new CActionSender(this.getPool(), nexElemIdx, this, this.getNbEmptyWhenPop());
             }
             catch (CException exc)
             {

@@ -206,7 +206,7 @@ namespace com.lornetro.x3.comm.util
             }
             if (automate != null)
             {
-                return automate.getConnection();
+                return (IConnClient)automate.getConnection();
             }
             return null;
         }

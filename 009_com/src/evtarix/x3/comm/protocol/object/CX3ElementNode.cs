@@ -115,7 +115,7 @@ namespace evtarix.x3.comm.protocol.@object
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		
-		protected internal virtual void setListElement(java.util.ArrayList arrayList)
+		protected internal virtual void setListElement(java.util.List arrayList)
 		{
 			// Replaces the list outright; children in the old list keep this node as their father.
 			this.pListElement = null;

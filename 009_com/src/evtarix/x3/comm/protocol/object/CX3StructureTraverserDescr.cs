@@ -64,7 +64,7 @@ namespace evtarix.x3.comm.protocol.@object
 			pSolution = aSolution;
 			pDomRetriever = aRetriever;
 			forced = (num != 0);
-			pSettedElement = new ArrayList();
+			pSettedElement = new java.util.ArrayList();
 			pDomRootName = aDom;
 		}
 
@@ -415,7 +415,7 @@ namespace evtarix.x3.comm.protocol.@object
 			int num = force ? 1 : 0;
 			pDocumentXSD = new HashMap();
 			forced = (num != 0);
-			pSettedElement = new ArrayList();
+			pSettedElement = new java.util.ArrayList();
 		}
 
 		[Throws(new string[]

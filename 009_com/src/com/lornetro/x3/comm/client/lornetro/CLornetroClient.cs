@@ -665,7 +665,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 					getConnClient().pushSegmentListner(aLornetroRequest);
 					getConnClient().pushExceptionListner(aLornetroRequest);
 					getConnClient().open();
-					com.lornetro.x3.comm.protocol.CSequenclanteTor sequenclanteTor = new CSequenclanteTor(pTracer, this, getConnClient(), pCommConfig.getTimeOutSequence(), pCommConfig.getTimeOutReply());
+					com.lornetro.x3.comm.client.lornetro.CSequenclanteTor sequenclanteTor = new CSequenclanteTor(pTracer, this, getConnClient(), pCommConfig.getTimeOutSequence(), pCommConfig.getTimeOutReply());
 					aLornetroReply = (CLornetroReply) (object) sequenclanteTor.runSequence((CLornetroConfig) (object) pCommConfig, aLornetroContext, aLornetroContext.getX3SessionWeight(), aLornetroReply);
 					setServerPID(sequenclanteTor.getPID());
 					// Segment reading stays locked until the handshake sequence is done. Only
@@ -873,7 +873,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 			sb.append(pLornetroContext.getX3UserId()).append('\n');
 			sb.append(pLornetroContext.getX3Password()).append('\n');
 			sb.append(pLornetroContext.getX3Date()).append('\n');
-			int internalSessionWeight = com.lornetro.x3.comm.protocol.CSequenclanteTor.sessionWeigthToInternalSessionWeigth(pLornetroContext.getX3SessionWeight());
+			int internalSessionWeight = com.lornetro.x3.comm.client.lornetro.CSequenclanteTor.sessionWeigthToInternalSessionWeigth(pLornetroContext.getX3SessionWeight());
 			// The context limit defaults to 250 characters. It can be changed with the system
 			// property contextMaxSize. A value that is not an integer makes parseInt throw
 			// NumberFormatException out of this method.
@@ -2024,8 +2024,8 @@ namespace com.lornetro.x3.comm.client.lornetro
 		[LineNumberTable(new byte[] {159, 65, 98, 98, 135, 110, 40})]
 		public static string getContextPrefix(int aSessionWeight)
 		{
-			int aInternalSessionWeight = com.lornetro.x3.comm.protocol.CSequenclanteTor.sessionWeigthToInternalSessionWeigth(aSessionWeight);
-			return com.lornetro.x3.comm.protocol.CSequenclanteTor.addContextPrefixInSB(new java.lang.StringBuilder(32), aInternalSessionWeight).toString();
+			int aInternalSessionWeight = com.lornetro.x3.comm.client.lornetro.CSequenclanteTor.sessionWeigthToInternalSessionWeigth(aSessionWeight);
+			return com.lornetro.x3.comm.client.lornetro.CSequenclanteTor.addContextPrefixInSB(new java.lang.StringBuilder(32), aInternalSessionWeight).toString();
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]

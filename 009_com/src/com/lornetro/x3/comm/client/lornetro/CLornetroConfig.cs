@@ -388,7 +388,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				{
 					setConfigProtocolNum(CCommConfig.ok);
 				}
-				catch (System.Exception exception2)
+				catch (global::System.Exception exception2)
 				{
 					// If the exception cannot be mapped, the original is rethrown.
 					Exception exception = ByteCodeHelper.MapException<Exception>(exception2, ByteCodeHelper.MapFlags.None);
@@ -419,6 +419,12 @@ namespace com.lornetro.x3.comm.client.lornetro
 			pSessionWeight = - 1;
 		}
 		
+		[HideFromJava]
+		protected CLornetroConfig(global::System.Runtime.Serialization.SerializationInfo a, global::System.Runtime.Serialization.StreamingContext b)
+			: base(a, b)
+		{
+		}
+
 		[LineNumberTable(386)]
 		protected internal virtual string getAdxFolder()
 		{

@@ -18,7 +18,7 @@ namespace com.lornetro.x3.comm.client.printsrv
 		{
 			int remoteProtocolNum = this.pSeq.getCommClient().getRemoteProtocolNum();
 			com.lornetro.x3.comm.protocol.defs2.CProtocolDefs protoleDefs = com.lornetro.x3.comm.protocol.defs2.CProtocolDefs.getProtocoleDefs();
-			com.lornetro.x3.comm.protocol.CProtocolDef protocolDef = protoleDefs.getProtocolDef(remoteProtocolNum);
+			com.lornetro.x3.comm.protocol.defs2.CProtocolDef protocolDef = protoleDefs.getProtocolDef(remoteProtocolNum);
 			com.lornetro.x3.comm.protocol.defs.CDefNode cDefNode = protocolDef.findNode(this.pTracer, 1204992);
 			com.lornetro.x3.comm.protocol.CSegmentNode cSegmentNode = new com.lornetro.x3.comm.protocol.CSegmentNode(this.pTracer, cDefNode);
 			byte[] stream = cSegmentNode.getStream();

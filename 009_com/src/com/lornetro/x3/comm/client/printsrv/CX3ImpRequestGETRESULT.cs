@@ -115,7 +115,7 @@ namespace com.lornetro.x3.comm.client.printsrv
 		{
 			int remoteProtocolNum = this.pSequenceX3Imp.getCommClient().getRemoteProtocolNum();
 			com.lornetro.x3.comm.protocol.defs2.CProtocolDefs protoleDefs = com.lornetro.x3.comm.protocol.defs2.CProtocolDefs.getProtocoleDefs();
-			com.lornetro.x3.comm.protocol.CProtocolDef protocolDef = protoleDefs.getProtocolDef(remoteProtocolNum);
+			com.lornetro.x3.comm.protocol.defs2.CProtocolDef protocolDef = protoleDefs.getProtocolDef(remoteProtocolNum);
 			com.lornetro.x3.comm.protocol.defs.CDefNode cDefNode = protocolDef.findNode(this.pTracer, 1211392);
 			com.lornetro.x3.comm.protocol.CSegmentNodeExtended cSegmentNodeExtended = new com.lornetro.x3.comm.protocol.CSegmentNodeExtended(this.pTracer, cDefNode);
 			com.lornetro.x3.comm.protocol.CNodeExtendProperty2 cNodeExtendProperty = (com.lornetro.x3.comm.protocol.CNodeExtendProperty2)cSegmentNodeExtended.getNodeExtend(0);

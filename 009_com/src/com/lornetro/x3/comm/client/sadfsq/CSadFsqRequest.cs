@@ -111,6 +111,17 @@ namespace com.lornetro.x3.comm.client.sadfsq
 
 		public const byte T_PRM = 7;
 
+		// Trace level of the request buffers built and of the replies read.
+		internal const int TRACE_BUILD_BUFFER = 9;
+
+		internal const int TRACE_READ_REP = 9;
+
+		// Value of the leading byte of every request.
+		internal const int SAD_NULL = 0;
+
+		// Length in bytes of an int in a request.
+		internal const int LGInt = 4;
+
 		private int pId;
 
 		/// <summary>

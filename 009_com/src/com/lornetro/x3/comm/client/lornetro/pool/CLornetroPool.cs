@@ -92,9 +92,9 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		///  </seealso>
 		public virtual CLornetroPoolReply sendActionCallRemote(string aRequestId, string aPoolEntriesId, string aSpgmId, string aUserId, string aUserPass, string aLang, java.util.ArrayList aLornetroActionArgs)
 		{
-			// This overload always uses the DELETE_ME context type. The other overloads let the
-			// caller choose the context type.
-			CPoolRequestSpgm request = new CPoolRequestSpgm(this, CPoolRequestSpgm.ETypeCtx.DELETE_ME, aRequestId, aSpgmId, aUserId, aUserPass, aLang, aLornetroActionArgs);
+			// This overload always uses the X3 context type. The other overloads let the caller
+			// choose the context type.
+			CPoolRequestSpgm request = new CPoolRequestSpgm(this, CPoolRequestSpgm.ETypeCtx.X3, aRequestId, aSpgmId, aUserId, aUserPass, aLang, aLornetroActionArgs);
 			try
 			{
 				// CCommException, including an unknown alias, is turned into a NOT OK reply
@@ -236,7 +236,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 
 			org.w3c.dom.Element elemnt = null;
 			evtarix.x3.xml.serializer.CXSerialiserSpgmDefault X3Sr = evtarix.x3.xml.serializer.CXSerialiserSpgmDefault.newSerialize();
-	        elemnt = X3Sr.serialize(aAckCallObject);
+	        elemnt = (org.w3c.dom.Element)X3Sr.serialize(aAckCallObject);
 
 			CLornetroSpgmArgs args = CLornetroSpgmArgs.toArgs(this.getTracer(), "A,@,@0", elemnt, protocol);
 			CLornetroPoolReply reply = sendActionCallRemote(aCallRemoteInfos, args);
@@ -1147,7 +1147,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		{
 			base.addDescrInTB(aTB);
 			aTB.appendDescr(LABEL_LANG, new string[]{pLang});
-			aTB.appendDescr(LABEL_RESLANG, new string[]{getPoolResources().getCurrentNorrevioLang()});
+			aTB.appendDescr(LABEL_RESLANG, new string[]{getPoolResources().getCurrentAdonxiLang()});
 			aTB.appendDescr(LABEL_DEFS, pPoolDefs);
 			return aTB;
 		}
@@ -1469,7 +1469,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			base.addDescrInSB(aSB);
 
 			CStringFacilities.addInStringDescr(aSB, LABEL_LANG, pLang);
-			CStringFacilities.addInStringDescr(aSB, LABEL_RESLANG, getPoolResources().getCurrentNorrevioLang());
+			CStringFacilities.addInStringDescr(aSB, LABEL_RESLANG, getPoolResources().getCurrentAdonxiLang());
 
 			CStringFacilities.addInStringDescr(aSB, LABEL_DEFS, pPoolDefs);
 			return aSB;

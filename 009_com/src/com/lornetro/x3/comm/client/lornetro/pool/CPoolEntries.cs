@@ -282,6 +282,14 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			[global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
 			internal global::com.lornetro.x3.comm.client.lornetro.pool.CPoolEntries outer;
 
+			// The list of the entries of aOuter, empty at first.
+			internal CEntries(global::com.lornetro.x3.comm.client.lornetro.pool.CPoolEntries aOuter, global::com.lornetro.x3.comm.client.lornetro.pool.CPoolObjectBase aFather, string aId) : base(aFather, aId)
+			{
+				this.outer = aOuter;
+				this.pEntries = new global::java.util.Vector();
+				this.pNbTotalEntries = 0;
+			}
+
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTableAttribute(550)]
 			internal virtual int size()

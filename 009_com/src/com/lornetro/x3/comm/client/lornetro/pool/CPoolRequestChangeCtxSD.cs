@@ -14,6 +14,18 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 	/// </summary>
 	public class CPoolRequestChangeCtxSD : CPoolRequestChangeCtx
 	{
+		// Changes the context of the entry's session for aInitialRequest, which is told when the
+		// change is refused.
+		public CPoolRequestChangeCtxSD(CPoolRequestServer aInitialRequest, CPoolObjectBase aFather, string aRequestId, string aUserId, string aUserPass, string aLang, bool aWsAnonymousUser, int aSynchroMode, string aTypContext, string aContext)
+			: base(aFather, aRequestId, SPGMID_CHANGECTXSD, aUserId, aUserPass, aLang, aWsAnonymousUser)
+		{
+			this.initialRequest = aInitialRequest;
+			this.synchroMode = aSynchroMode;
+			this.typContext = aTypContext;
+			this.context = aContext;
+			this.pAppCode = "";
+		}
+
 		[LineNumberTable(150)]
 		public virtual string getAppCode()
 		{

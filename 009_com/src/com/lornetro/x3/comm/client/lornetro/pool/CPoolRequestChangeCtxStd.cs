@@ -11,6 +11,12 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 	/// </summary>
 	public class CPoolRequestChangeCtxStd : CPoolRequestChangeCtx
 	{
+		// Changes the user, password and language of the entry's session.
+		public CPoolRequestChangeCtxStd(CPoolObjectBase aFather, string aRequestId, string aUserId, string aUserPass, string aLang, bool aWsAnonymousUser)
+			: base(aFather, aRequestId, SPGMID_CHANGECTX, aUserId, aUserPass, aLang, aWsAnonymousUser)
+		{
+		}
+
 		[LineNumberTable(new byte[]
 		{
 			159,

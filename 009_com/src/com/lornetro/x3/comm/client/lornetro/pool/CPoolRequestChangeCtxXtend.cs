@@ -12,6 +12,13 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 	/// </summary>
 	public class CPoolRequestChangeCtxXtend : CPoolRequestChangeCtx
 	{
+		// Changes the user and language of the entry's session; no password is sent, so the
+		// entry keeps an empty one.
+		public CPoolRequestChangeCtxXtend(CPoolObjectBase aFather, string aRequestId, string aUserId, string aLang, bool aWsAnonymousUser)
+			: base(aFather, aRequestId, SPGMID_CHANGEXTEND, aUserId, CTX_EMPTY_PASS, aLang, aWsAnonymousUser)
+		{
+		}
+
 		[LineNumberTable(new byte[]
 		{
 			159,

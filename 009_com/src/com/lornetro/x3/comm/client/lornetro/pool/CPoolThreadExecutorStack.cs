@@ -24,7 +24,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		{
 			int nexElemIdx = getNexElemIdx();
 			// The stack's next index becomes the launch number in the executor id.
-			CPoolThreadExecutor executor = new CPoolThreadExecutor(getFather(), nexElemIdx, this);
+			CPoolThreadExecutor executor = new CPoolThreadExecutor(getPool(), nexElemIdx, this);
 			// Resets the stack's empty-pop counter after it creates an element.
 			razNbEmptyWhenPop();
 			return executor;

@@ -65,7 +65,7 @@ using System.Runtime.CompilerServices;
             // swallowed.
             wIntrerupted = false;
             wWakeUped = false;
-            wStartWait = JavaSystem.currentTimeMillis();
+            wStartWait = java.lang.System.currentTimeMillis();
             try
             {
                 pLock.prepareWaiting();
@@ -86,7 +86,7 @@ using System.Runtime.CompilerServices;
                 }
                 throw;
             }
-            catch (System.Exception ex)
+            catch (global::System.Exception ex)
             {
                 java.lang.Exception ex3 = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
                 if (ex3 == null)
@@ -196,8 +196,8 @@ using System.Runtime.CompilerServices;
                 IllegalThreadStateException ex3 = ex2;
                 // A second start of the same thread throws IllegalThreadStateException; it is
                 // rethrown as a communication error with code 53 and the original as cause.
-                System.String message = getPoolResources().getMessage("error.pool.sequence.cant.start", getId());
-                throw new CCommException(53, message, ex3);
+                global::System.String message = getPoolResources().getMessage("error.pool.sequence.cant.start", getId());
+                throw new CCommException(53, ex3, message);
             }
         }
 
@@ -268,7 +268,7 @@ using System.Runtime.CompilerServices;
                 // while waiting is only printed.
                 pThread.join(1000L);
             }
-            catch (System.Exception ex)
+            catch (global::System.Exception ex)
             {
                 java.lang.Exception ex2 = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
                 if (ex2 == null)

@@ -463,7 +463,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
       long num1 = (long) initialNbEntries * poolSequenceTimeOut;
       // The wait ends on started or stopped, so a start that fails and falls back to stopped also
       // ends it instead of running until the timeout.
-      CStateWaiter cstateWaiter = new CStateWaiter((CPoolObjectBase) this, CPoolEntries.WANTED_STATES_START, num1);
+      CStateWaiter cstateWaiter = new CStateWaiter(this, CPoolEntries.WANTED_STATES_START, num1);
       cstateWaiter.execWaiting();
       if (this.pTracer.traceLevelFilter(9))
       {
@@ -491,7 +491,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
       }
       this.stop();
       // The stop wait has the same fixed 60000 ms limit as TIMEOUT_ADM_ACTIONS.
-      CStateWaiter cstateWaiter = new CStateWaiter((CPoolObjectBase) this, 4, 60000L);
+      CStateWaiter cstateWaiter = new CStateWaiter(this, 4, 60000L);
       cstateWaiter.execWaiting();
       if (this.pTracer.traceLevelFilter(9))
       {
@@ -528,6 +528,13 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
       public const string LABEL_SIZE = "size";
       private Vector pEntries;
       internal CPoolEntries pOwner;
+
+      // The list of the entries of aOwner, empty at first.
+      internal CEntries(CPoolEntries aOwner, CPoolObjectBase aFather, string aId) : base(aFather, aId)
+      {
+        this.pOwner = aOwner;
+        this.pEntries = new Vector();
+      }
 
       internal virtual int size()
       {

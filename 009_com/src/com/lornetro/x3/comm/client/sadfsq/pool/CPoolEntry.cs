@@ -768,7 +768,7 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 			{
 				System.Exception ex = t2;
 				((CCommReply)aPoolRequest.getSadfsqPoolReply()).setStatusNOTOK(ex);
-				((CLocker)aPoolRequest).breakWaitingReply();
+				aPoolRequest.breakWaitingReply();
 			}
 			else
 			{

@@ -646,7 +646,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 		{
 			base.addDescrInTB(aTB);
 			aTB.appendDescr("Lang", pLang);
-			aTB.appendDescr("ResourcesLang", getPoolResources().getCurrentNorrevioLang());
+			aTB.appendDescr("ResourcesLang", getPoolResources().getCurrentAdonxiLang());
 			return aTB;
 		}
 
@@ -737,7 +737,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 		{
 			base.addDescrInSB(aSB);
 			CStringFacilities.addInStringDescr(aSB, "Lang", pLang);
-			CStringFacilities.addInStringDescr(aSB, "ResourcesLang", getPoolResources().getCurrentNorrevioLang());
+			CStringFacilities.addInStringDescr(aSB, "ResourcesLang", getPoolResources().getCurrentAdonxiLang());
 			return aSB;
 		}
 
