@@ -135,9 +135,8 @@ namespace BeldeLix.Console
 
             FormClosing += new FormClosingEventHandler(Frm_principal_Closing);
 
-            // The saved size and splitter position are applied after layout resumes, so they
-            // override the designer ClientSize.
-            this.Size                = SettingsHelper.Instance.SolutionMainPanelSize;
+            // The saved splitter position is applied after layout resumes; the saved size is
+            // applied on Load, after the form's auto scaling, so it is not scaled again.
             _Splitter.SplitPosition  = SettingsHelper.Instance.SolutionMainSplitPosition;
             // This initial screen is used by CenterToCurrentScreen until the form first becomes
             // visible.
@@ -791,6 +790,7 @@ namespace BeldeLix.Console
 
         private void Frm_principal_Load(object sender, EventArgs e)
             {             
+            this.Size                = SettingsHelper.Instance.SolutionMainPanelSize;
             }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace BeldeLix.Console.AdxComponents
             if (!(pxmlDef.DocumentElement.Name == "solution") || pxmlDef.DocumentElement.Attributes["name"] == null || pxmlDef.DocumentElement.Attributes["type"] == null)
                 return (IAdxSolution)null;
             // Detaches current components before clearing so none still points at this solution.
-            foreach (IAdxComponent adxComponent in (IEnumerable<IAdxComponent>)this.Components)
+            foreach (IAdxComponent adxComponent in this.Components)
                 adxComponent.Solution = (IAdxSolution)null;
             this.Components.Clear();
             this.Name = pxmlDef.DocumentElement.Attributes["name"].InnerText;
@@ -76,7 +76,7 @@ namespace BeldeLix.Console.AdxComponents
             // absent.
             if (pxml?.DocumentElement.Name != "solution")
                 return (IAdxSolution)null;
-            foreach (IAdxComponent adxComponent in (IEnumerable<IAdxComponent>)this.Components)
+            foreach (IAdxComponent adxComponent in this.Components)
                 adxComponent.Solution = (IAdxSolution)null;
             this.Components.Clear();
             this.Name = pxml.DocumentElement.Attributes["name"].InnerText;
