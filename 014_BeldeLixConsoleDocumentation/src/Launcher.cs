@@ -728,7 +728,7 @@ namespace BeldeLix.Console.Documentation
         {
             WriteInfoMessage("Starting Documentation configuration process");
             LoadTargetDocumentation();
-            if (AdxXmlDefTargetDoc == null)
+            if (AdxTargetDoc == null)
             {
                 ExitWithMessage((int)CST_LAUNCHER_STATUS.MISSING_INFO, "Missing Documentation component, Target file is incomplete !");
             }

@@ -552,7 +552,7 @@ namespace BeldeLix.Console.JavaServer
 				}
 				
 				if (!string.IsNullOrEmpty(strJavaServerName))
-					Lock(PaneEnum.ServicesResultPane, bnewlock, selectedElement, xmlWeb, strJavaServerName, strOldJavaServerName);
+					Lock(PaneEnum.JavaServerResultPane, bnewlock, selectedElement, xmlWeb, strJavaServerName, strOldJavaServerName);
 			}
 		}
 		
@@ -578,7 +578,7 @@ namespace BeldeLix.Console.JavaServer
 					CheckServerLock(xmlOldWeb);
 				}
 				if (!string.IsNullOrEmpty(strJavaServerName))
-					Lock(PaneEnum.JavaServerResultPane, bnewlock, selectedElement, xmlWeb, strJavaServerName, strOldJavaServerName);
+					Lock(PaneEnum.ServicesResultPane, bnewlock, selectedElement, xmlWeb, strJavaServerName, strOldJavaServerName);
 			}
 		}		
 		

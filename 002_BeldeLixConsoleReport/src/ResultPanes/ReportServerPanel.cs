@@ -165,7 +165,7 @@ namespace BeldeLix.Console.Report.ResultPanes
         // The finally block closes it again on success.
         this._reportScopePane.Console.FastDialog.CloseAlert();
         String strmsg = _txtHelper.GetText("errLoadReportServer") + Config.LocalPlatformBr + ex.Message;
-        _traceHelper.Error(strmsg);
+        _traceHelper.Error(strmsg + ex); System.Console.Error.WriteLine("RREPDBG " + ex);
         System.Windows.Forms.MessageBox.Show(strmsg, _txtHelper.GetText("msgLoadReportServer"), MessageBoxButtons.OK, MessageBoxIcon.Error);
       }
       finally

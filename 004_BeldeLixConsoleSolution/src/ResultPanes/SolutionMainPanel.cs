@@ -23,6 +23,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
         {
             InitializeComponent();
             lvComponents.Columns[0].Text = _txtHelper.GetText("hdrName");
+            labelMainTitle.Text = _txtHelper.GetText("tbcDataAppli");
         }
 
         public SolutionMainPanel()
@@ -114,8 +115,8 @@ namespace BeldeLix.Console.Solution.ResultPanes
             lvComponents.Columns.Add("Server", 150);
             lvComponents.Columns.Add("Version", 100);
             lvComponents.Columns.Add("Status", 80);
-            Controls.Add(lvComponents);
-            Controls.Add(labelTitle);
+            panelMain.Controls.Add(lvComponents);
+            panelMain.Controls.Add(labelTitle);
             Name = "SolutionMainPanel";
             Size = new Size(580, 430);
             ResumeLayout(false);

@@ -59,15 +59,15 @@ namespace BeldeLix.Console.ModulesCommons.ResultPanes
 			// Set custom client area components
 			labelMainTitle.Text = _txtHelper.GetText("tbcDirEditorPanel");
 			labelRightTitle.Text = pstrDirectory;
-			icoSol.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, @"tree32.ico", _cfgConfig)).ToBitmap();
-			imglist2.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, @"shell16.ico", _cfgConfig));
-			imglist2.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, @"txt16.ico", _cfgConfig));
-			imglist2.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, @"sql16.ico", _cfgConfig));
-			imglist2.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, @"bat16.ico", _cfgConfig));
-			imglist2.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, @"traces16.ico", _cfgConfig));
-			imglist2.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, @"trace16.ico", _cfgConfig));
-			imglist2.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, @"ora32.ico", _cfgConfig));
-			imglist2.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, @"reg16.ico", _cfgConfig));
+			icoSol.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"tree32.ico", _cfgConfig)).ToBitmap();
+			imglist2.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"shell16.ico", _cfgConfig));
+			imglist2.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"txt16.ico", _cfgConfig));
+			imglist2.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"sql16.ico", _cfgConfig));
+			imglist2.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"bat16.ico", _cfgConfig));
+			imglist2.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"traces16.ico", _cfgConfig));
+			imglist2.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"trace16.ico", _cfgConfig));
+			imglist2.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"ora32.ico", _cfgConfig));
+			imglist2.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"reg16.ico", _cfgConfig));
 
 			FileInfo currentApp = new FileInfo(Application.ExecutablePath);
 			// The SciTE settings are optional; when the file is absent, scintillaConfig keeps its
@@ -389,31 +389,31 @@ namespace BeldeLix.Console.ModulesCommons.ResultPanes
 		protected override void ConstructActionMenu()
 		{
 			CMenuEntry mnuButtonSave = new CMenuEntry(_txtHelper.GetText( "btnSave" ), 
-				(Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, @"save16.ico", _cfgConfig));
+				(Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"save16.ico", _cfgConfig));
 			mnuButtonSave.Clicked += new EventHandler(ClickMnuSave);
 			CMenuEntry separator = new CMenuEntry();
 			separator.Separator = true;
 			CMenuEntry mnuButtonRefresh = new CMenuEntry(_txtHelper.GetText( "btnRefresh" ), 
-				(Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, @"refresh16.ico", _cfgConfig));
+				(Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"refresh16.ico", _cfgConfig));
 			mnuButtonRefresh.Clicked += new EventHandler(Refresh_ButtonClick);
 			CMenuEntry mnuAide = new CMenuEntry( _txtHelper.GetText( "btnHelp" ), 
-				(Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, @"help16.ico", _cfgConfig), 
+				(Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"help16.ico", _cfgConfig), 
 				new EventHandler (HelpClick));
 			_actionMenu = new CMenuEntry[4]{mnuButtonSave, separator, mnuButtonRefresh, mnuAide};
 		}
 
 		protected override void ContructActionToolBar()
 		{
-			CToolBarButton toolMenuButtonSave = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, @"save16.ico", _cfgConfig));
+			CToolBarButton toolMenuButtonSave = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"save16.ico", _cfgConfig));
 			toolMenuButtonSave.Clicked += new EventHandler(ClickMnuSave);
 			toolMenuButtonSave.ToolTipText = _txtHelper.GetText( "tipSave" );
 			toolMenuButtonSave.Text = _txtHelper.GetText( "btnSave" );
 			CToolBarButton separator = new CToolBarButton ();
 			separator.Separator = true;
-			CToolBarButton toolMenuButtonRefresh = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, @"refresh16.ico", _cfgConfig));
+			CToolBarButton toolMenuButtonRefresh = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"refresh16.ico", _cfgConfig));
 			toolMenuButtonRefresh.ToolTipText = _txtHelper.GetText( "tipRefreshSolution" );
 			toolMenuButtonRefresh.Clicked += new EventHandler(Refresh_ButtonClick);
-			CToolBarButton toolMenuButtonHelp = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, @"help16.ico", _cfgConfig), new EventHandler(HelpClick) );
+			CToolBarButton toolMenuButtonHelp = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, @"help16.ico", _cfgConfig), new EventHandler(HelpClick) );
 			toolMenuButtonHelp.ToolTipText = _txtHelper.GetText( "tipHelp" );
 			_actionToolBar = new CToolBarButton[4]{toolMenuButtonSave, separator, toolMenuButtonRefresh, toolMenuButtonHelp};
 		}

@@ -56,6 +56,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
         public JavaServerPanel(ModuleJavaServer pmodJavaServer, XmlDocument pxmlJavaServer, Config pConfig) : base(pmodJavaServer, pxmlJavaServer, pConfig)
         {//--------------------------------------------------------------------------------------
             InitializeComponent();
+            this.adxComposant1.Init(new AdxComposant.GetDatatypeDelegate(this._javaserverCtrl.GetDatatypeForParam), this._cfgConfig);
 
             // The title is set after InitializeComponent so the localized text replaces the
             // designer placeholder.

@@ -140,6 +140,18 @@ namespace BeldeLix.Console.BusObj.ResultPanes {
 			get{return BusObjScreenType.BUSOBJ;}
 		}
 
+		public override bool Load() {
+			this.obdelixComposant1.Init(new BeldeLix.Console.CommonControls.AdxComposant.GetDatatypeDelegate(this._busobjCtrl.GetDatatypeForParam), this._cfgConfig);
+			try {
+				this._xmlDict=this._busobjCtrl.GetXmlValueFromComponent(this._xmlBusObjServer);
+			}
+			catch (Exception ex) {
+				MessageBox.Show(ex.Message, _txtHelper.GetText("msgLoadBusObj"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return false;
+			}
+			return base.Load();
+		}
+
 		public override void Launch() {
 			this.obdelixComposant1.LoadComponentFromXml(this._xmlDict, "/repository");
 		}
