@@ -26,6 +26,19 @@ namespace BeldeLix.Console.Tests
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
+        /// <summary>Starts the console as Main does with -local: splash (a fresh one per test), then the main form.</summary>
+        private static System.Windows.Forms.Form StartConsole()
+        {
+            Config.LocalMode = true;
+            Config config = Config.GetConfig("console");
+            Type splash = typeof(Frm_principal).Assembly.GetType("BeldeLix.Console.FormComponents.FrmSplashscreen");
+            splash.GetField("ms_frmSplash", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            splash.GetMethod("ShowSplash").Invoke(null, null);
+            var console = new Frm_principal(config);
+            console.Show();
+            return console;
+        }
+
         private static string AdminHome()
         {
             return Path.GetDirectoryName(Path.GetDirectoryName(
@@ -59,9 +72,7 @@ namespace BeldeLix.Console.Tests
         [Fact]
         public void DocumentationModuleShowsDoc1AndOpensItsPanelsAndConfigurator()
         {
-            Config.LocalMode = true;
-            var console = new Frm_principal(Config.GetConfig("console"));
-            console.Show();
+            var console = StartConsole();
             try
             {
                 var module = Field<SortedList>(console, "_lstModules").Values.OfType<ModuleDocumentation>().Single();

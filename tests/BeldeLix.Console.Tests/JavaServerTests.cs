@@ -26,13 +26,14 @@ namespace BeldeLix.Console.Tests
         }
 
         /// <summary>Starts the console as Main does with -local: splash (a fresh one per test), then the main form.</summary>
-        private static Frm_principal StartConsole()
+        private static System.Windows.Forms.Form StartConsole()
         {
             Config.LocalMode = true;
+            Config config = Config.GetConfig("console");
             Type splash = typeof(Frm_principal).Assembly.GetType("BeldeLix.Console.FormComponents.FrmSplashscreen");
             splash.GetField("ms_frmSplash", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             splash.GetMethod("ShowSplash").Invoke(null, null);
-            var console = new Frm_principal(Config.GetConfig("console"));
+            var console = new Frm_principal(config);
             console.Show();
             return console;
         }
@@ -40,7 +41,7 @@ namespace BeldeLix.Console.Tests
         [Fact]
         public void JavaServerModuleShowsJava1AndOpensItsPanelsAndConfigurator()
         {
-            var console = StartConsole();
+            var console = (Frm_principal)StartConsole();
             try
             {
                 var module = Field<SortedList>(console, "_lstModules").Values.OfType<ModuleJavaServer>().Single();

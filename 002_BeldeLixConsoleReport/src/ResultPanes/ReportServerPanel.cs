@@ -27,6 +27,7 @@ namespace BeldeLix.Console.Report.ResultPanes
         : base(pmodReportServer, pxmlReportServer, profileId, pConfig)
     {
       InitializeComponent();
+      this.adxComposant1.Init(new AdxComposant.GetDatatypeDelegate(this._reportCtrl.GetDatatypeForParam), _cfgConfig);
 
       // The general title is replaced by a profile title when a profile id is given. A missing
       // text for the profile title yields an empty title rather than null.
@@ -165,7 +166,7 @@ namespace BeldeLix.Console.Report.ResultPanes
         // The finally block closes it again on success.
         this._reportScopePane.Console.FastDialog.CloseAlert();
         String strmsg = _txtHelper.GetText("errLoadReportServer") + Config.LocalPlatformBr + ex.Message;
-        _traceHelper.Error(strmsg + ex); System.Console.Error.WriteLine("RREPDBG " + ex);
+        _traceHelper.Error(strmsg);
         System.Windows.Forms.MessageBox.Show(strmsg, _txtHelper.GetText("msgLoadReportServer"), MessageBoxButtons.OK, MessageBoxIcon.Error);
       }
       finally

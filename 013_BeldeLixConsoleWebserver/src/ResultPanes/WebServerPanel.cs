@@ -52,6 +52,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
       : base(pmodWebServer, pxmlWebServer, pConfig)
     {
       InitializeComponent();
+      this.adxComposant1.Init(new AdxComposant.GetDatatypeDelegate(this._webCtrl.GetDatatypeForParam), _cfgConfig);
       // Subscribed after InitializeComponent so that designer-time setup of the control does not
       // raise change events into this panel.
       adxComposant1.ValueChanged += new PropertyChangedEventHandler(AdxComposant_ValueChanged);

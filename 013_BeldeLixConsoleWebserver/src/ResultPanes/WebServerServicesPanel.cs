@@ -52,7 +52,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
         {
             this.InitializeComponent();
             this.labelMainTitle.Text = this._txtHelper.GetText("tbcAdminSvc");
-            this.icoSol.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "services32.ico", this._cfgConfig)).ToBitmap();
+            this.icoSol.Image = ((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "services32.ico", this._cfgConfig)).ToBitmap();
             this.column1.Text = this._txtHelper.GetText("hdrServices");
             this.column2.Text = this._txtHelper.GetText("hdrId");
             this.column3.Text = this._txtHelper.GetText("hdrState");
@@ -61,11 +61,11 @@ namespace BeldeLix.Console.Webserver.ResultPanes
             // start16.ico is added twice so that each button's ImageIndex below matches the Add
             // order, with btStartArgs getting index 1. Reordering these Adds shifts every button's
             // icon.
-            this.imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "start16.ico", this._cfgConfig));
-            this.imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "start16.ico", this._cfgConfig));
-            this.imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "stop16.ico", this._cfgConfig));
-            this.imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "restart16.ico", this._cfgConfig));
-            this.imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.IMAGE, "refresh16.ico", this._cfgConfig));
+            this.imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "start16.ico", this._cfgConfig));
+            this.imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "start16.ico", this._cfgConfig));
+            this.imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "stop16.ico", this._cfgConfig));
+            this.imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "restart16.ico", this._cfgConfig));
+            this.imageList1.Images.Add((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", this._cfgConfig));
 
             this.btStart.ImageIndex = 0;
             this.btStartArgs.ImageIndex = 1;

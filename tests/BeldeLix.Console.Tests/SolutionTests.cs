@@ -1,0 +1,117 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BeldeLix.Console.AdxComponents;
+using BeldeLix.Console.Modules;
+using BeldeLix.Console.Resources.Configuration;
+using BeldeLix.Console.Solution;
+using BeldeLix.Console.Solution.ResultPanes;
+using Xunit;
+
+namespace BeldeLix.Console.Tests
+{
+    public class SolutionTests
+    {
+        public SolutionTests()
+        {
+            Harness.Init();
+        }
+
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>Starts the console as Main does with -local: splash (a fresh one per test), then the main form.</summary>
+        private static Frm_principal StartConsole()
+        {
+            Config.LocalMode = true;
+            Config config = Config.GetConfig("console");
+            Type splash = typeof(Frm_principal).Assembly.GetType("BeldeLix.Console.FormComponents.FrmSplashscreen");
+            splash.GetField("ms_frmSplash", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            splash.GetMethod("ShowSplash").Invoke(null, null);
+            var console = new Frm_principal(config);
+            console.Show();
+            return console;
+        }
+
+        [Fact]
+        public void SolutionModuleShowsSol1AndOpensItsPanels()
+        {
+            Frm_principal console = StartConsole();
+            try
+            {
+                var module = Field<SortedList>(console, "_lstModules").Values.OfType<ModuleSolution>().Single();
+                var scope = (SolutionScopePane)module.ModuleScopePane;
+                var element = scope.Elements.Single();
+                Assert.Contains("[ID : SOL1]", element.ElementText);
+                var solution = (IAdxSolution)element.Tag;
+                // Loading a solution shows its comment in a message box; without one, none opens.
+                solution.Comment = null;
+
+                // The solution node reads the solution.xml of the installation and the dictionaries
+                // (resources/dictionary) of its components, and gets one child per component.
+                scope.SolutionCtrl.LoadSolutionResultPane(solution);
+                var main = Assert.IsType<SolutionMainPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                var components = main.Controls.Find("", true).OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text);
+                Assert.Equal(new[] { "APPLICATION", "RUNTIME", "DATABASE" }, components);
+                Assert.Equal(3, ((CModuleScopeElement)element).Childs.Length);
+
+                var loaders = new (Action<IAdxSolution> Load, Type Panel)[]
+                {
+                    (scope.SolutionCtrl.LoadPropertiesResultPane, typeof(SolutionPropertiesPanel)),
+                    (scope.SolutionCtrl.LoadFoldersResultPane, typeof(SolutionFoldersPanel)),
+                    (scope.SolutionCtrl.LoadRuntimesResultPane, typeof(SolutionRuntimesPanel)),
+                    (scope.SolutionCtrl.LoadLinkedResultPane, typeof(SolutionLinkedServersPanel)),
+                    (scope.SolutionCtrl.LoadSyracusesResultPane, typeof(SolutionSyracusesPanel)),
+                    (scope.SolutionCtrl.LoadScriptsResultPane, typeof(SolutionSqlScriptsPanel)),
+                    (scope.SolutionCtrl.LoadMaintenanceResultPane, typeof(SolutionMaintenance)),
+                };
+                foreach (var (load, panel) in loaders)
+                {
+                    load(solution);
+                    Assert.IsType(panel, Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                }
+            }
+            finally
+            {
+                console.Dispose();
+            }
+        }
+
+        [Fact]
+        public void LauncherGeneratesRuntimeScriptForTargetFileAndRejectsMissingValue()
+        {
+            string configPath = Path.GetDirectoryName(Directory.GetFiles(Harness.AppData, "solution.xml", SearchOption.AllDirectories)
+                .Single(f => Path.GetFileName(Path.GetDirectoryName(f)) == "SOL1"));
+            string host = Environment.MachineName;
+            string work = Path.Combine(Path.GetTempPath(), "solution-launcher-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(work);
+            try
+            {
+                string target = Path.Combine(work, "target.xml");
+                File.WriteAllText(target,
+                    "<solution name=\"SOL1\" type=\"X3\"><servername>" + host + "</servername><configpath>" + configPath + "</configpath>" +
+                    "<module name=\"SOL1\" family=\"RUNTIME\" type=\"MAIN\"><component.runtime.servername>" + host + "</component.runtime.servername>" +
+                    "<runtime.adxd.adxport>1801</runtime.adxd.adxport></module></solution>");
+                string common = "-local -solution:SOL1 -host:" + host + " -target:" + target + " ";
+
+                var run = Harness.RunLauncher("LauncherSolution.exe", common + "\"-generatescript:family=RUNTIME;destination=" + work + "\"");
+                Assert.True(run.ExitCode == 0, run.Output);
+                Assert.Contains("-target:'" + Path.Combine(work, "x3ConfigureRUNTIME.xml") + "' -main", File.ReadAllText(Path.Combine(work, "x3ConfigureRUNTIME.sh")));
+                Assert.Contains("<runtime.adxd.adxport>1801</runtime.adxd.adxport>", File.ReadAllText(Path.Combine(work, "x3ConfigureRUNTIME.xml")));
+
+                run = Harness.RunLauncher("LauncherSolution.exe", common + "-generatescript:");
+                Assert.Equal(26, run.ExitCode);
+                Assert.Contains("Null value for GenerateScriptFlag not allowed", run.Output);
+            }
+            finally
+            {
+                Directory.Delete(work, true);
+            }
+        }
+    }
+}
