@@ -215,6 +215,8 @@ namespace BeldeLix.Console.Webserver
 
         public override int Init(string[] cmdLine)
         {
+            Trace.RunMode = Trace.RunningMode.BatchMode;
+
             if (log.IsDebugEnabled)
                 log.Debug(MethodInfo.GetCurrentMethod().Name + ": " + 
                           ("[cmdLine=\"" + cmdLine + "\"]"));

@@ -1,4 +1,14 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using BeldeLix.Console.AdxComponents;
+using BeldeLix.Console.Comm;
+using BeldeLix.Console.Modules;
+using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
+using BeldeLix.Console.Solution;
 using Xunit;
 
 namespace BeldeLix.Console.Tests
@@ -10,12 +20,75 @@ namespace BeldeLix.Console.Tests
             Harness.Init();
         }
 
-        [Fact]
-        public void ConfigFindsExeFolderAndStandInConfigHome()
+        private static T Field<T>(object owner, string name)
         {
-            Config.GetConfig("console");
-            Assert.Equal(Harness.Bin, Config.DEFAULTCONFIGHOME);
-            Assert.StartsWith(Harness.AppData, Config.CONFIGHOME);
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>Starts the console as Main does with -local: splash (a fresh one per test), then the main form.</summary>
+        private static Frm_principal StartConsole()
+        {
+            Config.LocalMode = true;
+            Config config = Config.GetConfig("console");
+            Type splash = typeof(Frm_principal).Assembly.GetType("BeldeLix.Console.FormComponents.FrmSplashscreen");
+            splash.GetField("ms_frmSplash", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            splash.GetMethod("ShowSplash").Invoke(null, null);
+            var console = new Frm_principal(config);
+            console.Show();
+            return console;
+        }
+
+        [Fact]
+        public void ConsoleStartsWithItsTextsModulesServerAndSolution()
+        {
+            var console = StartConsole();
+            try
+            {
+                Config config = Config.GetConfig("console");
+                Assert.Equal(Harness.Bin, Config.DEFAULTCONFIGHOME);
+                Assert.StartsWith(Harness.AppData, Config.CONFIGHOME);
+                Assert.Equal("Configuration Console", ResourceHelper.GetText(config).GetText("frmConsole"));
+                Assert.EndsWith("-LOCALMODE", console.Text);
+
+                // The seven modules of bin/modules, each with its English name and an icon.
+                var modules = Field<SortedList>(console, "_lstModules").Values.Cast<IModule>().ToList();
+                Assert.Equal(
+                    new[] { "AdxAdmin", "Business_Objects", "Documentation", "JavaServer", "Report", "Solution", "Web" },
+                    modules.Select(m => m.ModuleName).OrderBy(n => n, StringComparer.Ordinal));
+                Assert.All(modules, m => Assert.NotNull(m.ModuleIcon));
+                Assert.Equal(
+                    new[] { "Administration servers", "Business objects", "Documentation", "Java bridge", "Print servers", "Solutions", "Web servers" },
+                    modules.Select(m => m.ModuleText).OrderBy(n => n, StringComparer.Ordinal));
+
+                // The stand-in installation: this machine's administration account and its solution.
+                Assert.Contains(Environment.MachineName, ServerProvider.GetCachedServerNameList(config).Cast<string>());
+                var solutions = modules.OfType<ModuleSolution>().Single().CAdxSolutionList;
+                var solution = (IAdxSolution)solutions["SOL1"];
+                Assert.Equal(1, solutions.Count);
+                Assert.Equal("Stand-in solution", solution.Label);
+                Assert.Equal(Environment.MachineName, solution.Server);
+            }
+            finally
+            {
+                console.Dispose();
+            }
+        }
+
+        [Fact]
+        public void MainWindowOpensAtItsSavedSize()
+        {
+            // The size saved at the last close is the size the window opens at, not scaled again
+            // by the form's font scaling on each start.
+            SettingsHelper.Instance.SolutionMainPanelSize = new Size(1000, 700);
+            var console = StartConsole();
+            try
+            {
+                Assert.Equal(new Size(1000, 700), console.Size);
+            }
+            finally
+            {
+                console.Dispose();
+            }
         }
     }
 }

@@ -26,7 +26,7 @@ namespace BeldeLix.Console.Tests
         }
 
         /// <summary>Starts the console as Main does with -local: splash (a fresh one per test), then the main form.</summary>
-        private static Frm_principal StartConsole()
+        private static Form StartConsole()
         {
             Config.LocalMode = true;
             Config config = Config.GetConfig("console");
@@ -41,7 +41,7 @@ namespace BeldeLix.Console.Tests
         [Fact]
         public void SolutionModuleShowsSol1AndOpensItsPanels()
         {
-            Frm_principal console = StartConsole();
+            var console = (Frm_principal)StartConsole();
             try
             {
                 var module = Field<SortedList>(console, "_lstModules").Values.OfType<ModuleSolution>().Single();
@@ -56,7 +56,7 @@ namespace BeldeLix.Console.Tests
                 // (resources/dictionary) of its components, and gets one child per component.
                 scope.SolutionCtrl.LoadSolutionResultPane(solution);
                 var main = Assert.IsType<SolutionMainPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
-                var components = main.Controls.Find("", true).OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text);
+                var components = Field<ListView>(main, "lvComponents").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text);
                 Assert.Equal(new[] { "APPLICATION", "RUNTIME", "DATABASE" }, components);
                 Assert.Equal(3, ((CModuleScopeElement)element).Childs.Length);
 

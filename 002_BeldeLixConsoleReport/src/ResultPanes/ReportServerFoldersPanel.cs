@@ -1015,7 +1015,7 @@ namespace BeldeLix.Console.Report.ResultPanes
 
 			catch (Exception ex)
 			{
-				System.Console.Error.WriteLine("RREPDBG " + ex);_reportScopePane.Console.FastDialog.CloseAlert();
+				_reportScopePane.Console.FastDialog.CloseAlert();
 				MessageBox.Show(_txtHelper.GetText("errUnknow") + Config.LocalPlatformBr + ex.Message, _txtHelper.GetText("titPubSol"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return null;
 			}

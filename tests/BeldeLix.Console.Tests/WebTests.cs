@@ -1,0 +1,140 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using BeldeLix.Console.CommonControls;
+using BeldeLix.Console.Modules;
+using BeldeLix.Console.Resources.Configuration;
+using BeldeLix.Console.Webserver;
+using BeldeLix.Console.Webserver.Configurators;
+using BeldeLix.Console.Webserver.ResultPanes;
+using Xunit;
+
+namespace BeldeLix.Console.Tests
+{
+    public class WebTests
+    {
+        public WebTests()
+        {
+            Harness.Init();
+        }
+
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>Starts the console as Main does with -local: splash (a fresh one per test), then the main form.</summary>
+        private static Form StartConsole()
+        {
+            Config.LocalMode = true;
+            Config config = Config.GetConfig("console");
+            Type splash = typeof(Frm_principal).Assembly.GetType("BeldeLix.Console.FormComponents.FrmSplashscreen");
+            splash.GetField("ms_frmSplash", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            splash.GetMethod("ShowSplash").Invoke(null, null);
+            var console = new Frm_principal(config);
+            console.Show();
+            return console;
+        }
+
+        /// <summary>What the stand-in request tool keeps for WEB1 (one file per get request).</summary>
+        private static string Web1Store(string getRequest)
+        {
+            string adminHome = Path.GetDirectoryName(Path.GetDirectoryName(
+                Directory.GetFiles(Harness.AppData, "adxinstalls.xml", SearchOption.AllDirectories).Single()));
+            return File.ReadAllText(Path.Combine(adminHome, "WEB1", "x3webadmin", getRequest + ".xml"));
+        }
+
+        private static string WriteFile(string name, string content)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "web-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string file = Path.Combine(folder, name);
+            File.WriteAllText(file, content);
+            return file;
+        }
+
+        [Fact]
+        public void WebModuleShowsWeb1AndOpensItsPanelsAndConfigurator()
+        {
+            var console = StartConsole();
+            try
+            {
+                var module = Field<SortedList>(console, "_lstModules").Values.OfType<ModuleWebServer>().Single();
+                Assert.Equal("Web servers", module.ModuleText);
+                Assert.NotNull(module.ModuleIcon);
+
+                var element = module.WebScopePane.Elements.Single();
+                Assert.Contains("WEB1", element.ElementText);
+                var server = (XmlDocument)element.Tag;
+
+                // Configuration: the dictionary's parameters with the host's values.
+                module.WebCtrl.LoadWebServerResultPane(server);
+                var panel = Assert.IsType<WebServerPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                var composant = panel.Controls.Find("adxComposant1", true).OfType<AdxComposant>().Single();
+                Assert.Equal("8124", composant.GetValue("web.apache.port"));
+
+                module.WebCtrl.LoadServicesResultPane(server);
+                var services = Assert.IsType<WebServerServicesPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                Assert.Equal("WEB1", services.Controls.Find("listView1", true).OfType<ListView>().Single().Items[0].SubItems[1].Text);
+
+                module.WebCtrl.LoadFoldersResultPane(server);
+                var folders = Assert.IsType<WebServerFoldersPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                Assert.Equal("SOL1", folders.Controls.Find("listView1", true).OfType<ListView>().Single().Items[0].Text);
+
+                module.WebCtrl.loadWebServicesResultPane(server);
+                var webServices = Assert.IsType<WebServerWebServicesPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                Assert.Contains("WSPOOL1", webServices.Controls.Find("treeView1", true).OfType<TreeView>().Single().Nodes[0].Nodes[0].Nodes[0].Nodes[0].Text);
+
+                // Configuring sends the values to the host, records the HTTP port in adxinstalls.xml and
+                // updates the published solution.
+                var request = new XmlDocument();
+                request.LoadXml("<x3webadmin><request id=\"setconfig\"><data><web.apache.port>8126</web.apache.port></data></request></x3webadmin>");
+                var configurator = new WebConfigurator(server, "setconfig", request, null, module.WebCtrl, Config.GetConfig(module.ModuleName));
+                configurator.LaunchConfigurator();
+                Assert.Equal(new[] { "ok", "ok", "ok" }, configurator.XmlProgress.SelectNodes("/progress/step/status").Cast<XmlNode>().Select(n => n.InnerText));
+                Assert.Contains("<web.apache.port>8126</web.apache.port>", Web1Store("getconfig"));
+            }
+            finally
+            {
+                console.Dispose();
+            }
+        }
+
+        [Fact]
+        public void LauncherConfiguresAndPublishesWeb1FromFiles()
+        {
+            string config = WriteFile("web-config.xml",
+                "<x3webadmin><request id=\"setconfig\"><data><web.apache.port>8125</web.apache.port></data></request></x3webadmin>");
+            var run = Harness.RunLauncher("LauncherWeb.exe", "-local -name:WEB1 -config:" + config);
+            Assert.True(run.ExitCode == 0, run.Output);
+            Assert.Contains("<web.apache.port>8125</web.apache.port>", Web1Store("getconfig"));
+
+            string host = Environment.MachineName;
+            string publish = WriteFile("web-publish.xml",
+                "<x3webadmin><request id=\"setx3world\"><data><solutions><solution id=\"SOL1\" product=\"ADX\">" +
+                "<dossiers><dossier id=\"SOL1\" coche=\"yes\"><langs>ENG</langs></dossier><dossier id=\"SOL1ARC\" coche=\"yes\" archiveof=\"SOL1\"><langs>ENG</langs></dossier></dossiers>" +
+                "<connexions><connexion id=\"SOL1_" + host + "_1801\" pass=\"\" user=\"\" applisrv=\"yes\"><host id=\"" + host + "\"/><port id=\"1801\"/></connexion></connexions>" +
+                "<http filepath=\"\" hostname=\"" + host + "\" hostnamepublic=\"\" httpalias=\"SOL1\" networkpath=\"\" portnum=\"8125\" portpublicof=\"\"/>" +
+                "</solution></solutions></data></request></x3webadmin>");
+            run = Harness.RunLauncher("LauncherWeb.exe", "-local -name:WEB1 -publish:" + publish);
+            Assert.True(run.ExitCode == 0, run.Output);
+            Assert.Contains("<dossier id=\"SOL1ARC\"", Web1Store("getx3world"));
+        }
+
+        [Fact]
+        public void LauncherSaysWhatIsWrong()
+        {
+            var run = Harness.RunLauncher("LauncherWeb.exe", "-local -name:WEB9 -config:");
+            Assert.Equal(69, run.ExitCode);
+            Assert.Contains("Target web loading failed ! host not provided !", run.Output);
+
+            run = Harness.RunLauncher("LauncherWeb.exe", "-local -name:WEB1 -publish:" + Path.Combine(Path.GetTempPath(), "no-such-web-file.xml"));
+            Assert.Equal(26, run.ExitCode);
+            Assert.Contains("Could not open file", run.Output);
+        }
+    }
+}
