@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using BeldeLix.Console.AdxComponents;
 using BeldeLix.Console.Comm;
+using BeldeLix.Console.Comm.Client;
 using BeldeLix.Console.Modules;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
@@ -26,7 +27,7 @@ namespace BeldeLix.Console.Tests
         }
 
         /// <summary>Starts the console as Main does with -local: splash (a fresh one per test), then the main form.</summary>
-        private static Frm_principal StartConsole()
+        private static System.Windows.Forms.Form StartConsole()
         {
             Config.LocalMode = true;
             Config config = Config.GetConfig("console");
@@ -41,7 +42,7 @@ namespace BeldeLix.Console.Tests
         [Fact]
         public void ConsoleStartsWithItsTextsModulesServerAndSolution()
         {
-            var console = StartConsole();
+            var console = (Frm_principal)StartConsole();
             try
             {
                 Config config = Config.GetConfig("console");
@@ -71,6 +72,18 @@ namespace BeldeLix.Console.Tests
             finally
             {
                 console.Dispose();
+            }
+        }
+
+        [Fact]
+        public void LocalAdministrationServerReportsThisMachinesPlatform()
+        {
+            // The accounts panel shows it, and runtimes take it over to choose shell or batch scripts.
+            Config.LocalMode = true;
+            Config config = Config.GetConfig("console");
+            using (IAdxdWhat what = ClientBuilder.NewAdxdWhat(Environment.MachineName, "1895", Environment.UserName, "stand-in", config))
+            {
+                Assert.Equal(ConfigCST.CST_UNIX, what.Platform);
             }
         }
 

@@ -46,6 +46,7 @@ namespace BeldeLix.Console.Comm.Client
 			// 2-Init ADXDIR
 			if (Config.LocalPlatform == "UNIX")
 			{
+				Platform = ConfigCST.CST_UNIX;
 				// The first line of this file gives the directory. A missing or empty file falls
 				// back to the APPDATA path.
 				string solFilePath = "/sage/adxadm";

@@ -1,0 +1,130 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using BeldeLix.Console.Modules;
+using BeldeLix.Console.Report;
+using BeldeLix.Console.Report.Configurators;
+using BeldeLix.Console.Report.ResultPanes;
+using BeldeLix.Console.Resources.Configuration;
+using Xunit;
+
+namespace BeldeLix.Console.Tests
+{
+    public class ReportTests
+    {
+        public ReportTests()
+        {
+            Harness.Init();
+        }
+
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>Starts the console as Main does with -local: splash (a fresh one per test), then the main form.</summary>
+        private static Form StartConsole()
+        {
+            Config.LocalMode = true;
+            Config config = Config.GetConfig("console");
+            Type splash = typeof(Frm_principal).Assembly.GetType("BeldeLix.Console.FormComponents.FrmSplashscreen");
+            splash.GetField("ms_frmSplash", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            splash.GetMethod("ShowSplash").Invoke(null, null);
+            var console = new Frm_principal(config);
+            console.Show();
+            return console;
+        }
+
+        /// <summary>The print server's folder in the stand-in installation (its configpath in the console's reports.xml).</summary>
+        private static string Edt1Folder()
+        {
+            var reports = new XmlDocument();
+            reports.Load(Path.Combine(Harness.AppData, ".contoso", "console", "reports.xml"));
+            return reports.SelectSingleNode("/reportservers/reportserver[@name='EDT1']/configpath").InnerText;
+        }
+
+        [Fact]
+        public void ReportModuleShowsEdt1AndOpensItsPanelsAndConfigurator()
+        {
+            var console = (Frm_principal)StartConsole();
+            try
+            {
+                var module = Field<SortedList>(console, "_lstModules").Values.OfType<ModuleReportServer>().Single();
+                Assert.Equal("Print servers", module.ModuleText);
+                Assert.NotNull(module.ModuleIcon);
+
+                var scope = module.ReportScopePane;
+                var element = scope.Elements.Single();
+                Assert.Contains("EDT1", element.ElementText);
+                var server = (XmlDocument)element.Tag;
+
+                // The configuration panel shows the dictionary and values the host's request tool sends;
+                // loading the server lists its published solution under it in the tree.
+                scope.ReportCtrl.LoadReportServerResultPane(server, "DEFAULT");
+                var panel = Assert.IsType<ReportServerPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                Assert.Equal("EDT1", panel.Controls.Find("adxComposant1", true).OfType<CommonControls.AdxComposant>().Single().GetValue("all.processsrv.svcprefixname"));
+                Assert.Contains(element.Childs, c => c.ElementText.Contains("[ID:SOL1]"));
+
+                scope.ReportCtrl.LoadServicesResultPane(server, "DEFAULT");
+                var services = Assert.IsType<ReportServerServicesPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                Assert.Contains(Field<ListView>(services, "listViewServices").Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "EDT1");
+
+                scope.ReportCtrl.LoadFoldersResultPane(server, "DEFAULT");
+                var folders = Assert.IsType<ReportServerFoldersPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                Assert.Equal("SOL1", Field<ListView>(folders, "listViewSolutions").Items.Cast<ListViewItem>().Single().Text);
+
+                // Configuring sends the values to the host, then refreshes the published solutions.
+                var request = new XmlDocument();
+                request.LoadXml("<x3webadmin><request id=\"setconfig\"><data><all.processsrv.srvport>1900</all.processsrv.srvport></data></request></x3webadmin>");
+                var configurator = new ReportConfigurator(server, "setconfig", request, null, scope.ReportCtrl, Config.GetConfig(module.ModuleName));
+                configurator.LaunchConfigurator();
+                Assert.Equal(new[] { "ok", "ok", "ok" }, configurator.XmlProgress.SelectNodes("/progress/step/status").Cast<XmlNode>().Select(n => n.InnerText));
+                Assert.Contains("<all.processsrv.srvport>1900</all.processsrv.srvport>", File.ReadAllText(Path.Combine(Edt1Folder(), "x3webadmin", "getconfig.xml")));
+            }
+            finally
+            {
+                console.Dispose();
+            }
+        }
+
+        [Fact]
+        public void LauncherReportConfiguresAndPublishesFromXmlFiles()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "report-launcher-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                string config = Path.Combine(folder, "config.xml");
+                File.WriteAllText(config, "<x3webadmin><request id=\"setconfig\"><data><print.processes.nbmaxproc>7</print.processes.nbmaxproc></data></request></x3webadmin>");
+                string publish = Path.Combine(folder, "publish.xml");
+                File.WriteAllText(publish, "<x3webadmin><request id=\"setadxsols\"><data><solutions><solution id=\"SOL1\" product=\"ADX\" multimain=\"\" profile=\"DEFAULT\">"
+                    + "<dossiers><dossier id=\"SOL1\" /><dossier id=\"DEMO\" /></dossiers><connexions><connexion id=\"SOL1\" pass=\"\" user=\"\" type=\"MAIN\" applisrv=\"yes\">"
+                    + "<host id=\"" + Environment.MachineName + "\" /><port id=\"1801\" /></connexion></connexions></solution></solutions></data></request></x3webadmin>");
+
+                var configured = Harness.RunLauncher("LauncherReport.exe", "-local /name:EDT1 /config:" + config);
+                Assert.True(configured.ExitCode == 0, configured.Output);
+                Assert.Contains("<print.processes.nbmaxproc>7</print.processes.nbmaxproc>", File.ReadAllText(Path.Combine(Edt1Folder(), "x3webadmin", "getconfig.xml")));
+
+                var published = Harness.RunLauncher("LauncherReport.exe", "-local /name:EDT1 /publishSet:" + publish);
+                Assert.True(published.ExitCode == 0, published.Output);
+                Assert.Contains("<dossier id=\"DEMO\" />", File.ReadAllText(Path.Combine(Edt1Folder(), "x3webadmin", "getadxsols.xml")));
+
+                // A file that isn't there, or a print server the console doesn't know, is named and ends the run.
+                var missing = Harness.RunLauncher("LauncherReport.exe", "-local /name:EDT1 /config:" + Path.Combine(folder, "nofile.xml"));
+                Assert.Equal(26, missing.ExitCode);
+                Assert.Contains("Could not open file " + Path.Combine(folder, "nofile.xml"), missing.Output);
+                var unknown = Harness.RunLauncher("LauncherReport.exe", "-local /name:EDT9 /config:" + config);
+                Assert.Equal(69, unknown.ExitCode);
+                Assert.Contains("Target report loading failed", unknown.Output);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
