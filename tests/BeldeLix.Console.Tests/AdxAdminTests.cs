@@ -16,6 +16,7 @@ namespace BeldeLix.Console.Tests
         public AdxAdminTests()
         {
             Harness.Init();
+            ModulesCommonsTests.EditorSettingsBesideHost();
         }
 
         private static T Field<T>(object owner, string name)

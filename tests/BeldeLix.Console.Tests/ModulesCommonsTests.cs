@@ -19,6 +19,7 @@ namespace BeldeLix.Console.Tests
         public ModulesCommonsTests()
         {
             Harness.Init();
+            EditorSettingsBesideHost();
         }
 
         private static T Field<T>(object owner, string name)
@@ -37,6 +38,21 @@ namespace BeldeLix.Console.Tests
             var console = new Frm_principal(config);
             console.Show();
             return console;
+        }
+
+        /// <summary>
+        /// The editor panels read the SciTE settings from resources/SCi beside the running exe, which
+        /// in a test is the test host, not bin/Console.exe: the bin/ copy is put there once.
+        /// </summary>
+        internal static void EditorSettingsBesideHost()
+        {
+            string settings = Path.Combine("resources", "SCi", "Configuration", "global.properties");
+            string target = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), settings);
+            if (!File.Exists(target))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(Path.Combine(Harness.Bin, settings), target);
+            }
         }
 
         private static string NewFolder()

@@ -41,6 +41,7 @@ namespace BeldeLix.Console.Tests
         [Fact]
         public void SolutionModuleShowsSol1AndOpensItsPanels()
         {
+            AppDomain.CurrentDomain.UnhandledException += (o, e) => File.WriteAllText("/tmp/rsol/unhandled.txt", e.ExceptionObject.ToString());
             var console = (Frm_principal)StartConsole();
             try
             {
