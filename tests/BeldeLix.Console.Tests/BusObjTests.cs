@@ -25,31 +25,13 @@ namespace BeldeLix.Console.Tests
             Harness.Init();
         }
 
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        /// <summary>Starts the console as Main does with -local: splash (a fresh one per test), then the main form.</summary>
-        private static Form StartConsole()
-        {
-            Config.LocalMode = true;
-            Config config = Config.GetConfig("console");
-            Type splash = typeof(Frm_principal).Assembly.GetType("BeldeLix.Console.FormComponents.FrmSplashscreen");
-            splash.GetField("ms_frmSplash", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            splash.GetMethod("ShowSplash").Invoke(null, null);
-            var console = new Frm_principal(config);
-            console.Show();
-            return console;
-        }
-
         [Fact]
         public void BusObjModuleShowsBo1AndOpensItsPanelsConfiguratorsAndForms()
         {
-            var console = (Frm_principal)StartConsole();
+            var console = (Frm_principal)Harness.StartConsole();
             try
             {
-                var module = Field<SortedList>(console, "_lstModules").Values.OfType<ModuleBusObj>().Single();
+                var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleBusObj>().Single();
                 Assert.Equal("Business objects", module.ModuleText);
                 Assert.NotNull(module.ModuleIcon);
                 Config config = Config.GetConfig(module.ModuleName);
@@ -62,14 +44,14 @@ namespace BeldeLix.Console.Tests
                 // The server panel shows the dictionary (resources/dictionary/bo_dict.xml) with the
                 // component's values from the installation, and its defaults where it has none.
                 scope.BusObjCtrl.LoadBusObjServerResultPane(server);
-                var panel = Assert.IsType<BusObjServerPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                var panel = Assert.IsType<BusObjServerPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
                 var values = panel.Controls.Find("obdelixComposant1", true).OfType<CommonControls.AdxComposant>().Single();
                 Assert.Equal(server.DocumentElement.SelectSingleNode("./configpath").InnerText, values.GetValue("component.busobj.path"));
                 Assert.Equal("6405", values.GetValue("busobj.rest.port"));
                 var busobj = (XmlDocument)typeof(BusObjServerPanel).GetMethod("GetUpdatedBusinessObject", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, null);
 
                 scope.BusObjCtrl.LoadDocsPublicationsResultPane(server);
-                Assert.IsType<BusObjPublicationsPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                Assert.IsType<BusObjPublicationsPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
 
                 // Both configurators (the V6 one and the newer one, on their common base) take the
                 // panel's values and lay out the configuration's steps.
@@ -85,7 +67,7 @@ namespace BeldeLix.Console.Tests
                 using (var solutions = new FrmLstSolBi(ModuleCtrl.getSolutionListDelegate(), config))
                 {
                     solutions.Show();
-                    Assert.Equal("SOL1", Field<ListView>(solutions, "listView1").Items.Cast<ListViewItem>().Single().Text);
+                    Assert.Equal("SOL1", Harness.Field<ListView>(solutions, "listView1").Items.Cast<ListViewItem>().Single().Text);
                 }
                 using (var account = new X3AccountForm(ServerProvider.GetServer(server.DocumentElement.SelectSingleNode("./servername").InnerText, config), "SOL1", "ENG", config))
                 {

@@ -21,28 +21,10 @@ namespace BeldeLix.Console.Tests
             Harness.Init();
         }
 
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        /// <summary>Starts the console as Main does with -local: splash (a fresh one per test), then the main form.</summary>
-        private static System.Windows.Forms.Form StartConsole()
-        {
-            Config.LocalMode = true;
-            Config config = Config.GetConfig("console");
-            Type splash = typeof(Frm_principal).Assembly.GetType("BeldeLix.Console.FormComponents.FrmSplashscreen");
-            splash.GetField("ms_frmSplash", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            splash.GetMethod("ShowSplash").Invoke(null, null);
-            var console = new Frm_principal(config);
-            console.Show();
-            return console;
-        }
-
         [Fact]
         public void ConsoleStartsWithItsTextsModulesServerAndSolution()
         {
-            var console = (Frm_principal)StartConsole();
+            var console = (Frm_principal)Harness.StartConsole();
             try
             {
                 Config config = Config.GetConfig("console");
@@ -52,7 +34,7 @@ namespace BeldeLix.Console.Tests
                 Assert.EndsWith("-LOCALMODE", console.Text);
 
                 // The seven modules of bin/modules, each with its English name and an icon.
-                var modules = Field<SortedList>(console, "_lstModules").Values.Cast<IModule>().ToList();
+                var modules = Harness.Field<SortedList>(console, "_lstModules").Values.Cast<IModule>().ToList();
                 Assert.Equal(
                     new[] { "AdxAdmin", "Business_Objects", "Documentation", "JavaServer", "Report", "Solution", "Web" },
                     modules.Select(m => m.ModuleName).OrderBy(n => n, StringComparer.Ordinal));
@@ -93,7 +75,7 @@ namespace BeldeLix.Console.Tests
             // The size saved at the last close is the size the window opens at, not scaled again
             // by the form's font scaling on each start.
             SettingsHelper.Instance.SolutionMainPanelSize = new Size(1000, 700);
-            var console = StartConsole();
+            var console = Harness.StartConsole();
             try
             {
                 Assert.Equal(new Size(1000, 700), console.Size);

@@ -21,24 +21,6 @@ namespace BeldeLix.Console.Tests
             Harness.Init();
         }
 
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        /// <summary>Starts the console as Main does with -local: splash (a fresh one per test), then the main form.</summary>
-        private static System.Windows.Forms.Form StartConsole()
-        {
-            Config.LocalMode = true;
-            Config config = Config.GetConfig("console");
-            Type splash = typeof(Frm_principal).Assembly.GetType("BeldeLix.Console.FormComponents.FrmSplashscreen");
-            splash.GetField("ms_frmSplash", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            splash.GetMethod("ShowSplash").Invoke(null, null);
-            var console = new Frm_principal(config);
-            console.Show();
-            return console;
-        }
-
         private static string AdminHome()
         {
             return Path.GetDirectoryName(Path.GetDirectoryName(
@@ -72,10 +54,10 @@ namespace BeldeLix.Console.Tests
         [Fact]
         public void DocumentationModuleShowsDoc1AndOpensItsPanelsAndConfigurator()
         {
-            var console = StartConsole();
+            var console = Harness.StartConsole();
             try
             {
-                var module = Field<SortedList>(console, "_lstModules").Values.OfType<ModuleDocumentation>().Single();
+                var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleDocumentation>().Single();
                 Assert.Equal("Documentation", module.ModuleText);
                 Assert.NotNull(module.ModuleIcon);
 
@@ -85,13 +67,13 @@ namespace BeldeLix.Console.Tests
 
                 // The server panel lists the dictionary's parameters with the host's values and the defaults.
                 module.DocumentationCtrl.LoadDocumentationServerResultPane(server);
-                var panel = Assert.IsType<DocumentationServerPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                var panel = Assert.IsType<DocumentationServerPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
                 var composant = panel.Controls.Find("adxComposant1", true).OfType<AdxComposant>().Single();
                 Assert.Equal("ENG", composant.GetValue("doc.files.language"));
                 Assert.Equal("UNIX", composant.GetValue("component.doc.platform"));
 
                 module.DocumentationCtrl.LoadDocsPublicationsResultPane(server);
-                Assert.IsType<DocumentationPublicationsPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                Assert.IsType<DocumentationPublicationsPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
 
                 // Configuring with an Apache folder adds the documentation's alias to httpd.conf (Apache is not
                 // restarted on Unix: a warning) and records the web address, built from its port, on the host.

@@ -58,6 +58,35 @@ namespace BeldeLix.Console.Tests
             }
             // log4net.xml and the splash are read from the working folder.
             Environment.CurrentDirectory = Bin;
+
+            // The editor panels read the SciTE settings from resources/SCi beside the running exe,
+            // which here is the test host, not bin/Console.exe.
+            string settings = Path.Combine("resources", "SCi", "Configuration", "global.properties");
+            string besideHost = Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), settings);
+            if (!File.Exists(besideHost))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(besideHost));
+                File.Copy(Path.Combine(Bin, settings), besideHost);
+            }
+        }
+
+        /// <summary>Starts the console as Main does with -local: splash (a fresh one per test), then the main form.</summary>
+        public static System.Windows.Forms.Form StartConsole()
+        {
+            BeldeLix.Console.Resources.Configuration.Config.LocalMode = true;
+            var config = BeldeLix.Console.Resources.Configuration.Config.GetConfig("console");
+            Type splash = typeof(Frm_principal).Assembly.GetType("BeldeLix.Console.FormComponents.FrmSplashscreen");
+            splash.GetField("ms_frmSplash", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            splash.GetMethod("ShowSplash").Invoke(null, null);
+            var console = new Frm_principal(config);
+            console.Show();
+            return console;
+        }
+
+        /// <summary>Reads a private field of one of the program's objects.</summary>
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
         /// <summary>Runs the static constructor above; call it first in each test class.</summary>

@@ -20,31 +20,13 @@ namespace BeldeLix.Console.Tests
             Harness.Init();
         }
 
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        /// <summary>Starts the console as Main does with -local: splash (a fresh one per test), then the main form.</summary>
-        private static System.Windows.Forms.Form StartConsole()
-        {
-            Config.LocalMode = true;
-            Config config = Config.GetConfig("console");
-            Type splash = typeof(Frm_principal).Assembly.GetType("BeldeLix.Console.FormComponents.FrmSplashscreen");
-            splash.GetField("ms_frmSplash", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            splash.GetMethod("ShowSplash").Invoke(null, null);
-            var console = new Frm_principal(config);
-            console.Show();
-            return console;
-        }
-
         [Fact]
         public void JavaServerModuleShowsJava1AndOpensItsPanelsAndConfigurator()
         {
-            var console = (Frm_principal)StartConsole();
+            var console = (Frm_principal)Harness.StartConsole();
             try
             {
-                var module = Field<SortedList>(console, "_lstModules").Values.OfType<ModuleJavaServer>().Single();
+                var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleJavaServer>().Single();
                 Assert.Equal("Java bridge", module.ModuleText);
                 Assert.NotNull(module.ModuleIcon);
 
@@ -54,19 +36,19 @@ namespace BeldeLix.Console.Tests
                 var server = (XmlDocument)element.Tag;
 
                 scope.JavaServerCtrl.LoadJavaServerResultPane(server);
-                var panel = Assert.IsType<JavaServerPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                var panel = Assert.IsType<JavaServerPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
                 Assert.Equal("1898", panel.Controls.Find("adxComposant1", true).OfType<CommonControls.AdxComposant>().Single().GetValue("serverjava.service.adxdport"));
 
                 scope.JavaServerCtrl.LoadServicesResultPane(server);
-                Assert.Equal("JavaServerServicesPanel", Field<IModuleResultPane>(console, "_currentModuleResultPane").GetType().Name);
+                Assert.Equal("JavaServerServicesPanel", Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane").GetType().Name);
 
                 scope.JavaServerCtrl.LoadPublicationsResultPane(server);
-                Assert.Equal("JavaServerPublicationsPanel", Field<IModuleResultPane>(console, "_currentModuleResultPane").GetType().Name);
+                Assert.Equal("JavaServerPublicationsPanel", Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane").GetType().Name);
 
                 // A bridge of the older line (JAV. before a major of 50 or less) publishes folders.
                 server.DocumentElement.SelectSingleNode("./version").InnerText = "JAV.40.0";
                 scope.JavaServerCtrl.LoadPublicationsResultPane(server);
-                Assert.Equal("JavaServerFoldersPanel", Field<IModuleResultPane>(console, "_currentModuleResultPane").GetType().Name);
+                Assert.Equal("JavaServerFoldersPanel", Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane").GetType().Name);
 
                 // Configuring sends the values to the host and marks the component active there.
                 var request = new XmlDocument();

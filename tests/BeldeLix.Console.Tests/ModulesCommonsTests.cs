@@ -19,40 +19,6 @@ namespace BeldeLix.Console.Tests
         public ModulesCommonsTests()
         {
             Harness.Init();
-            EditorSettingsBesideHost();
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        /// <summary>Starts the console as Main does with -local: splash (a fresh one per test), then the main form.</summary>
-        private static System.Windows.Forms.Form StartConsole()
-        {
-            Config.LocalMode = true;
-            Config config = Config.GetConfig("console");
-            Type splash = typeof(Frm_principal).Assembly.GetType("BeldeLix.Console.FormComponents.FrmSplashscreen");
-            splash.GetField("ms_frmSplash", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            splash.GetMethod("ShowSplash").Invoke(null, null);
-            var console = new Frm_principal(config);
-            console.Show();
-            return console;
-        }
-
-        /// <summary>
-        /// The editor panels read the SciTE settings from resources/SCi beside the running exe, which
-        /// in a test is the test host, not bin/Console.exe: the bin/ copy is put there once.
-        /// </summary>
-        internal static void EditorSettingsBesideHost()
-        {
-            string settings = Path.Combine("resources", "SCi", "Configuration", "global.properties");
-            string target = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), settings);
-            if (!File.Exists(target))
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(Path.Combine(Harness.Bin, settings), target);
-            }
         }
 
         private static string NewFolder()
@@ -65,10 +31,10 @@ namespace BeldeLix.Console.Tests
         [Fact]
         public void FileEditorLoadsAFileOfTheServerAndSavesTheChangeBack()
         {
-            var console = (Frm_principal)StartConsole();
+            var console = (Frm_principal)Harness.StartConsole();
             try
             {
-                var module = Field<SortedList>(console, "_lstModules").Values.OfType<ModuleAdxAdmin>().Single();
+                var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleAdxAdmin>().Single();
                 Config config = Config.GetConfig(module.ModuleName);
                 IServer server = ServerProvider.GetServer((string)module.ModuleScopePane.Elements.Single().Tag, config);
                 string file = Path.Combine(NewFolder(), "adxd.properties");
@@ -94,10 +60,10 @@ namespace BeldeLix.Console.Tests
         [Fact]
         public void DirectoryViewerListsTheFilesOfAFolderAndOpensOne()
         {
-            var console = (Frm_principal)StartConsole();
+            var console = (Frm_principal)Harness.StartConsole();
             try
             {
-                var module = Field<SortedList>(console, "_lstModules").Values.OfType<ModuleAdxAdmin>().Single();
+                var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleAdxAdmin>().Single();
                 Config config = Config.GetConfig(module.ModuleName);
                 IServer server = ServerProvider.GetServer((string)module.ModuleScopePane.Elements.Single().Tag, config);
                 string folder = NewFolder();
@@ -117,7 +83,7 @@ namespace BeldeLix.Console.Tests
                 Assert.Equal(folder + "/run.sh", items[2].Tag);
 
                 items[2].Selected = true;
-                Assert.Equal("echo run\r\n", Field<Control>(panel, "scintillaEditor").Text);
+                Assert.Equal("echo run\r\n", Harness.Field<Control>(panel, "scintillaEditor").Text);
             }
             finally
             {

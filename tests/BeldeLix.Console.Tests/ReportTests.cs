@@ -21,24 +21,6 @@ namespace BeldeLix.Console.Tests
             Harness.Init();
         }
 
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        /// <summary>Starts the console as Main does with -local: splash (a fresh one per test), then the main form.</summary>
-        private static Form StartConsole()
-        {
-            Config.LocalMode = true;
-            Config config = Config.GetConfig("console");
-            Type splash = typeof(Frm_principal).Assembly.GetType("BeldeLix.Console.FormComponents.FrmSplashscreen");
-            splash.GetField("ms_frmSplash", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            splash.GetMethod("ShowSplash").Invoke(null, null);
-            var console = new Frm_principal(config);
-            console.Show();
-            return console;
-        }
-
         /// <summary>The print server's folder in the stand-in installation (its configpath in the console's reports.xml).</summary>
         private static string Edt1Folder()
         {
@@ -50,10 +32,10 @@ namespace BeldeLix.Console.Tests
         [Fact]
         public void ReportModuleShowsEdt1AndOpensItsPanelsAndConfigurator()
         {
-            var console = (Frm_principal)StartConsole();
+            var console = (Frm_principal)Harness.StartConsole();
             try
             {
-                var module = Field<SortedList>(console, "_lstModules").Values.OfType<ModuleReportServer>().Single();
+                var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleReportServer>().Single();
                 Assert.Equal("Print servers", module.ModuleText);
                 Assert.NotNull(module.ModuleIcon);
 
@@ -65,23 +47,26 @@ namespace BeldeLix.Console.Tests
                 // The configuration panel shows the dictionary and values the host's request tool sends;
                 // loading the server lists its published solution under it in the tree.
                 scope.ReportCtrl.LoadReportServerResultPane(server, "DEFAULT");
-                var panel = Assert.IsType<ReportServerPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                var panel = Assert.IsType<ReportServerPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
                 Assert.Equal("EDT1", panel.Controls.Find("adxComposant1", true).OfType<CommonControls.AdxComposant>().Single().GetValue("all.processsrv.svcprefixname"));
                 Assert.Contains(element.Childs, c => c.ElementText.Contains("[ID:SOL1]"));
 
                 scope.ReportCtrl.LoadServicesResultPane(server, "DEFAULT");
-                var services = Assert.IsType<ReportServerServicesPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
-                Assert.Contains(Field<ListView>(services, "listViewServices").Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "EDT1");
+                var services = Assert.IsType<ReportServerServicesPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                Assert.Contains(Harness.Field<ListView>(services, "listViewServices").Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "EDT1");
 
                 scope.ReportCtrl.LoadFoldersResultPane(server, "DEFAULT");
-                var folders = Assert.IsType<ReportServerFoldersPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
-                Assert.Equal("SOL1", Field<ListView>(folders, "listViewSolutions").Items.Cast<ListViewItem>().Single().Text);
+                var folders = Assert.IsType<ReportServerFoldersPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                Assert.Equal("SOL1", Harness.Field<ListView>(folders, "listViewSolutions").Items.Cast<ListViewItem>().Single().Text);
 
                 // Configuring sends the values to the host, then refreshes the published solutions.
                 var request = new XmlDocument();
                 request.LoadXml("<x3webadmin><request id=\"setconfig\"><data><all.processsrv.srvport>1900</all.processsrv.srvport></data></request></x3webadmin>");
                 var configurator = new ReportConfigurator(server, "setconfig", request, null, scope.ReportCtrl, Config.GetConfig(module.ModuleName));
-                configurator.LaunchConfigurator();
+                // On its own thread, as the progress dialog runs it (it waits on tasks of its own).
+                var thread = new System.Threading.Thread(configurator.LaunchConfigurator);
+                thread.Start();
+                thread.Join();
                 Assert.Equal(new[] { "ok", "ok", "ok" }, configurator.XmlProgress.SelectNodes("/progress/step/status").Cast<XmlNode>().Select(n => n.InnerText));
                 Assert.Contains("<all.processsrv.srvport>1900</all.processsrv.srvport>", File.ReadAllText(Path.Combine(Edt1Folder(), "x3webadmin", "getconfig.xml")));
             }

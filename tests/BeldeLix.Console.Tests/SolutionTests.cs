@@ -41,7 +41,11 @@ namespace BeldeLix.Console.Tests
         [Fact]
         public void SolutionModuleShowsSol1AndOpensItsPanels()
         {
-            AppDomain.CurrentDomain.UnhandledException += (o, e) => File.WriteAllText("/tmp/rsol/unhandled.txt", e.ExceptionObject.ToString());
+            // Loading a solution shows the comment of the installation's solution list in a message
+            // box; with an empty one, none opens.
+            string list = Directory.GetFiles(Harness.AppData, "listsolutions.xml", SearchOption.AllDirectories).Single();
+            string original = File.ReadAllText(list);
+            File.WriteAllText(list, System.Text.RegularExpressions.Regex.Replace(original, "<comment>.*</comment>", "<comment />"));
             var console = (Frm_principal)StartConsole();
             try
             {
@@ -50,8 +54,6 @@ namespace BeldeLix.Console.Tests
                 var element = scope.Elements.Single();
                 Assert.Contains("[ID : SOL1]", element.ElementText);
                 var solution = (IAdxSolution)element.Tag;
-                // Loading a solution shows its comment in a message box; without one, none opens.
-                solution.Comment = null;
 
                 // The solution node reads the solution.xml of the installation and the dictionaries
                 // (resources/dictionary) of its components, and gets one child per component.
@@ -80,6 +82,7 @@ namespace BeldeLix.Console.Tests
             finally
             {
                 console.Dispose();
+                File.WriteAllText(list, original);
             }
         }
 

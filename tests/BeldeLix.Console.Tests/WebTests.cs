@@ -22,24 +22,6 @@ namespace BeldeLix.Console.Tests
             Harness.Init();
         }
 
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        /// <summary>Starts the console as Main does with -local: splash (a fresh one per test), then the main form.</summary>
-        private static Form StartConsole()
-        {
-            Config.LocalMode = true;
-            Config config = Config.GetConfig("console");
-            Type splash = typeof(Frm_principal).Assembly.GetType("BeldeLix.Console.FormComponents.FrmSplashscreen");
-            splash.GetField("ms_frmSplash", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            splash.GetMethod("ShowSplash").Invoke(null, null);
-            var console = new Frm_principal(config);
-            console.Show();
-            return console;
-        }
-
         /// <summary>What the stand-in request tool keeps for WEB1 (one file per get request).</summary>
         private static string Web1Store(string getRequest)
         {
@@ -60,10 +42,10 @@ namespace BeldeLix.Console.Tests
         [Fact]
         public void WebModuleShowsWeb1AndOpensItsPanelsAndConfigurator()
         {
-            var console = StartConsole();
+            var console = Harness.StartConsole();
             try
             {
-                var module = Field<SortedList>(console, "_lstModules").Values.OfType<ModuleWebServer>().Single();
+                var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleWebServer>().Single();
                 Assert.Equal("Web servers", module.ModuleText);
                 Assert.NotNull(module.ModuleIcon);
 
@@ -73,20 +55,20 @@ namespace BeldeLix.Console.Tests
 
                 // Configuration: the dictionary's parameters with the host's values.
                 module.WebCtrl.LoadWebServerResultPane(server);
-                var panel = Assert.IsType<WebServerPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                var panel = Assert.IsType<WebServerPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
                 var composant = panel.Controls.Find("adxComposant1", true).OfType<AdxComposant>().Single();
                 Assert.Equal("8124", composant.GetValue("web.apache.port"));
 
                 module.WebCtrl.LoadServicesResultPane(server);
-                var services = Assert.IsType<WebServerServicesPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                var services = Assert.IsType<WebServerServicesPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
                 Assert.Equal("WEB1", services.Controls.Find("listView1", true).OfType<ListView>().Single().Items[0].SubItems[1].Text);
 
                 module.WebCtrl.LoadFoldersResultPane(server);
-                var folders = Assert.IsType<WebServerFoldersPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                var folders = Assert.IsType<WebServerFoldersPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
                 Assert.Equal("SOL1", folders.Controls.Find("listView1", true).OfType<ListView>().Single().Items[0].Text);
 
                 module.WebCtrl.loadWebServicesResultPane(server);
-                var webServices = Assert.IsType<WebServerWebServicesPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                var webServices = Assert.IsType<WebServerWebServicesPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
                 Assert.Contains("WSPOOL1", webServices.Controls.Find("treeView1", true).OfType<TreeView>().Single().Nodes[0].Nodes[0].Nodes[0].Nodes[0].Text);
 
                 // Configuring sends the values to the host, records the HTTP port in adxinstalls.xml and

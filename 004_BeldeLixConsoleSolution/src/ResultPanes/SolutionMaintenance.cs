@@ -304,11 +304,12 @@ namespace BeldeLix.Console.Solution.ResultPanes
             // when there is more than one runtime.
             var runtimeToSelect = GetSelectedRuntime();
             List<IAdxComponent> listRuntime = _adxSolution.ComponentRuntimeMains;
-            // Only the first load with at least one runtime binds the combo. Setting SelectedIndex
-            // raises SelectedIndexChanged, which calls Load again, and the flag is still false at
-            // that point.
+            // Only the first load with at least one runtime binds the combo. Binding and setting
+            // SelectedIndex raise SelectedIndexChanged, which calls Load again; the flag is set
+            // first so that inner Load does not bind again.
             if (listRuntime.Count > 0 && !_runtimeInitialized)
             {
+                _runtimeInitialized = true;
                 cbRuntime.DataSource = listRuntime;
                 cbRuntime.DisplayMember = "Name";
                 // Matches on both name and server name, because runtimes on different servers may
@@ -319,8 +320,6 @@ namespace BeldeLix.Console.Solution.ResultPanes
                 // With a single runtime there is nothing to choose, so the selector stays hidden.
                 panelRuntime.Visible = _adxSolution.ComponentRuntimeMains.Count > 1 ? true : false;
                 panelRuntime.Enabled = _adxSolution.ComponentRuntimeMains.Count > 1 ? true : false;
-
-                _runtimeInitialized = true;
             }
 
             // runtimeToSelect is dereferenced here without a null check, so Load needs a runtime
