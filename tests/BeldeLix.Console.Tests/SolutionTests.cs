@@ -2,11 +2,9 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using BeldeLix.Console.AdxComponents;
 using BeldeLix.Console.Modules;
-using BeldeLix.Console.Resources.Configuration;
 using BeldeLix.Console.Solution;
 using BeldeLix.Console.Solution.ResultPanes;
 using Xunit;
@@ -20,36 +18,13 @@ namespace BeldeLix.Console.Tests
             Harness.Init();
         }
 
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        /// <summary>Starts the console as Main does with -local: splash (a fresh one per test), then the main form.</summary>
-        private static Form StartConsole()
-        {
-            Config.LocalMode = true;
-            Config config = Config.GetConfig("console");
-            Type splash = typeof(Frm_principal).Assembly.GetType("BeldeLix.Console.FormComponents.FrmSplashscreen");
-            splash.GetField("ms_frmSplash", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            splash.GetMethod("ShowSplash").Invoke(null, null);
-            var console = new Frm_principal(config);
-            console.Show();
-            return console;
-        }
-
         [Fact]
         public void SolutionModuleShowsSol1AndOpensItsPanels()
         {
-            // Loading a solution shows the comment of the installation's solution list in a message
-            // box; with an empty one, none opens.
-            string list = Directory.GetFiles(Harness.AppData, "listsolutions.xml", SearchOption.AllDirectories).Single();
-            string original = File.ReadAllText(list);
-            File.WriteAllText(list, System.Text.RegularExpressions.Regex.Replace(original, "<comment>.*</comment>", "<comment />"));
-            var console = (Frm_principal)StartConsole();
+            var console = (Frm_principal)Harness.StartConsole();
             try
             {
-                var module = Field<SortedList>(console, "_lstModules").Values.OfType<ModuleSolution>().Single();
+                var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleSolution>().Single();
                 var scope = (SolutionScopePane)module.ModuleScopePane;
                 var element = scope.Elements.Single();
                 Assert.Contains("[ID : SOL1]", element.ElementText);
@@ -58,8 +33,8 @@ namespace BeldeLix.Console.Tests
                 // The solution node reads the solution.xml of the installation and the dictionaries
                 // (resources/dictionary) of its components, and gets one child per component.
                 scope.SolutionCtrl.LoadSolutionResultPane(solution);
-                var main = Assert.IsType<SolutionMainPanel>(Field<IModuleResultPane>(console, "_currentModuleResultPane"));
-                var components = Field<ListView>(main, "lvComponents").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text);
+                var main = Assert.IsType<SolutionMainPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                var components = Harness.Field<ListView>(main, "lvComponents").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text);
                 Assert.Equal(new[] { "APPLICATION", "RUNTIME", "DATABASE" }, components);
                 Assert.Equal(3, ((CModuleScopeElement)element).Childs.Length);
 
@@ -76,13 +51,12 @@ namespace BeldeLix.Console.Tests
                 foreach (var (load, panel) in loaders)
                 {
                     load(solution);
-                    Assert.IsType(panel, Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                    Assert.IsType(panel, Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
                 }
             }
             finally
             {
                 console.Dispose();
-                File.WriteAllText(list, original);
             }
         }
 
