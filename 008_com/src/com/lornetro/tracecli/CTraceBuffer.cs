@@ -11,17 +11,17 @@ namespace com.lornetro.tracecli
 	/// </summary>
 	public class CTraceBuffer : java.lang.Object
 	{
-		public const char DESCR_SPACE = ' ';
+		public const char DESCR_SPACE = CStringFacilities.DESCR_SPACE;
 
-		public const string DESCR_VALUE_BEGIN = "=[";
+		public const string DESCR_VALUE_BEGIN = CStringFacilities.DESCR_VALUE_BEGIN;
 
-		public const char DESCR_VALUE_END = ']';
+		public const char DESCR_VALUE_END = CStringFacilities.DESCR_VALUE_END;
 
 		public const string METHOD_SUFFIX = "()";
 
 		public const string CONSTRUCTOR_NAME = "<init>";
 
-		internal const string NULL_STR = "null";
+		internal const string NULL_STR = CStringFacilities.NULL_STR;
 
 		private System.Text.StringBuilder pSB;
 
