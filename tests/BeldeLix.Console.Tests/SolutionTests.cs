@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using BeldeLix.Console.AdxComponents;
 using BeldeLix.Console.Modules;
 using BeldeLix.Console.Solution;
@@ -35,8 +36,12 @@ namespace BeldeLix.Console.Tests
                 scope.SolutionCtrl.LoadSolutionResultPane(solution);
                 var main = Assert.IsType<SolutionMainPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
                 var components = Harness.Field<ListView>(main, "lvComponents").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text);
-                Assert.Equal(new[] { "APPLICATION", "RUNTIME", "DATABASE" }, components);
-                Assert.Equal(3, ((CModuleScopeElement)element).Childs.Length);
+                // The Web and Documentation modules' tests publish WEB and DOC into it when they run first.
+                var families = XDocument.Load(Directory.GetFiles(Harness.AppData, "solution.xml", SearchOption.AllDirectories)
+                    .Single(f => Path.GetFileName(Path.GetDirectoryName(f)) == "SOL1")).Root.Elements("module").Select(m => (string)m.Attribute("family")).ToArray();
+                Assert.Equal(new[] { "APPLICATION", "RUNTIME", "DATABASE" }, families.Take(3));
+                Assert.Equal(families, components);
+                Assert.Equal(families.Length, ((CModuleScopeElement)element).Childs.Length);
 
                 var loaders = new (Action<IAdxSolution> Load, Type Panel)[]
                 {
