@@ -6,6 +6,9 @@ using System.Net.Sockets;
 using System.Threading;
 using com.lornetro.trace;
 using com.lornetro.tracecli;
+using com.lornetro.x3.comm.client.adxwhat;
+using com.lornetro.x3.comm.server;
+using com.lornetro.x3.comm.util;
 using Xunit;
 
 namespace BeldeLix.Console.Tests
@@ -102,6 +105,66 @@ namespace BeldeLix.Console.Tests
             {
                 client.destroyAllChanels();
                 server.end();
+            }
+        }
+
+        /// <summary>A tracer that keeps the lines the server traces.</summary>
+        private class Recorder : CTracerConsole
+        {
+            public readonly List<string> Lines = new List<string>();
+
+            public override void trace(object aObj, int aLevel, string aS)
+            {
+                lock (Lines)
+                {
+                    Lines.Add(aS);
+                }
+            }
+        }
+
+        [Fact]
+        public void AdxwhatClientLaunchReachesAdxWhatServiceOfAdxdServer()
+        {
+            int port = FreePort();
+            var recorder = new Recorder();
+            var runtime = new CX3Runtime(recorder, port);
+            runtime.launchServices();
+            try
+            {
+                var config = new CAdxwhatConfig();
+                config.setHost("127.0.0.1");
+                config.setPort(port);
+                config.setOsUser("loopuser");
+                config.setOsPass("looppass");
+                config.setSecuredConnectionMode(CCommConfig.SECURITY_MODE.SSL);
+                config.setTimeOutSequence(3000);
+                config.setTimeOutReply(1000);
+                CCommReply reply = new CAdxwhatClient(config).askAdxWhat("DBTYP");
+
+                // The daemon read the client's launch segment and handed the socket to the info service.
+                var watch = Stopwatch.StartNew();
+                while (runtime.getAdxWhatService().getNbLaunchedSessions() == 0 && watch.ElapsedMilliseconds < 5000)
+                {
+                    Thread.Sleep(20);
+                }
+                Assert.Equal(1, runtime.getAdxWhatService().getNbLaunchedSessions());
+                Assert.Equal(0, runtime.getLornetroService().getNbLaunchedSessions());
+                string read;
+                lock (recorder.Lines)
+                {
+                    read = recorder.Lines.Find(l => l.Contains("READ  Segment"));
+                }
+                Assert.NotNull(read);
+                Assert.Contains("ServerKind=[SRV_WHAT] LaunchSecured=[true] UserLocalId=[loopuser] UserLocalPass=[****] UserRemoteId=[loopuser]", read);
+
+                // The info service only counts the session and never answers the launch, so the client
+                // gives up waiting for the server's process id.
+                Assert.False(reply.isOk());
+                Assert.Contains("ADXD_LAUNCH_SERVER", reply.getMessage());
+            }
+            finally
+            {
+                runtime.endServices();
             }
         }
     }

@@ -93,7 +93,7 @@ namespace java.net
 
         public virtual bool isConnected() => socket != null && (socket.Connected || closed);
 
-        public virtual bool isBound() => socket != null && (socket.IsBound || closed);
+        public virtual bool isBound() => socket != null && (socket.IsBound || socket.Connected || closed);
 
         public virtual bool isClosed() => closed;
 

@@ -138,7 +138,7 @@ namespace com.lornetro.x3.comm.protocol
 		{
 			base.addDescrInTB(aTB);
 			aTB.appendDescr("ServerKind", getServerKind().ToString());
-			aTB.appendDescr("LaunchSecured", getSize());
+			aTB.appendDescr("LaunchSecured", getLaunchSecured());
 			aTB.appendDescr("UserLocalId", getUserLocalId());
 			// The password is masked so that it never reaches trace output.
 			aTB.appendDescr("UserLocalPass", (getUserLocalPass() == null) ? null : "****");
@@ -150,7 +150,7 @@ namespace com.lornetro.x3.comm.protocol
 		{
 			base.addDescrInSB(aSB);
 			CStringFacilities.addInStringDescr(aSB, "ServerKind", getServerKind().ToString());
-			CStringFacilities.addInStringDescr(aSB, "LaunchSecured", getSize());
+			CStringFacilities.addInStringDescr(aSB, "LaunchSecured", getLaunchSecured());
 			CStringFacilities.addInStringDescr(aSB, "UserLocalId", getUserLocalId());
 			CStringFacilities.addInStringDescr(aSB, "UserLocalPass", (getUserLocalPass() == null) ? null : "****");
 			CStringFacilities.addInStringDescr(aSB, "UserRemoteId", getUserRemoteId());
