@@ -49,8 +49,9 @@ namespace BeldeLix.Console.Report
     public class ReportCtrl : ModuleCtrl
     {
         /// <summary>
-        /// Static caches keyed by server name, shared by all controllers for the process lifetime;
-        /// an entry is only added once a version string has been read.
+        /// Static caches keyed by server name and configpath (a host can hold several print
+        /// servers), shared by all controllers for the process lifetime; an entry is only added
+        /// once a version string has been read.
         /// </summary>
         private static readonly Dictionary<string, bool> PrintServerDirectMode = new Dictionary<string, bool>();
         private static readonly Dictionary<string, bool> PrintServer64Bits = new Dictionary<string, bool>();
@@ -75,7 +76,7 @@ namespace BeldeLix.Console.Report
             {
                 return false;
             }
-            var strServer = ConfigReadWriteHelper.GetServerName(xmlCompReport);
+            var strServer = ConfigReadWriteHelper.GetServerName(xmlCompReport) + xmlCompReport.DocumentElement.SelectSingleNode("./configpath")?.InnerText;
             // The version is re-queried until both flags are known. Both are added together, so a
             // failed read leaves both missing and the next call tries again.
             if (!PrintServerDirectMode.ContainsKey(strServer) || !PrintServer64Bits.ContainsKey(strServer))
@@ -112,7 +113,7 @@ namespace BeldeLix.Console.Report
             {
                 return false;
             }
-            string strServer = ConfigReadWriteHelper.GetServerName(xmlCompReport);
+            string strServer = ConfigReadWriteHelper.GetServerName(xmlCompReport) + xmlCompReport.DocumentElement.SelectSingleNode("./configpath")?.InnerText;
             if (!PrintServer64Bits.ContainsKey(strServer))
             {
                 IsPrintDirectMode(xmlCompReport);

@@ -37,9 +37,10 @@ namespace BeldeLix.Console.Comm
             // to.
             IServer primaryServer = ServerProvider.GetServer(serverName, (sadFsqClient as IServer).ConfigContext);
 
-            // The version is cached per server name. An empty or missing value counts as a miss,
-            // and the command is run again.
-            versionResult = _cache.Get(GetCacheKey("printServerVersion", serverName), null) as string;
+            // The version is cached per server name and install path (a host can hold several
+            // print servers). An empty or missing value counts as a miss, and the command is run again.
+            string cacheKey = GetCacheKey("printServerVersion" + pReportComponent.GetStringValue("component.report.path"), serverName);
+            versionResult = _cache.Get(cacheKey, null) as string;
             if (!string.IsNullOrEmpty(versionResult))
             {
                 return true;
@@ -64,7 +65,7 @@ namespace BeldeLix.Console.Comm
                 // string, which is cached but treated as a miss on the next call.
                 var aStdOut = stdOut.Split();
                 versionResult = aStdOut[0];
-                _cache.Add(GetCacheKey("printServerVersion", serverName), versionResult, new CacheItemPolicy { AbsoluteExpiration = DateTimeOffset.UtcNow.AddMinutes(MinutesAferExpiration) });
+                _cache.Add(cacheKey, versionResult, new CacheItemPolicy { AbsoluteExpiration = DateTimeOffset.UtcNow.AddMinutes(MinutesAferExpiration) });
             }
 
             return true;

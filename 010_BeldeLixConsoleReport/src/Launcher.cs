@@ -1170,13 +1170,16 @@ namespace BeldeLix.Console.Report
                     var webAdminXml = X3WebadminXml.FromXml(pXmlConfig);
 
                     var printDirect = new PrintRequestDirectMode(AdxXmlDefTargetReport, sadfsq, _cfgConfig, _cfgConfig.MODULETRACE);
-                    // The solutions the server already has are added to the request, so the
-                    // publish request holds the existing list together with the ones in the
-                    // supplied file.
+                    // For an add, the solutions the server already has are added to the request,
+                    // so the publish request holds the existing list together with the ones in
+                    // the supplied file; a delete request holds only the solutions to remove.
                     var xmlSolutions = printDirect.GetAdxSolutions();
-                    foreach (var solution in xmlSolutions.Reply.Data.Solutions)
+                    if (pstrCommand == "addadxsols")
                     {
-                        webAdminXml.Request.Data.AddSolution(solution);
+                        foreach (var solution in xmlSolutions.Reply.Data.Solutions)
+                        {
+                            webAdminXml.Request.Data.AddSolution(solution);
+                        }
                     }
 
                     pXmlConfig = webAdminXml.ToXml();

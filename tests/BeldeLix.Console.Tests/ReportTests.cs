@@ -21,12 +21,12 @@ namespace BeldeLix.Console.Tests
             Harness.Init();
         }
 
-        /// <summary>The print server's folder in the stand-in installation (its configpath in the console's reports.xml).</summary>
-        private static string Edt1Folder()
+        /// <summary>A print server's folder in the stand-in installation (its configpath in the console's reports.xml).</summary>
+        private static string ServerFolder(string name)
         {
             var reports = new XmlDocument();
             reports.Load(Path.Combine(Harness.AppData, ".contoso", "console", "reports.xml"));
-            return reports.SelectSingleNode("/reportservers/reportserver[@name='EDT1']/configpath").InnerText;
+            return reports.SelectSingleNode("/reportservers/reportserver[@name='" + name + "']/configpath").InnerText;
         }
 
         [Fact]
@@ -40,8 +40,7 @@ namespace BeldeLix.Console.Tests
                 Assert.NotNull(module.ModuleIcon);
 
                 var scope = module.ReportScopePane;
-                var element = scope.Elements.Single();
-                Assert.Contains("EDT1", element.ElementText);
+                var element = scope.Elements.Single(e => e.ElementText.Contains("EDT1"));
                 var server = (XmlDocument)element.Tag;
 
                 // The configuration panel shows the dictionary and values the host's request tool sends;
@@ -68,11 +67,73 @@ namespace BeldeLix.Console.Tests
                 thread.Start();
                 thread.Join();
                 Assert.Equal(new[] { "ok", "ok", "ok" }, configurator.XmlProgress.SelectNodes("/progress/step/status").Cast<XmlNode>().Select(n => n.InnerText));
-                Assert.Contains("<all.processsrv.srvport>1900</all.processsrv.srvport>", File.ReadAllText(Path.Combine(Edt1Folder(), "x3webadmin", "getconfig.xml")));
+                Assert.Contains("<all.processsrv.srvport>1900</all.processsrv.srvport>", File.ReadAllText(Path.Combine(ServerFolder("EDT1"), "x3webadmin", "getconfig.xml")));
             }
             finally
             {
                 console.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ReportModuleOpensDirectModePrintServerEdt2FromItsOwnFiles()
+        {
+            var console = (Frm_principal)Harness.StartConsole();
+            try
+            {
+                var scope = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleReportServer>().Single().ReportScopePane;
+                var element = scope.Elements.Single(e => e.ElementText.Contains("EDT2"));
+                var server = (XmlDocument)element.Tag;
+
+                // Its adxsrvimp answers 2.31: the panel's values come from Config/adxeditionserverconfig.xml and
+                // tools/ADXADMIN/xrepository.xml, the tree from the solutions file (profile DEFAULT publishes SOL1).
+                scope.ReportCtrl.LoadReportServerResultPane(server, "DEFAULT");
+                var panel = Assert.IsType<ReportServerPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                Assert.Equal("1891", panel.Controls.Find("adxComposant1", true).OfType<CommonControls.AdxComposant>().Single().GetValue("all.processsrv.srvport"));
+                Assert.Contains(element.Childs, p => p.ElementText == "DEFAULT" && p.Childs.Any(c => c.ElementText.Contains("[ID:SOL1]")));
+
+                // The service of each profile; with no PowerShell here its state can't be read.
+                scope.ReportCtrl.LoadServicesResultPane(server, "DEFAULT");
+                var services = Assert.IsType<ReportServerServicesPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                var service = Harness.Field<ListView>(services, "listViewServices").Items.Cast<ListViewItem>().Single();
+                Assert.Equal("PRINTSRV_EDT2_DEFAULT", service.SubItems[1].Text);
+                Assert.Equal("unknow", ((XmlNode)service.Tag).SelectSingleNode("state/@status").Value);
+            }
+            finally
+            {
+                console.Dispose();
+            }
+        }
+
+        [Fact]
+        public void LauncherReportAddsAndDeletesASolutionInDirectMode()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "report-direct-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                string solutions = Path.Combine(ServerFolder("EDT2"), "Config", "adxeditionserversolutions.xml");
+                string add = Path.Combine(folder, "add.xml");
+                File.WriteAllText(add, "<x3webadmin><request id=\"setadxsols\"><data><solutions><solution id=\"SOL2\" product=\"ADX\" multimain=\"\" profile=\"DEFAULT\">"
+                    + "<dossiers><dossier id=\"SOL2\" /></dossiers><connexions><connexion id=\"SOL2\" pass=\"\" user=\"\" type=\"MAIN\" applisrv=\"yes\">"
+                    + "<host id=\"" + Environment.MachineName + "\" /><port id=\"1802\" /></connexion></connexions></solution></solutions></data></request></x3webadmin>");
+                string del = Path.Combine(folder, "del.xml");
+                File.WriteAllText(del, "<x3webadmin><request id=\"deladxsols\"><data><solutions><solution id=\"SOL2\" profile=\"DEFAULT\" /></solutions></data></request></x3webadmin>");
+
+                // Both rewrite the solutions file, then end with exit 26: restarting the print service
+                // (net stop / net start) needs a Windows host.
+                var added = Harness.RunLauncher("LauncherReport.exe", "-local /name:EDT2 /solution:SOL1 /publishAdd:" + add);
+                var content = File.ReadAllText(solutions);
+                Assert.True(content.Contains("<sol id=\"SOL2\"") && content.Contains("<sol id=\"SOL1\""), added.Output);
+
+                // A delete removes only the solutions it names.
+                var deleted = Harness.RunLauncher("LauncherReport.exe", "-local /name:EDT2 /solution:SOL1 /publishDel:" + del);
+                content = File.ReadAllText(solutions);
+                Assert.True(!content.Contains("<sol id=\"SOL2\"") && content.Contains("<sol id=\"SOL1\""), deleted.Output);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
             }
         }
 
@@ -92,11 +153,11 @@ namespace BeldeLix.Console.Tests
 
                 var configured = Harness.RunLauncher("LauncherReport.exe", "-local /name:EDT1 /config:" + config);
                 Assert.True(configured.ExitCode == 0, configured.Output);
-                Assert.Contains("<print.processes.nbmaxproc>7</print.processes.nbmaxproc>", File.ReadAllText(Path.Combine(Edt1Folder(), "x3webadmin", "getconfig.xml")));
+                Assert.Contains("<print.processes.nbmaxproc>7</print.processes.nbmaxproc>", File.ReadAllText(Path.Combine(ServerFolder("EDT1"), "x3webadmin", "getconfig.xml")));
 
                 var published = Harness.RunLauncher("LauncherReport.exe", "-local /name:EDT1 /publishSet:" + publish);
                 Assert.True(published.ExitCode == 0, published.Output);
-                Assert.Contains("<dossier id=\"DEMO\" />", File.ReadAllText(Path.Combine(Edt1Folder(), "x3webadmin", "getadxsols.xml")));
+                Assert.Contains("<dossier id=\"DEMO\" />", File.ReadAllText(Path.Combine(ServerFolder("EDT1"), "x3webadmin", "getadxsols.xml")));
 
                 // A file that isn't there, or a print server the console doesn't know, is named and ends the run.
                 var missing = Harness.RunLauncher("LauncherReport.exe", "-local /name:EDT1 /config:" + Path.Combine(folder, "nofile.xml"));

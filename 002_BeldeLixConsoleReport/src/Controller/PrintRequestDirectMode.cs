@@ -167,7 +167,7 @@ namespace BeldeLix.Console.Report.Controller
 
             if (winServiceStatus != AdxServer.CST_RESPONSE_OK || !string.IsNullOrEmpty(sError?.Trim()))
             {
-                winServiceStatus = "unknown";
+                winServiceStatus = "unknow";
             }
             else if (!string.IsNullOrEmpty(sResponse) && sResponse.IndexOf(serviceDisplayName) >= 0)
             {
