@@ -96,5 +96,31 @@ namespace BeldeLix.Console.Tests
                 Directory.Delete(work, true);
             }
         }
+
+        [Fact]
+        public void LauncherSavesEmbeddedSqlCertificateScript()
+        {
+            string configPath = Path.GetDirectoryName(Directory.GetFiles(Harness.AppData, "solution.xml", SearchOption.AllDirectories)
+                .Single(f => Path.GetFileName(Path.GetDirectoryName(f)) == "SOL1"));
+            string host = Environment.MachineName;
+            string work = Path.Combine(Path.GetTempPath(), "solution-sqlcert-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(work);
+            try
+            {
+                string target = Path.Combine(work, "target.xml");
+                File.WriteAllText(target, "<solution name=\"SOL1\" type=\"X3\"><servername>" + host + "</servername><configpath>" + configPath + "</configpath></solution>");
+                string output = Path.Combine(work, "out");
+
+                // The script is the resource embedded in the console's assembly, saved into a folder the run creates.
+                var run = Harness.RunLauncher("LauncherSolution.exe", "-local -solution:SOL1 -host:" + host + " -target:" + target + " \"-generatescript:family=SQLCERTIFICATE;destination=" + output + "\"");
+                Assert.True(run.ExitCode == 0, run.Output);
+                Assert.Equal(File.ReadAllText(Path.Combine(Harness.Root, "005_BeldeLixConsoleComm", "src", "_sqlCertManager.ps1")),
+                    File.ReadAllText(Directory.GetFiles(output, "*.ps1").Single()));
+            }
+            finally
+            {
+                Directory.Delete(work, true);
+            }
+        }
     }
 }
