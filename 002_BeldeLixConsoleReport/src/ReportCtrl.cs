@@ -70,13 +70,18 @@ namespace BeldeLix.Console.Report
             _textHelper = ResourceHelper.GetText(_cfgConfig);
         }
 
+        private static string PrintServerKey(XmlDocument xmlCompReport)
+        {
+            return ConfigReadWriteHelper.GetServerName(xmlCompReport) + xmlCompReport.DocumentElement.SelectSingleNode("./configpath")?.InnerText;
+        }
+
         public bool IsPrintDirectMode(XmlDocument xmlCompReport)
         {
             if (xmlCompReport == null)
             {
                 return false;
             }
-            var strServer = ConfigReadWriteHelper.GetServerName(xmlCompReport) + xmlCompReport.DocumentElement.SelectSingleNode("./configpath")?.InnerText;
+            var strServer = PrintServerKey(xmlCompReport);
             // The version is re-queried until both flags are known. Both are added together, so a
             // failed read leaves both missing and the next call tries again.
             if (!PrintServerDirectMode.ContainsKey(strServer) || !PrintServer64Bits.ContainsKey(strServer))
@@ -113,7 +118,7 @@ namespace BeldeLix.Console.Report
             {
                 return false;
             }
-            string strServer = ConfigReadWriteHelper.GetServerName(xmlCompReport) + xmlCompReport.DocumentElement.SelectSingleNode("./configpath")?.InnerText;
+            string strServer = PrintServerKey(xmlCompReport);
             if (!PrintServer64Bits.ContainsKey(strServer))
             {
                 IsPrintDirectMode(xmlCompReport);

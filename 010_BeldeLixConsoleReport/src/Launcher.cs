@@ -1173,9 +1173,9 @@ namespace BeldeLix.Console.Report
                     // For an add, the solutions the server already has are added to the request,
                     // so the publish request holds the existing list together with the ones in
                     // the supplied file; a delete request holds only the solutions to remove.
-                    var xmlSolutions = printDirect.GetAdxSolutions();
                     if (pstrCommand == "addadxsols")
                     {
+                        var xmlSolutions = printDirect.GetAdxSolutions();
                         foreach (var solution in xmlSolutions.Reply.Data.Solutions)
                         {
                             webAdminXml.Request.Data.AddSolution(solution);
