@@ -34,8 +34,7 @@ namespace BeldeLix.Console.Tests
                 Assert.Equal(Environment.MachineName, element.ElementText);
                 Assert.True(element.ModuleScopeElementSelect());
                 string server = (string)element.Tag;
-                string home = Path.GetDirectoryName(Path.GetDirectoryName(
-                    Directory.GetFiles(Harness.AppData, "adxinstalls.xml", SearchOption.AllDirectories).Single()));
+                string home = Harness.AdminHome;
 
                 scope.AdxAdminCtrl.LoadAdxInstallEditResultPane(server);
                 var installs = Assert.IsType<FileEditorPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));

@@ -21,12 +21,6 @@ namespace BeldeLix.Console.Tests
             Harness.Init();
         }
 
-        private static string AdminHome()
-        {
-            return Path.GetDirectoryName(Path.GetDirectoryName(
-                Directory.GetFiles(Harness.AppData, "adxinstalls.xml", SearchOption.AllDirectories).Single()));
-        }
-
         private static string NewFolder()
         {
             string folder = Path.Combine(Path.GetTempPath(), "doc-tests-" + Guid.NewGuid().ToString("N"));
@@ -38,7 +32,7 @@ namespace BeldeLix.Console.Tests
         private static string WriteTarget(string folder)
         {
             var install = new XmlDocument();
-            install.Load(Path.Combine(AdminHome(), "inst", "adxinstalls.xml"));
+            install.Load(Path.Combine(Harness.AdminHome, "inst", "adxinstalls.xml"));
             var target = new XmlDocument();
             target.LoadXml("<install/>");
             XmlNode module = target.DocumentElement.AppendChild(target.ImportNode(install.SelectSingleNode("/install/module[@family='DOC']"), true));
@@ -89,8 +83,8 @@ namespace BeldeLix.Console.Tests
                 var configurator = new DocConfigurator(doc, "config", null, module.DocumentationCtrl, Config.GetConfig(module.ModuleName));
                 configurator.LaunchConfigurator();
                 Assert.Equal(new[] { "warn", "ok", "ok" }, configurator.XmlProgress.SelectNodes("/progress/step/status").Cast<XmlNode>().Select(n => n.InnerText));
-                Assert.Contains("Alias /AdxDoc_DOC1 \"" + Path.Combine(AdminHome(), "DOC1") + "\"", File.ReadAllText(Path.Combine(apache, "conf", "httpd.conf")));
-                Assert.Matches("<doc.files.clientwebaccessurl>http://[^<]+:8080/AdxDoc_DOC1</doc.files.clientwebaccessurl>", File.ReadAllText(Path.Combine(AdminHome(), "inst", "adxinstalls.xml")));
+                Assert.Contains("Alias /AdxDoc_DOC1 \"" + Path.Combine(Harness.AdminHome, "DOC1") + "\"", File.ReadAllText(Path.Combine(apache, "conf", "httpd.conf")));
+                Assert.Matches("<doc.files.clientwebaccessurl>http://[^<]+:8080/AdxDoc_DOC1</doc.files.clientwebaccessurl>", File.ReadAllText(Path.Combine(Harness.AdminHome, "inst", "adxinstalls.xml")));
             }
             finally
             {
@@ -105,12 +99,12 @@ namespace BeldeLix.Console.Tests
 
             var run = Harness.RunLauncher("LauncherDocumentation.exe", "-local -doc:" + target + " -config");
             Assert.True(run.ExitCode == 0, run.Output);
-            Assert.Contains("<doc.files.chm>help.chm</doc.files.chm>", File.ReadAllText(Path.Combine(AdminHome(), "inst", "adxinstalls.xml")));
+            Assert.Contains("<doc.files.chm>help.chm</doc.files.chm>", File.ReadAllText(Path.Combine(Harness.AdminHome, "inst", "adxinstalls.xml")));
 
             run = Harness.RunLauncher("LauncherDocumentation.exe", "-local -doc:" + target + " -solution:SOL1 -publish");
             Assert.True(run.ExitCode == 0, run.Output);
-            Assert.Contains("<solution name=\"SOL1\"", File.ReadAllText(Path.Combine(AdminHome(), "DOC1", "solutions.xml")));
-            Assert.Contains("DOC1", File.ReadAllText(Path.Combine(AdminHome(), "SOL1", "X3_PUB", "solution.json")));
+            Assert.Contains("<solution name=\"SOL1\"", File.ReadAllText(Path.Combine(Harness.AdminHome, "DOC1", "solutions.xml")));
+            Assert.Contains("DOC1", File.ReadAllText(Path.Combine(Harness.AdminHome, "SOL1", "X3_PUB", "solution.json")));
 
             // Compressing runs the Windows help compiler (hhc.exe) in each language folder on the host: a Unix
             // host cannot, which the launcher reports as a failed step.

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 
 // The program keeps its settings in static state (Config), so the tests run one at a time.
@@ -20,6 +21,10 @@ namespace BeldeLix.Console.Tests
         public static readonly string Root;
         public static readonly string Bin;
         public static readonly string AppData;
+
+        /// <summary>The stand-in installation's admin home under AppData (the folder holding inst/adxinstalls.xml).</summary>
+        public static string AdminHome => Path.GetDirectoryName(Path.GetDirectoryName(
+            Directory.GetFiles(AppData, "adxinstalls.xml", SearchOption.AllDirectories).Single()));
 
         static Harness()
         {

@@ -19,6 +19,13 @@ namespace BeldeLix.Console.Tests
             Harness.Init();
         }
 
+        /// <summary>SOL1's solution.xml in the stand-in installation (its folder is the solution's configpath).</summary>
+        private static string Sol1SolutionXml()
+        {
+            return Directory.GetFiles(Harness.AppData, "solution.xml", SearchOption.AllDirectories)
+                .Single(f => Path.GetFileName(Path.GetDirectoryName(f)) == "SOL1");
+        }
+
         [Fact]
         public void SolutionModuleShowsSol1AndOpensItsPanels()
         {
@@ -37,8 +44,7 @@ namespace BeldeLix.Console.Tests
                 var main = Assert.IsType<SolutionMainPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
                 var components = Harness.Field<ListView>(main, "lvComponents").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text);
                 // The Web and Documentation modules' tests publish WEB and DOC into it when they run first.
-                var families = XDocument.Load(Directory.GetFiles(Harness.AppData, "solution.xml", SearchOption.AllDirectories)
-                    .Single(f => Path.GetFileName(Path.GetDirectoryName(f)) == "SOL1")).Root.Elements("module").Select(m => (string)m.Attribute("family")).ToArray();
+                var families = XDocument.Load(Sol1SolutionXml()).Root.Elements("module").Select(m => (string)m.Attribute("family")).ToArray();
                 Assert.Equal(new[] { "APPLICATION", "RUNTIME", "DATABASE" }, families.Take(3));
                 Assert.Equal(families, components);
                 Assert.Equal(families.Length, ((CModuleScopeElement)element).Childs.Length);
@@ -68,8 +74,7 @@ namespace BeldeLix.Console.Tests
         [Fact]
         public void LauncherGeneratesRuntimeScriptForTargetFileAndRejectsMissingValue()
         {
-            string configPath = Path.GetDirectoryName(Directory.GetFiles(Harness.AppData, "solution.xml", SearchOption.AllDirectories)
-                .Single(f => Path.GetFileName(Path.GetDirectoryName(f)) == "SOL1"));
+            string configPath = Path.GetDirectoryName(Sol1SolutionXml());
             string host = Environment.MachineName;
             string work = Path.Combine(Path.GetTempPath(), "solution-launcher-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(work);
@@ -100,8 +105,7 @@ namespace BeldeLix.Console.Tests
         [Fact]
         public void LauncherSavesEmbeddedSqlCertificateScript()
         {
-            string configPath = Path.GetDirectoryName(Directory.GetFiles(Harness.AppData, "solution.xml", SearchOption.AllDirectories)
-                .Single(f => Path.GetFileName(Path.GetDirectoryName(f)) == "SOL1"));
+            string configPath = Path.GetDirectoryName(Sol1SolutionXml());
             string host = Environment.MachineName;
             string work = Path.Combine(Path.GetTempPath(), "solution-sqlcert-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(work);

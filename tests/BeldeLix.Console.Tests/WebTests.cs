@@ -25,9 +25,7 @@ namespace BeldeLix.Console.Tests
         /// <summary>What the stand-in request tool keeps for WEB1 (one file per get request).</summary>
         private static string Web1Store(string getRequest)
         {
-            string adminHome = Path.GetDirectoryName(Path.GetDirectoryName(
-                Directory.GetFiles(Harness.AppData, "adxinstalls.xml", SearchOption.AllDirectories).Single()));
-            return File.ReadAllText(Path.Combine(adminHome, "WEB1", "x3webadmin", getRequest + ".xml"));
+            return File.ReadAllText(Path.Combine(Harness.AdminHome, "WEB1", "x3webadmin", getRequest + ".xml"));
         }
 
         private static string WriteFile(string name, string content)
