@@ -1,0 +1,39 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace BeldeLix.Console.Tests
+{
+    public class TextsTests
+    {
+        public TextsTests()
+        {
+            Harness.Init();
+        }
+
+        [Fact]
+        public void LauncherVerifPortRefusesPortOfAnotherRuntimeWithItsText()
+        {
+            string configPath = Path.GetDirectoryName(Directory.GetFiles(Harness.AppData, "solution.xml", SearchOption.AllDirectories)
+                .Single(f => Path.GetFileName(Path.GetDirectoryName(f)) == "SOL1"));
+            string host = Environment.MachineName;
+            string target = Path.Combine(Path.GetTempPath(), "texts-target-" + Guid.NewGuid().ToString("N") + ".xml");
+            // A runtime SOL2 asking for port 1801, which SOL1's runtime already has.
+            File.WriteAllText(target,
+                "<solution name=\"SOL2\" type=\"X3\"><servername>" + host + "</servername><configpath>" + configPath + "</configpath>" +
+                "<module name=\"SOL2\" family=\"RUNTIME\" type=\"MAIN\"><component.runtime.servername>" + host + "</component.runtime.servername>" +
+                "<runtime.adxd.adxport>1801</runtime.adxd.adxport></module></solution>");
+            try
+            {
+                var run = Harness.RunLauncher("LauncherSolution.exe", "-local -solution:SOL1 -host:" + host + " -target:" + target + " -VerifPort:1801");
+                Assert.Equal(26, run.ExitCode);
+                Assert.Contains("Port 1801 is already in use", run.Output);
+            }
+            finally
+            {
+                File.Delete(target);
+            }
+        }
+    }
+}
