@@ -20,7 +20,7 @@ namespace BeldeLix.Console.Tests
         }
 
         /// <summary>SOL1's solution.xml in the stand-in installation (its folder is the solution's configpath).</summary>
-        private static string Sol1SolutionXml()
+        internal static string Sol1SolutionXml()
         {
             return Directory.GetFiles(Harness.AppData, "solution.xml", SearchOption.AllDirectories)
                 .Single(f => Path.GetFileName(Path.GetDirectoryName(f)) == "SOL1");

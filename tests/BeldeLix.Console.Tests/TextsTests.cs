@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using Xunit;
 
 namespace BeldeLix.Console.Tests
@@ -15,8 +14,7 @@ namespace BeldeLix.Console.Tests
         [Fact]
         public void LauncherVerifPortRefusesPortOfAnotherRuntimeWithItsText()
         {
-            string configPath = Path.GetDirectoryName(Directory.GetFiles(Harness.AppData, "solution.xml", SearchOption.AllDirectories)
-                .Single(f => Path.GetFileName(Path.GetDirectoryName(f)) == "SOL1"));
+            string configPath = Path.GetDirectoryName(SolutionTests.Sol1SolutionXml());
             string host = Environment.MachineName;
             string target = Path.Combine(Path.GetTempPath(), "texts-target-" + Guid.NewGuid().ToString("N") + ".xml");
             // A runtime SOL2 asking for port 1801, which SOL1's runtime already has.
