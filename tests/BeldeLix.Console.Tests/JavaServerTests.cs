@@ -66,5 +66,27 @@ namespace BeldeLix.Console.Tests
                 console.Dispose();
             }
         }
+
+        [Fact]
+        public void Java1AddedAgainReadsItsVersionFromTheHost()
+        {
+            var console = (Frm_principal)Harness.StartConsole();
+            try
+            {
+                var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleJavaServer>().Single();
+                var scope = (JavaServerScopePane)module.ModuleScopePane;
+                var server = (XmlDocument)scope.Elements.Single().Tag;
+                Assert.True(scope.JavaServerCtrl.LoadJavaServer(server));
+
+                // Add keeps no version, so opening the server asks the host's configuration for it.
+                var component = new AdxComponents.CAdxComponent(new XmlDocument { InnerXml = server.DocumentElement.SelectSingleNode("./module").OuterXml }, Config.GetConfig(module.ModuleName));
+                Assert.True(scope.JavaServerCtrl.GetWebServerVersion(component, out string version, true, Config.GetConfig(module.ModuleName)));
+                Assert.Equal("12.0.0", version);
+            }
+            finally
+            {
+                console.Dispose();
+            }
+        }
     }
 }
