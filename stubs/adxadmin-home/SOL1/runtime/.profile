@@ -1,6 +1,6 @@
 # Stand-in: environment file of solution SOL1's main runtime (the console sources it before each
 # command it runs in the runtime folder and edits it with "Edit env"). Template: appdata.sh fills
-# in @ADMINHOME@.
+# in the admin home.
 ADXDIR=@ADMINHOME@/SOL1/runtime
 DBTYP=SQLSERVER
 PATH=$ADXDIR/bin:$ADXDIR/ebin:$PATH
