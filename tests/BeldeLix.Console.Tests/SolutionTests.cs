@@ -126,5 +126,26 @@ namespace BeldeLix.Console.Tests
                 Directory.Delete(work, true);
             }
         }
+
+        [Fact]
+        public void RuntimesPanelReadsTechnicalVersionFromRuntime()
+        {
+            var console = (Frm_principal)Harness.StartConsole();
+            try
+            {
+                var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleSolution>().Single();
+                var scope = (SolutionScopePane)module.ModuleScopePane;
+                var solution = (IAdxSolution)scope.Elements.Single().Tag;
+                scope.SolutionCtrl.LoadSolutionResultPane(solution);
+
+                // The Runtimes panel's Technical version runs "<runtime path>/bin/lornetro -v" on the runtime's host.
+                Assert.True(scope.SolutionCtrl.GetRuntimeVersion(solution.ComponentRuntimeMain, out string version, true, BeldeLix.Console.Resources.Configuration.Config.GetConfig("solution")));
+                Assert.Equal("Version 12.0.0", version.Trim());
+            }
+            finally
+            {
+                console.Dispose();
+            }
+        }
     }
 }
