@@ -749,6 +749,10 @@ namespace BeldeLix.Console.CommonControls
             Size = SettingsHelper.Instance.AdxFrmProgressSize;
             runningOnWindows = SolutionHelper.IsConsoleRunningOnWindows();
 
+            // The trace tab is not shown yet, so the details box has no handle. Mono runs an Invoke on
+            // a control without a handle on the caller's thread, so the handle is made here.
+            _ = textBoxDetailsMessage.Handle;
+
             var strParam = "";
             foreach (var configurator in _lstConfigurator)
             {
