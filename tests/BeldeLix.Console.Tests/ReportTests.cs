@@ -172,5 +172,36 @@ namespace BeldeLix.Console.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void ReportModuleResetsEdt1ThroughTheHostRequestTool()
+        {
+            var console = (Frm_principal)Harness.StartConsole();
+            string adxinstalls = Path.Combine(Harness.AdminHome, "inst", "adxinstalls.xml");
+            string installs = File.ReadAllText(adxinstalls);
+            string getconfig = Path.Combine(ServerFolder("EDT1"), "x3webadmin", "getconfig.xml");
+            try
+            {
+                var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleReportServer>().Single();
+                var scope = module.ReportScopePane;
+                var server = (XmlDocument)scope.Elements.Single(e => e.ElementText.Contains("EDT1")).Tag;
+                scope.ReportCtrl.LoadReportServerResultPane(server, "DEFAULT");
+                File.WriteAllText(getconfig, "<all.processsrv.srvport>1900</all.processsrv.srvport>");
+
+                // The reset asks the host's request tool to forget the component's configuration,
+                // then marks the component idle in adxinstalls.xml.
+                var configurator = new ReportConfigurator(server, "resetcomponent", scope.ReportCtrl.GetXmlRequest(server, "resetcomponent"), null, scope.ReportCtrl, Config.GetConfig(module.ModuleName));
+                var thread = new System.Threading.Thread(configurator.LaunchConfigurator);
+                thread.Start();
+                thread.Join();
+                Assert.Equal("ok", configurator.XmlProgress.SelectSingleNode("/progress/step/status").InnerText);
+                Assert.False(File.Exists(getconfig));
+            }
+            finally
+            {
+                File.WriteAllText(adxinstalls, installs);
+                console.Dispose();
+            }
+        }
     }
 }

@@ -125,6 +125,8 @@ merge() {
 }
 
 case "$id" in
+  resetcomponent)
+    rm -f "$store/getconfig.xml" && reply_ok "";;
   *get*)
     if d=$(current "$id"); then
       reply_ok "$d"
@@ -148,8 +150,6 @@ case "$id" in
           | tr -d '\n' > "$store/getservices.xml" && reply_ok "";;
       *) reply_ko "adxwebadmin.sh (stand-in): no service '$svc' on $family $name";;
     esac;;
-  resetcomponent)
-    rm -f "$store/getconfig.xml" && reply_ok "";;
   *)
     reply_ko "adxwebadmin.sh (stand-in): request '$id' is not known by the stand-in";;
 esac
