@@ -23,7 +23,7 @@ namespace BeldeLix.Console.Solution.Configurators
         /// Command running a program (program:entry point) of a folder in batch mode with the
         /// runtime of the solution: {0} folder, {1} language, {2} program.
         /// </summary>
-        private const string CST_BATCH_PROGRAM_COMMAND = "adonix -b {0} -l {1} -p {2}";
+        private const string CST_BATCH_PROGRAM_COMMAND = "lornetro -b {0} -l {1} -p {2}";
 
         /// <summary>
         /// Markers of the block written in httpd.conf for the solution publication.
