@@ -260,15 +260,6 @@ namespace BeldeLix.Console.Report
                     }
                 }
 
-                // The solution entries are only shown, and only work, once a PrintServer is
-                // connected.
-                if (AdxXmlDefTargetReport == null && (choice == (int) Menu.SolutionConfiguration ||
-                                                      choice == (int) Menu.SolutionServices))
-                {
-                    PromptHelper.ShowPromptWarning("Connect to a PrintServer first (enter its name)");
-                    continue;
-                }
-
                 try
                 {
                     switch (choice)
@@ -363,13 +354,9 @@ namespace BeldeLix.Console.Report
         {
             PromptHelper.ShowPromptInfo(Config.LocalPlatformBr ?? "");
             PromptHelper.ShowPromptInfo("Connecting to " + printName + " ... ");
-            // A name that is not in the loaded list is reported and the menu is shown again.
+            // A name that is not in the loaded list yields null and the following dereference
+            // throws.
             var selectedReport = GetReportServerList()[printName] as XmlDocument;
-            if (selectedReport == null)
-            {
-                PromptHelper.ShowPromptError("Unknown PrintServer '" + printName + "'");
-                return;
-            }
             PrintServerHost = selectedReport.DocumentElement.SelectSingleNode("servername")?.InnerText;
             // The name is read with an absolute path from the owning document, whose root is the
             // reportserver element built by LoadReports.
