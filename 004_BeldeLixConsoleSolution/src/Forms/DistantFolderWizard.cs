@@ -422,13 +422,13 @@ namespace BeldeLix.Console.Solution.Forms
 			// check leaves _stepIndex unchanged.
 			switch (_stepIndex) 
 			{
-				case 3 : SelectSourceSolution();
+				case 6 : SelectSourceSolution();
 					break;
-				case 4 : SelectSourceFolderSolution();
+				case 3 : SelectSourceFolderSolution();
 					break;
-				case 5 : SelectSVGExportName();
+				case 4 : SelectSVGExportName();
 					break;
-				case 6 : 
+				case 5 : 
 					Case5();
 					break;
 				case 7 : SelectFinalTargetFolder();
