@@ -126,5 +126,40 @@ namespace BeldeLix.Console.Tests
                 Directory.Delete(work, true);
             }
         }
+
+        [Fact]
+        public void DistantFolderWizardGoesFromTheSolutionListToTheSourceFolders()
+        {
+            var console = (Frm_principal)Harness.StartConsole();
+            try
+            {
+                var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleSolution>().Single();
+                var scope = (SolutionScopePane)module.ModuleScopePane;
+                var config = Resources.Configuration.Config.GetConfig(module.ModuleName);
+                // The wizard brings a folder of another solution into the panel's solution; here
+                // that one is a copy of SOL1 named SOL2 (not in the stand-in) and the source is SOL1.
+                var sol1 = (IAdxSolution)scope.Elements.Single().Tag;
+                Assert.True(scope.SolutionCtrl.LoadSolution(sol1));
+                var target = CAdxSolutionFactory.GetAdxSolutionFromType("X3", true, config).FromXml(sol1.ToXml());
+                target.Name = "SOL2";
+                var folders = new System.Xml.XmlDocument();
+                folders.LoadXml("<INFOFOLDERS><ACTUAL><FOLDER ID=\"SOL2\"><LANGS>ENG</LANGS></FOLDER></ACTUAL></INFOFOLDERS>");
+                var wizard = new Solution.Forms.DistantFolderWizard(target, folders, scope.SolutionCtrl, config);
+
+                // It opens on the solution list (step 6); Next with SOL1 chosen lists SOL1's folders (step 3).
+                wizard.Show();
+                var list = Harness.Field<ListView>(Harness.Field<object>(wizard, "wizardFrame2"), "lvSolutions");
+                list.Items.Cast<ListViewItem>().Single(i => i.Text == "SOL1").Selected = true;
+                typeof(Solution.Forms.DistantFolderWizard).GetMethod("ButtonNextClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(wizard, new object[] { null, EventArgs.Empty });
+                Assert.Equal(3, Harness.Field<int>(wizard, "_stepIndex"));
+                Assert.Equal("SOL1", wizard.SolAdxSrc.Name);
+                wizard.Dispose();
+            }
+            finally
+            {
+                console.Dispose();
+            }
+        }
     }
 }
