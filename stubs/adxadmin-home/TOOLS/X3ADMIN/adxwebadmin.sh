@@ -66,12 +66,13 @@ reply_ko() {
   printf '<?xml version="1.0" encoding="UTF-8"?>\n<x3webadmin><reply id="%s"><status>ko</status><data/><messages><message typ="ERROR">%s</message></messages></reply></x3webadmin>\n' "$id" "$(esc "$1")" > "$out"
 }
 
-# the component's own keys (one-level elements of its module in inst/adxinstalls.xml)
+# the component's own keys (one-level elements of its module in inst/adxinstalls.xml; an empty one
+# may be written over two lines, its closing tag alone on the second)
 module_keys() {
   awk -v n="$name" -v f="$family" '
     index($0, "<module ") { inmod = index($0, "name=\"" n "\"") && index($0, "family=\"" f "\""); next }
     index($0, "</module>") { inmod = 0; next }
-    inmod { sub(/^[ \t]+/, ""); sub(/[ \t\r]+$/, ""); if ($0 ~ /^<[^\/!?]/) printf "%s", $0 }' \
+    inmod { sub(/^[ \t]+/, ""); sub(/[ \t\r]+$/, ""); if ($0 ~ /^<[^!?]/) printf "%s", $0 }' \
     "$adminhome/inst/adxinstalls.xml"
 }
 
