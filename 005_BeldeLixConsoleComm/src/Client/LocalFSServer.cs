@@ -109,8 +109,6 @@ namespace BeldeLix.Console.Comm.Client
                 return Path.Combine(AdxAdminHomeDir, Config.LocalPlatform == ConfigCST.CST_UNIX ? "tmp" : "temp");
             }
         }
-        
-        public override string Platform { get; set; }
 
         public void Close()
         {

@@ -397,13 +397,13 @@ namespace BeldeLix.Console.Comm.Client
                 }
                 else
                 {
-                    if (Config.LocalPlatform == ConfigCST.CST_UNIX && sudo)
+                    if (Config.LocalPlatform == ConfigCST.CST_UNIX)
                     {
                         if (temporaryBatFile.IndexOf("'") >= 0)
                         {
                             temporaryBatFile = temporaryBatFile.Replace("'", "'\"'\"'");
                         }
-                        temporaryBatFile = "sudo sh '" + temporaryBatFile + "'";
+                        temporaryBatFile = (sudo ? "sudo sh '" : "sh '") + temporaryBatFile + "'";
                     }
                     stin.WriteLine(temporaryBatFile);
                 }
