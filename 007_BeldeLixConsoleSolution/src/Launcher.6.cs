@@ -442,7 +442,7 @@ namespace BeldeLix.Console.Solution
 
 			VerifyTargetComponentDatabase(AdxSolTargetSolution);
 			// Pr?sence du composant
-			var dbConfigurator = new DatabaseConfigurator(AdxSolTargetSolution.ComponentDatabase.ToXml(), _solutionCTRL, _cfgConfig);
+			var dbConfigurator = new DatabaseConfigurator(AdxSolTargetSolution, AdxSolTargetSolution.ComponentDatabase.ToXml(), _solutionCTRL, _cfgConfig);
 
 			string result = null;
 

@@ -41,8 +41,9 @@ namespace BeldeLix.Console.Solution.Configurators
 		/// This constructor builds no file lists, steps or progress, so Launch cannot run on an
 		/// object made this way.
 		/// </summary>
-		public DatabaseConfigurator(XmlDocument pxmlCompDatabase, SolutionCtrl psolCtrl, Config pConfig)
+		public DatabaseConfigurator(IAdxSolution padxSol, XmlDocument pxmlCompDatabase, SolutionCtrl psolCtrl, Config pConfig)
 		{
+			_adxSolution = padxSol;
 			_cfgConfig = pConfig;
 			_txtHelper = ResourceHelper.GetText(_cfgConfig);
             _traceHelper = new MonitoredMemoryTrace();
