@@ -128,6 +128,56 @@ namespace BeldeLix.Console.Tests
         }
 
         [Fact]
+        public void LauncherConfiguresTheIdleDatabaseOfSol2()
+        {
+            string configPath = Path.Combine(Harness.AdminHome, "SOL2");
+            string host = Environment.MachineName;
+            string target = Path.Combine(Path.GetTempPath(), "solution-database-" + Guid.NewGuid().ToString("N") + ".xml");
+            // The launcher adds SOL2 to the console's list, where the other tests count SOL1 alone.
+            string consoleList = Path.Combine(Harness.AppData, ".contoso", "console", "solutions.xml");
+            string solutions = File.ReadAllText(consoleList);
+            try
+            {
+                // The target file names SOL2 and gives the values of its database (those of its solution.xml).
+                var database = XDocument.Load(Path.Combine(configPath, "solution.xml")).Root.Elements("module").Single(m => (string)m.Attribute("family") == "DATABASE");
+                new XElement("solution", new XAttribute("name", "SOL2"), new XAttribute("type", "X3"),
+                    new XElement("servername", host), new XElement("configpath", configPath), database).Save(target);
+
+                var run = Harness.RunLauncher("LauncherSolution.exe", "-local -solution:SOL2 -host:" + host + " -target:" + target + " -database:3");
+                Assert.True(run.ExitCode == 0, run.Output);
+                string scripts = Path.Combine(configPath, "database", "scripts");
+                Assert.Contains("/bin/sqlcmd\" -b -S \"" + host + "\"", File.ReadAllText(Path.Combine(scripts, "create_db.sh")));
+                Assert.Contains("CREATE DATABASE [$(DBNAME)]", File.ReadAllText(Path.Combine(scripts, "create_db.sql")));
+                Assert.True(File.Exists(Path.Combine(configPath, "database", "traces", "create_db.log")));
+                foreach (string file in new[] { Path.Combine(Harness.AdminHome, "inst", "adxinstalls.xml"), Path.Combine(configPath, "solution.xml") })
+                {
+                    var component = XDocument.Load(file).Root.Elements("module").Single(m => (string)m.Attribute("name") == "SOL2" && (string)m.Attribute("family") == "DATABASE");
+                    Assert.Equal("active", (string)component.Element("component.database.installstatus"));
+                }
+            }
+            finally
+            {
+                File.WriteAllText(consoleList, solutions);
+                File.Delete(target);
+            }
+        }
+
+        [Fact]
+        public void LauncherChecksTheSqlServerSuperAdminOfSol1AndRejectsMissingTarget()
+        {
+            string common = "-local -solution:SOL1 -host:" + Environment.MachineName + " ";
+
+            // SOL1's solution.xml serves as the target file: the check asks SOL1's SQL Server client
+            // for the status of database master (exit 26 when it is not online).
+            var run = Harness.RunLauncher("LauncherSolution.exe", common + "-target:" + Sol1SolutionXml() + " -VerifSA:2");
+            Assert.True(run.ExitCode == 0, run.Output);
+
+            run = Harness.RunLauncher("LauncherSolution.exe", common + "-VerifSA:2");
+            Assert.Equal(69, run.ExitCode);
+            Assert.Contains("You need to specify a parameter /solutioninfo", run.Output);
+        }
+
+        [Fact]
         public void RuntimesPanelReadsTechnicalVersionFromRuntime()
         {
             var console = (Frm_principal)Harness.StartConsole();
