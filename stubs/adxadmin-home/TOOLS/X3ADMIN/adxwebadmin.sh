@@ -18,6 +18,10 @@
 #                   the request's <data> replace (set) or remove (del) those of the matching get...
 #                   file with the same element name and id attribute; set keeps the others.
 #   start / stop / restart   the state of the service(s) named in <services> in getservices.
+#   poolstart / poolstop / poollock / poolunlock   the state of the pool named by the request's
+#                   <entries id="..."/> (one of poolgetdef's pools) in poolgetstate: the pool state
+#                   codes of the com library's CPoolEntries, 2 started, 4 stopped, 22 locked,
+#                   24 unlocked (the panel shows 24 as started); a pool with no state yet gets one.
 #   resetcomponent  drops the stored configuration (getconfig comes from adxinstalls.xml again).
 # Any other request gets a "ko" reply saying the stand-in does not know it.
 # Writes only under DATAPATH/x3webadmin and DIR; needs sh, sed, awk.
@@ -128,6 +132,22 @@ merge() {
 case "$id" in
   resetcomponent)
     rm -f "$store/getconfig.xml" && reply_ok "";;
+  poolstart|poolstop|poollock|poolunlock)
+    case "$id" in poolstart) state=2;; poolstop) state=4;; poollock) state=22;; *) state=24;; esac
+    pool=$(printf '%s' "$body" | sed -n 's/.*<entries[^>]* id="\([^"]*\)".*/\1/p')
+    case "$(current poolgetdef)" in
+      *"<entries id=\"$pool\""*) ;;
+      *) reply_ko "adxwebadmin.sh (stand-in): no web services pool '$pool' on $family $name"; exit 0;;
+    esac
+    d=$(current poolgetstate)
+    case "$d" in
+      *"<entries id=\"$pool\""*)
+        d=$(printf '%s' "$d" | sed "s#<entries id=\"$pool\"[^>]*/>#<entries id=\"$pool\" state=\"$state\"/>#");;
+      *"</admreply>"*) d=$(printf '%s' "$d" | sed "s#</admreply>#<entries id=\"$pool\" state=\"$state\"/></admreply>#");;
+      *) d="<admreply><entries id=\"$pool\" state=\"$state\"/></admreply>";;
+    esac
+    printf '%s' "$d" > "$store/poolgetstate.xml" && reply_ok "" \
+      || reply_ko "adxwebadmin.sh (stand-in): could not write $store/poolgetstate.xml";;
   *get*)
     if d=$(current "$id"); then
       reply_ok "$d"
