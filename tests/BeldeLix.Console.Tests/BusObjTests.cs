@@ -1,6 +1,10 @@
 using System;
 using System.Collections;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
@@ -79,6 +83,47 @@ namespace BeldeLix.Console.Tests
             finally
             {
                 console.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ConfigurationLogsOnToAndOffTheRestServiceOfBo1()
+        {
+            // The business-objects server's REST service is the stand-in bin/busobj-rest.exe, on a
+            // free port that the configured server names.
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var rest = Process.Start(new ProcessStartInfo("mono", Path.Combine(Harness.Bin, "busobj-rest.exe") + " " + port)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+            });
+            rest.StandardOutput.ReadLine();
+            string installs = Path.Combine(Harness.AdminHome, "inst", "adxinstalls.xml");
+            string kept = File.ReadAllText(installs);
+            var console = (Frm_principal)Harness.StartConsole();
+            try
+            {
+                var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleBusObj>().Single();
+                var scope = (BusObjScopePane)module.ModuleScopePane;
+                scope.BusObjCtrl.LoadBusObjServerResultPane((XmlDocument)scope.Elements.Single().Tag);
+                var panel = Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane");
+                var busobj = (XmlDocument)typeof(BusObjServerPanel).GetMethod("GetUpdatedBusinessObject", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, null);
+                busobj.SelectSingleNode("/module/busobj.rest.port").InnerText = port.ToString();
+                busobj.SelectSingleNode("/module/busobj.login.adminpwd").InnerText = "Secret123";
+
+                var configurator = (IAdxConfigurator)Activator.CreateInstance(typeof(BusObjConfiguratorV6).Assembly.GetType("BeldeLix.Console.BusObj.Configurators.BusObjNewConfigurator"),
+                    busobj, "config", null, scope.BusObjCtrl, Config.GetConfig(module.ModuleName));
+                configurator.LaunchConfigurator();
+                Assert.Equal(new[] { "ok", "ok", "ok" }, configurator.XmlProgress.SelectNodes("/progress/step/status").Cast<XmlNode>().Select(n => n.InnerText));
+            }
+            finally
+            {
+                console.Dispose();
+                rest.Kill();
+                File.WriteAllText(installs, kept);
             }
         }
     }

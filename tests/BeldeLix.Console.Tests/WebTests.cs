@@ -85,6 +85,33 @@ namespace BeldeLix.Console.Tests
         }
 
         [Fact]
+        public void WebServicesPanelStartsLocksUnlocksAndStopsAPool()
+        {
+            var console = Harness.StartConsole();
+            try
+            {
+                var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleWebServer>().Single();
+                var server = (XmlDocument)module.WebScopePane.Elements.Single().Tag;
+                // Each command sets the pool's state code in poolgetstate; the panel, loaded again,
+                // shows it with its icon (2 started, 6 locked, 3 stopped).
+                foreach (var (command, state, icon) in new[] { ("poolstart", "2", 2), ("poollock", "22", 6), ("poolunlock", "24", 2), ("poolstop", "4", 3) })
+                {
+                    module.WebCtrl.loadWebServicesResultPane(server);
+                    var panel = Assert.IsType<WebServerWebServicesPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                    Assert.True(panel.LaunchCmd(command, "WSPOOL1"), command);
+                    Assert.Contains("<entries id=\"WSPOOL1\" state=\"" + state + "\"/>", Web1Store("poolgetstate"));
+                    module.WebCtrl.loadWebServicesResultPane(server);
+                    panel = Assert.IsType<WebServerWebServicesPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                    Assert.Equal(icon, panel.Controls.Find("treeView1", true).OfType<TreeView>().Single().Nodes[0].Nodes[0].Nodes[0].Nodes[0].ImageIndex);
+                }
+            }
+            finally
+            {
+                console.Dispose();
+            }
+        }
+
+        [Fact]
         public void LauncherConfiguresAndPublishesWeb1FromFiles()
         {
             string config = WriteFile("web-config.xml",
