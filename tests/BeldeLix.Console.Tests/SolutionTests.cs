@@ -103,6 +103,78 @@ namespace BeldeLix.Console.Tests
         }
 
         [Fact]
+        public void LauncherConfiguresTheMainRuntimeAndWritesItsProfile()
+        {
+            string configPath = Path.GetDirectoryName(Sol1SolutionXml());
+            string host = Environment.MachineName;
+            string target = Path.Combine(Path.GetTempPath(), "solution-main-" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(target,
+                "<solution name=\"SOL1\" type=\"X3\"><servername>" + host + "</servername><configpath>" + configPath + "</configpath>" +
+                "<module name=\"SOL1\" family=\"RUNTIME\" type=\"MAIN\"><component.runtime.servername>" + host + "</component.runtime.servername>" +
+                "<runtime.adxd.adxport>1801</runtime.adxd.adxport></module></solution>");
+            try
+            {
+                // The listener's service steps end with a warning here (no systemctl); the client
+                // check runs the SQL Server tools folder's "sqlcmd -?" before .profile is written.
+                var run = Harness.RunLauncher("LauncherSolution.exe", "-local -solution:SOL1 -host:" + host + " -target:" + target + " -main");
+                Assert.True(run.ExitCode == 0, run.Output);
+                string profile = File.ReadAllText(Path.Combine(configPath, "runtime", ".profile"));
+                Assert.Contains("EXE_OSQL=\"" + Path.Combine(configPath, "mssql-tools", "bin", "osql") + "\"\n", profile);
+                Assert.Contains("REP_DAT=" + Path.Combine(configPath, "database", "data") + "\n", profile);
+                var runtime = XDocument.Load(Path.Combine(Harness.AdminHome, "inst", "adxinstalls.xml")).Root.Elements("module").Single(m => (string)m.Attribute("family") == "RUNTIME");
+                Assert.Equal("active", (string)runtime.Element("component.runtime.installstatus"));
+            }
+            finally
+            {
+                File.Delete(target);
+            }
+        }
+
+        [Fact]
+        public void FolderCopyExportsSol1AndImportsItUnderTheNewName()
+        {
+            var console = (Frm_principal)Harness.StartConsole();
+            try
+            {
+                var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleSolution>().Single();
+                var scope = (SolutionScopePane)module.ModuleScopePane;
+                var config = Resources.Configuration.Config.GetConfig(module.ModuleName);
+                var solution = (IAdxSolution)scope.Elements.Single().Tag;
+                Assert.True(scope.SolutionCtrl.LoadSolution(solution));
+                var runtime = solution.ComponentRuntimeMain.ToXml();
+
+                // As the Folders panel's Copy joins them: the export of SOL1 into a saved folder
+                // moved to the new folder, then the import of that saved folder as COPY1.
+                var export = new Solution.Configurators.FolderConfigurator(solution, solution, runtime, 2, false, false, false, "SOL1", null, "COPY1", "", "SVGCOPY", true, false, 1, config);
+                string[] args = { "/IMPFLD", "COPY1", "SVGCOPY", "false", "", "", "", "admin", "admin", "", "", "COPY1", "", "false", "false", "False", "1" };
+                var import = new Solution.Configurators.ApplicationConfigurator(solution, solution.ComponentApplication.ToXml(), runtime, args, scope.SolutionCtrl, config);
+                foreach (Configuration.IAdxConfigurator step in new Configuration.IAdxConfigurator[] { export, import })
+                {
+                    Assert.True(step.LaunchPreAction(null));
+                    step.LaunchConfigurator();
+                    Assert.All(step.XmlProgress.SelectNodes("/progress/step/status").Cast<System.Xml.XmlNode>(), s => Assert.Equal("ok", s.InnerText));
+                }
+
+                // The runtime's valfil wrote the table's rows into the saved folder, and loaded
+                // them into the new folder's table.
+                string sol1 = Path.GetDirectoryName(Sol1SolutionXml());
+                string rows = File.ReadAllText(Path.Combine(sol1, "database", "data", "SOL1.TABLE1.dat"));
+                string saved = Path.Combine(sol1, "COPY1", "SVGCOPY");
+                Assert.Equal(rows, File.ReadAllText(Path.Combine(saved, "TABLE1.dat")));
+                Assert.Equal(rows, File.ReadAllText(Path.Combine(sol1, "database", "data", "COPY1.TABLE1.dat")));
+
+                // The local server joins the import script with the Unix line break and separator.
+                string script = File.ReadAllText(Directory.GetFiles(Harness.AppData, "valfil_COPY1.sh", SearchOption.AllDirectories).Single());
+                Assert.Contains("\nvalfil -s -n COPY1 COPY1." + saved + "/TABLE1\n", script);
+                Assert.DoesNotContain("\r", script);
+            }
+            finally
+            {
+                console.Dispose();
+            }
+        }
+
+        [Fact]
         public void LauncherSavesEmbeddedSqlCertificateScript()
         {
             string configPath = Path.GetDirectoryName(Sol1SolutionXml());
