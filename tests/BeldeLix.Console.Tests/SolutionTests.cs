@@ -121,7 +121,7 @@ namespace BeldeLix.Console.Tests
                 string profile = File.ReadAllText(Path.Combine(configPath, "runtime", ".profile"));
                 Assert.Contains("EXE_OSQL=\"" + Path.Combine(configPath, "mssql-tools", "bin", "osql") + "\"\n", profile);
                 Assert.Contains("REP_DAT=" + Path.Combine(configPath, "database", "data") + "\n", profile);
-                var runtime = XDocument.Load(Path.Combine(Harness.AdminHome, "inst", "adxinstalls.xml")).Root.Elements("module").Single(m => (string)m.Attribute("family") == "RUNTIME");
+                var runtime = XDocument.Load(Path.Combine(Harness.AdminHome, "inst", "adxinstalls.xml")).Root.Elements("module").Single(m => (string)m.Attribute("family") == "RUNTIME" && (string)m.Attribute("name") == "SOL1");
                 Assert.Equal("active", (string)runtime.Element("component.runtime.installstatus"));
             }
             finally
