@@ -26,6 +26,16 @@ namespace BeldeLix.Console.Tests
                 .Single(f => Path.GetFileName(Path.GetDirectoryName(f)) == "SOL1");
         }
 
+        /// <summary>Writes a launcher target file naming solution <paramref name="name"/> in SOL1's folder, with its main runtime on this machine and port 1801.</summary>
+        internal static void WriteRuntimeTarget(string file, string name)
+        {
+            string host = Environment.MachineName;
+            File.WriteAllText(file,
+                "<solution name=\"" + name + "\" type=\"X3\"><servername>" + host + "</servername><configpath>" + Path.GetDirectoryName(Sol1SolutionXml()) + "</configpath>" +
+                "<module name=\"" + name + "\" family=\"RUNTIME\" type=\"MAIN\"><component.runtime.servername>" + host + "</component.runtime.servername>" +
+                "<runtime.adxd.adxport>1801</runtime.adxd.adxport></module></solution>");
+        }
+
         [Fact]
         public void SolutionModuleShowsSol1AndOpensItsPanels()
         {
@@ -74,17 +84,13 @@ namespace BeldeLix.Console.Tests
         [Fact]
         public void LauncherGeneratesRuntimeScriptForTargetFileAndRejectsMissingValue()
         {
-            string configPath = Path.GetDirectoryName(Sol1SolutionXml());
             string host = Environment.MachineName;
             string work = Path.Combine(Path.GetTempPath(), "solution-launcher-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(work);
             try
             {
                 string target = Path.Combine(work, "target.xml");
-                File.WriteAllText(target,
-                    "<solution name=\"SOL1\" type=\"X3\"><servername>" + host + "</servername><configpath>" + configPath + "</configpath>" +
-                    "<module name=\"SOL1\" family=\"RUNTIME\" type=\"MAIN\"><component.runtime.servername>" + host + "</component.runtime.servername>" +
-                    "<runtime.adxd.adxport>1801</runtime.adxd.adxport></module></solution>");
+                WriteRuntimeTarget(target, "SOL1");
                 string common = "-local -solution:SOL1 -host:" + host + " -target:" + target + " ";
 
                 var run = Harness.RunLauncher("LauncherSolution.exe", common + "\"-generatescript:family=RUNTIME;destination=" + work + "\"");
@@ -108,10 +114,7 @@ namespace BeldeLix.Console.Tests
             string configPath = Path.GetDirectoryName(Sol1SolutionXml());
             string host = Environment.MachineName;
             string target = Path.Combine(Path.GetTempPath(), "solution-main-" + Guid.NewGuid().ToString("N") + ".xml");
-            File.WriteAllText(target,
-                "<solution name=\"SOL1\" type=\"X3\"><servername>" + host + "</servername><configpath>" + configPath + "</configpath>" +
-                "<module name=\"SOL1\" family=\"RUNTIME\" type=\"MAIN\"><component.runtime.servername>" + host + "</component.runtime.servername>" +
-                "<runtime.adxd.adxport>1801</runtime.adxd.adxport></module></solution>");
+            WriteRuntimeTarget(target, "SOL1");
             try
             {
                 // The listener's service steps end with a warning here (no systemctl); the client

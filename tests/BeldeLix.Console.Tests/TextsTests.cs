@@ -14,14 +14,10 @@ namespace BeldeLix.Console.Tests
         [Fact]
         public void LauncherVerifPortRefusesPortOfAnotherRuntimeWithItsText()
         {
-            string configPath = Path.GetDirectoryName(SolutionTests.Sol1SolutionXml());
             string host = Environment.MachineName;
             string target = Path.Combine(Path.GetTempPath(), "texts-target-" + Guid.NewGuid().ToString("N") + ".xml");
             // A runtime SOL2 asking for port 1801, which SOL1's runtime already has.
-            File.WriteAllText(target,
-                "<solution name=\"SOL2\" type=\"X3\"><servername>" + host + "</servername><configpath>" + configPath + "</configpath>" +
-                "<module name=\"SOL2\" family=\"RUNTIME\" type=\"MAIN\"><component.runtime.servername>" + host + "</component.runtime.servername>" +
-                "<runtime.adxd.adxport>1801</runtime.adxd.adxport></module></solution>");
+            SolutionTests.WriteRuntimeTarget(target, "SOL2");
             try
             {
                 var run = Harness.RunLauncher("LauncherSolution.exe", "-local -solution:SOL1 -host:" + host + " -target:" + target + " -VerifPort:1801");
