@@ -45,7 +45,7 @@ namespace com.lornetro.util
 			145, 99, 101, 99, 146, 113, 146, 145
 		})]
 		[global::IKVM.Attributes.Signature("([Ljava/lang/Object;IILjava/lang/Object;)TE;")]
-		protected internal virtual IXIdentifiable searchDich(object[] aTable, int begin, int end, object search)
+		protected internal override object searchDich(object[] aTable, int begin, int end, object search)
 		{
 			// Example: begin 0, end 9 gives index 4.
 			int num = (begin + end) / 2;
@@ -79,14 +79,14 @@ namespace com.lornetro.util
 						bool flag4 = compareElem(ixidentifiable.getDefId(), search) > 0;
 						if (flag4)
 						{
-							result = searchDich(aTable, begin, num - 1, search);
+							result = (IXIdentifiable)searchDich(aTable, begin, num - 1, search);
 						}
 						else
 						{
 							bool flag5 = compareElem(ixidentifiable.getDefId(), search) < 0;
 							if (flag5)
 							{
-								result = searchDich(aTable, num + 1, end, search);
+								result = (IXIdentifiable)searchDich(aTable, num + 1, end, search);
 							}
 							else
 							{
