@@ -266,17 +266,19 @@ namespace com.lornetro.x3.comm.protocol {
         
         /// <summary>
         /// Reads one extend from aStream. The layout is a 4-byte length field, then the count (an
-        /// int from protocol 150069 up, an unsigned short below), then the records. On success it
+        /// int from protocol 150069 up, an unsigned short below), then the records; for action 1077
+        /// from protocol 150068 up, the two zero ints that serialize writes come first. On success it
         /// returns aOffset moved past the whole extend. If fewer than 4 bytes, or fewer than the
         /// announced size, are available, it returns aOffset unchanged and loads nothing.
         /// </summary>
         internal override int load(byte[] aStream, int aOffset, int aAvailable, int protocolVersion) {
-            bool flag = aAvailable >= 4;
+            int lead = (this.pRemoteProtocolNum >= 150068 && this.pActionId == 1077) ? 2 * global::com.lornetro.util.CBytesFacilities.LEN_OF_INT : 0;
+            bool flag = aAvailable >= lead + 4;
             if (flag) {
-                int num = global::com.lornetro.util.CBytesFacilities.bytesToInt(aStream, aOffset);
+                int num = global::com.lornetro.util.CBytesFacilities.bytesToInt(aStream, aOffset + lead);
                 // The length field does not count its own 4 bytes. For example, a field value of
                 // 20 means 24 bytes in total.
-                int num2 = num + 4;
+                int num2 = lead + num + 4;
                 global::com.lornetro.x3.comm.protocol.CSegmentNodeExtended cSegmentNodeExtended;
                 // The parent segment is given the full extend size before the availability check,
                 // so it sees the size even when this extend is too short to load.
@@ -290,7 +292,7 @@ namespace com.lornetro.x3.comm.protocol {
                     // is reset instead of read.
                     bool flag3 = num > 0;
                     if (flag3) {
-                        this.loadNbElements(aStream, aOffset + 4);
+                        this.loadNbElements(aStream, aOffset + lead + 4);
                     } else {
                         this.razNbElements();
                     }
@@ -312,6 +314,7 @@ namespace com.lornetro.x3.comm.protocol {
                     } else {
                         num3 = 4 + global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT;
                     }
+                    num3 += lead;
                     // A count that is negative or larger than the bytes left after the header
                     // cannot be honoured. The count is reset and the offset is not advanced. For
                     // example, a size of 24 with an 8-byte header allows at most 16 elements.

@@ -50,8 +50,9 @@ namespace com.lornetro.x3.comm.protocol
 		}
 
 		/// <summary>
-		/// Reads the hexadecimal form; a null or empty text gives the level zero ist and a text
-		/// that is not hexadecimal of the right length raises CCommException 54.
+		/// Reads the hexadecimal form, or the character form of LEN_OF_IST characters that the
+		/// callers write (e.g. "A,@,@0"), one byte a character; a null or empty text gives the level
+		/// zero ist and any other text raises CCommException 54.
 		/// </summary>
 		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
 		public CStructIst(ITracer aTracer, bool aTraceOn, string aAlphanumCodage)
@@ -66,6 +67,14 @@ namespace com.lornetro.x3.comm.protocol
 			string text = java.lang.String.instancehelper_trim(aAlphanumCodage);
 			if (java.lang.String.instancehelper_length(text) == 0)
 			{
+				return;
+			}
+			if (java.lang.String.instancehelper_length(text) == LEN_OF_IST)
+			{
+				for (int i = 0; i < LEN_OF_IST; i++)
+				{
+					this.pIst[i] = (byte)java.lang.String.instancehelper_charAt(text, i);
+				}
 				return;
 			}
 			if (java.lang.String.instancehelper_length(text) != LEN_OF_IST * 2)

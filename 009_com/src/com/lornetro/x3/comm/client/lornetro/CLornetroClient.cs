@@ -2179,12 +2179,12 @@ namespace com.lornetro.x3.comm.client.lornetro
 			switch (nodeId)
 			{
 				
-				case 922880: 
+				case 1182464: 
 				{
 					return listenNodeND_GFD(aSegmentNode);
 				}
 				
-				case 932864: 
+				case 1182720: 
 				{
 					return listenNodeND_SLF(aSegmentNode);
 				}
@@ -2205,12 +2205,12 @@ namespace com.lornetro.x3.comm.client.lornetro
 					return true;
 				}
 				
-				case 1182464: 
+				case 932864: 
 				{
 					return listenNodeNDACTOBJ(aSegmentNode);
 				}
 				
-				case 1182720: 
+				case 922880: 
 				{
 					return listenNodeND_CLT(aSegmentNode);
 				}
