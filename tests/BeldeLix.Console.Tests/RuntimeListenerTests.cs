@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
@@ -20,7 +21,7 @@ namespace BeldeLix.Console.Tests
         }
 
         [Fact]
-        public void AdxClientSessionReachesListenerUpToProtocolDefinitions()
+        public void AdxClientConnectsToListenerAndProgramCallGetsItsAnswer()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -52,19 +53,16 @@ namespace BeldeLix.Console.Tests
                 {
                     Assert.True(listening.Wait(30000), output.ToString());
                     var client = new AdxClient("SOL1", "admin", "", "ENG", "127.0.0.1", port.ToString(), "user", "", Config.GetConfig("solution"));
-                    client.SetTimeout(3000);
-                    string reply = client.Connect();
+                    client.SetTimeout(10000);
+                    Assert.Equal(AdxServer.CST_RESPONSE_OK, client.Connect());
 
-                    // The listener's session read the launch and the 17 initial parameters the client sent...
-                    lock (output)
-                    {
-                        Assert.Contains("ServerKind=[SRV_LORNETRO]", output.ToString());
-                        Assert.Contains("Name=[DOSSIER] value=[SOL1]", output.ToString());
-                        Assert.Contains("Name=[LOCALRUNTIMESTARTED]", output.ToString());
-                    }
-                    // ...then its first node needs the protocol definitions (defs2.prop.*), which are not
-                    // in the repo, so the client gives up waiting for the end of the start sequence.
-                    Assert.Contains("LORNETRO_START", reply);
+                    // The pool delete of the web services panel: the listener returns its message and status 2.
+                    ArrayList back;
+                    string reply = client.SendCallRemote("ADEFPOOLWS:SUPPOOLWS", new ArrayList { "SOL1", "SOL1", "WEB1", "POOL1", "", 0 }, out back);
+                    Assert.Equal(AdxServer.CST_RESPONSE_OK, reply);
+                    Assert.Equal("2", back[5]);
+                    Assert.Equal("Pool POOL1 of folder SOL1 deleted on WEB1", back[4]);
+                    client.Close();
                 }
                 finally
                 {
