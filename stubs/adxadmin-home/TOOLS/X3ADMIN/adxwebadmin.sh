@@ -17,6 +17,8 @@
 #   set... / del... (setconfig, setadxsols, setx3world, poolsetdef / pooldeldef ...) the children of
 #                   the request's <data> replace (set) or remove (del) those of the matching get...
 #                   file with the same element name and id attribute; set keeps the others.
+#                   poolsetdef / pooldeldef do so inside poolgetdef's <admreply>, and give a new
+#                   pool the state 4 (stopped) in poolgetstate, or drop the state of a deleted one.
 #   start / stop / restart   the state of the service(s) named in <services> in getservices.
 #   poolstart / poolstop / poollock / poolunlock   the state of the pool named by the request's
 #                   <entries id="..."/> (one of poolgetdef's pools) in poolgetstate: the pool state
@@ -92,6 +94,9 @@ current() {
   fi
 }
 
+# the children of the <admreply> element of $1 (a pools' file)
+inner() { printf '%s' "$1" | sed -n 's#^.*<admreply>##; s#</admreply>.*$##; p'; }
+
 # merge (set) or remove (del) the top-level elements of $2 into/from $1, by element name and id
 merge() {
   printf '%s\n%s\n' "$1" "$2" | awk -v mode="$3" '
@@ -158,7 +163,22 @@ case "$id" in
     get=$(printf '%s' "$id" | sed 's/set/get/; s/del/get/')
     case "$id" in *set*) mode=set;; *) mode=del;; esac
     d=$(current "$get")
-    merge "$d" "$body" "$mode" > "$store/$get.xml.new" && mv "$store/$get.xml.new" "$store/$get.xml" && reply_ok "" \
+    case "$get" in
+      poolgetdef)
+        # the pools stand in <admreply>; a pool defined gets a state (4, stopped), one deleted loses it
+        d="<admreply>$(merge "$(inner "$d")" "$body" "$mode")</admreply>"
+        s=$(inner "$(current poolgetstate)")
+        for p in $(printf '%s' "$body" | grep -o '<entries [^>]*id="[^"]*"' | sed 's/.* id="//; s/"$//'); do
+          case "$mode $s" in
+            del*) s=$(merge "$s" "<entries id=\"$p\"/>" del);;
+            *"<entries id=\"$p\""*) ;;
+            *) s="$s<entries id=\"$p\" state=\"4\"/>";;
+          esac
+        done
+        printf '<admreply>%s</admreply>' "$s" > "$store/poolgetstate.xml";;
+      *) d=$(merge "$d" "$body" "$mode");;
+    esac
+    printf '%s' "$d" > "$store/$get.xml.new" && mv "$store/$get.xml.new" "$store/$get.xml" && reply_ok "" \
       || reply_ko "adxwebadmin.sh (stand-in): could not write $store/$get.xml";;
   start|stop|restart)
     [ "$id" = stop ] && state=stop || state=run
