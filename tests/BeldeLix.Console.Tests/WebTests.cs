@@ -1,8 +1,13 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using BeldeLix.Console.CommonControls;
@@ -108,6 +113,61 @@ namespace BeldeLix.Console.Tests
             finally
             {
                 console.Dispose();
+            }
+        }
+
+        [Fact]
+        public void WebServicesPanelPublishesAPoolOnTheRuntimeAndDeletesIt()
+        {
+            // The runtime's listener stand-in on a free port, which WEB1's published connection of
+            // SOL1 names: a pool added on that connection takes its port.
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            string world = Path.Combine(Harness.AdminHome, "WEB1", "x3webadmin", "getx3world.xml");
+            string published = File.ReadAllText(world);
+            File.WriteAllText(world, published.Replace("<port id=\"1801\"/>", "<port id=\"" + port + "\"/>"));
+            var listening = new ManualResetEventSlim();
+            var adxd = Process.Start(new ProcessStartInfo("mono", "adxd.exe -s SOL1 " + port) { WorkingDirectory = Harness.Bin, UseShellExecute = false, RedirectStandardOutput = true });
+            adxd.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.Contains("listening on port")) listening.Set(); };
+            adxd.BeginOutputReadLine();
+            var console = Harness.StartConsole();
+            try
+            {
+                Assert.True(listening.Wait(30000));
+                var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleWebServer>().Single();
+                var server = (XmlDocument)module.WebScopePane.Elements.Single().Tag;
+                module.WebCtrl.loadWebServicesResultPane(server);
+                var panel = Assert.IsType<WebServerWebServicesPanel>(Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane"));
+                var tree = panel.Controls.Find("treeView1", true).OfType<TreeView>().Single();
+                tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[0];
+                typeof(WebServerWebServicesPanel).GetMethod("ButtonAdd_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, new object[] { null, EventArgs.Empty });
+                var pool = (XmlNode)tree.SelectedNode.Tag;
+                string id = pool.Attributes["id"].Value;
+
+                // Publish sends the new pool (poolsetdef, then ADEFPOOLWS:POOLWS on the runtime); a pool
+                // marked for deletion goes in a nested pooldeldef request (ADEFPOOLWS:SUPPOOLWS first).
+                IEnumerable<string> Publish(string request, ArrayList publish, ArrayList delete)
+                {
+                    var command = new XmlDocument();
+                    command.LoadXml("<x3webadmin>" + request + "</x3webadmin>");
+                    var configurator = new WebConfigurator(server, "poolsetdef", command, publish, delete, module.WebCtrl, Config.GetConfig(module.ModuleName));
+                    configurator.LaunchConfigurator();
+                    return configurator.XmlProgress.SelectNodes("/progress/step/status").Cast<XmlNode>().Select(n => n.InnerText);
+                }
+                Assert.Equal(new[] { "ok" }, Publish("<request id=\"poolsetdef\"><data>" + pool.OuterXml + "</data></request>", new ArrayList { pool }, new ArrayList()));
+                var defs = new XmlDocument();
+                defs.LoadXml(Web1Store("poolgetdef"));
+                Assert.NotNull(defs.SelectSingleNode("/admreply/entries[@id='" + id + "']"));
+                Assert.Equal(new[] { "ok", "ok" }, Publish("<request id=\"poolsetdef\"><data/></request><x3webadmin><request id=\"pooldeldef\"><data><entries id=\"" + id + "\"/></data></request></x3webadmin>", new ArrayList(), new ArrayList { pool }));
+                Assert.DoesNotContain(id, Web1Store("poolgetdef"));
+            }
+            finally
+            {
+                console.Dispose();
+                adxd.Kill();
+                File.WriteAllText(world, published);
             }
         }
 
