@@ -3,8 +3,6 @@ using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
@@ -91,10 +89,7 @@ namespace BeldeLix.Console.Tests
         {
             // The business-objects server's REST service is the stand-in bin/busobj-rest.exe, on a
             // free port that the configured server names.
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = Harness.FreePort();
             var rest = Process.Start(new ProcessStartInfo("mono", Path.Combine(Harness.Bin, "busobj-rest.exe") + " " + port)
             {
                 UseShellExecute = false,

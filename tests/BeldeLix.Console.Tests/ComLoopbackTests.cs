@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using com.lornetro.trace;
 using com.lornetro.tracecli;
@@ -21,15 +19,6 @@ namespace BeldeLix.Console.Tests
         public ComLoopbackTests()
         {
             Harness.Init();
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         /// <summary>The screen the trace server shows its channels' lines on.</summary>
@@ -83,7 +72,7 @@ namespace BeldeLix.Console.Tests
         [Fact]
         public void TraceClientLineReachesTraceServerChannel()
         {
-            int port = FreePort();
+            int port = Harness.FreePort();
             var viewer = new Viewer();
             var server = new CTraceSrvMain(CTracerNull.getInstance(), new Host(), "LoopbackTraceServer", viewer, null,
                 "<?xml version=\"1.0\"?><TS:TRACESERVER xmlns:TS=\"urn:trace\"></TS:TRACESERVER>");
@@ -125,7 +114,7 @@ namespace BeldeLix.Console.Tests
         [Fact]
         public void AdxwhatClientLaunchReachesAdxWhatServiceOfAdxdServer()
         {
-            int port = FreePort();
+            int port = Harness.FreePort();
             var recorder = new Recorder();
             var runtime = new CX3Runtime(recorder, port);
             runtime.launchServices();

@@ -121,6 +121,31 @@ namespace BeldeLix.Console.Tests
             }
         }
 
+        /// <summary>A TCP port that is free on the loopback address.</summary>
+        public static int FreePort()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>Starts the runtime's listener stand-in (bin/adxd.exe) for SOL1 on a port and waits until it listens.</summary>
+        public static Process StartAdxd(int port)
+        {
+            var listening = new System.Threading.ManualResetEventSlim();
+            var adxd = Process.Start(new ProcessStartInfo("mono", "adxd.exe -s SOL1 " + port) { WorkingDirectory = Bin, UseShellExecute = false, RedirectStandardOutput = true });
+            adxd.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.Contains("listening on port " + port)) listening.Set(); };
+            adxd.BeginOutputReadLine();
+            if (!listening.Wait(30000))
+            {
+                adxd.Kill();
+                throw new TimeoutException("adxd does not listen on port " + port);
+            }
+            return adxd;
+        }
+
         /// <summary>Runs one of the launchers of bin/ under mono, from bin/, with the stand-in APPDATA.</summary>
         public static (int ExitCode, string Output) RunLauncher(string exe, string arguments)
         {

@@ -1,9 +1,4 @@
 using System.Collections;
-using System.Diagnostics;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading;
 using BeldeLix.Console.Comm.Client;
 using BeldeLix.Console.Resources.Configuration;
 using Xunit;
@@ -23,35 +18,11 @@ namespace BeldeLix.Console.Tests
         [Fact]
         public void AdxClientConnectsToListenerAndProgramCallGetsItsAnswer()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            var output = new StringBuilder();
-            var listening = new ManualResetEventSlim();
-            var start = new ProcessStartInfo("mono", "adxd.exe -s SOL1 " + port)
+            int port = Harness.FreePort();
+            using (var adxd = Harness.StartAdxd(port))
             {
-                WorkingDirectory = Harness.Bin,
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-            };
-            using (var adxd = Process.Start(start))
-            {
-                adxd.OutputDataReceived += (sender, e) =>
-                {
-                    lock (output)
-                    {
-                        output.AppendLine(e.Data);
-                    }
-                    if (e.Data != null && e.Data.Contains("listening on port " + port))
-                    {
-                        listening.Set();
-                    }
-                };
-                adxd.BeginOutputReadLine();
                 try
                 {
-                    Assert.True(listening.Wait(30000), output.ToString());
                     var client = new AdxClient("SOL1", "admin", "", "ENG", "127.0.0.1", port.ToString(), "user", "", Config.GetConfig("solution"));
                     client.SetTimeout(10000);
                     Assert.Equal(AdxServer.CST_RESPONSE_OK, client.Connect());

@@ -1,13 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using BeldeLix.Console.CommonControls;
@@ -121,21 +117,15 @@ namespace BeldeLix.Console.Tests
         {
             // The runtime's listener stand-in on a free port, which WEB1's published connection of
             // SOL1 names: a pool added on that connection takes its port.
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = Harness.FreePort();
             string world = Path.Combine(Harness.AdminHome, "WEB1", "x3webadmin", "getx3world.xml");
             string published = File.ReadAllText(world);
-            File.WriteAllText(world, published.Replace("<port id=\"1801\"/>", "<port id=\"" + port + "\"/>"));
-            var listening = new ManualResetEventSlim();
-            var adxd = Process.Start(new ProcessStartInfo("mono", "adxd.exe -s SOL1 " + port) { WorkingDirectory = Harness.Bin, UseShellExecute = false, RedirectStandardOutput = true });
-            adxd.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.Contains("listening on port")) listening.Set(); };
-            adxd.BeginOutputReadLine();
+            // (another test's publication may have rewritten the file: "<port id="1801" />")
+            File.WriteAllText(world, System.Text.RegularExpressions.Regex.Replace(published, "<port id=\"1801\" ?/>", "<port id=\"" + port + "\"/>"));
+            var adxd = Harness.StartAdxd(port);
             var console = Harness.StartConsole();
             try
             {
-                Assert.True(listening.Wait(30000));
                 var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleWebServer>().Single();
                 var server = (XmlDocument)module.WebScopePane.Elements.Single().Tag;
                 module.WebCtrl.loadWebServicesResultPane(server);
