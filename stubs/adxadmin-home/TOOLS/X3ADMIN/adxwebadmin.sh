@@ -144,14 +144,8 @@ case "$id" in
       *"<entries id=\"$pool\""*) ;;
       *) reply_ko "adxwebadmin.sh (stand-in): no web services pool '$pool' on $family $name"; exit 0;;
     esac
-    d=$(current poolgetstate)
-    case "$d" in
-      *"<entries id=\"$pool\""*)
-        d=$(printf '%s' "$d" | sed "s#<entries id=\"$pool\"[^>]*/>#<entries id=\"$pool\" state=\"$state\"/>#");;
-      *"</admreply>"*) d=$(printf '%s' "$d" | sed "s#</admreply>#<entries id=\"$pool\" state=\"$state\"/></admreply>#");;
-      *) d="<admreply><entries id=\"$pool\" state=\"$state\"/></admreply>";;
-    esac
-    printf '%s' "$d" > "$store/poolgetstate.xml" && reply_ok "" \
+    s=$(merge "$(inner "$(current poolgetstate)")" "<entries id=\"$pool\" state=\"$state\"/>" set)
+    printf '<admreply>%s</admreply>' "$s" > "$store/poolgetstate.xml" && reply_ok "" \
       || reply_ko "adxwebadmin.sh (stand-in): could not write $store/poolgetstate.xml";;
   *get*)
     if d=$(current "$id"); then
