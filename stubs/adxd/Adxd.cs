@@ -81,12 +81,9 @@ namespace BeldeLix.Stubs.Adxd
     /// <summary>Answers the programs that the console calls, from the call's parameters.</summary>
     public class CallRunner : CRunnerAckCall
     {
-        private readonly CSession _session;
-
         public CallRunner(ITracer aTracer, CSession aSession, int aProtocolVersion)
             : base(aTracer, aSession, aProtocolVersion)
         {
-            _session = aSession;
         }
 
         private static string Value(CAckCallParameters aParams, int aIdx)
@@ -119,7 +116,7 @@ namespace BeldeLix.Stubs.Adxd
                     break;
                 case "PATCHABI:MAJBIARV3":
                     // origin folder, (empty), folder kind, JSON, file kind: status 1 = ok, trace file, message.
-                    string folder = Value(aParams, 0) == "" ? _session.getParameters().getFolder() : Value(aParams, 0);
+                    string folder = Value(aParams, 0) == "" ? pLornetroSession.getParameters().getFolder() : Value(aParams, 0);
                     Set(aParams, 2, "1");
                     Set(aParams, 3, folder + "/TRA/MAJBIARV3.tra");
                     Set(aParams, 4, "Business objects of folder " + folder + " updated");
