@@ -27,8 +27,8 @@ namespace BusObjRest
     {
         private const string BipNamespace = "http://www.sap.com/rws/bip";
 
-        // logon tokens given and not yet logged off, with the user they were given to
-        private static readonly Dictionary<string, string> Tokens = new Dictionary<string, string>();
+        // logon tokens given and not yet logged off (the requests are answered one at a time)
+        private static readonly HashSet<string> Tokens = new HashSet<string>();
 
         public static int Main(string[] args)
         {
@@ -89,12 +89,8 @@ namespace BusObjRest
                     reply = Error("logon refused: the user name and the password must not be empty");
                     return 401;
                 }
-                string token;
-                lock (Tokens)
-                {
-                    token = request.Url.Host + ":" + request.Url.Port + "@" + user + "/" + Guid.NewGuid().ToString("N");
-                    Tokens[token] = user;
-                }
+                string token = request.Url.Host + ":" + request.Url.Port + "@" + user + "/" + Guid.NewGuid().ToString("N");
+                Tokens.Add(token);
                 reply = "<attrs xmlns=\"" + BipNamespace + "\"><attr name=\"logonToken\" type=\"string\">"
                     + Escape(token) + "</attr></attrs>";
                 return 200;
@@ -105,13 +101,10 @@ namespace BusObjRest
                 attrs.TryGetValue("X-SAP-LogonToken", out sent);
             }
             sent = (sent ?? "").Trim().Trim('"');
-            lock (Tokens)
+            if (!Tokens.Remove(sent))
             {
-                if (!Tokens.Remove(sent))
-                {
-                    reply = Error("logoff refused: unknown logon token");
-                    return 401;
-                }
+                reply = Error("logoff refused: unknown logon token");
+                return 401;
             }
             reply = "";
             return 200;
