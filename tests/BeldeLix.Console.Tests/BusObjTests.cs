@@ -95,7 +95,11 @@ namespace BeldeLix.Console.Tests
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
             });
-            rest.StandardOutput.ReadLine();
+            if (!rest.StandardOutput.ReadLineAsync().Wait(30000))
+            {
+                rest.Kill();
+                throw new TimeoutException("busobj-rest does not start");
+            }
             string installs = Path.Combine(Harness.AdminHome, "inst", "adxinstalls.xml");
             string kept = File.ReadAllText(installs);
             var console = (Frm_principal)Harness.StartConsole();

@@ -78,6 +78,12 @@ namespace BeldeLix.Console.Tests
         /// <summary>Starts the console as Main does with -local: splash (a fresh one per test), then the main form.</summary>
         public static System.Windows.Forms.Form StartConsole()
         {
+            // The fonts of the consoles that earlier tests closed are left to the finalizer thread;
+            // libgdiplus once aborted the test host ("double free or corruption" in GdipDeleteFont)
+            // deleting one of them while a console was busy. They are finalized here, while nothing
+            // else draws.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             BeldeLix.Console.Resources.Configuration.Config.LocalMode = true;
             var config = BeldeLix.Console.Resources.Configuration.Config.GetConfig("console");
             Type splash = typeof(Frm_principal).Assembly.GetType("BeldeLix.Console.FormComponents.FrmSplashscreen");
@@ -99,7 +105,11 @@ namespace BeldeLix.Console.Tests
         {
         }
 
-        /// <summary>Runs a program to its end and returns its exit code and its output and errors.</summary>
+        /// <summary>
+        /// Runs a program to its end and returns its exit code and its output and errors. A program
+        /// still running after five minutes is killed and its exit code is -1, so that a hang fails
+        /// the test with what the program wrote instead of stopping the whole run.
+        /// </summary>
         public static (int ExitCode, string Output) Run(string file, string arguments, string workingFolder)
         {
             var start = new ProcessStartInfo(file, arguments)
@@ -115,9 +125,15 @@ namespace BeldeLix.Console.Tests
             {
                 process.StandardInput.Close();
                 var errors = process.StandardError.ReadToEndAsync();
-                string output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                return (process.ExitCode, output + errors.Result);
+                var output = process.StandardOutput.ReadToEndAsync();
+                // A child that the program leaves running may hold the two streams open after it ends.
+                if (!process.WaitForExit(300000))
+                {
+                    process.Kill();
+                    return (-1, file + " " + arguments + ": still running after five minutes, killed");
+                }
+                System.Threading.Tasks.Task.WaitAll(new[] { output, errors }, 60000);
+                return (process.ExitCode, (output.IsCompleted ? output.Result : "") + (errors.IsCompleted ? errors.Result : ""));
             }
         }
 
