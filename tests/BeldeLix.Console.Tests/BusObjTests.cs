@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -90,16 +89,7 @@ namespace BeldeLix.Console.Tests
             // The business-objects server's REST service is the stand-in bin/busobj-rest.exe, on a
             // free port that the configured server names.
             int port = Harness.FreePort();
-            var rest = Process.Start(new ProcessStartInfo("mono", Path.Combine(Harness.Bin, "busobj-rest.exe") + " " + port)
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-            });
-            if (!rest.StandardOutput.ReadLineAsync().Wait(30000))
-            {
-                rest.Kill();
-                throw new TimeoutException("busobj-rest does not start");
-            }
+            var rest = Harness.StartStandIn("busobj-rest.exe " + port, "busobj-rest: listening on");
             string installs = Path.Combine(Harness.AdminHome, "inst", "adxinstalls.xml");
             string kept = File.ReadAllText(installs);
             var console = (Frm_principal)Harness.StartConsole();

@@ -147,19 +147,25 @@ namespace BeldeLix.Console.Tests
             return port;
         }
 
+        /// <summary>Starts a stand-in program of bin/ under mono and waits until it prints <paramref name="ready"/>.</summary>
+        public static Process StartStandIn(string arguments, string ready)
+        {
+            var started = new System.Threading.ManualResetEventSlim();
+            var process = Process.Start(new ProcessStartInfo("mono", arguments) { WorkingDirectory = Bin, UseShellExecute = false, RedirectStandardOutput = true });
+            process.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.Contains(ready)) started.Set(); };
+            process.BeginOutputReadLine();
+            if (!started.Wait(30000))
+            {
+                process.Kill();
+                throw new TimeoutException("mono " + arguments + " does not print \"" + ready + "\"");
+            }
+            return process;
+        }
+
         /// <summary>Starts the runtime's listener stand-in (bin/adxd.exe) for SOL1 on a port and waits until it listens.</summary>
         public static Process StartAdxd(int port)
         {
-            var listening = new System.Threading.ManualResetEventSlim();
-            var adxd = Process.Start(new ProcessStartInfo("mono", "adxd.exe -s SOL1 " + port) { WorkingDirectory = Bin, UseShellExecute = false, RedirectStandardOutput = true });
-            adxd.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.Contains("listening on port " + port)) listening.Set(); };
-            adxd.BeginOutputReadLine();
-            if (!listening.Wait(30000))
-            {
-                adxd.Kill();
-                throw new TimeoutException("adxd does not listen on port " + port);
-            }
-            return adxd;
+            return StartStandIn("adxd.exe -s SOL1 " + port, "listening on port " + port);
         }
 
         /// <summary>Runs one of the launchers of bin/ under mono, from bin/, with the stand-in APPDATA.</summary>
