@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
+using BeldeLix.Console.AdxComponents;
 using BeldeLix.Console.BusObj;
 using BeldeLix.Console.BusObj.Configurators;
 using BeldeLix.Console.BusObj.Forms;
@@ -113,6 +114,64 @@ namespace BeldeLix.Console.Tests
                 console.Dispose();
                 rest.Kill();
                 File.WriteAllText(installs, kept);
+            }
+        }
+
+        [Fact]
+        public void PublicationOfSol1AddsItsOdbcDataSourceToTheRegistryOfBo1sHost()
+        {
+            // BO1's host is a Windows host: its WINDIR is the stand-in's BO1/Windows, whose System32
+            // holds the registry tool reg, over registry.txt.
+            string windows = Path.Combine(Harness.AdminHome, "BO1", "Windows");
+            string registry = Path.Combine(windows, "System32", "registry.txt");
+            string solutionFile = Path.Combine(Harness.AdminHome, "SOL1", "solution.xml");
+            string[] kept = { File.ReadAllText(registry), File.ReadAllText(solutionFile), Environment.GetEnvironmentVariable("PATH") };
+            Environment.SetEnvironmentVariable("WINDIR", windows);
+            Environment.SetEnvironmentVariable("PATH", Path.Combine(windows, "System32") + ":" + kept[2]);
+            int restPort = Harness.FreePort();
+            var rest = Harness.StartStandIn("busobj-rest.exe " + restPort, "busobj-rest: listening on");
+            int adxdPort = Harness.FreePort();
+            var adxd = Harness.StartAdxd(adxdPort);
+            var console = (Frm_principal)Harness.StartConsole();
+            try
+            {
+                var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleBusObj>().Single();
+                var scope = (BusObjScopePane)module.ModuleScopePane;
+                var server = (XmlDocument)scope.Elements.Single().Tag;
+                scope.BusObjCtrl.LoadDocsPublicationsResultPane(server);
+                var panel = (BusObjPublicationsPanel)Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane");
+                var solution = (IAdxSolution)ModuleCtrl.getSolutionListDelegate()["SOL1"];
+                var busobj = new XmlDocument();
+                busobj.LoadXml(server.DocumentElement.SelectSingleNode("./module").OuterXml);
+                busobj.DocumentElement.AppendChild(busobj.CreateElement("busobj.rest.port")).InnerText = restPort.ToString();
+                busobj.DocumentElement.AppendChild(busobj.CreateElement("busobj.login.adminpwd")).InnerText = "Secret123";
+                // The options are those the panel takes from the solution login form: folder, user,
+                // password, language, then the runtime's host and port and the host's account.
+                var host = ServerProvider.GetServer(solution.Server, Config.GetConfig(module.ModuleName));
+                string[] login = { "SOL1", "Admin", "", "ENG", host.GetHostName(), adxdPort.ToString(), host.GetUser(), host.GetPwd() };
+
+                var configurator = (IAdxConfigurator)Activator.CreateInstance(typeof(BusObjConfiguratorV6).Assembly.GetType("BeldeLix.Console.BusObj.Configurators.BusObjNewConfigurator"),
+                    busobj, "publish", solution, panel.CreateNewNodeSolutionBi(solution), login, scope.BusObjCtrl, Config.GetConfig(module.ModuleName));
+                configurator.LaunchConfigurator();
+                Assert.Equal(new[] { "ok", "ok", "ok" }, configurator.XmlProgress.SelectNodes("/progress/step/status").Cast<XmlNode>().Select(n => n.InnerText));
+                // The data source is named after SOL1 and its database's host, with the driver that
+                // the host's registry lists.
+                string source = "SOL1_" + Server.GetShortHostName(solution.Server, Config.GetConfig(module.ModuleName)).ToUpper();
+                string stored = File.ReadAllText(registry);
+                Assert.Contains("\"" + source + "\"=\"ODBC Driver 17 for SQL Server\"", stored);
+                Assert.Contains("[HKEY_LOCAL_MACHINE\\SOFTWARE\\ODBC\\ODBC.INI\\" + source + "]\n\"Driver\"=\"" + Path.Combine(windows, "System32", "msodbcsql17.dll") + "\"\n\"Server\"=\"" + solution.Server, stored);
+                Assert.Contains("\"Database\"=\"SOL1\"", stored);
+            }
+            finally
+            {
+                console.Dispose();
+                rest.Kill();
+                adxd.Kill();
+                File.WriteAllText(registry, kept[0]);
+                File.WriteAllText(solutionFile, kept[1]);
+                File.Delete(Path.Combine(Harness.AdminHome, "BO1", "boworld.xml"));
+                Environment.SetEnvironmentVariable("WINDIR", null);
+                Environment.SetEnvironmentVariable("PATH", kept[2]);
             }
         }
     }
