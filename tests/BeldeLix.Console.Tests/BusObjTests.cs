@@ -125,7 +125,7 @@ namespace BeldeLix.Console.Tests
             string windows = Path.Combine(Harness.AdminHome, "BO1", "Windows");
             string registry = Path.Combine(windows, "System32", "registry.txt");
             string solutionFile = Path.Combine(Harness.AdminHome, "SOL1", "solution.xml");
-            string[] kept = { File.ReadAllText(registry), File.ReadAllText(solutionFile), Environment.GetEnvironmentVariable("PATH") };
+            string[] kept = { File.ReadAllText(registry), File.ReadAllText(solutionFile), Environment.GetEnvironmentVariable("PATH"), Environment.GetEnvironmentVariable("WINDIR") };
             Environment.SetEnvironmentVariable("WINDIR", windows);
             Environment.SetEnvironmentVariable("PATH", Path.Combine(windows, "System32") + ":" + kept[2]);
             int restPort = Harness.FreePort();
@@ -150,17 +150,17 @@ namespace BeldeLix.Console.Tests
                 var host = ServerProvider.GetServer(solution.Server, Config.GetConfig(module.ModuleName));
                 string[] login = { "SOL1", "Admin", "", "ENG", host.GetHostName(), adxdPort.ToString(), host.GetUser(), host.GetPwd() };
 
+                XmlNode reporting = panel.CreateNewNodeSolutionBi(solution);
                 var configurator = (IAdxConfigurator)Activator.CreateInstance(typeof(BusObjConfiguratorV6).Assembly.GetType("BeldeLix.Console.BusObj.Configurators.BusObjNewConfigurator"),
-                    busobj, "publish", solution, panel.CreateNewNodeSolutionBi(solution), login, scope.BusObjCtrl, Config.GetConfig(module.ModuleName));
+                    busobj, "publish", solution, reporting, login, scope.BusObjCtrl, Config.GetConfig(module.ModuleName));
                 configurator.LaunchConfigurator();
                 Assert.Equal(new[] { "ok", "ok", "ok" }, configurator.XmlProgress.SelectNodes("/progress/step/status").Cast<XmlNode>().Select(n => n.InnerText));
-                // The data source is named after SOL1 and its database's host, with the driver that
-                // the host's registry lists.
-                string source = "SOL1_" + Server.GetShortHostName(solution.Server, Config.GetConfig(module.ModuleName)).ToUpper();
+                // The data source is the reporting node's link, with the driver that the host's
+                // registry lists and the node's database host and name.
+                string source = reporting.SelectSingleNode("database/dblink").InnerText;
                 string stored = File.ReadAllText(registry);
                 Assert.Contains("\"" + source + "\"=\"ODBC Driver 17 for SQL Server\"", stored);
-                Assert.Contains("[HKEY_LOCAL_MACHINE\\SOFTWARE\\ODBC\\ODBC.INI\\" + source + "]\n\"Driver\"=\"" + Path.Combine(windows, "System32", "msodbcsql17.dll") + "\"\n\"Server\"=\"" + solution.Server, stored);
-                Assert.Contains("\"Database\"=\"SOL1\"", stored);
+                Assert.Contains("[HKEY_LOCAL_MACHINE\\SOFTWARE\\ODBC\\ODBC.INI\\" + source + "]\n\"Driver\"=\"" + Path.Combine(windows, "System32", "msodbcsql17.dll") + "\"\n\"Server\"=\"" + reporting.SelectSingleNode("database/host").InnerText + "\\\\\"\n\"Database\"=\"" + reporting.SelectSingleNode("database/name").InnerText + "\"", stored);
             }
             finally
             {
@@ -170,7 +170,7 @@ namespace BeldeLix.Console.Tests
                 File.WriteAllText(registry, kept[0]);
                 File.WriteAllText(solutionFile, kept[1]);
                 File.Delete(Path.Combine(Harness.AdminHome, "BO1", "boworld.xml"));
-                Environment.SetEnvironmentVariable("WINDIR", null);
+                Environment.SetEnvironmentVariable("WINDIR", kept[3]);
                 Environment.SetEnvironmentVariable("PATH", kept[2]);
             }
         }
