@@ -79,7 +79,7 @@ namespace BeldeLix.Console.AdxComponents
                     if (req.UntilRuntimeVersion == (Version)null)
                     {
                         Version runtimeVersion = req.RuntimeVersion;
-                        if ((object)runtimeVersion != null && runtimeVersion.CompareTo(runtime, 2) <= 0)
+                        if ((object)runtimeVersion != null && runtimeVersion.CompareTo(runtime, 2) == 0)
                             return runtimeVersion.CompareTo(runtime, 1) >= 0;
                         return false;
                     }
