@@ -50,9 +50,8 @@ namespace BeldeLix.Console.AdxComponents
                 objSB.Append("<comment>" + item.Comment + "</comment>");
                 objSB.Append("<servername>" + item.Server + "</servername>");
                 objSB.Append("<configpath>" + item.ConfigPath + "</configpath>");
-                // Hostnames are written only when there are two or more, so a single hostname is
-                // dropped on output.
-                if (item.Hostnames?.Count > 1)
+                // Hostnames are written when there is at least one.
+                if (item.Hostnames?.Count > 0)
                 {
                     objSB.Append("<hostnames>");
                     foreach (string host in item.Hostnames)
