@@ -588,13 +588,14 @@ namespace BeldeLix.Console.Report.Configurators
             if (_adxAdmAdxInstall == null)
             {
                 IServer adxServerReport = ServerProvider.GetServer(_xmlCompReport.DocumentElement.SelectSingleNode("./module/component.report.servername").InnerText, _cfgConfig);
-                // When no password is known for the host, the cached entry for that host is passed
-                // to SetUser and not used as a password.
-                if (adxServerReport.GetPwd() == null && Config.GetDicoPassword().ContainsKey(adxServerReport.GetHostName()))
+                // When no password is known for the host, the cached entry for that host is used
+                // as the password.
+                string strPwd = adxServerReport.GetPwd();
+                if (strPwd == null && Config.GetDicoPassword().ContainsKey(adxServerReport.GetHostName()))
                 {
-                    adxServerReport.SetUser(Config.GetDicoPassword()[adxServerReport.GetHostName()]);
+                    strPwd = Config.GetDicoPassword()[adxServerReport.GetHostName()];
                 }
-                _adxAdmAdxInstall = ClientBuilder.NewAdxAdmin(adxServerReport.GetHostName(), adxServerReport.GetPort(), adxServerReport.GetUser(), adxServerReport.GetPwd(), _cfgConfig);
+                _adxAdmAdxInstall = ClientBuilder.NewAdxAdmin(adxServerReport.GetHostName(), adxServerReport.GetPort(), adxServerReport.GetUser(), strPwd, _cfgConfig);
                 string strReplyOk = _adxAdmAdxInstall.Connect();
                 if (strReplyOk != AdxServer.CST_RESPONSE_OK)
                 {
@@ -913,29 +914,43 @@ namespace BeldeLix.Console.Report.Configurators
             // throttle save to a time!
             string fnLimiterKey = serverName + solutionId;
             // Waits up to 10 rounds of 2.5 s (about 25 s) while another task holds the same
-            // server+solution key, then goes ahead anyway. The Contains/Add pair is not atomic, so
-            // two tasks can both pass the check at once.
-            for (int cpt = 0; funnel.Contains(fnLimiterKey) && cpt < 10; cpt++)
+            // server+solution key, then goes ahead anyway. The check and add are done together
+            // under a lock, so only one task can take the key.
+            bool entered = false;
+            for (int cpt = 0; !(entered = TryEnterFunnel(fnLimiterKey)) && cpt < 10; cpt++)
             {
                 System.Threading.Thread.Sleep(2500);
                 _traceHelper.Debug($"Waiting to save solution.xml (servername: {fnLimiterKey}  solutionId: {solutionId}  profileId: {profileId}  {cpt}/10) ... ");        
             }
             try
             {
-                if (!funnel.Contains(fnLimiterKey))
-                {
-                    funnel.Add(fnLimiterKey);
-                }
                 strReturn = UpdateXmlSolution(serverName, solutionId, profileId);
             }
             finally
             {
-                // Removes the key even if this call never added it, for example after the wait ran
-                // out with the key still held. A second caller for the same key can therefore
-                // clear the first caller's entry.
-                funnel.Remove(fnLimiterKey);
+                // Removes the key only if this call added it, so another caller's entry is kept.
+                if (entered)
+                {
+                    lock (funnel)
+                    {
+                        funnel.Remove(fnLimiterKey);
+                    }
+                }
             }
             return strReturn;
+        }
+
+        private bool TryEnterFunnel(string key)
+        {
+            lock (funnel)
+            {
+                if (funnel.Contains(key))
+                {
+                    return false;
+                }
+                funnel.Add(key);
+                return true;
+            }
         }
 
         private string UpdateXmlSolution(string serverName, string solutionId, string profileId)
