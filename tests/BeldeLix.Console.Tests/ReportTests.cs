@@ -138,6 +138,28 @@ namespace BeldeLix.Console.Tests
         }
 
         [Fact]
+        public void LauncherReportKeepsTheServicePrefixOfEdt2WhenItSavesItsConfig()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "report-direct-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string stored = Path.Combine(ServerFolder("EDT2"), "Config", "adxeditionserverconfig.xml");
+            string saved = File.ReadAllText(stored);
+            try
+            {
+                // The request names no prefix, so the stored one stays.
+                string config = Path.Combine(folder, "config.xml");
+                File.WriteAllText(config, "<x3webadmin><request id=\"setconfig\"><data><print.processes.nbmaxproc>7</print.processes.nbmaxproc></data></request></x3webadmin>");
+                var run = Harness.RunLauncher("LauncherReport.exe", "-local /name:EDT2 /config:" + config);
+                Assert.True(File.ReadAllText(stored).Contains("prefixname=\"PRINTSRV_EDT2_\""), run.Output);
+            }
+            finally
+            {
+                File.WriteAllText(stored, saved);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void LauncherReportConfiguresAndPublishesFromXmlFiles()
         {
             string folder = Path.Combine(Path.GetTempPath(), "report-launcher-" + Guid.NewGuid().ToString("N"));

@@ -359,6 +359,11 @@ namespace BeldeLix.Console.Report.Controller
             {
                 adxsrvimp += " /noodbc";
             }
+            if (HasBatchMetaChars(serviceFullName) || HasBatchMetaChars(serviceShortName) || HasBatchMetaChars(serviceDescription) || HasBatchMetaChars(profileId) || HasBatchMetaChars(serviceUser))
+            {
+                _traceHelper.Error("Error while installing " + Strings.UCase(serviceFullName) + " service : invalid characters in service name, description or user. (LibAdm.InstallPrintServer)");
+                return AdxServer.CST_RESPONSE_NOK;
+            }
             string cmd = adxwinsys
                          + " /instsvc \"-name:" + Strings.UCase(serviceShortName) + "\""
                          + "  \"-cmd:" + adxsrvimp + "\""
@@ -748,7 +753,7 @@ namespace BeldeLix.Console.Report.Controller
 
             var save2OK = true;
             var solutionConfig = ConfigReadWriteHelper.ReadServerSolutions(_xmlServer, _sadFsqClient, true);
-            var profileToDelete2 = solutionConfig.Lornetro.Profile.Find(prop => prop.Id == profileIdToRemove);
+            var profileToDelete2 = solutionConfig?.Lornetro.Profile.Find(prop => prop.Id == profileIdToRemove);
             if (profileToDelete2 == null)
             {
                 _traceHelper.Warning("Profile '" + profileIdToRemove + "' doesn't exist in " + ConfigReadWriteHelper.GetServerSolutionsConfigFilename(_xmlServer) + ".");
@@ -871,7 +876,7 @@ namespace BeldeLix.Console.Report.Controller
             {
                 defaultConfig.General.PrefixName = sr.Request.Data.AllProcesssrvSvcprefixname;
             }
-            if (!string.IsNullOrEmpty(DefaultServicePrefixName))
+            if (string.IsNullOrEmpty(defaultConfig.General.PrefixName))
             {
                 defaultConfig.General.PrefixName = DefaultServicePrefixName;
             }
@@ -1252,8 +1257,11 @@ namespace BeldeLix.Console.Report.Controller
                             var sol = profile.Grpsols.Sol.Find(item => item.Id == solutionId);
                             if (sol != null)
                             {
-                                var ODBCToRemove = sol.Odbc.Id;
-                                CheckAddODBCToRemove(ODBCToRemove, solutionConfig, ODBCListToRemove);
+                                var ODBCToRemove = sol.Odbc?.Id;
+                                if (!string.IsNullOrEmpty(ODBCToRemove))
+                                {
+                                    CheckAddODBCToRemove(ODBCToRemove, solutionConfig, ODBCListToRemove);
+                                }
 
                                 profile.Grpsols.Sol.Remove(sol);
                             }
@@ -1296,7 +1304,7 @@ namespace BeldeLix.Console.Report.Controller
                 var cptSolutions = 0;
                 foreach (var profile in solutions.Lornetro.Profile)
                 {
-                    if (profile.Grpsols.Sol.Find(sol => sol.Odbc.Id == ODBCToRemove) != null)
+                    if (profile.Grpsols?.Sol.Find(sol => sol.Odbc?.Id == ODBCToRemove) != null)
                     {
                         cptSolutions++;
                     }
@@ -1384,7 +1392,7 @@ namespace BeldeLix.Console.Report.Controller
 
             // Solution - clear it
             var solutionConfig = ConfigReadWriteHelper.ReadServerSolutions(_xmlServer, _sadFsqClient, true);
-            var profileInSolutionConfig = solutionConfig.Lornetro.Profile.Find(prop => prop.Id == profileId);
+            var profileInSolutionConfig = solutionConfig?.Lornetro.Profile.Find(prop => prop.Id == profileId);
             if (profileInSolutionConfig == null)
             {
                 _traceHelper.Warning("Profile '" + profileId + "' doesn't exist in " + ConfigReadWriteHelper.GetServerSolutionsConfigFilename(_xmlServer) + ".");
