@@ -179,9 +179,9 @@ namespace BeldeLix.Console.Report
         }
 
         /// <summary>
-        /// Rewrites the whole file from the in-memory list. Any failure returns false with no
-        /// trace; because the old file is deleted first, a failure after the delete leaves no file
-        /// on disk.
+        /// Rewrites the whole file from the in-memory list. Any failure is traced and returns false;
+        /// the new content is written to a temporary file first, so a failure leaves the old file
+        /// in place.
         /// </summary>
         public bool SaveReports()
         {
@@ -189,11 +189,6 @@ namespace BeldeLix.Console.Report
 
             try
             {
-                if (File.Exists(CST_REPORT_FILE))
-                {
-                    File.Delete(CST_REPORT_FILE);
-                }
-
                 XmlDocument xdoc = new XmlDocument();
                 xdoc.LoadXml("<reportservers/>");
 
@@ -209,15 +204,26 @@ namespace BeldeLix.Console.Report
                         mxn.RemoveChild(mxn.SelectSingleNode("./module"));
                     }
                 }
-                XmlTextWriter xtw = new XmlTextWriter(CST_REPORT_FILE, Encoding.UTF8);
+                XmlTextWriter xtw = new XmlTextWriter(CST_REPORT_FILE + ".tmp", Encoding.UTF8);
                 xtw.Formatting = Formatting.Indented;
                 // Writes the XML declaration with standalone="yes".
                 xtw.WriteStartDocument(true);
                 xdoc.WriteContentTo(xtw);
                 xtw.Close();
+
+                if (File.Exists(CST_REPORT_FILE))
+                {
+                    File.Replace(CST_REPORT_FILE + ".tmp", CST_REPORT_FILE, null);
+                }
+                else
+                {
+                    File.Move(CST_REPORT_FILE + ".tmp", CST_REPORT_FILE);
+                }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                _consoleTraceHelper.Error("Saving of report file " + CST_REPORT_FILE + " failed !");
+                _consoleTraceHelper.Error(e);
                 mbOk = false;
             }
             return mbOk;

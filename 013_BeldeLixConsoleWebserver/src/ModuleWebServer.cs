@@ -285,10 +285,6 @@ namespace BeldeLix.Console.Webserver
 			bool result = true;
 			try
 			{
-				if (File.Exists(CST_WEB_FILE))
-				{
-					File.Delete(CST_WEB_FILE);
-				}
 				XmlDocument tempXmlDocument = new XmlDocument();
 				tempXmlDocument.LoadXml("<webservers/>");
 				// Entries are written in the SortedList key order, so the file comes out sorted by
@@ -307,16 +303,26 @@ namespace BeldeLix.Console.Webserver
         				importedNode.RemoveChild(importedNode.SelectSingleNode("./version"));
         			}						
 				}	
-				XmlTextWriter myTextWriter = new XmlTextWriter(CST_WEB_FILE,Encoding.UTF8);
+				XmlTextWriter myTextWriter = new XmlTextWriter(CST_WEB_FILE + ".tmp",Encoding.UTF8);
 				myTextWriter.Formatting = Formatting.Indented;
 				myTextWriter.WriteStartDocument(true);
 				tempXmlDocument.WriteContentTo(myTextWriter);		
 				myTextWriter.Close();	
+				if (File.Exists(CST_WEB_FILE))
+				{
+					File.Replace(CST_WEB_FILE + ".tmp", CST_WEB_FILE, null);
+				}
+				else
+				{
+					File.Move(CST_WEB_FILE + ".tmp", CST_WEB_FILE);
+				}
 			}
-			catch
+			catch (Exception ex)
 			{
-				// Any error is reported only through the false return value; nothing is logged
-				// here.
+				// The new content goes to a temporary file first, so a failure leaves the old
+				// file in place; the error is traced and reported through the false return value.
+				_consoleTraceHelper.Error(String.Format("Saving of web file {0} failed !",CST_WEB_FILE));
+				_consoleTraceHelper.Error(ex);
 				result = false;
 			}
 			return result;

@@ -237,13 +237,6 @@ namespace BeldeLix.Console.Documentation
             bool LblnResult = true;
             try
             {
-                if (File.Exists(this.CST_DOCUMENTATION_FILE))
-                {
-                    // The old file is deleted before the new one is written; if the write then
-                    // fails, no file remains on disk.
-                    File.Delete(this.CST_DOCUMENTATION_FILE);
-                }
-
                 XmlDocument LXmlDocumentations = new XmlDocument();
                 LXmlDocumentations.LoadXml("<documentations/>");
 
@@ -262,17 +255,30 @@ namespace BeldeLix.Console.Documentation
                     }
                 }
 
-                XmlTextWriter LXmlWriter = new XmlTextWriter(this.CST_DOCUMENTATION_FILE, System.Text.Encoding.UTF8);
+                // The new content is written to a temporary file first; if the write then fails,
+                // the old file remains on disk.
+                XmlTextWriter LXmlWriter = new XmlTextWriter(this.CST_DOCUMENTATION_FILE + ".tmp", System.Text.Encoding.UTF8);
                 LXmlWriter.Formatting = Formatting.Indented;
 
                 LXmlDocumentations.WriteContentTo(LXmlWriter);
                 // Close is not reached if WriteContentTo throws, so the writer stays open in that
                 // case.
                 LXmlWriter.Close();
+
+                if (File.Exists(this.CST_DOCUMENTATION_FILE))
+                {
+                    File.Replace(this.CST_DOCUMENTATION_FILE + ".tmp", this.CST_DOCUMENTATION_FILE, null);
+                }
+                else
+                {
+                    File.Move(this.CST_DOCUMENTATION_FILE + ".tmp", this.CST_DOCUMENTATION_FILE);
+                }
             }
-            catch (System.Exception)
+            catch (System.Exception e)
             {
-                // The exception is swallowed; the caller only sees false, and nothing is traced.
+                // The exception is traced; the caller only sees false.
+                this._consoleTraceHelper.Error(string.Format("Saving of documentation file {0} failed !", this.CST_DOCUMENTATION_FILE));
+                this._consoleTraceHelper.Error(e);
                 LblnResult = false;
             }
             return LblnResult;

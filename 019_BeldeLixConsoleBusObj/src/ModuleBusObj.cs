@@ -232,14 +232,6 @@ namespace BeldeLix.Console.BusObj
 
             try
             {
-                // erases the initial file
-
-                if (File.Exists(CST_BUSOBJ_FILE))
-                {
-                    // The old file is deleted before the new one is written, so a failure after
-                    // this point can leave no file on disk.
-                    File.Delete(CST_BUSOBJ_FILE);
-                }
                 // Creates an empty configuration document
 
                 var xmlConfDoc = new XmlDocument();
@@ -267,19 +259,31 @@ namespace BeldeLix.Console.BusObj
 
                     }
                 }
-                // creates the file
+                // creates a temporary file, then replaces the initial file with it, so a failure
+                // leaves the old file in place
 
-                var xmlDocWriter = new XmlTextWriter(CST_BUSOBJ_FILE, Encoding.UTF8) { Formatting = Formatting.Indented };
+                var xmlDocWriter = new XmlTextWriter(CST_BUSOBJ_FILE + ".tmp", Encoding.UTF8) { Formatting = Formatting.Indented };
 
                 xmlConfDoc.WriteContentTo(xmlDocWriter);
 
                 xmlDocWriter.Close();
+
+                if (File.Exists(CST_BUSOBJ_FILE))
+                {
+                    File.Replace(CST_BUSOBJ_FILE + ".tmp", CST_BUSOBJ_FILE, null);
+                }
+                else
+                {
+                    File.Move(CST_BUSOBJ_FILE + ".tmp", CST_BUSOBJ_FILE);
+                }
             }
 
-            catch (Exception)
+            catch (Exception e)
             {
-                // Any failure is reported only through the return value; nothing is traced or
-                // shown to the user.
+                // Any failure is traced and reported through the return value; nothing is shown
+                // to the user.
+                _consoleTraceHelper.Error(string.Format("Saving of busobj file {0} failed !", this.CST_BUSOBJ_FILE));
+                _consoleTraceHelper.Error(e);
                 RetVal = false;
             }
 
