@@ -599,20 +599,20 @@ namespace BeldeLix.Console.Report
                 }
             }
 
-            // Paths are passed without quoting, so a path with spaces splits into separate
-            // arguments. Standard output and error go to the given files.
+            // Paths are passed in double quotes, so a path with spaces stays one argument.
+            // Standard output and error go to the given files.
             return
             (
-                strAdxAdminProgram
+                "\"" + strAdxAdminProgram + "\""
                 + " -l " + _textHelper.GetLang()
-                + " -t " + shortPath
-                + " -d " + strComponentRepertory
-                + " -p " + pstrReqFile
-                + " -r " + pstrReplyFile
+                + " -t \"" + shortPath + "\""
+                + " -d \"" + strComponentRepertory + "\""
+                + " -p \"" + pstrReqFile + "\""
+                + " -r \"" + pstrReplyFile + "\""
                 + " -n 100 "    // taille du cache à 100
-                + " -dir_log " + pstrDistantRep
-                + " 1> " + pstrOutFile
-                + " 2> " + pstrErrFile
+                + " -dir_log \"" + pstrDistantRep + "\""
+                + " 1> \"" + pstrOutFile + "\""
+                + " 2> \"" + pstrErrFile + "\""
             );
         }
     }
