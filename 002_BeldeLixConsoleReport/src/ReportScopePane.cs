@@ -1510,7 +1510,7 @@ namespace BeldeLix.Console.Report
 			string oldIdName = "";
 			if (_formerSelectedElement != null)
 			{
-				xmlOldReport = _formerSelectedElement.Tag as XmlDocument;
+				xmlOldReport = GetReportDocument(_formerSelectedElement);
 				if (xmlOldReport != null)
 				{
 					oldIdName = xmlOldReport.DocumentElement.Attributes["name"].InnerText;
