@@ -1046,15 +1046,16 @@ namespace BeldeLix.Console.Report.ResultPanes
 			string stringXmlTest = "<solution id=\"\" product=\"\" multimain=\"\" profile=\"\"><dossiers/><connexions/>";
 			string stringXmlOdbcOracle = "<odbc id=\"\" db=\"\" port=\"\" base=\"\" instance=\"\" host=\"\"  driver=\"\" portpublic=\"\" hostnamepublic=\"\" />";
 			string stringXmlOdbcSql = "<odbc id=\"\" db=\"\" port=\"\" base=\"\" instance=\"\" host=\"\"  driver=\"\" odbcencrypt=\"\" trustservercertificate=\"\" portpublic=\"\" hostnamepublic=\"\" />";
-			// Oracle, and SQL Server on a 32-bit print server, get the odbc template without
-			// encryption attributes. PostgreSQL adds no odbc element at all. The default branch
-			// covers SQLSERVER, AZUREPOOL and any other type.
+			// Oracle, PostgreSQL, and SQL Server on a 32-bit print server, get the odbc template
+			// without encryption attributes. The default branch covers SQLSERVER, AZUREPOOL and
+			// any other type.
 			switch (solutionDatabaseType)
 			{
 				case "ORACLE":
 					stringXmlTest += stringXmlOdbcOracle;
 					break;
 				case "POSTGRESQL":
+					stringXmlTest += stringXmlOdbcOracle;
 					break;
 				case "SQLSERVER":
 				case "AZUREPOOL":
@@ -1208,6 +1209,11 @@ namespace BeldeLix.Console.Report.ResultPanes
 						xmlSolution.SelectSingleNode("/solution/module [@family='DATABASE']/database.lornetro.orasid").InnerText;
 					pXmlSol.SelectSingleNode("/solution/odbc").Attributes["port"].InnerText =
 						xmlSolution.SelectSingleNode("/solution/module [@family='DATABASE']/database.software.oraport").InnerText;
+					break;
+				case "POSTGRESQL":
+					// PostgreSQL has no odbc "db" code. The empty attribute is left out, since the
+					// numeric "db" cannot be read from an empty value.
+					pXmlSol.SelectSingleNode("/solution/odbc").Attributes.RemoveNamedItem("db");
 					break;
 				case "SQLSERVER":
 				case "AZUREPOOL":
