@@ -328,8 +328,8 @@ namespace BeldeLix.Console.Solution.Configurators
                 if (ApplicationHelper.GenerateScripts || ApplicationHelper.BValfil)
                 {
                     // The Oracle client check is made before DbType is read a few lines further
-                    // down, so DbType here holds whatever ApplicationHelper already had.
-                    if (ApplicationHelper.BNTiers && (Strings.UCase(ApplicationHelper.DbType) == "ORACLE")
+                    // down, so the type is taken from the database component here.
+                    if (ApplicationHelper.BNTiers && (Strings.UCase(_adxSolution.ComponentDatabase.Type) == "ORACLE")
                         && !db.IsDisconnectedDatabase())
                     {
                         LogErrorAndExit("ERR_NO_DATABASE_CLIENT", tra);
