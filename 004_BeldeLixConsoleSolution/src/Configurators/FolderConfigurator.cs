@@ -2281,7 +2281,7 @@ namespace BeldeLix.Console.Solution.Configurators
 				}
 
 				srcPath = _adxSolutionSrc.ConfigPath + (_adxSolutionSrc.ConfigPath.StartsWith("/") ? "/" : "\\") + "X3_PUB" + (_adxSolutionSrc.ConfigPath.StartsWith("/") ? "/" : "\\") + srcFolder;
-				destPath = _adxSolutionDest.ConfigPath + (_adxSolutionDest.ConfigPath.StartsWith("/") ? "/" : "\\") + "X3_PUB" + (_adxSolutionSrc.ConfigPath.StartsWith("/") ? "/" : "\\") + _parameterNewFolder + (_adxSolutionDest.ConfigPath.StartsWith("/") ? "/" : "\\");
+				destPath = _adxSolutionDest.ConfigPath + (_adxSolutionDest.ConfigPath.StartsWith("/") ? "/" : "\\") + "X3_PUB" + (_adxSolutionSrc.ConfigPath.StartsWith("/") ? "/" : "\\") + newFolder + (_adxSolutionDest.ConfigPath.StartsWith("/") ? "/" : "\\");
 				if (_sadfsqSolutionSrc.Platform == ConfigCST.CST_UNIX)
 				{
 					adxCmd = "";
@@ -2480,8 +2480,10 @@ namespace BeldeLix.Console.Solution.Configurators
 					strExpArchCmd += "cat ../" + pOrigFolderName + ".tar.gz.* | gzip -d | tar -xvf - > tar.log 2>&1 \n";
 					strExpArchCmd += "if [ $? -ne 0 ]; then cat tar.log >&2; rm -f tar.log;cd ..; rm -rf " + random + ";exit 1; fi \n";
 					strExpArchCmd += "cd ..\n";
+					strExpArchCmd += "rm -rf \"" + _adxSolutionDest.ConfigPath + _sadfsqSolutionDest.PfSeparator + pNewFolderName + "\" \n";
 					strExpArchCmd += "mv \"" + _adxSolutionDest.ConfigPath + _sadfsqSolutionDest.PfSeparator + random + _sadfsqSolutionDest.PfSeparator + pOrigFolderName + "\"   \"" + _adxSolutionDest.ConfigPath + _sadfsqSolutionDest.PfSeparator
 												 + pNewFolderName + "\" \n";
+					strExpArchCmd += "rm -rf \"" + _adxSolutionDest.ConfigPath + _sadfsqSolutionDest.PfSeparator + "X3_PUB" + _sadfsqSolutionDest.PfSeparator + pNewFolderName + "\" \n";
 					strExpArchCmd += "mv \"" + _adxSolutionDest.ConfigPath + _sadfsqSolutionDest.PfSeparator + random + _sadfsqSolutionDest.PfSeparator + "X3_PUB" + _sadfsqSolutionDest.PfSeparator + pOrigFolderName + "\"   \"" + _adxSolutionDest.ConfigPath + _sadfsqSolutionDest.PfSeparator + "X3_PUB" + _sadfsqSolutionDest.PfSeparator
 												 + pNewFolderName + "\" \n";
 					strExpArchCmd += "rm -rf " + random + "\n";
@@ -2590,7 +2592,7 @@ namespace BeldeLix.Console.Solution.Configurators
 				if (strRet != AdxServer.CST_RESPONSE_OK || resultStdErr != "")
 				{
 					_traceHelper.Error(_txtHelper.GetText("errExecSQL") + Config.LocalPlatformBr + strRet + Config.LocalPlatformBr + resultStdOut + Config.LocalPlatformBr + resultStdErr);
-					_traceHelper.Debug($"Error in ChangeFolderPassword(pstrFolder:{pstrFolder}, newPassword:<hidden>) while launched command: " + strSqlCommand?.Replace(solutionHelperSrc.GetSqlServerPassword(), "<hidden>") + "   Error: " + resultStdErr);
+					_traceHelper.Debug($"Error in ChangeFolderPassword(pstrFolder:{pstrFolder}, newPassword:<hidden>) while launched command: " + (string.IsNullOrEmpty(dbAdminPwd) ? strSqlCommand : strSqlCommand?.Replace(dbAdminPwd, "<hidden>")) + "   Error: " + resultStdErr);
 					return "ko";
 				}
 			}
@@ -2710,7 +2712,7 @@ namespace BeldeLix.Console.Solution.Configurators
 					else
 					{
 						var strSystem = (_adxSolutionSrc.ComponentDatabase.Type == "ORACLE") ? "adxora " : "adxodbc ";
-						adxCommand = (_sadfsqSolutionSrc.Platform == ConfigCST.CST_UNIX ? "cp /f " : "copy /Y ")
+						adxCommand = (_sadfsqSolutionSrc.Platform == ConfigCST.CST_UNIX ? "cp -f " : "copy /Y ")
 									 + _adxSolutionSrc.ComponentApplication.Path + _sadfsqSolutionSrc.PfSeparator
 									 + pstrFolder + _sadfsqSolutionSrc.PfSeparator + strSystem
 									 + remoteTargetNameWithPath;
