@@ -144,9 +144,13 @@ namespace BeldeLix.Console.Solution.Configurators
                         string freeplace = AdxRuntimeDir + "/tmp/services";
                         err = AdxAdmAdxInstall.AdxSadfsqCli.CopyFile(os_tmp + Config.LocalPlatformSep + "servicesnew", freeplace);
                         AdxAdmAdxInstall.AdxSadfsqCli.RunUnixCmd("cp \"" + freeplace + "\" \"" + fileName + "\"", true, out string output, out string errOutput);
+                        if (err == BeldeLix.Console.Comm.Client.AdxServer.CST_RESPONSE_OK && !string.IsNullOrEmpty(errOutput))
+                        {
+                            err = errOutput;
+                        }
                     }
-                    // Only the staging copy's result is checked here; the output of the cp command
-                    // is not inspected.
+                    // The staging copy's result is checked here, and any error output of the cp
+                    // command counts as a failure.
                     if (err != BeldeLix.Console.Comm.Client.AdxServer.CST_RESPONSE_OK)
                     {
                         // A failure to update is downgraded to a warning, because the service can
@@ -668,7 +672,7 @@ namespace BeldeLix.Console.Solution.Configurators
             if (err != BeldeLix.Console.Comm.Client.AdxServer.CST_RESPONSE_OK || cmdErrOutput != string.Empty)
             {
                 Tra.Error("Error while renaming profile into .profile: " + err + ". (LibAdm.GenProfileUnix)" + Config.LocalPlatformBr + cmdErrOutput);
-                return err;
+                return err != BeldeLix.Console.Comm.Client.AdxServer.CST_RESPONSE_OK ? err : (cmdErrOutput ?? string.Empty);
             }
             // The rename's own return value was already checked, so success is stated explicitly
             // here.

@@ -146,7 +146,7 @@ namespace BeldeLix.Console.Solution.Configurators
             if (res != Comm.Client.AdxServer.CST_RESPONSE_OK || error != string.Empty)
             {
                 Tra.Error("Error while renaming profile into .profile: " + res + ". (LibAdm.GenProfileUnixSqlServer)" + Resources.Configuration.Config.LocalPlatformBr + error);
-                return res;
+                return res != Comm.Client.AdxServer.CST_RESPONSE_OK ? res : (error ?? string.Empty);
             }
 
             res = "OK";
