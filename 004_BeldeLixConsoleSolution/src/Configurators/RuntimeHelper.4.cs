@@ -667,27 +667,32 @@ namespace BeldeLix.Console.Solution.Configurators
             // Unlike the profile code, this line does not null-check DefaultMainRuntimeComponent
             // when the XML node is missing.
             string path = XmlComposantRuntime?.SelectSingleNode("/module/component.runtime.path")?.InnerText ?? AdxSolution.DefaultMainRuntimeComponent.Path;
+            // The login and the query go into a script run with /nolog, so the password is neither
+            // on the sqlplus command line nor read by the shell. The script is deleted after the run.
+            string sqlFile = path + adxPlatformSeparator + "tmp" + adxPlatformSeparator + "DIAG_TRACE.sql";
+            if (AdxAdmSolution.AdxSadfsqCli.PutFile(sqlFile, "connect " + sh.GetOracleSystemLogin() + "/" + sh.GetOracleSystemPwd() + "\nSELECT VALUE FROM V$DIAG_INFO WHERE NAME = 'Diag Trace';\nquit\n", Comm.Client.AdxServer.ENCODING_UTF_8) != Comm.Client.AdxServer.CST_RESPONSE_OK)
+            {
+                Tra.Error("Error in GetOracleV12TraceDirectory(). Cannot write " + sqlFile);
+                return null;
+            }
             if (AdxAdmAdxInstall.AdxSadfsqCli.Platform == Resources.Configuration.ConfigCST.CST_UNIX)
             {
-                // The $ and the quotes are escaped because the query passes through "echo" in the
-                // shell. The escaped semicolon on the next line ends the statement for sqlplus
-                // without ending the shell command.
-                string requestLowerCase = "SELECT VALUE FROM V\\$DIAG_INFO WHERE NAME = \\'Diag Trace\\'";
                 // The runtime's .profile is sourced first so the Oracle environment and sqlplus
                 // are on PATH. It must therefore have been written before this runs.
                 command += (". " + path + "/.profile\n");
                 command += ("cd " + path + "/tmp\n");
-                command += ("echo " + requestLowerCase + " \\; | sqlplus -S -L " + sh.GetOracleSystemLogin() + "/" + sh.GetOracleSystemPwd() + "\n");
+                command += ("sqlplus -S -L /nolog @DIAG_TRACE.sql\n");
             }
             else
             {
-                string request = "SELECT VALUE FROM V$DIAG_INFO WHERE NAME = 'Diag Trace'";
                 command += "call " + path + "\\bin\\env.bat" + "\r\n";
                 command += "cd /d " + path + "\\tmp" + "\r\n";
                 // On Windows, env.bat is expected to set EXE_SQL to the SQL client.
-                command += "echo " + request + "; | %EXE_SQL% -S -L " + sh.GetOracleSystemLogin() + "/" + sh.GetOracleSystemPwd() + "\r\n";
+                command += "%EXE_SQL% -S -L /nolog @DIAG_TRACE.sql\r\n";
             }
-            if (AdxAdmSolution.AdxSadfsqCli.RunCmd(command, out string commandResultOut, out string commandResultErr) != Comm.Client.AdxServer.CST_RESPONSE_OK
+            string runResult = AdxAdmSolution.AdxSadfsqCli.RunCmd(command, out string commandResultOut, out string commandResultErr);
+            AdxAdmSolution.AdxSadfsqCli.DelFile(sqlFile);
+            if (runResult != Comm.Client.AdxServer.CST_RESPONSE_OK
             || !string.IsNullOrEmpty(commandResultErr))
             {
                 Tra.Error(commandResultOut);

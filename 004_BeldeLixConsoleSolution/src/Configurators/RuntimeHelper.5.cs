@@ -45,13 +45,13 @@ namespace BeldeLix.Console.Solution.Configurators
             {
                 sCommand = sCommand + ". " + AdxRuntimeDir + "/.profile" + "\n";
                 sCommand = sCommand + "cd " + AdxRuntimeDir + "/tmp" + "\n";
-                sCommand = sCommand + "sqlplus -L " + solutionHelper.GetOracleSystemLogin() + "/" + solutionHelper.GetOracleSystemPwd() + " @" + sScript + "\n";
+                sCommand = sCommand + "sqlplus -L /nolog @" + sScript + "\n";
             }
             else
             {
                 sCommand = sCommand + "call " + AdxRuntimeDir + "\\bin\\env.bat" + "\r\n";
                 sCommand = sCommand + "cd /d " + AdxRuntimeDir + "\\tmp" + "\r\n";
-                sCommand = sCommand + "sqlplus -L " + solutionHelper.GetOracleSystemLogin() + "/" + solutionHelper.GetOracleSystemPwd() + " @" + sScript + "\r\n";
+                sCommand = sCommand + "sqlplus -L /nolog @" + sScript + "\r\n";
             }
 
             string strOutput;
@@ -98,6 +98,8 @@ namespace BeldeLix.Console.Solution.Configurators
         private string CreateOracle11UserDumpDest(string sqlFile, int databaseVersion)
         {
             string sSQLContent = string.Empty;
+            SolutionHelper solutionHelper = new SolutionHelper(AdxSolution, XmlComposantRuntime, Cfg);
+            sSQLContent += "connect " + solutionHelper.GetOracleSystemLogin() + "/" + solutionHelper.GetOracleSystemPwd() + "\n";
             sSQLContent += "set head off" + "\n";
             sSQLContent += "set feed off" + "\n";
             sSQLContent += "set linesize 1000" + "\n";
@@ -239,8 +241,8 @@ namespace BeldeLix.Console.Solution.Configurators
                     }
 
                     fileSerial.Close();
-                    // GetBuffer may return a buffer longer than the data written.
-                    splashInfos = new com.lornetro.x3.comm.client.lornetro.CSplashInfos(com.lornetro.tracecli.CTracerNull.getInstance(), true, memSerial.GetBuffer());
+                    // ToArray returns only the bytes written.
+                    splashInfos = new com.lornetro.x3.comm.client.lornetro.CSplashInfos(com.lornetro.tracecli.CTracerNull.getInstance(), true, memSerial.ToArray());
 
                     strCliResponse = "ae_mkdir \"" + strCliResponse + stdSep + ".serialisation\"";
                     adxCliResponse = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(strCliResponse, out strCliError, out sError);
@@ -338,12 +340,12 @@ namespace BeldeLix.Console.Solution.Configurators
             var strResult = AdxAdmSolution.AdxSadfsqCli.IsFileExistUnix(odbcIniPath);
             if (strResult == Comm.Client.AdxServer.CST_RESPONSE_OK)
             {
-                // If the read fails the error is logged but the code goes on and decodes
-                // btContent.
+                // If the read fails the error is logged and the method stops.
                 strResult = AdxAdmSolution.AdxSadfsqCli.GetFile(odbcIniPath, out byte[] btContent);
                 if (strResult != Comm.Client.AdxServer.CST_RESPONSE_OK)
                 {
                     Tra.Error("Error while getting file '" + odbcIniPath + "' : " + strResult + ". (CreateSqlOdbcLinux)");
+                    return "ERROR_ODBCSOURCE_CREATION";
                 }
 
                 var strContent = Encoding.UTF8.GetString(btContent);
@@ -496,14 +498,13 @@ namespace BeldeLix.Console.Solution.Configurators
             sbContent.AppendLine("Description = MSSQL Server");
             sbContent.AppendLine("Trace = No");
             sbContent.AppendLine("Server =  " + GetServerInstanceSQL());
-            // The comparison is ordinal by culture, not equality: any value that sorts at or after
-            // "Yes" is written, and values that sort before it are dropped.
-            if (string.Compare(GetOdbcEncrypt(), "Yes", StringComparison.CurrentCultureIgnoreCase) >= 0)
+            // Any non-empty Encrypt value is written as configured.
+            if (!string.IsNullOrEmpty(GetOdbcEncrypt()))
             {
                 sbContent.AppendLine("Encrypt = " + GetOdbcEncrypt());
             }
 
-            // Same ordering test against "No": values sorting before "No" are left out.
+            // Ordering test against "No": values sorting before "No" are left out.
             if (string.Compare(GetTrustServerCertificate(), "No", StringComparison.CurrentCultureIgnoreCase) >= 0)
             {
                 sbContent.AppendLine("TrustServerCertificate = " + GetTrustServerCertificate());
