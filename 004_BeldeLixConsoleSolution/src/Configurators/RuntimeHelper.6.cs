@@ -255,10 +255,10 @@ namespace BeldeLix.Console.Solution.Configurators
             resultat = AdxAdmAdxInstall.AdxdWhatCli.AskWhat("WINDIR");
             if (!resultat.StartsWith(CommCST.CST_ERR_MESSAGE_PREFIX))
             {
-                // This assignment replaces warningPB, so a warning raised earlier in this method
-                // (env.bat, tnsnames.ora, .serialisation, Tmp) is lost if the services update
-                // succeeds.
-                warningPB = ReadWriteNewServicesNT(localModuleScriptPath, resultat);
+                // The services result is combined with warningPB, so a warning raised earlier in
+                // this method (env.bat, tnsnames.ora, .serialisation, Tmp) is kept if the services
+                // update succeeds.
+                warningPB |= ReadWriteNewServicesNT(localModuleScriptPath, resultat);
             }
             else
             {
