@@ -472,7 +472,8 @@ namespace BeldeLix.Console.Solution.Configurators
 								if (lMessage == ClientAdxServer.CST_RESPONSE_OK && string.IsNullOrEmpty(lErr) && !string.IsNullOrWhiteSpace(lContent))
 								{
 									// Kill process
-									lMessage = AdxRuntimeServerSadfsqCli.RunUnixCmd("kill -9 " + lContent.Trim(), false, out lContent, out lErr);
+									string lPids = lContent.Trim();
+									lMessage = AdxRuntimeServerSadfsqCli.RunUnixCmd("kill -9 " + lPids, false, out lContent, out lErr);
 									if (!string.IsNullOrEmpty(lErr))
 									{
 										Tra.Warning(lErr);
@@ -482,7 +483,7 @@ namespace BeldeLix.Console.Solution.Configurators
 									// if the command is not OK or if there remaining msg to be read (which is not errors) kill as sudoer.
 									if (lMessage != ClientAdxServer.CST_RESPONSE_OK || !string.IsNullOrEmpty(lErr))
 									{
-										lMessage = AdxRuntimeServerSadfsqCli.RunUnixCmd("kill -9 " + lContent.Trim(), true, out lContent, out lErr);
+										lMessage = AdxRuntimeServerSadfsqCli.RunUnixCmd("kill -9 " + lPids, true, out lContent, out lErr);
 									}
 									if (lMessage != ClientAdxServer.CST_RESPONSE_OK || !string.IsNullOrEmpty (lErr))
 										break;
