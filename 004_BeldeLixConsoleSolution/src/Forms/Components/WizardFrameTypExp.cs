@@ -683,7 +683,7 @@ namespace BeldeLix.Console.Solution.Forms.Components
                     _solutionCtrl.ModuleSolution.ModuleScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, _txtHelper.GetText("msgCheckFolders"));
                     string lignedonnees = objFichTemp.ReadLine().Trim();
 
-                    if (!lignedonnees.Trim().StartsWith("#"))
+                    if (lignedonnees.Length >= 2 && !lignedonnees.Trim().StartsWith("#"))
                     {
                         //on saute les 2 premiers caractères '1 '
                         strstrip = lignedonnees.Substring(2);
