@@ -554,6 +554,13 @@ namespace BeldeLix.Console.Solution.Forms
 	    private void CbRuntime_SelectedIndexChanged(object sender, EventArgs e)
 	    {
 	        DisplayRuntimeDescription(cbRuntime.SelectedItem as IAdxComponent);
+	        // After load, the helper and the multithread option follow the newly selected runtime.
+	        var runtime = GetSelectedRuntime();
+	        if (_solutionHelper != null && runtime != null)
+	        {
+	            _solutionHelper = new SolutionHelper(_adxSolution, runtime.ToXml(), _cfgConfig);
+	            panelMultiThreaded.Init(_txtHelper, _solutionHelper.CanExportMultiThreaded());
+	        }
 	    }
 
 	    private void LlBatchCommand_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
