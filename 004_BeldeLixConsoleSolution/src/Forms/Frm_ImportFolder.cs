@@ -2006,7 +2006,7 @@ namespace BeldeLix.Console.Solution.Forms
             if (!string.IsNullOrEmpty(AdxPwd))
             {
                 command += "x3user=" + AdxUser + ";" +
-                                "x3pwd=" + AdxPwd + ";";
+                                "x3pwd=ENTER_THE_USER_PASSWORD;";
             }
 
             // The runtime is named only when there is a choice, matching GetSelectedRuntime.
