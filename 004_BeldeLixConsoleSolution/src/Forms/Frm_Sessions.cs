@@ -393,6 +393,7 @@ namespace BeldeLix.Console.Solution.Forms {
             bool bFull = false;
             if (string.IsNullOrEmpty(strPort)) {
                 tbUserMessage.Text = _txtHelper.GetText("errPortRequired");
+                listView1.EndUpdate();
                 return false;
             }
             string serverName = Server.GetFullHostName(_adxsolution.ComponentRuntimeMain.ServerName, _cfgConfig);
@@ -428,6 +429,7 @@ namespace BeldeLix.Console.Solution.Forms {
 
             if (!_solutionCtrl.LoadServer(adxServer, _cfgConfig)) {
                 tbUserMessage.Text = _txtHelper.GetText("errGetNbUsrConnected");
+                listView1.EndUpdate();
                 return false;
             }
 
@@ -439,6 +441,7 @@ namespace BeldeLix.Console.Solution.Forms {
             if (!AdxServer.CST_RESPONSE_OK.Equals(retTest)) {
                 tbUserMessage.Text = _txtHelper.GetText("errGetNbUsrConnected") + Config.LocalPlatformBr + retTest;
                 sadfsqClient.Close();
+                listView1.EndUpdate();
                 return false;
             }
 
@@ -559,6 +562,7 @@ namespace BeldeLix.Console.Solution.Forms {
                 tbUserMessage.Text = eMsg;
                 tbUserMessage.ForeColor = System.Drawing.Color.Red;
                 tbUserMessage.Refresh();
+                listView1.EndUpdate();
                 return false;
             }
 
@@ -799,6 +803,7 @@ namespace BeldeLix.Console.Solution.Forms {
             if (!AdxServer.CST_RESPONSE_OK.Equals(ret) || strErr.Trim() != "") {
                 _traceHelper.Debug(_txtHelper.GetText("errGetNbUsrConnected") + "   Cmd: " + cmd + "   strErr: " + strErr);
                 tbUserMessage.Text = _txtHelper.GetText("errGetNbUsrConnected") + strErr;
+                listView1.EndUpdate();
                 return false;
             }
 
