@@ -132,7 +132,7 @@ namespace BeldeLix.Console.Solution
                         // looping works because SelectNodes returned the list before the loop
                         // started. A solution element without a name attribute throws here, which
                         // drops into the outer catch and leaves an empty list.
-                        if (xmlDocSolutions.SelectNodes("/solutions/solution[@name='" + oXmlNodeSolutions.Attributes["name"].InnerText + "']").Count > 1)
+                        if (CountSolutionsNamed(xmlDocSolutions, oXmlNodeSolutions.Attributes["name"].InnerText) > 1)
                         {
                             // The node is detached but keeps its attributes, so its name can still
                             // be read for the message below.
@@ -224,6 +224,19 @@ namespace BeldeLix.Console.Solution
         public CAdxSolutionList GetSolutionList()
         {
             return this.CAdxSolutionList;
+        }
+
+        private static int CountSolutionsNamed(XmlDocument pDoc, string pName)
+        {
+            int count = 0;
+            foreach (XmlNode node in pDoc.SelectNodes("/solutions/solution"))
+            {
+                if (node.Attributes != null && node.Attributes["name"] != null && node.Attributes["name"].InnerText == pName)
+                {
+                    count++;
+                }
+            }
+            return count;
         }
 
     }
