@@ -345,8 +345,8 @@ namespace BeldeLix.Console.Solution.ResultPanes
 
             listBoxUpdateScript.DataSource = updatedScriptsToDisplay;
 
-            // The button is only ever disabled here and never re-enabled in Load. Once disabled,
-            // it stays off until a launch click turns it back on.
+            // The button is enabled only when there are scripts and the database type supports
+            // running them.
             if (updatedScriptsToDisplay.Count == 0)
             {
                 btLaunchUpdateScript.Enabled = false;
@@ -354,6 +354,10 @@ namespace BeldeLix.Console.Solution.ResultPanes
             else if (_adxSolution.ComponentDatabase.Type != "AZUREPOOL" && _adxSolution.ComponentDatabase.Type != "SQLSERVER")
             {
                 btLaunchUpdateScript.Enabled = false;
+            }
+            else
+            {
+                btLaunchUpdateScript.Enabled = true;
             }
 
             Name = "SolutionPropertiesPanel";
