@@ -423,7 +423,8 @@ namespace BeldeLix.Console.Solution.ResultPanes
 
             // The server caches are reset while ComponentRuntimeMain still holds its server name,
             // because it is set to null a few lines below.
-            ServerProvider.GetServer(_adxSolution.ComponentRuntimeMain.ServerName, _cfgConfig)?.ResetCaches();
+            if (_adxSolution.ComponentRuntimeMain != null)
+                ServerProvider.GetServer(_adxSolution.ComponentRuntimeMain.ServerName, _cfgConfig)?.ResetCaches();
 
             AdxAdmin.ResetCachesStatic();
             _adxSolution.ComponentApplication = null;
