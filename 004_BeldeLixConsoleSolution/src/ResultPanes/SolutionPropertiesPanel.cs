@@ -255,6 +255,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                     }
                     else
                     {
+                        _modSolution.ModuleScopePane.Console.FastDialog.CloseAlert();
                         // The local copy is updated only after the server accepted the list, so a
                         // failed save leaves local and remote values matching.
                         _adxSolution.Label = newSolution.Label;
