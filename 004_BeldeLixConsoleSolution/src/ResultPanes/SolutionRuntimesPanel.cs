@@ -1091,6 +1091,11 @@ namespace BeldeLix.Console.Solution.ResultPanes
 			int action = 0;
 			_solutionScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, this._txtHelper.GetText("lblPleaseWait"));
 			var compRuntime = this.GetSelectedRuntimeGrid();
+			if (compRuntime == null)
+			{
+				_solutionScopePane.Console.FastDialog.CloseAlert();
+				return;
+			}
 			// Users are looked up only for installed runtimes. ShowUsers returns the action code:
 			// 0 or 2 proceed, and 2 adds a warning that users are still connected. Any other value
 			// cancels.
