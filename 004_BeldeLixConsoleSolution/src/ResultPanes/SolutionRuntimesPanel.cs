@@ -1344,7 +1344,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
 				Frm_AdxVol frmAdxVol = new Frm_AdxVol(this._adxSolution, this._solutionCtrl, _cfgConfig);
 				// Any mix of CR and LF line endings is normalized to CRLF for the editor. On save
 				// the text goes back as LF only.
-				frmAdxVol.AdxVolumeText = strOut.Replace("\r", "\n").Replace("\n\n", "\n").Replace("\n", "\r\n");
+				frmAdxVol.AdxVolumeText = strOut.Replace("\r\n", "\n").Replace("\r", "\n").Replace("\n", "\r\n");
 				if (frmAdxVol.ShowDialog() == DialogResult.OK)
 				{
 					strOut = frmAdxVol.AdxVolumeText.Replace("\r\n", "\n");

@@ -363,12 +363,12 @@ namespace BeldeLix.Console.Solution.ResultPanes
           using (StreamReader objRdr = new StreamReader(sFileTmp))
           {
             var strContent = objRdr.ReadToEnd();
-            // Line endings are normalised before display: "\r\n" first becomes "\n\n", then "\n",
-            // then "\r\n", so CRLF, LF and lone CR files all reach the editor with CRLF endings.
-            textBox1.Text = strContent.Replace("\r", "\n").Replace("\n\n", "\n").Replace("\n", "\r\n");
+            // Line endings are normalised before display: "\r\n" first becomes "\n", then lone "\r"
+            // becomes "\n", then "\r\n", so CRLF, LF and lone CR files all reach the editor with CRLF endings.
+            textBox1.Text = strContent.Replace("\r\n", "\n").Replace("\r", "\n").Replace("\n", "\r\n");
             // The editor receives the same normalised text as textBox1, and SaveFile later sends
             // scintillaEditor.Text, so the two must stay in step.
-            scintillaEditor.Text = strContent.Replace("\r", "\n").Replace("\n\n", "\n").Replace("\n", "\r\n");
+            scintillaEditor.Text = strContent.Replace("\r\n", "\n").Replace("\r", "\n").Replace("\n", "\r\n");
             textBox1.Enabled = true;
             scintillaEditor.Enabled = true;
             _strCurrentFile = pstrFile;
@@ -743,7 +743,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
     {
       try
       {
-        string strFile = (string)listView1.SelectedItems[0].Tag;
+        string strFile = _strCurrentFile;
 
         if (_bModified)
         {

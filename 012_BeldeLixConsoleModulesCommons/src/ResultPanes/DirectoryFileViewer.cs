@@ -517,11 +517,10 @@ namespace BeldeLix.Console.ModulesCommons.ResultPanes
 							this.panel4.Controls.Add(this.label4);
 							this.panel4.ResumeLayout(true);
 
-							// Line endings are brought to CRLF for display. For example, "a\r\nb"
-							// becomes "a\n\nb", then "a\nb", then "a\r\nb"; Unix "a\nb" ends the
-							// same way.
-							this.textBox1.Text = result.Replace("\r","\n").Replace("\n\n","\n").Replace("\n", "\r\n"); // Allow unix only files
-							this.scintillaEditor.Text = result.Replace("\r","\n").Replace("\n\n","\n").Replace("\n", "\r\n");
+							// Line endings are brought to CRLF for display: "a\r\nb" becomes "a\nb",
+							// then "a\r\nb"; Unix "a\nb" ends the same way, and blank lines are kept.
+							this.textBox1.Text = result.Replace("\r\n","\n").Replace("\r","\n").Replace("\n", "\r\n"); // Allow unix only files
+							this.scintillaEditor.Text = result.Replace("\r\n","\n").Replace("\r","\n").Replace("\n", "\r\n");
 							this.textBox1.Enabled = true;
 							_strFile = pstrFile;
 							string ext =  null;

@@ -226,16 +226,15 @@ namespace BeldeLix.Console.ModulesCommons.ResultPanes
                         using (StreamReader sr = new StreamReader(strTmpFile))
                         {
                             strFileContent = sr.ReadToEnd();
-                            // Normalises line endings to CRLF: CRLF and lone CR become LF, LF
-                            // pairs merge, then LF becomes CRLF. Replace runs once over the
-                            // string, so a real blank line is also lost: "a\r\n\r\nb" gives
-                            // "a\r\nb", and three line breaks in a row give two.
-                            textBox1.Text = strFileContent.Replace("\r", "\n").Replace("\n\n", "\n").Replace("\n", "\r\n");
+                            // Normalises line endings to CRLF: CRLF becomes LF first, then lone
+                            // CR becomes LF, then LF becomes CRLF, so blank lines are kept:
+                            // "a\r\n\r\nb" stays "a\r\n\r\nb".
+                            textBox1.Text = strFileContent.Replace("\r\n", "\n").Replace("\r", "\n").Replace("\n", "\r\n");
                             this.textBox1.Enabled = true;
 
                             // Setting Text does not raise KeyPress, so HasBeenModified stays false
                             // after filling the editor.
-                            this.scintillaEditor.Text = strFileContent.Replace("\r", "\n").Replace("\n\n", "\n").Replace("\n", "\r\n");
+                            this.scintillaEditor.Text = strFileContent.Replace("\r\n", "\n").Replace("\r", "\n").Replace("\n", "\r\n");
                             HasBeenModified = false;
                             this.labelRightTitle.Text = _strFilename;
 
