@@ -1664,13 +1664,18 @@ namespace BeldeLix.Console.Solution.ResultPanes
 				}
 				else if (((IAdxComponent) this.LvItem.Tag).Status != CAdxComponentStatus.IDLE)
 				{
-					// With no port there is nothing to probe, and the method returns before the
-					// Invoke. The row keeps the "please wait" texts set by the constructor rather
-					// than showing the unknown state computed here.
+					// With no port there is nothing to probe. The unknown state computed here is
+					// shown in columns 4 and 7 before the method returns.
 					if (string.IsNullOrEmpty(svrPort))
 					{
 						this._txtEtat = ResourceHelper.GetText(_cfgConfig).GetText("lblStateUnknow");
 						this._txtVersion = "???";
+						try
+						{
+							LvItem.ListView.Invoke(new myMethodDelegate(UpdateTexts));
+						}
+						catch (Exception )
+						{}
                         return;
 					}
 					srvAdx.SetPort(svrPort);

@@ -94,8 +94,14 @@ namespace BeldeLix.Console.Solution.ResultPanes
                     {
                         strTxtEtat = ResourceHelper.GetText(_cfgConfig).GetText("lblStateUnknow");
                         strTxtVersion = "???";
-                        // Returning here skips the Invoke below, so the row keeps the "please
-                        // wait" text that the constructor set in columns 4 and 7.
+                        // The unknown state is shown in columns 4 and 7 before returning here.
+                        try
+                        {
+                            LvItem.ListView.Invoke(new myMethodDelegate(UpdateTexts));
+                        }
+                        catch (Exception)
+                        {
+                        }
                         return;
                     }
                     else
