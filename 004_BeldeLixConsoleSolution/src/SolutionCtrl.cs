@@ -2574,12 +2574,12 @@ namespace BeldeLix.Console.Solution
           while ((strLine = sr.ReadLine()) != null) {
             strLine = strLine.Trim();
 
-            string[] strTab = strLine.Split();
-            // A services line matches when its second field equals the port followed by "/". For
-            // example, a port of 1818 matches "1818/" exactly, but not "1818/tcp". A line for the
-            // runtime's own name is ignored.
-            if (strTab.Length > 1 && strTab[1].Trim() == pstrPort + "/") {
-              if (strTab[1].Trim() == pstrPort + "/" && strTab[0].Trim() == strRuntimeName) {
+            string[] strTab = strLine.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            // An uncommented services line matches when its second field is the port followed by
+            // "/tcp", as in UpdateServicesFile. For example, a port of 1818 matches "1818/tcp" but
+            // not "1818/udp". A line for the runtime's own name is ignored.
+            if (strTab.Length > 1 && !strLine.StartsWith("#") && strTab[1].Trim() == pstrPort + "/tcp") {
+              if (strTab[0].Trim() == strRuntimeName) {
                 // Service alredy installed : just ignore
               }
               else {
