@@ -88,8 +88,8 @@ namespace BeldeLix.Console.Comm
         /// </summary>
         private string AdxAdminConnect()
         {       
-            // Only the first call connects. Once AdxAdmAdxInstall is set, later calls return OK
-            // without retrying, even if the credential check or Connect failed.
+            // Only a successful connect keeps AdxAdmAdxInstall; later calls then return OK
+            // without retrying. A failed credential check or Connect clears it for a later retry.
             if (AdxAdmAdxInstall == null)
             {
                 // The server name comes from the runtime component XML when that node exists,
@@ -108,17 +108,23 @@ namespace BeldeLix.Console.Comm
                     cfgConfig.MODULETRACE.Error(ex.Message);
                     return AdxServer.CST_RESPONSE_NOK;
                 }
-                // The client is kept even when this check fails. A password equal to "CRYPT:"
+                // The client is closed and dropped when this check fails. A password equal to "CRYPT:"
                 // counts as missing.
                 if (string.IsNullOrEmpty(_serverAdmin.GetPort()) || string.IsNullOrEmpty(_serverAdmin.GetUser())
                         || string.IsNullOrEmpty(_serverAdmin.GetPwd()) || _serverAdmin.GetPwd() == "CRYPT:")
+                {
+                    AdxAdmAdxInstall.Close();
+                    AdxAdmAdxInstall = null;
                     return AdxServer.CST_RESPONSE_NOK;
+                }
 
                 string result = AdxAdmAdxInstall.Connect();
                 if (result != AdxServer.CST_RESPONSE_OK)
                 {
                     cfgConfig.MODULETRACE.Error(txtHelper.GetText("errConnectAdxAdmin"));
                     cfgConfig.MODULETRACE.Error(result);
+                    AdxAdmAdxInstall.Close();
+                    AdxAdmAdxInstall = null;
                 }
                 return result;
             }
