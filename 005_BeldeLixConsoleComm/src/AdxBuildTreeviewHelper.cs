@@ -25,10 +25,11 @@ namespace BeldeLix.Console.Comm
         }
 
         /// <summary>
-        /// Static, so after any successful run no instance uploads the script again, for any
-        /// server, for the life of the process.
+        /// Static, so after any successful run it stays set for the life of the process; the
+        /// upload is skipped only for targets recorded in LoadedTargets.
         /// </summary>
         private static bool AlreadyLoaded  = false;
+        private static readonly HashSet<string> LoadedTargets = new HashSet<string>();
         private static readonly int MinutesAferExpiration = 5;
         /// <summary>
         /// MemoryCache.Default is shared by the whole process, so entries outlive this instance.
@@ -66,7 +67,10 @@ namespace BeldeLix.Console.Comm
                 var tmpPsScript = adxAdmAdxInstall.AdxSadfsqCli.AdxDirTmp + adxAdmAdxInstall.PfSeparator + tmpScript + ".ps1";
 
                 // Get script in resources and upload it
-                if (!AlreadyLoaded)
+                string loadKey = server.GetHostName() + ":" + server.GetPort() + ":" + tmpPsScript;
+                bool loaded;
+                lock (LoadedTargets) loaded = LoadedTargets.Contains(loadKey);
+                if (!AlreadyLoaded || !loaded)
                 {
 
                     string buildPsScriptContent = ParseHelper.ReadResource(typeof(CommCST), 
@@ -107,6 +111,7 @@ namespace BeldeLix.Console.Comm
                 // Set only after a successful run, so a failed upload or run uploads again next
                 // time.
                 AlreadyLoaded = true;
+                lock (LoadedTargets) LoadedTargets.Add(loadKey);
 
                 // Read json in the logfile
                 JsonDrivesTreeview.Root jsonReturn = null;
