@@ -245,15 +245,20 @@ namespace BeldeLix.Console.Comm.Client
 
         public static void ResetCachesStatic()
         {
-            // Disposing MemoryCache.Default affects every user of the default cache in the
-            // process, not only this class; later calls on the disposed cache no longer store or
-            // return entries.
-            _cache.Dispose();
+            // Only the install entries of this class are removed from MemoryCache.Default; other
+            // users of the default cache in the process keep their entries.
+            foreach (var item in _cache)
+            {
+                if (item.Key.EndsWith("AdxInstallFile"))
+                {
+                    _cache.Remove(item.Key);
+                }
+            }
         }
 
         public override void ResetCaches()
         {
-            _cache.Dispose();
+            ResetCachesStatic();
         }
 
 
