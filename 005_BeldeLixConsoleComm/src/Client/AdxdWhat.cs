@@ -184,9 +184,9 @@ namespace BeldeLix.Console.Comm.Client
 
                 _adxdWhatConnected = false;
   
-                // AdxDir is set even when the reply is an error, but AskWhat only short-circuits
+                // AdxDir keeps the reply only when it is not an error, and AskWhat only short-circuits
                 // on it for a non-empty value.
-                AdxDir = sResponse;
+                AdxDir = (sResponse != null && !sResponse.StartsWith(CommCST.CST_ERR_MESSAGE_PREFIX)) ? sResponse : "";
                 if (sResponse != null && !sResponse.StartsWith(CommCST.CST_ERR_MESSAGE_PREFIX))
                 {
                     // Server platform
@@ -242,6 +242,7 @@ namespace BeldeLix.Console.Comm.Client
 
                 // The client session is ended whether or not a connection was recorded.
                 _adxdWhatClient.end();
+                _adxdWhatConnected = false;
                 return base.Disconnect();
             }
             else
