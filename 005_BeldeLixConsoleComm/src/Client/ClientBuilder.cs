@@ -24,12 +24,11 @@ namespace BeldeLix.Console.Comm.Client
             {
                 machineName = Environment.MachineName;
             }
-            // Prefix matching in both directions lets a short name match a fully qualified one,
-            // e.g. "srv1" and "srv1.corp.local"; it also matches any name that merely shares the
-            // prefix.
+            // Prefix matching in both directions, up to a dot, lets a short name match a fully
+            // qualified one, e.g. "srv1" and "srv1.corp.local".
             return machineName.Equals(hostname, StringComparison.InvariantCultureIgnoreCase)
-                   || machineName.StartsWith(hostname, StringComparison.InvariantCultureIgnoreCase)
-                   || hostname.StartsWith(machineName, StringComparison.InvariantCultureIgnoreCase);
+                   || machineName.StartsWith(hostname + ".", StringComparison.InvariantCultureIgnoreCase)
+                   || hostname.StartsWith(machineName + ".", StringComparison.InvariantCultureIgnoreCase);
         }
         
         public static IAdxAdmin NewAdxAdmin(string hostname, string pstrPort, string user, string pstrPwd, Config pConfig)
