@@ -48,7 +48,8 @@ namespace BeldeLix.Console.Comm.Client
 			{
 				Platform = ConfigCST.CST_UNIX;
 				// The first line of this file gives the directory. A missing or empty file falls
-				// back to the APPDATA path.
+				// back to the APPDATA path, or to the user's application data folder when that
+				// variable is unset.
 				string solFilePath = "/sage/adxadm";
 				if (File.Exists(solFilePath))
 				{
@@ -59,7 +60,7 @@ namespace BeldeLix.Console.Comm.Client
 				}
 				if (string.IsNullOrEmpty(AdxDir))
 				{
-					AdxDir = Path.Combine(Environment.GetEnvironmentVariable(ConfigCST.CST_WIN32_APPDATA), "Sage", "Console");
+					AdxDir = Path.Combine(Environment.GetEnvironmentVariable(ConfigCST.CST_WIN32_APPDATA) ?? Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Sage", "Console");
 				}
 			}
 			else
