@@ -75,7 +75,7 @@ namespace BeldeLix.Console.Comm.Client
                         {
                             // Falls back to a folder under the application data variable when no
                             // directory was found.
-                            hangerAdxAdminHomeDir = Path.Combine(Environment.GetEnvironmentVariable(ConfigCST.CST_WIN32_APPDATA), "Sage", "Console");
+                            hangerAdxAdminHomeDir = Path.Combine(Environment.GetEnvironmentVariable(ConfigCST.CST_WIN32_APPDATA) ?? Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Sage", "Console");
                         }
                     }
                     else
