@@ -102,7 +102,7 @@ namespace BeldeLix.Console.Comm.Client {
                 _sadfsqClient = new CSadfsqClient(_traceur, _sadfsqConfig);
 
                 if (!System.Threading.Thread.CurrentThread.IsBackground) {
-                    _lstSadfsqClient[key] = _sadfsqClient;
+                    lock (_lstSadfsqClient) { _lstSadfsqClient[key] = _sadfsqClient; }
                 } else {
                     ConfigContext.MODULETRACE.Debug("Init Sadfsq Classes ..." + toString());
                 }
@@ -117,6 +117,7 @@ namespace BeldeLix.Console.Comm.Client {
             // A pooled client whose reply timeout is no longer the default, for example after
             // another instance called SetLongTimeout, is rebuilt through SetDefaultTimeout. That
             // also rewrites the pool entry.
+            lock (_lstSadfsqClient) {
             if (_lstSadfsqClient.ContainsKey(key)) {
                 _sadfsqClient = (CSadfsqClient)_lstSadfsqClient[key];
 
@@ -135,6 +136,7 @@ namespace BeldeLix.Console.Comm.Client {
                         SetDefaultTimeout();
                     }
                 }
+            }
             }
 
         }
@@ -698,7 +700,7 @@ namespace BeldeLix.Console.Comm.Client {
 
                 if (!String.IsNullOrEmpty(arguments)) {
                     shellTempPath = "@echo off\r\n" +
-                                        targetFilePath + " " + arguments +
+                                        "Call " + targetFilePath + " " + arguments +
                                         " 1>" + stdoutFilePath + " 2>" + stderrFilePath + "\r\n";
                 }
 
@@ -762,7 +764,7 @@ namespace BeldeLix.Console.Comm.Client {
 
                 // Only the command file can exist at this point; the session file upload is what
                 // failed.
-                if (!Config.GDEBUG) {
+                if (!Config.GDEBUG && scriptType != ScriptType.ShellScriptName) {
                     DelFile(targetFilePath);
                 }
 
@@ -1068,7 +1070,7 @@ namespace BeldeLix.Console.Comm.Client {
 
             if (!System.Threading.Thread.CurrentThread.IsBackground) {
                 string key = PoolKey;
-                _lstSadfsqClient[key] = _sadfsqClient;
+                lock (_lstSadfsqClient) { _lstSadfsqClient[key] = _sadfsqClient; }
             }
         }
 
@@ -1118,7 +1120,7 @@ namespace BeldeLix.Console.Comm.Client {
 
             if (!System.Threading.Thread.CurrentThread.IsBackground) {
                 string key = PoolKey;
-                _lstSadfsqClient[key] = _sadfsqClient;
+                lock (_lstSadfsqClient) { _lstSadfsqClient[key] = _sadfsqClient; }
             }
         }
 
