@@ -509,7 +509,12 @@ namespace BeldeLix.Console.Comm
 
         public static void ResetCache()
         {
-            _cache = MemoryCache.Default;
+            var previousCache = _cache;
+            _cache = new MemoryCache("ConfigReadWriteHelper");
+            if (previousCache != MemoryCache.Default)
+            {
+                previousCache.Dispose();
+            }
         }
 
         /// <summary>
@@ -903,7 +908,7 @@ namespace BeldeLix.Console.Comm
             string ServerQueueUser = x3Webadmin.Reply?.Data.AllProcessSvcUser;
             if (string.IsNullOrEmpty(ServerQueueUser))
             {
-                string valueInit = x3Webadmin.Reply.Data.Params?.FindLast(p => p.Id == "all.processsrv.svcuser")?.ValueInit;
+                string valueInit = x3Webadmin.Reply?.Data.Params?.FindLast(p => p.Id == "all.processsrv.svcuser")?.ValueInit;
                 ServerQueueUser = valueInit;
             }
             if (string.IsNullOrEmpty(ServerQueueUser))
