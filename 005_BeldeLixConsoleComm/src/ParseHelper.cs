@@ -161,9 +161,8 @@ namespace BeldeLix.Console.Comm
         {
             bool absolutePath = false;
             // True for a drive letter such as "C:", or a leading one or two slashes or backslashes
-            // followed by a word; the second branch is not anchored, so a match anywhere in the
-            // string counts.
-            string uncOrDosRegEx = @"^([a-zA-Z]:)|(((\\|/){1,2}\w+)\$?)";
+            // followed by a word; both branches are anchored at the start of the string.
+            string uncOrDosRegEx = @"^(([a-zA-Z]:)|(((\\|/){1,2}\w+)\$?))";
             if (Regex.Matches(svgFolderName, uncOrDosRegEx).Count > 0)
             {
                 absolutePath = true;
