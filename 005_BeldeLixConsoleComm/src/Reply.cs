@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Xml;
 using System.Xml.Serialization;
 
 namespace BeldeLix.Console.Comm
@@ -57,8 +58,24 @@ namespace BeldeLix.Console.Comm
             StartTime = datetime.ToString();
         }
         [JsonProperty]
-        [XmlElement("elapsedtime")]
+        [XmlIgnore]
         public TimeSpan ElapsedTime { get; set;  }
+
+        /// <summary>
+        /// XML form of ElapsedTime as a duration string; an empty or unreadable element reads as
+        /// zero, as before, so a reply is never refused for it.
+        /// </summary>
+        [JsonIgnore]
+        [XmlElement("elapsedtime")]
+        public string ElapsedTimeXml
+        {
+            get { return XmlConvert.ToString(ElapsedTime); }
+            set
+            {
+                try { ElapsedTime = string.IsNullOrEmpty(value) ? TimeSpan.Zero : XmlConvert.ToTimeSpan(value); }
+                catch (FormatException) { ElapsedTime = TimeSpan.Zero; }
+            }
+        }
 
         [JsonProperty]
         [XmlArray("messages")]
