@@ -263,7 +263,7 @@ namespace BeldeLix.Console.Comm
                 // A line holding the key path keeps only the text after the path and one separator
                 // character. For example, "...\ODBCINST.INI\ODBC Driver 17 for SQL Server" becomes
                 // "ODBC Driver 17 for SQL Server". Every other non-empty line is added verbatim.
-                string value = (index >= 0) ? line.Substring(index + basePath.Length + 1) : line;
+                string value = (index >= 0) ? (line.Length > index + basePath.Length ? line.Substring(index + basePath.Length + 1) : string.Empty) : line;
 
                 if (!string.IsNullOrEmpty(value))
                 {
