@@ -28,13 +28,13 @@ namespace BeldeLix.Console.Comm
 
         /// <summary>
         /// Creates the parent folder when it is missing, then writes the file, replacing any
-        /// existing one. A bare file name gives an empty folder here, so Directory.Exists and
-        /// CreateDirectory see an empty string.
+        /// existing one. A bare file name gives an empty folder here, so no folder is created
+        /// and the file is written as given.
         /// </summary>
         public void SaveFileContents(string contents, string destination)
         {
             string folder = Path.GetDirectoryName(destination);
-            if (!Directory.Exists(folder))
+            if (!string.IsNullOrEmpty(folder) && !Directory.Exists(folder))
             {
                 Directory.CreateDirectory(folder);
             }
