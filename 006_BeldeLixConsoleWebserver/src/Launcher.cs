@@ -871,7 +871,7 @@ namespace BeldeLix.Console.Webserver
                     this.AdxXmlDefTargetWeb.DocumentElement.SelectSingleNode("./configpath").InnerText.Trim() == "")
                 {
                     this.AdxXmlDefTargetWeb.DocumentElement.SelectSingleNode("./configpath").InnerText =
-                        pnWebTarget?.SelectSingleNode("./configpath").InnerText;
+                        pnWebTarget?.SelectSingleNode("./component.web.path")?.InnerText;
                 }
 
 

@@ -1037,7 +1037,7 @@ namespace BeldeLix.Console.Report
                 string ConfigPathTemp = AdxXmlDefTargetReport.DocumentElement.SelectSingleNode("./configpath")?.InnerText.Trim();
                 if (string.IsNullOrEmpty(ConfigPathTemp))
                 {
-                    ConfigPathTemp = foundPrint?.SelectSingleNode("./configpath")?.InnerText;
+                    ConfigPathTemp = foundPrint?.SelectSingleNode("./component.report.path")?.InnerText;
                 }
                 if (string.IsNullOrEmpty(ConfigPathTemp))
                 {

@@ -183,6 +183,27 @@ namespace BeldeLix.Console.Tests
         }
 
         [Fact]
+        public void LauncherTakesWeb1FromItsHostWhenTheConsoleDoesNotListIt()
+        {
+            // The host's installation gives the web server's folder as component.web.path.
+            string list = Path.Combine(Harness.AppData, ".contoso", "console", "webs.xml");
+            string webs = File.ReadAllText(list);
+            try
+            {
+                File.WriteAllText(list, "<webservers />");
+                string config = WriteFile("web-config.xml",
+                    "<x3webadmin><request id=\"setconfig\"><data><web.apache.port>8125</web.apache.port></data></request></x3webadmin>");
+                var run = Harness.RunLauncher("LauncherWeb.exe", "-local -name:WEB1 -host:" + Environment.MachineName + " -config:" + config);
+                Assert.True(run.ExitCode == 0, run.Output);
+                Assert.Contains("<configpath>" + Path.Combine(Harness.AdminHome, "WEB1") + "</configpath>", File.ReadAllText(list));
+            }
+            finally
+            {
+                File.WriteAllText(list, webs);
+            }
+        }
+
+        [Fact]
         public void LauncherSaysWhatIsWrong()
         {
             var run = Harness.RunLauncher("LauncherWeb.exe", "-local -name:WEB9 -config:");
