@@ -604,9 +604,10 @@ namespace BeldeLix.Console.Solution
         {
             foreach (IAdxComponent itemComponent in openedSolution.Components)
             {
-                // Only APPLICATION, RUNTIME and DATABASE components are searched, in the order of
-                // the solution's component list.
-                if (itemComponent.Family == "APPLICATION" || itemComponent.Family == "RUNTIME"
+                // Only APPLICATION, DATABASE and the default main RUNTIME components are searched,
+                // in the order of the solution's component list.
+                if (itemComponent.Family == "APPLICATION"
+                     || (itemComponent.Family == "RUNTIME" && ReferenceEquals(itemComponent, openedSolution.DefaultMainRuntimeComponent))
                      || itemComponent.Family == "DATABASE")
                 {
                     if (FoundParameter(_solutionCTRL.GetXmlValueFromComponent(itemComponent, openedSolution), parametername, newValue))
