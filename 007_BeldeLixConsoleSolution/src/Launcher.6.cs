@@ -263,7 +263,8 @@ namespace BeldeLix.Console.Solution
 					}
 				case ("AZUREPOOL"):
 					{
-						return GetComponentSQLServerAzure("elasticPoolName", dbServerName, dbPlatformType, dbVersion, dbmsInstallationPath, odbcToolPath, pathDatabaseFiles, adxComponentApplication);
+						var elasticPoolName = PromptHelper.EnterValue("Elastic pool name", null, PromptHelper.EnterValueOption.NotEmpty);
+						return GetComponentSQLServerAzure(elasticPoolName, dbServerName, dbPlatformType, dbVersion, dbmsInstallationPath, odbcToolPath, pathDatabaseFiles, adxComponentApplication);
 					}
 				default:
 					{
