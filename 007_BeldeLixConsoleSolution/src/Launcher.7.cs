@@ -401,7 +401,7 @@ public partial class Launcher : CLauncherBase
         // on the full name. With one or none, the solution server must match it ignoring case.
         if (AdxSolTargetSolution?.ComponentRuntimeMains?.Count > 1)
         {
-            if (AdxSolTargetSolution.ComponentRuntimeMains.Find(p => p.ServerName.Equals(host)) == null)
+            if (AdxSolTargetSolution.ComponentRuntimeMains.Find(p => Server.GetFullHostName(p.ServerName, _cfgConfig).Equals(host)) == null)
             {
                 ExitWithMessage(CExitCode.EXITCODE_FORMATERROR, "Solution hosts mismatch: Solution doesn't contain hostname " + host);
                 return;
