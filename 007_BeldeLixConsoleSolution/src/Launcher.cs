@@ -302,9 +302,8 @@ namespace BeldeLix.Console.Solution
                         else if (preset.Trim().StartsWith("multithreads=", true, null))
                         {
                             bool multiThread = string.Compare(preset.Trim(), "multithreads=1", true) == 0;
-                            // When no solution is open yet, multithreading is allowed as
-                            // requested; only an opened solution can veto it through
-                            // CanExportMultiThreaded.
+                            // When no solution is open yet, CanExportMultiThreaded is checked
+                            // once the solution has been loaded below.
                             bool isPostgres = true;
                             if (openedSolution != null)
                             {
@@ -332,6 +331,12 @@ namespace BeldeLix.Console.Solution
 
                 LoadTargetSolution();
                 IAdxSolution solution = LoadSolutionFromHost();
+                if (multithreads && openedSolution == null)
+                {
+                    SolutionHelper helper = new SolutionHelper(solution,
+                        SolutionHelper.GetDefaultRuntime(solution)?.ToXml(), _cfgConfig);
+                    multithreads = helper.CanExportMultiThreaded();
+                }
                 IAdxComponent runtimeMainCfg = SolutionHelper.GetDefaultRuntime(solution);
                 if (!string.IsNullOrEmpty(runtime))
                 {
