@@ -449,9 +449,9 @@ namespace BeldeLix.Console.Solution
                 PromptHelper.ShowPromptError(result ?? "");
                 return lstCmdUnix;
             }
-            // Output is split on '\r' only; Trim strips any '\n' or spaces left on each piece, and
+            // Output is split on '\r' and '\n'; Trim strips any spaces left on each piece, and
             // pieces without ".tar.gz" (blank lines, echoed commands) are skipped.
-            foreach (string str in results.Split(new char[] { '\r' }))
+            foreach (string str in results.Split(new char[] { '\r', '\n' }))
             {
                 if (str.IndexOf(".tar.gz") >= 0)
                 {
