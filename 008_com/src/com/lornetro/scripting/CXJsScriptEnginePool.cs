@@ -59,7 +59,10 @@ namespace com.lornetro.scripting
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public virtual void free(CXJsEngine eng)
 		{
-			this.pool.add(eng);
+			if (!this.isMultithreaded || this.pool.isEmpty())
+			{
+				this.pool.add(eng);
+			}
 			Object.instancehelper_notifyAll(this);
 		}
 
