@@ -87,7 +87,7 @@ namespace com.lornetro.scripting
 				{
 					// Skips causes with no message or whose message already contains the top
 					// message, so repeated text is not listed twice.
-					if (Throwable.instancehelper_getMessage(cause) != null && java.lang.String.instancehelper_indexOf(Throwable.instancehelper_getMessage(cause), message) == -1)
+					if (Throwable.instancehelper_getMessage(cause) != null && (message == null || java.lang.String.instancehelper_indexOf(Throwable.instancehelper_getMessage(cause), message) == -1))
 					{
 						CXDescrUtil.descrAddLine(builder, "Cause", Throwable.instancehelper_getMessage(cause));
 					}
