@@ -316,7 +316,7 @@ namespace com.lornetro.testers.gui.jtree_a
 				if (selectedNode != null)
 				{
 					object userObject = selectedNode.getUserObject();
-					if (selectedNode.isLeaf())
+					if (selectedNode.isLeaf() && userObject is CChanel)
 					{
 						// Leaf nodes are expected to hold a CChanel.
 						CChanel cChanel = (CChanel)userObject;
