@@ -607,6 +607,10 @@ namespace com.lornetro.testers.util.file
 		 cd = pCurrentDir.Substring(0, pos) + cd.Substring(idxSep);
 		 }
 		 }
+		 else
+		 {
+		 cd = "";
+		 }
 		 }
 		 else if (cd.StartsWith("."))
 		 {
