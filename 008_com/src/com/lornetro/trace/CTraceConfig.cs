@@ -247,8 +247,9 @@ namespace com.lornetro.trace
 		public override string ToString()
 		{
 			StringBuilder stringBuilder = new StringBuilder();
-			// Assumes a server was set; with none this throws instead of printing.
-			stringBuilder.append("SERVER:\n").append(this.getTraceConfigServer().ToString()).append('\n');
+			// With no server set, "null" is printed in its place.
+			CTraceConfigServer cTraceConfigServer = this.getTraceConfigServer();
+			stringBuilder.append("SERVER:\n").append((cTraceConfigServer == null) ? "null" : cTraceConfigServer.ToString()).append('\n');
 			stringBuilder.append("FILES:\n");
 			// Hashtable order is not defined, so files and channels print in no fixed order.
 			Enumeration enumeration = this.pFiles.elements();
