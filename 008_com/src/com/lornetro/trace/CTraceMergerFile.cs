@@ -90,6 +90,10 @@ namespace com.lornetro.trace
             // nothing.
             try
             {
+                if (!pSaved)
+                {
+                    return;
+                }
                 addFolder(pFilePath);
                 pTraceFile = new System.IO.FileInfo(pFileName);
                 // false means the file is overwritten each time the first channel opens it.
