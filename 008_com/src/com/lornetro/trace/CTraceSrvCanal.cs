@@ -62,15 +62,14 @@ namespace com.lornetro.trace
 			this.addTraceSize((long)aText.Length);
 			int value = this.level2int(aLevel);
 			long num = this.time2long(aTime);
+			long delta = this.getDeltaTime(num);
 
 			var enumVectorMergers = this.pMergers.elements();
 			while (enumVectorMergers.hasMoreElements())
 			{
 				var obj = (CTraceMerger)enumVectorMergers.nextElement();
-				// The delta is recomputed per merger, so with two mergers the second receives the
-				// gap since the same line, which is zero; only the first merger sees the real
-				// interval.
-				obj.addLine(this.pCanalName, value, num, this.getDeltaTime(num), aText, this.pColor, aNbLine);
+				// The delta is computed once per line, so every merger receives the same interval.
+				obj.addLine(this.pCanalName, value, num, delta, aText, this.pColor, aNbLine);
 			}
 		}
 
