@@ -25,9 +25,9 @@ namespace com.lornetro.tracecli
             if (len < 7)
                 return micros;
             StringBuilder sb = new StringBuilder(32);
-            // Everything above the last six digits is the seconds part. padNumInSB keeps only its
-            // first two characters, so 123 seconds shows as 12.
-            padNumInSB(sb, java.lang.String.instancehelper_substring(micros, 0, len - 6), 2);
+            // Everything above the last six digits is the seconds part. It is padded to at least
+            // two digits and shown whole, so 123 seconds shows as 123.
+            padNumInSB(sb, java.lang.String.instancehelper_substring(micros, 0, len - 6), len - 6 < 2 ? 2 : len - 6);
             sb.append('"');
             padNumInSB(sb, java.lang.String.instancehelper_substring(micros, len - 6, len - 3), 3);
             sb.append('.');
