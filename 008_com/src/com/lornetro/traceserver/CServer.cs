@@ -281,11 +281,14 @@ public class CServer : java.lang.Object
 	    //
 	    CServerCommandWaiter vCsw= new CServerCommandWaiter(this);
 	    //
+	    lock(this)
+	    {
 	    while(!(hasCommand()))
 	    {
 		// Looping on hasCommand guards against wakeups that bring no command, such as a null
 		// stored after end of input or a failed read.
 		this.waitForCommand();
+	    }
 	    }
 	      //
 	      return(getCommand());
@@ -505,6 +508,7 @@ public class CServer : java.lang.Object
 public class CServerCommandWaiter : java.lang.Thread
 {
    private CServer pServer;
+   private static readonly BufferedReader pReader = new BufferedReader(new InputStreamReader(java.lang.System.@in));
 
 	/**
 	 */
@@ -539,7 +543,7 @@ public class CServerCommandWaiter : java.lang.Thread
 	/**	*/
 	public override void run()
 	{
-		BufferedReader bufferedReader = new BufferedReader(new InputStreamReader(java.lang.System.@in));
+		BufferedReader bufferedReader = pReader;
 		try
 		{
 			// A null result (end of input) is stored as is, so the waiting loop keeps waiting
