@@ -163,8 +163,8 @@ namespace com.lornetro.util
 		[LineNumberTable(133)]
 		internal virtual bool isUTF8()
 		{
-			// Tests the first two bytes against 255 and 254, regardless of pLength.
-			return this.pBuffer.Length > 1 && this.pBuffer[0] == 255 && this.pBuffer[1] == 254;
+			// Tests the first three bytes against the UTF-8 byte order mark, regardless of pLength.
+			return this.pBuffer.Length > 2 && this.pBuffer[0] == 239 && this.pBuffer[1] == 187 && this.pBuffer[2] == 191;
 		}
 	}
 }

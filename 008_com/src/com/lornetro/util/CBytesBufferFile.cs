@@ -434,8 +434,8 @@ namespace com.lornetro.util
 			}
 		}
 
-		// Looks only at the first two bytes of the file, 0xFF then 0xFE, which is the UTF-16
-		// little-endian byte-order mark. Bytes still staged in memory are not looked at.
+		// Looks only at the first three bytes of the file, 0xEF 0xBB 0xBF, which is the UTF-8
+		// byte-order mark. Bytes still staged in memory are not looked at.
 		[Throws(new string[]{"java.lang.Exception"})]
 		[LineNumberTable(new byte[]{159, 63, 66, 99, 177, 135, 114, 106, 104, 107, 101, 186, 159, 1, 35, 163})]
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -450,16 +450,16 @@ namespace com.lornetro.util
 					// not flushed here.
 					closeFile();
 					FileInputStream fileInputStream = new FileInputStream(pFile);
-					// The test is strictly greater than two, so a file holding exactly the two
-					// mark bytes and nothing else reports false.
+					// The test is strictly greater than two, so a file needs at least the three
+					// mark bytes.
 					if (fileInputStream.available() > 2)
 					{
-						byte[] array = new byte[2];
-						if (fileInputStream.read(array, 0, 2) == 2)
+						byte[] array = new byte[3];
+						if (fileInputStream.read(array, 0, 3) == 3)
 						{
-							// In C#, a byte compared with an int is widened without sign, so 255
-							// and 254 do match 0xFF and 0xFE.
-							num = ((array[0] == 255 && array[1] == 254)?1:0);
+							// In C#, a byte compared with an int is widened without sign, so 239,
+							// 187 and 191 do match 0xEF, 0xBB and 0xBF.
+							num = ((array[0] == 239 && array[1] == 187 && array[2] == 191)?1:0);
 						}
 					}
 					fileInputStream.close();
