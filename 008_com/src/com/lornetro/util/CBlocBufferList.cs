@@ -294,7 +294,7 @@ namespace com.lornetro.util
 			}
 			// A single completely full default-size block is returned as is, without copying;
 			// callers then share its backing array.
-			bool flag2 = this.size() == 1 && this.getLength() == (long)this.pDefaultBlocSize;
+			bool flag2 = this.size() == 1 && this.getLength() == (long)this.pDefaultBlocSize && (long)((CBlocBuffer)this.get(0)).getBuffer().Length == this.getLength();
 			if (flag2)
 			{
 				return ((CBlocBuffer)this.get(0)).getBuffer();
