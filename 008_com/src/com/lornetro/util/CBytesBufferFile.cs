@@ -237,6 +237,7 @@ namespace com.lornetro.util
 			catch (Exception ex)
 			{
 				java.lang.System.@out.println(CException.eInString(ex));
+				throw;
 			}
 			finally
 			{
