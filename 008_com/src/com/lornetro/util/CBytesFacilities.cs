@@ -581,7 +581,7 @@ namespace com.lornetro.util
 				}
 				else
 				{
-					flag = global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_16LE);
+					flag = global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_16LE) && !global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_32LE);
 					if (flag)
 					{
 						result = global::com.lornetro.util.CBytesFacilities.BOM_UTF_16LE.Length;
@@ -1088,7 +1088,7 @@ namespace com.lornetro.util
 				}
 				else
 				{
-					flag = global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_16LE);
+					flag = global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_16LE) && !global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_32LE);
 					if (flag)
 					{
 						encoding = "UTF-16LE";
@@ -1197,7 +1197,7 @@ namespace com.lornetro.util
 		{
 			// BOM tables are filled here before any method reads them. getBomLength and
 			// getEncoding test them in the order UTF-8, UTF-16BE, UTF-16LE, UTF-32BE, UTF-32LE,
-			// and the first match wins.
+			// and the first match wins, except that a UTF-32LE mark is not taken as UTF-16LE.
 			global::com.lornetro.util.CBytesFacilities.BOM_UTF_16BE = new byte[] { 0xFE, 0xFF };
 			global::com.lornetro.util.CBytesFacilities.BOM_UTF_16LE = new byte[] { 0xFF, 0xFE };
 			global::com.lornetro.util.CBytesFacilities.BOM_UTF_32BE = new byte[] { 0x00, 0x00, 0xFE, 0xFF };

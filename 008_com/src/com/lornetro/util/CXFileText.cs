@@ -119,7 +119,7 @@ namespace com.lornetro.util
 			{
 				text = "UTF-16BE";
 			}
-			else if (global::com.lornetro.util.CXFileText.checkBOM(aBuffer, global::com.lornetro.util.CXFileText.BOM_UTF_16LE))
+			else if (global::com.lornetro.util.CXFileText.checkBOM(aBuffer, global::com.lornetro.util.CXFileText.BOM_UTF_16LE) && (aBuffer.Length < 4 || !global::com.lornetro.util.CXFileText.checkBOM(aBuffer, global::com.lornetro.util.CXFileText.BOM_UTF_32LE)))
 			{
 				text = "UTF-16LE";
 			}
@@ -198,8 +198,8 @@ namespace com.lornetro.util
 				int num = pushbackInputStream.read(array, 0, array.Length);
 				int num3;
 				// UTF-8 is tested first because its three-byte mark shares no prefix with the
-				// others; UTF-16LE must be tested before UTF-32LE is reached, so a UTF-32LE mark
-				// is reported as UTF-16LE.
+				// others; UTF-16LE is tested before UTF-32LE, but a full UTF-32LE mark is not
+				// taken as UTF-16LE.
 				if (global::com.lornetro.util.CXFileText.checkBOM(array, global::com.lornetro.util.CXFileText.BOM_UTF_8))
 				{
 					text2 = "UTF-8";
@@ -214,7 +214,7 @@ namespace com.lornetro.util
 					int num2 = num - 2;
 					num3 = num2;
 				}
-				else if (global::com.lornetro.util.CXFileText.checkBOM(array, global::com.lornetro.util.CXFileText.BOM_UTF_16LE))
+				else if (global::com.lornetro.util.CXFileText.checkBOM(array, global::com.lornetro.util.CXFileText.BOM_UTF_16LE) && (num < 4 || !global::com.lornetro.util.CXFileText.checkBOM(array, global::com.lornetro.util.CXFileText.BOM_UTF_32LE)))
 				{
 					text2 = "UTF-16LE";
 					int num2 = num - 2;
