@@ -182,6 +182,36 @@ namespace com.lornetro.util
 			return aCurrentKey[aLevel];
 		}
 
+		private static string escapeXmlValue(string aValue)
+		{
+			if (aValue == null)
+			{
+				return null;
+			}
+			StringBuilder stringBuilder = new StringBuilder(String.instancehelper_length(aValue) + 16);
+			for (int i = 0; i < String.instancehelper_length(aValue); i++)
+			{
+				char c = String.instancehelper_charAt(aValue, i);
+				if (c == '<')
+				{
+					stringBuilder.append("&lt;");
+				}
+				else if (c == '>')
+				{
+					stringBuilder.append("&gt;");
+				}
+				else if (c == '&')
+				{
+					stringBuilder.append("&amp;");
+				}
+				else
+				{
+					stringBuilder.append(c);
+				}
+			}
+			return stringBuilder.toString();
+		}
+
 		[LineNumberTable(new byte[]
 			{
 				159, 19, 162, 109, 173, 100, 99, 99,
@@ -685,12 +715,11 @@ namespace com.lornetro.util
 								}
 								break;
 							}
-							// The leaf value is appended as it stands, without escaping; a value
-							// holding '<' or '&' gives XML that does not parse back into the same
-							// settings.
+							// The leaf value is appended with '<', '>' and '&' escaped, so it
+							// parses back into the same settings.
 							stringBuilder.append('<').append(getlastSubKey(array2))
 								.append('>');
-							stringBuilder.append(text2);
+							stringBuilder.append(escapeXmlValue(text2));
 							stringBuilder.append('<').append('/')
 								.append(getlastSubKey(array2))
 								.append('>');
@@ -801,7 +830,7 @@ namespace com.lornetro.util
 		static CConfig()
 		{
 			// When the property is not set, INSTALL_PROGROOT is null and the path starts with
-			// "null". toLowerCase on null then throws while the type is initialized.
+			// "null". Simulator mode is then false.
 			INSTALL_PROGROOT = java.lang.System.getProperty("lornetro.x3web.install.progroot");
 			ECLISPSE_MODE_KEY_PATH = new StringBuilder().append(INSTALL_PROGROOT).append(File.separatorChar)
 				.append("TOOLS")
@@ -812,7 +841,7 @@ namespace com.lornetro.util
 				.append(File.separatorChar)
 				.toString();
 			// Simulator mode is detected from the install path, matched without regard to case.
-			isModeSimulator = String.instancehelper_indexOf(String.instancehelper_toLowerCase(INSTALL_PROGROOT), "evtarix.x3.srvweb.simulator") >= 0;
+			isModeSimulator = INSTALL_PROGROOT != null && String.instancehelper_indexOf(String.instancehelper_toLowerCase(INSTALL_PROGROOT), "evtarix.x3.srvweb.simulator") >= 0;
 			// True only when the system property is exactly "true", in any case.
 			use_SYRASVR1_key = String.instancehelper_equalsIgnoreCase("true", java.lang.System.getProperty("use_SYRASVR1_key"));
 		}
