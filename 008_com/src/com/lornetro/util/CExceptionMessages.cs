@@ -89,7 +89,7 @@ namespace com.lornetro.util
 			return getListOfMessages(EExceptionMessageTyp.ALL);
 		}
 		
-		// Only isUser is tested and aTyp is not used, so any type returns the first user message,
+		// Returns the first message of the given type,
 		// and an empty string when there is none.
 		[LineNumberTable(new byte[]{157, 230, 66, 135, 104, 99, 133, 110, 137, 138, 135})]
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -100,7 +100,7 @@ namespace com.lornetro.util
             for (int i = 0; i < nb; i++)
 			{
 				CExceptionMessage msg = (CExceptionMessage) get(i);
-				if (msg.isUser())
+				if (msg.isTyp(aTyp))
 				{
 					return msg.getMessage();
 				}
