@@ -61,9 +61,12 @@ namespace com.lornetro.util
         [LineNumberTable(35)]
         public override int hashCode()
         {
-            // The hash comes from the base object and not from the extension text, so two equal
-            // entries can have different hashes and a hashed set can keep both.
-            return base.hashCode();
+            // The hash comes from the extension text, so equal entries share a hash.
+            if (pExt == null)
+            {
+                return base.hashCode();
+            }
+            return java.lang.String.instancehelper_hashCode(pExt);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
