@@ -626,14 +626,13 @@ public static bool delFile(string aFilePath)
 return delFile((new java.io.File(aFilePath)));
 }
 /// <summary>
-/// Returns true whenever no exception occurs, whatever delete() itself returned. It returns false
-/// only on a SecurityException. Any other error is reported as code 107.
+/// Returns what delete() itself returned when no exception occurs. It also returns false on a
+/// SecurityException. Any other error is reported as code 107.
 /// </summary>
 public static bool delFile(java.io.File aFile)
 {
 try{
-aFile.delete();
-return true;
+return aFile.delete();
 }catch(java.lang.SecurityException){
 return false;
 }catch(global::System.Exception vErr){
