@@ -59,8 +59,16 @@ namespace com.lornetro.util{
 				if(c == '%'){
 					// Expects exactly two hex digits after '%'; a truncated or non-hex escape
 					// throws. '+' is not turned into a space.
-					c = (ushort)java.lang.Integer.parseInt(aIn.Substring(charPos, 2),16);
+					// A run of escapes is collected as bytes and read as UTF-8.
+					System.IO.MemoryStream bytes = new System.IO.MemoryStream();
+					bytes.WriteByte((byte)java.lang.Integer.parseInt(aIn.Substring(charPos, 2),16));
 					charPos+=2;
+					while(charPos < len && aIn[charPos] == '%'){
+						bytes.WriteByte((byte)java.lang.Integer.parseInt(aIn.Substring(charPos+1, 2),16));
+						charPos+=3;
+					}
+					rtIn.append(System.Text.Encoding.UTF8.GetString(bytes.ToArray()));
+					continue;
 				}
 				rtIn.append((char)c);
 			}
