@@ -1020,6 +1020,15 @@ namespace com.lornetro.util {
             // bare French whatever the JVM default is.
             pAskedLornetroLang = aLornetroLang;
             pDefaultLocale = aDefaultLang == null ? Locale.FRENCH : getLocaleFromLangId(aDefaultLang);
+            // When the asked locale failed, the given default language is tried; a bundle already
+            // loaded by the earlier fallback is kept if this try fails.
+            if (hasLoadException()) {
+                var previous = pResource;
+                if (!loadResources(aId, pDefaultLocale, getClassLoader(aId)) && previous != null) {
+                    pResource = previous;
+                    setCurrentLocale(previous.getLocale());
+                }
+            }
         }
 
         [LineNumberTable(907)]
