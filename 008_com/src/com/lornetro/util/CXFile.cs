@@ -153,6 +153,10 @@ namespace com.lornetro.util
 		{
 			assertExist("copy");
 			close();
+			if (java.lang.String.instancehelper_equals(getCanonicalPath(), aDestFile.getCanonicalPath()))
+			{
+				return aDestFile;
+			}
 			// When the destination exists and aDeleteIfExists is false, nothing is copied and no
 			// error is raised; the existing destination is still returned.
 			if (!aDestFile.exists() || (aDestFile.exists() && aDeleteIfExists))
@@ -270,17 +274,16 @@ namespace com.lornetro.util
 		[LineNumberTable(230)]
 		public virtual bool hasExtension()
 		{
-			// This searches the whole absolute path, so a dot in any folder name counts as an
-			// extension even when the file name has none.
-			return !(java.lang.String.instancehelper_indexOf(getAbsolutePath(), ".") == -1);
+			// This searches the file name only, so a dot in a folder name does not count.
+			return !(java.lang.String.instancehelper_indexOf(getName(), ".") == -1);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(185)]
 		public virtual string getExtension()
 		{
-			// Takes the text after the last dot of the absolute path.
-			return CXStringUtils.strRightBack(getAbsolutePath(), ".");
+			// Takes the text after the last dot of the file name.
+			return CXStringUtils.strRightBack(getName(), ".");
 		}
 
 		[LineNumberTable(new byte[]
@@ -318,12 +321,19 @@ namespace com.lornetro.util
 		{
 			// Writing through the existing file keeps its identity in place instead of recreating
 			// it; setLength(0) drops any old bytes beyond the new content's length.
+			byte[] content = aContentFile.readAllBytes();
 			java.io.RandomAccessFile randomAccessFile = new java.io.RandomAccessFile(aDestFile, "rw");
-			randomAccessFile.setLength(0L);
-			randomAccessFile.write(aContentFile.readAllBytes());
-			// sync() forces the written bytes to the storage device before the handle closes.
-			randomAccessFile.getFD().sync();
-			randomAccessFile.close();
+			try
+			{
+				randomAccessFile.setLength(0L);
+				randomAccessFile.write(content);
+				// sync() forces the written bytes to the storage device before the handle closes.
+				randomAccessFile.getFD().sync();
+			}
+			finally
+			{
+				randomAccessFile.close();
+			}
 			return aDestFile;
 		}
 
