@@ -197,7 +197,7 @@ namespace com.lornetro.util
 			string absolutePath = getAbsolutePath();
 			// The root is removed only when it is a literal prefix of the absolute path, compared
 			// case-sensitively on every platform; otherwise the full absolute path is returned.
-			if (java.lang.String.instancehelper_indexOf(absolutePath, root) == 0)
+			if (java.lang.String.instancehelper_indexOf(absolutePath, root) == 0 && (java.lang.String.instancehelper_length(absolutePath) == java.lang.String.instancehelper_length(root) || java.lang.String.instancehelper_endsWith(root, File.separator) || java.lang.String.instancehelper_startsWith(absolutePath, File.separator, java.lang.String.instancehelper_length(root))))
 			{
 				relativePath = java.lang.String.instancehelper_substring(absolutePath, java.lang.String.instancehelper_length(root));
 			}
