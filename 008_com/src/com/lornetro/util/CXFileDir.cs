@@ -504,7 +504,7 @@ namespace com.lornetro.util
 				if (file.isDirectory() && num != 0)
 				{
 
-					((CXFileDir)file).processAllFiles(aXFileProcessor, num != 0, aFilter);
+					flag = ((CXFileDir)file).processAllFiles(aXFileProcessor, num != 0, aFilter) && flag;
 				}
 			}
 			return flag;
