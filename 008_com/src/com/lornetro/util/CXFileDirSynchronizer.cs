@@ -75,7 +75,7 @@ namespace com.lornetro.util
                 {
                     // Ordinal comparison of relative paths. This only pairs files correctly if
                     // both lists come back in the same ordinal order of their keys.
-                    int res = string.CompareOrdinal(pKeyFrom, pKeyTarget);
+                    int res = CXFileDirSynchronizer.KEYEND.Equals(pKeyFrom) ? 1 : CXFileDirSynchronizer.KEYEND.Equals(pKeyTarget) ? -1 : string.CompareOrdinal(pKeyFrom, pKeyTarget);
                     if (res == 0)
                     {
                         // The same relative path exists on both sides, so both sides advance.
