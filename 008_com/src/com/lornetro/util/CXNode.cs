@@ -381,9 +381,9 @@ namespace com.lornetro.util
 		[Signature("(TE;)TE;")]
 		public virtual IXNode removeChild(IXNode aOldChild)
 		{
-			// Only a node whose parent is this object is unlinked. Any other node gets null back
+			// Only a node whose parent is the wrapped node is unlinked. Any other node gets null back
 			// and keeps its links.
-			if (aOldChild != null && aOldChild.getParentNode() == (object)this)
+			if (aOldChild != null && aOldChild.getParentNode() == (object)getMe())
 			{
 				// Move the first-child link before the child's own links are cleared, or the rest
 				// of the sibling chain would be lost.
