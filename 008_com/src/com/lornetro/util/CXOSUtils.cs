@@ -240,10 +240,11 @@ namespace com.lornetro.util {
                     sleep(50L);
                 }
                 // A timeout of zero or less means wait forever; otherwise this check runs after
-                // the poll and overrides a result from the same pass, and the process is not
+                // the poll and overrides a result from the same pass, and the process is
                 // destroyed here.
                 if (((aTimeOut > 0L) && (elapsed > aTimeOut))) {
                     exitValue = CMD_RUN_TIMEOUT;
+                    aProcess.destroy();
                     finish = 1;
                 }
             } while ((finish == 0));
