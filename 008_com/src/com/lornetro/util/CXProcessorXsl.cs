@@ -26,7 +26,7 @@ namespace com.lornetro.util {
         /// @return source</param>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static javax.xml.transform.stream.StreamSource newSource(java.io.File aFile) {
-            // The FileInputStream is handed to the source and is not closed by this class.
+            // The FileInputStream is handed to the source; the caller closes it where needed.
             return new javax.xml.transform.stream.StreamSource(new java.io.FileInputStream(aFile));
         }
 
@@ -161,7 +161,12 @@ namespace com.lornetro.util {
             }
             // The XML is read into an in-memory StringWriter, so the whole result is held in
             // memory.
-            getTransformer().transform(CXProcessorXsl.newSource(aXmlFile), sr);
+            javax.xml.transform.stream.StreamSource xmlSource = CXProcessorXsl.newSource(aXmlFile);
+            try {
+                getTransformer().transform(xmlSource, sr);
+            } finally {
+                xmlSource.getInputStream().close();
+            }
             return ((java.io.StringWriter)(sr.getWriter())).ToString();
         }
         
