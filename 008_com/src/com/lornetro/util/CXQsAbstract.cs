@@ -99,7 +99,7 @@ namespace com.lornetro.util
 					break;
 				}
 				// The container is recreated here, so parsing always replaces earlier content; a
-				// null string skips this and leaves the container unset.
+				// null string gets an empty container instead.
 				parseInit();
 				// Pairs are split only on '&'; a literal '&' must arrive as "%26", which is why
 				// encodeQs writes it that way.
@@ -133,6 +133,10 @@ namespace com.lornetro.util
 						parseAdd(text2, text3);
 					}
 				}
+			}
+			else
+			{
+				parseInit();
 			}
 			return this;
 		}
