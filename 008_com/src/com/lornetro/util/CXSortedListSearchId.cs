@@ -30,9 +30,8 @@ namespace com.lornetro.util
 			{
 				IXIdentifiable ixidentifiable = (IXIdentifiable)a;
 				IXIdentifiable other = (IXIdentifiable)b;
-				// Sorting uses the elements' own compareTo, so the search only works if that order
-				// agrees with compareElem on getDefId().
-				return ixidentifiable.compareTo(other);
+				// Sorting orders by getDefId() with compareElem, the same order the search uses.
+				return this.__com_lornetro_util_CXSortedListSearchId_this.compareElem(ixidentifiable.getDefId(), other.getDefId());
 			}
 
 			[global::IKVM.Attributes.Modifiers(Modifiers.Final | Modifiers.Synthetic)]
