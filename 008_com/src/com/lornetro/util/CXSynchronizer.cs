@@ -274,9 +274,8 @@ namespace com.lornetro.util
 					this.nextB();
 				}
 				// When A has run out, pCurrentItemA is null and this test is false. When B has run
-				// out, compareTo gets a null argument, and whether that is handled depends on the
-				// item type's compareTo.
-				flag = (this.pCurrentItemA != null && java.lang.Comparable.__Helper.compareTo(this.pCurrentItemA, this.pCurrentItemB) < 0);
+				// out, a remaining A item is reported as only in A without calling compareTo.
+				flag = (this.pCurrentItemA != null && (this.pCurrentItemB == null || java.lang.Comparable.__Helper.compareTo(this.pCurrentItemA, this.pCurrentItemB) < 0));
 				if (flag)
 				{
 					this.inAnotInB(this.pCurrentItemA);
@@ -285,7 +284,7 @@ namespace com.lornetro.util
 				{
 					// Only reached when A is not less than B, so a B item less than A's is
 					// reported as only in B.
-					flag = (this.pCurrentItemB != null && java.lang.Comparable.__Helper.compareTo(this.pCurrentItemB, this.pCurrentItemA) < 0);
+					flag = (this.pCurrentItemB != null && (this.pCurrentItemA == null || java.lang.Comparable.__Helper.compareTo(this.pCurrentItemB, this.pCurrentItemA) < 0));
 					if (flag)
 					{
 						this.inBnotInA(this.pCurrentItemB);
