@@ -275,7 +275,7 @@ namespace com.lornetro.util
 		{
 			// The bound is inclusive of pFirstFreeIdx, so asking for the first free slot returns
 			// whatever is stored there, usually null, rather than null by rule.
-			return (aIdx < 0 || aIdx > this.pFirstFreeIdx) ? null : this.pTimers[aIdx];
+			return (aIdx < 0 || aIdx > this.pFirstFreeIdx || aIdx >= this.pTimers.Length) ? null : this.pTimers[aIdx];
 		}
 
 		[LineNumberTable(120)]
