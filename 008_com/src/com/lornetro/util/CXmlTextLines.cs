@@ -231,16 +231,9 @@ namespace com.lornetro.util
 		{
 			if (this.pXmlText != null && this.pXmlText.Length != 0)
 			{
-				// Blank lines are dropped because "\r\n" delimiters merge, so a line number after
-				// a blank line can point to the wrong line.
-				java.util.StringTokenizer stringTokenizer = new java.util.StringTokenizer(this.pXmlText, "\r\n");
-				this.pTextLines = new string[stringTokenizer.countTokens()];
-				int idx = 0;
-				while (stringTokenizer.hasMoreTokens())
-				{
-					this.pTextLines[idx] = stringTokenizer.nextToken();
-					idx++;
-				}
+				// Lines end at "\r\n", "\r" or "\n"; blank lines are kept so that an index matches
+				// the parser's line number.
+				this.pTextLines = this.pXmlText.Replace("\r\n", "\n").Replace('\r', '\n').Split('\n');
 			}
 			else
 			{
