@@ -155,6 +155,10 @@ namespace com.lornetro.util.archive
             {
                 aList = new CXSortListFiles();
             }
+            if (!aSubDirs)
+            {
+                aFilter = aFilter == null ? (FileFilter)new CXFileArchFilterSubLevel(1) : (FileFilter)new CXFileArchFilterSubLevel(1, aFilter);
+            }
             Iterator iterator = this.getFiles((List)aList, aFilter, true, true, num != 0).iterator();
             return aList;
         }
@@ -167,6 +171,10 @@ namespace com.lornetro.util.archive
             {
                 aList = new CXSortListFiles();
             }
+            if (!aSubDirs)
+            {
+                aFilter = aFilter == null ? (FileFilter)new CXFileArchFilterSubLevel(1) : (FileFilter)new CXFileArchFilterSubLevel(1, aFilter);
+            }
             Iterator iterator = this.getFiles((List)aList, aFilter, false, true, num != 0).iterator();
             return aList;
         }
@@ -178,6 +186,10 @@ namespace com.lornetro.util.archive
             if (aList == null)
             {
                 aList = new CXSortListFiles();
+            }
+            if (!aSubDirs)
+            {
+                aFilter = aFilter == null ? (FileFilter)new CXFileArchFilterSubLevel(1) : (FileFilter)new CXFileArchFilterSubLevel(1, aFilter);
             }
             Iterator iterator = this.getFiles((List)aList, aFilter, true, false, num != 0).iterator();
             return aList;
