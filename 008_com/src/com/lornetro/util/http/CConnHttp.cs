@@ -244,7 +244,7 @@ namespace com.lornetro.util.http
 			{
 				return pServerUrl;
 			}
-			if (pServerUrl == null || aServiceName.Contains("http://"))
+			if (pServerUrl == null || aServiceName.Contains("http://") || aServiceName.Contains("https://"))
 			{
 				return aServiceName;
 			}
