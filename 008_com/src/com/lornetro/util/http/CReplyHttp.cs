@@ -52,9 +52,9 @@ namespace com.lornetro.util.http
 		{
 			pContentEncoding = null;
 			pContentType = null;
-			// The exception is handed to the base class; this field stays null, so hasException
-			// returns false and getException returns null for this reply.
-			pException = null;
+			// The exception is handed to the base class and kept here, so hasException
+			// returns true and getException returns it for this reply.
+			pException = e;
 			pTotalDuration = 0L;
 			pServerDuration = 0L;
 		}
