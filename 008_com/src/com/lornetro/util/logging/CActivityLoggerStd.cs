@@ -150,14 +150,15 @@ namespace com.lornetro.util.logging
                 string message = sb.append("The Logger [").append(pLogger.getName()).append("] is already opened.").toString();
                 throw new Exception(message);
             }
+            // The level name is converted through CActivityUtils, so an unrecognised name fails
+            // here, before the shared Logger is touched.
+            Level level = CActivityUtils.levelToLevel(pLevel);
             // Loggers are shared per name inside the JVM, so handlers left by an earlier user of
             // the same name are removed first; otherwise entries would also go to their files.
             pLogger = Logger.getLogger(getLoggerName(), CActivityLoggerStd.nc());
             removeCurrentsHandlers();
             pLogger.addHandler((Handler)pFileHandler);
-            // The level name is converted through CActivityUtils, so an unrecognised name fails
-            // here, after the handler has already been attached.
-            pLogger.setLevel(CActivityUtils.levelToLevel(pLevel));
+            pLogger.setLevel(level);
             string aLine = CStringFacilities.sprintf(FORMAT_OPENLOG, getLoggerName());
             // The opening entry is written before parent handlers are turned off, so it may also
             // reach the parent handlers, for example the console.
