@@ -107,9 +107,9 @@ public class CActivityRequesterStd : CObject, IActivityRequester, IDescriber, co
         Iterator it = getFileHandler().getExistingFiles().iterator();
         int go = 1;
         {
-            // Reaching the record limit or an out-of-time record ends only the current file. The
-            // loop still moves on to the next file because readOneFile then still returns true.
-            while (it.hasNext() && go != 0)
+            // An out-of-time record ends only the current file. The loop still moves on to the
+            // next file because readOneFile then still returns true. Reaching the record limit ends the loop.
+            while (it.hasNext() && go != 0 && !(aRequestFilter.hasNbMaxLogRecord() && reply.size() >= aRequestFilter.getNbMaxLogRecord()))
             {
                 go = readOneFile((CActivityFileText)it.next(), reply, aRequestFilter) ? 1 : 0;
             }
@@ -237,9 +237,9 @@ public class CActivityRequesterStd : CObject, IActivityRequester, IDescriber, co
         {
             traceReadLastLine(aLogText);
         }
-        // The search starts at the text length minus one. For an empty text that is -1, and
+        // The search starts at the text length. For an empty text that is 0, and
         // readPreviousLine then returns a line with no start.
-        return readPreviousLine(aLogText, String.instancehelper_length(aLogText) - 1);
+        return readPreviousLine(aLogText, String.instancehelper_length(aLogText));
     }
 
     /// <summary> Parse the requested log reocrd.
@@ -319,7 +319,7 @@ public class CActivityRequesterStd : CObject, IActivityRequester, IDescriber, co
             }
         }
         // The limit is checked after the add, so the reply holds exactly the maximum when this
-        // fires. The info message is added once per file that reaches this point.
+        // fires. The info message is added once, when the limit is reached.
         if (aRequestFilter.hasNbMaxLogRecord() && aRequestReply.size() >= aRequestFilter.getNbMaxLogRecord())
         {
             string mess = String.format(MESS_ENOUGHT_REC, new object[] { Integer.valueOf(aRequestReply.size()) });
