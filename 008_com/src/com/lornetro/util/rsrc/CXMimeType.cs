@@ -313,10 +313,11 @@ namespace com.lornetro.util.rsrc {
           }
           string ext = ((string)iter.next());
           string mimeType = rb.getString(ext);
-          // The existing type is found with the raw bundle value, lowercased but including any
-          // suffix. A value that carries a suffix does not match the stripped key, so it takes the
-          // creation branch instead.
-          global::com.lornetro.util.rsrc.CXMimeType mt = com.lornetro.util.rsrc.CXMimeType.getMimeType(mimeType);
+          // The existing type is found with the bundle value lowercased, trimmed and stripped of
+          // any suffix, so it matches the identifier stored by addExt.
+          string mimeKey = java.lang.String.instancehelper_trim(java.lang.String.instancehelper_toLowerCase(mimeType));
+          int sfx = java.lang.String.instancehelper_indexOf(mimeKey, '_');
+          global::com.lornetro.util.rsrc.CXMimeType mt = com.lornetro.util.rsrc.CXMimeType.getMimeType(((sfx != -1) ? java.lang.String.instancehelper_substring(mimeKey, 0, sfx) : mimeKey));
           {
             if (mt == null) {
               mt = new global::com.lornetro.util.rsrc.CXMimeType(ext, mimeType);
@@ -335,10 +336,12 @@ namespace com.lornetro.util.rsrc {
             }
             else {
               {
-                // Extensions added here join the existing type's list but are not put into
+                // Extensions added here join the existing type's list and are put into
                 // sExtToMime.
-                if ((!mt.addExt(ext, mimeType)) 
-                            && global::com.lornetro.util.rsrc.CXMimeType.sTest) {
+                if (mt.addExt(ext, mimeType)) {
+                  global::com.lornetro.util.rsrc.CXMimeType.sExtToMime.put(ext, ((global::com.lornetro.util.rsrc.CXMimeType)mt));
+                }
+                else if (global::com.lornetro.util.rsrc.CXMimeType.sTest) {
                   global::java.lang.System.@out.println((((("MimeType" + (" [" + mimeType)) 
                                   + "] - Ext") 
                                   + ("[" + ext)) 
