@@ -142,7 +142,7 @@ namespace com.lornetro.util.rsrc
             // then yields -1.
             if (compareTimeStampSyst(aRsrc) != 0)
                 return false;
-            return getContent().Equals(aRsrc.getContent());
+            return object.Equals(getContent(), aRsrc.getContent());
         }
 
         [LineNumberTable(54)]
