@@ -55,7 +55,7 @@ namespace com.lornetro.util.rsrc
                 159, 134, 98, 109
             })]
         public CXRsrcByteArray(int aInitSize)
-            : this(aInitSize, aInitSize / 4)
+            : this(aInitSize, aInitSize / 4 != 0 ? aInitSize / 4 : 1)
         {
         }
 
@@ -66,9 +66,9 @@ namespace com.lornetro.util.rsrc
             })]
         public virtual void add(byte[] aBytes, int aPos, int aSize)
         {
-            // The call is silently ignored unless the bytes are non-empty, 0 <= aPos < aSize and
-            // aSize <= aBytes.Length.
-            if (aBytes != null && aBytes.Length > 0 && aPos >= 0 && aPos < aSize && (aSize > 0 && aSize <= aBytes.Length))
+            // The call is silently ignored unless the bytes are non-empty, 0 <= aPos < aBytes.Length,
+            // aSize > 0 and aPos + aSize <= aBytes.Length.
+            if (aBytes != null && aBytes.Length > 0 && aPos >= 0 && aPos < aBytes.Length && (aSize > 0 && aSize <= aBytes.Length - aPos))
             {
                 // Grows by whole growth steps; for example, with length 1024, step 256 and aSize
                 // 300, it adds (300/256 + 1)*256 = 512, giving 1536.
