@@ -114,6 +114,7 @@ namespace com.lornetro.util.rsrc {
                 // reported by exception. Callers must tell the two apart.
                 if ((checkTS 
                             && (aTimeStamp == ts))) {
+                    this.closeConnection(cnx);
                     return null;
                 }
                 // Text is decoded with the provider's default charset where the content does not
@@ -158,6 +159,7 @@ namespace com.lornetro.util.rsrc {
                 // stamp forces a full read.
                 if ((checkTS 
                             && (aTimeStamp == ts))) {
+                    this.closeConnection(cnx);
                     return null;
                 }
                 result = new com.lornetro.util.rsrc.CXRsrcByte(aPath, com.lornetro.util.rsrc.CXRsrcByteReader.readAll(cnx), ts);
@@ -278,6 +280,19 @@ namespace com.lornetro.util.rsrc {
             return cnx;
         }
         
+        private void closeConnection(java.net.URLConnection aCnx) {
+            try {
+                if ((aCnx is java.net.HttpURLConnection)) {
+                    ((java.net.HttpURLConnection)(aCnx)).disconnect();
+                }
+                else {
+                    aCnx.getInputStream().close();
+                }
+            }
+            catch (global::System.Exception) {
+            }
+        }
+        
         /// <summary>
         /// Always throws, wrapping e as the cause; callers depend on this, as the read methods
         /// return result only on success.
@@ -302,7 +317,9 @@ namespace com.lornetro.util.rsrc {
             }
             java.net.URL url = this.urlNew(aRsrc.getPath());
             java.net.URLConnection cnx = this.openConnection(url);
-            return cnx.getLastModified();
+            long ts = cnx.getLastModified();
+            this.closeConnection(cnx);
+            return ts;
         }
         
         public CXRsrcProvider(java.nio.charset.Charset aDefCharset) : 
