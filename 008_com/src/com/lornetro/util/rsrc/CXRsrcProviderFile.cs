@@ -189,6 +189,7 @@ namespace com.lornetro.util.rsrc
             {
                 java.net.URLConnection uRLConnection = openConnection(urlNew(aPath));
                 uRLConnection.connect();
+                uRLConnection.getInputStream().close();
                 return true;
             }
             catch (System.Exception ex)
