@@ -70,7 +70,7 @@ namespace com.lornetro.util.rsrc
 			try
 			{
 				inputStream = aUrlConnection.getInputStream();
-				return readAll(inputStream, aUrlConnection.getContentEncoding(), aDefCharset);
+				return readAll(inputStream, charsetOf(aUrlConnection.getContentType()), aDefCharset);
 			}
 			finally
 			{
@@ -79,6 +79,24 @@ namespace com.lornetro.util.rsrc
 					inputStream.close();
 				}
 			}
+		}
+
+		private static string charsetOf(string aContentType)
+		{
+			if ((object)aContentType == null)
+			{
+				return null;
+			}
+			string[] parts = aContentType.Split(';');
+			for (int i = 1; i < parts.Length; i++)
+			{
+				string part = parts[i].Trim();
+				if (part.StartsWith("charset=", StringComparison.OrdinalIgnoreCase))
+				{
+					return part.Substring(8).Trim().Trim('"');
+				}
+			}
+			return null;
 		}
 
 		[LineNumberTable(new byte[] {159, 137, 162, 109, 131, 99, 110, 135})]
