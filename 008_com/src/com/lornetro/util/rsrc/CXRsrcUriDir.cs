@@ -235,10 +235,10 @@ namespace com.lornetro.util.rsrc
 			int idx = 0;
 			for (int i = 0; i < aDir.pPathArray.Length; i++)
 			{
-				// The parts of aDir must appear in this path in order, but gaps are allowed:
-				// "/a/x/b/" starts with "/a/b/" here.
-				idx = indexOf(aDir.pPathArray[i], idx, aIgnoreCase);
-				if (idx == -1)
+				// The parts of aDir must appear at the same positions at the head of this path:
+				// "/a/b/x/" starts with "/a/b/", but "/a/x/b/" does not.
+				idx = indexOf(aDir.pPathArray[i], i, aIgnoreCase);
+				if (idx != i)
 					return false;
 				idx++;
 			}
