@@ -50,7 +50,7 @@ namespace com.lornetro.util.rsrc
 			{
 				return false;
 			}
-			return pFullPath.Equals(xRsrcUriPath.pFullPath);
+			return string.Equals(pFullPath, xRsrcUriPath.pFullPath);
 		}
 
 		public virtual bool equalsIgnoreCase(object o)
@@ -64,7 +64,7 @@ namespace com.lornetro.util.rsrc
 			{
 				return false;
 			}
-			return pFullPath.Equals(xRsrcUriPath.pFullPath, StringComparison.OrdinalIgnoreCase);
+			return string.Equals(pFullPath, xRsrcUriPath.pFullPath, StringComparison.OrdinalIgnoreCase);
 		}
 
 		public virtual string getFullPath()
@@ -347,7 +347,7 @@ namespace com.lornetro.util.rsrc
 
 		public virtual CXRsrcUriPath getRsrcPathFromPart(string aUrlPart)
 		{
-			return getRsrcPathFromPart(aUrlPart, 0);
+			return getRsrcPathFromPart(aUrlPart, -1);
 		}
 
 		public virtual CXRsrcUriPath getRsrcPathFromPartNotInclude(string aUrlPart)
