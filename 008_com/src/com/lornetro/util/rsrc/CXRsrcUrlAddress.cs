@@ -131,7 +131,11 @@ namespace com.lornetro.util.rsrc
 		{
 			if (aDir == null || aDir.isEmpty())
 			{
-				return getAddress();
+				if (aResourceId == null || aResourceId.Length == 0)
+				{
+					return getAddress();
+				}
+				return new StringBuilder().append(pAddress).append(URL_SEP).append(aResourceId).ToString();
 			}
 			return new StringBuilder().append(pAddress).append(aDir.getUrlPath(aResourceId)).ToString();
 		}
