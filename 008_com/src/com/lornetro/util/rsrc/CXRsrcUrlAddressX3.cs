@@ -186,19 +186,19 @@ namespace com.lornetro.util.rsrc
             // getUser never returns null, so this test always passes and "a=" always opens the
             // query; an unset user is sent as "ask_".
             if (getUser() != null)
-                text = new StringBuilder().append(text).append("a=").append(getUser()).toString();
+                text = new StringBuilder().append(text).append("a=").append(java.net.URLEncoder.encode(getUser(), "UTF-8")).toString();
 
             // getPassword never returns null either, so "&b=" is always written; an unset password
             // gives an empty "b=".
             if (getPassword() != null)
-                text = new StringBuilder().append(text).append("&b=").append(getPassword()).toString();
+                text = new StringBuilder().append(text).append("&b=").append(java.net.URLEncoder.encode(getPassword(), "UTF-8")).toString();
 
             // Language, processing server host and port, folder and supervisor version are
             // required; each getter throws if its value is unset, and the whole call fails.
             text = new StringBuilder().append(text).append("&c=").append(getLang()).toString();
             text = new StringBuilder().append(text).append("&e=").append(getTrtSrvHost()).toString();
             text = new StringBuilder().append(text).append("&f=").append(getTrtSrvPort()).toString();
-            text = new StringBuilder().append(text).append("&g=").append(getFolder()).toString();
+            text = new StringBuilder().append(text).append("&g=").append(java.net.URLEncoder.encode(getFolder(), "UTF-8")).toString();
             text = new StringBuilder().append(text).append("&SUP=").append(getSupVers()).toString();
             // This inner client address is passed as the value of URL; it is percent-encoded
             // further down so its own ":", "&", "=" and "?" do not break the outer query.
