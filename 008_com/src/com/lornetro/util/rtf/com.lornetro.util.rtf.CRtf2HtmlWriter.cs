@@ -219,6 +219,7 @@ namespace com.lornetro.util.rtf
 								Element next = this._checkBullets(iterator, element);
 								if (next == null)
 								{
+									hasContent = 1;
 									continue;
 								}
 								if (next != element)
@@ -374,7 +375,7 @@ namespace com.lornetro.util.rtf
 			string text = (stringBuffer == null) ? style : stringBuffer.ToString();
 			// Sanitised names can collide, for example "my-style" and "my style" both become
 			// "myastyle"; each later collision gets an extra 'x' until the name is unused.
-			while (this.styleNameMapping.get(text) != null)
+			while (this.styleNameMapping.containsValue(text))
 			{
 				text = new StringBuilder().append(text).append('x').toString();
 			}
@@ -615,6 +616,8 @@ namespace com.lornetro.util.rtf
 			// An empty run closes the current span, so the next run starts with its own style.
 			if (this.inFontTag())
 			{
+				this.writeEndMask(this.fontMask);
+				this.fontMask = 0;
 				this.endSpanTag();
 			}
 		}
@@ -662,10 +665,9 @@ namespace com.lornetro.util.rtf
 			if (java.lang.String.instancehelper_equals(text, "·\t"))
 			{
 				AttributeSet attributes = elem.getAttributes();
-				// This cast throws if the run has no font family; Equals is then called on a null
-				// reference.
+				// A run with no font family is not a bullet.
 				string text2 = (string)attributes.getAttribute(StyleConstants.FontFamily);
-				if (text2.Equals("Symbol"))
+				if ("Symbol".Equals(text2))
 				{
 					return true;
 				}
