@@ -70,9 +70,12 @@ namespace com.lornetro.util.tester
 				string line;
 				try
 				{
-					// readLine returns null at end of input, and that null is passed to cleanLine
-					// as it stands.
+					// readLine returns null at end of input, which is turned into a quit.
 					line = buf.readLine();
+					if (line == null)
+					{
+						line = "quit";
+					}
 				}
 				catch (IOException e)
 				{
@@ -287,8 +290,7 @@ namespace com.lornetro.util.tester
 						.append(CStringFacilities.toStringDescr("NbProperty(ies)", getConfig().size()))
 						.append('\n');
 				Enumeration keys = getConfig().propertyNames();
-				// Keys and values are walked side by side, on the assumption that both
-				// enumerations follow the same order; the casts expect String keys and values.
+				// Each value is looked up from its key, defaults included; the cast expects String keys.
 				Enumeration val = getConfig().elements();
 				while (keys.hasMoreElements())
 				{
@@ -296,7 +298,8 @@ namespace com.lornetro.util.tester
 					{
 						strb.append('\n');
 					}
-					CStringFacilities.addInStringDescr(strb, (string)keys.nextElement(), (string)val.nextElement());
+					string key = (string)keys.nextElement();
+					CStringFacilities.addInStringDescr(strb, key, getConfig().getProperty(key));
 					i += 1;
 				}
 			}
