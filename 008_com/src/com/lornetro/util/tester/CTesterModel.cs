@@ -99,7 +99,7 @@ namespace com.lornetro.util.tester {
             }
 
             //---trace
-            if (pTracer.traceLevelFilter(1)) {
+            if (pTracer != null && pTracer.traceLevelFilter(1)) {
                 // The buffer is popped, filled and pushed back so that it can be reused by later
                 // traces.
                 CTraceBuffer lBuffer = pTracer.popTraceBuffer();
@@ -169,7 +169,9 @@ namespace com.lornetro.util.tester {
                 // Reset on failure too, or the tester would stay muted in auto mode.
                 pExecAuto = 0;
                 //---trace
-                pTracer.trace(this, "displayAuto", ex);
+                if (pTracer != null) {
+                    pTracer.trace(this, "displayAuto", ex);
+                }
                 addLine(1, CStringFacilities.toStringDescr("Result", java.lang.Throwable.instancehelper_getMessage(ex)));
                 addLineAndPrompt(1, "auto NOTOK" + "\n");
             }
@@ -185,7 +187,7 @@ namespace com.lornetro.util.tester {
             }
 
             //---trace
-            if (pTracer.traceLevelFilter(1)) {
+            if (pTracer != null && pTracer.traceLevelFilter(1)) {
                 CTraceBuffer lBuffer = pTracer.popTraceBuffer();
                 lBuffer.appendMethodName("displayAutoAfter");
                 pTracer.trace(this, 1, lBuffer);
@@ -220,7 +222,7 @@ namespace com.lornetro.util.tester {
             }
 
             //---trace
-            if (pTracer.traceLevelFilter(1)) {
+            if (pTracer != null && pTracer.traceLevelFilter(1)) {
                 CTraceBuffer lBuffer = pTracer.popTraceBuffer();
                 lBuffer.appendMethodName("displayAutoBefore");
                 pTracer.trace(this, 1, lBuffer);
@@ -311,7 +313,7 @@ namespace com.lornetro.util.tester {
 			addLine(1, "CTester.init : begin");
 			try {
 				// Connects a trace client to localhost port 1515; on failure pTracer stays null,
-				// and the sample and auto commands would then fail on their first tracer call.
+				// and the sample and auto commands then run without tracing.
 				pTraceCli = new CTraceCli(TESTER_TITLE, true, "localhost", 1515);
 				addLine(1, "CTester.init : new tracecli=[" + pTraceCli.toStringDescr() + "]");
 				pTraceChanel = pTraceCli.newChanel(true, TESTER_TITLE, 9);
