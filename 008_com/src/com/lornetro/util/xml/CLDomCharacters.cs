@@ -103,8 +103,8 @@ namespace com.lornetro.util.xml
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual int getLength()
 		{
-			// A null text gives -1 rather than 0, so callers can tell "no text" from "empty text".
-			return pText != null ? pText.Length : -1;
+			// A null text gives 0, the same as empty text.
+			return pText != null ? pText.Length : 0;
 		}
 
 		[LineNumberTable(114)]
