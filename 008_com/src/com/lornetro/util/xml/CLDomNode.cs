@@ -106,9 +106,11 @@ namespace com.lornetro.util.xml {
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining | global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public virtual global::com.lornetro.util.xml.CLDomNode appendChild(global::com.lornetro.util.xml.CLDomNode aNode)
         {
-            // The parent is set before linking, and nothing here takes the node out of a former
-            // parent. A node that is already owned should be detached first, or it stays in its
-            // old parent's child list.
+            // The node is first taken out of any former parent and its old sibling links are
+            // cleared. The parent is then set before linking.
+            aNode.detachMe();
+            aNode.setNextSibling(null);
+            aNode.setPreviousSibling(null);
             aNode.setParentNode(this);
             if (hasChildNodes())
             {
