@@ -49,6 +49,8 @@ namespace com.lornetro.util.xml
             // Resets the character counter, so the position reported in prolog errors is relative
             // to this reader only.
             this.setReader(aReader);
+            this.pCurrentElement = null;
+            this.pStackOfElmts.clear();
             this.skipPrologs();
             while (true)
             {
@@ -80,9 +82,9 @@ namespace com.lornetro.util.xml
                 }
                 else
                 {
-                    // The first space splits the tag name from its attributes; for "<a x='1'>" the
-                    // name is "a" and the remainder is "x='1'>".
-                    int num = java.lang.String.instancehelper_indexOf(text, 32);
+                    // The first space, tab or newline splits the tag name from its attributes; for
+                    // "<a x='1'>" or "<a\nx='1'>" the name is "a" and the remainder is "x='1'>".
+                    int num = text.IndexOfAny(new char[] { ' ', '\t', '\r', '\n' });
                     string text5;
                     if (num < 0)
                     {
@@ -102,18 +104,9 @@ namespace com.lornetro.util.xml
                     else
                     {
                         text5 = java.lang.String.instancehelper_substring(text, 1, num);
-                        // A newline before the first space means the name ends at the newline
-                        // instead, as in "<a\nx='1'>". The index found in the name is also the
-                        // index in the tag, since both start at offset 1.
-                        int num2 = java.lang.String.instancehelper_indexOf(text5, '\n');
-                        if (num2 > -1)
-                        {
-                            num = num2;
-                            text5 = java.lang.String.instancehelper_substring(text, 1, num);
-                        }
                         text = java.lang.String.instancehelper_substring(text, num + 1);
                     }
-                    // A comment is recognised only when "!--" is followed by a space or newline;
+                    // A comment is recognised only when "!--" is followed by a space, tab or newline;
                     // "<!--x-->" is read as an element named "!--x--".
                     if (java.lang.String.instancehelper_equals(text5, (object) "!--"))
                     {
