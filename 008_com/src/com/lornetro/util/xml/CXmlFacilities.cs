@@ -1097,8 +1097,8 @@ namespace com.lornetro.util.xml
 			{
 				text = ((CException)e).getWhyString();
 			}
-			stringBuilder.append(CXmlFacilities.genXmlOneTagFlow(CXmlFacilities.TAG_WHY, CXmlFacilities.stringToXmlValue(text)));
-			stringBuilder.append(CXmlFacilities.genXmlOneTagFlow(CXmlFacilities.TAG_MESSAGE, CXmlFacilities.stringToXmlValue(Throwable.instancehelper_getMessage(e))));
+			stringBuilder.append(CXmlFacilities.genXmlOneTagFlow(CXmlFacilities.TAG_WHY, text));
+			stringBuilder.append(CXmlFacilities.genXmlOneTagFlow(CXmlFacilities.TAG_MESSAGE, Throwable.instancehelper_getMessage(e)));
 			stringBuilder.append(CXmlFacilities.genXmlStackFlow(CException.eStackInString(e)));
 			return CXmlFacilities.genXmlOneTag(CXmlFacilities.TAG_EXCEPTION, CXmlFacilities.NAME_SPACE_EX, stringBuilder.toString());
 		}
