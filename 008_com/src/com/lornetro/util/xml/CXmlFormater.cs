@@ -321,11 +321,11 @@ namespace com.lornetro.util.xml
 				cTraceBuffer.appendDescr("alreadyOpened", pTagOpened);
 				pTracer.trace(this, 9, cTraceBuffer.ToString());
 			}
-			addTextInOutput("<![CDATA[");
+			addXmlInOutput("<![CDATA[");
 			// Line breaks inside CDATA are replaced by '§' so the section stays on one output
 			// line.
-			addTextInOutput(aContent.Replace('\n', '§'));
-			addTextInOutput("]]>");
+			addXmlInOutput(aContent.Replace('\n', '§'));
+			addXmlInOutput("]]>");
 		}
 
 		[LineNumberTable(new byte[]
