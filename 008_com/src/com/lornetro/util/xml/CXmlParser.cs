@@ -383,6 +383,7 @@ namespace com.lornetro.util.xml
 		{
 			try
 			{
+				aData = aData.TrimEnd();
 				int length = aData.Length;
 				// Example: "<![CDATA[xy]]>" is 14 characters against a minimum of 12 (9 + 3),
 				// which gives "xy". A node of exactly 12 characters gives "".
@@ -462,9 +463,8 @@ namespace com.lornetro.util.xml
 			string name = "";
 			CXmlAttributs aAttributs = null;
 			int posSpace;
-			// The name ends at the first plain space; a tab or newline after the name is not
-			// treated as a separator here.
-			if ((posSpace = tagPart.IndexOf(' ')) > -1)
+			// The name ends at the first space, tab or newline.
+			if ((posSpace = tagPart.IndexOfAny(new char[] { ' ', '\t', '\r', '\n' })) > -1)
 			{
 				name = tagPart.Substring(0, posSpace);
 				tagPart = tagPart.Substring(posSpace + 1);
@@ -502,9 +502,9 @@ namespace com.lornetro.util.xml
 		})]
 		private void doTagEndEmpty(string aTagText)
 		{
-			// The name ends at the first space or, failing that, at the last '/': "<a/>" gives
-			// "a".
-			int posEnd = aTagText.IndexOf(' ');
+			// The name ends at the first whitespace before the last '>' or, failing that, at the
+			// last '/': "<a/>" gives "a".
+			int posEnd = aTagText.IndexOfAny(new char[] { ' ', '\t', '\r', '\n' }, 0, aTagText.LastIndexOf('>'));
 			if (posEnd == -1)
 			{
 				posEnd = aTagText.LastIndexOf('/');
