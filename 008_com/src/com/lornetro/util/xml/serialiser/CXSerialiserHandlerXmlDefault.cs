@@ -94,10 +94,9 @@ namespace com.lornetro.util.xml.serialiser
                         // exception, which the catch turns into a null result.
                         Class aClazzObject = ((Method)aObject).getReturnType();
                         tcl = getDomBuilder().createElement(((IXMLElementObject)annotation).name());
-                        // A fresh instance of the return type is built with its no-argument
-                        // constructor, not the value the getter returns, and is serialised as the
-                        // first object under the new element.
-                        object wNewObject = aClazzObject.newInstance(getCallerID());
+                        // The value the getter returns is serialised as the first object under the
+                        // new element.
+                        object wNewObject = ((Method)aObject).invoke(caller, new object[0], getCallerID());
                         /* ajout du premier objet : cle de la serialisation */
                         this.pSerialiserDefault.serializeSub(wNewObject, mapFatherObject, -1, tcl, -1, -1);
                     }
