@@ -106,7 +106,10 @@ namespace com.lornetro.util.xml.serialiser
                 if (exception == null)
                     throw;
                 else
+                {
                     exception.printStackTrace();
+                    throw;
+                }
             }
         }
 
@@ -176,7 +179,10 @@ namespace com.lornetro.util.xml.serialiser
                 if (exception == null)
                     throw;
                 else
+                {
                     exception.printStackTrace();
+                    throw;
+                }
             }
             return (Element) null;
         }
