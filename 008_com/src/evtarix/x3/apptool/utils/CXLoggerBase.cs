@@ -233,7 +233,10 @@ namespace evtarix.x3.apptool.utils
 				// The extra 32 characters roughly cover the timestamp, the level letter and the
 				// separators, so the builder rarely has to grow.
 				StringBuilder stringBuilder = new StringBuilder(String.instancehelper_length(aLine) + 32);
-				stringBuilder.append(((DateFormat)sTStampFormat).format(new Date()));
+				lock (sTStampFormat)
+				{
+					stringBuilder.append(((DateFormat)sTStampFormat).format(new Date()));
+				}
 				stringBuilder.append(',').append(aLevel.getLetter());
 				// The padded 20-character class column is shown for DEBUG and finer levels, or
 				// whenever the logger itself runs at DEBUG. Example line:
