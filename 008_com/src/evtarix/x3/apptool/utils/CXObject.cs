@@ -36,7 +36,10 @@ namespace evtarix.x3.apptool.utils
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string getFormatedFullDate(Date aDate)
 		{
-			return sFullDateFormat.format(aDate);
+			lock (sFullDateFormat)
+			{
+				return sFullDateFormat.format(aDate);
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

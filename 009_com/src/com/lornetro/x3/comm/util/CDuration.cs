@@ -31,9 +31,10 @@ namespace com.lornetro.x3.comm.util {
         [LineNumberTable(44)]
         internal static string getStampInStr() {
             // SimpleDateFormat keeps mutable state and this instance is shared by all callers, so
-            // concurrent calls can garble the stamp. Output is wall-clock time such as
-            // 14:05:09:042.
-            return ((DateFormat)sStampFormat).format(new Date());
+            // calls are serialised on it. Output is wall-clock time such as 14:05:09:042.
+            lock (sStampFormat) {
+                return ((DateFormat)sStampFormat).format(new Date());
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
