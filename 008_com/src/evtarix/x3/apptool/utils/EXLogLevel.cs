@@ -72,14 +72,13 @@ namespace evtarix.x3.apptool.utils
 		}
 
 		/// <summary>
-		/// Returns null for null input or text shorter than 4 characters, so "ALL" and "OFF" can
-		/// never be found by name here even though they are valid names. Matching is
+		/// Returns null for null input or an unknown name. Matching is
 		/// case-insensitive.
 		/// </summary>
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 131, 130, 109, 99, 105, 135, 100, 99, 101, 101, 111, 99, 135 })]
 		public static global::evtarix.x3.apptool.utils.EXLogLevel findLevel(string aLibLevel)
 		{
-			if (aLibLevel == null || global::java.lang.String.instancehelper_length(aLibLevel) < 4)
+			if (aLibLevel == null)
 			{
 				return null;
 			}
@@ -145,8 +144,7 @@ namespace evtarix.x3.apptool.utils
 
 		/// <summary>
 		/// Maps java.util.logging levels by identity, not by value, so a custom Level with the same
-		/// int value as a standard one yields null. FINE maps to WARNING and FINER to INFO, which
-		/// does not follow Java's verbosity order. WARNING is not handled and yields null.
+		/// int value as a standard one yields null. FINE and FINER both map to INFO.
 		/// </summary>
 		[global::IKVM.Attributes.LineNumberTable(new byte[]
 		{
@@ -170,7 +168,7 @@ namespace evtarix.x3.apptool.utils
 			}
 			if (aLogLevel == global::java.util.logging.Level.FINE)
 			{
-				return warningLevel;
+				return infoLevel;
 			}
 			if (aLogLevel == global::java.util.logging.Level.FINER)
 			{
@@ -188,6 +186,10 @@ namespace evtarix.x3.apptool.utils
 			{
 				return offLevel;
 			}
+			if (aLogLevel == global::java.util.logging.Level.WARNING)
+			{
+				return warningLevel;
+			}
 			if (aLogLevel == global::java.util.logging.Level.SEVERE)
 			{
 				return errorLevel;
@@ -203,8 +205,7 @@ namespace evtarix.x3.apptool.utils
 		}
 
 		/// <summary>
-		/// Unknown, null or short text falls back to ERROR instead of null, so "ALL" and "OFF" come
-		/// back as ERROR.
+		/// Unknown or null text falls back to ERROR instead of null.
 		/// </summary>
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 123, 66, 104 })]
 		public static global::evtarix.x3.apptool.utils.EXLogLevel strToLevel(string aLibLevel)
