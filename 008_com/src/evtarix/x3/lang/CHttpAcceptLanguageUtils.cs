@@ -178,7 +178,7 @@ namespace evtarix.x3.lang
 					// surrounding spaces.
 					text = text.substring(0, num3);
 				}
-				arrayList.add(new CHttpAcceptLanguageUtils.AcceptLanguage(text, num2));
+				arrayList.add(new CHttpAcceptLanguageUtils.AcceptLanguage(text.trim(), num2));
 			}
 			if (num != 0)
 			{
