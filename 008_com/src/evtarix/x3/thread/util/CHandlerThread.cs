@@ -272,15 +272,18 @@ namespace evtarix.x3.thread.util
 					{
 						lock (pRequests)
 						{
-							try
+							if (pRequests.size() == 0)
 							{
-								pTracer.trace("thread wait");
-								java.lang.Object.instancehelper_wait(pRequests);
-							}
-							catch (InterruptedException cause)
-							{
-								InterruptedException ex = cause;
-								Throwable.instancehelper_printStackTrace(ex);
+								try
+								{
+									pTracer.trace("thread wait");
+									java.lang.Object.instancehelper_wait(pRequests);
+								}
+								catch (InterruptedException cause)
+								{
+									InterruptedException ex = cause;
+									Throwable.instancehelper_printStackTrace(ex);
+								}
 							}
 						}
 					}
@@ -330,16 +333,22 @@ namespace evtarix.x3.thread.util
 
 		/// <summary>
 		/// Runs the queued requests in order. The first one that throws stops the rest, and the
-		/// whole queue is still cleared afterwards, so the remaining requests are discarded.
+		/// whole batch is still removed from the queue afterwards, so the remaining requests are
+		/// discarded.
 		/// </summary>
 		private void doExecute()
 		{
 			int num = 0;
-			for (int i = 0; i < pRequests.size() && num == 0; i++)
+			List list;
+			lock (pRequests)
+			{
+				list = new ArrayList(pRequests);
+			}
+			for (int i = 0; i < list.size() && num == 0; i++)
 			{
 				try
 				{
-					execute((IHandlerThreadRequest)pRequests.get(i));
+					execute((IHandlerThreadRequest)list.get(i));
 				}
 				catch (System.Exception thrownException)
 				{
@@ -354,7 +363,10 @@ namespace evtarix.x3.thread.util
 					num = 1;
 				}
 			}
-			pRequests.clear();
+			lock (pRequests)
+			{
+				pRequests.subList(0, list.size()).clear();
+			}
 		}
 
 		/// <summary>
