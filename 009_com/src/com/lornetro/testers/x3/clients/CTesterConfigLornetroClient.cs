@@ -210,7 +210,7 @@ namespace com.lornetro.testers.x3.clients
 		  // The context date is the current date, not a value from the file.
 		  pLornetroContext.setX3Date(CStringFacilities.getValueTimeStringAAAAMMJJ());
 		  pSessionWeight = getConfigIntParam("//x3server/session/weight", 21);
-		  pLornetroContext.setX3SessionWeight(21);
+		  pLornetroContext.setX3SessionWeight(pSessionWeight);
 		  // An absent protocol number leaves this field null, which hasConfigProtocolNum treats as
 		  // unset.
 		  pConfigProtocolNum = getConfigParamOptional("//x3server/protocol/num");
