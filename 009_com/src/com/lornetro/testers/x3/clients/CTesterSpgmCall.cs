@@ -139,9 +139,9 @@ namespace com.lornetro.testers.x3.clients {
 
 		[LineNumberTable(new byte[] { 159, 95, 130, 118, 114, 112, 103, 106, 137 }), MethodImpl(MethodImplOptions.NoInlining)]
 		private global::java.util.Date instanciateDateValue(string aResuVal) {
-			// Calendar years count from 1900 and months from 0, e.g. "20240315" gives 124, 2 and
+			// Calendar takes the full year and counts months from 0, e.g. "20240315" gives 2024, 2 and
 			// 15.
-			int annee = this.srtToInt32(global::java.lang.String.instancehelper_substring(aResuVal, 0, 4)) - 1900;
+			int annee = this.srtToInt32(global::java.lang.String.instancehelper_substring(aResuVal, 0, 4));
 			int mois = this.srtToInt32(global::java.lang.String.instancehelper_substring(aResuVal, 4, 6)) - 1;
 			int jour = this.srtToInt32(global::java.lang.String.instancehelper_substring(aResuVal, 6, 8));
 			// Time-of-day fields keep the current time, since only year, month and day are set.
