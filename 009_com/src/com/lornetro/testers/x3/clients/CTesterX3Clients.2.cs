@@ -207,13 +207,18 @@ namespace com.lornetro.testers.x3.clients {
                 lActionOldDef = com.lornetro.x3.comm.protocol.defs.CDefsActions.findAction(pTracer, global::java.lang.Integer.parseInt(wElems2));
                 com.lornetro.x3.comm.protocol.defs.CDefAction lActionNewDef;
                 // The same id is looked up in the built-in old definitions and in wProt, so both
-                // dumps describe one element. A lookup that finds nothing passes null to the
-                // display method.
+                // dumps describe one element. A lookup that finds nothing prints only its header;
+                // a result is passed to the
+                // display method only when it was found.
                 lActionNewDef = ((com.lornetro.x3.comm.protocol.defs.CDefAction)(wProt.findAction(global::java.lang.Integer.parseInt(wElems2))));
                 addLine("old Def");
-                displayActionNode(lActionOldDef);
+                if (lActionOldDef != null) {
+                    displayActionNode(lActionOldDef);
+                }
                 addLine("new Def");
-                displayActionNode(lActionNewDef);
+                if (lActionNewDef != null) {
+                    displayActionNode(lActionNewDef);
+                }
             } else {
                 if (global::java.lang.String.instancehelper_equalsIgnoreCase(wElems, "node")) {
                     com.lornetro.x3.comm.protocol.defs.CDefNode lNodeOldDef;
@@ -221,9 +226,13 @@ namespace com.lornetro.testers.x3.clients {
                     com.lornetro.x3.comm.protocol.defs.CDefNode lNodeNewDef;
                     lNodeNewDef = ((com.lornetro.x3.comm.protocol.defs.CDefNode)(wProt.findNode(global::java.lang.Integer.parseInt(wElems2, 16))));
                     addLine("old Def");
-                    displayNode(lNodeOldDef);
+                    if (lNodeOldDef != null) {
+                        displayNode(lNodeOldDef);
+                    }
                     addLine("new Def");
-                    displayNode(lNodeNewDef);
+                    if (lNodeNewDef != null) {
+                        displayNode(lNodeNewDef);
+                    }
                 } else {
                     // UnMarshFunc ids are strings and are used as given, with no parsing.
                     if (global::java.lang.String.instancehelper_equalsIgnoreCase(wElems, "UnMarshFunc")) {
@@ -232,9 +241,13 @@ namespace com.lornetro.testers.x3.clients {
                         com.lornetro.x3.comm.protocol.defs.CDefUnMarshFunc lUnMarshFuncNewDef;
                         lUnMarshFuncNewDef = ((com.lornetro.x3.comm.protocol.defs.CDefUnMarshFunc)(wProt.findUnMarshFunc(((string)(wElems2)))));
                         addLine("old Def");
-                        displayUnMarshFunc(lUnMarshFuncOldDef);
+                        if (lUnMarshFuncOldDef != null) {
+                            displayUnMarshFunc(lUnMarshFuncOldDef);
+                        }
                         addLine("new Def");
-                        displayUnMarshFunc(lUnMarshFuncNewDef);
+                        if (lUnMarshFuncNewDef != null) {
+                            displayUnMarshFunc(lUnMarshFuncNewDef);
+                        }
                     }
                 }
             }
