@@ -219,7 +219,7 @@ namespace com.lornetro.testers.x3.clients
 			com.lornetro.x3.comm.client.printsrv.CX3ImpReply reply = new com.lornetro.x3.comm.client.printsrv.CX3ImpReply(pTracer, 1, "LOC_CONNECT");
 			// A second create is refused only while the server still reports itself connected. A
 			// stale client whose connection dropped is replaced by a new one.
-			if (pX3ImpClient != null && pLornetroClient.isServerConnected())
+			if (pX3ImpClient != null && pX3ImpClient.isServerConnected())
 			{
 				reply.setStatusNOTOK(new global::java.lang.Exception("connection already opened"));
 			}
