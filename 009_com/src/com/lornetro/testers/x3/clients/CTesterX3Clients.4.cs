@@ -145,9 +145,9 @@ namespace com.lornetro.testers.x3.clients
             int paramNum = aParam.getParamNum();
             int paramPoste = aParam.getParamPoste();
             // A positive poste means the result targets one slot of an array argument; a scalar
-            // argument can only take poste zero or below, otherwise the call fails with
+            // argument with poste zero or above makes the call fail with
             // MESS_NOT_TABLE.
-            if (paramPoste > 0 && !aArg.getClass().isArray())
+            if (paramPoste >= 0 && !aArg.getClass().isArray())
             {
                 string message = java.lang.String.format(MESS_NOT_TABLE, new object[3]
                 {
