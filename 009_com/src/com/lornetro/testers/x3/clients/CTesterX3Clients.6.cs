@@ -287,15 +287,18 @@ namespace com.lornetro.testers.x3.clients
 				string anExceptionMess = "The InputStream of the resource [" + aResName + "]is null";
 				throw new java.lang.Exception(anExceptionMess);
 			}
-			// available() is used as the resource size and a single read is made, so the result
-			// may hold fewer bytes than the full resource.
+			// available() only sizes the initial output buffer; the resource is read until the
+			// end of the stream.
 			int num2 = resourceAsStream.available();
-			byte[] array = new byte[num2];
-			if (num2 > 0)
+			ByteArrayOutputStream byteArrayOutputStream = new ByteArrayOutputStream(num2);
+			byte[] array = new byte[8192];
+			int num3;
+			while ((num3 = resourceAsStream.read(array, 0, array.Length)) != -1)
 			{
-				resourceAsStream.read(array, 0, num2);
+				byteArrayOutputStream.write(array, 0, num3);
 			}
 			resourceAsStream.close();
+			array = byteArrayOutputStream.toByteArray();
 			// Decoded with the platform default charset, unlike readConfigFile, which detects the
 			// encoding.
 			return java.lang.String.newhelper(array);
