@@ -303,7 +303,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 			Element traceElmt = null;
 			
 			// Four null slots are created whatever the reply holds, so the list always has size 4
-			// once this method runs; only slot 0 is written below.
+			// once this method runs; slots 1 to 3 are written below.
 			pDebugInfo.add(CStructResu.newResuNull(pTracer));
 			pDebugInfo.add(CStructResu.newResuNull(pTracer));
 			pDebugInfo.add(CStructResu.newResuNull(pTracer));
@@ -320,21 +320,21 @@ namespace com.lornetro.x3.comm.client.lornetro
 					totalDurationElmt = CDomFacilities.getFirstChildElmtByTag(debuginfo, "totalduration");
 					if (totalDurationElmt != null)
 					{
-						((CStructResu) pDebugInfo.get(0)).setValue(47, totalDurationElmt.getTextContent());
+						((CStructResu) pDebugInfo.get(1)).setValue(47, totalDurationElmt.getTextContent());
 					}
 					
 					// l'elmt executionDurationElmt
 					execDurationElmt = CDomFacilities.getFirstChildElmtByTag(debuginfo, "execduration");
 					if (execDurationElmt != null)
 					{
-						((CStructResu) pDebugInfo.get(0)).setValue(47, execDurationElmt.getTextContent());
+						((CStructResu) pDebugInfo.get(2)).setValue(47, execDurationElmt.getTextContent());
 					}
 					
 					// l'elmt traceElmt
 					traceElmt = CDomFacilities.getFirstChildElmtByTag(debuginfo, "trace");
 					if (traceElmt != null)
 					{
-						((CStructResu) pDebugInfo.get(0)).setValue(125, traceElmt.getTextContent());
+						((CStructResu) pDebugInfo.get(3)).setValue(125, traceElmt.getTextContent());
 					}
 				}
 			}
