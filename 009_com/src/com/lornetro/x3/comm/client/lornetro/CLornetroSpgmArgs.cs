@@ -415,6 +415,10 @@ namespace com.lornetro.x3.comm.client.lornetro
 
 		internal virtual string buildErrTypMessage(string aType)
 		{
+			if (getLornetroResources() == null)
+			{
+				return aType == null?LABEL_NULL:aType;
+			}
 			return getLornetroResources().getMessage("not.a.typ.of.resu", new object[]{aType == null?LABEL_NULL:aType});
 		}
 
@@ -530,8 +534,8 @@ namespace com.lornetro.x3.comm.client.lornetro
 		{
 			int nbOfVa = 0;
 			int nb = aResuElmts.getLength();
-			// Only a parameter with no child nodes at all gets a default; whitespace text nodes
-			// count as children, so a parameter with only whitespace gets no value.
+			// A parameter with no value elements gets a default; whitespace text nodes are
+			// ignored, so a parameter with only whitespace also gets the default.
 			if (nb == 0)
 			{
 				if (this.mustAddDefaultvalue())
@@ -548,6 +552,10 @@ namespace com.lornetro.x3.comm.client.lornetro
 					{
 						nbOfVa += readResuElmt((Element) n, aParamTyp);
 					}
+				}
+				if ((nbOfVa == 0) && this.mustAddDefaultvalue())
+				{
+					nbOfVa += addOneParamDefaultValue(aParamTyp);
 				}
 			}
 			return nbOfVa;
@@ -707,8 +715,8 @@ namespace com.lornetro.x3.comm.client.lornetro
 		/// <exception cref="Exception"> </exception>
 		public static CLornetroSpgmArgs toArgs(ITracer aTracer, string aIst, Element aSpgmElmt, int aRemoteProtocolNum)
 		{
-			// Uses no resources, so an error message built by buildErrTypMessage would call a
-			// method on null.
+			// Uses no resources, so an error message built by buildErrTypMessage holds only the
+			// type text.
 			return new CLornetroSpgmArgs(aTracer, NORESOURCES, aIst, aSpgmElmt, aRemoteProtocolNum, 1077);
 		}
 
