@@ -653,7 +653,7 @@ namespace com.lornetro.x3.comm.client.lornetro{
 							// true. Once forced, a failure propagates to the caller.
 							if (!flag)
 							{
-								getStructure(aContext, num != 0, true);
+								return getStructure(aContext, num != 0, true);
 							}
 							else
 							{
