@@ -887,8 +887,9 @@ namespace com.lornetro.x3.comm.client.lornetro
 			// A context at or over the limit keeps everything up to "info=" and replaces the rest
 			// with "info=overflow". The removed text is kept in infoOverflow. Example: a
 			// 300-character context with "info=" at index 40 keeps 40 characters plus the marker,
-			// and infoOverflow holds the characters from index 45.
-			if (contextSize >= maxContSize)
+			// and infoOverflow holds the characters from index 45. A context with no "info=" is sent
+			// whole.
+			if (contextSize >= maxContSize && java.lang.String.instancehelper_indexOf(context, "info=") >= 0)
 			{
 				int infopos = java.lang.String.instancehelper_indexOf(context, "info=");
 				infoOverflow = java.lang.String.instancehelper_substring(context, infopos + 5);
