@@ -1226,10 +1226,14 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				pTracer.trace(this, 9, tb);
 				pTracer.pushTraceBuffer(tb);
 			}
-			// removePoolEntries returns null for an unknown id. That makes rp.dispose() throw
-			// before the definition is removed, so the admin path in the other
-			// removeOnePoolEntries never reaches its own "Not found" message.
+			// removePoolEntries returns null for an unknown id. Null is then returned at once,
+			// so the admin path in the other removeOnePoolEntries reports its own "Not found"
+			// message.
 			CPoolEntries rp = pPoolEntriesMap.removePoolEntries(aPoolEntriesId);
+			if (rp == null)
+			{
+				return null;
+			}
 			// The entry is taken out of both maps before it is disposed, so new calls cannot be
 			// routed to it while it shuts down.
 			rp.dispose();
