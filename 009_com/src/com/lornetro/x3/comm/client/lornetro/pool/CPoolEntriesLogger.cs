@@ -51,7 +51,10 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		protected internal override void dispose()
 		{
 			traceStartDispose();
-			pLogger.close();
+			if (isOpened())
+			{
+				pLogger.close();
+			}
 			pLogger = null;
 			// The close is reported to the parent pool under the entry's alias.
 			pPoolEntries.getFatherPool().logPoolAction(getPoolResources().getLabel("log.pool.alogger.close", pPoolEntries.getAlias()));
