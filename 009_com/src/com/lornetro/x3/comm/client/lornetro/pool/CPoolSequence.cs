@@ -84,7 +84,10 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			{
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(LIB_METHOD_EXECONEACKCALL);
-				aAckCall.addDescrInTB(cTraceBuffer);
+				if (aAckCall != null)
+				{
+					aAckCall.addDescrInTB(cTraceBuffer);
+				}
 				this.pTracer.trace(this, 9, cTraceBuffer);
 				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
