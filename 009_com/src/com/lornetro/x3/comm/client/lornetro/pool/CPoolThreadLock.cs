@@ -181,10 +181,13 @@ using System.Runtime.CompilerServices;
                 // Priority must be set before start(); java.lang.Thread applies it to the new
                 // thread, one below the normal priority of 5.
                 pThread.setPriority(4);
-                pThread.start();
-                // Cleared only after start() returns, so a failed start leaves the worker marked
-                // stopped. This write is not synchronized, unlike setStop/isStop.
-                pStop = false;
+                lock (this)
+                {
+                    pThread.start();
+                    // Cleared only after start() returns, so a failed start leaves the worker marked
+                    // stopped. Start and write share the lock used by setStop/isStop.
+                    pStop = false;
+                }
             }
             catch (IllegalThreadStateException ex)
             {
