@@ -94,11 +94,14 @@ namespace com.lornetro.x3.comm.client.printsrv
 					ret = new CX3ImpReply(pTracer, 100, "X3IMP_LAUNCH_SERVER", ex3);
 				}
 			}
-			// Any failed reply, including the already-connected case, closes the link so the next
+			// Any failed reply, except the already-connected case, closes the link so the next
 			// connect starts from a fresh socket.
 			if (!ret.isOk())
 			{
-				closeClient();
+				if (!alreadyConnected)
+				{
+					closeClient();
+				}
 			}
 			else
 			{

@@ -1521,11 +1521,14 @@ namespace com.lornetro.x3.comm.client.sadfsq
 					((CCommReply)wReply).setStatusNOTOK(e);
 				}
 			}
-			// Any failure closes the socket, including an "already connected" refusal. In that
-			// case the existing session is closed as well.
+			// Any failure closes the socket, except an "already connected" refusal, which leaves
+			// the existing session open.
 			if (!wReply.isOk())
 			{
-				this.closeClient();
+				if (!flag)
+				{
+					this.closeClient();
+				}
 			}
 			else
 			{
