@@ -167,10 +167,9 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		internal override byte[] buildBuffer130()
 		{
 			string lFileDescr = pSadFsqFile.buildFileDescr();
-			int lSizeInChar = lFileDescr.Length;
-			// Counts chars, not bytes; the Encoding.Default output must have one byte per char or
-			// the buffer size no longer matches.
-			int lExternalLen = 3 + lSizeInChar;
+			byte[] lFileDescrBytes = Encoding.Default.GetBytes(lFileDescr);
+			// Counts the Encoding.Default bytes, which may exceed the char count.
+			int lExternalLen = 3 + lFileDescrBytes.Length;
 			// Two more bytes for the leading zero and the one-byte length.
 			int lBufferLength = 2 + lExternalLen;
 			byte[] lBuffer = new byte[lBufferLength];
@@ -181,8 +180,8 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			lOffset = CBytesFacilities.appendBytesInBuffer(lBuffer, lOffset, CBytesFacilities.intToOneByte(lExternalLen));
 			lBuffer[lOffset] = (byte)T_EFF;
 			lOffset = lOffset + 1;
-			lOffset = CBytesFacilities.appendBytesInBuffer(lBuffer, lOffset, CBytesFacilities.intToOneByte(lSizeInChar));
-			lOffset = CBytesFacilities.appendBytesInBuffer(lBuffer, lOffset, Encoding.Default.GetBytes(lFileDescr));
+			lOffset = CBytesFacilities.appendBytesInBuffer(lBuffer, lOffset, CBytesFacilities.intToOneByte(lFileDescrBytes.Length));
+			lOffset = CBytesFacilities.appendBytesInBuffer(lBuffer, lOffset, lFileDescrBytes);
 			if (pTracer.traceLevelFilter(1))
 			{
 				CTraceBuffer lTraceBuffer = pTracer.popTraceBuffer();

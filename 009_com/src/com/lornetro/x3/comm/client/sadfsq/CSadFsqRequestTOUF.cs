@@ -104,11 +104,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		internal override byte[] buildBuffer130()
 		{
 			System.String lFileDescr = pSadFsqFile.buildFileDescr();
-			int lLenFileDescr = java.lang.String.instancehelper_length(lFileDescr);
+			int lLenFileDescr = java.lang.String.instancehelper_getBytes(lFileDescr).Length;
 			int lLenFileMode = java.lang.String.instancehelper_length(pOpenMode);
 			// The older format counts only the code byte and two one-byte lengths, 3 bytes, on top
-			// of the raw text. Each length must fit in one byte, and the byte count is taken as
-			// the char count, so this holds only for single-byte text.
+			// of the raw text. Each length must fit in one byte; the descriptor is counted in the
+			// bytes of the default charset.
 			int lLenOfFollowingData = 3 + lLenFileDescr + lLenFileMode;
 			int lTotalLength = 2 + lLenOfFollowingData;
 			byte[] lRequest = new byte[lTotalLength];

@@ -99,10 +99,10 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		
 		internal override byte[] buildBuffer130()
 		{
-			int lLenFileDescr = java.lang.String.instancehelper_length(pCommandLine);
+			int lLenFileDescr = java.lang.String.instancehelper_getBytes(pCommandLine).Length;
 			int lLenOpenMode = java.lang.String.instancehelper_length(CSadFsqRequestTOUF.MODE_READ);
-			// One-byte lengths limit the whole following data to what a single byte can hold. Char
-			// counts stand in for byte counts, which is only exact for single-byte text.
+			// One-byte lengths limit the whole following data to what a single byte can hold. The
+			// command line is counted in the bytes of the default charset.
 			int lLenOfFollowingData = 3 + lLenFileDescr + lLenOpenMode;
 			int lTotalLength = 2 + lLenOfFollowingData;
 			byte[] lRequest = new byte[lTotalLength];

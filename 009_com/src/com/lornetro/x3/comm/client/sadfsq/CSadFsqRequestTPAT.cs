@@ -155,9 +155,9 @@ namespace com.lornetro.x3.comm.client.sadfsq
          
          {
            String str = pSadFsqFile.buildFileDescr();
-           int size = str.Length;
+           int size = java.lang.String.instancehelper_getBytes(str).Length;
            // One-byte lengths: the descriptor must stay short enough for 3 + size to fit in one
-           // byte, e.g. 20 characters give 23 and a 25-byte buffer.
+           // byte, e.g. 20 bytes give 23 and a 25-byte buffer.
            int bufferLength = (3 + size);
            int fullBufferLength = (2 + bufferLength);
            byte[] buffer = new byte[fullBufferLength];
@@ -167,8 +167,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
            // In the 130 protocol this request is sent with code 10, while the trace below prints
            // 8.
            buffer[(index++)] = 10;
-           // Size is counted in characters but the bytes come from the default charset, so both
-           // agree only for single-byte characters.
+           // Size is counted in the bytes of the default charset that follow.
            index = CBytesFacilities.appendBytesInBuffer(buffer, index, CBytesFacilities.intToOneByte(size));
            index = CBytesFacilities.appendBytesInBuffer(buffer, index, java.lang.String.instancehelper_getBytes(str));
            if (pTracer.traceLevelFilter(1))
