@@ -179,8 +179,8 @@ namespace com.lornetro.x3.comm.client.sadfsq
         internal override byte[] buildBuffer130()
         {
             string fileDescr = pSadFsqFile.buildFileDescr();
-            var length = java.lang.String.instancehelper_length(fileDescr);
-            // One-byte length: 3 + characters must fit in one byte, e.g. 30 characters give 33 and
+            var length = java.lang.String.instancehelper_getBytes(fileDescr).Length;
+            // One-byte length: 3 + descriptor bytes must fit in one byte, e.g. 30 bytes give 33 and
             // a 35-byte buffer, although four fixed bytes follow the length byte.
             var bufferLength = 3 + length;
             var fullBufferLength = 2 + bufferLength;
