@@ -29,8 +29,8 @@ namespace com.lornetro.x3.comm.client.sadfsq
 
 		internal const string MESS_UNABLE_WRITE = "Unable to write in file [%s].";
 
-		// Starts at -1 and is only incremented by appends, so after writing 100 bytes the reported
-		// length is 99.
+		// Starts at 0 and is only incremented by appends, so after writing 100 bytes the reported
+		// length is 100.
 		internal int pFileSize;
 
 		internal string pOrderLib;
@@ -93,7 +93,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		[LineNumberTable(new byte[] { 159, 126, 98, 235, 50, 200, 232, 75, 104 })]
 		public CSadfsqReply(int aOrderId, string aOrderLib) : base(aOrderId, 1)
 		{
-			pFileSize = -1;
+			pFileSize = 0;
 			pTempFile = null;
 			pOrderLib = aOrderLib;
 		}
@@ -227,8 +227,8 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		{
 			if (hasValueFile())
 			{
-				// File size here uses the -1-based count from construction, not the file's length
-				// on disk.
+				// File size here uses the count of appended bytes since construction, not the file's
+				// length on disk.
 				return pFileSize;
 			}
 			return base.getValueLength();
