@@ -167,7 +167,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			long writedPercent = (long) pWritedLength * 100;
 			int fileSize = getFileSize();
 			// An unknown size (-1) gives a negated raw product instead of a percentage.
-			long percent = (fileSize == -1) ? -writedPercent : writedPercent / fileSize;
+			long percent = (fileSize == -1) ? -writedPercent : (fileSize == 0) ? 0 : writedPercent / fileSize;
 			return new java.lang.Float((float) percent).intValue();
 		}
 
