@@ -626,7 +626,7 @@ namespace com.lornetro.x3.comm.protocol
                 {
                     Socket socket = this.pServerSocket.accept();
                     // The socket is accepted even when the daemon is locked, but then no handler
-                    // is built and nothing is added to the connection list.
+                    // is built, nothing is added to the connection list and the socket is closed.
                     bool flag2 = !isLocked();
                     if (flag2)
                     {
@@ -702,6 +702,10 @@ namespace com.lornetro.x3.comm.protocol
                         // The handler is listed only after it is started or handed to the
                         // listener.
                         this.addConnInList(cConnServer);
+                    }
+                    else
+                    {
+                        socket.close();
                     }
                 }
                 catch (IOException ex)
