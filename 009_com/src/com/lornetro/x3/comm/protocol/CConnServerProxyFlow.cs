@@ -46,7 +46,8 @@ namespace com.lornetro.x3.comm.protocol
                 pTracer.trace(this, 1, tracebuffer);
                 pTracer.pushTraceBuffer(tracebuffer);
             }
-            // A failure to create or open the client is only traced; startup goes on afterwards.
+            // A failure to create or open the client is traced, closes this connection and ends
+            // startup here.
             try
             {
                 pClientConnFlow = new global::com.lornetro.x3.comm.protocol.CConnClientFlow(getTracer(), com.lornetro.x3.comm.protocol.IConnConfig.NULLCONFIG, aHost, aPort, pConnectionUsage);
@@ -63,9 +64,10 @@ namespace com.lornetro.x3.comm.protocol
                 }
                 global::java.lang.Exception aJavaException = ex;
                 getTracer().trace(this, ".startConn", aJavaException);
+                close();
+                return;
             }
-            // Reached even after a failure; if the constructor failed, the client reference is
-            // null or left from an earlier call and is still pushed as a listener.
+            // Reached only once the client was created and opened.
             pushSegmentListner(pClientConnFlow);
             if (isTraceCallsOn())
             {
