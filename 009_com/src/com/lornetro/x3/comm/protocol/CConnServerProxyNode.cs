@@ -142,16 +142,19 @@ namespace com.lornetro.x3.comm.protocol
       }
       catch (global::System.Exception ex)
       {
-        // Java exceptions are traced and swallowed here; anything that does not map to one is
-        // rethrown.
+        // Java exceptions are traced and end and close this connection here; anything that does
+        // not map to one is rethrown.
         global::java.lang.Exception mapped = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
         if (mapped == null)
         {
           throw;
         }
         getTracer().trace(this, ".startConn", mapped);
+        end();
+        close();
+        return;
       }
-      // Runs even when opening failed and was only traced, so the listener pushed may be null.
+      // Runs only when the client node was created and opened.
       pushSegmentListner(pClientConnNode);
       if (isTraceCallsOn())
       {
