@@ -765,7 +765,10 @@ namespace com.lornetro.x3.comm.protocol
                 {
                     if (!(isReadSegLocked()))
                     {
-                        readSegment();
+                        lock (pReadLock)
+                        {
+                            readSegment();
+                        }
                     }
                     else
                     {
@@ -1571,7 +1574,10 @@ namespace com.lornetro.x3.comm.protocol
             if ((localString == null) && (pSocket != null)
                 && (pSocket.isConnected()))
             {
-                localString = testSocketRead();
+                lock (pReadLock)
+                {
+                    localString = testSocketRead();
+                }
 
                 if (localString != null)
                 {
@@ -1594,7 +1600,11 @@ namespace com.lornetro.x3.comm.protocol
         /// </summary>
         private void testSocketWrite()
         {
-            string localString = testSocketRead();
+            string localString;
+            lock (pReadLock)
+            {
+                localString = testSocketRead();
+            }
 
             if (localString != null)
             {
@@ -1910,5 +1920,9 @@ namespace com.lornetro.x3.comm.protocol
 		private double pWaitBeforeDuration;
 		private double pWaitBetweenDuration;
 		private CTraceTimer pWaitTimer;
+		/// <summary>
+		/// Guards reads of the socket, the shared buffer and the timeout changes made by the probe.
+		/// </summary>
+		private readonly object pReadLock = new object();
 	}
 }
