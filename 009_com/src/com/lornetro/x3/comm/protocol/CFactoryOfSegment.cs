@@ -178,10 +178,9 @@ namespace com.lornetro.x3.comm.protocol
 			int num2 = aConnBuffer.getShortAfterReadOffset(1);
 			int num3 = num + num2;
 			int num4 = aConnBuffer.limitLenToRead(num3);
-			// Fewer than 5 readable bytes with a non-empty body means the first two node-id bytes
-			// (offsets 3 and 4) are not yet present. A header-only segment (body length 0) is let
-			// through to the id reads below.
-			if (num4 < 5 && num3 > SEGNODE_HEADER_BASE_SIZE)
+			// Fewer than 5 readable bytes means the first two node-id bytes (offsets 3 and 4) are
+			// not present in the segment.
+			if (num4 < 5)
 			{
 				if (flag != 0 && aTracer.traceLevelFilter(9))
 				{

@@ -64,9 +64,8 @@ public class CSegmentNodeFactory: CSegmentFactory
         int offset = aConnBuffer.getShortAfterReadOffset(1);
 		int completeSize = lenOfHeader + offset;
 		int lenToRead = aConnBuffer.limitLenToRead(completeSize);
-		// Bytes 3 and 4 are read below, so at least five readable bytes are required. A segment
-		// that is only a header (complete size equals the base size) is exempt.
-		if (lenToRead < 5 && completeSize > CSegmentFactory.SEGNODE_HEADER_BASE_SIZE)
+		// Bytes 3 and 4 are read below, so at least five readable bytes are required.
+		if (lenToRead < 5)
 		{
 			if (tTraceThisSegOn && pTracer.traceLevelFilter(9))
 			{
