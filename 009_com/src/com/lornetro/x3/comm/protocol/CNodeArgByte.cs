@@ -53,8 +53,7 @@ namespace com.lornetro.x3.comm.protocol
 			if (aAvailable >= STREAM_LENGTH)
 			{
 				pValue = (byte) aStream[aOffset];
-				// Text form is set only on load; setArgValue leaves the previous text, or null if
-				// never loaded.
+				// Text form is set on load and refreshed by setArgValue.
 				pStringValue = CBytesFacilities.byte2Hexa(pValue);
 				setLoaded();
 				if (isTraceDebugOn())
@@ -143,6 +142,7 @@ namespace com.lornetro.x3.comm.protocol
 						}
 					}
 				}
+				pStringValue = CBytesFacilities.byte2Hexa(pValue);
 			}
 			catch (Exception t)
 			{

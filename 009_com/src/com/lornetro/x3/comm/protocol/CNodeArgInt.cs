@@ -75,6 +75,7 @@ namespace com.lornetro.x3.comm.protocol
                     string text = CStringFacilities.sprintf(MESS_CLASS_NOT_VALID, java.lang.Object.instancehelper_getClass(aValue).getName(), CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass((object)this)));
                     throw new java.lang.ClassCastException(text);
                 }
+                pStringValue = java.lang.String.valueOf(pValue);
             }
             catch (global::System.Exception e)
             {

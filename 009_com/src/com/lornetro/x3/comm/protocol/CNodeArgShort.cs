@@ -39,8 +39,7 @@ namespace com.lornetro.x3.comm.protocol
 			if (aAvailable >= STREAM_LENGTH)
 			{
 				pValue = CBytesFacilities.bytesToShort(aStream, aOffset);
-				// The text form is refreshed only on load; setValue and setArgValue leave it as it
-				// was.
+				// The text form is refreshed on load and setArgValue; setValue leaves it as it was.
 				pStringValue = java.lang.String.valueOf(pValue);
 				setLoaded();
 				if (isTraceDebugOn())
@@ -115,6 +114,7 @@ namespace com.lornetro.x3.comm.protocol
 					string message = CStringFacilities.sprintf(MESS_CLASS_NOT_VALID, java.lang.Object.instancehelper_getClass(aValue).getName(), CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(this)));
 					throw new java.lang.ClassCastException(message);
 				}
+				pStringValue = java.lang.String.valueOf(pValue);
 			}
 			catch (global::System.Exception aE)
 			{
