@@ -24,13 +24,13 @@ namespace com.lornetro.x3.comm.protocol
         }
 
         /// <summary>
-        /// The size probe uses pRemoteProtocolNum while the structure is built with
-        /// protocolVersion; a size of -1 means the stream holds no complete parameter, so nothing
+        /// The size probe and the structure both use protocolVersion; a size of -1 means the
+        /// stream holds no complete parameter, so nothing
         /// loads and aOffset is returned unchanged.
         /// </summary>
         internal override int load(byte[] aStream, int aOffset, int aAvailable, int protocolVersion)
         {
-            int streamSize = CStructParam.getStreamSize(aStream, aOffset, aAvailable, pRemoteProtocolNum);
+            int streamSize = CStructParam.getStreamSize(aStream, aOffset, aAvailable, protocolVersion);
             if (streamSize > -1)
             {
                 pParam = new CStructParam(pTracer, pTraceThisArgOn, aStream, aOffset,
