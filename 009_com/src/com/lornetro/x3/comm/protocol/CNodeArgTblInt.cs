@@ -58,9 +58,9 @@ namespace com.lornetro.x3.comm.protocol
                         var count = contentLength / CNodeArgInt.STREAM_LENGTH;
                         setNbElement(count);
                         pValues = new int[count];
-                        // Elements are read starting one byte after aOffset, not after the full
-                        // CNodeArgShort.STREAM_LENGTH prefix used in the length calculation.
-                        var start = aOffset + 1;
+                        // Elements are read starting after the full CNodeArgShort.STREAM_LENGTH
+                        // prefix used in the length calculation.
+                        var start = aOffset + CNodeArgShort.STREAM_LENGTH;
                         for (var index = 0; index < count; index++)
                         {
                             pValues[index] =
@@ -92,12 +92,12 @@ namespace com.lornetro.x3.comm.protocol
         }
 
         /// <summary>
-        /// Writes the element count into the short prefix, while load divides that prefix by the
-        /// element width as a byte length.
+        /// Writes the content byte length into the short prefix, which load divides by the
+        /// element width.
         /// </summary>
         internal override int serialize(byte[] aStream, int aOffset)
         {
-            var length = pValues.Length;
+            var length = getSerializedContentLength();
             aOffset = CBytesFacilities.appendShortInBuffer(aStream, aOffset, length);
             aOffset = serializeContent(aStream, aOffset);
             return aOffset;
