@@ -156,10 +156,10 @@ namespace com.lornetro.x3.comm.protocol
 						int num4;
 
                         num3 = protocolVersion >= 150069
-                            ? CBytesFacilities.bytesToInt(aStream, aOffset + CNodeArgInt.STREAM_LENGTH)
+                            ? CBytesFacilities.bytesToInt(aStream, aOffset + CNodeArgShort.STREAM_LENGTH)
                             : CBytesFacilities.bytesToShort(aStream, aOffset + CNodeArgShort.STREAM_LENGTH);
                         num4 = protocolVersion >= 150069
-                            ? 2 * CNodeArgInt.STREAM_LENGTH
+                            ? CNodeArgShort.STREAM_LENGTH + CNodeArgInt.STREAM_LENGTH
                             : 2 * CNodeArgShort.STREAM_LENGTH;
 
 						if (num3 >= 0 && num3 <= aAvailable - num4)
@@ -279,7 +279,7 @@ namespace com.lornetro.x3.comm.protocol
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal override int getSerializedLength()
 		{
-			return 2 * CNodeArgShort.STREAM_LENGTH + this.getSerializedContentLength();
+			return CNodeArgShort.STREAM_LENGTH + (this.pRemoteProtocolNum >= 150069 ? CNodeArgInt.STREAM_LENGTH : CNodeArgShort.STREAM_LENGTH) + this.getSerializedContentLength();
 		}
 
 		[LineNumberTable(291)]
@@ -297,7 +297,7 @@ namespace com.lornetro.x3.comm.protocol
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal override int serialize(byte[] aStream, int aOffset)
 		{
-			aOffset = CBytesFacilities.appendShortInBuffer(aStream, aOffset, this.getSerializedContentLength() + CBytesFacilities.LEN_OF_SHORT);
+			aOffset = CBytesFacilities.appendShortInBuffer(aStream, aOffset, this.getSerializedContentLength() + (this.pRemoteProtocolNum >= 150069 ? CNodeArgInt.STREAM_LENGTH : CBytesFacilities.LEN_OF_SHORT));
 			int num = this.pValues.Length;
 			aOffset = this.pRemoteProtocolNum >= 150069
                 ? CBytesFacilities.appendIntInBuffer(aStream, aOffset, num)
