@@ -180,7 +180,7 @@ namespace com.lornetro.x3.comm.protocol
 			int nbResus = getNbResu();
 			for (int i = 0; i < nbResus; i++)
 			{
-				if (hasResu(i))
+				if (hasResu(i) && pValues[i] != null)
 				{
 					length += getResu(i).getSerializedLength();
 				}
@@ -209,7 +209,7 @@ namespace com.lornetro.x3.comm.protocol
 			int nbResus = getNbResu();
 			for (int i = 0; i < nbResus; i++)
 			{
-				if (hasResu(i))
+				if (hasResu(i) && pValues[i] != null)
 				{
 					aOffset = getResu(i).serialize(aStream, aOffset);
 				}
