@@ -93,9 +93,8 @@ namespace com.lornetro.x3.comm.protocol
 		[LineNumberTable(new byte[] { 159, 109, 66, 174, 139, 168, 171, 139 })]
 		internal override int serialize(byte[] aStream, int aOffset)
 		{
-			// Bug-compatible with the base layout: the length counts a short even though only a
-			// byte follows, so the value is one byte larger than the real payload.
-			int contentLength = com.lornetro.util.CBytesFacilities.LEN_OF_SHORT + getSerializedContentLength();
+			// The length counts the single count byte and the results that follow it.
+			int contentLength = com.lornetro.util.CBytesFacilities.LEN_OF_BYTE + getSerializedContentLength();
 			aOffset = com.lornetro.util.CBytesFacilities.appendShortInBuffer(aStream, aOffset, contentLength);
 			int nbResus = getNbElement();
 			// The count is written as a single byte, so only counts up to 255 survive a round
