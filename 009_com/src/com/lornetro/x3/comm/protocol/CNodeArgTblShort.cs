@@ -153,12 +153,11 @@ namespace com.lornetro.x3.comm.protocol
         }
 
         /// <summary>
-        /// Writes the element count as the prefix, while load reads the prefix as a byte count. The
-        /// two agree only when STREAM_LENGTH is 1.
+        /// Writes the content byte count as the prefix, which is how load reads the prefix.
         /// </summary>
         internal override int serialize(byte[] aStream, int aOffset)
         {
-            int length = this.pValues.Length;
+            int length = this.getSerializedContentLength();
             aOffset = com.lornetro.util.CBytesFacilities.appendShortInBuffer(aStream, aOffset, length);
             aOffset = this.serializeContent(aStream, aOffset);
             return aOffset;
