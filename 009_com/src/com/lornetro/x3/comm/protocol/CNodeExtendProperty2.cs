@@ -203,9 +203,9 @@ namespace com.lornetro.x3.comm.protocol
 					try
 					{
 						int len = contentLength;
-						// Checks the byte just after the content; if it is a line feed (10), one
+						// Checks the last byte of the content; if it is a line feed (10), that
 						// trailing byte is dropped from the text taken from the content.
-						if ((sbyte)aStream[aOffset + 5 + len] == 10)
+						if (len > 0 && (sbyte)aStream[aOffset + 4 + len] == 10)
 						{
 							len--;
 						}
