@@ -165,7 +165,10 @@ namespace com.lornetro.x3.comm.protocol
 				// Length prefix is written before the content so load can read it first; checked
 				// arithmetic throws on overflow.
 				aOffset = com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, contentLength);
-				aOffset = ((CStructResu)this.pValue).serialize(aStream, aOffset);
+				if (this.hasValue())
+				{
+					aOffset = ((CStructResu)this.pValue).serialize(aStream, aOffset);
+				}
 			}
 			return aOffset;
 		}
