@@ -87,7 +87,7 @@ namespace com.lornetro.x3.comm.protocol {
 			if (!hasValues()) {
 				return 0;
 			}
-			return getSerializedLength();
+			return getSerializedLength() - 4;
 		}
 
 		/// <summary>
@@ -169,6 +169,16 @@ namespace com.lornetro.x3.comm.protocol {
 			return aOffset;
 		}
 
+		private int getNbNonNullParams() {
+			int wNb = 0;
+			for (int i = 0; i < pValues.Length; i++) {
+				if (null != pValues[i]) {
+					wNb++;
+				}
+			}
+			return wNb;
+		}
+
 		/// <summary>
 		/// Failures are only traced, so the caller cannot tell that the slot stayed empty.
 		/// </summary>
@@ -206,11 +216,11 @@ namespace com.lornetro.x3.comm.protocol {
 		}
 
 		public override string getStringValue(int aIdx) {
-			return !hasParam(aIdx) ? null : pValues[aIdx].getValue();
+			return !hasParam(aIdx) || null == pValues[aIdx] ? null : pValues[aIdx].getValue();
 		}
 
 		public override string getTruncatedPrintableValue(int aIdx) {
-			return !hasParam(aIdx) ? null : pValues[aIdx].getTruncatedPrintableValue();
+			return !hasParam(aIdx) || null == pValues[aIdx] ? null : pValues[aIdx].getTruncatedPrintableValue();
 		}
 
 		/// <summary>
@@ -229,8 +239,10 @@ namespace com.lornetro.x3.comm.protocol {
 				if (wIdxParam > 0) {
 					wBuffer.append(';');
 				}
-				// A null slot, left by a short load, would fail here.
-				wBuffer.append(pValues[wIdxParam].getValue());
+				// A null slot, left by a short load, adds nothing.
+				if (null != pValues[wIdxParam]) {
+					wBuffer.append(pValues[wIdxParam].getValue());
+				}
 			}
 			return (wBuffer.ToString());
 		}
@@ -353,14 +365,13 @@ namespace com.lornetro.x3.comm.protocol {
 			// what load expects.
 			if (pRemoteProtocolNum >= 150069) {
 				aOffset = com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, getSerializedContentLength() + com.lornetro.util.CBytesFacilities.LEN_OF_INT);
-				// The count written is the array length, null slots included, while
-				// serializeContent skips nulls, so a table with null slots announces more params
-				// than it holds.
-				aOffset = com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, pValues.Length);
+				// The count written covers only the non-null params, as serializeContent skips
+				// nulls.
+				aOffset = com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, getNbNonNullParams());
 			} else {
 				aOffset = com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, getSerializedContentLength() + com.lornetro.util.CBytesFacilities.LEN_OF_SHORT);
 				// Only the low 16 bits fit the short count field for older peers.
-				aOffset = com.lornetro.util.CBytesFacilities.appendShortInBuffer(aStream, aOffset, pValues.Length);
+				aOffset = com.lornetro.util.CBytesFacilities.appendShortInBuffer(aStream, aOffset, getNbNonNullParams());
 
 
 			}
@@ -387,6 +398,7 @@ namespace com.lornetro.x3.comm.protocol {
 				// traced and leaves its slot null.
 				pNbElement = wSize;
 				pValues = new CStructParam[pNbElement];
+				pSerializedContentLength = 0;
 
 				for (int wIdx = 0; wIdx < wSize; wIdx++) {
 					setOneExtendValue(wIdx, luValues.@get(wIdx));
