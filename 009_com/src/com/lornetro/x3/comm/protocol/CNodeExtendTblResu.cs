@@ -133,7 +133,7 @@ namespace com.lornetro.x3.comm.protocol {
             if (flag) {
                 result = 0;
             } else {
-                result = this.getSerializedLength();
+                result = this.getSerializedLength() - 4;
             }
             return result;
         }
@@ -421,7 +421,7 @@ namespace com.lornetro.x3.comm.protocol {
         }
         
         public override string getStringValue(int aIdx) {
-            bool flag = this.hasResu(aIdx);
+            bool flag = this.hasResu(aIdx) && this.pValues[aIdx] != null;
             string result;
             if (flag) {
                 result = this.pValues[aIdx].getValue();
@@ -432,7 +432,7 @@ namespace com.lornetro.x3.comm.protocol {
         }
         
         public override string getTruncatedPrintableValue(int aIdx) {
-            bool flag = this.hasResu(aIdx);
+            bool flag = this.hasResu(aIdx) && this.pValues[aIdx] != null;
             string result;
             if (flag) {
                 result = this.pValues[aIdx].getTruncatedPrintableValue();
@@ -464,7 +464,9 @@ namespace com.lornetro.x3.comm.protocol {
                     if (flag2) {
                         stringBuilder.append(';');
                     }
-                    stringBuilder.append(this.pValues[num2].getValue());
+                    if (this.pValues[num2] != null) {
+                        stringBuilder.append(this.pValues[num2].getValue());
+                    }
                     num2++;
                 }
                 
@@ -479,6 +481,16 @@ namespace com.lornetro.x3.comm.protocol {
         
         internal virtual bool hasResu() {
             return this.pNbElement > 0;
+        }
+        
+        private int countNonNullResus() {
+            int count = 0;
+            for (int i = 0; i < this.pValues.Length; i++) {
+                if (this.pValues[i] != null) {
+                    count++;
+                }
+            }
+            return count;
         }
         
         /// <summary>
@@ -520,10 +532,10 @@ namespace com.lornetro.x3.comm.protocol {
                 // The length field covers the content and the count field, but not itself or the
                 // leading zero ints.
                 aOffset = global::com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, this.getSerializedContentLength() + global::com.lornetro.util.CBytesFacilities.LEN_OF_INT);
-                aOffset = global::com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, this.pValues.Length);
+                aOffset = global::com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, this.countNonNullResus());
             } else {
                 aOffset = global::com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, this.getSerializedContentLength() + global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT);
-                aOffset = global::com.lornetro.util.CBytesFacilities.appendShortInBuffer(aStream, aOffset, this.pValues.Length);
+                aOffset = global::com.lornetro.util.CBytesFacilities.appendShortInBuffer(aStream, aOffset, this.countNonNullResus());
             }
             
             bool flag5 = this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9);
@@ -544,6 +556,7 @@ namespace com.lornetro.x3.comm.protocol {
         /// </summary>
         internal override void setExtendValue(object aValue, int protocolVersion) {
             try {
+                this.pSerializedContentLength = 0;
                 bool flag = aValue is global::com.lornetro.x3.comm.protocol.CNodeArgTblResu || aValue is global::com.lornetro.x3.comm.protocol.CNodeArgTblResuOld || aValue is global::com.lornetro.x3.comm.protocol.CNodeArgTblResuAct;
                 if (flag) {
                     // The array is shared with the source node, not copied, and pNbElement is left
