@@ -68,7 +68,7 @@ namespace com.lornetro.x3.comm.protocol {
             if (!this.hasValues()) {
                 return 0;
             }
-            return this.getSerializedLength();
+            return this.getSerializedLength() - 4;
         }
         
         [LineNumberTable(115)]
@@ -337,12 +337,13 @@ namespace com.lornetro.x3.comm.protocol {
                     // The array is shared with the source node, not copied, so later changes on
                     // either side show on both.
                     this.pValues = ((CNodeArgTblShort)aValue).pValues;
+                    this.pNbElement = this.pValues.Length;
                 }
                 else {
                     if (aValue is java.util.ArrayList) {
                         java.util.ArrayList values = (java.util.ArrayList)aValue;
                         int nbValues = values.size();
-                        // pNbElement is set here, but it is not changed in the other branches.
+                        // pNbElement is set here to match the new array.
                         this.pNbElement = nbValues;
                         this.pValues = new int[this.pNbElement];
                         int index = 0;
