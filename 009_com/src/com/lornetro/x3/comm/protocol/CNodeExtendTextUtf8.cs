@@ -41,8 +41,8 @@ namespace com.lornetro.x3.comm.protocol {
                 178})]
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal override int getSerializedLength() {
-            // The encoded bytes are cached on first call. setExtendValue and load do not clear
-            // pStream, so a value set afterwards is not re-encoded.
+            // The encoded bytes are cached on first call. setExtendValue and load clear
+            // pStream, so a value set afterwards is re-encoded.
             if (this.pStream == null) {
                 try {
                     this.pStream = java.lang.String.instancehelper_getBytes((string)this.pValue, "UTF-8");
@@ -91,6 +91,7 @@ namespace com.lornetro.x3.comm.protocol {
                         // the load still counts as successful.
                         this.pValue = com.lornetro.util.CException.eMiniInString(e);
                     }
+                    this.pStream = null;
                     if (this.isTraceCallsOn()) {
                         this.traceLoad(null, aStream, aOffset, aAvailable, extendLength);
                     }
@@ -122,6 +123,7 @@ namespace com.lornetro.x3.comm.protocol {
                     throw new java.lang.ClassCastException(message);
                 }
                 this.pValue = ((string)aValue);
+                this.pStream = null;
             }
             catch (Exception e) {
                 Exception error = ByteCodeHelper.MapException<Exception>(e, ByteCodeHelper.MapFlags.None);
