@@ -350,9 +350,9 @@ namespace com.lornetro.x3.comm.protocol
 				for (int i = 0; i < maxArgs; i++)
 				{
 					object argValue = aArgsValues.get(i);
-					string descArgValue = (!(argValue is global::com.lornetro.util.IDescriber))?buildArgValueDescr(argValue):((global::com.lornetro.util.IDescriber) argValue).toStringDescr();
+					string descArgValue = argValue == null ? "null_no_descr" : (!(argValue is global::com.lornetro.util.IDescriber))?buildArgValueDescr(argValue):((global::com.lornetro.util.IDescriber) argValue).toStringDescr();
 					tb.append('\n');
-					tb.appendDescr(new java.lang.StringBuilder().append("A_").append(i).toString(), new System.String[]{global::com.lornetro.util.CStringFacilities.getClasseName(global::java.lang.Object.instancehelper_getClass(argValue)), descArgValue});
+					tb.appendDescr(new java.lang.StringBuilder().append("A_").append(i).toString(), new System.String[]{argValue == null ? "null_no_class" : global::com.lornetro.util.CStringFacilities.getClasseName(global::java.lang.Object.instancehelper_getClass(argValue)), descArgValue});
 				}
 				if (maxArgs < nbProvided)
 					tb.append(global::com.lornetro.util.CStringFacilities.sprintf("\n[%s] extend(s) stay in the ArrayList of value(s)", java.lang.String.valueOf(nbProvided - maxArgs)));

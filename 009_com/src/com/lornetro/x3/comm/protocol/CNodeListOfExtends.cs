@@ -342,9 +342,9 @@ namespace com.lornetro.x3.comm.protocol
 				for (int j = 0; j < nbValues; j++)
 				{
 					object value = aExtendsValues.get(j);
-					string descr = (value is IDescriber) ? ((IDescriber)value).toStringDescr() : buildExtendValueDescr(value);
+					string descr = value == null ? "null_no_descr" : (value is IDescriber) ? ((IDescriber)value).toStringDescr() : buildExtendValueDescr(value);
 					traceBuffer.append('\n');
-					traceBuffer.appendDescr("E_" + j, new string[] { CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(value)), descr });
+					traceBuffer.appendDescr("E_" + j, new string[] { value == null ? "null_no_class" : CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(value)), descr });
 				}
 				this.pTracer.trace(this, 9, traceBuffer);
 				this.pTracer.pushTraceBuffer(traceBuffer);
