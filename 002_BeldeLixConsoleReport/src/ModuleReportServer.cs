@@ -211,14 +211,7 @@ namespace BeldeLix.Console.Report
                 xdoc.WriteContentTo(xtw);
                 xtw.Close();
 
-                if (File.Exists(CST_REPORT_FILE))
-                {
-                    File.Replace(CST_REPORT_FILE + ".tmp", CST_REPORT_FILE, null);
-                }
-                else
-                {
-                    File.Move(CST_REPORT_FILE + ".tmp", CST_REPORT_FILE);
-                }
+                ReplaceWithTempFile(CST_REPORT_FILE);
             }
             catch (Exception e)
             {

@@ -308,14 +308,7 @@ namespace BeldeLix.Console.Webserver
 				myTextWriter.WriteStartDocument(true);
 				tempXmlDocument.WriteContentTo(myTextWriter);		
 				myTextWriter.Close();	
-				if (File.Exists(CST_WEB_FILE))
-				{
-					File.Replace(CST_WEB_FILE + ".tmp", CST_WEB_FILE, null);
-				}
-				else
-				{
-					File.Move(CST_WEB_FILE + ".tmp", CST_WEB_FILE);
-				}
+				ReplaceWithTempFile(CST_WEB_FILE);
 			}
 			catch (Exception ex)
 			{

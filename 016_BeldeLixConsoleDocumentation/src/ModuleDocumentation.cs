@@ -265,14 +265,7 @@ namespace BeldeLix.Console.Documentation
                 // case.
                 LXmlWriter.Close();
 
-                if (File.Exists(this.CST_DOCUMENTATION_FILE))
-                {
-                    File.Replace(this.CST_DOCUMENTATION_FILE + ".tmp", this.CST_DOCUMENTATION_FILE, null);
-                }
-                else
-                {
-                    File.Move(this.CST_DOCUMENTATION_FILE + ".tmp", this.CST_DOCUMENTATION_FILE);
-                }
+                ReplaceWithTempFile(this.CST_DOCUMENTATION_FILE);
             }
             catch (System.Exception e)
             {

@@ -268,14 +268,7 @@ namespace BeldeLix.Console.BusObj
 
                 xmlDocWriter.Close();
 
-                if (File.Exists(CST_BUSOBJ_FILE))
-                {
-                    File.Replace(CST_BUSOBJ_FILE + ".tmp", CST_BUSOBJ_FILE, null);
-                }
-                else
-                {
-                    File.Move(CST_BUSOBJ_FILE + ".tmp", CST_BUSOBJ_FILE);
-                }
+                ReplaceWithTempFile(CST_BUSOBJ_FILE);
             }
 
             catch (Exception e)

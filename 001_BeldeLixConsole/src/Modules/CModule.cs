@@ -209,5 +209,21 @@ namespace BeldeLix.Console.Modules
 		public virtual void ModuleAbout()
 		{
 		}
+
+		/// <summary>
+		/// Puts the file written at pFile + ".tmp" in the place of pFile, so a save that fails
+		/// before this point leaves the old file as it was.
+		/// </summary>
+		protected static void ReplaceWithTempFile(string pFile)
+		{
+			if (System.IO.File.Exists(pFile))
+			{
+				System.IO.File.Replace(pFile + ".tmp", pFile, null);
+			}
+			else
+			{
+				System.IO.File.Move(pFile + ".tmp", pFile);
+			}
+		}
 	}
 }
