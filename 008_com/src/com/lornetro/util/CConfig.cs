@@ -182,36 +182,6 @@ namespace com.lornetro.util
 			return aCurrentKey[aLevel];
 		}
 
-		private static string escapeXmlValue(string aValue)
-		{
-			if (aValue == null)
-			{
-				return null;
-			}
-			StringBuilder stringBuilder = new StringBuilder(String.instancehelper_length(aValue) + 16);
-			for (int i = 0; i < String.instancehelper_length(aValue); i++)
-			{
-				char c = String.instancehelper_charAt(aValue, i);
-				if (c == '<')
-				{
-					stringBuilder.append("&lt;");
-				}
-				else if (c == '>')
-				{
-					stringBuilder.append("&gt;");
-				}
-				else if (c == '&')
-				{
-					stringBuilder.append("&amp;");
-				}
-				else
-				{
-					stringBuilder.append(c);
-				}
-			}
-			return stringBuilder.toString();
-		}
-
 		[LineNumberTable(new byte[]
 			{
 				159, 19, 162, 109, 173, 100, 99, 99,
@@ -715,11 +685,11 @@ namespace com.lornetro.util
 								}
 								break;
 							}
-							// The leaf value is appended with '<', '>' and '&' escaped, so it
+							// The leaf value is appended with its markup characters escaped, so it
 							// parses back into the same settings.
 							stringBuilder.append('<').append(getlastSubKey(array2))
 								.append('>');
-							stringBuilder.append(escapeXmlValue(text2));
+							stringBuilder.append((text2 == null) ? null : CXmlFacilities.stringToXmlValue(text2, false));
 							stringBuilder.append('<').append('/')
 								.append(getlastSubKey(array2))
 								.append('>');
