@@ -157,7 +157,7 @@ namespace com.lornetro.util.archive
             }
             if (!aSubDirs)
             {
-                aFilter = aFilter == null ? (FileFilter)new CXFileArchFilterSubLevel(1) : (FileFilter)new CXFileArchFilterSubLevel(1, aFilter);
+                aFilter = new CXFileArchFilterSubLevel(1, aFilter);
             }
             Iterator iterator = this.getFiles((List)aList, aFilter, true, true, num != 0).iterator();
             return aList;
@@ -173,7 +173,7 @@ namespace com.lornetro.util.archive
             }
             if (!aSubDirs)
             {
-                aFilter = aFilter == null ? (FileFilter)new CXFileArchFilterSubLevel(1) : (FileFilter)new CXFileArchFilterSubLevel(1, aFilter);
+                aFilter = new CXFileArchFilterSubLevel(1, aFilter);
             }
             Iterator iterator = this.getFiles((List)aList, aFilter, false, true, num != 0).iterator();
             return aList;
@@ -189,7 +189,7 @@ namespace com.lornetro.util.archive
             }
             if (!aSubDirs)
             {
-                aFilter = aFilter == null ? (FileFilter)new CXFileArchFilterSubLevel(1) : (FileFilter)new CXFileArchFilterSubLevel(1, aFilter);
+                aFilter = new CXFileArchFilterSubLevel(1, aFilter);
             }
             Iterator iterator = this.getFiles((List)aList, aFilter, true, false, num != 0).iterator();
             return aList;
