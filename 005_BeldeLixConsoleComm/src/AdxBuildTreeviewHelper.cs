@@ -25,10 +25,9 @@ namespace BeldeLix.Console.Comm
         }
 
         /// <summary>
-        /// Static, so after any successful run it stays set for the life of the process; the
-        /// upload is skipped only for targets recorded in LoadedTargets.
+        /// Static, so a target recorded after a successful run stays recorded for the life of the
+        /// process; the upload is skipped only for those targets.
         /// </summary>
-        private static bool AlreadyLoaded  = false;
         private static readonly HashSet<string> LoadedTargets = new HashSet<string>();
         private static readonly int MinutesAferExpiration = 5;
         /// <summary>
@@ -70,7 +69,7 @@ namespace BeldeLix.Console.Comm
                 string loadKey = server.GetHostName() + ":" + server.GetPort() + ":" + tmpPsScript;
                 bool loaded;
                 lock (LoadedTargets) loaded = LoadedTargets.Contains(loadKey);
-                if (!AlreadyLoaded || !loaded)
+                if (!loaded)
                 {
 
                     string buildPsScriptContent = ParseHelper.ReadResource(typeof(CommCST), 
@@ -110,7 +109,6 @@ namespace BeldeLix.Console.Comm
                     return null;
                 // Set only after a successful run, so a failed upload or run uploads again next
                 // time.
-                AlreadyLoaded = true;
                 lock (LoadedTargets) LoadedTargets.Add(loadKey);
 
                 // Read json in the logfile
