@@ -24,6 +24,22 @@ namespace com.lornetro.x3.comm.protocol
 		{
 		}
 
+		/// <summary>
+		/// Counts the slots of a table that hold a value; a short load leaves the others null.
+		/// </summary>
+		internal static int countNonNull(object[] aValues)
+		{
+			int count = 0;
+			for (int i = 0; i < aValues.Length; i++)
+			{
+				if (aValues[i] != null)
+				{
+					count++;
+				}
+			}
+			return count;
+		}
+
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(254)]

@@ -169,16 +169,6 @@ namespace com.lornetro.x3.comm.protocol {
 			return aOffset;
 		}
 
-		private int getNbNonNullParams() {
-			int wNb = 0;
-			for (int i = 0; i < pValues.Length; i++) {
-				if (null != pValues[i]) {
-					wNb++;
-				}
-			}
-			return wNb;
-		}
-
 		/// <summary>
 		/// Failures are only traced, so the caller cannot tell that the slot stayed empty.
 		/// </summary>
@@ -367,11 +357,11 @@ namespace com.lornetro.x3.comm.protocol {
 				aOffset = com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, getSerializedContentLength() + com.lornetro.util.CBytesFacilities.LEN_OF_INT);
 				// The count written covers only the non-null params, as serializeContent skips
 				// nulls.
-				aOffset = com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, getNbNonNullParams());
+				aOffset = com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, countNonNull(pValues));
 			} else {
 				aOffset = com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, getSerializedContentLength() + com.lornetro.util.CBytesFacilities.LEN_OF_SHORT);
 				// Only the low 16 bits fit the short count field for older peers.
-				aOffset = com.lornetro.util.CBytesFacilities.appendShortInBuffer(aStream, aOffset, getNbNonNullParams());
+				aOffset = com.lornetro.util.CBytesFacilities.appendShortInBuffer(aStream, aOffset, countNonNull(pValues));
 
 
 			}

@@ -483,16 +483,6 @@ namespace com.lornetro.x3.comm.protocol {
             return this.pNbElement > 0;
         }
         
-        private int countNonNullResus() {
-            int count = 0;
-            for (int i = 0; i < this.pValues.Length; i++) {
-                if (this.pValues[i] != null) {
-                    count++;
-                }
-            }
-            return count;
-        }
-        
         /// <summary>
         /// Writes the extend in the layout load reads. For action 1077 at protocol 150068 and
         /// above, two zero ints are written first. Then comes the length field (content plus count
@@ -532,10 +522,10 @@ namespace com.lornetro.x3.comm.protocol {
                 // The length field covers the content and the count field, but not itself or the
                 // leading zero ints.
                 aOffset = global::com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, this.getSerializedContentLength() + global::com.lornetro.util.CBytesFacilities.LEN_OF_INT);
-                aOffset = global::com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, this.countNonNullResus());
+                aOffset = global::com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, countNonNull(this.pValues));
             } else {
                 aOffset = global::com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, this.getSerializedContentLength() + global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT);
-                aOffset = global::com.lornetro.util.CBytesFacilities.appendShortInBuffer(aStream, aOffset, this.countNonNullResus());
+                aOffset = global::com.lornetro.util.CBytesFacilities.appendShortInBuffer(aStream, aOffset, countNonNull(this.pValues));
             }
             
             bool flag5 = this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9);
