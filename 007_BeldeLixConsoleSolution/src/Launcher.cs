@@ -331,13 +331,12 @@ namespace BeldeLix.Console.Solution
 
                 LoadTargetSolution();
                 IAdxSolution solution = LoadSolutionFromHost();
+                IAdxComponent runtimeMainCfg = SolutionHelper.GetDefaultRuntime(solution);
                 if (multithreads && openedSolution == null)
                 {
-                    SolutionHelper helper = new SolutionHelper(solution,
-                        SolutionHelper.GetDefaultRuntime(solution)?.ToXml(), _cfgConfig);
+                    SolutionHelper helper = new SolutionHelper(solution, runtimeMainCfg?.ToXml(), _cfgConfig);
                     multithreads = helper.CanExportMultiThreaded();
                 }
-                IAdxComponent runtimeMainCfg = SolutionHelper.GetDefaultRuntime(solution);
                 if (!string.IsNullOrEmpty(runtime))
                 {
                     // An unknown runtime name or server falls back to the default runtime instead

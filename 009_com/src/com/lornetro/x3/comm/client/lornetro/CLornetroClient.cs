@@ -889,9 +889,9 @@ namespace com.lornetro.x3.comm.client.lornetro
 			// 300-character context with "info=" at index 40 keeps 40 characters plus the marker,
 			// and infoOverflow holds the characters from index 45. A context with no "info=" is sent
 			// whole.
-			if (contextSize >= maxContSize && java.lang.String.instancehelper_indexOf(context, "info=") >= 0)
+			int infopos = java.lang.String.instancehelper_indexOf(context, "info=");
+			if (contextSize >= maxContSize && infopos >= 0)
 			{
-				int infopos = java.lang.String.instancehelper_indexOf(context, "info=");
 				infoOverflow = java.lang.String.instancehelper_substring(context, infopos + 5);
 				context = new java.lang.StringBuilder().append(java.lang.String.instancehelper_substring(context, 0, infopos)).append("info=overflow").toString();
 			}

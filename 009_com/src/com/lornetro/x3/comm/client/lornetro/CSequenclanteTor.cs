@@ -196,9 +196,9 @@ namespace com.lornetro.x3.comm.client.lornetro
             // to the client through setOverFlowInfo. In the request, that tail is replaced by the
             // literal "overflow". Example: "ADAPI:VT1:a=1;info=XYZ" at or over the limit stores
             // "XYZ" and sends "ADAPI:VT1:a=1;info=overflow".
-            if (wContextLength >= wContextMaxSize && java.lang.String.instancehelper_indexOf(wAdxCtxParams, "info=") >= 0)
+            int wInfoIndex = java.lang.String.instancehelper_indexOf(wAdxCtxParams, "info=");
+            if (wContextLength >= wContextMaxSize && wInfoIndex >= 0)
             {
-                int wInfoIndex = java.lang.String.instancehelper_indexOf(wAdxCtxParams, "info=");
                 CLornetroClient wLornetroClient = getCommClient() as CLornetroClient;
                 if (wLornetroClient != null)
                 {
