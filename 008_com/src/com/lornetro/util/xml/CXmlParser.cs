@@ -21,6 +21,9 @@ namespace com.lornetro.util.xml
 		[Modifiers(Modifiers.Private | Modifiers.Static | Modifiers.Final)]
 		private static int CDATA_LENGTH_MINI;
 
+		// The characters that end a tag name.
+		private static readonly char[] TAG_NAME_ENDS = { ' ', '\t', '\r', '\n' };
+
 		private const string COMMENT_PREFIX = "<!--";
 
 		private const string COMMENT_SUFFIX = "-->";
@@ -464,7 +467,7 @@ namespace com.lornetro.util.xml
 			CXmlAttributs aAttributs = null;
 			int posSpace;
 			// The name ends at the first space, tab or newline.
-			if ((posSpace = tagPart.IndexOfAny(new char[] { ' ', '\t', '\r', '\n' })) > -1)
+			if ((posSpace = tagPart.IndexOfAny(TAG_NAME_ENDS)) > -1)
 			{
 				name = tagPart.Substring(0, posSpace);
 				tagPart = tagPart.Substring(posSpace + 1);
@@ -504,7 +507,7 @@ namespace com.lornetro.util.xml
 		{
 			// The name ends at the first whitespace before the last '>' or, failing that, at the
 			// last '/': "<a/>" gives "a".
-			int posEnd = aTagText.IndexOfAny(new char[] { ' ', '\t', '\r', '\n' }, 0, aTagText.LastIndexOf('>'));
+			int posEnd = aTagText.IndexOfAny(TAG_NAME_ENDS, 0, aTagText.LastIndexOf('>'));
 			if (posEnd == -1)
 			{
 				posEnd = aTagText.LastIndexOf('/');
