@@ -113,8 +113,8 @@ throw new com.lornetro.x3.comm.util.CCommException(5, ex, "Can't build segmentAc
 }
 }
 /// <summary>
-/// Blocking variant that reads the header straight from the stream. Any failure returns null
-/// instead of throwing.
+/// Blocking variant that reads the header straight from the stream. Any failure surfaces as
+/// CCommException code 5.
 /// </summary>
 internal static com.lornetro.x3.comm.protocol.CSegmentAction buildSegmentActionBlocked(com.lornetro.tracecli.ITracer aTracer, bool aTraceThisConnOn, int aRemoteProtocolNum, InputStream aBuffer) {
 bool traceOn = aTraceThisConnOn;
@@ -127,9 +127,12 @@ if (streamSize < 0) {
 throw new com.lornetro.x3.comm.util.CCommException(12, com.lornetro.x3.comm.protocol.CSegmentActionFactory.LIB_NOTENOUGHTBYTES_RE);
 }
 int headerSize = streamSize + com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_LONG_SIZE + com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_ACTION_SIZE;
-array = new byte[headerSize];
-array = com.lornetro.x3.comm.protocol.CSegmentFactory.readByte(aBuffer, headerSize);
-int actionid = com.lornetro.util.CBytesFacilities.bytesToShort(array, 0);
+byte[] headerArray = new byte[headerSize];
+byte[] restArray = com.lornetro.x3.comm.protocol.CSegmentFactory.readByte(aBuffer, headerSize - com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_BASE_SIZE);
+System.Array.Copy(array, 0, headerArray, 0, com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_BASE_SIZE);
+System.Array.Copy(restArray, 0, headerArray, com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_BASE_SIZE, restArray.Length);
+array = headerArray;
+int actionid = com.lornetro.util.CBytesFacilities.bytesToShort(array, streamSize + com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_LONG_SIZE);
 if (traceOn && aTracer.traceLevelFilter(10)) {
 com.lornetro.tracecli.CTraceBuffer traceBuffer = aTracer.popTraceBuffer();
 traceBuffer.appendMethodName(com.lornetro.x3.comm.protocol.CSegmentActionFactory.LIB_METHOD_NEWSEG);
@@ -158,8 +161,8 @@ result = new com.lornetro.x3.comm.protocol.CSegmentActionExtended(aTracer, trace
 result = new com.lornetro.x3.comm.protocol.CSegmentAction(aTracer, traceOn, aRemoteProtocolNum, actionid, defAction, aIstDatas, headerSize, completeSize);
 }
 return result;
-} catch (System.Exception) {
-return null;
+} catch (System.Exception ex) {
+throw new com.lornetro.x3.comm.util.CCommException(5, ex, "Can't build segmentAction.");
 }
 }
 /// <summary>
