@@ -82,7 +82,7 @@ namespace com.lornetro.x3.comm.protocol
 			try
 			{
 				byte[] array = new byte[aLength];
-				aStream.read(array, 0, aLength);
+				readFully(aStream, array, aLength);
                 return array;
 			}
 			catch (System.Exception caught)
@@ -96,6 +96,21 @@ namespace com.lornetro.x3.comm.protocol
 				throw new CCommException(5, ex);
 			}
         }
+
+		// Reads until aLength bytes are in the array; a stream that ends first raises EOFException.
+		private static void readFully(InputStream aStream, byte[] array, int aLength)
+		{
+			int done = 0;
+			while (done < aLength)
+			{
+				int count = aStream.read(array, done, aLength - done);
+				if (count < 0)
+				{
+					throw new EOFException();
+				}
+				done += count;
+			}
+		}
 
 		[LineNumberTable(new byte[] { 159, 120, 97, 67, 136, 105, 147, 171, 125, 131 })]
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -112,7 +127,7 @@ namespace com.lornetro.x3.comm.protocol
 				}
 				else
 				{
-					aStream.read(array, 0, aLength);
+					readFully(aStream, array, aLength);
 				}
 				return array;
 			}
