@@ -5,6 +5,7 @@ using System.Threading;
 using com.lornetro.trace;
 using com.lornetro.tracecli;
 using com.lornetro.x3.comm.client.adxwhat;
+using com.lornetro.x3.comm.protocol;
 using com.lornetro.x3.comm.server;
 using com.lornetro.x3.comm.util;
 using Xunit;
@@ -95,6 +96,18 @@ namespace BeldeLix.Console.Tests
                 client.destroyAllChanels();
                 server.end();
             }
+        }
+
+        [Fact]
+        public void ReplyPropertiesSegmentReadFromStreamLeavesItsBytesForTheSegment()
+        {
+            byte[] bytes = new CSegmentReplyProperties(CTracerNull.getInstance(), false, "ID", "value").getStream();
+            var input = new java.io.BufferedInputStream(new java.io.ByteArrayInputStream(bytes));
+            CSegment segment = new CSegmentReplyPropertiesFactory(CTracerNull.getInstance()).newSegment(false, 0, input, 0);
+
+            // Sized to the whole reply, with every byte still in the stream for the segment to read.
+            Assert.Equal(bytes.Length, segment.getStreamLength());
+            Assert.Equal(bytes.Length, input.available());
         }
 
         /// <summary>A tracer that keeps the lines the server traces.</summary>

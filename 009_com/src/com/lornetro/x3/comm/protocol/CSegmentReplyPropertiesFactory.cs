@@ -64,11 +64,12 @@ namespace com.lornetro.x3.comm.protocol
 				bool hasMore = true;
 				int segmentSize = 0;
 				int valueLength = 0;
+				aConnBuffer.mark(availableBytes);
 				do
 				{
-					// A single byte is read and treated as signed, so values of 0x80 and above
-					// count as negative and end the list, as 0 does.
-					valueLength = (int)((sbyte)(CSegmentFactory.readByte(aConnBuffer, 1))[0]);
+					// The leading byte is passed over and the int after it gives the entry's value
+					// length; zero or less ends the list.
+					valueLength = CBytesFacilities.bytesToInt(CSegmentFactory.readByte(aConnBuffer, 5), 1);
 					hasMore = (valueLength > 0);
 					// For example, a first entry with value length 3 takes 8 bytes and the closing
 					// entry takes 5, so segmentSize is 13.
@@ -81,8 +82,13 @@ namespace com.lornetro.x3.comm.protocol
 					{
 						throwNotEnougthBytes(aNbProperties, availableBytes);
 					}
+					if (hasMore)
+					{
+						CSegmentFactory.readByte(aConnBuffer, valueLength);
+					}
 				}
 				while (hasMore);
+				aConnBuffer.reset();
 				int segmentLength = segmentSize;
 				return new CSegmentReplyProperties(pTracer, traceOn != 0, segmentLength);
 			}
