@@ -117,9 +117,9 @@ namespace com.lornetro.x3.comm.protocol
 						try
 						{
 							int c = lSize;
-							// Looks at the byte just past the declared text; if it is a newline,
+							// Looks at the last byte of the declared text; if it is a newline,
 							// the text length is shortened by one before decoding.
-							if (aStream.Length > aOffset + 5 + c && (sbyte) aStream[aOffset + 5 + c] == '\n')
+							if (aStream.Length > aOffset + 4 + c && (sbyte) aStream[aOffset + 4 + c] == '\n')
 							{
 								c += - 1;
 							}
