@@ -228,7 +228,7 @@ namespace com.lornetro.x3.comm.protocol
 		{
 		    if (aValue == null)
 		    {
-		        aValue = java.lang.Integer.valueOf(-1);
+		        aValue = new java.math.BigDecimal(-1L);
 		    }
 		    if (aDstClass.Equals(java.lang.Double.TYPE) || aDstClass.Equals(ikvm.@internal.ClassLiteral<java.lang.Double>.Value))
 		    {
@@ -245,13 +245,13 @@ namespace com.lornetro.x3.comm.protocol
 		{
 		    if (aValue == null)
 		    {
-		        // A null value is replaced by a new instance of the Class object's own class, not
-		        // of the target class, before the length check below.
-		        aValue = aDstClass.getClass().newInstance();
+		        // A null value is replaced by a new instance of the target class, which the text
+		        // check below leaves as it is.
+		        aValue = aDstClass.newInstance();
 		    }
 		    // Only text of exactly eight characters is parsed as yyyyMMdd; any other value is
 		    // returned as it came in.
-		    if (aDstClass.Equals(ikvm.@internal.ClassLiteral<java.util.Date>.Value) && ((string)aValue).Length == 8)
+		    if (aDstClass.Equals(ikvm.@internal.ClassLiteral<java.util.Date>.Value) && (aValue is string) && ((string)aValue).Length == 8)
 		    {
 		        java.text.SimpleDateFormat format = new java.text.SimpleDateFormat("yyyyMMdd");
 			    aValue = format.parse((string)aValue);
