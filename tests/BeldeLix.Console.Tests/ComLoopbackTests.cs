@@ -110,6 +110,14 @@ namespace BeldeLix.Console.Tests
             Assert.Equal(bytes.Length, input.available());
         }
 
+        [Fact]
+        public void DecimalBelowOneKeepsItsFractionInItsText()
+        {
+            var resu = new CStructResu(CTracerNull.getInstance());
+            resu.setValueWithObject(new java.math.BigDecimal("0.5"));
+            Assert.Equal("0.5", resu.getValue());
+        }
+
         /// <summary>A tracer that keeps the lines the server traces.</summary>
         private class Recorder : CTracerConsole
         {

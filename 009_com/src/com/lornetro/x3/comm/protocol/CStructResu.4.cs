@@ -430,7 +430,7 @@ namespace com.lornetro.x3.comm.protocol
 				pTimeValue = 0L;
 				pDecimalValue = new java.math.BigDecimal(((java.lang.Double)aValue).doubleValue());
 				pIntValue = pDecimalValue.intValue();
-				pValue = ((pIntValue != 0) ? java.lang.String.valueOf((object)pDecimalValue) : java.lang.String.valueOf(pIntValue));
+				pValue = ((pDecimalValue.signum() != 0) ? java.lang.String.valueOf((object)pDecimalValue) : java.lang.String.valueOf(pIntValue));
 			}
 			else if (aValue is java.math.BigDecimal)
 			{
@@ -442,7 +442,7 @@ namespace com.lornetro.x3.comm.protocol
 				pTimeValue = 0L;
 				pDecimalValue = ((java.math.BigDecimal)aValue);
 				pIntValue = pDecimalValue.intValue();
-				pValue = ((pIntValue != 0) ? java.lang.String.valueOf((object)pDecimalValue) : java.lang.String.valueOf(pIntValue));
+				pValue = ((pDecimalValue.signum() != 0) ? java.lang.String.valueOf((object)pDecimalValue) : java.lang.String.valueOf(pIntValue));
 			}
 			else if (aValue is java.util.Date)
 			{
