@@ -403,6 +403,7 @@ namespace com.lornetro.x3.comm.protocol {
                     int aDay = java.lang.Integer.parseInt(java.lang.String.instancehelper_substring(aDateValue, 6));
                     var gregorianCalendar = new java.util.GregorianCalendar();
                     gregorianCalendar.set(aYear, aMonth - 1, aDay, 0, 0, 0);
+                    gregorianCalendar.set(java.util.Calendar.MILLISECOND, 0);
                     pIntValue = com.lornetro.util.CDateTimeFacilities.getNbDaysSinclanteTorRef(gregorianCalendar);
                     pDateValue = gregorianCalendar.getTime();
                     pTimeValue = pDateValue.getTime();
