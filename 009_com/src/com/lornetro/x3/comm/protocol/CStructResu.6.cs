@@ -262,7 +262,7 @@ namespace com.lornetro.x3.comm.protocol
                 return CStructResu.convertDate(aValue);
             }
             // byte[] is matched by its simple class name and sent as Base64 text.
-            if (String.instancehelper_equals(Object.instancehelper_getClass(aValue).getSimpleName(), "byte[]"))
+            if (aValue != null && String.instancehelper_equals(Object.instancehelper_getClass(aValue).getSimpleName(), "byte[]"))
             {
                 return CBytesFacilities.byteBufferBin2Base64((byte[])aValue);
             }
