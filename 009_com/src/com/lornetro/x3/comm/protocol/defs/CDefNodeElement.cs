@@ -119,8 +119,8 @@ namespace com.lornetro.x3.comm.protocol.defs
 		
 		internal abstract string typeToString(int aType);
         
-		// Writes XML attributes. Any non-zero length, including -1, is written as a number here,
-		// so the variable branch below is reached only when the length is zero.
+		// Writes XML attributes. A positive length is written as a number, and a variable length
+		// as "variable".
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
 		{
@@ -130,13 +130,13 @@ namespace com.lornetro.x3.comm.protocol.defs
 		internal virtual StringBuilder addXmlViewInBuffer(StringBuilder aSB)
 		{
 			CStringFacilities.addInStringAttributs(aSB, "typ", getTypeInString());
-			if (pLength != 0)
+			if (pLength > 0)
 			{
 				CStringFacilities.addInStringAttributs(aSB, "len", pLength);
 			}
 			else if (pLength == -1)
 			{
-				CStringFacilities.addInStringDescr(aSB, "len", LEN_VARIABLE_LIB);
+				CStringFacilities.addInStringAttributs(aSB, "len", LEN_VARIABLE_LIB);
 			}
 			if (hasInfo())
 			CStringFacilities.addInStringAttributs(aSB, "inf", pInfo);
