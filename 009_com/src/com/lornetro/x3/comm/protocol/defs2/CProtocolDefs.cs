@@ -99,8 +99,8 @@ namespace com.lornetro.x3.comm.protocol.defs2
         }
 
         /// <summary>
-        /// This overload takes no lock, so concurrent first requests for the same number may each
-        /// load and store a definition. A non-null tracer replaces the shared tracer for all later
+        /// The lookup and the load happen under the same lock as the other overload, so a protocol
+        /// number is loaded at most once. A non-null tracer replaces the shared tracer for all later
         /// callers.
         /// </summary>
         public virtual CProtocolDef getProtocolDef(int aProtocolNum, ITracer aTracer)
@@ -109,9 +109,12 @@ namespace com.lornetro.x3.comm.protocol.defs2
             {
                 if (aTracer != null)
                     this.pTracer = aTracer;
-                if (this.pListProtocolDefs.get(java.lang.Integer.valueOf(aProtocolNum)) == null)
-                    this.addProtocolDef(aProtocolNum);
-                return (CProtocolDef)(this.pListProtocolDefs.get(java.lang.Integer.valueOf(aProtocolNum)));
+                lock (this.pListProtocolDefs)
+                {
+                    if (this.pListProtocolDefs.get(java.lang.Integer.valueOf(aProtocolNum)) == null)
+                        this.addProtocolDef(aProtocolNum);
+                    return (CProtocolDef)(this.pListProtocolDefs.get(java.lang.Integer.valueOf(aProtocolNum)));
+                }
             }
             catch (CCommException x)
             {
