@@ -177,8 +177,11 @@ namespace com.lornetro.x3.comm.util
         {
             // Clears the run flag and notifies the monitor, so a waiting thread can see it should
             // stop; join then blocks the caller until the thread ends.
-            this.setContinue(false);
-            java.lang.Object.instancehelper_notify(this);
+            lock (this)
+            {
+                this.setContinue(false);
+                java.lang.Object.instancehelper_notify(this);
+            }
             this.join();
         }
         [JmxGenerate]
