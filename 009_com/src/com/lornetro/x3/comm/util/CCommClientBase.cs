@@ -53,6 +53,10 @@ namespace com.lornetro.x3.comm.util
         [Modifiers(Modifiers.Private | Modifiers.Final)]
 		private CLocker clocker;
         
+        private bool replyReceived;
+        
+        private bool replyArmed;
+        
         private CCommRequestSeg currentRequest;
         
         private CCommException pCloseException;
@@ -310,6 +314,16 @@ namespace com.lornetro.x3.comm.util
             return addDescrInSB(new java.lang.StringBuilder(256), aSeparator).toString();
         }
         
+        // Arms the next waitForReply, so a reply that arrives before the wait starts is remembered.
+        protected internal virtual void armWaitForReply()
+        {
+            lock (clocker)
+            {
+                replyArmed = true;
+                replyReceived = false;
+            }
+        }
+        
         [MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
 		{
@@ -320,12 +334,23 @@ namespace com.lornetro.x3.comm.util
         {
             try
             {
-                // The caller sleeps on the shared lock until notifyReceiveReply calls notify. A
-                // notify sent before this wait starts is not remembered, so a reply that arrives
-                // too early leaves the caller waiting.
+                // The caller sleeps on the shared lock until notifyReceiveReply calls notify. When
+                // writeSegment armed the wait, a reply that arrives before this wait starts is
+                // remembered by replyReceived.
                 lock (clocker)
                 {
-                    java.lang.Object.instancehelper_wait(clocker);
+                    if (replyArmed)
+                    {
+                        while (!replyReceived)
+                        {
+                            java.lang.Object.instancehelper_wait(clocker);
+                        }
+                        replyArmed = false;
+                    }
+                    else
+                    {
+                        java.lang.Object.instancehelper_wait(clocker);
+                    }
                 }
             }
             catch (java.lang.Exception ex)
@@ -574,6 +599,7 @@ namespace com.lornetro.x3.comm.util
             Monitor.Enter(@clocker);
             try
             {
+                replyReceived = true;
                 java.lang.Object.instancehelper_notify(clocker);
             }
             finally
@@ -735,6 +761,14 @@ namespace com.lornetro.x3.comm.util
             {
                 return;
             }
+            if (flag2)
+            {
+                lock (clocker)
+                {
+                    replyArmed = true;
+                    replyReceived = false;
+                }
+            }
             automate.askWriteSegment(aSegment);
             if (flag2)
             {
@@ -746,9 +780,8 @@ namespace com.lornetro.x3.comm.util
             {
                 return;
             }
-            // The recorded error is rethrown only when exactly one exception was stored. With two
-            // or more, the method returns normally and the list is left untouched.
-            if (automate.getListException().size() > 1)
+            // The first recorded error is rethrown whenever at least one exception was stored.
+            if (automate.getListException().size() < 1)
             {
                 return;
             }

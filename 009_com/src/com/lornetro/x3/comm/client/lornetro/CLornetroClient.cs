@@ -712,6 +712,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 					createStartExchange();
 					if (connection is evtarix.x3.comm.protocol.client.IX3Connection)
 					{
+						armWaitForReply();
 						((evtarix.x3.comm.protocol.client.IX3Connection) connection).connect();
 						waitForReply();
 						// connectExp is filled elsewhere when the Automate connection fails. Its
