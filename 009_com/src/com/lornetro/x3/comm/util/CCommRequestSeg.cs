@@ -261,7 +261,7 @@ namespace com.lornetro.x3.comm.util
 							// The next parameter becomes the IstDatas. Any parameters still left
 							// feed the args and then the extends, and each setter may use up some
 							// of the list.
-							lSegAction.setIstDatas(buildIstDatasOfAction(aParams.get(0)));
+							lSegAction.setIstDatas(aParams.get(0) is String ? buildIstDatasOfAction((String) aParams.get(0)) : buildIstDatasOfAction(aParams.get(0)));
 							aParams.remove(0);
 							
 							// Le segment action a-t-il besoin des ARGS en sus des ISTDATAS ?
@@ -759,7 +759,7 @@ namespace com.lornetro.x3.comm.util
 			int lWithSending = aWithSending ? 1 : 0;
 			int lWithReply = aWithReply ? 1 : 0;
 			
-			int lWithAddListner = lWithSending & lWithReply;
+			int lWithAddListner = lWithReply;
 			if (this.pTracer.traceLevelFilter(1))
 			{
 				CTraceBuffer lDescrs = this.pTracer.popTraceBuffer();
@@ -775,7 +775,7 @@ namespace com.lornetro.x3.comm.util
 				this.pTracer.pushTraceBuffer(lDescrs);
 			}
 			
-			// Listeners are added only when a request is both sent and waited for. The finally
+			// Listeners are added only when a reply is waited for. The finally
 			// block removes them under the same condition, so they never pile up.
 			if (lWithAddListner != 0)
 			{
