@@ -360,7 +360,11 @@ namespace com.lornetro.x3.comm.util
 			long start = java.lang.System.currentTimeMillis();
 			try
 			{
-				pSequenceLocker.startWaiting(pTimeoutSequence);
+				CLockerBase locker = pSequenceLocker;
+				if (locker != null)
+				{
+					locker.startWaiting(pTimeoutSequence);
+				}
 			}
 			catch (InterruptedException ex)
 			{
