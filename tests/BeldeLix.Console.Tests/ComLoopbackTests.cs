@@ -177,5 +177,43 @@ namespace BeldeLix.Console.Tests
                 runtime.endServices();
             }
         }
+
+        [Fact]
+        public void AdxwhatClientFailsPromptlyWhenServerClosesTheSocket()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            var server = new Thread(() =>
+            {
+                // Takes the launch segment, then hangs up without answering.
+                using (var socket = listener.AcceptSocket())
+                {
+                    socket.Receive(new byte[4096]);
+                }
+            });
+            server.Start();
+            try
+            {
+                var config = new CAdxwhatConfig();
+                config.setHost("127.0.0.1");
+                config.setPort(port);
+                config.setOsUser("loopuser");
+                config.setOsPass("looppass");
+                config.setTimeOutSequence(40000);
+                config.setTimeOutReply(30000);
+                var watch = Stopwatch.StartNew();
+                CCommReply reply = new CAdxwhatClient(config).askAdxWhat("DBTYP");
+
+                // The read failure ends the wait for the launch reply at once, not at its timeout.
+                Assert.False(reply.isOk());
+                Assert.True(watch.ElapsedMilliseconds < 15000, watch.ElapsedMilliseconds + " ms: " + reply.getMessage());
+            }
+            finally
+            {
+                server.Join(5000);
+                listener.Stop();
+            }
+        }
     }
 }

@@ -214,7 +214,7 @@ namespace com.lornetro.x3.comm.util
                 ce = new CCommException(21, e, "CSequenceAdxd.listenException");
             }
 
-            setRunningException(ce);
+            storeRunningException(ce);
 
             // Returning true asks the sender to ignore the exception; the failure is kept as the
             // running exception.
