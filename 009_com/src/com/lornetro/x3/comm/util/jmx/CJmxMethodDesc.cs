@@ -82,15 +82,15 @@ namespace com.lornetro.x3.comm.util.jmx
 					break;
 				}
 				Class @class = parameterTypes[num2];
-				this.pListParam.add(@class.getName());
+				this.pListParam.add(@class.isArray() ? @class.getCanonicalName() : @class.getName());
 				// Parameter types are recorded by their full binary name, so dependency filtering
 				// looks at the first letter of that full name.
 				this.pClassDesc.addDepend(@class.getName());
 				num2++;
 			}
-			// For a void method getReturnType is void.class, not null, so isReturn is true there
-			// too and pReturnType becomes "void".
-			if (aMethod.getReturnType() != null)
+			// For a void method getReturnType is void.class, not null, so it is excluded here
+			// and pReturnType stays null.
+			if (aMethod.getReturnType() != null && !java.lang.String.instancehelper_equals(aMethod.getReturnType().getName(), "void"))
 			{
 				this.pReturnType = aMethod.getReturnType().getSimpleName();
 				// The canonical name can be null for local or anonymous classes; addDepend would
@@ -238,8 +238,8 @@ namespace com.lornetro.x3.comm.util.jmx
 				{
 					stringBuffer.append(',');
 				}
-				// Types appear as full binary names, for example "java.lang.String aParam0,int
-				// aParam1".
+				// Types appear as full binary names (canonical names for arrays), for example
+				// "java.lang.String aParam0,int aParam1".
 				stringBuffer.append(new StringBuilder().append(text).append(" aParam").append(num).toString());
 				num++;
 			}
