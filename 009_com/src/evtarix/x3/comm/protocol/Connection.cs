@@ -203,11 +203,11 @@ namespace evtarix.x3.comm.protocol
 						byte[] rest = new byte[restLength];
 						int source = pending.Length - 1;
 						int target = restLength - 1;
-						// Copies the tail of pending backwards into rest. Source stops above
-						// previousSize, so the byte at index previousSize is not copied and
-						// rest[0] stays 0. Example: pending 5 and 2 accepted give rest of length 3
-						// holding 0, p[3], p[4].
-						while (source > previousSize && target >= 0)
+						// Copies the tail of pending backwards into rest. Source stops at
+						// previousSize, so rest holds every byte the segment did not take.
+						// Example: pending 5 and 2 accepted give rest of length 3
+						// holding p[2], p[3], p[4].
+						while (source >= previousSize && target >= 0)
 						{
 							rest[target] = pending[source];
 							source--;
