@@ -22,14 +22,14 @@ namespace evtarix.x3.comm.protocol
 		{
 			int available = base.available();
 			int toRead = len;
+			int copied = 0;
 			if (this.bufferRead.size() > 0)
 			{
-				int copied = 0;
-				// Bytes already held are copied to b from index 0, ignoring off, and are served
+				// Bytes already held are copied to b starting at off, and are served
 				// before the stream is read.
 				while (copied < this.bufferRead.size() && copied < len)
 				{
-					b[copied] = ((global::java.lang.Byte)this.bufferRead.get(copied)).byteValue();
+					b[off + copied] = ((global::java.lang.Byte)this.bufferRead.get(copied)).byteValue();
 					copied++;
 				}
 				for (int removed = 0; removed < copied && purgeBuffer; removed++)
@@ -45,29 +45,28 @@ namespace evtarix.x3.comm.protocol
 			if (available >= toRead)
 			{
 				// Takes in everything available, not only toRead, so the extra bytes stay held for
-				// later calls. base.read writes at off in data, which can go past the end of data
-				// when off is greater than 0.
+				// later calls. base.read fills data from index 0.
 				byte[] data = new byte[available];
-				base.read(data, off, available);
-				foreach (byte value in data)
+				int count = base.read(data, 0, available);
+				for (int i = 0; i < count; i++)
 				{
-					this.bufferRead.add(global::java.lang.Byte.valueOf(value));
+					this.bufferRead.add(global::java.lang.Byte.valueOf(data[i]));
 				}
 				for (int index = 0; index < toRead; index++)
 				{
-					// Copies from the list head, so with earlier leftovers the copy starts at
-					// index 0 again and overwrites the bytes already copied into b.
-					b[index] = ((global::java.lang.Byte)this.bufferRead.get(index)).byteValue();
+					// Copies the new bytes into b after any leftovers already copied there.
+					b[off + copied + index] = ((global::java.lang.Byte)this.bufferRead.get((purgeBuffer ? 0 : copied) + index)).byteValue();
 				}
 				for (int removed = 0; removed < toRead && purgeBuffer; removed++)
 				{
 					this.bufferRead.remove(0);
 				}
-				return toRead;
+				return copied + toRead;
 			}
 			// When too little is buffered, this falls through to a direct read of the wanted
-			// count. The return value covers only this read, not the bytes copied from the list.
-			return base.read(b, off, toRead);
+			// count. The return value covers this read and the bytes copied from the list.
+			int direct = base.read(b, off + copied, toRead);
+			return direct < 0 && copied == 0 ? direct : copied + Math.Max(direct, 0);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
