@@ -21,18 +21,18 @@ namespace evtarix.x3.comm.protocol{
 	/// </summary>
 	public interface IState{
 		/// <summary>
-		/// Never assigned in the code here, so while it is null the enum constructors skip
-		/// registration and getKind has no table to read from.
+		/// Filled by the enum constructors as each constant is built; getKind reads from this
+		/// table.
 		/// </summary>
 		[Signature("Ljava/util/Map<Ljava/lang/String;Lcom/sage/x3/comm/protocol/IState$SEGMENTKIND;>;")]
-		public static readonly Map mapkind;
+		public static readonly Map mapkind = new HashMap();
 		
 		/// <summary>
-		/// Same rule as mapkind: while null, ESTATE constructors register nothing and getState has
-		/// no table to read from.
+		/// Same rule as mapkind: ESTATE constructors register each state here and getState reads
+		/// from this table.
 		/// </summary>
 		[Signature("Ljava/util/Map<Ljava/lang/String;Lcom/sage/x3/comm/protocol/IState$ESTATE;>;")]
-		public static readonly Map mapState;
+		public static readonly Map mapState = new HashMap();
 		
 		ISegmentFactory getSegmentFactory();
 		
