@@ -142,7 +142,10 @@ namespace evtarix.x3.comm.protocol{
 				}
 				return state;
 			}
-			// A null condition on a TreeMap lookup throws rather than returning null.
+			// A null condition cannot be looked up in a TreeMap, so it gives no successor.
+			if (condition == null){
+				return null;
+			}
 			return (State)listNext.get(condition);
 		}
 		
