@@ -128,8 +128,8 @@ namespace evtarix.x3.comm.protocol.@object
 
 		public override string getElementNameId()
 		{
-			// Returns the element name, not the stored name id.
-			return pElementName;
+			// Returns the stored name id, or the element name when no id is set.
+			return pElementNameId ?? pElementName;
 		}
 
 		public override string getId()
