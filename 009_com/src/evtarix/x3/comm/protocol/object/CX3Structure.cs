@@ -321,7 +321,11 @@ namespace evtarix.x3.comm.protocol.@object
 				{
 					// The same OBJECT element is passed down and returned, so every level appends
 					// to one shared container.
-					objectElement = ((CX3ElementNodeStructure)x3Element).TreeToXml(profondeur - 1, objectElement, aDom);
+					org.w3c.dom.Element childResult = ((CX3ElementNodeStructure)x3Element).TreeToXml(profondeur - 1, objectElement, aDom);
+					if (childResult != null)
+					{
+						objectElement = childResult;
+					}
 				}
 			}
 			return objectElement;
