@@ -438,8 +438,8 @@ namespace evtarix.x3.comm.protocol.@object
 			int num = forced ? 1 : 0;
 			pDocumentXSD = new HashMap();
 			this.forced = (num != 0);
-			// This constructor leaves the set-elements list unset, and loading starts here from
-			// the given document.
+			pSettedElement = new java.util.ArrayList();
+			// Loading starts here from the given document.
 			analyseDomImport(aFirstDom);
 		}
 
