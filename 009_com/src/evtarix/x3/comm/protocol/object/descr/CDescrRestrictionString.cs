@@ -16,7 +16,7 @@ namespace evtarix.x3.comm.protocol.@object.descr
 		{
 			// Compares the length in characters against maxLength, for example 12 characters
 			// against a limit of 10 gives no match.
-			return java.lang.String.instancehelper_length(aValue) <= maxLength;
+			return maxLength == -1 || java.lang.String.instancehelper_length(aValue) <= maxLength;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
