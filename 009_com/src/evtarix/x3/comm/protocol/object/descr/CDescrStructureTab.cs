@@ -36,9 +36,9 @@ namespace evtarix.x3.comm.protocol.@object.descr
 			string attribute = aElt.getAttribute("name");
 			setElementName(attribute);
 			string attribute2 = aElt.getAttribute("type");
-			// getAttribute gives an empty string for a missing attribute, so an absent type also
-			// passes this check and sets the element name to empty.
-			if (attribute2 != null)
+			// getAttribute gives an empty string for a missing attribute, so an absent type
+			// keeps the name set above.
+			if (attribute2 != null && attribute2.Length > 0)
 			{
 				// 58 is the character ':', so a prefixed type such as "tns:Order" becomes "Order".
 				int num = java.lang.String.instancehelper_indexOf(attribute2, 58);
