@@ -379,7 +379,7 @@ namespace evtarix.x3.comm.protocol.@object.descr
 		protected internal virtual global::evtarix.x3.comm.protocol.@object.IX3Element newSheet(global::org.w3c.dom.Element aElement)
 		{
 			global::evtarix.x3.comm.protocol.@object.descr.CDescrRestriction cDescrRestriction = null;
-			// Each xs:restriction child chooses a restriction kind from the element's base
+			// Each xs:restriction child chooses a restriction kind from its own base
 			// attribute. "string" gives a string restriction, and anything without "boolean" gives
 			// an integer one.
 			for (int i = 0; i < aElement.getChildNodes().getLength(); i++)
@@ -387,7 +387,7 @@ namespace evtarix.x3.comm.protocol.@object.descr
 				global::org.w3c.dom.Node node = aElement.getChildNodes().item(i);
 				if (node is global::org.w3c.dom.Element && global::java.lang.String.instancehelper_equalsIgnoreCase(node.getNodeName(), "xs:restriction"))
 				{
-					string attribute = aElement.getAttribute("base");
+					string attribute = ((global::org.w3c.dom.Element)node).getAttribute("base");
 					if (global::java.lang.String.instancehelper_contains(attribute, "string"))
 					{
 						cDescrRestriction = new global::evtarix.x3.comm.protocol.@object.descr.CDescrRestrictionString();
@@ -529,6 +529,7 @@ namespace evtarix.x3.comm.protocol.@object.descr
 				{
 					str = global::java.lang.String.instancehelper_replaceAll(str, new global::java.lang.StringBuilder().append("type=\"serp").append(j).append(":").toString(), "type=\"");
 				}
+				return new global::com.lornetro.util.CXDomUtils(str).getRootElmt();
 			}
 			catch (global::System.Exception thrownException)
 			{
