@@ -26,11 +26,11 @@ namespace evtarix.x3.comm.protocol.@object.descr {
             }
             if (node is Element) {
                 Element element = (Element) node;
-                // A match needs all four: local name "xs:element" (any case), a "name" attribute
+                // A match needs all four: qualified node name "xs:element" (any case), a "name" attribute
                 // equal ignoring case, and a first child whose qualified node name is exactly
                 // "xs:complexType". A whitespace text node before the complexType makes the first
                 // child fail the test.
-                bool found = java.lang.String.instancehelper_equalsIgnoreCase("xs:element", element.getLocalName()) && java.lang.String.instancehelper_equalsIgnoreCase(element.getAttribute("name"), name) && element.getFirstChild() != null && java.lang.String.instancehelper_equals(element.getFirstChild().getNodeName(), "xs:complexType");
+                bool found = java.lang.String.instancehelper_equalsIgnoreCase("xs:element", element.getNodeName()) && java.lang.String.instancehelper_equalsIgnoreCase(element.getAttribute("name"), name) && element.getFirstChild() != null && java.lang.String.instancehelper_equals(element.getFirstChild().getNodeName(), "xs:complexType");
                 if (!found) {
                     Element result = null;
                     int i = 0;
