@@ -662,13 +662,12 @@ namespace evtarix.x3.xml.serializer
 				}
 				index++;
 			}
-			// When nothing matched, the result still wraps the last method examined, or null when
-			// the class has no public methods. Callers therefore never receive null from this
-			// method and must check getMethod() instead.
+			// When nothing matched, the result wraps no method. Callers therefore never receive
+			// null from this method and must check getMethod() instead.
 			if (serialiserMethod == null)
 			{
 				serialiserMethod = new CXSerialiserSpgmDefault.SerialiserMethod(this);
-				serialiserMethod.setMethod(method);
+				serialiserMethod.setMethod(found ? method : null);
 			}
 			return serialiserMethod;
 		}
