@@ -354,9 +354,14 @@ namespace BeldeLix.Console.Report
         {
             PromptHelper.ShowPromptInfo(Config.LocalPlatformBr ?? "");
             PromptHelper.ShowPromptInfo("Connecting to " + printName + " ... ");
-            // A name that is not in the loaded list yields null and the following dereference
-            // throws.
-            var selectedReport = GetReportServerList()[printName] as XmlDocument;
+            // A missing name or one that is not in the loaded list yields null and returns to the
+            // menu.
+            var selectedReport = printName == null ? null : GetReportServerList()[printName] as XmlDocument;
+            if (selectedReport == null)
+            {
+                PromptHelper.ShowPromptError("PrintServer not found : " + printName);
+                return;
+            }
             PrintServerHost = selectedReport.DocumentElement.SelectSingleNode("servername")?.InnerText;
             // The name is read with an absolute path from the owning document, whose root is the
             // reportserver element built by LoadReports.

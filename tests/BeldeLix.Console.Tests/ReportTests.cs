@@ -196,6 +196,15 @@ namespace BeldeLix.Console.Tests
         }
 
         [Fact]
+        public void LauncherReportPromptGoesBackToTheMenuOnAMissingOrUnknownPrintServer()
+        {
+            // An empty answer, the connect number alone or an unknown name each bring the menu back.
+            var run = Harness.Run("bash", "-c \"printf '\\n5\\nNOPE\\nexit\\n' | mono LauncherReport.exe -quiet -local /prompt\"", Harness.Bin);
+            Assert.True(run.ExitCode == 0, run.Output);
+            Assert.Contains("PrintServer not found : NOPE", run.Output);
+        }
+
+        [Fact]
         public void ReportModuleResetsEdt1ThroughTheHostRequestTool()
         {
             var console = (Frm_principal)Harness.StartConsole();
