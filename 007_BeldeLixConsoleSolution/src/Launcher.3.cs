@@ -590,9 +590,8 @@ namespace BeldeLix.Console.Solution
             bool foundParam = false;
             foreach (XmlNode itemNode in dbXml.SelectNodes("/repository/params/param"))
             {
-                // Ids are lowercased before the comparison, while the given name is not, so a name
-                // containing capitals never matches.
-                if (itemNode.Attributes["id"].InnerText.ToLower() == parameterName)
+                // Ids are compared as written in the document, the form offered as choices.
+                if (itemNode.Attributes["id"].InnerText == parameterName)
                 {
                     return true;
                 }
@@ -675,7 +674,7 @@ namespace BeldeLix.Console.Solution
             {
                 // Hidden and expert parameters are left off the screen, but their ids are still
                 // offered as choices, so they can be edited by name.
-                string pId = itemNode.Attributes["id"].InnerText.ToLower();
+                string pId = itemNode.Attributes["id"].InnerText;
                 choices.Add(pId);
                 string pValue = itemNode.SelectSingleNode("./value_current").InnerText;
                 bool pHidden = GetBooleanFromXmlNode(itemNode, "hidden");

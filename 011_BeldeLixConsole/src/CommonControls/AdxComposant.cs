@@ -1009,15 +1009,18 @@ namespace BeldeLix.Console.CommonControls
             // elements into the edited parameter's node. For example, "database.software.dbver"
             // becomes <dbver>. The document itself is modified.
             ArrayList lstParamsFiltred = new ArrayList(new[] {@"servername", @"dbver", @"version", @"dbhome"});
+            ArrayList lstParamsDone = new ArrayList();
             if (pxmlNodeList != null)
                 foreach (XmlNode xmlNodeParam in pxmlNodeList)
                 {
                     string xmlParamKey = xmlNodeParam.Attributes[@"id"].InnerText;
                     // get the param name to filter item key
                     string xmlParam = xmlParamKey.LastIndexOf('.') > 0 ? xmlParamKey.Substring(xmlParamKey.LastIndexOf('.') + 1) : string.Empty;
-                    if (!string.IsNullOrEmpty(xmlParam) && lstParamsFiltred.Contains(xmlParam))
+                    if (!string.IsNullOrEmpty(xmlParam) && lstParamsFiltred.Contains(xmlParam) && !lstParamsDone.Contains(xmlParam))
                     {
-                        XmlNode pxmlrunTime = _xmlComponent.CreateElement(xmlParam);
+                        // The first parameter in document order with this name gives the value.
+                        lstParamsDone.Add(xmlParam);
+                        XmlNode pxmlrunTime = pxmlNodeCurrent.SelectSingleNode(@"./" + xmlParam) ?? _xmlComponent.CreateElement(xmlParam);
                         pxmlrunTime.InnerText = xmlNodeParam.SelectSingleNode(@"./value_current").InnerText;
                         pxmlNodeCurrent.AppendChild(pxmlrunTime);
                     }
@@ -1041,7 +1044,7 @@ namespace BeldeLix.Console.CommonControls
             // component.runtime.version parameter is used only when there is no solution.
             if (string.IsNullOrEmpty(pxmlNodeCurrent.SelectSingleNode(@"./version")?.InnerText))
             {
-                XmlNode pxmlrunTime = _xmlComponent.CreateElement(@"version");
+                XmlNode pxmlrunTime = pxmlNodeCurrent.SelectSingleNode(@"./version") ?? _xmlComponent.CreateElement(@"version");
                 if (AdxSolution != null)
                 {
                     pxmlrunTime.InnerText = AdxSolution.DefaultMainRuntimeComponent?.Version;
@@ -1060,7 +1063,7 @@ namespace BeldeLix.Console.CommonControls
                 string strDbVer = GetValue(@"database.software.dbver");
                 if (!string.IsNullOrEmpty(strDbVer))
                 {
-                    XmlNode pxmlrunTime = _xmlComponent.CreateElement(@"dbver");
+                    XmlNode pxmlrunTime = pxmlNodeCurrent.SelectSingleNode(@"./dbver") ?? _xmlComponent.CreateElement(@"dbver");
                     pxmlrunTime.InnerText = strDbVer;
                     pxmlNodeCurrent.AppendChild(pxmlrunTime);
                 }
@@ -1078,7 +1081,7 @@ namespace BeldeLix.Console.CommonControls
                 }
                 if (!string.IsNullOrEmpty(strDbPath))
                 {
-                    XmlNode pxmlrunTime = _xmlComponent.CreateElement(@"dbhome");
+                    XmlNode pxmlrunTime = pxmlNodeCurrent.SelectSingleNode(@"./dbhome") ?? _xmlComponent.CreateElement(@"dbhome");
                     pxmlrunTime.InnerText = strDbPath;
                     pxmlNodeCurrent.AppendChild(pxmlrunTime);
                 }
@@ -1172,7 +1175,7 @@ namespace BeldeLix.Console.CommonControls
                 
                 foreach (XmlNode currentnode in pxmlNodeList)
                 {
-                    string strId = currentnode.Attributes[@"id"].InnerText.ToLower();
+                    string strId = currentnode.Attributes[@"id"].InnerText;
                     string strValueCur = currentnode.SelectSingleNode(@"./value_current").InnerText;
 
                     string strValueInit = currentnode.SelectSingleNode(@"./value_init").InnerText;
@@ -1223,8 +1226,8 @@ namespace BeldeLix.Console.CommonControls
                                 strLabel = strId;
                             }
 
-                            // The tag holds the lowercased id, and SelectedParam and editing use
-                            // this form.
+                            // The tag holds the id as written in the document, and SelectedParam
+                            // and editing use this form.
                             var item = new ListViewItem(strLabel) {Tag = strId};
                             string paramType = currentnode.SelectSingleNode(@"./type")?.InnerText;
                             // Masking changes only the displayed text. A label containing
@@ -1508,8 +1511,7 @@ namespace BeldeLix.Console.CommonControls
                     colKey.Add(currentnode.Attributes[@"id"].InnerText);
                 }
 
-            // Ids come back in document order with their original case, unlike the lowercased ids
-            // used as row tags.
+            // Ids come back in document order with their original case, as used for row tags.
             return (string[]) colKey.ToArray(typeof (string));
         }
 
