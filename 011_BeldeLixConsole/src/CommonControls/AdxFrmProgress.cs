@@ -788,7 +788,14 @@ namespace BeldeLix.Console.CommonControls
             if(!retour)
             {
                 _traceHelper.Error("Prerequired actions failed");
-                CancelProcess();
+                if (InvokeRequired)
+                {
+                    Invoke((MethodInvoker)CancelProcess);
+                }
+                else
+                {
+                    CancelProcess();
+                }
                 return;
             }
 
