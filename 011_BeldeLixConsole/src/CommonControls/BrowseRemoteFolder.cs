@@ -133,8 +133,8 @@ namespace BeldeLix.Console.CommonControls
 				this.cbLocation.Items.Add(drive.root);
 
 				// Matches drives on the first two characters of the source path. For example,
-				// "C:\Temp" gives "C:". This throws if source is shorter than two characters.
-				if (drive.root.StartsWith(driveContent.source.Substring(0, 2)))
+				// "C:\Temp" gives "C:". A shorter source, such as "/", is used whole.
+				if (drive.root.StartsWith(driveContent.source.Substring(0, Math.Min(2, driveContent.source.Length))))
 				{
 					this.cbLocation.SelectedValue = drive.description;
 				}
