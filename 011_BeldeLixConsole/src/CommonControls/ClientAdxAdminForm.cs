@@ -20,6 +20,7 @@ namespace BeldeLix.Console.CommonControls
 		private IText _txtHelper;
 		private const char NO_PASSWORD_CHAR = '\0';
 		private char passwordChar;
+		private bool _completing;
 
 		/// <summary>
 		/// Required designer variable.
@@ -257,8 +258,11 @@ namespace BeldeLix.Console.CommonControls
 			User = server.GetUser();
 			Password = server.GetPwd();
 			// The server's fields are filled first, so the View button state set here matches the
-			// loaded password.
-			FocusPassword();
+			// loaded password. A name only autocompleted while typing leaves the focus in the combo.
+			if (!_completing)
+			{
+				FocusPassword();
+			}
 		}
 
 		/// <summary>
@@ -299,7 +303,9 @@ namespace BeldeLix.Console.CommonControls
 				// Setting Text moves the caret, so the selection is set afterwards: the typed
 				// prefix stays put and the completed tail is selected, so the next key typed
 				// replaces it.
+				_completing = true;
 				ComboServerNames.Text = rs;
+				_completing = false;
 				ComboServerNames.SelectionStart = s.Length;
 				ComboServerNames.SelectionLength = ms.Length;
 			}

@@ -19,6 +19,7 @@ namespace BeldeLix.Console.CommonControls
 	public class ClientSyracuseForm : System.Windows.Forms.UserControl
 	{
 		private IText _txtHelper;
+		private bool _completing;
 
 		private System.ComponentModel.IContainer components;
 		protected System.Windows.Forms.GroupBox groupBox1;
@@ -63,7 +64,7 @@ namespace BeldeLix.Console.CommonControls
 
 			if (!string.IsNullOrEmpty(this.Hostname))
 			{
-				if (this.Hostname.IndexOf(":") >= 0)
+				if (this.Hostname.LastIndexOf(":") > this.Hostname.IndexOf("//"))
 				{
 					_url = this.Hostname.Substring(0, this.Hostname.LastIndexOf(":"));
 				}
@@ -78,9 +79,9 @@ namespace BeldeLix.Console.CommonControls
 
 			if (!string.IsNullOrEmpty(this.Hostname))
 			{
-				if (this.Hostname.IndexOf(":") >= 0)
+				if (this.Hostname.LastIndexOf(":") > this.Hostname.IndexOf("//"))
 				{
-					_url = this.Hostname.Substring(this.Hostname.LastIndexOf(":"));
+					_url = this.Hostname.Substring(this.Hostname.LastIndexOf(":") + 1);
 				}
 			}
 
@@ -171,13 +172,16 @@ namespace BeldeLix.Console.CommonControls
 		private void ComboBox1_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			// Fills address, user and password from the cached entry of the chosen name, then
-			// focuses the password box.
+			// focuses the password box, unless the name was only autocompleted while typing.
 			IServer server = ServerProvider.GetServer(Combo.Text, CfgConfig);
 			Hostname = server.GetHostName();
 			User = server.GetUser();
 			Password = server.GetPwd();
 
-			FocusPassword();
+			if (!_completing)
+			{
+				FocusPassword();
+			}
 		}
 
 		/// <summary>
@@ -204,7 +208,9 @@ namespace BeldeLix.Console.CommonControls
 					{
 						string foundName = (string) Combo.Items[foundIndex];
 						string selected = foundName.Substring(name.Length);
+						_completing = true;
 						Combo.Text = foundName;
+						_completing = false;
 						Combo.SelectionStart = name.Length;
 						Combo.SelectionLength = selected.Length;
 					}
