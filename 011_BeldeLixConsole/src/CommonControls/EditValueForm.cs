@@ -803,12 +803,18 @@ namespace BeldeLix.Console.CommonControls
                     strFormat = _nodeDataType.SelectSingleNode("format")?.InnerText;
                     // The format is expected as one character, a prefix, a colon, then a length
                     // and one closing character. For a format such as "(*:20)" this gives a
-                    // password char of '*' and a MaxLength of 20. Unlike the other types, this
-                    // parse is outside the try block, so a missing or colon-less format throws
-                    // from Load.
-                    string[] formatTab = strFormat.Split(':');
-                    strMaxLength = formatTab[1].Substring(0, formatTab[1].Length - 1);
-                    tbValeur.MaxLength = int.Parse(strMaxLength);
+                    // password char of '*' and a MaxLength of 20. A missing or colon-less format
+                    // leaves the default MaxLength.
+                    string[] formatTab = null;
+                    try
+                    {
+                        formatTab = strFormat.Split(':');
+                        strMaxLength = formatTab[1].Substring(0, formatTab[1].Length - 1);
+                        tbValeur.MaxLength = int.Parse(strMaxLength);
+                    }
+                    catch
+                    {
+                    }
                     try
                     {
                         formatTab = strFormat.Split(':');
@@ -1096,12 +1102,18 @@ namespace BeldeLix.Console.CommonControls
             {
                 if (!string.IsNullOrEmpty(tbValeur.Text))
                 {
+                    // With a min or max, a value above int.MaxValue or a pasted non-digit is
+                    // rejected here, since the Ctrl+V paste key is let through.
+                    int intValue = 0;
+                    if ((strMin != null || strMax != null) && !int.TryParse(tbValeur.Text, out intValue))
+                    {
+                        return false;
+                    }
                     if (strMin != null)
                     {
-                        // int.Parse throws on a value above int.MaxValue, and the Ctrl+V paste key
-                        // is let through, so a pasted non-digit also throws. Only digits 0-9 get
-                        // past the key filter, so a typed minus sign cannot reach this point.
-                        if (int.Parse(strMin) > int.Parse(tbValeur.Text))
+                        // Only digits 0-9 get past the key filter, so a typed minus sign cannot
+                        // reach this point.
+                        if (int.Parse(strMin) > intValue)
                         {
                             return false;
                         }
@@ -1109,7 +1121,7 @@ namespace BeldeLix.Console.CommonControls
 
                     if (strMax != null)
                     {
-                        if (int.Parse(strMax) < int.Parse(tbValeur.Text))
+                        if (int.Parse(strMax) < intValue)
                         {
                             return false;
                         }
