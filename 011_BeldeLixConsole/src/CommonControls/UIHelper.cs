@@ -24,7 +24,7 @@ namespace BeldeLix.Console.CommonControls
             {
                 // Marshals only when this thread reports Running; otherwise the call returns with
                 // nothing changed.
-                if (Thread.CurrentThread.ThreadState == ThreadState.Running)
+                if ((Thread.CurrentThread.ThreadState & ~ThreadState.Background) == ThreadState.Running)
                 {
                     control.Invoke(new UpdateSizeDelegate(UpdateSize), control, width, height);
                     return;
@@ -52,7 +52,7 @@ namespace BeldeLix.Console.CommonControls
 
             if (control.InvokeRequired)
             {
-                if (Thread.CurrentThread.ThreadState == ThreadState.Running)
+                if ((Thread.CurrentThread.ThreadState & ~ThreadState.Background) == ThreadState.Running)
                 {
                     control.Invoke(new UpdateVisibleDelegate(UpdateVisible), control, visible);
                     return;
