@@ -307,7 +307,7 @@ namespace BeldeLix.Console.Launcher
                 }
                 else
                 {
-                    log.Warn("Host not set in value " + hostaccounts.Trim());
+                    log.Warn("Host not set in value " + MaskSecrets(hostaccounts.Trim()));
                 }
 
                 // The hostdb entry is registered with the user, password and port left over after
@@ -446,7 +446,7 @@ namespace BeldeLix.Console.Launcher
             // abc.
             if (parameters.StartsWith(@"'") && !parameters.EndsWith(@"'"))
             {
-                log.Warn("There is something wrong in parameters: " + parameters);
+                log.Warn("There is something wrong in parameters: " + MaskSecrets(parameters));
                 parameters = parameters.Substring(1, parameters.Length - 1);
             }
 
