@@ -607,7 +607,7 @@ namespace BeldeLix.Console.Webserver.Configurators
         /// This pushes each entry's pool definition to, or removes it from, the supervisor of the
         /// entry's solution through a remote call. It returns false at the first failure and stops
         /// there, so earlier entries stay changed. When the repository requests fail, it returns
-        /// true without doing anything, and when the list is empty or null it also returns true.
+        /// false without doing anything, and when the list is empty or null it returns true.
         /// </summary>
         public bool UpdatePoolSupv(ArrayList plstEntries, string pstrMode)
         {
@@ -686,7 +686,7 @@ namespace BeldeLix.Console.Webserver.Configurators
                         if (Server.GetFullHostName(((IAdxSolution)ModuleCtrl.getSolutionListDelegate.Invoke()[strSolutionName]).Server, _cfgConfig) == Server.GetFullHostName(strSolutionNode, _cfgConfig))
                         {
                             strSolutionPort = nodEntry.SelectSingleNode("./" + xmlReqRepository.SelectSingleNode("/x3webadmin/reply/data/params/param[consolemapping='sol.srv.port']").Attributes["id"].InnerText).InnerText;
-                            strLang = nodEntry.SelectSingleNode("./" + xmlReqRepository.SelectSingleNode("/x3webadmin/reply/data/params/param[consolemapping='sol.folder.lang']").Attributes["id"].InnerText).InnerText;
+                            strLang = nodEntry.SelectSingleNode("./" + xmlReqRepository.SelectSingleNode("/x3webadmin/reply/data/params/param[consolemapping='sol.folder.lang']").Attributes["id"].InnerText)?.InnerText ?? "";
                             strSolutionUser = nodEntry.SelectSingleNode("./" + xmlReqRepository.SelectSingleNode("/x3webadmin/reply/data/params/param[consolemapping='pool.username']").Attributes["id"].InnerText).InnerText;
                             if (nodEntry.SelectSingleNode("./" + xmlReqRepository.SelectSingleNode("/x3webadmin/reply/data/params/param[consolemapping='pool.password']").Attributes["id"].InnerText) != null)
                             {
@@ -901,6 +901,11 @@ namespace BeldeLix.Console.Webserver.Configurators
                         }
                     }
                     return bSuccess;
+                }
+                if (strResponse != "OK")
+                {
+                    _traceHelper.Error(_txtHelper.GetText("errLoadPubs") + "\r\n" + strResponse);
+                    return false;
                 }
                 _traceHelper.Info(_txtHelper.GetText("msgEndSupPool"));
             }
