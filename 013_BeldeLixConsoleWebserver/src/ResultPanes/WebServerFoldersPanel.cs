@@ -941,13 +941,12 @@ namespace BeldeLix.Console.Webserver.ResultPanes
             			}
                     }
                     // If no entry matched, the first print server is marked as the selected one so
-                    // that the combo has a default. The path starts with "./" on the document
-                    // node, so it targets nothing but the root. Any exception in this block, such
+                    // that the combo has a default. Any exception in this block, such
                     // as a missing attribute or printserver node, is swallowed and no selection is
                     // set.
                     if (!blnFirstSelected)
                     {
-                        xmlSolution.SelectSingleNode("./printserver").Attributes["selected"].InnerText = "yes";
+                        xmlSolution.SelectSingleNode("/solution/printserver").Attributes["selected"].InnerText = "yes";
                     }
                 }
                 catch (Exception) { }
@@ -971,7 +970,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
             		}
             		if (!blnFirstSelected)
             		{
-            			xmlSolution.SelectSingleNode("./doc").Attributes["selected"].InnerText = "yes";
+            			xmlSolution.SelectSingleNode("/solution/doc").Attributes["selected"].InnerText = "yes";
             		}
             	}
             	catch (Exception) { }
