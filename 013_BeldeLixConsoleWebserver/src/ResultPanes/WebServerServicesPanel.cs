@@ -496,6 +496,10 @@ namespace BeldeLix.Console.Webserver.ResultPanes
                 // item.
                 this.Refresh_ButtonClick(null, null);
             }
+            else if (e.Button == this.btRefresh)
+            {
+                this.Refresh_ButtonClick(null, null);
+            }
         }
 
         /// <summary>
