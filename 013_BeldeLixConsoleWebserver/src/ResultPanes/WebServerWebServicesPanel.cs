@@ -1164,8 +1164,8 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 				if(strFolder.Contains("@"))
 				{
 					string [] tabFolder = strFolder.Split('@');
-					strHostnameTmp = tabFolder[1];
-					strFolder = tabFolder[0];
+					strHostnameTmp = tabFolder[0];
+					strFolder = tabFolder[1];
 				}
 				else
 				{
@@ -1176,7 +1176,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 		
 				if(solList.Contains(strSolutionId) && Server.GetFullHostName(((IAdxSolution)solList[strSolutionId]).Server ,_cfgConfig) == Server.GetFullHostName(strHostnameTmp ,_cfgConfig))
 				{										
-					strLang = nodePoolService.SelectSingleNode("./" + _wssIdLangParam).InnerText;
+					strLang = (nodePoolService.SelectSingleNode("./" + _wssIdLangParam)==null?"":nodePoolService.SelectSingleNode("./" + _wssIdLangParam).InnerText);
 					// The password param may be absent, in which case an empty password is used.
 					if(nodePoolService.SelectSingleNode("./" + _wssIdPasswdParam) != null)
 					{
@@ -1453,7 +1453,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 					
 					// Only entries of matched solutions drive the state buttons. Every other node
 					// disables all four.
-					if(nodeData.Name == "entries")
+					if(nodeData != null && nodeData.Name == "entries")
 					{
 						if(nodeSelected.Parent.Parent.Parent.ImageIndex != 12)
 						{
