@@ -185,8 +185,8 @@ namespace BeldeLix.Console.Report
 
         /// <summary>
         /// Builds a minimal module element for one profile, taking status and port from the
-        /// report.profile.&lt;id&gt;.* keys with the id lowercased. Values are concatenated without
-        /// escaping, so a value containing markup breaks LoadXml. The caller must ensure a module
+        /// report.profile.&lt;id&gt;.* keys with the id lowercased. Values are escaped as they are
+        /// concatenated, so a value containing markup stays valid XML. The caller must ensure a module
         /// node exists.
         /// </summary>
         internal static XmlNode BuildModuleXml(XmlDocument xmlCompReport, string profileId)
@@ -199,12 +199,12 @@ namespace BeldeLix.Console.Report
             var portValue = xmlCompReport.DocumentElement.SelectSingleNode($"./module/report.profile.{profileId.ToLower()}.port")?.InnerText;
             var pathValue = xmlCompReport.DocumentElement.SelectSingleNode("./module/component.report.path")?.InnerText;
             var serverNameValue = xmlCompReport.DocumentElement.SelectSingleNode("./module/component.report.servername")?.InnerText;
-            sb.Append("<module name=\"" + nameValue + "\" family=\"REPORT\" type=\"\">");
-            sb.Append("<component.report.installstatus>" + statusValue + "</component.report.installstatus>");
-            sb.Append("<component.report.path>" + pathValue + "</component.report.path>");
-            sb.Append("<component.report.servername>" + serverNameValue + "</component.report.servername>");
-            sb.Append("<report.service.printport>" + portValue + "</report.service.printport>");
-            sb.Append("<report.service.adxsolsprof>" + profileId + "</report.service.adxsolsprof>");
+            sb.Append("<module name=\"" + System.Security.SecurityElement.Escape(nameValue) + "\" family=\"REPORT\" type=\"\">");
+            sb.Append("<component.report.installstatus>" + System.Security.SecurityElement.Escape(statusValue) + "</component.report.installstatus>");
+            sb.Append("<component.report.path>" + System.Security.SecurityElement.Escape(pathValue) + "</component.report.path>");
+            sb.Append("<component.report.servername>" + System.Security.SecurityElement.Escape(serverNameValue) + "</component.report.servername>");
+            sb.Append("<report.service.printport>" + System.Security.SecurityElement.Escape(portValue) + "</report.service.printport>");
+            sb.Append("<report.service.adxsolsprof>" + System.Security.SecurityElement.Escape(profileId) + "</report.service.adxsolsprof>");
             sb.Append("</module>");
 
             xmlNewReport.LoadXml(sb.ToString());

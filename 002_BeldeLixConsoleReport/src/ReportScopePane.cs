@@ -477,10 +477,10 @@ namespace BeldeLix.Console.Report
 			string strComment							= "";
 			string strServerName							= BeldeLix.Console.Comm.Client.Server.GetFullHostName(objAdxRepServer.ServerName, _cfgConfig);
 
-			string strPublicationData		= "<reportserver name=\""+strPublicationName+"\" type=\""+strExitPublicationType+
-				"\"><label>"+strLabel+"</label><comment>"+strComment+
-				"</comment><configpath>"+strPublicationPath+
-				"</configpath><servername>"+strServerName+"</servername></reportserver>";
+			string strPublicationData		= "<reportserver name=\""+System.Security.SecurityElement.Escape(strPublicationName)+"\" type=\""+System.Security.SecurityElement.Escape(strExitPublicationType)+
+				"\"><label>"+System.Security.SecurityElement.Escape(strLabel)+"</label><comment>"+System.Security.SecurityElement.Escape(strComment)+
+				"</comment><configpath>"+System.Security.SecurityElement.Escape(strPublicationPath)+
+				"</configpath><servername>"+System.Security.SecurityElement.Escape(strServerName)+"</servername></reportserver>";
 
 			XmlDocument	objXmlNewReportServer	= new XmlDocument();
 			objXmlNewReportServer.LoadXml(strPublicationData);

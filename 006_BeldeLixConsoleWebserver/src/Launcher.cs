@@ -612,14 +612,14 @@ namespace BeldeLix.Console.Webserver
                     {
                         xmWebTarget = lstWebs[0];
                         XmlDocument docWebTarget = new XmlDocument();
-                        docWebTarget.LoadXml("<webserver name='" + xmWebTarget?.Attributes["name"].InnerText +
+                        docWebTarget.LoadXml("<webserver name='" + System.Security.SecurityElement.Escape(xmWebTarget?.Attributes["name"].InnerText) +
                                              "' type='WEB'>" +
                                              "<label /><comment /><configpath>" +
-                                             xmWebTarget?.SelectSingleNode("./component.web.path").InnerText +
+                                             System.Security.SecurityElement.Escape(xmWebTarget?.SelectSingleNode("./component.web.path").InnerText) +
                                              "</configpath>" +
                                              "<servername>" +
-                                             Server.GetFullHostName(xmWebTarget?.SelectSingleNode("./component.web.servername")
-                                                 .InnerText, _cfgConfig) +
+                                             System.Security.SecurityElement.Escape(Server.GetFullHostName(xmWebTarget?.SelectSingleNode("./component.web.servername")
+                                                 .InnerText, _cfgConfig)) +
                                              "</servername></webserver>");
                         this.AdxXmlDefTargetWeb = docWebTarget;
                     }
@@ -639,15 +639,15 @@ namespace BeldeLix.Console.Webserver
 
                             XmlDocument docWebTarget = new XmlDocument();
 
-                            docWebTarget.LoadXml("<webserver name='" + xmWebTarget?.Attributes["name"].InnerText +
+                            docWebTarget.LoadXml("<webserver name='" + System.Security.SecurityElement.Escape(xmWebTarget?.Attributes["name"].InnerText) +
                                                  "' type='WEB'>" +
                                                  "<label /><comment /><configpath>" +
-                                                 xmWebTarget?.SelectSingleNode("./component.web.path").InnerText +
+                                                 System.Security.SecurityElement.Escape(xmWebTarget?.SelectSingleNode("./component.web.path").InnerText) +
                                                  "</configpath>" +
                                                  "<servername>" +
-                                                 Server.GetFullHostName(xmWebTarget
+                                                 System.Security.SecurityElement.Escape(Server.GetFullHostName(xmWebTarget
                                                      .SelectSingleNode("./component.web.servername")
-                                                     .InnerText, _cfgConfig) +
+                                                     .InnerText, _cfgConfig)) +
                                                  "</servername></webserver>");
                             this.AdxXmlDefTargetWeb = docWebTarget;
                         }
@@ -673,14 +673,14 @@ namespace BeldeLix.Console.Webserver
                         xmWebTarget = lstWebs[0];
                         XmlDocument docWebTarget = new XmlDocument();
 
-                        docWebTarget.LoadXml("<webserver name='" + xmWebTarget?.Attributes["name"].InnerText +
+                        docWebTarget.LoadXml("<webserver name='" + System.Security.SecurityElement.Escape(xmWebTarget?.Attributes["name"].InnerText) +
                                              "' type='WEB'>" +
                                              "<label /><comment /><configpath>" +
-                                             xmWebTarget?.SelectSingleNode("./configpath").InnerText +
+                                             System.Security.SecurityElement.Escape(xmWebTarget?.SelectSingleNode("./configpath").InnerText) +
                                              "</configpath>" +
                                              "<servername>" +
-                                             Server.GetFullHostName(xmWebTarget?.SelectSingleNode("./servername")
-                                                 .InnerText, _cfgConfig) +
+                                             System.Security.SecurityElement.Escape(Server.GetFullHostName(xmWebTarget?.SelectSingleNode("./servername")
+                                                 .InnerText, _cfgConfig)) +
                                              "</servername></webserver>");
                         this.AdxXmlDefTargetWeb = docWebTarget;
                     }
@@ -698,15 +698,15 @@ namespace BeldeLix.Console.Webserver
                             }
 
                             XmlDocument docWebTarget = new XmlDocument();
-                            docWebTarget.LoadXml("<webserver name='" + xmWebTarget?.Attributes["name"].InnerText +
+                            docWebTarget.LoadXml("<webserver name='" + System.Security.SecurityElement.Escape(xmWebTarget?.Attributes["name"].InnerText) +
                                                  "' type='WEB'>" +
                                                  "<label /><comment /><configpath>" +
-                                                 xmWebTarget?.SelectSingleNode("./configpath").InnerText +
+                                                 System.Security.SecurityElement.Escape(xmWebTarget?.SelectSingleNode("./configpath").InnerText) +
                                                  "</configpath>" +
                                                  "<servername>" +
-                                                 Server.GetFullHostName(xmWebTarget
+                                                 System.Security.SecurityElement.Escape(Server.GetFullHostName(xmWebTarget
                                                      .SelectSingleNode("./servername")
-                                                     .InnerText, _cfgConfig) +
+                                                     .InnerText, _cfgConfig)) +
                                                  "</servername></webserver>");
                             this.AdxXmlDefTargetWeb = docWebTarget;
                         }
@@ -737,10 +737,10 @@ namespace BeldeLix.Console.Webserver
                 else if (!string.IsNullOrEmpty(this.WebServerHost?.Trim()))
                 {
                     XmlDocument docWebTarget = new XmlDocument();
-                    docWebTarget.LoadXml("<webserver name='" + this.WebName.Trim() + "' type='WEB'>" +
+                    docWebTarget.LoadXml("<webserver name='" + System.Security.SecurityElement.Escape(this.WebName.Trim()) + "' type='WEB'>" +
                                          "<label /><comment /><configpath/>" +
                                          "<servername>" +
-                                         Server.GetFullHostName(this.WebServerHost, _cfgConfig) +
+                                         System.Security.SecurityElement.Escape(Server.GetFullHostName(this.WebServerHost, _cfgConfig)) +
                                          "</servername></webserver>");
                     this.AdxXmlDefTargetWeb = docWebTarget;
                 }
@@ -756,7 +756,7 @@ namespace BeldeLix.Console.Webserver
                 docWebTarget.LoadXml("<webserver name='' type='WEB'>" +
                                      "<label /><comment /><configpath/>" +
                                      "<servername>" + 
-                                     Server.GetFullHostName(this.WebServerHost, _cfgConfig) +
+                                     System.Security.SecurityElement.Escape(Server.GetFullHostName(this.WebServerHost, _cfgConfig)) +
                                      "</servername></webserver>");
                 this.AdxXmlDefTargetWeb = docWebTarget;
             }

@@ -764,11 +764,11 @@ namespace BeldeLix.Console.Report
                 {
                     var targetReport = new XmlDocument();
                     targetReport.LoadXml(
-                        "<reportserver name='" + PrintServerName.Trim() +
+                        "<reportserver name='" + System.Security.SecurityElement.Escape(PrintServerName.Trim()) +
                         "' type='REPORT'><label /><comment />" +
-                        (string.IsNullOrEmpty(ConfigPath) ? "<configpath /> " : "<configpath>" + ConfigPath + "</configpath>") +
+                        (string.IsNullOrEmpty(ConfigPath) ? "<configpath /> " : "<configpath>" + System.Security.SecurityElement.Escape(ConfigPath) + "</configpath>") +
                         "<servername>" +
-                        Server.GetFullHostName(PrintServerHost, _cfgConfig) + "</servername></reportserver>");
+                        System.Security.SecurityElement.Escape(Server.GetFullHostName(PrintServerHost, _cfgConfig)) + "</servername></reportserver>");
                     AdxXmlDefTargetReport = targetReport;
                 }
                 else if (_moduleReport.GetReportServerList().ContainsKey(PrintServerName))
@@ -783,9 +783,9 @@ namespace BeldeLix.Console.Report
                 var targetReport = new XmlDocument();
                 targetReport.LoadXml(
                     "<reportserver name='' type='REPORT'><label /><comment />" +
-                    (string.IsNullOrEmpty(ConfigPath) ? "<configpath /> " : "<configpath>" + ConfigPath + "</configpath>") +
+                    (string.IsNullOrEmpty(ConfigPath) ? "<configpath /> " : "<configpath>" + System.Security.SecurityElement.Escape(ConfigPath) + "</configpath>") +
                     "<servername>" +
-                    Server.GetFullHostName(PrintServerHost, _cfgConfig) + "</servername></reportserver>");
+                    System.Security.SecurityElement.Escape(Server.GetFullHostName(PrintServerHost, _cfgConfig)) + "</servername></reportserver>");
                 AdxXmlDefTargetReport = targetReport;
             }
             else
@@ -882,11 +882,11 @@ namespace BeldeLix.Console.Report
                 {
                     foundReport = allReports[0];
                     var targetReport = new XmlDocument();
-                    targetReport.LoadXml("<reportserver name='" + foundReport.Attributes["name"].InnerText +
+                    targetReport.LoadXml("<reportserver name='" + System.Security.SecurityElement.Escape(foundReport.Attributes["name"].InnerText) +
                                          "' type='REPORT'><label /><comment /><configpath>" +
-                                         foundReport.SelectSingleNode("./component.report.path").InnerText +
+                                         System.Security.SecurityElement.Escape(foundReport.SelectSingleNode("./component.report.path").InnerText) +
                                          "</configpath><servername>" +
-                                         Server.GetFullHostName(foundReport.SelectSingleNode("./component.report.servername").InnerText, _cfgConfig) +
+                                         System.Security.SecurityElement.Escape(Server.GetFullHostName(foundReport.SelectSingleNode("./component.report.servername").InnerText, _cfgConfig)) +
                                          "</servername></reportserver>");
                     AdxXmlDefTargetReport = targetReport;
 
@@ -905,11 +905,11 @@ namespace BeldeLix.Console.Report
                             return;
                         }
                         var targetReport = new XmlDocument();
-                        targetReport.LoadXml("<reportserver name='" + foundReport.Attributes["name"].InnerText +
+                        targetReport.LoadXml("<reportserver name='" + System.Security.SecurityElement.Escape(foundReport.Attributes["name"].InnerText) +
                                              "' type='REPORT'><label /><comment /><configpath>" +
-                                             foundReport.SelectSingleNode("./component.report.path").InnerText +
+                                             System.Security.SecurityElement.Escape(foundReport.SelectSingleNode("./component.report.path").InnerText) +
                                              "</configpath><servername>" +
-                                             Server.GetFullHostName(foundReport.SelectSingleNode("./component.report.servername").InnerText, _cfgConfig) +
+                                             System.Security.SecurityElement.Escape(Server.GetFullHostName(foundReport.SelectSingleNode("./component.report.servername").InnerText, _cfgConfig)) +
                                              "</servername></reportserver>");
                         AdxXmlDefTargetReport = targetReport;
                         return;
@@ -933,12 +933,12 @@ namespace BeldeLix.Console.Report
                 {
                     foundReport = allReports[0];
                     var targetReport = new XmlDocument();
-                    string strReport = "<reportserver name='" + foundReport.Attributes["name"].InnerText +
-                                          "' type='REPORT'><label>" + foundReport.SelectSingleNode("./label")?.InnerText +
+                    string strReport = "<reportserver name='" + System.Security.SecurityElement.Escape(foundReport.Attributes["name"].InnerText) +
+                                          "' type='REPORT'><label>" + System.Security.SecurityElement.Escape(foundReport.SelectSingleNode("./label")?.InnerText) +
                                           "</label><comment /><configpath>" +
-                                          foundReport.SelectSingleNode("./configpath")?.InnerText +
+                                          System.Security.SecurityElement.Escape(foundReport.SelectSingleNode("./configpath")?.InnerText) +
                                           "</configpath><servername>" +
-                                          Server.GetFullHostName(foundReport.SelectSingleNode("./servername").InnerText, _cfgConfig) +
+                                          System.Security.SecurityElement.Escape(Server.GetFullHostName(foundReport.SelectSingleNode("./servername").InnerText, _cfgConfig)) +
                                           "</servername></reportserver>";
                     targetReport.LoadXml(strReport);
                     AdxXmlDefTargetReport = targetReport;
@@ -961,11 +961,11 @@ namespace BeldeLix.Console.Report
                             return;
                         }
                         var targetReport = new XmlDocument();
-                        string strReport = "<reportserver name='" + foundReport.Attributes["name"].InnerText +
+                        string strReport = "<reportserver name='" + System.Security.SecurityElement.Escape(foundReport.Attributes["name"].InnerText) +
                                               "' type='REPORT'><label /><comment /><configpath>" +
-                                              foundReport.SelectSingleNode("./configpath").InnerText +
+                                              System.Security.SecurityElement.Escape(foundReport.SelectSingleNode("./configpath").InnerText) +
                                               "</configpath><servername>" +
-                                              Server.GetFullHostName(foundReport.SelectSingleNode("./servername").InnerText, _cfgConfig) +
+                                              System.Security.SecurityElement.Escape(Server.GetFullHostName(foundReport.SelectSingleNode("./servername").InnerText, _cfgConfig)) +
                                               "</servername></reportserver>";
                         targetReport.LoadXml(strReport);
                         AdxXmlDefTargetReport = targetReport;

@@ -241,9 +241,9 @@ namespace BeldeLix.Console.Webserver
                     string configPath = comp.GetStringValue("component.web.path");
                     string comment = "";
                     string serverName = BeldeLix.Console.Comm.Client.Server.GetFullHostName(comp.ServerName, _cfgConfig);
-                    // The definition is built by string concatenation without escaping. Quotes,
-                    // `<` or `&` in the name, type or path make LoadXml throw.
-                    string doc = "<webserver name=\"" + name + "\" type=\"" + type + "\"><label>" + label + "</label><comment>" + comment + "</comment><configpath>" + configPath + "</configpath><servername>" + serverName + "</servername></webserver>";
+                    // The definition is built by string concatenation, with each value escaped so
+                    // quotes, `<` or `&` in the name, type or path stay valid XML.
+                    string doc = "<webserver name=\"" + System.Security.SecurityElement.Escape(name) + "\" type=\"" + System.Security.SecurityElement.Escape(type) + "\"><label>" + System.Security.SecurityElement.Escape(label) + "</label><comment>" + System.Security.SecurityElement.Escape(comment) + "</comment><configpath>" + System.Security.SecurityElement.Escape(configPath) + "</configpath><servername>" + System.Security.SecurityElement.Escape(serverName) + "</servername></webserver>";
                     XmlDocument xmlDoc = new XmlDocument();
                     xmlDoc.LoadXml(doc);
                     // Remove before Add because SortedList.Add throws on an existing key. This is
@@ -723,8 +723,10 @@ namespace BeldeLix.Console.Webserver
                     sad.Close();
                 } 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                this.Console.FastDialog.CloseAlert();
+                System.Windows.Forms.MessageBox.Show(_consoleTextHelper.GetText("errLoadPubs") + "\r\n" + ex.Message, _consoleTextHelper.GetText("errCommandLaunch"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             return true;
         }

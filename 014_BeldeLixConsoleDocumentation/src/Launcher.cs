@@ -416,15 +416,15 @@ namespace BeldeLix.Console.Documentation
                     {
                         docNode = nlModules[0];
                         XmlDocument docTmpl = new XmlDocument();
-                        // The values are concatenated into XML text unescaped, so a quote or angle
-                        // bracket in them breaks the parse.
-                        docTmpl.LoadXml("<documentation name='" + docNode.Attributes["name"].InnerText
-                            + "' type='" + docNode.Attributes["type"].InnerText
+                        // The values are concatenated into XML text, each escaped, so a quote or
+                        // angle bracket in them stays valid XML.
+                        docTmpl.LoadXml("<documentation name='" + System.Security.SecurityElement.Escape(docNode.Attributes["name"].InnerText)
+                            + "' type='" + System.Security.SecurityElement.Escape(docNode.Attributes["type"].InnerText)
                             + "'>" +
                             "<label />" +
                             "<comment />" +
-                            "<configpath>" + docNode.SelectSingleNode("./component.doc.path").InnerText + "</configpath>" +
-                            "<servername>" + Server.GetFullHostName(docNode.SelectSingleNode("./component.doc.servername").InnerText, _cfgConfig) + "</servername>" +
+                            "<configpath>" + System.Security.SecurityElement.Escape(docNode.SelectSingleNode("./component.doc.path").InnerText) + "</configpath>" +
+                            "<servername>" + System.Security.SecurityElement.Escape(Server.GetFullHostName(docNode.SelectSingleNode("./component.doc.servername").InnerText, _cfgConfig)) + "</servername>" +
                             "</documentation>"
                             );
 
@@ -449,13 +449,13 @@ namespace BeldeLix.Console.Documentation
                             }
 
                             XmlDocument docTmpl = new XmlDocument();
-                            docTmpl.LoadXml("<documentation name='" + docNode?.Attributes["name"].InnerText
-                                + "' type='" + docNode.Attributes["type"].InnerText
+                            docTmpl.LoadXml("<documentation name='" + System.Security.SecurityElement.Escape(docNode?.Attributes["name"].InnerText)
+                                + "' type='" + System.Security.SecurityElement.Escape(docNode.Attributes["type"].InnerText)
                                 + "'>" +
                                 "<label />" +
                                 "<comment />" +
-                                "<configpath>" + docNode.SelectSingleNode("./component.doc.path").InnerText + "</configpath>" +
-                                "<servername>" + Server.GetFullHostName(docNode.SelectSingleNode("./component.doc.servername").InnerText, _cfgConfig) + "</servername>" +
+                                "<configpath>" + System.Security.SecurityElement.Escape(docNode.SelectSingleNode("./component.doc.path").InnerText) + "</configpath>" +
+                                "<servername>" + System.Security.SecurityElement.Escape(Server.GetFullHostName(docNode.SelectSingleNode("./component.doc.servername").InnerText, _cfgConfig)) + "</servername>" +
                                 "</documentation>"
                                 );
 
@@ -492,13 +492,13 @@ namespace BeldeLix.Console.Documentation
                     {
                         docNode = nlModules[0];
                         XmlDocument docTmpl = new XmlDocument();
-                        docTmpl.LoadXml("<documentation name='" + docNode.Attributes["name"].InnerText
-                            + "' type='" + docNode.Attributes["type"].InnerText
+                        docTmpl.LoadXml("<documentation name='" + System.Security.SecurityElement.Escape(docNode.Attributes["name"].InnerText)
+                            + "' type='" + System.Security.SecurityElement.Escape(docNode.Attributes["type"].InnerText)
                             + "'>" +
                             "<label />" +
                             "<comment />" +
-                            "<configpath>" + docNode.SelectSingleNode("./configpath").InnerText + "</configpath>" +
-                            "<servername>" + Server.GetFullHostName(docNode.SelectSingleNode("./servername").InnerText, _cfgConfig) + "</servername>" +
+                            "<configpath>" + System.Security.SecurityElement.Escape(docNode.SelectSingleNode("./configpath").InnerText) + "</configpath>" +
+                            "<servername>" + System.Security.SecurityElement.Escape(Server.GetFullHostName(docNode.SelectSingleNode("./servername").InnerText, _cfgConfig)) + "</servername>" +
                             "</documentation>"
                             );
 
@@ -519,13 +519,13 @@ namespace BeldeLix.Console.Documentation
                             }
 
                             XmlDocument docTmpl = new XmlDocument();
-                            docTmpl.LoadXml("<documentation name='" + docNode.Attributes["name"].InnerText
-                                + "' type='" + docNode.Attributes["type"].InnerText
+                            docTmpl.LoadXml("<documentation name='" + System.Security.SecurityElement.Escape(docNode.Attributes["name"].InnerText)
+                                + "' type='" + System.Security.SecurityElement.Escape(docNode.Attributes["type"].InnerText)
                                 + "'>" +
                                 "<label />" +
                                 "<comment />" +
-                                "<configpath>" + docNode.SelectSingleNode("./configpath").InnerText + "</configpath>" +
-                                "<servername>" + Server.GetFullHostName(docNode.SelectSingleNode("./servername").InnerText, _cfgConfig) + "</servername>" +
+                                "<configpath>" + System.Security.SecurityElement.Escape(docNode.SelectSingleNode("./configpath").InnerText) + "</configpath>" +
+                                "<servername>" + System.Security.SecurityElement.Escape(Server.GetFullHostName(docNode.SelectSingleNode("./servername").InnerText, _cfgConfig)) + "</servername>" +
                                 "</documentation>"
                                 );
 
@@ -564,13 +564,13 @@ namespace BeldeLix.Console.Documentation
                     XmlDocument docTmpl = new XmlDocument();
                     // A name unknown to the console plus a host builds a new entry with type X3
                     // and an empty config path, filled in later from the host.
-                    docTmpl.LoadXml("<documentationserver name='" + DocName.Trim()
+                    docTmpl.LoadXml("<documentationserver name='" + System.Security.SecurityElement.Escape(DocName.Trim())
                         + "' type='" + "X3"
                         + "'>" +
                         "<label />" +
                         "<comment />" +
                         "<configpath/>" +
-                        "<servername>" + Server.GetFullHostName(DocHost, _cfgConfig) + "</servername>" +
+                        "<servername>" + System.Security.SecurityElement.Escape(Server.GetFullHostName(DocHost, _cfgConfig)) + "</servername>" +
                         "</documentationserver>"
                         );
 
@@ -595,7 +595,7 @@ namespace BeldeLix.Console.Documentation
                         "<label />" +
                         "<comment />" +
                         "<configpath/>" +
-                        "<servername>" + Server.GetFullHostName(DocHost, _cfgConfig) + "</servername>" +
+                        "<servername>" + System.Security.SecurityElement.Escape(Server.GetFullHostName(DocHost, _cfgConfig)) + "</servername>" +
                         "</documentationserver>"
                         );
 

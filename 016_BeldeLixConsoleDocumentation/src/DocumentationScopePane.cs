@@ -438,8 +438,8 @@ namespace BeldeLix.Console.Documentation
                 {
                     // Récupération des paramètres du serveur de documentation
                     string _sImportName = _sadSolution.Name;
-                    // Name and type are put into the XML text as they are. A quote, '<' or '&' in
-                    // them, or in the path or server name, makes LoadXml below throw XmlException.
+                    // Name and type are escaped into the XML text, as are the path and server
+                    // name, so a quote, '<' or '&' in them stays valid XML.
                     string _sImportType = _sadSolution.Type;
                     // A new server always starts with an empty label and comment, so its display
                     // name uses the "on server" form.
@@ -455,11 +455,11 @@ namespace BeldeLix.Console.Documentation
 
                     //Création du document du Serveur de doc
                     string _sDocImport =
-                        "<documentation name=\"" + _sImportName + "\" type=\"" + _sImportType + "\">" +
-                            "<label>" + _sImportLabel + "</label>" +
-                            "<comment>" + _sComment + "</comment>" +
-                            "<configpath>" + _sConfigPath + "</configpath>" +
-                            "<servername>" + _sServerName + "</servername>" +
+                        "<documentation name=\"" + System.Security.SecurityElement.Escape(_sImportName) + "\" type=\"" + System.Security.SecurityElement.Escape(_sImportType) + "\">" +
+                            "<label>" + System.Security.SecurityElement.Escape(_sImportLabel) + "</label>" +
+                            "<comment>" + System.Security.SecurityElement.Escape(_sComment) + "</comment>" +
+                            "<configpath>" + System.Security.SecurityElement.Escape(_sConfigPath) + "</configpath>" +
+                            "<servername>" + System.Security.SecurityElement.Escape(_sServerName) + "</servername>" +
                         "</documentation>";
                     
                     // Sauvegarde de la documentation

@@ -326,9 +326,9 @@ namespace BeldeLix.Console.JavaServer
 				
 					// The new server always starts with an empty label and comment, so its display
 					// text uses the "name on host" form.
-					string strXml = "<javaserver name=\"" + sJavaServerName + "\" type=\"" + sJavaServerType 
-						+ "\"><label>" + sJavaServerlabel + "</label><comment>" + sJavaServerComment  + "</comment><configpath>"
-						+ sJavaServerpath + "</configpath><servername>" + sServerName + "</servername></javaserver>";
+					string strXml = "<javaserver name=\"" + System.Security.SecurityElement.Escape(sJavaServerName) + "\" type=\"" + System.Security.SecurityElement.Escape(sJavaServerType) 
+						+ "\"><label>" + System.Security.SecurityElement.Escape(sJavaServerlabel) + "</label><comment>" + System.Security.SecurityElement.Escape(sJavaServerComment)  + "</comment><configpath>"
+						+ System.Security.SecurityElement.Escape(sJavaServerpath) + "</configpath><servername>" + System.Security.SecurityElement.Escape(sServerName) + "</servername></javaserver>";
 					
 					XmlDocument newJavaServer = new XmlDocument();
 					newJavaServer.LoadXml(strXml);

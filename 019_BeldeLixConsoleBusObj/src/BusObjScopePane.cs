@@ -365,12 +365,12 @@ namespace BeldeLix.Console.BusObj
 					string strAdxComment = "";
 					string strAdxServer = Server.GetFullHostName(adxCompo.ServerName, _cfgConfig);
 
-					string strXml = String.Concat("<busobj name=\"", strAdxName, "\" type=\"", strAdxType,
+					string strXml = String.Concat("<busobj name=\"", System.Security.SecurityElement.Escape(strAdxName), "\" type=\"", System.Security.SecurityElement.Escape(strAdxType),
 										"\">",
-										"<label>", strAdxLabel, "</label>",
-										"<comment>", strAdxComment, "</comment>",
-										"<configpath>", strAdxPath, "</configpath>",
-										"<servername>", strAdxServer, "</servername>",
+										"<label>", System.Security.SecurityElement.Escape(strAdxLabel), "</label>",
+										"<comment>", System.Security.SecurityElement.Escape(strAdxComment), "</comment>",
+										"<configpath>", System.Security.SecurityElement.Escape(strAdxPath), "</configpath>",
+										"<servername>", System.Security.SecurityElement.Escape(strAdxServer), "</servername>",
 										"</busobj>");
 
 					XmlDocument xmldocBusObj = new XmlDocument();
