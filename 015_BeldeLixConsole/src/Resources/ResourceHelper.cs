@@ -445,6 +445,11 @@ namespace BeldeLix.Console.Resources
             } //if
             else
             {
+                if (pConfig.CONFIGNAME == ConfigCST.CST_DEFAULT_CONFIG)
+                {
+                    return Path.GetTempPath();
+                } //if
+
                 if (Config.GDEBUG) pConfig.MODULETRACE.Debug("Using global temp directory for module \"" + pConfig.CONFIGNAME + "\"");
                 return GetTempDirectory(Config.GetConfig(ConfigCST.CST_DEFAULT_CONFIG));
             } //if else
