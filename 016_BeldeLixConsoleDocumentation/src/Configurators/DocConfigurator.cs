@@ -1229,7 +1229,7 @@ namespace BeldeLix.Console.Documentation.Configurators {
 			//data
 			string strSolutionPath = _solpublished.ConfigPath;
 			strSolutionPath = strSolutionPath + _adxAdmSolution.PfSeparator + "solution.xml";
-			string strPubFilePath = _xmlDocumentation.SelectSingleNode("/module/component.doc.path").InnerText + _adxAdmSolution.PfSeparator + DocumentationCtrl.CST_PUBLISH_FILENAME;
+			string strPubFilePath = _xmlDocumentation.SelectSingleNode("/module/component.doc.path").InnerText + _adxAdmAdxInstall.PfSeparator + DocumentationCtrl.CST_PUBLISH_FILENAME;
 
 			//load solution
 			_traceHelper.Info(_txtHelper.GetText("msgLoadSolutionFile"));
@@ -1258,8 +1258,8 @@ namespace BeldeLix.Console.Documentation.Configurators {
 
 			//load pub list
 			CAdxSolutionList listPubs = null;
-			// The publication file is read from the install server while the path uses the
-			// solution server's separator.
+			// The publication file is read from the install server and the path uses that
+			// server's separator.
 			if( _adxAdmAdxInstall.AdxSadfsqCli.IsFileExist(strPubFilePath) == AdxServer.CST_RESPONSE_OK) {
 				_traceHelper.Info(_txtHelper.GetText("msgLoadPubsFile"));
 				byte[] tbRawData2=null;
