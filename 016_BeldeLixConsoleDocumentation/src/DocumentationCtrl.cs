@@ -359,8 +359,8 @@ namespace BeldeLix.Console.Documentation
 						break;
 					case "changed":
 						// "changed" is True only when the current value came from the dictionary,
-						// which needs an empty install value and a dictionary value.
-						if (strValueAdxInstall == "" && strValueComponent == strValueAdxInstall && strValueDictionary != "")
+						// which needs an empty or null install value and a dictionary value.
+						if (string.IsNullOrEmpty(strValueAdxInstall) && strValueComponent == strValueAdxInstall && strValueDictionary != "")
 						{
 							xmlnodeValue.InnerText = bool.TrueString;
 						}
