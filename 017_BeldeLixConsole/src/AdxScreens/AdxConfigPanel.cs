@@ -230,10 +230,10 @@ namespace BeldeLix.Console.AdxScreens
 						// Keys with the constant prefix are never shown in the grid.
 						if (!key.StartsWith(ConfigCST.CST_CONSTANT_PREFIX))
 						{ 
-							// Only keys scoped to this configuration or the default key are
-							// listed.
+							// Only keys scoped to this configuration are listed, or every key
+							// for the default configuration.
 							if (key.StartsWith("config."+configName + ".") ||
-								key == ConfigCST.CST_DEFAULT_CONFIG)
+								configName == ConfigCST.CST_DEFAULT_CONFIG)
 							{
 								DataRow dr = dataSous.NewRow();
 								dr.ItemArray = new object[] {key, cfgConf.GetValue(key)};
@@ -315,9 +315,10 @@ namespace BeldeLix.Console.AdxScreens
 				// on ne peut pas destuire dans une foreach
 				foreach (string key in cfgConf.Getkeys())
 				{
-					// Any configuration key not present in the grid is treated as dropped,
-					// including keys hidden from display such as those with the constant prefix.
-					if (!altrouve.Contains(key))
+					// Any configuration key shown in the grid but no longer present there is
+					// treated as dropped; keys hidden from display are kept.
+					if (!altrouve.Contains(key) && !key.StartsWith(ConfigCST.CST_CONSTANT_PREFIX) &&
+						(key.StartsWith("config."+configName + ".") || configName == ConfigCST.CST_DEFAULT_CONFIG))
 					{
 						aldelete.Add(key);
 					}
@@ -470,9 +471,8 @@ namespace BeldeLix.Console.AdxScreens
 				{
                     if (!key.StartsWith(ConfigCST.CST_CONSTANT_PREFIX))
 					{ 
-						// Unlike refresh, which compares the key with the default constant, this
-						// compares the configuration name, so every key of the default
-						// configuration is listed.
+						// Like refresh, this compares the configuration name, so every key of
+						// the default configuration is listed.
 						if (key.StartsWith("config."+ name + ".") ||
 							 (string) name == ConfigCST.CST_DEFAULT_CONFIG)
 						{
