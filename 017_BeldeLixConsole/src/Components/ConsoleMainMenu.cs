@@ -85,9 +85,9 @@ namespace BeldeLix.Console.Components
 			mnuConsole.MenuItems.AddRange(new[] { mnuSettings, mnuSeparator, mnuExit });
 			// Mapping
 			_tblMenuItems.Add(ConsoleMainMenuButtons.SETTINGS, mnuSettings);
-			// QUIT is mapped to the separator, not to mnuExit, so GetMenuItem(QUIT) and
-			// AddClickHandler(QUIT) act on the separator item.
-			_tblMenuItems.Add(ConsoleMainMenuButtons.QUIT, mnuSeparator);
+			// QUIT is mapped to mnuExit, so GetMenuItem(QUIT) and
+			// AddClickHandler(QUIT) act on the exit item.
+			_tblMenuItems.Add(ConsoleMainMenuButtons.QUIT, mnuExit);
 			// Sous menu : préférences
 			mnuSettings.Index = 0;
 			mnuSettings.OwnerDraw = true;
