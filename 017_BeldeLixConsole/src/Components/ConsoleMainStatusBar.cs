@@ -197,9 +197,9 @@ namespace BeldeLix.Console.Components
 		{
 			if (this.InvokeRequired)
 			{
-				// Invoke is skipped unless the calling thread is Running, so the update can be
-				// dropped when that thread is in some other state.
-				if (System.Threading.Thread.CurrentThread.ThreadState == System.Threading.ThreadState.Running)
+				// Invoke is skipped unless the calling thread is Running (background or not), so the
+				// update can be dropped when that thread is in some other state.
+				if ((System.Threading.Thread.CurrentThread.ThreadState & ~System.Threading.ThreadState.Background) == System.Threading.ThreadState.Running)
 				{
 					// Invoke blocks until the UI thread has run the update.
 					this.Invoke(new UpdateMonitorDelegate(this.UpdateMonitor), new object[] { pIco, pstrText });
