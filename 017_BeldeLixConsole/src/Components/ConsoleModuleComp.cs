@@ -244,6 +244,7 @@ namespace BeldeLix.Console.Components {
       treeView1.BeginUpdate();
       treeView1.Nodes.Clear();
       treeView1.ImageList.Images.Clear();
+      _selectedNode = null;
       if (pElements != null) {
 
         foreach (IModuleScopeElement element in pElements) {
@@ -543,7 +544,7 @@ namespace BeldeLix.Console.Components {
     private void OpenConnection() {
       treeView1.Focus();
       _ConsoleForm.ActivateModule(_moduleComp);
-      if (_selectedModuleScopeElement != null) {
+      if (_selectedModuleScopeElement != null && _selectedNode != null) {
         ((IModuleScopeElement)_selectedNode.Tag).ModuleScopeElementDoubleClick();
       }
     }
