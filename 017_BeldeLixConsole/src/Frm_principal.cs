@@ -1057,12 +1057,12 @@ namespace BeldeLix.Console
                 }
 
             int iEffectiveHeigth = _leftPanel.Height;
-            int iNbModules       = _leftPanel.Controls.Count;
+            int iNbModules       = _leftPanel.Controls.Count - iOffset;
                 // Inactive modules keep only a 24-pixel header. The remaining height is divided by
-                // the count of all controls, inactive ones included. For example, a 600-pixel
-                // panel with 3 modules, 1 of them inactive, gives (600 - 24) / 3 = 192 pixels
-                // each.
-                iHeight          = (iEffectiveHeigth - (24 * iOffset)) / iNbModules;
+                // the count of active modules. For example, a 600-pixel panel with 3 modules,
+                // 1 of them inactive, gives (600 - 24) / 2 = 288 pixels each. With no active
+                // module the height is 0.
+                iHeight          = iNbModules > 0 ? (iEffectiveHeigth - (24 * iOffset)) / iNbModules : 0;
 
             return iHeight;
             }
@@ -1281,7 +1281,7 @@ namespace BeldeLix.Console
         private void Frm_principal_FormClosing(object sender, FormClosingEventArgs e)
             {
             /// définir la taille de la fenêtre
-            SettingsHelper.Instance.SolutionMainPanelSize = new Size(this.Size.Width, this.Size.Height - _MainStatusBar.Height);
+            SettingsHelper.Instance.SolutionMainPanelSize = new Size(this.Size.Width, this.Size.Height);
 
             /// définir la position de Splitter
             SettingsHelper.Instance.SolutionMainSplitPosition = _Splitter.SplitPosition;

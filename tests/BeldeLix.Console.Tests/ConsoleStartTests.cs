@@ -85,5 +85,22 @@ namespace BeldeLix.Console.Tests
                 console.Dispose();
             }
         }
+
+        [Fact]
+        public void MainWindowSavesItsSizeOnClose()
+        {
+            // The size saved at close is the one the next start opens at, so it is the whole window.
+            SettingsHelper.Instance.SolutionMainPanelSize = new Size(1000, 700);
+            var console = Harness.StartConsole();
+            try
+            {
+                console.Close();
+                Assert.Equal(new Size(1000, 700), SettingsHelper.Instance.SolutionMainPanelSize);
+            }
+            finally
+            {
+                console.Dispose();
+            }
+        }
     }
 }
