@@ -875,6 +875,7 @@ namespace BeldeLix.Console.Report
             {
                 isfirst = true;
                 CheckServerLock(xmlOldReport);
+                if (_formerSelectedElement != null) { return; }
             }
 
             // LockXml sends a lock request only when the ids differ. On a first open oldIdName is

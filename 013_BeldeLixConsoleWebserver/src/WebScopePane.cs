@@ -391,8 +391,9 @@ namespace BeldeLix.Console.Webserver
                 {
                     isFirst = true;
                     // CheckLockWebControl clears oldSelectedElement only when the unlock succeeds.
-                    // After a failed unlock, the code continues and takes the new lock anyway.
+                    // After a failed unlock, the method returns and the new server is not locked.
                     CheckLockWebControl(xmlOldWeb);
+                    if (oldSelectedElement != null) return;
                 }
                 
                 if (!string.IsNullOrEmpty(newWebName))
@@ -488,6 +489,7 @@ namespace BeldeLix.Console.Webserver
             if (oldWebName != "" && oldWebName != newWebName)
             {
                 CheckLockWebControl(xmlOldWeb);
+                if (oldSelectedElement != null) return;
             }
             if (!string.IsNullOrEmpty(newWebName))
             {
@@ -599,6 +601,7 @@ namespace BeldeLix.Console.Webserver
             if (oldWebName != "" && oldWebName != newWebName)
             {
                 CheckLockWebControl(xmlOldWeb);
+                if (oldSelectedElement != null) return;
             }
             if (!string.IsNullOrEmpty(newWebName))
             {

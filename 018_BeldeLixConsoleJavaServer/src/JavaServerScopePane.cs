@@ -469,6 +469,7 @@ namespace BeldeLix.Console.JavaServer
 		/// </summary>
 		private void Lock(PaneEnum pane, bool bnewlock, IModuleScopeElement pElem, XmlDocument xmlWeb, string strId, string strOldId)
 		{
+			if (oldSelectedElement != null && strId != strOldId) return;
 			IServer objServer = ServerProvider.GetServer(xmlWeb.DocumentElement.SelectSingleNode("./servername").InnerText, _cfgConfig);
 			if (JavaServerCtrl.LoadServer(objServer, _cfgConfig))
 			{
@@ -632,6 +633,7 @@ namespace BeldeLix.Console.JavaServer
 			if(strOldJavaServerName != "" && strOldJavaServerName != strJavaServerName) 
 			{
 				CheckServerLock(xmlOldWeb);
+				if (oldSelectedElement != null) return;
 			}
 			if (!string.IsNullOrEmpty(strJavaServerName))
 			{
@@ -750,6 +752,7 @@ namespace BeldeLix.Console.JavaServer
 			if(strOldJavaServerName != "" && strOldJavaServerName != strJavaServerName) 
 			{
 				CheckServerLock(xmlOldWeb);
+				if (oldSelectedElement != null) return;
 			}
 			if (!string.IsNullOrEmpty(strJavaServerName))
 			{
