@@ -1348,9 +1348,9 @@ namespace BeldeLix.Console.Report.ResultPanes
 		private void LoadListServers(XmlNode nodeSelectedSol)
 		{
 			// The port of the applisrv connexion is the reference. Other connexions on that port
-			// get image 4 and the rest get image 5, while the main one keeps image 3. This line
-			// needs exactly one applisrv connexion.
-			string soluPort = nodeSelectedSol.SelectSingleNode("./connexions/connexion[@applisrv='yes']/port").Attributes["id"].InnerText;
+			// get image 4 and the rest get image 5, while the main one keeps image 3. Without an
+			// applisrv connexion the port is null and every connexion gets image 5.
+			string soluPort = nodeSelectedSol.SelectSingleNode("./connexions/connexion[@applisrv='yes']/port")?.Attributes["id"].InnerText;
 			foreach (XmlNode nodeServer in nodeSelectedSol.SelectNodes("./connexions/connexion"))
 			{
 				int img = 3;

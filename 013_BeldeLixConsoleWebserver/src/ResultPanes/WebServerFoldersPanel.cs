@@ -1140,7 +1140,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
         private void LoadServerTrt(XmlNode nodeSelectedSol)
         {
             // Connexions
-            string strMainServ = nodeSelectedSol.SelectSingleNode("./connexions/connexion[@applisrv='yes']/port").Attributes["id"].InnerText;
+            string strMainServ = nodeSelectedSol.SelectSingleNode("./connexions/connexion[@applisrv='yes']/port")?.Attributes["id"].InnerText;
             foreach (XmlNode node in nodeSelectedSol.SelectNodes("./connexions/connexion"))
             {
                 int imageIndex = 3;

@@ -646,7 +646,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       this.listView2.EndUpdate();
       // Port of the application connection; other connections on the same port get icon 4, on
       // other ports icon 5, and the application one keeps icon 3.
-      string innerText = tag.SelectSingleNode("./connexions/connexion[@applisrv='yes']/port").Attributes["id"].InnerText;
+      string innerText = tag.SelectSingleNode("./connexions/connexion[@applisrv='yes']/port")?.Attributes["id"].InnerText;
       foreach (XmlNode xmlNode in tag.SelectNodes("./connexions/connexion"))
       {
         int imageIndex = 3;
@@ -805,9 +805,9 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
             {
               if (!this._javaserverCtrl.LoadServer((IServer) server1, false, this._txtHelper.GetText("titWebLogin"), this._txtHelper.GetText("lblWebLogin"), this._cfgConfig))
                 return;
-              // This user is encrypted now and again by the loop below, unlike the prompts for
-              // existing rows.
-              xmlNode.Attributes["user"].InnerText = AdxServer.CryptPasswd(((IServer) server1).GetUser());
+              // Stored in plain form, like the prompts for existing rows; the loop below encrypts
+              // it.
+              xmlNode.Attributes["user"].InnerText = ((IServer) server1).GetUser();
               xmlNode.Attributes["pass"].InnerText = ((IServer) server1).GetPwd();
             }
           }
