@@ -435,8 +435,10 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
 							this._traceHelper.Info("------------------------------------------------------------------" + Config.LocalPlatformBr + fp.StrTrace);
 						}
 					}
-					catch
+					catch(Exception exp)
 					{
+						log.Error(exp.Message, exp);
+						MessageBox.Show(exp.Message, _txtHelper.GetText("tipPublish"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
 
                // Nettoie le XmlDocument  de la référence au dépôt
