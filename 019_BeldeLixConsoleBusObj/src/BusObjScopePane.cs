@@ -818,7 +818,7 @@ namespace BeldeLix.Console.BusObj
 			{
 				ArrayList lstSrv = new ArrayList();
 
-				foreach (XmlNode cmdsServer in lstSrv)
+				foreach (XmlNode cmdsServer in node.SelectNodes("./datawarehouses/datawarehouse"))
 				{
 					string strServer = "";
 					string strId2 = cmdsServer.Attributes["id"].InnerText;
