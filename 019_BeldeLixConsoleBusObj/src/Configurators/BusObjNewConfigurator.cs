@@ -370,7 +370,7 @@ namespace BeldeLix.Console.BusObj.Configurators
             {
                 adminusr = "administrator";
             }
-            string adminpwd = AdxServer.DecryptPasswd(_xmlBusObj.SelectSingleNode("/module/busobj.login.adminpwd").InnerText.Trim());
+            string adminpwd = _xmlBusObj.SelectSingleNode("/module/busobj.login.adminpwd").InnerText.Trim();
             try
             {
                 //Nous vérifions que nous pouvons accéder à l'api Restful de SAP.
@@ -456,7 +456,7 @@ namespace BeldeLix.Console.BusObj.Configurators
                 {
                     adminusr = "administrator";
                 }
-                string adminpwd = AdxServer.DecryptPasswd(_xmlBusObj.SelectSingleNode("/module/busobj.login.adminpwd").InnerText.Trim()); 
+                string adminpwd = _xmlBusObj.SelectSingleNode("/module/busobj.login.adminpwd").InnerText.Trim(); 
 
                 try
                 {
@@ -700,7 +700,7 @@ namespace BeldeLix.Console.BusObj.Configurators
                 //On retire la solution du fichier de publication
                 foreach (XmlNode node in XmlPubDoc.SelectNodes("/boworld/data/solutions/solution[@id='" + _solpublished.Name + "']"))
                 {
-                    if (Server.GetFullHostName(node.Attributes["host"].InnerText, CfgConfig) == _solpublished.Server)
+                    if (Server.GetFullHostName(node.Attributes["host"].InnerText, CfgConfig) == Server.GetFullHostName(_solpublished.Server, CfgConfig))
                     {
                         node.ParentNode.RemoveChild(node);
                     }
