@@ -174,5 +174,32 @@ namespace BeldeLix.Console.Tests
                 Environment.SetEnvironmentVariable("PATH", kept[2]);
             }
         }
+
+        [Fact]
+        public void SelectingAPublicationWhoseReportingNodeHasNoDblinkShowsItsDetails()
+        {
+            var console = (Frm_principal)Harness.StartConsole();
+            try
+            {
+                var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleBusObj>().Single();
+                var scope = (BusObjScopePane)module.ModuleScopePane;
+                scope.BusObjCtrl.LoadDocsPublicationsResultPane((XmlDocument)scope.Elements.Single().Tag);
+                var panel = (BusObjPublicationsPanel)Harness.Field<IModuleResultPane>(console, "_currentModuleResultPane");
+                var solution = (IAdxSolution)ModuleCtrl.getSolutionListDelegate()["SOL1"];
+
+                // A stored publication of SOL1 whose reporting node was written without a dblink.
+                var stored = new XmlDocument();
+                stored.LoadXml("<solution id='SOL1'><solutionbis><solutionbi id='SOL1'><host>" + solution.Server + "</host><path>" + solution.ConfigPath
+                    + "</path><database id='SOL1'><name>SOL1</name><type>SQLSERVER</type></database><runtime><port>1801</port></runtime></solutionbi></solutionbis></solution>");
+                panel.ShowSelectedSol(new ListViewItem { Tag = stored.DocumentElement });
+                var details = Harness.Field<ListView>(panel, "listView2").Items.Cast<ListViewItem>().Single();
+                Assert.Equal("SOL1", details.SubItems[5].Text);
+                Assert.Equal("", details.SubItems[7].Text);
+            }
+            finally
+            {
+                console.Dispose();
+            }
+        }
     }
 }

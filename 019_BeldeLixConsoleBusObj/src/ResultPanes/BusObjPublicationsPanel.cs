@@ -5,6 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Security;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
@@ -708,51 +709,51 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                     return null;
                 }
                 StringBuilder stringBuilder = new StringBuilder();
-                // Values are appended without XML escaping, so a quote, "<" or "&" in any of them
-                // makes LoadXml below throw. That lands in the catch and returns null.
-                stringBuilder.Append("<solutionbi id='").Append(padxSolBi.Name).Append("'>");
-                stringBuilder.Append("<host>").Append(padxSolBi.Server).Append("</host>");
-                stringBuilder.Append("<path>").Append(padxSolBi.ConfigPath).Append("</path>");
-                stringBuilder.Append("<database id='").Append(cadxSolution.ComponentDatabase.Name).Append("' ");
+                // Values are escaped for XML as they are appended, so a quote, "<" or "&" in any
+                // of them does not break LoadXml below.
+                stringBuilder.Append("<solutionbi id='").Append(SecurityElement.Escape(padxSolBi.Name)).Append("'>");
+                stringBuilder.Append("<host>").Append(SecurityElement.Escape(padxSolBi.Server)).Append("</host>");
+                stringBuilder.Append("<path>").Append(SecurityElement.Escape(padxSolBi.ConfigPath)).Append("</path>");
+                stringBuilder.Append("<database id='").Append(SecurityElement.Escape(cadxSolution.ComponentDatabase.Name)).Append("' ");
                 // Only ORACLE, SQLSERVER and AZUREPOOL write a closing ">" for the database start
                 // tag. Any other or null type leaves the tag open, so the document fails to parse
                 // and null is returned.
                 switch (cadxSolution.ComponentDatabase.Type?.ToUpper())
                 {
                     case "ORACLE":
-                        stringBuilder.Append("superuser='" + solutionHelper.GetOracleInternalLogin() + "' superpwd='").Append(cadxSolution.ComponentDatabase.GetStringValue("database.software.orainternalpwd")).Append("'>");
-                        stringBuilder.Append("<name>").Append(cadxSolution.ComponentDatabase.GetStringValue("database.lornetro.orasid")).Append("</name>");
-                        stringBuilder.Append("<type>").Append(cadxSolution.ComponentDatabase.Type).Append("</type>");
-                        stringBuilder.Append("<host>").Append(cadxSolution.ComponentDatabase.ServerName).Append("</host>");
-                        stringBuilder.Append("<port>").Append(cadxSolution.ComponentDatabase.GetStringValue("database.software.oraport")).Append("</port>");
-                        stringBuilder.Append("<os>").Append(cadxSolution.ComponentDatabase.GetStringValue("component.database.platform")).Append("</os>");
-                        stringBuilder.Append("<adminuser>" + solutionHelper.GetOracleSystemLogin() + "</adminuser>");
-                        stringBuilder.Append("<adminpwd>" + cadxSolution.ComponentDatabase.GetStringValue("database.software.sqlsystempwd") + "</adminpwd>");
+                        stringBuilder.Append("superuser='" + SecurityElement.Escape(solutionHelper.GetOracleInternalLogin()) + "' superpwd='").Append(SecurityElement.Escape(cadxSolution.ComponentDatabase.GetStringValue("database.software.orainternalpwd"))).Append("'>");
+                        stringBuilder.Append("<name>").Append(SecurityElement.Escape(cadxSolution.ComponentDatabase.GetStringValue("database.lornetro.orasid"))).Append("</name>");
+                        stringBuilder.Append("<type>").Append(SecurityElement.Escape(cadxSolution.ComponentDatabase.Type)).Append("</type>");
+                        stringBuilder.Append("<host>").Append(SecurityElement.Escape(cadxSolution.ComponentDatabase.ServerName)).Append("</host>");
+                        stringBuilder.Append("<port>").Append(SecurityElement.Escape(cadxSolution.ComponentDatabase.GetStringValue("database.software.oraport"))).Append("</port>");
+                        stringBuilder.Append("<os>").Append(SecurityElement.Escape(cadxSolution.ComponentDatabase.GetStringValue("component.database.platform"))).Append("</os>");
+                        stringBuilder.Append("<adminuser>" + SecurityElement.Escape(solutionHelper.GetOracleSystemLogin()) + "</adminuser>");
+                        stringBuilder.Append("<adminpwd>" + SecurityElement.Escape(cadxSolution.ComponentDatabase.GetStringValue("database.software.sqlsystempwd")) + "</adminpwd>");
                         break;
                     case "AZUREPOOL":
                     case "SQLSERVER":
-                        stringBuilder.Append("superuser='" + solutionHelper.GetSqlServerLogin() + "' superpwd='").Append(cadxSolution.ComponentDatabase.GetStringValue("database.software.sqlinternalpwd")).Append("'>");
-                        stringBuilder.Append("<instance>").Append(cadxSolution.ComponentDatabase.GetStringValue("database.lornetro.sqlinstance")).Append("</instance>");
-                        stringBuilder.Append("<name>").Append(cadxSolution.ComponentDatabase.GetStringValue("database.lornetro.sqlbase")).Append("</name>");
-                        stringBuilder.Append("<type>").Append(cadxSolution.ComponentDatabase.Type).Append("</type>");
-                        stringBuilder.Append("<host>").Append(cadxSolution.ComponentDatabase.ServerName).Append("</host>");
+                        stringBuilder.Append("superuser='" + SecurityElement.Escape(solutionHelper.GetSqlServerLogin()) + "' superpwd='").Append(SecurityElement.Escape(cadxSolution.ComponentDatabase.GetStringValue("database.software.sqlinternalpwd"))).Append("'>");
+                        stringBuilder.Append("<instance>").Append(SecurityElement.Escape(cadxSolution.ComponentDatabase.GetStringValue("database.lornetro.sqlinstance"))).Append("</instance>");
+                        stringBuilder.Append("<name>").Append(SecurityElement.Escape(cadxSolution.ComponentDatabase.GetStringValue("database.lornetro.sqlbase"))).Append("</name>");
+                        stringBuilder.Append("<type>").Append(SecurityElement.Escape(cadxSolution.ComponentDatabase.Type)).Append("</type>");
+                        stringBuilder.Append("<host>").Append(SecurityElement.Escape(cadxSolution.ComponentDatabase.ServerName)).Append("</host>");
                         // SQL Server entries always carry an empty port. The instance element
                         // identifies the server instead.
                         stringBuilder.Append("<port>").Append("").Append("</port>");
-                        stringBuilder.Append("<os>").Append(cadxSolution.ComponentDatabase.GetStringValue("component.database.platform")).Append("</os>");
-                        stringBuilder.Append("<adminuser>" + solutionHelper.GetSqlServerLogin() + "</adminuser>");
-                        stringBuilder.Append("<adminpwd>" + cadxSolution.ComponentDatabase.GetStringValue("database.software.sqlinternalpwd") + "</adminpwd>");
+                        stringBuilder.Append("<os>").Append(SecurityElement.Escape(cadxSolution.ComponentDatabase.GetStringValue("component.database.platform"))).Append("</os>");
+                        stringBuilder.Append("<adminuser>" + SecurityElement.Escape(solutionHelper.GetSqlServerLogin()) + "</adminuser>");
+                        stringBuilder.Append("<adminpwd>" + SecurityElement.Escape(cadxSolution.ComponentDatabase.GetStringValue("database.software.sqlinternalpwd")) + "</adminpwd>");
                         break;
                 }
                 // Default link name is solution name, underscore, upper-cased short host. For
                 // example, solution "SEED" on "srv01.corp" gives "SEED_SRV01".
-                stringBuilder.Append("<dblink>").Append(padxSolBi.Name).Append("_").Append(Server.GetShortHostName(padxSolBi.Server, this._cfgConfig).ToUpper()).Append("</dblink>");
+                stringBuilder.Append("<dblink>").Append(SecurityElement.Escape(padxSolBi.Name)).Append("_").Append(SecurityElement.Escape(Server.GetShortHostName(padxSolBi.Server, this._cfgConfig).ToUpper())).Append("</dblink>");
                 stringBuilder.Append("</database>");
-                stringBuilder.Append("<runtime id='").Append(cadxSolution.ComponentRuntimeMain.Name).Append("' >");
-                stringBuilder.Append("<host>").Append(cadxSolution.ComponentRuntimeMain.ServerName).Append("</host>");
-                stringBuilder.Append("<port>").Append(cadxSolution.ComponentRuntimeMain.GetStringValue("runtime.adxd.adxport")).Append("</port>");
-                stringBuilder.Append("<path>").Append(cadxSolution.ComponentRuntimeMain.Path).Append("</path>");
-                stringBuilder.Append("<os>").Append(cadxSolution.ComponentRuntimeMain.GetStringValue("component.runtime.platform")).Append("</os>");
+                stringBuilder.Append("<runtime id='").Append(SecurityElement.Escape(cadxSolution.ComponentRuntimeMain.Name)).Append("' >");
+                stringBuilder.Append("<host>").Append(SecurityElement.Escape(cadxSolution.ComponentRuntimeMain.ServerName)).Append("</host>");
+                stringBuilder.Append("<port>").Append(SecurityElement.Escape(cadxSolution.ComponentRuntimeMain.GetStringValue("runtime.adxd.adxport"))).Append("</port>");
+                stringBuilder.Append("<path>").Append(SecurityElement.Escape(cadxSolution.ComponentRuntimeMain.Path)).Append("</path>");
+                stringBuilder.Append("<os>").Append(SecurityElement.Escape(cadxSolution.ComponentRuntimeMain.GetStringValue("component.runtime.platform"))).Append("</os>");
                 stringBuilder.Append("</runtime>");
                 stringBuilder.Append("</solutionbi>");
                 XmlDocument xmlDocument2 = new XmlDocument();
@@ -787,10 +788,10 @@ namespace BeldeLix.Console.BusObj.ResultPanes
             string text2 = "";
             string text3 = "";
             string strValue = this._txtHelper.GetText("motNo");
-            string innerText4 = xmlNode.SelectSingleNode("./runtime/port").InnerText;
-            string innerText5 = xmlNode.SelectSingleNode("./database/name").InnerText;
-            string innerText6 = xmlNode.SelectSingleNode("./database/type").InnerText;
-            string innerText7 = xmlNode.SelectSingleNode("./database/dblink").InnerText;
+            string innerText4 = xmlNode.SelectSingleNode("./runtime/port")?.InnerText ?? "";
+            string innerText5 = xmlNode.SelectSingleNode("./database/name")?.InnerText ?? "";
+            string innerText6 = xmlNode.SelectSingleNode("./database/type")?.InnerText ?? "";
+            string innerText7 = xmlNode.SelectSingleNode("./database/dblink")?.InnerText ?? "";
             int key = 0;
             ListViewItem listViewItem = null;
             try
