@@ -342,12 +342,12 @@ namespace BeldeLix.Console.Solution.Configurators
 				string strRemoteFile = _sadfsqSolutionSrc.AdxDirTmp + _sadfsqSolutionSrc.PfSeparator + filepattern;
 				if (folderPath.StartsWith("/"))
 				{
-					adxCmd = "cd " + folderPath + "/FIL" + "\n";
+					adxCmd = "cd \"" + folderPath + "/FIL\"" + "\n";
 					adxCmd += "ls -1 *.fde > " + strRemoteFile;
 				}
 				else
 				{
-					adxCmd = "dir /b " + folderPath + "\\FIL\\*.fde > " + strRemoteFile;
+					adxCmd = "dir /b \"" + folderPath + "\"\\FIL\\*.fde > " + strRemoteFile;
 				}
 				_traceHelper.Info(_txtHelper.GetText("msgLaunchLstTbl") + " - " + folderPath);
 
@@ -379,11 +379,11 @@ namespace BeldeLix.Console.Solution.Configurators
 
 				if (folderPath.StartsWith("/"))
 				{
-					adxCmd = "ls -1 " + folderPath + "/FIL/*.viw > " + strRemoteFile;
+					adxCmd = "ls -1 \"" + folderPath + "\"/FIL/*.viw > " + strRemoteFile;
 				}
 				else
 				{
-					adxCmd = "dir /b " + folderPath + "\\FIL\\*.viw > " + strRemoteFile;
+					adxCmd = "dir /b \"" + folderPath + "\"\\FIL\\*.viw > " + strRemoteFile;
 				}
 
 				_sadfsqSolutionSrc.DelFile(strRemoteFile);

@@ -377,7 +377,7 @@ namespace BeldeLix.Console.Solution.Configurators
                 // "ls -F" marks executables with a trailing '*'. That marker is stripped below so
                 // the entry is a real path. On Unix, ls prints full paths because the pattern
                 // includes the directory.
-                if (sadfsq.RunCmd("ls -F " + dirWorking + sadfsq.PfSeparator + "update_" + searchPattern + "_*.*", out string output, out string error) == AdxServer.CST_RESPONSE_OK && !string.IsNullOrEmpty(output))
+                if (sadfsq.RunCmd("ls -F \"" + dirWorking + "\"" + sadfsq.PfSeparator + "update_" + searchPattern + "_*.*", out string output, out string error) == AdxServer.CST_RESPONSE_OK && !string.IsNullOrEmpty(output))
                 {
                     foreach (string item in output.Split(new[] {"\n", "\r\n"}, StringSplitOptions.RemoveEmptyEntries))
                     {
@@ -395,7 +395,7 @@ namespace BeldeLix.Console.Solution.Configurators
             {
                 // "dir /B" prints bare file names without the directory, so the working directory
                 // is prefixed again below.
-                if (sadfsq.RunCmd("dir /A:-D /B  " + dirWorking + sadfsq.PfSeparator + "update_" + searchPattern + "_*.*", out string output, out string error) == AdxServer.CST_RESPONSE_OK && !string.IsNullOrEmpty(output))
+                if (sadfsq.RunCmd("dir /A:-D /B  \"" + dirWorking + "\"" + sadfsq.PfSeparator + "update_" + searchPattern + "_*.*", out string output, out string error) == AdxServer.CST_RESPONSE_OK && !string.IsNullOrEmpty(output))
                 {
                     foreach (string item in output.Split(new[] {"\n", "\r\n"}, StringSplitOptions.RemoveEmptyEntries))
                     {

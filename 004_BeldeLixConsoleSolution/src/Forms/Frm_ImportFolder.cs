@@ -1250,12 +1250,12 @@ namespace BeldeLix.Console.Solution.Forms
                         string strError;
                         if (sadClient.Platform == ConfigCST.CST_UNIX)
                         {
-                            string unixCp = "ls -lF1 " + _adxSol.ComponentApplication.Path + "/" + cbFolderToImport.Text + "| grep \"/\"";
+                            string unixCp = "ls -lF1 \"" + _adxSol.ComponentApplication.Path + "/" + cbFolderToImport.Text + "\"| grep \"/\"";
                             strResu = sadClient.RunUnixCmd(unixCp, false, out strResult, out strError);
                         }
                         else
                         {
-                            strResu = sadClient.RunDosCmd("dir /A:D /B " + _adxSol.ComponentApplication.Path + "\\" + cbFolderToImport.Text, out strResult, out strError);
+                            strResu = sadClient.RunDosCmd("dir /A:D /B \"" + _adxSol.ComponentApplication.Path + "\\" + cbFolderToImport.Text + "\"", out strResult, out strError);
                         }
 
                         // On a listing error the message is shown, but parsing still goes on with

@@ -281,12 +281,12 @@ namespace BeldeLix.Console.ModulesCommons.ResultPanes
 			this.listView1.Items.Clear();
 			if (server.Platform == ConfigCST.CST_UNIX)
 			{
-				resultCnx = server.RunUnixCmd( "ls -F " +_strDirectory+"| grep -v \"/\"", false, out resultTraces, out resString);
+				resultCnx = server.RunUnixCmd( "ls -F \"" +_strDirectory+"\"| grep -v \"/\"", false, out resultTraces, out resString);
 				separator = "/";
 			}
 			else
 			{
-				resultCnx = server.RunDosCmd("dir /A:-D /B " + _strDirectory, out resultTraces, out resString);
+				resultCnx = server.RunDosCmd("dir /A:-D /B \"" + _strDirectory + "\"", out resultTraces, out resString);
 				separator = @"\";
 			}
 			// Any error text from the command counts as a failure, even when the call itself
