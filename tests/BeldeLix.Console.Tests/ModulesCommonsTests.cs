@@ -58,6 +58,34 @@ namespace BeldeLix.Console.Tests
         }
 
         [Fact]
+        public void FileEditorOffersNoSaveForTheMaskedInstallList()
+        {
+            var console = (Frm_principal)Harness.StartConsole();
+            try
+            {
+                var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleAdxAdmin>().Single();
+                Config config = Config.GetConfig(module.ModuleName);
+                IServer server = ServerProvider.GetServer((string)module.ModuleScopePane.Elements.Single().Tag, config);
+                string file = Path.Combine(NewFolder(), "adxinstalls.xml");
+                string content = "<install>\n<pwd>CRYPT:abc</pwd>\n</install>\n";
+                File.WriteAllText(file, content);
+
+                var panel = new FileEditorPanel(module, file, server, config);
+                Assert.True(console.SetModulePanel(panel));
+                // The editor shows the values masked; whatever the menu offers must not write that back.
+                foreach (var entry in panel.ActionMenu.Where(m => m.Text == "Save"))
+                {
+                    entry.Click();
+                }
+                Assert.Equal(content, File.ReadAllText(file));
+            }
+            finally
+            {
+                console.Dispose();
+            }
+        }
+
+        [Fact]
         public void DirectoryViewerListsTheFilesOfAFolderAndOpensOne()
         {
             var console = (Frm_principal)Harness.StartConsole();

@@ -361,13 +361,10 @@ namespace BeldeLix.Console.ModulesCommons.ResultPanes
             CMenuEntry menuhmenu205_5;
             menuhmenu205_5 = new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), new System.EventHandler(this.HelpClick));
 
-            // Both branches build the same menu, so Save stays in the menu even for
-            // adxinstalls.xml.
+            // For adxinstalls.xml the Save entry and its separator are left out of the menu.
             if (this._strFilename == "adxinstalls.xml")
             {
-                _actionMenu = new IMenuEntry[] { menuitem1, 
-                                    mitBarre1,
-                                    menuitemRefresh, 
+                _actionMenu = new IMenuEntry[] { menuitemRefresh, 
                                     menuhmenu205_5
                 };
             }
