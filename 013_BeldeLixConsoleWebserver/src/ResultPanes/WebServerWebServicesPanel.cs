@@ -1176,7 +1176,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 		
 				if(solList.Contains(strSolutionId) && Server.GetFullHostName(((IAdxSolution)solList[strSolutionId]).Server ,_cfgConfig) == Server.GetFullHostName(strHostnameTmp ,_cfgConfig))
 				{										
-					strLang = (nodePoolService.SelectSingleNode("./" + _wssIdLangParam)==null?"":nodePoolService.SelectSingleNode("./" + _wssIdLangParam).InnerText);
+					strLang = nodePoolService.SelectSingleNode("./" + _wssIdLangParam)?.InnerText ?? "";
 					// The password param may be absent, in which case an empty password is used.
 					if(nodePoolService.SelectSingleNode("./" + _wssIdPasswdParam) != null)
 					{

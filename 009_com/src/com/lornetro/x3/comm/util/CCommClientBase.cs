@@ -335,7 +335,7 @@ namespace com.lornetro.x3.comm.util
             try
             {
                 // The caller sleeps on the shared lock until notifyReceiveReply calls notify. When
-                // writeSegment armed the wait, a reply that arrives before this wait starts is
+                // armWaitForReply armed the wait, a reply that arrives before this wait starts is
                 // remembered by replyReceived.
                 lock (clocker)
                 {
@@ -763,11 +763,7 @@ namespace com.lornetro.x3.comm.util
             }
             if (flag2)
             {
-                lock (clocker)
-                {
-                    replyArmed = true;
-                    replyReceived = false;
-                }
+                armWaitForReply();
             }
             automate.askWriteSegment(aSegment);
             if (flag2)
