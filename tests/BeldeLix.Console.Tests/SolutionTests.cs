@@ -193,7 +193,7 @@ namespace BeldeLix.Console.Tests
                 // The script is the resource embedded in the console's assembly, saved into a folder the run creates.
                 var run = Harness.RunLauncher("LauncherSolution.exe", "-local -solution:SOL1 -host:" + host + " -target:" + target + " \"-generatescript:family=SQLCERTIFICATE;destination=" + output + "\"");
                 Assert.True(run.ExitCode == 0, run.Output);
-                Assert.Equal(File.ReadAllText(Path.Combine(Harness.Root, "005_BeldeLixConsoleComm", "src", "_sqlCertManager.ps1")),
+                Assert.Equal(File.ReadAllText(Path.Combine(Harness.Root, "Console", "src", "Comm", "_sqlCertManager.ps1")),
                     File.ReadAllText(Directory.GetFiles(output, "*.ps1").Single()));
             }
             finally
