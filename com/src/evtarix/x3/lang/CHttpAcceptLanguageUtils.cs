@@ -53,18 +53,18 @@ namespace evtarix.x3.lang
 			}
 			Locale result = null;
 			StringTokenizer stringTokenizer = new StringTokenizer(locName, "_");
-			int num = stringTokenizer.countTokens();
+			int tokenCount = stringTokenizer.countTokens();
 			// One to three parts map to language, country and variant; four or more parts return
 			// null.
-			if (num == 1)
+			if (tokenCount == 1)
 			{
 				result = new Locale(locName);
 			}
-			else if (num == 2)
+			else if (tokenCount == 2)
 			{
 				result = new Locale(stringTokenizer.nextToken(), stringTokenizer.nextToken());
 			}
-			else if (num == 3)
+			else if (tokenCount == 3)
 			{
 				result = new Locale(stringTokenizer.nextToken(), stringTokenizer.nextToken(), stringTokenizer.nextToken());
 			}
@@ -147,95 +147,93 @@ namespace evtarix.x3.lang
 		[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final)]
 		public static Locale parseAcceptLanguageHeader(string acceptHeader, List availLangs, bool debug)
 		{
-			// Holds the debug flag as an int; any non-zero value enables console tracing.
-			int num = debug ? 1 : 0;
 			Locale result = null;
 			// Each comma-separated entry is one language with an optional weight; a missing weight
 			// counts as 1.
 			StringTokenizer stringTokenizer = new StringTokenizer(acceptHeader, ",");
-			ArrayList arrayList = new ArrayList();
+			ArrayList acceptLanguages = new ArrayList();
 			while (stringTokenizer.hasMoreTokens())
 			{
-				string text = stringTokenizer.nextToken();
-				float num2 = 1f;
-				int num3 = text.indexOf(";");
-				if (num3 != -1)
+				string entry = stringTokenizer.nextToken();
+				float quality = 1f;
+				int semicolonPos = entry.indexOf(";");
+				if (semicolonPos != -1)
 				{
 					try
 					{
 						// Skips three characters past the semicolon, assuming the form ";q=0.8"; a
 						// space such as "; q=0.8" fails to parse and keeps weight 1.
-						num2 = Float.parseFloat(text.substring(num3 + 3));
+						quality = Float.parseFloat(entry.substring(semicolonPos + 3));
 					}
 					catch (NumberFormatException)
 					{
-						if (num != 0)
+						if (debug)
 						{
-							java.lang.System.@out.println(new StringBuilder().append("Error parsing Accept-Language value ").append(text).toString());
+							java.lang.System.@out.println(new StringBuilder().append("Error parsing Accept-Language value ").append(entry).toString());
 						}
 					}
 					// The weight part is dropped, leaving the tag, which may still carry
 					// surrounding spaces.
-					text = text.substring(0, num3);
+					entry = entry.substring(0, semicolonPos);
 				}
-				arrayList.add(new CHttpAcceptLanguageUtils.AcceptLanguage(text.trim(), num2));
+				acceptLanguages.add(new CHttpAcceptLanguageUtils.AcceptLanguage(entry.trim(), quality));
 			}
-			if (num != 0)
+			if (debug)
 			{
-				java.lang.System.@out.println(new StringBuilder().append("Accept-Language list : ").append(arrayList).toString());
+				java.lang.System.@out.println(new StringBuilder().append("Accept-Language list : ").append(acceptLanguages).toString());
 			}
-			if (arrayList.size() > 0)
+			if (acceptLanguages.size() > 0)
 			{
-				CHttpAcceptLanguageUtils.AcceptLanguage acceptLanguage = null;
-				string str = null;
-				int num4 = 0;
-				Iterator iterator = arrayList.iterator();
+				CHttpAcceptLanguageUtils.AcceptLanguage bestLanguage = null;
+				string bestAvailLang = null;
+				int matches = 0;
+				Iterator iterator = acceptLanguages.iterator();
 				while (iterator.hasNext())
 				{
-					CHttpAcceptLanguageUtils.AcceptLanguage acceptLanguage2 = (CHttpAcceptLanguageUtils.AcceptLanguage)iterator.next();
+					CHttpAcceptLanguageUtils.AcceptLanguage candidate = (CHttpAcceptLanguageUtils.AcceptLanguage)iterator.next();
 					Iterator iterator2 = availLangs.iterator();
 					while (iterator2.hasNext())
 					{
-						string text2 = (string)iterator2.next();
-						num4 = 0;
+						string availLang = (string)iterator2.next();
+						matches = 0;
 						// A bare two-letter language matches any available name starting with it,
 						// so "fr" matches "fr_FR"; longer tags need a case-insensitive exact
 						// match.
-						if (acceptLanguage2.getLanguage().length() == 2)
+						if (candidate.getLanguage().length() == 2)
 						{
-							if (text2.startsWith(acceptLanguage2.getLanguage()))
+							if (availLang.startsWith(candidate.getLanguage()))
 							{
-								num4 = 1;
+								matches = 1;
 							}
 						}
-						else if (text2.equalsIgnoreCase(acceptLanguage2.getLanguage()))
+						else if (availLang.equalsIgnoreCase(candidate.getLanguage()))
 						{
-							num4 = 1;
+							matches = 1;
 						}
 						// Strictly greater weight is needed to replace the current choice, so on a
 						// tie the earlier header entry and, within it, the first matching
 						// available name win.
-						if (num4 == 1 && (acceptLanguage == null || acceptLanguage2.getQuality() > acceptLanguage.getQuality()))
+						if (matches == 1 && (bestLanguage == null || candidate.getQuality() > bestLanguage.getQuality()))
 						{
-							acceptLanguage = acceptLanguage2;
-							str = text2;
+							bestLanguage = candidate;
+							bestAvailLang = availLang;
 						}
 					}
 				}
-				if (num != 0)
+				if (debug)
 				{
-					java.lang.System.@out.println(new StringBuilder().append("Accept-Language using ").append((acceptLanguage == null) ? "<none>" : acceptLanguage.toString()).toString());
+					java.lang.System.@out.println(new StringBuilder().append("Accept-Language using ").append((bestLanguage == null) ? "<none>" : bestLanguage.toString()).toString());
 				}
-				if (acceptLanguage != null)
+				if (bestLanguage != null)
 				{
 					// Builds the locale from the matched available name, not from the header text.
-					Locale locale = CHttpAcceptLanguageUtils.createLocale(str);
+					Locale locale = CHttpAcceptLanguageUtils.createLocale(bestAvailLang);
 					if (locale != null)
 					{
 						result = locale;
-						if (num != 0)
+						if (debug)
 						{
-							java.lang.System.@out.println(new StringBuilder().append("Using language ").append(acceptLanguage).append(", locale ").append(result).toString());
+							java.lang.System.@out.println(new StringBuilder().append("Using language ").append(bestLanguage).append(", locale ").append(result).toString());
 						}
 					}
 				}
@@ -262,12 +260,12 @@ namespace evtarix.x3.lang
 		{
 			// Candidates are the toString forms of CResources.getLocales(), such as "en_US".
 			Locale[] locales = CResources.getLocales();
-			ArrayList arrayList = new ArrayList();
+			ArrayList localeNames = new ArrayList();
 			foreach (Locale locale in locales)
 			{
-				arrayList.add(locale.toString());
+				localeNames.add(locale.toString());
 			}
-			return CHttpAcceptLanguageUtils.parseAcceptLanguageHeader(acceptHeader, arrayList);
+			return CHttpAcceptLanguageUtils.parseAcceptLanguageHeader(acceptHeader, localeNames);
 		}
 
 		public class AcceptLanguage : Object

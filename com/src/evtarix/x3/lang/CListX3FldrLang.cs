@@ -102,30 +102,30 @@ namespace evtarix.x3.lang
 			// Only "langue" elements count. Any other nodes in the list are skipped by the Element
 			// check below.
 			global::org.w3c.dom.NodeList elementsByTagName = aDom.getElementsByTagName("langue");
-			int num = 0;
-			while (num < elementsByTagName.getLength())
+			int i = 0;
+			while (i < elementsByTagName.getLength())
 			{
-				global::org.w3c.dom.Node node = elementsByTagName.item(num);
+				global::org.w3c.dom.Node node = elementsByTagName.item(i);
 				if (node is global::org.w3c.dom.Element)
 				{
 					global::org.w3c.dom.Element element = (global::org.w3c.dom.Element)node;
 					// The "id" attribute is the language code. An empty id skips the entry.
-					string text = global::com.lornetro.util.CXStringUtils.notEmpty(element.getAttribute("id"), true);
+					string langId = global::com.lornetro.util.CXStringUtils.notEmpty(element.getAttribute("id"), true);
 					// If several entries are marked "def", the last one read becomes the default.
-					int num2 = global::com.lornetro.util.CXStringUtils.strToBoolean(element.getAttribute("def")) ? 1 : 0;
+					bool isDefault = global::com.lornetro.util.CXStringUtils.strToBoolean(element.getAttribute("def"));
 					// A missing or unreadable "num" attribute becomes 0, which sorts first in
 					// getUserLangs.
-					int num3 = global::com.lornetro.util.CXStringUtils.strToInt(element.getAttribute("num"), 0);
-					if (text.Length != 0)
+					int langNum = global::com.lornetro.util.CXStringUtils.strToInt(element.getAttribute("num"), 0);
+					if (langId.Length != 0)
 					{
-						global::evtarix.x3.lang.IX3SolLang x3Lang = x3SolutionLangs.getX3Lang(text);
+						global::evtarix.x3.lang.IX3SolLang x3Lang = x3SolutionLangs.getX3Lang(langId);
 						// Codes that the solution does not know are dropped silently, so the
 						// folder list is always a subset of the solution list.
 						if (x3Lang != null)
 						{
 							global::evtarix.x3.lang.IX3FldrLang ix3FldrLang = (global::evtarix.x3.lang.IX3FldrLang)cListX3FldrLang.add(
-								new global::evtarix.x3.lang.CX3FldrLang(x3Lang, num3, num2 != 0));
-							if (num2 != 0)
+								new global::evtarix.x3.lang.CX3FldrLang(x3Lang, langNum, isDefault));
+							if (isDefault)
 							{
 								// The default is the object returned by add, so it refers to the
 								// instance actually held in this list.
@@ -134,7 +134,7 @@ namespace evtarix.x3.lang
 						}
 					}
 				}
-				num++;
+				i++;
 			}
 			return cListX3FldrLang;
 		}
@@ -617,14 +617,13 @@ namespace evtarix.x3.lang
 			{
 				// Sorting works on a copy. This list keeps its order, and the new list shares the
 				// same entry objects.
-				object[] array = userLangs.toArray();
-				global::java.util.Arrays.sort(array, new CListX3FldrLang.CListX3UserLang.CodeComparer(this));
+				object[] sorted = userLangs.toArray();
+				global::java.util.Arrays.sort(sorted, new CListX3FldrLang.CListX3UserLang.CodeComparer(this));
 				global::evtarix.x3.lang.CListX3FldrLang.CListX3UserLang cListX3UserLang = new global::evtarix.x3.lang.CListX3FldrLang.CListX3UserLang(
 					connexionLang);
-				object[] array2 = array;
-				for (int i = 0; i < array2.Length; i = checked(i + 1))
+				for (int i = 0; i < sorted.Length; i = checked(i + 1))
 				{
-					global::evtarix.x3.lang.CListX3FldrLang.CX3UserLang cx3UserLang = (global::evtarix.x3.lang.CListX3FldrLang.CX3UserLang)array2[i];
+					global::evtarix.x3.lang.CListX3FldrLang.CX3UserLang cx3UserLang = (global::evtarix.x3.lang.CListX3FldrLang.CX3UserLang)sorted[i];
 					// Entries are added straight to the list, which bypasses add's checks. They
 					// were already checked when first added.
 					cListX3UserLang.userLangs.add(cx3UserLang);
@@ -638,14 +637,13 @@ namespace evtarix.x3.lang
 			{
 				// Sorting works on a copy. This list keeps its order, and the new list shares the
 				// same entry objects.
-				object[] array = userLangs.toArray();
-				global::java.util.Arrays.sort(array, new CListX3FldrLang.CListX3UserLang.LabelComparer(this));
+				object[] sorted = userLangs.toArray();
+				global::java.util.Arrays.sort(sorted, new CListX3FldrLang.CListX3UserLang.LabelComparer(this));
 				global::evtarix.x3.lang.CListX3FldrLang.CListX3UserLang cListX3UserLang = new global::evtarix.x3.lang.CListX3FldrLang.CListX3UserLang(
 					connexionLang);
-				object[] array2 = array;
-				for (int i = 0; i < array2.Length; i = checked(i + 1))
+				for (int i = 0; i < sorted.Length; i = checked(i + 1))
 				{
-					global::evtarix.x3.lang.CListX3FldrLang.CX3UserLang cx3UserLang = (global::evtarix.x3.lang.CListX3FldrLang.CX3UserLang)array2[i];
+					global::evtarix.x3.lang.CListX3FldrLang.CX3UserLang cx3UserLang = (global::evtarix.x3.lang.CListX3FldrLang.CX3UserLang)sorted[i];
 					// Entries are added straight to the list, which bypasses add's checks. They
 					// were already checked when first added.
 					cListX3UserLang.userLangs.add(cx3UserLang);

@@ -31,10 +31,10 @@ namespace evtarix.x3.lang
 					break;
 				}
 				Locale alang = (Locale)iterator.next();
-				string text = findX3Lang(alang);
-				if (text != null)
+				string x3Lang = findX3Lang(alang);
+				if (x3Lang != null)
 				{
-					arrayList.add(text);
+					arrayList.add(x3Lang);
 				}
 			}
 			return arrayList;
@@ -124,8 +124,8 @@ namespace evtarix.x3.lang
 			{
 				s = new StringBuilder();
 			}
-			object obj = toStringDescrHead();
-			s.append("Begin - ").append(obj).append("\n");
+			object head = toStringDescrHead();
+			s.append("Begin - ").append(head).append("\n");
 			for (int i = 0; i < availableLangs.size(); i++)
 			{
 				IX3SolLang ix3SolLang = (IX3SolLang)availableLangs.get(i);

@@ -28,8 +28,8 @@ namespace evtarix.x3.lang
 		[IKVM.Attributes.Throws("java.lang.Exception"), IKVM.Attributes.LineNumberTable(90), MethodImpl(MethodImplOptions.NoInlining)]
 		public static CListX3SolLang getSolLangs(CXRsrcProvider prov)
 		{
-			string text = (string)prov.rsrcReadTxt(getSolLangsPath()).getContent();
-			return newInstance(text);
+			string xml = (string)prov.rsrcReadTxt(getSolLangsPath()).getContent();
+			return newInstance(xml);
 		}
 
 		/// <summary>
@@ -49,23 +49,23 @@ namespace evtarix.x3.lang
 					Element element = (Element)node;
 					// Blank attributes are reduced to empty so the emptiness checks below cover
 					// both missing and whitespace values.
-					string text = CXStringUtils.notEmpty(element.getAttribute("id"), true);
-					string text2 = CXStringUtils.notEmpty(element.getAttribute("locale"), true);
-					if (!String.instancehelper_isEmpty(text))
+					string langId = CXStringUtils.notEmpty(element.getAttribute("id"), true);
+					string localeName = CXStringUtils.notEmpty(element.getAttribute("locale"), true);
+					if (!String.instancehelper_isEmpty(langId))
 					{
-						if (String.instancehelper_isEmpty(text2))
+						if (String.instancehelper_isEmpty(localeName))
 						{
 							// A missing locale attribute falls back to the locale CResources
 							// associates with the language id.
-							Locale localeFromLangId = CResources.getLocaleFromLangId(text, null);
+							Locale localeFromLangId = CResources.getLocaleFromLangId(langId, null);
 							if (localeFromLangId != null)
 							{
-								text2 = localeFromLangId.ToString();
+								localeName = localeFromLangId.ToString();
 							}
 						}
-						if (!String.instancehelper_isEmpty(text2))
+						if (!String.instancehelper_isEmpty(localeName))
 						{
-							CX3SolLang cX3SolLang = new CX3SolLang(text, text2);
+							CX3SolLang cX3SolLang = new CX3SolLang(langId, localeName);
 							// Added before its labels are read; labels are attached to the same
 							// object afterwards.
 							cListX3SolLang.add(cX3SolLang);
@@ -74,22 +74,22 @@ namespace evtarix.x3.lang
 							{
 								for (int j = 0; j < childNodes.getLength(); j++)
 								{
-									Node node2 = childNodes.item(j);
+									Node child = childNodes.item(j);
 									// Each child element becomes a label keyed by its tag name,
 									// e.g. <short>Eng</short> adds label "short".
-									if (node2 is Element)
+									if (child is Element)
 									{
-										string text3 = CXStringUtils.notEmpty(((Element)node2).getTagName(), true);
-										string text4 = CXStringUtils.notEmpty(CXDomUtils.getTextNode(node2), true);
-										if (!String.instancehelper_isEmpty(text3))
+										string labelKey = CXStringUtils.notEmpty(((Element)child).getTagName(), true);
+										string labelText = CXStringUtils.notEmpty(CXDomUtils.getTextNode(child), true);
+										if (!String.instancehelper_isEmpty(labelKey))
 										{
-											if (String.instancehelper_isEmpty(text4))
+											if (String.instancehelper_isEmpty(labelText))
 											{
 												// An empty label text falls back to the resource
 												// label for that language and key.
-												text4 = CResources.getLangLib(text, text3);
+												labelText = CResources.getLangLib(langId, labelKey);
 											}
-											cX3SolLang.addLabel(text3, text4);
+											cX3SolLang.addLabel(labelKey, labelText);
 										}
 									}
 								}
