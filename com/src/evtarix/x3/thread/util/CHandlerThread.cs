@@ -71,8 +71,7 @@ namespace evtarix.x3.thread.util
 				{
 					throw;
 				}
-				java.lang.Exception ex2 = ex;
-				Throwable.instancehelper_printStackTrace(ex2);
+				Throwable.instancehelper_printStackTrace(ex);
 			}
 		}
 
@@ -82,7 +81,6 @@ namespace evtarix.x3.thread.util
 		/// </summary>
 		public CHandlerThread(bool wait)
 		{
-			int num = (wait ? 1 : 0);
 			pRequests = null;
 			pResult = null;
 			// pStop starts true and is cleared only once the thread has really started.
@@ -95,8 +93,8 @@ namespace evtarix.x3.thread.util
 			pResult = new ArrayList();
 			pThread = new Thread(this);
 			pTracer = CTracerNull.getInstance();
-			this.wait = num != 0;
-			if (num != 0)
+			this.wait = wait;
+			if (wait)
 			{
 				launch();
 			}
@@ -120,28 +118,28 @@ namespace evtarix.x3.thread.util
 			object[] parameter = aRequest.getParameter();
 			Class @class = java.lang.Object.instancehelper_getClass(handlerObject);
 			Method[] methods = @class.getMethods(getCallerId());
-			Method method2 = null;
+			Method handlerMethod = null;
 			// The loop stops at the first annotated match, so with duplicate names the order
 			// returned by getMethods decides which one runs.
-			for (int i = 0; i < methods.Length && method2 == null; i++)
+			for (int i = 0; i < methods.Length && handlerMethod == null; i++)
 			{
-				Method method3 = methods[i];
-				HandlerThread handlerThread = (HandlerThread)method3.getAnnotation(ikvm.@internal.ClassLiteral<HandlerThread>.Value);
+				Method candidate = methods[i];
+				HandlerThread handlerThread = (HandlerThread)candidate.getAnnotation(ikvm.@internal.ClassLiteral<HandlerThread>.Value);
 				if (handlerThread != null && java.lang.String.instancehelper_equals(handlerThread.name(), method))
 				{
-					method2 = method3;
+					handlerMethod = candidate;
 				}
 			}
-			if (method2 != null && method2.getParameterTypes().Length != 0 && parameter != null && parameter.Length != 0)
+			if (handlerMethod != null && handlerMethod.getParameterTypes().Length != 0 && parameter != null && parameter.Length != 0)
 			{
 				try
 				{
-					object obj = aRequest.invokeMethod(method2);
+					object returned = aRequest.invokeMethod(handlerMethod);
 					// Null return values are not recorded, so getResult can hold fewer entries
 					// than the number of requests that ran.
-					if (obj != null)
+					if (returned != null)
 					{
-						pResult.add(obj);
+						pResult.add(returned);
 					}
 				}
 				catch (System.Exception thrownException)
@@ -151,10 +149,9 @@ namespace evtarix.x3.thread.util
 					{
 						throw;
 					}
-					java.lang.Exception ex2 = ex;
 					// A failed invocation stores the cause of the exception, not the exception
 					// itself, in the result list.
-					pResult.add(Throwable.instancehelper_getCause(ex2));
+					pResult.add(Throwable.instancehelper_getCause(ex));
 				}
 			}
 		}
@@ -281,8 +278,7 @@ namespace evtarix.x3.thread.util
 								}
 								catch (InterruptedException cause)
 								{
-									InterruptedException ex = cause;
-									Throwable.instancehelper_printStackTrace(ex);
+									Throwable.instancehelper_printStackTrace(cause);
 								}
 							}
 						}
@@ -316,13 +312,12 @@ namespace evtarix.x3.thread.util
 			}
 			catch (System.Exception thrownException)
 			{
-				java.lang.Exception ex2 = ByteCodeHelper.MapException<java.lang.Exception>(thrownException, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception ex = ByteCodeHelper.MapException<java.lang.Exception>(thrownException, ByteCodeHelper.MapFlags.None);
+				if (ex == null)
 				{
 					throw;
 				}
-				java.lang.Exception ex3 = ex2;
-				Throwable.instancehelper_printStackTrace(ex3);
+				Throwable.instancehelper_printStackTrace(ex);
 			}
 		}
 
@@ -338,13 +333,13 @@ namespace evtarix.x3.thread.util
 		/// </summary>
 		private void doExecute()
 		{
-			int num = 0;
+			bool failed = false;
 			List list;
 			lock (pRequests)
 			{
 				list = new ArrayList(pRequests);
 			}
-			for (int i = 0; i < list.size() && num == 0; i++)
+			for (int i = 0; i < list.size() && !failed; i++)
 			{
 				try
 				{
@@ -357,10 +352,9 @@ namespace evtarix.x3.thread.util
 					{
 						throw;
 					}
-					java.lang.Exception ex2 = ex;
-					Throwable.instancehelper_printStackTrace(ex2);
-					pResult.add(Throwable.instancehelper_getCause(ex2));
-					num = 1;
+					Throwable.instancehelper_printStackTrace(ex);
+					pResult.add(Throwable.instancehelper_getCause(ex));
+					failed = true;
 				}
 			}
 			lock (pRequests)
