@@ -281,8 +281,7 @@ namespace evtarix.x3.comm.protocol.@object
 			// With children, the tag suffix is the first child's name. With none, it is this tab's
 			// own name only when it equals the father's name ignoring case; otherwise text stays
 			// null.
-			bool flag = getListElement().size() != 0;
-			if (flag)
+			if (getListElement().size() != 0)
 			{
 				text = ((IX3Element)getListElement().get(0)).getElementName();
 			}

@@ -58,12 +58,11 @@ namespace evtarix.x3.comm.protocol.@object
 		public CX3StructureTraverserDescr(CListOfStructure alistOfstructure, string aDom, string aSolution, string aFolder, IDescriptionRetreiver aRetriever, bool force) : base(alistOfstructure)
 		{
 			// Only the flag is stored; it is passed to the retriever on every schema fetch.
-			int num = force ? 1 : 0;
 			pDocumentXSD = new HashMap();
 			pFolder = aFolder;
 			pSolution = aSolution;
 			pDomRetriever = aRetriever;
-			forced = (num != 0);
+			forced = force;
 			pSettedElement = new java.util.ArrayList();
 			pDomRootName = aDom;
 		}
@@ -93,12 +92,10 @@ namespace evtarix.x3.comm.protocol.@object
 		{
 			// Without a description root, set through setDescrRoot or initDescrStructure,
 			// traversal does nothing.
-			bool flag = pDescrRoot != null;
-			if (flag)
+			if (pDescrRoot != null)
 			{
 				CListOfStructure allStructure = pDescrRoot.getAllStructure();
-				bool flag2 = !allStructure.isMapInitialized();
-				if (flag2)
+				if (!allStructure.isMapInitialized())
 				{
 					// Lookups in findDescription go through the map, so it is built from the list
 					// once before the first use.
@@ -150,45 +147,40 @@ namespace evtarix.x3.comm.protocol.@object
 		})]
 		protected internal virtual void analyseDomImport(Document aDom)
 		{
-			bool flag = pRootDom == null;
-			if (flag)
+			if (pRootDom == null)
 			{
 				// The first document analysed becomes the root, including one reached only as an
 				// import.
 				pRootDom = aDom;
 			}
-			bool flag2 = aDom != null;
-			if (flag2)
+			if (aDom != null)
 			{
 				Element documentElement = aDom.getDocumentElement();
-				string text = null;
-				Document document = null;
+				string schemaLocation = null;
+				Document importedDom = null;
 				NodeList elementsByTagName = documentElement.getElementsByTagName("xs:import");
-				int num = 0;
-				while (num < elementsByTagName.getLength())
+				int i = 0;
+				while (i < elementsByTagName.getLength())
 				{
-					Node item = elementsByTagName.item(num);
+					Node item = elementsByTagName.item(i);
 					// The match is on the literal prefixed tag "xs:import"; schemas using another
 					// prefix for the schema namespace have their imports ignored.
-					bool flag3 = item is Element && java.lang.String.instancehelper_equalsIgnoreCase("xs:import", item.getNodeName());
-					if (flag3)
+					if (item is Element && java.lang.String.instancehelper_equalsIgnoreCase("xs:import", item.getNodeName()))
 					{
-						text = ((Element)item).getAttribute("schemaLocation");
-						bool flag4 = text != null && java.lang.String.instancehelper_length(text) != 0;
-						if (flag4)
+						schemaLocation = ((Element)item).getAttribute("schemaLocation");
+						if (schemaLocation != null && java.lang.String.instancehelper_length(schemaLocation) != 0)
 						{
-							document = retreiveDom(text);
+							importedDom = retreiveDom(schemaLocation);
 							// addNewDom refuses a name already loaded, which stops recursion on
 							// cyclic or repeated imports. Documents are keyed by the
 							// schemaLocation text, so two spellings of one file are both loaded.
-							bool flag5 = document != null && addNewDom(document, text);
-							if (flag5)
+							if (importedDom != null && addNewDom(importedDom, schemaLocation))
 							{
-								analyseDomImport(document);
+								analyseDomImport(importedDom);
 							}
 						}
 					}
-					num++;
+					i++;
 				}
 			}
 		}
@@ -215,15 +207,14 @@ namespace evtarix.x3.comm.protocol.@object
 		})]
 		protected internal virtual bool addNewDom(Document aDom, string aFileName)
 		{
-			bool flag = false;
-			bool flag2 = !pDocumentXSD.containsKey(aFileName);
-			if (flag2)
+			bool added = false;
+			if (!pDocumentXSD.containsKey(aFileName))
 			{
 				// The first document stored under a name wins; later ones are dropped.
 				pDocumentXSD.put(aFileName, aDom);
-				flag = true;
+				added = true;
 			}
-			return flag;
+			return added;
 		}
 
 		[Throws(new string[]
@@ -287,8 +278,7 @@ namespace evtarix.x3.comm.protocol.@object
 			// back at the root is not loaded again. A null document is stored under that name as
 			// well.
 			addNewDom(document, pDomRootName);
-			bool flag = document != null;
-			if (flag)
+			if (document != null)
 			{
 				analyseDomImport(document);
 			}
@@ -350,48 +340,41 @@ namespace evtarix.x3.comm.protocol.@object
 		{
 			string elementName = item.getElementName();
 			string elementNameId = item.getElementNameId();
-			string text = "";
-			bool flag = item.getFather() != null && item.getFather().getElementName() != null;
-			if (flag)
+			string fatherName = "";
+			if (item.getFather() != null && item.getFather().getElementName() != null)
 			{
-				bool flag2 = item.getFather() is CX3StructureTab;
-				if (flag2)
+				if (item.getFather() is CX3StructureTab)
 				{
 					// An element inside a tab is matched against the tab's father's name, since
 					// the tab only stands between the parent and its rows.
-					text = item.getFather().getFather().getElementName();
+					fatherName = item.getFather().getFather().getElementName();
 				}
 				else
 				{
-					text = item.getFather().getElementName();
+					fatherName = item.getFather().getElementName();
 				}
 			}
 			// Keys have the form "parent-name-nameId", e.g. "ORDER-LINE-QTY". The name-only form
 			// "ORDER-LINE" is tried only when there is no name id or it equals the name.
-			bool flag3 = elementName != null && elementNameId != null && wListOf.getMapstructure().get(text + "-" + elementName + "-" + elementNameId) != null;
-			if (flag3)
+			if (elementName != null && elementNameId != null && wListOf.getMapstructure().get(fatherName + "-" + elementName + "-" + elementNameId) != null)
 			{
 				// Only the first candidate for a key is checked; if its father differs, later
 				// candidates under the same key are not tried.
-				IX3Element ix3Element = (IX3Element)((List)wListOf.getMapstructure().get(text + "-" + elementName + "-" + elementNameId)).get(0);
-				bool flag4 = wListOf.hasSameFather((IDescrStructure)ix3Element, item);
-				if (flag4)
+				IX3Element idMatch = (IX3Element)((List)wListOf.getMapstructure().get(fatherName + "-" + elementName + "-" + elementNameId)).get(0);
+				if (wListOf.hasSameFather((IDescrStructure)idMatch, item))
 				{
-					setDescription(item, ix3Element);
+					setDescription(item, idMatch);
 					return true;
 				}
 			}
-			bool flag5 = (elementName != null && elementNameId == null) || (elementName != null && elementNameId != null && java.lang.String.instancehelper_equals(elementName, elementNameId));
-			if (flag5)
+			if ((elementName != null && elementNameId == null) || (elementName != null && elementNameId != null && java.lang.String.instancehelper_equals(elementName, elementNameId)))
 			{
-				bool flag6 = wListOf.getMapstructure().get(text + "-" + elementName) != null;
-				if (flag6)
+				if (wListOf.getMapstructure().get(fatherName + "-" + elementName) != null)
 				{
-					IX3Element ix3Element2 = (IX3Element)((List)wListOf.getMapstructure().get(text + "-" + elementName)).get(0);
-					bool flag7 = wListOf.hasSameFather((IDescrStructure)ix3Element2, item);
-					if (flag7)
+					IX3Element nameMatch = (IX3Element)((List)wListOf.getMapstructure().get(fatherName + "-" + elementName)).get(0);
+					if (wListOf.hasSameFather((IDescrStructure)nameMatch, item))
 					{
-						setDescription(item, ix3Element2);
+						setDescription(item, nameMatch);
 						return true;
 					}
 				}
@@ -412,9 +395,8 @@ namespace evtarix.x3.comm.protocol.@object
 		})]
 		public CX3StructureTraverserDescr(CListOfStructure alistOfstructure, bool force) : base(alistOfstructure)
 		{
-			int num = force ? 1 : 0;
 			pDocumentXSD = new HashMap();
-			forced = (num != 0);
+			forced = force;
 			pSettedElement = new java.util.ArrayList();
 		}
 
@@ -435,9 +417,8 @@ namespace evtarix.x3.comm.protocol.@object
 		})]
 		public CX3StructureTraverserDescr(CListOfStructure alistOfstructure, Document aFirstDom, bool forced) : base(alistOfstructure)
 		{
-			int num = forced ? 1 : 0;
 			pDocumentXSD = new HashMap();
-			this.forced = (num != 0);
+			this.forced = forced;
 			pSettedElement = new java.util.ArrayList();
 			// Loading starts here from the given document.
 			analyseDomImport(aFirstDom);
@@ -572,12 +553,10 @@ namespace evtarix.x3.comm.protocol.@object
 		})]
 		protected internal virtual void traverse(IDescrStructure aFather, IDescrStructure courant)
 		{
-			bool flag = courant != null;
-			if (flag)
+			if (courant != null)
 			{
 				List structureByNode = getlistOfstructure().getStructureByNode(courant);
-				bool flag2 = structureByNode != null;
-				if (flag2)
+				if (structureByNode != null)
 				{
 					Iterator iterator = structureByNode.iterator();
 					while (iterator.hasNext())
@@ -592,9 +571,7 @@ namespace evtarix.x3.comm.protocol.@object
 			{
 				// A null description is an error with code 51; structures with no matching node
 				// are skipped without error.
-				int num = 51;
-				CCommException ex = new CCommException(num, "can't find Stucture for this description");
-				throw ex;
+				throw new CCommException(51, "can't find Stucture for this description");
 			}
 		}
 	}

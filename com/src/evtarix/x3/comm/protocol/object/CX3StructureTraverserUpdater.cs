@@ -29,8 +29,7 @@ namespace evtarix.x3.comm.protocol.@object
 		private void addMissingSon(IX3Element aFather, CX3ElementNodeStructure aNewStruct)
 		{
 			string id = null;
-			bool flag = aFather is CX3Structure;
-			if (flag)
+			if (aFather is CX3Structure)
 			{
 				// Plain structures are found by their numeric id, tabs by their "tab_" id; any
 				// other father leaves the id null.
@@ -38,23 +37,20 @@ namespace evtarix.x3.comm.protocol.@object
 			}
 			else
 			{
-				bool flag2 = aFather is CX3StructureTab;
-				if (flag2)
+				if (aFather is CX3StructureTab)
 				{
 					id = aFather.getId();
 				}
 			}
-			CX3ElementNodeStructure cx3ElementNodeStructure = (CX3ElementNodeStructure)getlistOfstructure().getStructure(id);
-			bool flag3 = cx3ElementNodeStructure == null;
-			if (flag3)
+			CX3ElementNodeStructure fatherNode = (CX3ElementNodeStructure)getlistOfstructure().getStructure(id);
+			if (fatherNode == null)
 			{
 				// Falls back to the numeric-id lookup when the direct lookup finds nothing.
-				cx3ElementNodeStructure = (CX3ElementNodeStructure)getlistOfstructure().getX3IdStructure(id);
+				fatherNode = (CX3ElementNodeStructure)getlistOfstructure().getX3IdStructure(id);
 			}
-			bool flag4 = cx3ElementNodeStructure != null;
-			if (flag4)
+			if (fatherNode != null)
 			{
-				cx3ElementNodeStructure.addX3Element(aNewStruct);
+				fatherNode.addX3Element(aNewStruct);
 			}
 		}
 
@@ -99,8 +95,7 @@ namespace evtarix.x3.comm.protocol.@object
 		public override void traverse(CX3ElementNodeStructure aCurrentNewValue)
 		{
 			string id = null;
-			bool flag = aCurrentNewValue is CX3StructureTab;
-			if (flag)
+			if (aCurrentNewValue is CX3StructureTab)
 			{
 				id = aCurrentNewValue.getId();
 			}
@@ -108,56 +103,47 @@ namespace evtarix.x3.comm.protocol.@object
 			{
 				id = Integer.toString(aCurrentNewValue.getX3Id());
 			}
-			bool flag2 = id != null;
-			if (flag2)
+			if (id != null)
 			{
-				IX3Element ix3Element = getlistOfstructure().getStructure(id);
-				bool flag3 = ix3Element == null;
-				if (flag3)
+				IX3Element existing = getlistOfstructure().getStructure(id);
+				if (existing == null)
 				{
-					ix3Element = getlistOfstructure().getX3IdStructure(id);
+					existing = getlistOfstructure().getX3IdStructure(id);
 				}
-				bool flag4 = ix3Element != null;
-				if (flag4)
+				if (existing != null)
 				{
 					// Values are merged only when the numeric ids also agree, not only the lookup
 					// key.
-					bool flag5 = ix3Element is CX3ElementNodeStructure && ix3Element.getX3Id() == aCurrentNewValue.getX3Id();
-					if (flag5)
+					if (existing is CX3ElementNodeStructure && existing.getX3Id() == aCurrentNewValue.getX3Id())
 					{
 						Iterator iterator = aCurrentNewValue.getListElement().iterator();
 						while (iterator.hasNext())
 						{
-							IX3Element ix3Element2 = (IX3Element)iterator.next();
-							bool flag6 = ix3Element2 is CX3StructElem;
-							if (flag6)
+							IX3Element newElem = (IX3Element)iterator.next();
+							if (newElem is CX3StructElem)
 							{
-								IX3Element elementFromName = ((CX3ElementNodeStructure)ix3Element).getElementFromName(ix3Element2);
-								bool flag7 = elementFromName == null;
+								IX3Element elementFromName = ((CX3ElementNodeStructure)existing).getElementFromName(newElem);
 								// A new leaf is added but not given a value here, since the
 								// following checks see the earlier null.
-								if (flag7)
+								if (elementFromName == null)
 								{
-									((CX3ElementNodeStructure)ix3Element).addX3Element(ix3Element2);
+									((CX3ElementNodeStructure)existing).addX3Element(newElem);
 								}
-								bool flag8 = elementFromName is CX3StructElem;
-								if (flag8)
+								if (elementFromName is CX3StructElem)
 								{
-									bool flag9 = elementFromName.getFather() is CX3StructureTab;
-									if (flag9)
+									if (elementFromName.getFather() is CX3StructureTab)
 									{
 										// Inside a tab only the row with the same 1-based index
 										// takes the value; otherwise every row with that name
 										// would be overwritten.
-										bool flag10 = elementFromName.getIndex() == aCurrentNewValue.getIndex();
-										if (flag10)
+										if (elementFromName.getIndex() == aCurrentNewValue.getIndex())
 										{
-											((CX3StructElem)elementFromName).setValue(((CX3StructElem)ix3Element2).getValue());
+											((CX3StructElem)elementFromName).setValue(((CX3StructElem)newElem).getValue());
 										}
 									}
 									else
 									{
-										((CX3StructElem)elementFromName).setValue(((CX3StructElem)ix3Element2).getValue());
+										((CX3StructElem)elementFromName).setValue(((CX3StructElem)newElem).getValue());
 									}
 								}
 							}
@@ -166,8 +152,7 @@ namespace evtarix.x3.comm.protocol.@object
 				}
 				else
 				{
-					bool flag11 = aCurrentNewValue.getFather() != null;
-					if (flag11)
+					if (aCurrentNewValue.getFather() != null)
 					{
 						// An unknown node is attached under its father found in the existing tree.
 						// If the father is not found, the node is dropped.
@@ -176,14 +161,13 @@ namespace evtarix.x3.comm.protocol.@object
 				}
 				// Children are always visited, even after a node was added or its match was
 				// skipped, so deeper new nodes are merged as well.
-				Iterator iterator2 = aCurrentNewValue.getListElement().iterator();
-				while (iterator2.hasNext())
+				Iterator childIterator = aCurrentNewValue.getListElement().iterator();
+				while (childIterator.hasNext())
 				{
-					IX3Element ix3Element3 = (IX3Element)iterator2.next();
-					bool flag12 = ix3Element3 is CX3ElementNodeStructure;
-					if (flag12)
+					IX3Element child = (IX3Element)childIterator.next();
+					if (child is CX3ElementNodeStructure)
 					{
-						traverse((CX3ElementNodeStructure)ix3Element3);
+						traverse((CX3ElementNodeStructure)child);
 					}
 				}
 			}
