@@ -58,44 +58,44 @@ namespace evtarix.x3.comm.protocol.@object.descr
 			236,
 			79
 		})]
-		protected internal virtual CDescrRestriction findRestriction(org.w3c.dom.Document aElement, org.w3c.dom.Element aElement2)
+		protected internal virtual CDescrRestriction findRestriction(org.w3c.dom.Document aDom, org.w3c.dom.Element aField)
 		{
 			// The simple type is looked up by the name attribute of the given field element.
-			string attribute = aElement2.getAttribute("name");
+			string fieldName = aField.getAttribute("name");
 			CDescrRestriction cDescrRestriction = null;
 			// Scans every xs:simpleType element in the document. The prefix must be exactly "xs".
-			org.w3c.dom.NodeList elementsByTagName = aElement.getElementsByTagName("xs:simpleType");
-			org.w3c.dom.Element element = null;
-			int num = 0;
-			while (num < elementsByTagName.getLength())
+			org.w3c.dom.NodeList elementsByTagName = aDom.getElementsByTagName("xs:simpleType");
+			org.w3c.dom.Element simpleType = null;
+			int i = 0;
+			while (i < elementsByTagName.getLength())
 			{
-				org.w3c.dom.Node node = elementsByTagName.item(num);
+				org.w3c.dom.Node node = elementsByTagName.item(i);
 				// Does not stop at the first hit, so when several types share a name, the last one
 				// in document order wins.
-				if (node is org.w3c.dom.Element && java.lang.String.instancehelper_equals(((org.w3c.dom.Element)node).getAttribute("name"), attribute))
+				if (node is org.w3c.dom.Element && java.lang.String.instancehelper_equals(((org.w3c.dom.Element)node).getAttribute("name"), fieldName))
 				{
-					element = (org.w3c.dom.Element)node;
+					simpleType = (org.w3c.dom.Element)node;
 				}
-				num++;
+				i++;
 			}
-			if (element != null)
+			if (simpleType != null)
 			{
-				int num2 = 0;
+				int j = 0;
 				// The first xs:restriction child that produces a rule ends the loop. A boolean
 				// restriction produces none, so the search goes on.
-				while (num2 < element.getChildNodes().getLength() && cDescrRestriction == null)
+				while (j < simpleType.getChildNodes().getLength() && cDescrRestriction == null)
 				{
-					org.w3c.dom.Node node2 = element.getChildNodes().item(num2);
-					if (node2 is org.w3c.dom.Element && java.lang.String.instancehelper_equalsIgnoreCase(node2.getNodeName(), "xs:restriction"))
+					org.w3c.dom.Node child = simpleType.getChildNodes().item(j);
+					if (child is org.w3c.dom.Element && java.lang.String.instancehelper_equalsIgnoreCase(child.getNodeName(), "xs:restriction"))
 					{
-						string attribute2 = ((org.w3c.dom.Element)node2).getAttribute("base");
+						string baseType = ((org.w3c.dom.Element)child).getAttribute("base");
 						// Any base containing "string" becomes a length rule. Any base that
 						// contains neither "string" nor "boolean" becomes a whole-number rule.
-						if (attribute2.Contains("string"))
+						if (baseType.Contains("string"))
 						{
 							cDescrRestriction = new CDescrRestrictionString();
 						}
-						else if (!attribute2.Contains("boolean"))
+						else if (!baseType.Contains("boolean"))
 						{
 							cDescrRestriction = new CDescrRestrictionInteger();
 						}
@@ -103,10 +103,10 @@ namespace evtarix.x3.comm.protocol.@object.descr
 						{
 							// The no-argument constructor is used first and the element attached
 							// afterwards. setRestriction then runs intialise on it.
-							cDescrRestriction.setRestriction((org.w3c.dom.Element)node2);
+							cDescrRestriction.setRestriction((org.w3c.dom.Element)child);
 						}
 					}
-					num2++;
+					j++;
 				}
 			}
 			// Returns null when no type of that name exists or no usable restriction is found.

@@ -33,22 +33,22 @@ namespace evtarix.x3.comm.protocol.@object.descr
 		{
 			// The name attribute is set first but is overwritten whenever a type attribute is
 			// present.
-			string attribute = aElt.getAttribute("name");
-			setElementName(attribute);
-			string attribute2 = aElt.getAttribute("type");
+			string name = aElt.getAttribute("name");
+			setElementName(name);
+			string type = aElt.getAttribute("type");
 			// getAttribute gives an empty string for a missing attribute, so an absent type
 			// keeps the name set above.
-			if (attribute2 != null && attribute2.Length > 0)
+			if (type != null && type.Length > 0)
 			{
 				// 58 is the character ':', so a prefixed type such as "tns:Order" becomes "Order".
-				int num = java.lang.String.instancehelper_indexOf(attribute2, 58);
-				if (num != -1)
+				int colonPos = java.lang.String.instancehelper_indexOf(type, 58);
+				if (colonPos != -1)
 				{
-					setElementName(java.lang.String.instancehelper_substring(attribute2, java.lang.String.instancehelper_indexOf(attribute2, 58) + 1));
+					setElementName(java.lang.String.instancehelper_substring(type, java.lang.String.instancehelper_indexOf(type, 58) + 1));
 				}
 				else
 				{
-					setElementName(attribute2);
+					setElementName(type);
 				}
 			}
 		}

@@ -92,8 +92,7 @@ namespace evtarix.x3.comm.protocol.@object.descr
 				{
 					throw;
 				}
-				global::java.lang.Exception thrownException2 = ex;
-				global::java.lang.Throwable.instancehelper_printStackTrace(thrownException2);
+				global::java.lang.Throwable.instancehelper_printStackTrace(ex);
 			}
 			return null;
 		}
@@ -111,32 +110,29 @@ namespace evtarix.x3.comm.protocol.@object.descr
 			// Nodes that are not elements are never treated as duplicates and are not recorded.
 			if (destNode is global::org.w3c.dom.Element)
 			{
-				int num = 1;
-				string attribute = ((global::org.w3c.dom.Element)destNode).getAttribute("name");
-				string attribute2 = ((global::org.w3c.dom.Element)destNode).getAttribute("type");
-				if (attribute2 != null && global::java.lang.String.instancehelper_length(attribute2) != 0)
+				string name = ((global::org.w3c.dom.Element)destNode).getAttribute("name");
+				string type = ((global::org.w3c.dom.Element)destNode).getAttribute("type");
+				if (type != null && global::java.lang.String.instancehelper_length(type) != 0)
 				{
 					// Elements that carry a type are tracked as "link_" plus their name, and
 					// elements without one as "def_" plus their name. A reference and an inline
 					// definition with the same name therefore do not count as duplicates of each
 					// other.
-					num = ((num != 0 && ListOfString.contains(new global::java.lang.StringBuilder().append("link_").append(attribute).toString())) ? 1 : 0);
-					if (num != 0)
+					if (ListOfString.contains(new global::java.lang.StringBuilder().append("link_").append(name).toString()))
 					{
 						return true;
 					}
 					// The first element seen with a given key is recorded and kept. Later elements
 					// with the same key report true and are dropped by the caller.
-					ListOfString.add(new global::java.lang.StringBuilder().append("link_").append(attribute).toString());
+					ListOfString.add(new global::java.lang.StringBuilder().append("link_").append(name).toString());
 				}
 				else
 				{
-					num = ((num != 0 && ListOfString.contains(new global::java.lang.StringBuilder().append("def_").append(attribute).toString())) ? 1 : 0);
-					if (num != 0)
+					if (ListOfString.contains(new global::java.lang.StringBuilder().append("def_").append(name).toString()))
 					{
 						return true;
 					}
-					ListOfString.add(new global::java.lang.StringBuilder().append("def_").append(attribute).toString());
+					ListOfString.add(new global::java.lang.StringBuilder().append("def_").append(name).toString());
 				}
 			}
 			return false;
@@ -153,9 +149,9 @@ namespace evtarix.x3.comm.protocol.@object.descr
 			// comparison is case-sensitive.
 			if (destNode is global::org.w3c.dom.Element && global::java.lang.String.instancehelper_equals(destNode.getNodeName(), "xs:complexType"))
 			{
-				global::org.w3c.dom.Element obj = (global::org.w3c.dom.Element)destNode;
-				string attribute = obj.getAttribute("type");
-				return attribute != null && global::java.lang.String.instancehelper_length(attribute) != 0;
+				global::org.w3c.dom.Element element = (global::org.w3c.dom.Element)destNode;
+				string type = element.getAttribute("type");
+				return type != null && global::java.lang.String.instancehelper_length(type) != 0;
 			}
 			return false;
 		}
@@ -207,40 +203,40 @@ namespace evtarix.x3.comm.protocol.@object.descr
 		{
 			if (aElt != null)
 			{
-				string attribute = aElt.getAttribute("name");
-				string attribute2 = aElt.getAttribute("type");
+				string name = aElt.getAttribute("name");
+				string type = aElt.getAttribute("type");
 				// Only an xs:element with both a non-empty name and a non-empty type is turned
 				// into a son. Every other node is searched through for such elements, at any
 				// depth.
-				if (global::java.lang.String.instancehelper_equalsIgnoreCase(aElt.getNodeName(), "xs:element") && attribute != null && global::java.lang.String.instancehelper_length(attribute) != 0 && attribute2 != null && global::java.lang.String.instancehelper_length(attribute2) != 0)
+				if (global::java.lang.String.instancehelper_equalsIgnoreCase(aElt.getNodeName(), "xs:element") && name != null && global::java.lang.String.instancehelper_length(name) != 0 && type != null && global::java.lang.String.instancehelper_length(type) != 0)
 				{
 					string aStrNumber = aElt.getAttribute("maxOccurs");
-					int num = global::com.lornetro.util.CXStringUtils.strToInt(aStrNumber, 0);
+					int maxOccurs = global::com.lornetro.util.CXStringUtils.strToInt(aStrNumber, 0);
 					// A missing or non-numeric maxOccurs reads as 0. Only a value above 1 makes a
 					// repeating table, so 0 and 1 both take the single-structure path.
-					if (num > 1)
+					if (maxOccurs > 1)
 					{
 						this.addX3Element(this.newTab(aElt));
 					}
 					else
 					{
-						string text = aElt.getAttribute("type");
-						int num2 = global::java.lang.String.instancehelper_indexOf(text, ":") + 1;
-						text = global::java.lang.String.instancehelper_substring(text, num2);
+						string typeName = aElt.getAttribute("type");
+						int afterColon = global::java.lang.String.instancehelper_indexOf(typeName, ":") + 1;
+						typeName = global::java.lang.String.instancehelper_substring(typeName, afterColon);
 						// Structure schemas are keyed by the type name with "_STC" appended. The
 						// namespace prefix is cut off first, up to and including the first colon.
 						// With no colon, indexOf gives -1, so the whole text is used.
-						global::org.w3c.dom.Document document = (global::org.w3c.dom.Document)this.getListDom().get(new global::java.lang.StringBuilder().append(text).append("_STC").toString());
+						global::org.w3c.dom.Document document = (global::org.w3c.dom.Document)this.getListDom().get(new global::java.lang.StringBuilder().append(typeName).append("_STC").toString());
 						// If no schema has the local type name, the complex-type map is checked
 						// under "elementName:typeName". This finds the type through the reference
 						// recorded by initComplexType.
-						if (document == null && this.getListcomplexType().get(new global::java.lang.StringBuilder().append(base.getElementName()).append(":").append(text).toString()) != null)
+						if (document == null && this.getListcomplexType().get(new global::java.lang.StringBuilder().append(base.getElementName()).append(":").append(typeName).toString()) != null)
 						{
 							// The stored value is the element's full type reference. Skipping its
 							// first six characters drops a prefix such as "serp1:", so "serp1:ABC"
 							// gives "ABC". This only holds while the digit after "serp" is a
 							// single character.
-							string aNumber = global::java.lang.String.instancehelper_substring((string)this.getListcomplexType().get(new global::java.lang.StringBuilder().append(base.getElementName()).append(":").append(text).toString()), 6);
+							string aNumber = global::java.lang.String.instancehelper_substring((string)this.getListcomplexType().get(new global::java.lang.StringBuilder().append(base.getElementName()).append(":").append(typeName).toString()), 6);
 							document = (global::org.w3c.dom.Document)this.getListDom().get(new global::java.lang.StringBuilder().append(aNumber).append("_STC").toString());
 						}
 						// A referenced type with a loaded schema becomes a nested structure. Any
@@ -474,11 +470,11 @@ namespace evtarix.x3.comm.protocol.@object.descr
 				global::com.lornetro.util.CXDomUtils cXDomUtils = new global::com.lornetro.util.CXDomUtils();
 				global::org.w3c.dom.Document dom = cXDomUtils.getDom();
 				global::org.w3c.dom.Element documentElement = this.pCurrentDom.getDocumentElement();
-				global::java.util.ArrayList arrayList = new global::java.util.ArrayList();
+				global::java.util.ArrayList sonKeys = new global::java.util.ArrayList();
 				global::org.w3c.dom.Element element = global::com.lornetro.util.CXDomUtils.cloneElement(dom, documentElement, false);
 				element.removeAttribute("xmlns");
 				global::org.w3c.dom.NamedNodeMap attributes = element.getAttributes();
-				global::java.util.ArrayList arrayList2 = new global::java.util.ArrayList();
+				global::java.util.ArrayList serpNsAttrs = new global::java.util.ArrayList();
 				for (int i = 0; i < attributes.getLength(); i++)
 				{
 					global::org.w3c.dom.Node node = attributes.item(i);
@@ -486,50 +482,50 @@ namespace evtarix.x3.comm.protocol.@object.descr
 					// their value contains "technical".
 					if (global::java.lang.String.instancehelper_contains(node.getNodeName(), "xmlns:serp") && !global::java.lang.String.instancehelper_contains(node.getTextContent(), "technical"))
 					{
-						arrayList2.add(node.getNodeName());
+						serpNsAttrs.add(node.getNodeName());
 					}
 				}
 				// Removal runs after the scan, so the attribute map is not changed while it is
 				// being indexed.
-				global::java.util.Iterator iterator = arrayList2.iterator();
+				global::java.util.Iterator iterator = serpNsAttrs.iterator();
 				while (iterator.hasNext())
 				{
 					string qualifiedName = (string)iterator.next();
 					element.removeAttribute(qualifiedName);
 				}
-				global::java.util.Iterator iterator2 = this.pListDom.values().iterator();
-				while (iterator2.hasNext())
+				global::java.util.Iterator domIterator = this.pListDom.values().iterator();
+				while (domIterator.hasNext())
 				{
-					global::org.w3c.dom.Document document = (global::org.w3c.dom.Document)iterator2.next();
+					global::org.w3c.dom.Document document = (global::org.w3c.dom.Document)domIterator.next();
 					// Each schema's top-level nodes are copied in order, skipping xs:import and
 					// nested xs:schema. The do-while expects the root to have at least one child.
-					global::org.w3c.dom.Node node2 = document.getDocumentElement().getFirstChild();
+					global::org.w3c.dom.Node topNode = document.getDocumentElement().getFirstChild();
 					do
 					{
-						if (node2 is global::org.w3c.dom.Element && !global::java.lang.String.instancehelper_equals(node2.getNodeName(), "xs:import") && !global::java.lang.String.instancehelper_equals(node2.getNodeName(), "xs:schema"))
+						if (topNode is global::org.w3c.dom.Element && !global::java.lang.String.instancehelper_equals(topNode.getNodeName(), "xs:import") && !global::java.lang.String.instancehelper_equals(topNode.getNodeName(), "xs:schema"))
 						{
-							global::org.w3c.dom.Element element2 = global::com.lornetro.util.CXDomUtils.cloneElement(dom, (global::org.w3c.dom.Element)node2, true);
+							global::org.w3c.dom.Element copy = global::com.lornetro.util.CXDomUtils.cloneElement(dom, (global::org.w3c.dom.Element)topNode, true);
 							// The duplicate check runs first, so even an element that is then
 							// rejected as invalid still has its key recorded.
-							if (!this.hasSameSonNode(arrayList, element2) && !this.isInvalideElement(element2))
+							if (!this.hasSameSonNode(sonKeys, copy) && !this.isInvalideElement(copy))
 							{
-								element.appendChild(element2);
+								element.appendChild(copy);
 							}
 						}
-						node2 = node2.getNextSibling();
+						topNode = topNode.getNextSibling();
 					}
-					while (node2 != null);
+					while (topNode != null);
 				}
 				global::java.io.StringWriter stringWriter = new global::java.io.StringWriter();
 				this.flushElement(element, stringWriter, true);
-				string str = stringWriter.toString();
+				string xml = stringWriter.toString();
 				// Prefixes serp0: through serp9: are removed from type references. Higher digits
 				// are left as they are.
 				for (int j = 0; j < 10; j++)
 				{
-					str = global::java.lang.String.instancehelper_replaceAll(str, new global::java.lang.StringBuilder().append("type=\"serp").append(j).append(":").toString(), "type=\"");
+					xml = global::java.lang.String.instancehelper_replaceAll(xml, new global::java.lang.StringBuilder().append("type=\"serp").append(j).append(":").toString(), "type=\"");
 				}
-				return new global::com.lornetro.util.CXDomUtils(str).getRootElmt();
+				return new global::com.lornetro.util.CXDomUtils(xml).getRootElmt();
 			}
 			catch (global::System.Exception thrownException)
 			{
@@ -578,25 +574,25 @@ namespace evtarix.x3.comm.protocol.@object.descr
 				// therefore seen once for each enclosing sequence, and addComplexType keeps only
 				// the first value.
 				global::org.w3c.dom.NodeList elementsByTagName = documentElement.getElementsByTagName("xs:sequence");
-				global::java.util.ArrayList arrayList = new global::java.util.ArrayList();
+				global::java.util.ArrayList elementLists = new global::java.util.ArrayList();
 				for (int i = 0; i < elementsByTagName.getLength(); i++)
 				{
 					global::org.w3c.dom.Node node = elementsByTagName.item(i);
 					if (node is global::org.w3c.dom.Element)
 					{
-						arrayList.add(((global::org.w3c.dom.Element)node).getElementsByTagName("xs:element"));
+						elementLists.add(((global::org.w3c.dom.Element)node).getElementsByTagName("xs:element"));
 					}
 				}
-				for (int j = 0; j < arrayList.size(); j++)
+				for (int j = 0; j < elementLists.size(); j++)
 				{
-					for (int k = 0; k < ((global::org.w3c.dom.NodeList)arrayList.get(j)).getLength(); k++)
+					for (int k = 0; k < ((global::org.w3c.dom.NodeList)elementLists.get(j)).getLength(); k++)
 					{
-						global::org.w3c.dom.Node node2 = ((global::org.w3c.dom.NodeList)arrayList.get(j)).item(k);
+						global::org.w3c.dom.Node elementNode = ((global::org.w3c.dom.NodeList)elementLists.get(j)).item(k);
 						// Only elements whose type starts with "serp" are recorded, keyed by
 						// "schemaKey:elementName".
-						if (node2 is global::org.w3c.dom.Element && global::java.lang.String.instancehelper_startsWith(((global::org.w3c.dom.Element)node2).getAttribute("type"), "serp"))
+						if (elementNode is global::org.w3c.dom.Element && global::java.lang.String.instancehelper_startsWith(((global::org.w3c.dom.Element)elementNode).getAttribute("type"), "serp"))
 						{
-							this.addComplexType(new global::java.lang.StringBuilder().append((string)entry.getKey()).append(":").append(((global::org.w3c.dom.Element)node2).getAttribute("name")).toString(), ((global::org.w3c.dom.Element)node2).getAttribute("type"));
+							this.addComplexType(new global::java.lang.StringBuilder().append((string)entry.getKey()).append(":").append(((global::org.w3c.dom.Element)elementNode).getAttribute("name")).toString(), ((global::org.w3c.dom.Element)elementNode).getAttribute("type"));
 						}
 					}
 				}
