@@ -434,14 +434,14 @@ namespace evtarix.x3.xml.serializer
 							{
 								object resInvoke = ((java.lang.reflect.Method) aLangReflect).getReturnType();
 								
-								object obj = ((java.lang.reflect.Method) aLangReflect).invoke(aObjectToDump, new object[]{});
+								object nested = ((java.lang.reflect.Method) aLangReflect).invoke(aObjectToDump, new object[]{});
 								
 								// A non-collection nested object must be present, because its
 								// fields cannot be built from null.
-								if (obj == null)
+								if (nested == null)
 									throw new java.lang.Exception(new java.lang.StringBuilder().append("Can't serialize a 'null' object [").append(((java.lang.reflect.Method) aLangReflect).getName()).append("]").toString());
 								
-								getSerialiser().serializeSub(obj, mapFatherObject, ((X3ParamObject) ann).paramNum(), aRootElt, - 1, - 1);
+								getSerialiser().serializeSub(nested, mapFatherObject, ((X3ParamObject) ann).paramNum(), aRootElt, - 1, - 1);
 								
 								
 							}
@@ -461,7 +461,7 @@ namespace evtarix.x3.xml.serializer
 										{
 											for (java.util.Iterator it = ((java.util.List) objParam).iterator();it.hasNext(); )
 											{
-												object obj = it.next();
+												object item = it.next();
 												// Every element is sent with the same count: the
 												// annotation's dim, raised to the list size when the
 												// list is larger. A dim that is not numeric falls
@@ -470,7 +470,7 @@ namespace evtarix.x3.xml.serializer
 												if (((java.util.List) objParam).size() > nbElem)
 													nbElem = ((java.util.List) objParam).size();
 												
-												getSerialiser().serializeSub(obj, mapFatherObject, ((X3ParamObject) ann).paramNum(), aRootElt, nbElem, ((java.util.List) objParam).size());
+												getSerialiser().serializeSub(item, mapFatherObject, ((X3ParamObject) ann).paramNum(), aRootElt, nbElem, ((java.util.List) objParam).size());
 												
 												
 											}
@@ -481,9 +481,9 @@ namespace evtarix.x3.xml.serializer
 											// element built from the generic type, using the
 											// annotation's dim (0 when not numeric) and a real
 											// count of 0.
-											object obj = typeParam.newInstance();
+											object blank = typeParam.newInstance();
 											
-											getSerialiser().serializeSub(obj, mapFatherObject, ((X3ParamObject) ann).paramNum(), aRootElt, com.lornetro.util.CXStringUtils.strToInt(((X3ParamObject) ann).dim(), 0), 0);
+											getSerialiser().serializeSub(blank, mapFatherObject, ((X3ParamObject) ann).paramNum(), aRootElt, com.lornetro.util.CXStringUtils.strToInt(((X3ParamObject) ann).dim(), 0), 0);
 										}
 									}
 								}
@@ -557,13 +557,13 @@ namespace evtarix.x3.xml.serializer
 		}
 		
 		/// <summary>
-		/// Untyped override that narrows obj3 to CStructParam. Any other type fails with a cast
+		/// Untyped override that narrows aObject to CStructParam. Any other type fails with a cast
 		/// exception.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override void  unSerialize(object obj1, object obj2, object obj3, java.util.List l)
+		public override void  unSerialize(object aObjectToUnDump, object alangReflec, object aObject, java.util.List aAnn)
 		{
-			unSerialize(obj1, obj2, (com.lornetro.x3.comm.protocol.CStructParam) obj3, l);
+			unSerialize(aObjectToUnDump, alangReflec, (com.lornetro.x3.comm.protocol.CStructParam) aObject, aAnn);
 		}
 		
 		
@@ -571,9 +571,9 @@ namespace evtarix.x3.xml.serializer
 		/// Untyped override. The last two arguments must be DOM Elements or null.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override object serialize(object obj1, java.util.Map m, object obj2, java.util.List l, object obj3, object obj4)
+		public override object serialize(object aObjectToDump, java.util.Map mapFatherObject, object aLangReflect, java.util.List aAnn, object aRootElt, object aChildElement)
 		{
-			return serialize(obj1, m, obj2, l, (org.w3c.dom.Element) obj3, (org.w3c.dom.Element) obj4);
+			return serialize(aObjectToDump, mapFatherObject, aLangReflect, aAnn, (org.w3c.dom.Element) aRootElt, (org.w3c.dom.Element) aChildElement);
 		}
 	}
 }

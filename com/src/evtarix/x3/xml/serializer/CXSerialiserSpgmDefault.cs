@@ -39,8 +39,7 @@ namespace evtarix.x3.xml.serializer
 			})]
 			public virtual void setObjectParam(bool objectParam)
 			{
-				int num = objectParam ? 1 : 0;
-				this.objectParam = (num != 0);
+				this.objectParam = objectParam;
 			}
 
 			[LineNumberTable(new byte[]
@@ -1397,9 +1396,9 @@ namespace evtarix.x3.xml.serializer
 		[Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic)]
 		[System.ComponentModel.EditorBrowsable(EditorBrowsableState.Never)]
 		[LineNumberTable((ushort)22)]
-		public override object unSerialize(object obj1, object obj2)
+		public override object unSerialize(object aReadElt, object aResultObj)
 		{
-			return this.unSerialize((java.util.ArrayList)obj1, obj2);
+			return this.unSerialize((java.util.ArrayList)aReadElt, aResultObj);
 		}
 
 		internal static ikvm.@internal.CallerID getCallerId()

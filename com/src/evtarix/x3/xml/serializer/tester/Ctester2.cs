@@ -27,27 +27,26 @@ namespace evtarix.x3.xml.serializer.tester
 			try
 			{
 				CXDomUtils cXDomUtils = new CXDomUtils();
-				Element element = cXDomUtils.createElement("segments");
-				string[] array = segNames;
-				int length = array.Length;
+				Element segments = cXDomUtils.createElement("segments");
+				int length = segNames.Length;
 				for (int i = 0; i < length; i++)
 				{
-					string strSegName = array[i];
-					Element element2 = cXDomUtils.createElement("segment");
-					Element element3 = cXDomUtils.createElement("name");
-					Element element4 = cXDomUtils.createElement("next");
-					Element element5 = cXDomUtils.createElement("state");
-					Element element6 = cXDomUtils.createElement("segKind");
-					element3.setTextContent(strSegName);
-					element6.setTextContent("SEGNODE");
-					element4.setTextContent("SEGNODE");
-					element2.appendChild(element3);
-					element2.appendChild(element5);
-					element2.appendChild(element6);
-					element2.appendChild(element4);
-					element.appendChild(element2);
+					string strSegName = segNames[i];
+					Element segment = cXDomUtils.createElement("segment");
+					Element nameElt = cXDomUtils.createElement("name");
+					Element nextElt = cXDomUtils.createElement("next");
+					Element stateElt = cXDomUtils.createElement("state");
+					Element segKindElt = cXDomUtils.createElement("segKind");
+					nameElt.setTextContent(strSegName);
+					segKindElt.setTextContent("SEGNODE");
+					nextElt.setTextContent("SEGNODE");
+					segment.appendChild(nameElt);
+					segment.appendChild(stateElt);
+					segment.appendChild(segKindElt);
+					segment.appendChild(nextElt);
+					segments.appendChild(segment);
 				}
-				java.lang.System.@out.print(CXDomUtils.toXml(element));
+				java.lang.System.@out.print(CXDomUtils.toXml(segments));
 			}
 			catch (System.Exception e)
 			{
