@@ -61,21 +61,20 @@ namespace evtarix.x3.comm.protocol{
 			// empty and every lookup returns null.
 			if (listNext != null && listNext.size() == 0 && nextName != null){
 				if (nextName.Contains(";")){
-					int num = 0;
+					int i = 0;
 					// Several successors are separated by ';', for example "READ;WRITE" gives two
 					// entries. Any name that findState cannot resolve would fail on getName.
-					String[] array = java.lang.String.instancehelper_split(nextName, ";");
-					String[] array2;
-					while (num < (array2 = array).Length){
-						String name = array2[num];
+					String[] names = java.lang.String.instancehelper_split(nextName, ";");
+					while (i < names.Length){
+						String name = names[i];
 						State state = listState.findState(name);
 						listNext.put(state.getName(), state);
-						num++;
+						i++;
 					}
 				}
 				else{
-					State state2 = listState.findState(nextName);
-					listNext.put(state2.getName(), state2);
+					State successor = listState.findState(nextName);
+					listNext.put(successor.getName(), successor);
 				}
 			}
 			return getStateFromCondition(condition);
@@ -137,8 +136,7 @@ namespace evtarix.x3.comm.protocol{
 				State state = null;
 				Iterator iterator = listNext.values().iterator();
 				while (iterator.hasNext()){
-					State state2 = (State)iterator.next();
-					state = state2;
+					state = (State)iterator.next();
 				}
 				return state;
 			}

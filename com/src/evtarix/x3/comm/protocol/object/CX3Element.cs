@@ -20,15 +20,15 @@ namespace evtarix.x3.comm.protocol.@object
 		
 		private evtarix.x3.comm.protocol.@object.CListOfStructure pAllStructure;
 		
-		public abstract void setElementName(string p0);
+		public abstract void setElementName(string aElementName);
 		
-		public abstract void setElementNameId(string p0);
+		public abstract void setElementNameId(string aElementNameId);
 		
 		public abstract string getId();
 		
 		public abstract int getIndex();
 		
-		public abstract void setIndex(int p0);
+		public abstract void setIndex(int aIndex);
 		
 		public abstract int getX3Id();
 		
@@ -36,7 +36,7 @@ namespace evtarix.x3.comm.protocol.@object
 		
 		public abstract string getElementNameId();
 		
-		public abstract org.w3c.dom.Element toXml(com.lornetro.util.CXDomUtils p0);
+		public abstract org.w3c.dom.Element toXml(com.lornetro.util.CXDomUtils aDom);
 		
 		public abstract byte[] toBinary();
 		

@@ -108,9 +108,9 @@ namespace evtarix.x3.comm.protocol.@object
 			this.pElementName = pElementName;
 		}
 		
-		public override void setElementNameId(string pElementName)
+		public override void setElementNameId(string pElementNameId)
 		{
-			pElementNameId = pElementName;
+			this.pElementNameId = pElementNameId;
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -391,11 +391,10 @@ namespace evtarix.x3.comm.protocol.@object {
                 }
             }
             catch (global::System.Exception ex) {
-                global::java.lang.Exception ex_2 = global::IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-                if (ex_2 == null) {
+                global::java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+                if (e == null) {
                     throw;
                 }
-                global::java.lang.Exception e = ex_2;
                 java.lang.Throwable.instancehelper_printStackTrace(e);
                 throw new global::com.lornetro.x3.comm.util.CCommException(50, "flux XML non valide");
             }

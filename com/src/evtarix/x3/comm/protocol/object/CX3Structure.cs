@@ -38,8 +38,6 @@ namespace evtarix.x3.comm.protocol.@object
 		{
 			// Several passes over the same list, and the order matters: build every element, then
 			// link them, then find the root, then fetch descriptions.
-			int descrFlag = (withDescr ? 1 : 0);
-			int forcedFlag = (forced ? 1 : 0);
 			org.w3c.dom.NodeList childNodes = aElt.getChildNodes();
 			CListOfStructure listOfStructure = new CListOfStructure();
 			int index = 0;
@@ -77,26 +75,26 @@ namespace evtarix.x3.comm.protocol.@object
 				break;
 			}
 			CX3Structure root = null;
-			java.util.Iterator iterator2 = listOfStructure.getListStructure().iterator();
+			java.util.Iterator rootIterator = listOfStructure.getListStructure().iterator();
 			while (true)
 			{
-				if (!iterator2.hasNext())
+				if (!rootIterator.hasNext())
 				{
 					break;
 				}
-				IX3Element element2 = (IX3Element)iterator2.next();
+				IX3Element candidate = (IX3Element)rootIterator.next();
 				// If more than one element reports isRoot, the last one in list order wins.
-				if (element2 is CX3Structure && ((CX3Structure)element2).isRoot())
+				if (candidate is CX3Structure && ((CX3Structure)candidate).isRoot())
 				{
-					root = (CX3Structure)element2;
-					((CX3Structure)element2).setRoot(true);
+					root = (CX3Structure)candidate;
+					((CX3Structure)candidate).setRoot(true);
 				}
 			}
-			if (descrFlag != 0 && root != null)
+			if (withDescr && root != null)
 			{
 				// The description name is the root element name plus "_STC", for example ORDER
 				// gives ORDER_STC.
-				CX3StructureTraverserDescr traverser = new CX3StructureTraverserDescr(listOfStructure, root.getElementName() + "_STC", aContext.getSolution(), aContext.getFolder(), aContext.getRetreiever(), forcedFlag != 0);
+				CX3StructureTraverserDescr traverser = new CX3StructureTraverserDescr(listOfStructure, root.getElementName() + "_STC", aContext.getSolution(), aContext.getFolder(), aContext.getRetreiever(), forced);
 				try
 				{
 					traverser.traverse();
@@ -116,9 +114,8 @@ namespace evtarix.x3.comm.protocol.@object
 			// missing root always ends in error code 50.
 			if (root == null)
 			{
-				int num4 = 50;
 				string aConMessage = "No Root Element define in structure";
-				throw new com.lornetro.x3.comm.util.CCommException(num4, aConMessage);
+				throw new com.lornetro.x3.comm.util.CCommException(50, aConMessage);
 			}
 			root.setXmlFlow(aFlow);
 			return root;

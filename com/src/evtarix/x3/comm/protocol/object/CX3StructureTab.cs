@@ -176,18 +176,18 @@ namespace evtarix.x3.comm.protocol.@object
 					// other elements are written in full.
 					if (ix3Element is CX3Structure)
 					{
-						Element element2 = ((CX3Structure)ix3Element).toXmlId(aDom);
-						if (element2 != null)
+						Element idRef = ((CX3Structure)ix3Element).toXmlId(aDom);
+						if (idRef != null)
 						{
-							((Node)element).appendChild((Node)element2);
+							((Node)element).appendChild((Node)idRef);
 						}
 					}
 					else
 					{
-						Element element3 = ix3Element.toXml(aDom);
-						if (element3 != null)
+						Element child = ix3Element.toXml(aDom);
+						if (child != null)
 						{
-							((Node)element).appendChild((Node)element3);
+							((Node)element).appendChild((Node)child);
 						}
 					}
 				}
@@ -252,10 +252,10 @@ namespace evtarix.x3.comm.protocol.@object
 			base.init(aElt);
 			// Only a name with exactly one underscore sets the name id; names with none or
 			// several, e.g. "A_B_C", leave it unset.
-			string[] array = java.lang.String.instancehelper_split(aElt.getNodeName(), "_");
-			if (array.Length == 2)
+			string[] nameParts = java.lang.String.instancehelper_split(aElt.getNodeName(), "_");
+			if (nameParts.Length == 2)
 			{
-				setElementNameId(array[1]);
+				setElementNameId(nameParts[1]);
 			}
 		}
 

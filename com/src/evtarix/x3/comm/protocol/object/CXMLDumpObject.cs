@@ -46,8 +46,8 @@ namespace evtarix.x3.comm.protocol.@object
 			{
 				// The element is serialised to text in full before anything is appended. A failure
 				// during serialisation therefore leaves the stream untouched.
-				string text = com.lornetro.util.CXDomUtils.toXml(elt, indent);
-				stream.append(java.lang.CharSequence.Cast(text));
+				string xml = com.lornetro.util.CXDomUtils.toXml(elt, indent);
+				stream.append(java.lang.CharSequence.Cast(xml));
 			}
 			catch (System.Exception x)
 			{
@@ -60,10 +60,10 @@ namespace evtarix.x3.comm.protocol.@object
 				}
 				// The tag name is put in the message only when an element exists, so building the
 				// error cannot fail on a null element.
-				string text2 = elt != null ? elt.getTagName() : "elmt null";
+				string tagName = elt != null ? elt.getTagName() : "elmt null";
 				string message = java.lang.String.format("Unable to stream the element [%s]", new object[]
 				{
-					text2
+					tagName
 				});
 				throw new java.lang.RuntimeException(message, cause);
 			}
