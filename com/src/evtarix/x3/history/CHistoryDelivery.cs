@@ -64,23 +64,23 @@ namespace evtarix.x3.history
 			{
 				// A child whose tag is in getSubtags is kept and becomes null here; any other
 				// child is marked for removal.
-				Element element2 = isSubTag(element) ? null : element;
+				Element toRemove = isSubTag(element) ? null : element;
 				// A kept content child is emptied so that its works can be attached again by
 				// loadOneWork without duplicates.
-				if (element2 == null && element.getNodeName().Equals("content"))
+				if (toRemove == null && element.getNodeName().Equals("content"))
 				{
 					CXDomUtils.removeChildren((Node)element);
 				}
 				// The next sibling must be fetched before the current child is detached, because a
 				// detached node has no siblings.
 				element = CXDomUtils.getFirstSiblingElmt((Node)element);
-				if (element2 != null)
+				if (toRemove != null)
 				{
 					if (getTracer().isTraceDebugOn())
 					{
-						this.traceremoveElmt(element2);
+						this.traceremoveElmt(toRemove);
 					}
-					elmt.removeChild((Node)element2);
+					elmt.removeChild((Node)toRemove);
 					this.pNbRemovedNodes++;
 				}
 			}
@@ -322,13 +322,13 @@ namespace evtarix.x3.history
 		{
 			// A file whose name begins with "delivry" is the delivery's own file; every other file
 			// is loaded as a work.
-			int num = (!aXmlFile.getName().StartsWith("delivry", StringComparison.Ordinal)) ? 1 : 0;
+			bool isWork = !aXmlFile.getName().StartsWith("delivry", StringComparison.Ordinal);
 			if (this.getTracer().isTraceBufferOn())
 			{
 				// The trace records whether this file was processed as a work.
-				this.traceLoadOneWork(aXmlFile, java.lang.Boolean.valueOf(num != 0));
+				this.traceLoadOneWork(aXmlFile, java.lang.Boolean.valueOf(isWork));
 			}
-			if (num != 0)
+			if (isWork)
 			{
 				CHistoryWork cHistoryWork = CHistoryWork.newWork(this.getTracer(), aXmlFile);
 				// The work map is keyed by work id, so a second work with the same id replaces the

@@ -32,9 +32,9 @@ namespace evtarix.x3.history
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal override int compareFiles(File aFile1, File aFile2)
 		{
-			string text = aFile1.getName().ToLower();
-			string text2 = aFile2.getName().ToLower();
-			return string.CompareOrdinal(text, text2);
+			string name1 = aFile1.getName().ToLower();
+			string name2 = aFile2.getName().ToLower();
+			return string.CompareOrdinal(name1, name2);
 		}
 	}
 }

@@ -229,22 +229,18 @@ namespace evtarix.x3.history
 		public static int calcVersionIdx(string aVersion)
 		{
 			// Matching ignores case, so "16W" finds index 0.
-			int num = 0;
-			string[] array = CHistoryDeliveryPatch.versionIds;
-			int num2 = array.Length;
-			for (int i = 0; i < num2; i = checked(i + 1))
+			for (int i = 0; i < CHistoryDeliveryPatch.versionIds.Length; i = checked(i + 1))
 			{
-				string string2 = array[i];
-				if (String.instancehelper_equalsIgnoreCase(string2, aVersion))
+				string versionId = CHistoryDeliveryPatch.versionIds[i];
+				if (String.instancehelper_equalsIgnoreCase(versionId, aVersion))
 				{
-					return num;
+					return i;
 				}
-				num = checked(num + 1);
 			}
 			// Integer.MAX_VALUE marks an unknown release. calcVersionCode and calcVersionNum treat
 			// any index at or past their array length as unknown, so this value gives null and
 			// 999.
-			return 2147483647;
+			return int.MaxValue;
 		}
 
 		[LineNumberTable(new byte[]
@@ -268,7 +264,7 @@ namespace evtarix.x3.history
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void init(string aPatchAttr)
 		{
-			int num;
+			int underscorePos;
 			// The length test is made even when the tag has no "Build_" prefix, so a bare "16w_1"
 			// of six characters or fewer is rejected.
 			if (aPatchAttr != null && String.instancehelper_length(aPatchAttr) > String.instancehelper_length("Build_"))
@@ -278,12 +274,12 @@ namespace evtarix.x3.history
 					aPatchAttr = String.instancehelper_substring(aPatchAttr, String.instancehelper_length("Build_"));
 				}
 				// Splits at the first '_' (code 95). The patch part keeps any later underscores.
-				num = String.instancehelper_indexOf(aPatchAttr, 95);
+				underscorePos = String.instancehelper_indexOf(aPatchAttr, 95);
 				// A tag with no '_', or with '_' as its last character, leaves all fields unset.
-				if (num > -1 && num < String.instancehelper_length(aPatchAttr) - 1)
+				if (underscorePos > -1 && underscorePos < String.instancehelper_length(aPatchAttr) - 1)
 				{
-					setVersion(String.instancehelper_substring(aPatchAttr, 0, num));
-					setPatchNum(String.instancehelper_substring(aPatchAttr, num + 1));
+					setVersion(String.instancehelper_substring(aPatchAttr, 0, underscorePos));
+					setPatchNum(String.instancehelper_substring(aPatchAttr, underscorePos + 1));
 					// The order matters: version and patch must be set before the derived values,
 					// the name before the id, and the version number before calcNum.
 					setVersionName(getVersionCode());
@@ -390,10 +386,10 @@ namespace evtarix.x3.history
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string getVersionCode()
 		{
-			string text = calcVersionCode(getVersionIdx());
+			string versionCode = calcVersionCode(getVersionIdx());
 			// Falls back to the raw version text when the release is unknown. The id then uses the
 			// text as given, for example "17x_...".
-			return text != null ? text : getVersion();
+			return versionCode != null ? versionCode : getVersion();
 		}
 
 		[LineNumberTable(new byte[]

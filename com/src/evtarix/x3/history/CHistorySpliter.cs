@@ -117,26 +117,26 @@ namespace evtarix.x3.history
         {
             // pReadSize is the length before cleanup and pCleanedSize the length after it. Their
             // difference is what the whitespace compaction removed.
-            string text = this.pHistory.readAll();
-            this.pReadSize = text.Length;
+            string content = this.pHistory.readAll();
+            this.pReadSize = content.Length;
             // Newlines are dropped rather than turned into spaces, so text split across lines is
             // joined with no gap.
-            text = text.Replace("\n", "");
-            text = text.Replace('\t', ' ');
+            content = content.Replace("\n", "");
+            content = content.Replace('\t', ' ');
             // Runs of 3 to 10 spaces are deleted entirely, longest first. For example, "a"
             // followed by four spaces and "b" becomes "ab". Twelve spaces lose ten in the first
             // pass and leave two, which the final pass turns into one. Thirteen spaces leave
             // three, which the 3-space pass removes.
             for (int spaceCount = 10; spaceCount > 2; spaceCount--)
             {
-                text = text.Replace(CStringFacilities.buildStringFromChar(' ', spaceCount), "");
+                content = content.Replace(CStringFacilities.buildStringFromChar(' ', spaceCount), "");
             }
             int lg = 2;
             // Only runs of exactly two spaces survive the loop. They collapse to one, and a single
             // space stays as it is.
-            text = text.Replace(CStringFacilities.buildStringFromChar(' ', lg), " ");
-            this.pCleanedSize = text.Length;
-            return text;
+            content = content.Replace(CStringFacilities.buildStringFromChar(' ', lg), " ");
+            this.pCleanedSize = content.Length;
+            return content;
         }
 
         [LineNumberTable(new byte[]
@@ -228,11 +228,11 @@ namespace evtarix.x3.history
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void writeCleanedDeviveriesDom(CXDomUtils aDomUtils)
         {
-            string text = this.toXmlIndented(aDomUtils.getRootElmt());
-            this.pWroteSize = text.Length;
+            string xml = this.toXmlIndented(aDomUtils.getRootElmt());
+            this.pWroteSize = xml.Length;
             CXFileUtf8.je();
             CXFileUtf8 utf8File = new CXFileUtf8(this.pTargetDir, this.pHistory.getName());
-            utf8File.writeAll(text);
+            utf8File.writeAll(xml);
         }
 
         [LineNumberTable(233)]

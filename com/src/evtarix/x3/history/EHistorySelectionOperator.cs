@@ -109,11 +109,11 @@ namespace evtarix.x3.history
 			}
 			// Any other text, including "?"'s neighbours like "<>" or "==", falls through to a
 			// checked exception naming the rejected value.
-			string text = java.lang.String.format("Unknown Selection Operator [%s]", new object[]
+			string message = java.lang.String.format("Unknown Selection Operator [%s]", new object[]
 			{
 				aLib
 			});
-			throw new java.lang.Exception(text);
+			throw new java.lang.Exception(message);
 		}
 
 		[Signature("(Ljava/lang/String;)V")]
