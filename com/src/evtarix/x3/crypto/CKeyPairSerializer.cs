@@ -57,13 +57,13 @@ namespace evtarix.x3.crypto
 			global::org.bouncycastle.openssl.PEMParser pEMParser = new global::org.bouncycastle.openssl.PEMParser(new global::java.io.FileReader(privateKey));
 			try
 			{
-				object obj = pEMParser.readObject();
+				object pemObject = pEMParser.readObject();
 				global::org.bouncycastle.openssl.jcajce.JcePEMDecryptorProviderBuilder jcePEMDecryptorProviderBuilder = new global::org.bouncycastle.openssl.jcajce.JcePEMDecryptorProviderBuilder();
 				jcePEMDecryptorProviderBuilder.setProvider("SunJCE");
 				global::org.bouncycastle.openssl.PEMKeyPair pEMKeyPair;
-				if (obj is global::org.bouncycastle.openssl.PEMKeyPair)
+				if (pemObject is global::org.bouncycastle.openssl.PEMKeyPair)
 				{
-					pEMKeyPair = (global::org.bouncycastle.openssl.PEMKeyPair)obj;
+					pEMKeyPair = (global::org.bouncycastle.openssl.PEMKeyPair)pemObject;
 				}
 				else
 				{
@@ -103,31 +103,31 @@ namespace evtarix.x3.crypto
 			global::org.bouncycastle.openssl.PEMParser pEMParser = new global::org.bouncycastle.openssl.PEMParser(new global::java.io.FileReader(privateKey));
 			try
 			{
-				object obj = pEMParser.readObject();
+				object pemObject = pEMParser.readObject();
 				global::org.bouncycastle.openssl.jcajce.JcePEMDecryptorProviderBuilder jcePEMDecryptorProviderBuilder = new global::org.bouncycastle.openssl.jcajce.JcePEMDecryptorProviderBuilder();
 				jcePEMDecryptorProviderBuilder.setProvider("SunJCE");
 				global::org.bouncycastle.openssl.PEMKeyPair pEMKeyPair;
-				if (obj is global::org.bouncycastle.openssl.PEMEncryptedKeyPair)
+				if (pemObject is global::org.bouncycastle.openssl.PEMEncryptedKeyPair)
 				{
-					string text = global::evtarix.x3.crypto.Encryptor.decrypt(hostname, user, EncPassphrase);
-					if (text == null)
+					string passphrase = global::evtarix.x3.crypto.Encryptor.decrypt(hostname, user, EncPassphrase);
+					if (passphrase == null)
 					{
 						string message = "passphrase can't be uncrypted";
 						throw new global::java.lang.Exception(message);
 					}
 					// A wrong passphrase makes the decryption here throw. It does not produce a
 					// wrong key.
-					pEMKeyPair = ((global::org.bouncycastle.openssl.PEMEncryptedKeyPair)obj).decryptKeyPair(jcePEMDecryptorProviderBuilder.build(global::java.lang.String.instancehelper_toCharArray(text)));
+					pEMKeyPair = ((global::org.bouncycastle.openssl.PEMEncryptedKeyPair)pemObject).decryptKeyPair(jcePEMDecryptorProviderBuilder.build(global::java.lang.String.instancehelper_toCharArray(passphrase)));
 				}
 				else
 				{
-					if (!(obj is global::org.bouncycastle.openssl.PEMKeyPair))
+					if (!(pemObject is global::org.bouncycastle.openssl.PEMKeyPair))
 					{
-						string message2 = new global::java.lang.StringBuilder().append("File ").append(pathname).append(" does not contain private key")
+						string notKeyMessage = new global::java.lang.StringBuilder().append("File ").append(pathname).append(" does not contain private key")
 							.toString();
-						throw new global::org.bouncycastle.openssl.PEMException(message2);
+						throw new global::org.bouncycastle.openssl.PEMException(notKeyMessage);
 					}
-					pEMKeyPair = (global::org.bouncycastle.openssl.PEMKeyPair)obj;
+					pEMKeyPair = (global::org.bouncycastle.openssl.PEMKeyPair)pemObject;
 				}
 				global::java.security.KeyPair keyPair = null;
 				global::org.bouncycastle.openssl.jcajce.JcaPEMKeyConverter jcaPEMKeyConverter = new global::org.bouncycastle.openssl.jcajce.JcaPEMKeyConverter();
@@ -160,7 +160,7 @@ namespace evtarix.x3.crypto
 		})]
 		public static global::java.security.KeyPair LoadKey(string path, string aFilePubKey, string aFilePrivKey, string algorithm)
 		{
-			global::java.io.File file = new global::java.io.File(new global::java.lang.StringBuilder().append(path).append(global::java.io.File.separatorChar)
+			global::java.io.File pubFile = new global::java.io.File(new global::java.lang.StringBuilder().append(path).append(global::java.io.File.separatorChar)
 				.append(aFilePubKey)
 				.toString());
 			global::java.io.FileInputStream fileInputStream = new global::java.io.FileInputStream(new global::java.lang.StringBuilder().append(path).append(global::java.io.File.separatorChar)
@@ -168,23 +168,23 @@ namespace evtarix.x3.crypto
 				.toString());
 			// The buffer size comes from the file length truncated to int. A single read call is
 			// assumed to fill it. Streams are not closed if a read throws.
-			byte[] array = new byte[(int)file.length()];
-			fileInputStream.read(array);
+			byte[] pubBytes = new byte[(int)pubFile.length()];
+			fileInputStream.read(pubBytes);
 			fileInputStream.close();
-			global::java.io.File file2 = new global::java.io.File(new global::java.lang.StringBuilder().append(path).append(global::java.io.File.separatorChar)
+			global::java.io.File privFile = new global::java.io.File(new global::java.lang.StringBuilder().append(path).append(global::java.io.File.separatorChar)
 				.append(aFilePrivKey)
 				.toString());
 			fileInputStream = new global::java.io.FileInputStream(new global::java.lang.StringBuilder().append(path).append(global::java.io.File.separatorChar)
 				.append(aFilePrivKey)
 				.toString());
-			byte[] array2 = new byte[(int)file2.length()];
-			fileInputStream.read(array2);
+			byte[] privBytes = new byte[(int)privFile.length()];
+			fileInputStream.read(privBytes);
 			fileInputStream.close();
-			global::java.security.KeyFactory instance = global::java.security.KeyFactory.getInstance(algorithm);
-			global::java.security.spec.X509EncodedKeySpec keySpec = new global::java.security.spec.X509EncodedKeySpec(array);
-			global::java.security.PublicKey publicKey = instance.generatePublic(keySpec);
-			global::java.security.spec.PKCS8EncodedKeySpec keySpec2 = new global::java.security.spec.PKCS8EncodedKeySpec(array2);
-			global::java.security.PrivateKey privateKey = instance.generatePrivate(keySpec2);
+			global::java.security.KeyFactory keyFactory = global::java.security.KeyFactory.getInstance(algorithm);
+			global::java.security.spec.X509EncodedKeySpec pubKeySpec = new global::java.security.spec.X509EncodedKeySpec(pubBytes);
+			global::java.security.PublicKey publicKey = keyFactory.generatePublic(pubKeySpec);
+			global::java.security.spec.PKCS8EncodedKeySpec privKeySpec = new global::java.security.spec.PKCS8EncodedKeySpec(privBytes);
+			global::java.security.PrivateKey privateKey = keyFactory.generatePrivate(privKeySpec);
 			return new global::java.security.KeyPair(publicKey, privateKey);
 		}
 
@@ -201,12 +201,12 @@ namespace evtarix.x3.crypto
 			global::java.io.FileInputStream fileInputStream = new global::java.io.FileInputStream(new global::java.lang.StringBuilder().append(path).append(global::java.io.File.separatorChar)
 				.append(aFilePrivKey)
 				.toString());
-			byte[] array = new byte[(int)file.length()];
-			fileInputStream.read(array);
+			byte[] keyBytes = new byte[(int)file.length()];
+			fileInputStream.read(keyBytes);
 			fileInputStream.close();
-			global::java.security.KeyFactory instance = global::java.security.KeyFactory.getInstance(algorithm);
-			global::java.security.spec.PKCS8EncodedKeySpec keySpec = new global::java.security.spec.PKCS8EncodedKeySpec(array);
-			return instance.generatePrivate(keySpec);
+			global::java.security.KeyFactory keyFactory = global::java.security.KeyFactory.getInstance(algorithm);
+			global::java.security.spec.PKCS8EncodedKeySpec keySpec = new global::java.security.spec.PKCS8EncodedKeySpec(keyBytes);
+			return keyFactory.generatePrivate(keySpec);
 		}
 
 		/// <summary>
@@ -230,19 +230,18 @@ namespace evtarix.x3.crypto
 				global::java.io.FileInputStream fileInputStream = new global::java.io.FileInputStream(new global::java.lang.StringBuilder().append(path).append(global::java.io.File.separatorChar)
 					.append(aFilePubKey)
 					.toString());
-				byte[] array = new byte[(int)file.length()];
-				fileInputStream.read(array);
+				byte[] keyBytes = new byte[(int)file.length()];
+				fileInputStream.read(keyBytes);
 				fileInputStream.close();
-				global::java.security.KeyFactory instance = global::java.security.KeyFactory.getInstance(algorithm);
-				global::java.security.spec.X509EncodedKeySpec keySpec = new global::java.security.spec.X509EncodedKeySpec(array);
-				result = instance.generatePublic(keySpec);
+				global::java.security.KeyFactory keyFactory = global::java.security.KeyFactory.getInstance(algorithm);
+				global::java.security.spec.X509EncodedKeySpec keySpec = new global::java.security.spec.X509EncodedKeySpec(keyBytes);
+				result = keyFactory.generatePublic(keySpec);
 			}
 			else if (type != null && global::java.lang.String.instancehelper_equalsIgnoreCase(type, "cert"))
 			{
 				try
 				{
-					global::java.security.cert.CertificateFactory instance2 = global::java.security.cert.CertificateFactory.getInstance("X.509");
-					global::java.security.cert.CertificateFactory certificateFactory = instance2;
+					global::java.security.cert.CertificateFactory certificateFactory = global::java.security.cert.CertificateFactory.getInstance("X.509");
 					global::java.security.cert.Certificate certificate = certificateFactory.generateCertificate(new global::java.io.FileInputStream(new global::java.lang.StringBuilder().append(path).append(global::java.io.File.separatorChar)
 						.append(aFilePubKey)
 						.toString()));
@@ -252,8 +251,8 @@ namespace evtarix.x3.crypto
 				{
 					// A Java-mappable exception while reading the certificate returns null;
 					// anything else is rethrown. The certificate stream is never closed.
-					global::java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-					if (ex2 == null)
+					global::java.lang.Exception mapped = global::IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+					if (mapped == null)
 					{
 						throw;
 					}
@@ -270,8 +269,7 @@ namespace evtarix.x3.crypto
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 93, 130, 163, 109, 127, 13, 109, 137 })]
 		public static void saveKey(string path, string aPrivFileName, global::java.security.PrivateKey key)
 		{
-			global::java.security.PrivateKey privateKey = key;
-			global::java.security.spec.PKCS8EncodedKeySpec pKCS8EncodedKeySpec = new global::java.security.spec.PKCS8EncodedKeySpec(privateKey.getEncoded());
+			global::java.security.spec.PKCS8EncodedKeySpec pKCS8EncodedKeySpec = new global::java.security.spec.PKCS8EncodedKeySpec(key.getEncoded());
 			global::java.io.FileOutputStream fileOutputStream = new global::java.io.FileOutputStream(new global::java.lang.StringBuilder().append(path).append(global::java.io.File.separatorChar)
 				.append(aPrivFileName)
 				.toString());
@@ -286,8 +284,7 @@ namespace evtarix.x3.crypto
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 90, 130, 163, 130, 140, 159, 13, 141, 137 })]
 		public static void saveKey(string path, string aPubFileName, global::java.security.PublicKey key)
 		{
-			global::java.security.PublicKey publicKey = key;
-			global::java.security.spec.X509EncodedKeySpec x509EncodedKeySpec = new global::java.security.spec.X509EncodedKeySpec(publicKey.getEncoded());
+			global::java.security.spec.X509EncodedKeySpec x509EncodedKeySpec = new global::java.security.spec.X509EncodedKeySpec(key.getEncoded());
 			global::java.io.FileOutputStream fileOutputStream = new global::java.io.FileOutputStream(new global::java.lang.StringBuilder().append(path).append(global::java.io.File.separatorChar)
 				.append(aPubFileName)
 				.toString());
