@@ -98,9 +98,9 @@ namespace evtarix.x3.apptool.utils
 		})]
 		public virtual StringBuilder addStrinDescrInSB(StringBuilder aSB)
 		{
-			global::com.lornetro.util.CStringFacilities.addInStringDescr(aSB, "class", getName());
-			global::com.lornetro.util.CStringFacilities.addInStringDescr(aSB, "why", getWhyString());
-			global::com.lornetro.util.CStringFacilities.addInStringDescr(aSB, "mess", base.getMessage());
+			global::com.lornetro.util.CStringFacilities.addInStringDescr(aSB, LIB_CLASS, getName());
+			global::com.lornetro.util.CStringFacilities.addInStringDescr(aSB, LIB_WHY, getWhyString());
+			global::com.lornetro.util.CStringFacilities.addInStringDescr(aSB, LIB_MESS, base.getMessage());
 			return aSB;
 		}
 
@@ -157,58 +157,57 @@ namespace evtarix.x3.apptool.utils
 		{
 			// Each branch must stay in step with the matching pair of constants above, or the
 			// label for that code falls back to its padded number.
-			int num = aWhy;
-			if (num == 10)
+			if (aWhy == CANT_LOAD_ARG)
 			{
 				return CANT_LOAD_ARG_LIB;
 			}
-			if (num == 11)
+			if (aWhy == CANT_FIND_ARG)
 			{
 				return CANT_FIND_ARG_LIB;
 			}
-			if (num == 20)
+			if (aWhy == CANT_LOAD_CONFIG)
 			{
-				return "CANT_LOAD_CONFIG";
+				return CANT_LOAD_CONFIG_LIB;
 			}
-			if (num == 22)
+			if (aWhy == CANT_LOAD_DSDEF)
 			{
-				return "CANT_LOAD_DSDEF";
+				return CANT_LOAD_DSDEF_LIB;
 			}
-			if (num == 40)
+			if (aWhy == CANT_BUILD_WORKDIR)
 			{
-				return "CANT_BUILD_WORKDIR";
+				return CANT_BUILD_WORKDIR_LIB;
 			}
-			if (num == 50)
+			if (aWhy == CANT_GET_DATA)
 			{
-				return "CANT_GET_DATA";
+				return CANT_GET_DATA_LIB;
 			}
-			if (num == 51)
+			if (aWhy == CANT_EXEC_FILTER)
 			{
-				return "CANT_EXEC_FILTER";
+				return CANT_EXEC_FILTER_LIB;
 			}
-			if (num == 60)
+			if (aWhy == CANT_FIND_INTER)
 			{
-				return "CANT_FIND_INTER";
+				return CANT_FIND_INTER_LIB;
 			}
-			if (num == 61)
+			if (aWhy == CANT_FIND_DATASTUB)
 			{
-				return "CANT_FIND_DATASTUB";
+				return CANT_FIND_DATASTUB_LIB;
 			}
-			if (num == 62)
+			if (aWhy == CANT_FIND_DATASRC)
 			{
-				return "CANT_FIND_DATASRC";
+				return CANT_FIND_DATASRC_LIB;
 			}
-			if (num == 63)
+			if (aWhy == CANT_FIND_NODE)
 			{
-				return "CANT_FIND_NODE";
+				return CANT_FIND_NODE_LIB;
 			}
-			if (num == 65)
+			if (aWhy == CANT_COMMIT)
 			{
-				return "CANT_COMMIT";
+				return CANT_COMMIT_LIB;
 			}
-			if (num == 66)
+			if (aWhy == CANT_CHECKOUT)
 			{
-				return "CANT_CHECKOUT";
+				return CANT_CHECKOUT_LIB;
 			}
 			// Handles codes with no name, including ones passed by callers outside this list.
 			return CStringFacilities.padNumString(aWhy, 3);
