@@ -22,8 +22,7 @@ namespace evtarix.x3.apptool.utils
 
         public virtual bool isLevelZero()
         {
-            bool result = this.pLevel == 0;
-            return result;
+            return this.pLevel == 0;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -38,8 +37,7 @@ namespace evtarix.x3.apptool.utils
 
         public virtual string getPrefixLevel()
         {
-            string result = this.pPrefixLevel;
-            return result;
+            return this.pPrefixLevel;
         }
 
         /// <summary>
@@ -54,14 +52,12 @@ namespace evtarix.x3.apptool.utils
 
         public virtual string getLine()
         {
-            string result = this.pLine;
-            return result;
+            return this.pLine;
         }
 
         public virtual int getLevel()
         {
-            int result = this.pLevel;
-            return result;
+            return this.pLevel;
         }
 
         static CXLoggerStep()

@@ -45,9 +45,8 @@ namespace evtarix.x3.apptool.utils
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal virtual double getNanoDuration(long aStartNano)
 		{
-			long l = global::java.lang.System.nanoTime();
-			double result = l - aStartNano;
-			return result;
+			long now = global::java.lang.System.nanoTime();
+			return now - aStartNano;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -63,22 +62,19 @@ namespace evtarix.x3.apptool.utils
 		{
 			// The name defaults to the identity hash code, so two instances only rarely share it.
 			int hashCode = java.lang.Object.instancehelper_hashCode(this);
-			string result = java.lang.String.valueOf(hashCode);
-			return result;
+			return java.lang.String.valueOf(hashCode);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool logLevelFilter(EXLogLevel aLevel)
 		{
-			bool result = this.pLogger.logLevelFilter(aLevel);
-			return result;
+			return this.pLogger.logLevelFilter(aLevel);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual bool isLogInfoOn()
 		{
-			bool flag = this.logLevelFilter(EXLogLevel.INFO);
-			return flag;
+			return this.logLevelFilter(EXLogLevel.INFO);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -111,8 +107,7 @@ namespace evtarix.x3.apptool.utils
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual bool isLogDebugOn()
 		{
-			bool flag = this.logLevelFilter(EXLogLevel.DEBUG);
-			return flag;
+			return this.logLevelFilter(EXLogLevel.DEBUG);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -124,8 +119,7 @@ namespace evtarix.x3.apptool.utils
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual bool isLogErrorOn()
 		{
-			bool flag = this.logLevelFilter(EXLogLevel.ERROR);
-			return flag;
+			return this.logLevelFilter(EXLogLevel.ERROR);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -140,8 +134,7 @@ namespace evtarix.x3.apptool.utils
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual EXLogLevel getLogLevel()
 		{
-			EXLogLevel result = this.pLogger.getCurrentLevel();
-			return result;
+			return this.pLogger.getCurrentLevel();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -170,8 +163,7 @@ namespace evtarix.x3.apptool.utils
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual bool isLogWarningOn()
 		{
-			bool flag = this.logLevelFilter(EXLogLevel.WARNING);
-			return flag;
+			return this.logLevelFilter(EXLogLevel.WARNING);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -192,8 +184,7 @@ namespace evtarix.x3.apptool.utils
 			// longer descriptions.
 			int lengthOfDescr = this.getLengthOfDescr();
 			StringBuilder sb = new StringBuilder(lengthOfDescr);
-			string result = this.addDescrInSB(sb).toString();
-			return result;
+			return this.addDescrInSB(sb).toString();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -219,8 +210,7 @@ namespace evtarix.x3.apptool.utils
 		public static string getFormatedFullDate(long aNbMillisecs)
 		{
 			global::java.util.Date aDate = new global::java.util.Date(aNbMillisecs);
-			string result = getFormatedFullDate(aDate);
-			return result;
+			return getFormatedFullDate(aDate);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -238,23 +228,20 @@ namespace evtarix.x3.apptool.utils
 		protected internal virtual string getNanoDurationInStr(long aStartNano)
 		{
 			double nanoDuration = this.getNanoDuration(aStartNano);
-			string result = getFormatNanoDuration(nanoDuration);
-			return result;
+			return getFormatNanoDuration(nanoDuration);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual string getSizedName(int aSize)
 		{
 			string name = this.getName();
-			string result = CStringFacilities.alignStringToLeft(name, aSize);
-			return result;
+			return CStringFacilities.alignStringToLeft(name, aSize);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual bool isLogBufferOn()
 		{
-			bool flag = this.logLevelFilter(EXLogLevel.BUFFER);
-			return flag;
+			return this.logLevelFilter(EXLogLevel.BUFFER);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -20,8 +20,7 @@ namespace evtarix.x3.xml.serializer.tester
 		        signature.update(bytes);
 		        byte[] sign = signature.sign();
 		        com.lornetro.util.encoder.CBase64Encoder cBase64Encoder = new com.lornetro.util.encoder.CBase64Encoder(sign);
-		        string result = cBase64Encoder.getString().Replace("\n", "");
-		        return result;
+		        return cBase64Encoder.getString().Replace("\n", "");
 		    }
 		    catch (System.Exception e)
 		    {
