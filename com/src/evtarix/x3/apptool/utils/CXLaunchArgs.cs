@@ -39,31 +39,31 @@ namespace evtarix.x3.apptool.utils
 		[ThrowsAttribute(new string[] { "java.lang.Exception" })]
 		private void parseArgs()
 		{
-			// Works as a two-state scan. A null text means a key is expected next; otherwise a key
+			// Works as a two-state scan. A null key means a key is expected next; otherwise a key
 			// is waiting for its value.
 			int nbArgs = getNbArgs();
-			int num = 0;
-			string text = null;
+			int i = 0;
+			string key = null;
 			string value = null;
-			while (num < nbArgs)
+			while (i < nbArgs)
 			{
-				if (text == null)
+				if (key == null)
 				{
-					text = getArg(num);
+					key = getArg(i);
 					// The first token and every token after a completed pair must be a key. For
 					// example, "a -b" fails with code 10.
-					if (!String.instancehelper_startsWith(text, "-"))
+					if (!String.instancehelper_startsWith(key, "-"))
 					{
-						throw new CXException(10, String.format("A key of Arg must start with a '-' character. Key=[%s]. Args=[%s]", new object[]
+						throw new CXException(CXException.CANT_LOAD_ARG, String.format("A key of Arg must start with a '-' character. Key=[%s]. Args=[%s]", new object[]
 						{
-							text,
+							key,
 							getArgsInStr()
 						}));
 					}
 				}
 				else
 				{
-					value = getArg(num);
+					value = getArg(i);
 					// A dash-prefixed token after a key means that key had no value. The key gets
 					// an empty value and the new token becomes the pending key. So "-x -y 3" gives
 					// x="" and y="3".
@@ -71,21 +71,21 @@ namespace evtarix.x3.apptool.utils
 					{
 						// The leading "-" is stripped with substring(1), so a bare "-" yields an
 						// empty key.
-						setValueArg(String.instancehelper_substring(text, 1), EMPTY);
-						text = value;
+						setValueArg(String.instancehelper_substring(key, 1), EMPTY);
+						key = value;
 					}
 					else
 					{
-						setValueArg(String.instancehelper_substring(text, 1), value);
-						text = null;
+						setValueArg(String.instancehelper_substring(key, 1), value);
+						key = null;
 					}
 				}
-				num++;
+				i++;
 			}
 			// A trailing key with no value, as in "-v", is stored with an empty value.
-			if (text != null)
+			if (key != null)
 			{
-				setValueArg(String.instancehelper_substring(text, 1), EMPTY);
+				setValueArg(String.instancehelper_substring(key, 1), EMPTY);
 			}
 		}
 
@@ -148,7 +148,7 @@ namespace evtarix.x3.apptool.utils
 		})]
 		protected internal virtual void throwUnkownArg(string aARgId)
 		{
-			throw new CXException(11, String.format("Unknom application argument [%s]", new object[]
+			throw new CXException(CXException.CANT_FIND_ARG, String.format("Unknom application argument [%s]", new object[]
 			{
 				aARgId
 			}));
@@ -171,17 +171,17 @@ namespace evtarix.x3.apptool.utils
 		{
 			StringBuilder stringBuilder = new StringBuilder();
 			int nbArgs = getNbArgs();
-			int num = 0;
-			while (num < nbArgs)
+			int i = 0;
+			while (i < nbArgs)
 			{
-				if (num > 0)
+				if (i > 0)
 				{
 					stringBuilder.append(' ');
 				}
 				stringBuilder.append('"');
-				stringBuilder.append(getArg(num));
+				stringBuilder.append(getArg(i));
 				stringBuilder.append('"');
-				num++;
+				i++;
 			}
 			return stringBuilder.toString();
 		}

@@ -185,32 +185,32 @@ namespace evtarix.x3.apptool.utils
         [MethodImpl(MethodImplOptions.NoInlining)]
         [LineNumberTable(10)]
         [EditorBrowsable(EditorBrowsableState.Never)]
-        public virtual void setFirstChild(object obj) {
-            this.setFirstChild(((global::evtarix.x3.apptool.utils.CXObjectNode)(obj)));
+        public virtual void setFirstChild(object aNode) {
+            this.setFirstChild(((global::evtarix.x3.apptool.utils.CXObjectNode)(aNode)));
         }
         
         [HideFromJava]
         [MethodImpl(MethodImplOptions.NoInlining)]
         [LineNumberTable(10)]
         [EditorBrowsable(EditorBrowsableState.Never)]
-        public virtual void setNextSibling(object obj) {
-            this.setNextSibling(((global::evtarix.x3.apptool.utils.CXObjectNode)(obj)));
+        public virtual void setNextSibling(object aNode) {
+            this.setNextSibling(((global::evtarix.x3.apptool.utils.CXObjectNode)(aNode)));
         }
         
         [HideFromJava]
         [MethodImpl(MethodImplOptions.NoInlining)]
         [LineNumberTable(10)]
         [EditorBrowsable(EditorBrowsableState.Never)]
-        public virtual void setPrevSibling(object obj) {
-            this.setPrevSibling(((global::evtarix.x3.apptool.utils.CXObjectNode)(obj)));
+        public virtual void setPrevSibling(object aNode) {
+            this.setPrevSibling(((global::evtarix.x3.apptool.utils.CXObjectNode)(aNode)));
         }
         
         [HideFromJava]
         [MethodImpl(MethodImplOptions.NoInlining)]
         [LineNumberTable(10)]
         [EditorBrowsable(EditorBrowsableState.Never)]
-        public virtual void setParentNode(object obj) {
-            this.setParentNode(((global::evtarix.x3.apptool.utils.CXObjectNode)(obj)));
+        public virtual void setParentNode(object aNode) {
+            this.setParentNode(((global::evtarix.x3.apptool.utils.CXObjectNode)(aNode)));
         }
         
         // Returns the same node as detach typed as object, so the interface gets the untyped form
@@ -227,16 +227,16 @@ namespace evtarix.x3.apptool.utils
         [MethodImpl(MethodImplOptions.NoInlining)]
         [LineNumberTable(10)]
         [EditorBrowsable(EditorBrowsableState.Never)]
-        public virtual object removeChild(object obj) {
-            return this.removeChild(((global::evtarix.x3.apptool.utils.CXObjectNode)(obj)));
+        public virtual object removeChild(object oldChild) {
+            return this.removeChild(((global::evtarix.x3.apptool.utils.CXObjectNode)(oldChild)));
         }
         
         [HideFromJava]
         [MethodImpl(MethodImplOptions.NoInlining)]
         [LineNumberTable(10)]
         [EditorBrowsable(EditorBrowsableState.Never)]
-        public virtual object appendChild(object obj) {
-            return this.appendChild(((global::evtarix.x3.apptool.utils.CXObjectNode)(obj)));
+        public virtual object appendChild(object newChild) {
+            return this.appendChild(((global::evtarix.x3.apptool.utils.CXObjectNode)(newChild)));
         }
         
         [HideFromJava]

@@ -85,14 +85,13 @@ namespace evtarix.x3.apptool.utils
 			// The upper-casing has no effect on the result because the comparison below already
 			// ignores case.
 			aLibLevel = global::java.lang.String.instancehelper_toUpperCase(aLibLevel);
-			global::evtarix.x3.apptool.utils.EXLogLevel[] array = values();
-			int num = array.Length;
-			for (int i = 0; i < num; i++)
+			global::evtarix.x3.apptool.utils.EXLogLevel[] levels = values();
+			for (int i = 0; i < levels.Length; i++)
 			{
-				global::evtarix.x3.apptool.utils.EXLogLevel eXLogLevel = array[i];
-				if (global::java.lang.String.instancehelper_equalsIgnoreCase(eXLogLevel.name(), aLibLevel))
+				global::evtarix.x3.apptool.utils.EXLogLevel level = levels[i];
+				if (global::java.lang.String.instancehelper_equalsIgnoreCase(level.name(), aLibLevel))
 				{
-					return eXLogLevel;
+					return level;
 				}
 			}
 			return null;
