@@ -11,21 +11,21 @@ namespace evtarix.x3.apptool.utils
         /// <summary>
         /// Opens a step. The next logEndStep closes it.
         /// </summary>
-        void logBeginStep(String str, params Object[] obj);
-        void logBuffer(String str);
-        void logBuffer(String str, params Object[] obj);
-        void logDebug(String str);
-        void logDebug(String str, params Object[] obj);
+        void logBeginStep(String aFormat, params Object[] aArgs);
+        void logBuffer(String aLine);
+        void logBuffer(String aFormat, params Object[] aArgs);
+        void logDebug(String aLine);
+        void logDebug(String aFormat, params Object[] aArgs);
         void logEndStep();
-        void logError(String str);
-        void logError(String str, params Object[] obj);
-        void logError(Exception t);
-        void logError(Exception t, String str);
-        void logError(Exception t, String str, params Object[] obj);
-        void logInfo(String str);
-        void logInfo(String str, params Object[] obj);
-        void logWarning(String str);
-        void logWarning(String str, params Object[] obj);
+        void logError(String aLine);
+        void logError(String aFormat, params Object[] aArgs);
+        void logError(Exception e);
+        void logError(Exception e, String aLine);
+        void logError(Exception e, String aFormat, params Object[] aArgs);
+        void logInfo(String aLine);
+        void logInfo(String aFormat, params Object[] aArgs);
+        void logWarning(String aLine);
+        void logWarning(String aFormat, params Object[] aArgs);
         #endregion
     }
 }

@@ -19,7 +19,7 @@ namespace evtarix.x3.comm.protocol.@object {
         
         [global::IKVM.Attributes.ThrowsAttribute(new string[] {
             "java.lang.Exception"})]
-        protected internal abstract void init(object obj);
+        protected internal abstract void init(object aXml);
         
         public abstract global::org.w3c.dom.Element toXmlId(global::com.lornetro.util.CXDomUtils cxdu);
         

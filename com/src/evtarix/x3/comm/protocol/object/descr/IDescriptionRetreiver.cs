@@ -9,11 +9,11 @@ namespace evtarix.x3.comm.protocol.@object.descr {
 	/// </summary>
 	public interface IDescriptionRetreiver {
 		[Throws(new string[] { "java.lang.Exception" })]
-		Document getDom(string str1, string str2, string str3, string str4, bool b);
+		Document getDom(string aFileName, string aExtension, string aSolution, string aFolder, bool aForced);
 
-		void AddCacheEntity(string str, object obj);
+		void AddCacheEntity(string aKey, object aEntity);
 
-		object getCacheEntity(string str);
+		object getCacheEntity(string aKey);
 	}
 
 }
