@@ -350,14 +350,13 @@ namespace evtarix.x3.comm.protocol
 			catch (global::System.Exception ex)
 			{
 				// Any failure here, including from start, is rethrown as CCommException code 59.
-				int errorCode = 59;
 				global::java.lang.Exception mapped = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, (ByteCodeHelper.MapFlags)0);
 				if (mapped == null)
 				{
 					throw;
 				}
-				string text = global::java.lang.Throwable.instancehelper_toString(mapped);
-				throw new global::com.lornetro.x3.comm.util.CCommException(errorCode, mapped, text);
+				string message = global::java.lang.Throwable.instancehelper_toString(mapped);
+				throw new global::com.lornetro.x3.comm.util.CCommException(global::com.lornetro.x3.comm.util.CCommException.CANT_CONNECT, mapped, message);
 			}
 		}
 
@@ -483,16 +482,16 @@ namespace evtarix.x3.comm.protocol
 						// the automate as CCommException -2.
 						error = true;
 						global::java.lang.Throwable.instancehelper_printStackTrace(mapped);
-						string text = global::java.lang.Throwable.instancehelper_getMessage(mapped) + " - can't read node automate action state=";
+						string message = global::java.lang.Throwable.instancehelper_getMessage(mapped) + " - can't read node automate action state=";
 						if (this.automate != null && this.automate.getState() != null)
 						{
-							text = text + this.automate.getState().getState().name() + " name state=" + this.automate.getState().getName();
+							message = message + this.automate.getState().getState().name() + " name state=" + this.automate.getState().getName();
 						}
 						if (this.pcurrentSegment != null && this.pcurrentSegment.getStream() != null)
 						{
-							text = text + "buffer current Node " + this.pcurrentSegment.toStringDescr() + "[" + global::java.lang.String.valueOf((object)this.pcurrentSegment.getStream()) + "]";
+							message = message + "buffer current Node " + this.pcurrentSegment.toStringDescr() + "[" + global::java.lang.String.valueOf((object)this.pcurrentSegment.getStream()) + "]";
 						}
-						global::com.lornetro.x3.comm.util.CCommException commException = new global::com.lornetro.x3.comm.util.CCommException(-2, text);
+						global::com.lornetro.x3.comm.util.CCommException commException = new global::com.lornetro.x3.comm.util.CCommException(-2, message);
 						global::java.lang.Throwable.instancehelper_printStackTrace(commException);
 						this.automate.getCommClient().listenException(commException);
 						this.automate.addException(commException);

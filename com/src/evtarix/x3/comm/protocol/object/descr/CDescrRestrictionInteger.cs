@@ -33,8 +33,8 @@ namespace evtarix.x3.comm.protocol.@object.descr
 				return true;
 			}
 			// Text that cannot be parsed becomes -1, the same value as both bounds.
-			int num = com.lornetro.util.CXStringUtils.strToInt(aValue, -1);
-			return num >= -1 && num <= -1;
+			int parsed = com.lornetro.util.CXStringUtils.strToInt(aValue, -1);
+			return parsed >= -1 && parsed <= -1;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

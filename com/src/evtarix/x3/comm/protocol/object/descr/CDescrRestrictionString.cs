@@ -41,15 +41,15 @@ namespace evtarix.x3.comm.protocol.@object.descr
 		{
 			// Only a base attribute containing "string", such as "xs:string", makes the children
 			// get read.
-			string @string = getRestriction().getAttribute("base");
-			if (@string.Contains("string"))
+			string baseType = getRestriction().getAttribute("base");
+			if (baseType.Contains("string"))
 			{
-				int num = 0;
+				int i = 0;
 				// Stops at the first maxLength child that yields a value other than -1. Any later
 				// facets are ignored.
-				while (num < getRestriction().getChildNodes().getLength() && maxLength == -1)
+				while (i < getRestriction().getChildNodes().getLength() && maxLength == -1)
 				{
-					org.w3c.dom.Node node = getRestriction().getChildNodes().item(num);
+					org.w3c.dom.Node node = getRestriction().getChildNodes().item(i);
 					if (node is org.w3c.dom.Element)
 					{
 						string nodeName = node.getNodeName();
@@ -62,7 +62,7 @@ namespace evtarix.x3.comm.protocol.@object.descr
 							maxLength = com.lornetro.util.CXStringUtils.strToInt(((org.w3c.dom.Element)node).getAttribute("value"), -1);
 						}
 					}
-					num++;
+					i++;
 				}
 			}
 		}
