@@ -404,7 +404,7 @@ namespace evtarix.x3.comm.protocol
 			{
 				// The loop ends on stop, on the first error, or when the state reaches pn or po.
 				// In any other state than pp or pr, a pass does nothing and the loop spins.
-				while (!this.stop && !error && this.automate.getState().getState() != global::evtarix.x3.comm.protocol.IState.ESTATE.pn && this.automate.getState().getState() != global::evtarix.x3.comm.protocol.IState.ESTATE.po)
+				while (!this.stop && !error && this.automate.getState().getState() != global::evtarix.x3.comm.protocol.IState.ESTATE.CLOSE && this.automate.getState().getState() != global::evtarix.x3.comm.protocol.IState.ESTATE.FATAL)
 				{
 					global::evtarix.x3.comm.protocol.State state = this.automate.getState();
 					if (this.pTracer != null && this.pTracer.isTraceDebugOn())
@@ -422,12 +422,12 @@ namespace evtarix.x3.comm.protocol
 							this.automate.getCommClient().closeHangUp();
 							this.automate.getCommClient().setWantEnd(false);
 						}
-						else if (state.getState() != null && state.getState() == global::evtarix.x3.comm.protocol.IState.ESTATE.pp)
+						else if (state.getState() != null && state.getState() == global::evtarix.x3.comm.protocol.IState.ESTATE.READ)
 						{
 							this.pcurrentSegment = this.readSegment();
 							// Wakes the client early when the next state is pn, because the loop
 							// is about to stop.
-							if (this.automate.getState().getNext() != null && this.automate.getState().getNext().getState().Equals(global::evtarix.x3.comm.protocol.IState.ESTATE.pn))
+							if (this.automate.getState().getNext() != null && this.automate.getState().getNext().getState().Equals(global::evtarix.x3.comm.protocol.IState.ESTATE.CLOSE))
 							{
 								this.automate.getCommClient().notifyReceiveReply();
 							}
@@ -448,7 +448,7 @@ namespace evtarix.x3.comm.protocol
 							// at 500 ms.
 							nbLoop = 1;
 						}
-						else if (state.getState() != null && state.getState() == global::evtarix.x3.comm.protocol.IState.ESTATE.pr)
+						else if (state.getState() != null && state.getState() == global::evtarix.x3.comm.protocol.IState.ESTATE.WRITE)
 						{
 							global::com.lornetro.x3.comm.protocol.CSegment cSegment = this.writeSegment(nbLoop);
 							if (cSegment != null)

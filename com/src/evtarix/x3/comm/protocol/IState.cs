@@ -305,12 +305,6 @@ namespace evtarix.x3.comm.protocol{
 			[Modifiers(Modifiers.Static|Modifiers.Final|Modifiers.Public|Modifiers.Enum)]
 			internal static ESTATE writeState;
 
-			// Short names under which the generated callers reach the constants (declaration
-			// order: pn CLOSE, po FATAL, pp READ, pq WAIT, pr WRITE).
-			internal static ESTATE pn => closeState;
-			internal static ESTATE po => fatalState;
-			internal static ESTATE pp => readState;
-			internal static ESTATE pr => writeState;
 			[Modifiers(Modifiers.Private | Modifiers.Final | Modifiers.Static | Modifiers.Synthetic)]
 			private static ESTATE[] enumValues;
 			[LineNumberTable(new byte[]
