@@ -23,7 +23,7 @@ namespace evtarix.x3.comm.protocol
 		private global::evtarix.x3.comm.protocol.State startState;
 
 		[global::System.Runtime.CompilerServices.SpecialName]
-		private static global::ikvm.@internal.CallerID pg;
+		private static global::ikvm.@internal.CallerID callerId;
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.LineNumberTableAttribute(new byte[] { 159, 134, 162, 104, 171, 127, 3, 114, 132, 105, 142 })]
@@ -34,13 +34,13 @@ namespace evtarix.x3.comm.protocol
 				global::evtarix.x3.comm.protocol.CListOfState.sMapOfListState = new global::java.util.TreeMap();
 			}
 			string name = new global::java.lang.StringBuilder().append(aCommClient).append("+").append(protocolNum).toString();
-			global::evtarix.x3.comm.protocol.CListOfState listOfState = (global::evtarix.x3.comm.protocol.CListOfState)global::evtarix.x3.comm.protocol.CListOfState.sMapOfListState.get((object)name);
+			global::evtarix.x3.comm.protocol.CListOfState listOfState = (global::evtarix.x3.comm.protocol.CListOfState)global::evtarix.x3.comm.protocol.CListOfState.sMapOfListState.get(name);
 			// A list is cached even when its load failed. Later calls with the same key get the
 			// same list and never reload it.
 			if (listOfState == null)
 			{
 				listOfState = new global::evtarix.x3.comm.protocol.CListOfState(protocolNum, aCommClient);
-				global::evtarix.x3.comm.protocol.CListOfState.sMapOfListState.put((object)name, (object)listOfState);
+				global::evtarix.x3.comm.protocol.CListOfState.sMapOfListState.put(name, listOfState);
 			}
 			return listOfState;
 		}
@@ -61,7 +61,7 @@ namespace evtarix.x3.comm.protocol
 		{
 			try
 			{
-				global::java.lang.ClassLoader classLoader = global::ikvm.@internal.ClassLiteral<global::com.lornetro.x3.comm.protocol.defs2.CProtocolDefLoader>.Value.getClassLoader(global::evtarix.x3.comm.protocol.CListOfState.ph());
+				global::java.lang.ClassLoader classLoader = global::ikvm.@internal.ClassLiteral<global::com.lornetro.x3.comm.protocol.defs2.CProtocolDefLoader>.Value.getClassLoader(global::evtarix.x3.comm.protocol.CListOfState.getCallerId());
 				// The resource path depends only on the kind. The protocol number separates cache
 				// entries, but every number loads the same file. Its content is parsed as XML.
 				global::java.io.InputStream resourceAsStream = classLoader.getResourceAsStream(new global::java.lang.StringBuilder().append("com/lornetro/x3/comm/protocol/defs2/prop/automate/").append(commClientkind).append(".properties").toString());
@@ -144,7 +144,7 @@ namespace evtarix.x3.comm.protocol
 							startState = stateOfState;
 						}
 						// A later segment with the same name replaces the earlier one in the map.
-						listState.put((object)name, (object)stateOfState);
+						listState.put(name, stateOfState);
 					}
 				}
 			}
@@ -170,7 +170,7 @@ namespace evtarix.x3.comm.protocol
 		public virtual global::evtarix.x3.comm.protocol.State findState(string name)
 		{
 			// Returns null for an unknown name.
-			return (global::evtarix.x3.comm.protocol.State)listState.get((object)name);
+			return (global::evtarix.x3.comm.protocol.State)listState.get(name);
 		}
 
 		[global::IKVM.Attributes.LineNumberTableAttribute((ushort)72)]
@@ -195,18 +195,18 @@ namespace evtarix.x3.comm.protocol
 		}
 
 		[global::System.Runtime.CompilerServices.SpecialName]
-		internal static global::ikvm.@internal.CallerID ph()
+		internal static global::ikvm.@internal.CallerID getCallerId()
 		{
-			if (global::evtarix.x3.comm.protocol.CListOfState.pg == null)
+			if (global::evtarix.x3.comm.protocol.CListOfState.callerId == null)
 			{
-				global::evtarix.x3.comm.protocol.CListOfState.pg = new global::evtarix.x3.comm.protocol.CListOfState.r();
+				global::evtarix.x3.comm.protocol.CListOfState.callerId = new global::evtarix.x3.comm.protocol.CListOfState.CallerIdImpl();
 			}
-			return global::evtarix.x3.comm.protocol.CListOfState.pg;
+			return global::evtarix.x3.comm.protocol.CListOfState.callerId;
 		}
 
-		private sealed class r : global::ikvm.@internal.CallerID
+		private sealed class CallerIdImpl : global::ikvm.@internal.CallerID
 		{
-			internal r()
+			internal CallerIdImpl()
 			{
 			}
 		}
