@@ -306,7 +306,7 @@ namespace evtarix.x3.comm.protocol
 				automate = null;
 			}
 			string suffix = "V2_kilo_";
-			if (automate.getCommClient().getTypeClient() == global::evtarix.x3.comm.protocol.client.ILornetroClient.ETypeClient.qi)
+			if (automate.getCommClient().getTypeClient() == global::evtarix.x3.comm.protocol.client.ILornetroClient.ETypeClient.KILOV7)
 			{
 				suffix = "V2_kilo7";
 			}
