@@ -8,8 +8,6 @@ using IKVM.Runtime;
 using Object = java.lang.Object;
 
 namespace evtarix.x3.comm.protocol{
-	using defs = com.lornetro.x3.comm.protocol.defs;
-	using util = com.lornetro.x3.comm.util;
 	
 	/// <summary>
 	/// Has no members, so an instance carries only what Object gives it.
