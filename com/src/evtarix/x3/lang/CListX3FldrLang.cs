@@ -23,11 +23,11 @@ namespace evtarix.x3.lang
 		{
 			// Resolution order: an explicit forced default wins, otherwise the folder default's
 			// code is used, otherwise it stays null.
-			forceDeflang = ((object)forceDeflang == null) ? ((pDefLang != null) ? pDefLang.getLangX3() : null) : forceDeflang;
+			forceDeflang = (forceDeflang == null) ? ((pDefLang != null) ? pDefLang.getLangX3() : null) : forceDeflang;
 			// When no connection language is given, the forced or folder default stands in for it,
 			// so the list is still built in a known language.
-			cnxX3Lang = ((object)cnxX3Lang != null) ? cnxX3Lang : forceDeflang;
-			if ((object)cnxX3Lang == null)
+			cnxX3Lang = (cnxX3Lang != null) ? cnxX3Lang : forceDeflang;
+			if (cnxX3Lang == null)
 			{
 				// Both the connection language and every default are missing here, so no list can
 				// be built and callers must handle null.

@@ -32,7 +32,7 @@ namespace evtarix.x3.comm.protocol
 			listException = new global::java.util.ArrayList();
 			// The state list name comes from the client's class hierarchy, so the list is chosen
 			// by client kind and by the server's protocol number.
-			string listName = getListOfStateName(global::java.lang.Object.instancehelper_getClass((object)aCommClient));
+			string listName = getListOfStateName(global::java.lang.Object.instancehelper_getClass(aCommClient));
 			if (listName != null)
 			{
 				listState = global::evtarix.x3.comm.protocol.CListOfState.getListOfState(aCommClient.getRemoteProtocolNum(), listName);
@@ -48,7 +48,7 @@ namespace evtarix.x3.comm.protocol
 		{
 			// The walk ends at Object, so a client with no Auto annotation anywhere in its
 			// hierarchy uses the "ILornetroClient" list.
-			if (global::java.lang.String.instancehelper_equals(c.getSimpleName(), (object)"Object"))
+			if (global::java.lang.String.instancehelper_equals(c.getSimpleName(), "Object"))
 			{
 				return "ILornetroClient";
 			}
@@ -80,7 +80,7 @@ namespace evtarix.x3.comm.protocol
 				throw new global::com.lornetro.x3.comm.util.CCommException(40, new global::java.lang.StringBuilder().append("can't find next state from automate OLD=[").append(state.getName()).append("]").toString());
 			}
 			// Tracing is on only when the system property debug.x3client is exactly "yes".
-			if (global::java.lang.System.getProperty("debug.x3client") != null && global::java.lang.String.instancehelper_equals(global::java.lang.System.getProperty("debug.x3client"), (object)"yes"))
+			if (global::java.lang.System.getProperty("debug.x3client") != null && global::java.lang.String.instancehelper_equals(global::java.lang.System.getProperty("debug.x3client"), "yes"))
 			{
 				if (state != null)
 				{
@@ -96,7 +96,7 @@ namespace evtarix.x3.comm.protocol
 		[global::IKVM.Attributes.LineNumberTableAttribute(new byte[] { 159, 133, 66, 110 })]
 		public virtual void addException(global::java.lang.Exception aThrow)
 		{
-			listException.add((object)aThrow);
+			listException.add(aThrow);
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -224,7 +224,7 @@ namespace evtarix.x3.comm.protocol
 		{
 			// The dump prints each byte as a signed number with no separator, so the byte 0xFF
 			// prints as -1.
-			if (global::java.lang.System.getProperty("debug.x3client") != null && global::java.lang.String.instancehelper_equals(global::java.lang.System.getProperty("debug.x3client"), (object)"yes"))
+			if (global::java.lang.System.getProperty("debug.x3client") != null && global::java.lang.String.instancehelper_equals(global::java.lang.System.getProperty("debug.x3client"), "yes"))
 			{
 				global::java.lang.System.@out.println("Read");
 				global::java.lang.System.@out.println(new global::java.lang.StringBuilder().append("--->segment length").append(aSegment.getStreamLength()).toString());
@@ -266,7 +266,7 @@ namespace evtarix.x3.comm.protocol
 		})]
 		public virtual void setWrittenSegment(global::com.lornetro.x3.comm.protocol.CSegment aSegment)
 		{
-			if (global::java.lang.System.getProperty("debug.x3client") != null && global::java.lang.String.instancehelper_equals(global::java.lang.System.getProperty("debug.x3client"), (object)"yes"))
+			if (global::java.lang.System.getProperty("debug.x3client") != null && global::java.lang.String.instancehelper_equals(global::java.lang.System.getProperty("debug.x3client"), "yes"))
 			{
 				global::java.lang.System.@out.println("Write");
 				global::java.lang.System.@out.println(new global::java.lang.StringBuilder().append("--->segment length").append(aSegment.getStreamLength()).toString());

@@ -42,11 +42,11 @@ namespace evtarix.x3.comm.protocol.@object
 		{
 			// A key can hold several elements, so each key maps to a list that is created on first
 			// use.
-			if ((object) ((java.util.List) pMapstructure.get((object) aKey)) == null)
+			if (pMapstructure.get(aKey) == null)
 			{
-				pMapstructure.put((object) aKey, (object) new java.util.ArrayList());
+				pMapstructure.put(aKey, new java.util.ArrayList());
 			}
-			((java.util.List) pMapstructure.get((object) aKey)).add((object) aStruct);
+			((java.util.List) pMapstructure.get(aKey)).add(aStruct);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -56,12 +56,12 @@ namespace evtarix.x3.comm.protocol.@object
 			// The key is "father-name" plus "-nameId" when an id exists, e.g. father "HEAD", name
 			// "LINE", id "7" gives "HEAD-LINE-7"; with no father it starts with "-".
 			string key = "";
-			if ((object) item.getFather() != null && (object) item.getFather().getElementName() != null)
+			if (item.getFather() != null && item.getFather().getElementName() != null)
 			{
 				key = item.getFather().getElementName();
 			}
 			key = new java.lang.StringBuilder().append(key).append("-").append(item.getElementName()).toString();
-			if ((object) item.getElementNameId() != null)
+			if (item.getElementNameId() != null)
 			{
 				key = new java.lang.StringBuilder().append(key).append("-").append(item.getElementNameId()).toString();
 			}
@@ -82,27 +82,27 @@ namespace evtarix.x3.comm.protocol.@object
 				// Matching rule: with both ids present, name and id must both be equal; otherwise
 				// a top-level description matches on name alone, and a CX3StructElem with no id
 				// also matches on name alone.
-				if ((object) descrName != null && (object) elemName != null && (object) descrNameId != null && (object) elemNameId != null)
+				if (descrName != null && elemName != null && descrNameId != null && elemNameId != null)
 				{
-					described = !((object) descrName).Equals((object) elemName) || !((object) descrNameId).Equals((object) elemNameId) ? 0 : 1;
+					described = !descrName.Equals(elemName) || !descrNameId.Equals(elemNameId) ? 0 : 1;
 				}
 				else
 				{
-					if (aDescr.getFather() == null && (object) descrName != null && (object) elemName != null)
+					if (aDescr.getFather() == null && descrName != null && elemName != null)
 					{
-						described = ((object) descrName).Equals((object) elemName) ? 1 : 0;
+						described = descrName.Equals(elemName) ? 1 : 0;
 					}
 					else
 					{
-						if ((object) aElem is CX3StructElem && (object) elemNameId == null)
+						if (aElem is CX3StructElem && elemNameId == null)
 						{
-							described = java.lang.String.instancehelper_equals(descrName, (object) elemName) ? 1 : 0;
+							described = java.lang.String.instancehelper_equals(descrName, elemName) ? 1 : 0;
 						}
 					}
 				}
 				// A match only counts when both sides have same-named fathers or both have none;
 				// any other mix of parents rejects it.
-				if (aElem.getFather() != null && aDescr.getFather() != null && (object) aElem.getFather().getElementName() != null && this.hasSameFather(aDescr, aElem))
+				if (aElem.getFather() != null && aDescr.getFather() != null && aElem.getFather().getElementName() != null && this.hasSameFather(aDescr, aElem))
 				{
 					return described != 0;
 				}
@@ -129,7 +129,7 @@ namespace evtarix.x3.comm.protocol.@object
 				evtarix.x3.comm.protocol.@object.IX3Element element = (evtarix.x3.comm.protocol.@object.IX3Element) iterator.next();
 				// Copies element references one by one, so both lists share the same elements but
 				// can grow apart.
-				this.pListStructure.add((object) element);
+				this.pListStructure.add(element);
 			}
 			// TreeMap keeps keys sorted and rejects null keys.
 			this.pMapstructure = (java.util.Map) new java.util.TreeMap();
@@ -155,9 +155,9 @@ namespace evtarix.x3.comm.protocol.@object
 		public virtual evtarix.x3.comm.protocol.@object.IX3Element addStructure(evtarix.x3.comm.protocol.@object.IX3Element aStruct)
 		{
 			// Duplicates are skipped, so adding the same element twice leaves a single entry.
-			if (!this.pListStructure.contains((object) aStruct))
+			if (!this.pListStructure.contains(aStruct))
 			{
-				this.pListStructure.add((object) aStruct);
+				this.pListStructure.add(aStruct);
 			}
 			return aStruct;
 		}
@@ -181,7 +181,7 @@ namespace evtarix.x3.comm.protocol.@object
 		public virtual java.util.List getStructureByNode(evtarix.x3.comm.protocol.@object.descr.IDescrStructure aDescr)
 		{
 			java.util.ArrayList result = new java.util.ArrayList();
-			if ((object) this.pListStructure != null)
+			if (this.pListStructure != null)
 			{
 				for (java.util.Iterator iterator = pListStructure.iterator(); iterator.hasNext(); )
 				{
@@ -190,7 +190,7 @@ namespace evtarix.x3.comm.protocol.@object
 					// than an error.
 					if (this.isDescribe(aDescr, element))
 					{
-						((java.util.List) result).add((object) element);
+						result.add(element);
 					}
 				}
 			}
@@ -208,7 +208,7 @@ namespace evtarix.x3.comm.protocol.@object
 			for (int index = 0; index < (int) this.pListStructure.size() && found == 0; index++)
 			{
 				evtarix.x3.comm.protocol.@object.IX3Element element = (evtarix.x3.comm.protocol.@object.IX3Element) this.pListStructure.get(index);
-				if (element != null && ((object) aId).Equals((object) ((object) java.lang.Integer.toString(element.getX3Id()))))
+				if (element != null && aId.Equals(java.lang.Integer.toString(element.getX3Id())))
 				{
 					result = element;
 					found = 1;
@@ -228,7 +228,7 @@ namespace evtarix.x3.comm.protocol.@object
 				evtarix.x3.comm.protocol.@object.IX3Element element = (evtarix.x3.comm.protocol.@object.IX3Element) this.pListStructure.get(index);
 				// Same first-match scan, but on the string id; returns null when nothing matches
 				// or the list is empty.
-				if (element != null && ((object) aId).Equals((object) element.getId()))
+				if (element != null && aId.Equals(element.getId()))
 				{
 					result = element;
 					found = 1;
@@ -255,7 +255,7 @@ namespace evtarix.x3.comm.protocol.@object
 		
 		public virtual void removeMapStructure(string aKey)
 		{
-			pMapstructure.remove((object) aKey);
+			pMapstructure.remove(aKey);
 		}
 		
 		public virtual java.util.Map getMapstructure()

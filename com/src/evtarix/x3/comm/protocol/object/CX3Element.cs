@@ -54,7 +54,7 @@ namespace evtarix.x3.comm.protocol.@object
 			// A root element gets its own fresh list and is its first member; the virtual factory
 			// runs before subclass fields are set.
 			this.pAllStructure = this.newLisfOfStructure();
-			if ((object) this.pAllStructure != null)
+			if (this.pAllStructure != null)
 			{
 				this.pAllStructure.addStructure((evtarix.x3.comm.protocol.@object.IX3Element) this);
 			}
@@ -66,7 +66,7 @@ namespace evtarix.x3.comm.protocol.@object
 		{
 			this.pAllStructure = aListOfStructure;
 			// A null list is tolerated here, leaving the element unregistered.
-			if ((object) pAllStructure != null)
+			if (pAllStructure != null)
 			{
 				this.pAllStructure.addStructure((evtarix.x3.comm.protocol.@object.IX3Element) this);
 			}
@@ -121,7 +121,7 @@ namespace evtarix.x3.comm.protocol.@object
 		
 		public virtual com.lornetro.tracecli.ITracer getTracer()
 		{
-			if ((object) pTracer == null)
+			if (pTracer == null)
 			{
 				// With no tracer set, a shared null tracer is returned so callers never need a
 				// null check.

@@ -59,11 +59,11 @@ namespace evtarix.x3.comm.protocol.@object
 		
 		public virtual void addX3Element(evtarix.x3.comm.protocol.@object.IX3Element aStruct)
 		{
-			if (!this.pListElement.contains((object) aStruct))
+			if (!this.pListElement.contains(aStruct))
 			{
 				// Adding a child also makes this node its father; a child already present keeps
 				// its current father.
-				this.pListElement.add((object) aStruct);
+				this.pListElement.add(aStruct);
 				aStruct.setFather((evtarix.x3.comm.protocol.@object.IX3Element) this);
 			}
 		}
