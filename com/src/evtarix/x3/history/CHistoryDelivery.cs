@@ -59,7 +59,7 @@ namespace evtarix.x3.history
 			this.pNbRemovedNodes = 0;
 			// Children are walked by hand rather than through a live list, so removing the current
 			// element does not skip or repeat siblings.
-			Element element = CXDomUtils.getFirstChildElmt((Node)elmt);
+			Element element = CXDomUtils.getFirstChildElmt(elmt);
 			while (element != null)
 			{
 				// A child whose tag is in getSubtags is kept and becomes null here; any other
@@ -69,18 +69,18 @@ namespace evtarix.x3.history
 				// loadOneWork without duplicates.
 				if (toRemove == null && element.getNodeName().Equals("content"))
 				{
-					CXDomUtils.removeChildren((Node)element);
+					CXDomUtils.removeChildren(element);
 				}
 				// The next sibling must be fetched before the current child is detached, because a
 				// detached node has no siblings.
-				element = CXDomUtils.getFirstSiblingElmt((Node)element);
+				element = CXDomUtils.getFirstSiblingElmt(element);
 				if (toRemove != null)
 				{
 					if (getTracer().isTraceDebugOn())
 					{
 						this.traceremoveElmt(toRemove);
 					}
-					elmt.removeChild((Node)toRemove);
+					elmt.removeChild(toRemove);
 					this.pNbRemovedNodes++;
 				}
 			}
@@ -182,7 +182,7 @@ namespace evtarix.x3.history
 			if (element == null)
 			{
 				element = this.getDom().createElement("description");
-				aDeliveryElmt.appendChild((Node)element);
+				aDeliveryElmt.appendChild(element);
 			}
 			element.setTextContent(this.getDescription());
 			return element;
@@ -199,7 +199,7 @@ namespace evtarix.x3.history
 			if (element == null)
 			{
 				element = this.getDom().createElement("deltabuilds");
-				aDeliveryElmt.appendChild((Node)element);
+				aDeliveryElmt.appendChild(element);
 			}
 			return element;
 		}
@@ -215,7 +215,7 @@ namespace evtarix.x3.history
 			if (element == null)
 			{
 				element = this.getDom().createElement("content");
-				aDeliveryElmt.appendChild((Node)element);
+				aDeliveryElmt.appendChild(element);
 			}
 			return element;
 		}

@@ -301,7 +301,7 @@ namespace evtarix.x3.history
             for (int i = 0;
                 i < nbSelect; i++)
             {
-                ((org.w3c.dom.Node)rootElmt).appendChild(domResult.getDom().importNode(nlDelivriesOrActions.item(i), true));
+                rootElmt.appendChild(domResult.getDom().importNode(nlDelivriesOrActions.item(i), true));
             }
             return domResult;
         }
@@ -380,7 +380,7 @@ namespace evtarix.x3.history
             // Assumes the action's parent is a content element whose own parent is the delivry
             // element. That holds for nodes reached through XPATH_CONTENT. getAttribute gives an
             // empty string when "id" is absent.
-            org.w3c.dom.Element parentContent = (org.w3c.dom.Element)((org.w3c.dom.Node)aAction).getParentNode();
+            org.w3c.dom.Element parentContent = (org.w3c.dom.Element)aAction.getParentNode();
             org.w3c.dom.Element parentDelivry = (org.w3c.dom.Element)parentContent.getParentNode();
             return parentDelivry.getAttribute("id");
         }
@@ -390,7 +390,7 @@ namespace evtarix.x3.history
         {
             // Same parent chain as getDelivryId. A delivery without a "patch" attribute yields an
             // empty string, per DOM getAttribute.
-            org.w3c.dom.Element parentContent = (org.w3c.dom.Element)((org.w3c.dom.Node)aAction).getParentNode();
+            org.w3c.dom.Element parentContent = (org.w3c.dom.Element)aAction.getParentNode();
             org.w3c.dom.Element parentDelivry = (org.w3c.dom.Element)parentContent.getParentNode();
             return parentDelivry.getAttribute("patch");
         }
@@ -447,7 +447,7 @@ namespace evtarix.x3.history
             hs.append(aAction.getAttribute("id"));
             if (fullTextSearch)
             {
-                hs.append('\n').append(((org.w3c.dom.Node)aAction).getTextContent());
+                hs.append('\n').append(aAction.getTextContent());
             }
             if (aFindRules.match(hs.toString()))
             {

@@ -123,7 +123,7 @@ namespace evtarix.x3.comm.protocol.@object
 			// or map.
 			this.pNbCurrentStructSerialised = 1;
 			this.mapInitialized = false;
-			this.pListStructure = (java.util.List) new java.util.ArrayList();
+			this.pListStructure = new java.util.ArrayList();
 			for (java.util.Iterator iterator = aListOf.getListStructure().iterator(); iterator.hasNext(); )
 			{
 				evtarix.x3.comm.protocol.@object.IX3Element element = (evtarix.x3.comm.protocol.@object.IX3Element) iterator.next();
@@ -132,7 +132,7 @@ namespace evtarix.x3.comm.protocol.@object
 				this.pListStructure.add(element);
 			}
 			// TreeMap keeps keys sorted and rejects null keys.
-			this.pMapstructure = (java.util.Map) new java.util.TreeMap();
+			this.pMapstructure = new java.util.TreeMap();
 		}
 		
 		public virtual void setListStructure(java.util.List pListStructure)
@@ -146,8 +146,8 @@ namespace evtarix.x3.comm.protocol.@object
 		{
 			this.pNbCurrentStructSerialised = 1;
 			this.mapInitialized = false;
-			this.pListStructure = (java.util.List) new java.util.ArrayList();
-			this.pMapstructure = (java.util.Map) new java.util.TreeMap();
+			this.pListStructure = new java.util.ArrayList();
+			this.pMapstructure = new java.util.TreeMap();
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -26,7 +26,7 @@ namespace evtarix.x3.comm.protocol.@object
 		public CX3ElementNode()
 		{
 			this.pHasDescr = false;
-			this.pListElement = (java.util.List) new java.util.ArrayList();
+			this.pListElement = new java.util.ArrayList();
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -34,7 +34,7 @@ namespace evtarix.x3.comm.protocol.@object
 		public CX3ElementNode(evtarix.x3.comm.protocol.@object.CListOfStructure aListOfStructure):base(aListOfStructure)
 		{
 			this.pHasDescr = false;
-			this.pListElement = (java.util.List) new java.util.ArrayList();
+			this.pListElement = new java.util.ArrayList();
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -42,7 +42,7 @@ namespace evtarix.x3.comm.protocol.@object
 		public CX3ElementNode(evtarix.x3.comm.protocol.@object.IX3Element aFather, evtarix.x3.comm.protocol.@object.CListOfStructure aListOfStructure):base(aFather, aListOfStructure)
 		{
 			this.pHasDescr = false;
-			this.pListElement = (java.util.List) new java.util.ArrayList();
+			this.pListElement = new java.util.ArrayList();
 		}
 		
 		/// <summary>

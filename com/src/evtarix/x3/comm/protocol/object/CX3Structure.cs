@@ -257,7 +257,7 @@ namespace evtarix.x3.comm.protocol.@object
 						}
 						if (child != null)
 						{
-							((org.w3c.dom.Node)element).appendChild((org.w3c.dom.Node)child);
+							element.appendChild(child);
 						}
 						continue;
 					}
@@ -305,7 +305,7 @@ namespace evtarix.x3.comm.protocol.@object
 			{
 				return objectElement;
 			}
-			((org.w3c.dom.Node)objectElement).appendChild((org.w3c.dom.Node)element);
+			objectElement.appendChild(element);
 			java.util.Iterator iterator = getListElement().iterator();
 			while (true)
 			{

@@ -179,7 +179,7 @@ namespace evtarix.x3.comm.protocol.@object
 						Element idRef = ((CX3Structure)ix3Element).toXmlId(aDom);
 						if (idRef != null)
 						{
-							((Node)element).appendChild((Node)idRef);
+							element.appendChild(idRef);
 						}
 					}
 					else
@@ -187,7 +187,7 @@ namespace evtarix.x3.comm.protocol.@object
 						Element child = ix3Element.toXml(aDom);
 						if (child != null)
 						{
-							((Node)element).appendChild((Node)child);
+							element.appendChild(child);
 						}
 					}
 				}
