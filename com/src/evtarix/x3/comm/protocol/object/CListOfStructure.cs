@@ -194,7 +194,7 @@ namespace evtarix.x3.comm.protocol.@object
 					}
 				}
 			}
-			return (java.util.List) result;
+			return result;
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -205,7 +205,7 @@ namespace evtarix.x3.comm.protocol.@object
 			evtarix.x3.comm.protocol.@object.IX3Element result = null;
 			// Linear scan that stops at the first element whose numeric X3 id, as a decimal
 			// string, equals aId; a null aId throws once a non-null element is reached.
-			for (int index = 0; index < (int) this.pListStructure.size() && found == 0; index++)
+			for (int index = 0; index < this.pListStructure.size() && found == 0; index++)
 			{
 				evtarix.x3.comm.protocol.@object.IX3Element element = (evtarix.x3.comm.protocol.@object.IX3Element) this.pListStructure.get(index);
 				if (element != null && aId.Equals(java.lang.Integer.toString(element.getX3Id())))
@@ -223,7 +223,7 @@ namespace evtarix.x3.comm.protocol.@object
 		{
 			int found = 0;
 			evtarix.x3.comm.protocol.@object.IX3Element result = null;
-			for (int index = 0; index < (int) pListStructure.size() && found == 0; index++)
+			for (int index = 0; index < pListStructure.size() && found == 0; index++)
 			{
 				evtarix.x3.comm.protocol.@object.IX3Element element = (evtarix.x3.comm.protocol.@object.IX3Element) this.pListStructure.get(index);
 				// Same first-match scan, but on the string id; returns null when nothing matches

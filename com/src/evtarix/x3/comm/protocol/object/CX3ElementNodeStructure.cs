@@ -379,7 +379,7 @@ namespace evtarix.x3.comm.protocol.@object {
                 xElem.setAttribute("xmlns:xlink", "http://www.w3.org/1999/xlink");
                 if (this.validate(xElem)) {
                     global::java.io.StringWriter output = new global::java.io.StringWriter();
-                    this.flushElement(xElem, ((global::java.io.Writer)(output)), true);
+                    this.flushElement(xElem, output, true);
                     string retVal = output.toString();
                     // Replaces every lowercase "root" anywhere in the text, including inside
                     // values and names, with "ROOT".
@@ -468,7 +468,7 @@ namespace evtarix.x3.comm.protocol.@object {
                             // so a structure referenced from two places ends up with the last
                             // caller as its father.
                             newStruct.setFather(this);
-                            newStruct.setElementNameId(((string)(string)(this.pStructTolink.get(xrefNum))));
+                            newStruct.setElementNameId(((string)(this.pStructTolink.get(xrefNum))));
                             this.addX3Element(newStruct);
                         }
                     }
