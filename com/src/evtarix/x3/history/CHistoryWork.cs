@@ -396,12 +396,12 @@ namespace evtarix.x3.history
 		{
 			// Searches all descendants, not just direct children. The first <bug> found in
 			// document order wins.
-			Element lIssueElmt = CXDomUtils.getFirstDescElmtByTag(aElmt, TAG_BUG);
-			if (lIssueElmt == null)
+			Element lBugElmt = CXDomUtils.getFirstDescElmtByTag(aElmt, TAG_BUG);
+			if (lBugElmt == null)
 			{
 				return generateBugNum();
 			}
-			string lBugNum = lIssueElmt.getAttribute(ATT_ID);
+			string lBugNum = lBugElmt.getAttribute(ATT_ID);
 			// A missing or empty id attribute falls back to a generated number, the same as a
 			// missing <bug>.
 			if (lBugNum == null || lBugNum.Length == 0)
