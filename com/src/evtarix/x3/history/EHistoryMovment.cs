@@ -45,7 +45,7 @@ namespace evtarix.x3.history
 			104
 		})]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private EHistoryMovment(string str, int i, string aLib) : base(str, i)
+		private EHistoryMovment(string aName, int aOrdinal, string aLib) : base(aName, aOrdinal)
 		{
 			this.pLib = aLib;
 			GC.KeepAlive(this);

@@ -126,7 +126,7 @@ namespace evtarix.x3.history
 			104
 		})]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private EHistorySelectionOperator(string str, int i, string aLib) : base(str, i)
+		private EHistorySelectionOperator(string aName, int aOrdinal, string aLib) : base(aName, aOrdinal)
 		{
 			this.pLib = aLib;
 			GC.KeepAlive(this);

@@ -127,8 +127,8 @@ namespace evtarix.x3.apptool.utils
 		/// </summary>
 		[global::IKVM.Attributes.Signature("(CI)V")]
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 121, 161, 67, 107, 104, 105 })]
-		private EXLogLevel(string str, int i, char aLetter, int aNumericLevel)
-			: base(str, i)
+		private EXLogLevel(string aName, int aOrdinal, char aLetter, int aNumericLevel)
+			: base(aName, aOrdinal)
 		{
 			pLetter = aLetter;
 			pNumericLevel = aNumericLevel;

@@ -80,7 +80,7 @@ namespace evtarix.x3.comm.protocol{
 				})]
 			[Signature("(Ljava/lang/String;)V")]
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			private SEGMENTKIND(string str, int i, String name):base(str, i){
+			private SEGMENTKIND(string aName, int aOrdinal, String name):base(aName, aOrdinal){
 				this.completeSize = -1;
 				// Constants are built during static init, which can run before the map exists, so
 				// registration is skipped when it is null rather than throwing.
@@ -100,7 +100,7 @@ namespace evtarix.x3.comm.protocol{
 				})]
 			[Signature("(Ljava/lang/String;I)V")]
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			private SEGMENTKIND(string str, int i, String name, int completeSize):this(str, i, name){
+			private SEGMENTKIND(string aName, int aOrdinal, String name, int completeSize):this(aName, aOrdinal, name){
 				this.completeSize = completeSize;
 				GC.KeepAlive(this);
 			}
@@ -313,7 +313,7 @@ namespace evtarix.x3.comm.protocol{
 				})]
 			[Signature("(Ljava/lang/String;)V")]
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			private ESTATE(string str, int i, String name):base(str, i){
+			private ESTATE(string aName, int aOrdinal, String name):base(aName, aOrdinal){
 				// Same guard as in SEGMENTKIND, so a state created before the map exists is not
 				// registered.
 				if (mapState != null){

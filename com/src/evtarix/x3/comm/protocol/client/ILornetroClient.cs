@@ -50,8 +50,8 @@ namespace evtarix.x3.comm.protocol.client
 				return (evtarix.x3.comm.protocol.client.ILornetroClient.ETypeClient) java.lang.Enum.valueOf(ikvm.@internal.ClassLiteral < evtarix.x3.comm.protocol.client.ILornetroClient.ETypeClient > . Value, name);
 			}
 			
-			private ETypeClient(string str, int i)
-			: base(str, i)
+			private ETypeClient(string aName, int aOrdinal)
+			: base(aName, aOrdinal)
 			{
 				global::System.GC.KeepAlive(this);
 			}
