@@ -252,79 +252,79 @@ namespace evtarix.x3.lang
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.LineNumberTable(23)]
-		public override global::java.util.List getListOfX3Lang(global::java.util.List l)
+		public override global::java.util.List getListOfX3Lang(global::java.util.List listX3Lng)
 		{
-			return base.getListOfX3Lang(l);
+			return base.getListOfX3Lang(listX3Lng);
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.LineNumberTable(23)]
-		public override IX3SolLang getX3Lang(global::java.util.Locale l)
+		public override IX3SolLang getX3Lang(global::java.util.Locale locale)
 		{
-			return base.getX3Lang(l);
+			return base.getX3Lang(locale);
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.LineNumberTable(23)]
-		public override IX3SolLang getX3Lang(string str)
+		public override IX3SolLang getX3Lang(string x3Lang)
 		{
-			return base.getX3Lang(str);
+			return base.getX3Lang(x3Lang);
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.LineNumberTable(23)]
-		public override string findX3Lang(global::java.util.Locale l)
+		public override string findX3Lang(global::java.util.Locale locale)
 		{
-			return base.findX3Lang(l);
+			return base.findX3Lang(locale);
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.LineNumberTable(23)]
-		public override string findX3LangFromLocalStr(string str)
+		public override string findX3LangFromLocalStr(string localStr)
 		{
-			return base.findX3LangFromLocalStr(str);
+			return base.findX3LangFromLocalStr(localStr);
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.LineNumberTable(23)]
-		public override global::java.util.Locale findLocalLang(string str)
+		public override global::java.util.Locale findLocalLang(string aX3lang)
 		{
-			return base.findLocalLang(str);
+			return base.findLocalLang(aX3lang);
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.LineNumberTable(23)]
-		public override IX3SolLang findLangFromX3(string str)
+		public override IX3SolLang findLangFromX3(string aX3lang)
 		{
-			return base.findLangFromX3(str);
+			return base.findLangFromX3(aX3lang);
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.LineNumberTable(23)]
-		public override IX3SolLang findLangFromLocal(global::java.util.Locale l)
+		public override IX3SolLang findLangFromLocal(global::java.util.Locale locale)
 		{
-			return base.findLangFromLocal(l);
+			return base.findLangFromLocal(locale);
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.LineNumberTable(23)]
-		public override IX3SolLang findLangFromLocalStr(string str)
+		public override IX3SolLang findLangFromLocalStr(string alang)
 		{
-			return base.findLangFromLocalStr(str);
+			return base.findLangFromLocalStr(alang);
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.LineNumberTable(23)]
-		public override global::java.util.List localesToX3Lang(global::java.util.List l)
+		public override global::java.util.List localesToX3Lang(global::java.util.List alocalelang)
 		{
-			return base.localesToX3Lang(l);
+			return base.localesToX3Lang(alocalelang);
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.LineNumberTable(23)]
-		public override global::java.util.List localesStrToX3Lang(global::java.util.List l)
+		public override global::java.util.List localesStrToX3Lang(global::java.util.List localesStr)
 		{
-			return base.localesStrToX3Lang(l);
+			return base.localesStrToX3Lang(localesStr);
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
