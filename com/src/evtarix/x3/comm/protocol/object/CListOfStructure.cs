@@ -201,17 +201,17 @@ namespace evtarix.x3.comm.protocol.@object
 		
 		public virtual evtarix.x3.comm.protocol.@object.IX3Element getX3IdStructure(string aId)
 		{
-			int found = 0;
+			bool found = false;
 			evtarix.x3.comm.protocol.@object.IX3Element result = null;
 			// Linear scan that stops at the first element whose numeric X3 id, as a decimal
 			// string, equals aId; a null aId throws once a non-null element is reached.
-			for (int index = 0; index < this.pListStructure.size() && found == 0; index++)
+			for (int index = 0; index < this.pListStructure.size() && !found; index++)
 			{
 				evtarix.x3.comm.protocol.@object.IX3Element element = (evtarix.x3.comm.protocol.@object.IX3Element) this.pListStructure.get(index);
 				if (element != null && aId.Equals(java.lang.Integer.toString(element.getX3Id())))
 				{
 					result = element;
-					found = 1;
+					found = true;
 				}
 			}
 			return result;
@@ -221,9 +221,9 @@ namespace evtarix.x3.comm.protocol.@object
 		
 		public virtual evtarix.x3.comm.protocol.@object.IX3Element getStructure(string aId)
 		{
-			int found = 0;
+			bool found = false;
 			evtarix.x3.comm.protocol.@object.IX3Element result = null;
-			for (int index = 0; index < pListStructure.size() && found == 0; index++)
+			for (int index = 0; index < pListStructure.size() && !found; index++)
 			{
 				evtarix.x3.comm.protocol.@object.IX3Element element = (evtarix.x3.comm.protocol.@object.IX3Element) this.pListStructure.get(index);
 				// Same first-match scan, but on the string id; returns null when nothing matches
@@ -231,7 +231,7 @@ namespace evtarix.x3.comm.protocol.@object
 				if (element != null && aId.Equals(element.getId()))
 				{
 					result = element;
-					found = 1;
+					found = true;
 				}
 			}
 			return result;
@@ -275,8 +275,7 @@ namespace evtarix.x3.comm.protocol.@object
 		
 		public virtual void setMapInitialized(bool mapInitialized)
 		{
-			int value = mapInitialized ? 1 : 0;
-			this.mapInitialized = value != 0;
+			this.mapInitialized = mapInitialized;
 		}
 	}
 }

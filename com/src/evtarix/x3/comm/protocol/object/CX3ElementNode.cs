@@ -90,8 +90,7 @@ namespace evtarix.x3.comm.protocol.@object
 		
 		public virtual void setDescr(bool aBool)
 		{
-			int value = aBool ? 1 : 0;
-			this.pHasDescr = value != 0;
+			this.pHasDescr = aBool;
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
