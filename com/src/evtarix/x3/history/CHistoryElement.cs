@@ -305,8 +305,8 @@ namespace evtarix.x3.history
 			aTraceBuffer.append(aPrefix);
 
 			// Compter les noeuds dans l'elmt à supprimer
-			int l = getNbChildElmt(aElmtToBeRemoved);
-			aTraceBuffer.appendDescr("Elmt", aElmtToBeRemoved.getNodeName(), l);
+			int nbChildElmt = getNbChildElmt(aElmtToBeRemoved);
+			aTraceBuffer.appendDescr("Elmt", aElmtToBeRemoved.getNodeName(), nbChildElmt);
 			// Pads with spaces up to aLen so the XML starts in the same column on every line. For
 			// example, a length of 30 with aLen 40 gives 10 spaces. Longer text is not cut.
 			if (aTraceBuffer.length() < aLen)

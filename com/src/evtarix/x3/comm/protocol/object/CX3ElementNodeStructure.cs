@@ -37,23 +37,23 @@ namespace evtarix.x3.comm.protocol.@object {
             159, 130, 98, 104, 136, 99, 122, 116, 127, 9, 
             102, 121, 228, 59, 234, 72})]
         public virtual global::evtarix.x3.comm.protocol.@object.IX3Element getElementFromName(global::evtarix.x3.comm.protocol.@object.IX3Element aElem) {
-            string s = aElem.getElementName();
-            string s0 = aElem.getElementNameId();
+            string name = aElem.getElementName();
+            string nameId = aElem.getElementNameId();
             global::evtarix.x3.comm.protocol.@object.IX3Element x3Elem = null;
             // Returns the first match in list order. The loop stops as soon as x3Elem is set.
             for (int i = 0; (i < this.getListElement().size()) 
                         && (x3Elem == null); i++) {
-                global::evtarix.x3.comm.protocol.@object.IX3Element listElem = ((global::evtarix.x3.comm.protocol.@object.IX3Element)(global::evtarix.x3.comm.protocol.@object.IX3Element)(this.getListElement().get(i)));
+                global::evtarix.x3.comm.protocol.@object.IX3Element listElem = ((global::evtarix.x3.comm.protocol.@object.IX3Element)(this.getListElement().get(i)));
                 // A child that has a name id must match both name id and name. A child with no
                 // name id still falls through to the next test and can match on name alone if it
                 // has no father.
                 if ((listElem.getElementNameId() != null) 
-                            && (java.lang.String.instancehelper_equals(listElem.getElementNameId(), s0) 
-                            && java.lang.String.instancehelper_equals(listElem.getElementName(), s))) {
+                            && (java.lang.String.instancehelper_equals(listElem.getElementNameId(), nameId) 
+                            && java.lang.String.instancehelper_equals(listElem.getElementName(), name))) {
                     x3Elem = listElem;
                 }
                 else if ((listElem.getFather() == null) 
-                            && java.lang.String.instancehelper_equals(listElem.getElementName(), s)) {
+                            && java.lang.String.instancehelper_equals(listElem.getElementName(), name)) {
                     x3Elem = listElem;
                 }
             }

@@ -33,9 +33,9 @@ namespace evtarix.x3.xml.serializer.tester
 		
 		public static void main(string[] args)
 		{
-			string o = Encryptor.encrypt("demo-host.example", "demo-host\\demouser", "<password>");
-		    java.lang.System.@out.println(new java.lang.StringBuilder().append("pass ").append(o).toString());
-			java.lang.System.@out.println(Encryptor.decrypt("demo-host.example", "demo-host\\demouser", o));
+			string encrypted = Encryptor.encrypt("demo-host.example", "demo-host\\demouser", "<password>");
+		    java.lang.System.@out.println(new java.lang.StringBuilder().append("pass ").append(encrypted).toString());
+			java.lang.System.@out.println(Encryptor.decrypt("demo-host.example", "demo-host\\demouser", encrypted));
 		}
 	}
 }
