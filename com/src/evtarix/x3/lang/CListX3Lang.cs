@@ -22,7 +22,7 @@ namespace evtarix.x3.lang
 		[IKVM.Attributes.Signature("(Ljava/util/List<Ljava/util/Locale;>;)Ljava/util/List<Ljava/lang/String;>;"), IKVM.Attributes.LineNumberTable(new byte[] { 159, 130, 130, 103, 124, 105, 100, 169, 99 }), MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual List localesToX3Lang(List alocalelang)
 		{
-			ArrayList arrayList = new ArrayList();
+			ArrayList x3Langs = new ArrayList();
 			Iterator iterator = alocalelang.iterator();
 			while (true)
 			{
@@ -34,10 +34,10 @@ namespace evtarix.x3.lang
 				string x3Lang = findX3Lang(alang);
 				if (x3Lang != null)
 				{
-					arrayList.add(x3Lang);
+					x3Langs.add(x3Lang);
 				}
 			}
-			return arrayList;
+			return x3Langs;
 		}
 
 		/// <summary>
@@ -190,7 +190,7 @@ namespace evtarix.x3.lang
 		[IKVM.Attributes.Signature("(Ljava/util/List<Ljava/lang/String;>;)Ljava/util/List<Ljava/lang/String;>;"), IKVM.Attributes.LineNumberTable(new byte[] { 159, 132, 98, 103, 124, 104, 108, 99 }), MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual List localesStrToX3Lang(List localesStr)
 		{
-			ArrayList arrayList = new ArrayList();
+			ArrayList locales = new ArrayList();
 			Iterator iterator = localesStr.iterator();
 			while (true)
 			{
@@ -202,10 +202,10 @@ namespace evtarix.x3.lang
 				Locale locale = CHttpAcceptLanguageUtils.createLocale(alocale);
 				if (locale != null)
 				{
-					arrayList.add(locale);
+					locales.add(locale);
 				}
 			}
-			return localesToX3Lang(arrayList);
+			return localesToX3Lang(locales);
 		}
 
 		/// <summary>
@@ -215,7 +215,7 @@ namespace evtarix.x3.lang
 		[IKVM.Attributes.Signature("(Ljava/lang/String;)TE;"), IKVM.Attributes.LineNumberTable(new byte[] { 159, 127, 130, 119, 127, 2, 115, 99, 106, 100, 127, 6, 115, 131 }), MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual IX3SolLang getMatchHttpHeader(string httpheader)
 		{
-			ArrayList arrayList = new ArrayList(availableLangs.size());
+			ArrayList localeNames = new ArrayList(availableLangs.size());
 			Iterator iterator = availableLangs.iterator();
 			while (true)
 			{
@@ -225,23 +225,23 @@ namespace evtarix.x3.lang
 				}
 				IX3SolLang ix3SolLang = (IX3SolLang)iterator.next();
 				// Locale.toString form, e.g. "en_US", is what the header parser compares against.
-				arrayList.add(ix3SolLang.getLocale().ToString());
+				localeNames.add(ix3SolLang.getLocale().ToString());
 			}
-			Locale locale = CHttpAcceptLanguageUtils.parseAcceptLanguageHeader(httpheader, arrayList, false);
+			Locale locale = CHttpAcceptLanguageUtils.parseAcceptLanguageHeader(httpheader, localeNames, false);
 			if (locale != null)
 			{
-				Iterator iterator2 = availableLangs.iterator();
+				Iterator langIterator = availableLangs.iterator();
 				while (true)
 				{
-					if (!iterator2.hasNext())
+					if (!langIterator.hasNext())
 					{
 						break;
 					}
-					IX3SolLang ix3SolLang2 = (IX3SolLang)iterator2.next();
+					IX3SolLang candidate = (IX3SolLang)langIterator.next();
 					// Matches by locale equality, so the first entry with that locale is returned.
-					if (locale.equals(ix3SolLang2.getLocale()))
+					if (locale.equals(candidate.getLocale()))
 					{
-						return ix3SolLang2;
+						return candidate;
 					}
 				}
 			}
@@ -369,23 +369,22 @@ namespace evtarix.x3.lang
 		[IKVM.Attributes.Signature("(Ljava/util/List<Ljava/lang/String;>;)Ljava/util/List<TE;>;"), IKVM.Attributes.LineNumberTable(new byte[] { 159, 100, 98, 103, 113, 115, 111, 233, 61, 231, 70 }), MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual List getListOfX3Lang(List listX3Lng)
 		{
-			ArrayList arrayList = new ArrayList();
+			ArrayList x3Langs = new ArrayList();
 			for (int i = 0; i < availableLangs.size(); i++)
 			{
 				IX3SolLang ix3SolLang = (IX3SolLang)availableLangs.get(i);
 				if (listX3Lng.contains(ix3SolLang.getLangX3()))
 				{
-					arrayList.add(ix3SolLang);
+					x3Langs.add(ix3SolLang);
 				}
 			}
-			return arrayList;
+			return x3Langs;
 		}
 
 		[IKVM.Attributes.LineNumberTable(200), MethodImpl(MethodImplOptions.NoInlining)]
 		public override string toString()
 		{
-			StringBuilder stringBuilder = toStringDescr(null);
-			return stringBuilder.toString();
+			return toStringDescr(null).toString();
 		}
 
 		public static string SOLLANGS_NAME;
