@@ -277,23 +277,23 @@ namespace evtarix.x3.comm.protocol.@object
 		})]
 		public override Element toXmlId(CXDomUtils aDom)
 		{
-			string text = null;
+			string suffix = null;
 			// With children, the tag suffix is the first child's name. With none, it is this tab's
-			// own name only when it equals the father's name ignoring case; otherwise text stays
+			// own name only when it equals the father's name ignoring case; otherwise suffix stays
 			// null.
 			if (getListElement().size() != 0)
 			{
-				text = ((IX3Element)getListElement().get(0)).getElementName();
+				suffix = ((IX3Element)getListElement().get(0)).getElementName();
 			}
 			else
 			{
 				if (java.lang.String.instancehelper_equalsIgnoreCase(getElementName(), getFather().getElementName()))
 				{
-					text = getElementName();
+					suffix = getElementName();
 				}
 			}
-			// A null text becomes the literal "null" through String.valueOf.
-			Element element = aDom.createElement(getFather().getElementName() + "_" + java.lang.String.valueOf(text));
+			// A null suffix becomes the literal "null" through String.valueOf.
+			Element element = aDom.createElement(getFather().getElementName() + "_" + java.lang.String.valueOf(suffix));
 			// The reference points at getId(), so it resolves only if the target carries the same
 			// "tab_" id.
 			element.setAttribute("xlink:href", "#xpointer(id('" + getId() + "')");
