@@ -852,17 +852,17 @@ namespace BeldeLix.Console.Solution
                         // TEST runtime.
                         if (fullCmp.Type == "FULL" && fullCmp.GetStringValue("runtime.adxd.adxport") == port)
                         {
-                            string name1 = ServerProvider.GetServer(fullCmp.ServerName, _cfgConfig).GetHostName();
-                            string port1 = fullCmp.GetStringValue("runtime.adxd.adxport");
-                            name1 = name1 + " - " + fullCmp.Name + " (" + port1 + ")";
+                            string fullLabel = ServerProvider.GetServer(fullCmp.ServerName, _cfgConfig).GetHostName();
+                            string fullPort = fullCmp.GetStringValue("runtime.adxd.adxport");
+                            fullLabel = fullLabel + " - " + fullCmp.Name + " (" + fullPort + ")";
 
-                            Icon ico1 = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "runtime16.ico", _cfgConfig);
+                            Icon fullIco = (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "runtime16.ico", _cfgConfig);
 
-                            CModuleScopeElement optSolutionElem1 = new CModuleScopeElement(name1, ico1);
-                            optSolutionElem1.Select += Elem_Select;
-                            optSolutionElem1.DoubleClick += Elem_DoubleClickRuntime;
-                            optSolutionElem1.Tag = padxSol;
-                            fullElemActual.Add(optSolutionElem1);
+                            CModuleScopeElement optFullElem = new CModuleScopeElement(fullLabel, fullIco);
+                            optFullElem.Select += Elem_Select;
+                            optFullElem.DoubleClick += Elem_DoubleClickRuntime;
+                            optFullElem.Tag = padxSol;
+                            fullElemActual.Add(optFullElem);
                         }
                     }
                     optTestElem.Childs = (CModuleScopeElement[])fullElemActual.ToArray(typeof(CModuleScopeElement));
@@ -920,10 +920,10 @@ namespace BeldeLix.Console.Solution
                             // Affichages
                             foldersElements = ShowFolders(padxSol, remotlanteTorFile, xmlDoc);
                         }
-                        catch (Exception ee)
+                        catch (Exception e)
                         {
                             var msgErr = string.Format(_consoleTextHelper.GetText("errLoadFolders"), remotlanteTorPath, sadFsq?.GetHostName());
-                            _traceHelper.Debug(msgErr + Config.LocalPlatformBr + ee.Message);
+                            _traceHelper.Debug(msgErr + Config.LocalPlatformBr + e.Message);
                             Console.SetStatusText(msgErr);
                         }
                     }
@@ -1400,12 +1400,12 @@ namespace BeldeLix.Console.Solution
 
                     // Ajout dans la liste des elements graphique
                     _lstSolutionsElements.Remove(item.Name);
-                    string text1 = "[ID : " + item.Name + "]";
+                    string elementText = "[ID : " + item.Name + "]";
                     if (item.Label != null && item.Label != "")
                     {
-                        text1 = item.Label + " " + text1;
+                        elementText = item.Label + " " + elementText;
                     }
-                    CModuleScopeElement optSolutionElem = new CModuleScopeElement(text1, ModuleCtrl.GetProductIconSmall(item.Type, _cfgConfig));
+                    CModuleScopeElement optSolutionElem = new CModuleScopeElement(elementText, ModuleCtrl.GetProductIconSmall(item.Type, _cfgConfig));
                     optSolutionElem.Select += Elem_Select;
                     optSolutionElem.DoubleClick += Elem_DoubleClick;
                     optSolutionElem.Tag = item;

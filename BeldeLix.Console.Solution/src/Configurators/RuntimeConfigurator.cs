@@ -104,9 +104,9 @@ namespace BeldeLix.Console.Solution.Configurators
         {
             StringBuilder strBuild = new StringBuilder();
             strBuild.Append("software.lornetro.parameters").Append("=");
-            foreach (string params2 in ConfiguratorArgs)
+            foreach (string arg in ConfiguratorArgs)
             {
-                strBuild.Append(params2).Append(" ");
+                strBuild.Append(arg).Append(" ");
             }
 
             strBuild.Append("\r\n");
@@ -229,22 +229,22 @@ namespace BeldeLix.Console.Solution.Configurators
             }
 
             // Warning check
-            string param1 = string.Empty;
-            string body = string.Empty;
-            bool bPb = solHelper.WarningPowerShellVersion(reqForCurrentRt, ref body, ref param1);
+            string message = string.Empty;
+            string messageTitle = string.Empty;
+            bool bPb = solHelper.WarningPowerShellVersion(reqForCurrentRt, ref messageTitle, ref message);
             bool bPbDb = false;
             if (!bPb)
             {
-                bPbDb = solHelper.WarningDbVersionNotCompliantWithRuntimeLocalDb(reqForCurrentRt, ref body, ref param1);
+                bPbDb = solHelper.WarningDbVersionNotCompliantWithRuntimeLocalDb(reqForCurrentRt, ref messageTitle, ref message);
             }
 
             bool bPbRemoteDb = false;
             if (!bPbDb)
             {
-                bPbRemoteDb = solHelper.WarningDbVersionNotCompliantWithRuntimeRemoteDb(reqForCurrentRt, ref body, ref param1);
+                bPbRemoteDb = solHelper.WarningDbVersionNotCompliantWithRuntimeRemoteDb(reqForCurrentRt, ref messageTitle, ref message);
             }
 
-            return !(bPbDb || bPb || bPbRemoteDb) || ShowWarning(nonInteractive, param1, body);
+            return !(bPbDb || bPb || bPbRemoteDb) || ShowWarning(nonInteractive, message, messageTitle);
         }
 
         private bool ShowWarning(bool nonInteractive, string message, string messageTitle)
@@ -620,16 +620,16 @@ namespace BeldeLix.Console.Solution.Configurators
             messages = "Processing PowerShellScript '" + updatePS1Script + " - " + Path.GetFileName(updateScriptJsonFile) + "' : " + Config.LocalPlatformBr;
 
             string powerShellCommandArgs = BuildPowerShellCommandArgs(jsonInfo);
-            string result2 = sadfsqCli.RunPsCoreScriptFile(updatePS1Script, powerShellCommandArgs, out string param, out string error);
-            if (IsThereError(result2, param, error))
+            string runResult = sadfsqCli.RunPsCoreScriptFile(updatePS1Script, powerShellCommandArgs, out string output, out string error);
+            if (IsThereError(runResult, output, error))
             {
                 if (!string.IsNullOrEmpty(error))
                 {
                     messages = messages + error + Config.LocalPlatformBr;
                 }
-                else if (!string.IsNullOrEmpty(param))
+                else if (!string.IsNullOrEmpty(output))
                 {
-                    messages = messages + param + Config.LocalPlatformBr;
+                    messages = messages + output + Config.LocalPlatformBr;
                 }
 
                 if (!string.IsNullOrEmpty(error))
@@ -673,7 +673,7 @@ namespace BeldeLix.Console.Solution.Configurators
             }
 
             tra.Info(cmd);
-            tra.Info("Result: " + param);
+            tra.Info("Result: " + output);
 
             // The script name is recorded only after success. WarningSqlScripts reads it back on
             // the next update check.
@@ -682,7 +682,7 @@ namespace BeldeLix.Console.Solution.Configurators
             messages += "Update script '" + Path.GetFileName(updatePS1Script) + "' executed successfully." + Config.LocalPlatformBr;
             if (Trace.RunMode == Trace.RunningMode.PromptMode)
             {
-                messages = messages + Config.LocalPlatformBr + param + Config.LocalPlatformBr;
+                messages = messages + Config.LocalPlatformBr + output + Config.LocalPlatformBr;
             }
 
             return result;
@@ -794,22 +794,22 @@ namespace BeldeLix.Console.Solution.Configurators
             // plain password. Logging is turned back on right after. If RunCmd throws, it stays
             // off.
             sadfsq.LogCommandDebug = false;
-            string result2 = sadfsq.RunCmd(cmd, out string param, out string error);
+            string runResult = sadfsq.RunCmd(cmd, out string output, out string error);
             sadfsq.LogCommandDebug = true;
             if (Config.GDEBUG)
             {
                 tra.Debug("Command: \n" + cmd.Replace(passwordSystemSGBD, "<hidden>"));
             }
 
-            if (IsThereError(result2, param, error))
+            if (IsThereError(runResult, output, error))
             {
                 if (!string.IsNullOrEmpty(error))
                 {
                     messages += error;
                 }
-                else if (!string.IsNullOrEmpty(param))
+                else if (!string.IsNullOrEmpty(output))
                 {
-                    messages += param;
+                    messages += output;
                 }
 
                 if (jsonInfo is { })
@@ -817,10 +817,10 @@ namespace BeldeLix.Console.Solution.Configurators
                     string localSQLLogFilename = jsonInfo.GetLogFullPath(path + sadfsq.PfSeparator + "tmp", sadfsq.PfSeparator);
                     AdxAdmFileHelper fileHelper = new AdxAdmFileHelper(_adxAdminHelper.GetAdxAdmAdxInstall(), tra);
                     messages = messages + localSQLLogFilename + sadfsq.PfBreakRow;
-                    string text = fileHelper.GetFileContains(localSQLLogFilename);
-                    if (!string.IsNullOrEmpty(text))
+                    string readResult = fileHelper.GetFileContains(localSQLLogFilename);
+                    if (!string.IsNullOrEmpty(readResult))
                     {
-                        messages = messages + text + sadfsq.PfBreakRow;
+                        messages = messages + readResult + sadfsq.PfBreakRow;
                     }
                 }
 
@@ -1320,9 +1320,9 @@ namespace BeldeLix.Console.Solution.Configurators
             {
                 // Every progress step is marked "ko" so the progress view shows the whole run as
                 // failed before exiting.
-                foreach (XmlNode node5 in RTHelper.Xmlprogress.SelectNodes("/progress/step/status"))
+                foreach (XmlNode statusNode in RTHelper.Xmlprogress.SelectNodes("/progress/step/status"))
                 {
-                    node5.InnerText = "ko";
+                    statusNode.InnerText = "ko";
                 }
 
                 SolutionHelper.LogErrorAndExit(str, tra, str);
@@ -1335,9 +1335,9 @@ namespace BeldeLix.Console.Solution.Configurators
             str = RTHelper.UpdateSolutionXML();
             if (Strings.UCase(str) != "OK")
             {
-                foreach (XmlNode node6 in RTHelper.Xmlprogress.SelectNodes("/progress/step/status"))
+                foreach (XmlNode statusNode in RTHelper.Xmlprogress.SelectNodes("/progress/step/status"))
                 {
-                    node6.InnerText = "ko";
+                    statusNode.InnerText = "ko";
                 }
 
                 SolutionHelper.LogErrorAndExit(str, tra, str);
@@ -1368,9 +1368,9 @@ namespace BeldeLix.Console.Solution.Configurators
                 RTHelper.AdxRuntimeType = adxType;
             }
 
-            string text = _xmlComposantRuntime.SelectSingleNode("/module/component.runtime.servername")?.InnerText;
-            RTHelper.AdxServer = text;
-            AdxReqSrv = ServerProvider.GetServer(text, Cfg);
+            string serverName = _xmlComposantRuntime.SelectSingleNode("/module/component.runtime.servername")?.InnerText;
+            RTHelper.AdxServer = serverName;
+            AdxReqSrv = ServerProvider.GetServer(serverName, Cfg);
             _adxAdmAdxInstall = ConnectAdxAdmin(AdxReqSrv);
 
             RTHelper.AdxPlatform = _adxAdmAdxInstall.Platform;
@@ -1396,11 +1396,11 @@ namespace BeldeLix.Console.Solution.Configurators
 
                 // This reconnects the install admin after the check, and a failure string is
                 // returned as the error code.
-                string text2 = _adxAdmAdxInstall.Connect();
-                if (text2 != AdxServer.CST_RESPONSE_OK)
+                string connectResult = _adxAdmAdxInstall.Connect();
+                if (connectResult != AdxServer.CST_RESPONSE_OK)
                 {
                     tra.Info("! - Error while testing connection to server with user associated to runtime service.");
-                    return text2;
+                    return connectResult;
                 }
             }
 
@@ -1445,12 +1445,12 @@ namespace BeldeLix.Console.Solution.Configurators
                     return e.Message;
                 }
 
-                string text2 = _adxAdmAdxInstall.Connect();
-                if (text2 != AdxServer.CST_RESPONSE_OK)
+                string connectResult = _adxAdmAdxInstall.Connect();
+                if (connectResult != AdxServer.CST_RESPONSE_OK)
                 {
                     adm.Close();
                     tra.Info("! - Error while testing connection to server with user associated to runtime service.");
-                    return text2;
+                    return connectResult;
                 }
 
                 adm.Close();
@@ -1502,21 +1502,21 @@ namespace BeldeLix.Console.Solution.Configurators
                 // client and throws, so callers always get a connected admin.
                 adxAdmin = ClientBuilder.NewAdxAdmin(adxReqSrv.GetHostName(), adxReqSrv.GetPort(), adxReqSrv.GetUser(), adxReqSrv.GetPwd(), Cfg);
             }
-            catch (Exception obj)
+            catch (Exception e)
             {
                 tra.Error(_txtHelper.GetText("errCantOpenServer"));
                 tra.Error(adxReqSrv.GetHostName());
-                tra.Error(obj);
+                tra.Error(e);
                 throw;
             }
 
             if (!adxAdmin.IsServerConnected())
             {
-                string text = adxAdmin.Connect();
-                if (text != AdxServer.CST_RESPONSE_OK)
+                string connectResult = adxAdmin.Connect();
+                if (connectResult != AdxServer.CST_RESPONSE_OK)
                 {
                     adxAdmin.Close();
-                    tra.Error(_txtHelper.GetText("errCantOpenServer") + "  " + adxReqSrv.GetHostName() + " : " + text);
+                    tra.Error(_txtHelper.GetText("errCantOpenServer") + "  " + adxReqSrv.GetHostName() + " : " + connectResult);
                     throw new ApplicationException();
                 }
             }

@@ -228,16 +228,16 @@ namespace BeldeLix.Console.Solution.Configurators
             if (Strings.UCase(AdxRuntimeType) == "MAIN" || Strings.UCase(AdxRuntimeType) == "TEST")
             {
                 string cmd = "ae_rmdir \"" + AdxRuntimeDir + @"\.serialisation" + "\"";
-                string resultat2;
+                string rmdirResult;
                 string outMessage;
-                resultat2 = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(cmd, out resultat, out outMessage);
+                rmdirResult = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(cmd, out resultat, out outMessage);
                 // .serialisation is always removed for MAIN and TEST runtimes, but a failure only
                 // raises a warning when RuntimePreviousToV8WithAdxFiles is true for this version.
                 if (RuntimePreviousToV8WithAdxFiles(RuntimeVersion))
                 {
-                    if (resultat2 != AdxServerClient.CST_RESPONSE_OK || outMessage != string.Empty)
+                    if (rmdirResult != AdxServerClient.CST_RESPONSE_OK || outMessage != string.Empty)
                     {
-                        Tra.Warning("Error while deleting directory .serialisation : " + resultat2 + ". (LibAdm.RemoveFilesNT)" + Config.LocalPlatformBr + outMessage);
+                        Tra.Warning("Error while deleting directory .serialisation : " + rmdirResult + ". (LibAdm.RemoveFilesNT)" + Config.LocalPlatformBr + outMessage);
                         warningPB = true;
                     }
                 }
@@ -349,41 +349,41 @@ namespace BeldeLix.Console.Solution.Configurators
 
             // Clean profile runtime removing OSEnv.dat env file variables
             string statementsRm = "rm " + sEnv;
-            string results1;
-            results1 = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(statementsRm, out string cmdOutput, out string errOutput);
-            if (results1 != AdxServerClient.CST_RESPONSE_OK || !string.IsNullOrEmpty(errOutput))
+            string result;
+            result = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(statementsRm, out string cmdOutput, out string errOutput);
+            if (result != AdxServerClient.CST_RESPONSE_OK || !string.IsNullOrEmpty(errOutput))
             {
                 // le compte ayant configuré le Runtime peut ne plus avoir les droits d'écrire
                 // dans le fichier .profile... donc on retente avec le compte exécutant
                 Tra.Warning($"Retrying as sudoer ({AdxAdmSolution.AdxSadfsqCli.GetExecutionUser()}) ...");
                 // The retry goes through AdxAdmSolution's client with the sudo flag set, not
                 // through the AdxAdmAdxInstall client used for the first attempt.
-                results1 = AdxAdmSolution.AdxSadfsqCli.RunUnixCmd(statementsRm, true, out cmdOutput, out errOutput);
-                if (results1 != AdxServerClient.CST_RESPONSE_OK || !string.IsNullOrEmpty(errOutput))
+                result = AdxAdmSolution.AdxSadfsqCli.RunUnixCmd(statementsRm, true, out cmdOutput, out errOutput);
+                if (result != AdxServerClient.CST_RESPONSE_OK || !string.IsNullOrEmpty(errOutput))
                 {
-                    Tra.Warning("Error while deleting file " + sEnv + " : " + results1 + ". (LibAdm.RemoveFilesUnix)" + Config.LocalPlatformBr + errOutput);
+                    Tra.Warning("Error while deleting file " + sEnv + " : " + result + ". (LibAdm.RemoveFilesUnix)" + Config.LocalPlatformBr + errOutput);
                     warningPB = true;
                 }
             }
 
             // Effacement des volumes de disques
-            results1 =
+            result =
                 AdxAdmAdxInstall.AdxSadfsqCli.DelFile(AdxRuntimeDir + AdxAdmAdxInstall.AdxSadfsqCli.PfSeparator + "adxvolumes");
             // Effacement du fichier de cfg
-            results1 =
+            result =
                 AdxAdmAdxInstall.AdxSadfsqCli.DelFile(AdxRuntimeDir + AdxAdmAdxInstall.AdxSadfsqCli.PfSeparator + "cfg" + AdxAdmAdxInstall.AdxSadfsqCli.PfSeparator + "configRuntime.json");
             // Suppression du fichier sem\semaphore.dat
-            results1 =
+            result =
                 AdxAdmAdxInstall.AdxSadfsqCli.DelFile(AdxRuntimeDir + AdxAdmAdxInstall.AdxSadfsqCli.PfSeparator + "sem" + AdxAdmAdxInstall.AdxSadfsqCli.PfSeparator + "semaphore.dat");
 
             // Clean tnsnames file
             if (BNTiers)
             {
-                results1 =
+                result =
                     AdxAdmAdxInstall.AdxSadfsqCli.DelFile(AdxRuntimeDir + AdxAdmAdxInstall.AdxSadfsqCli.PfSeparator + @"tnsnames.ora");
-                if (results1 != AdxServerClient.CST_RESPONSE_OK)
+                if (result != AdxServerClient.CST_RESPONSE_OK)
                 {
-                    Tra.Warning("Error while deleting file tnsnames.ora : " + results1 + ". (LibAdm.RemoveFilesUnix)");
+                    Tra.Warning("Error while deleting file tnsnames.ora : " + result + ". (LibAdm.RemoveFilesUnix)");
                     warningPB = true;
                 }
             }
@@ -392,12 +392,12 @@ namespace BeldeLix.Console.Solution.Configurators
             {
                 // Clean directory .serialisation
                 statementsRm = "ae_rmdir \"" + AdxRuntimeDir + @"/.serialisation" + "\"";
-                results1 = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(statementsRm, out cmdOutput, out errOutput);
+                result = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(statementsRm, out cmdOutput, out errOutput);
                 if (RuntimePreviousToV8WithAdxFiles(RuntimeVersion))
                 {
-                    if (results1 != AdxServerClient.CST_RESPONSE_OK || errOutput != string.Empty)
+                    if (result != AdxServerClient.CST_RESPONSE_OK || errOutput != string.Empty)
                     {
-                        Tra.Warning("Error while deleting directory .serialisation : " + results1 + ". (LibAdm.RemoveFilesUnix)" + Config.LocalPlatformBr + errOutput);
+                        Tra.Warning("Error while deleting directory .serialisation : " + result + ". (LibAdm.RemoveFilesUnix)" + Config.LocalPlatformBr + errOutput);
                         warningPB = true;
                     }
                 }
@@ -407,28 +407,28 @@ namespace BeldeLix.Console.Solution.Configurators
             if (Strings.UCase(DbType) == "ORACLE")
             {
                 statementsRm = "ae_rmdir \"" + AdxRuntimeDir + "/.oracle" + "\"";
-                results1 = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(statementsRm, out cmdOutput, out errOutput);
-                if (results1 != AdxServerClient.CST_RESPONSE_OK || !string.IsNullOrEmpty(errOutput))
+                result = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(statementsRm, out cmdOutput, out errOutput);
+                if (result != AdxServerClient.CST_RESPONSE_OK || !string.IsNullOrEmpty(errOutput))
                 {
-                    Tra.Warning("Error while deleting directory " + AdxRuntimeDir + "/.oracle : " + results1 + ". (LibAdm.RemoveFilesUnix)" + Config.LocalPlatformBr + errOutput);
+                    Tra.Warning("Error while deleting directory " + AdxRuntimeDir + "/.oracle : " + result + ". (LibAdm.RemoveFilesUnix)" + Config.LocalPlatformBr + errOutput);
                     warningPB = true;
                 }
             }
 
             // Tmp files
             statementsRm = "rm " + AdxRuntimeDir + "/tmp/*";
-            results1 = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(statementsRm, out cmdOutput, out errOutput);
-            if (results1 != AdxServerClient.CST_RESPONSE_OK || errOutput != string.Empty)
+            result = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(statementsRm, out cmdOutput, out errOutput);
+            if (result != AdxServerClient.CST_RESPONSE_OK || errOutput != string.Empty)
             {
-                Tra.Warning("Error while cleaning tmp directory : " + results1 + ". (LibAdm.RemoveFilesUnix)" + Config.LocalPlatformBr + errOutput);
+                Tra.Warning("Error while cleaning tmp directory : " + result + ". (LibAdm.RemoveFilesUnix)" + Config.LocalPlatformBr + errOutput);
                 warningPB = true;
             }
             // services file update
             string remoteServicesPath = "/etc/services";
-            results1 = AdxAdmAdxInstall.AdxSadfsqCli.GetFile(remoteServicesPath, localModuleScriptPath + Config.LocalPlatformSep + "services");
-            if (results1 != AdxServerClient.CST_RESPONSE_OK)
+            result = AdxAdmAdxInstall.AdxSadfsqCli.GetFile(remoteServicesPath, localModuleScriptPath + Config.LocalPlatformSep + "services");
+            if (result != AdxServerClient.CST_RESPONSE_OK)
             {
-                Tra.Warning("Error while retrieving services file " + remoteServicesPath + ": " + results1 + ". (LibAdm.RemoveFilesUnix)");
+                Tra.Warning("Error while retrieving services file " + remoteServicesPath + ": " + result + ". (LibAdm.RemoveFilesUnix)");
                 Tra.Warning("Please edit the file " + remoteServicesPath + " manually to remove item " + AdxRuntimeName + " " + AdxRuntimePort);
                 warningPB = true;
             }
@@ -474,11 +474,11 @@ namespace BeldeLix.Console.Solution.Configurators
                 }
                 if (flagFound)
                 {
-                    results1 = AdxAdmAdxInstall.AdxSadfsqCli.CopyFile(localModuleScriptPath + Config.LocalPlatformSep + "servicesnew",
+                    result = AdxAdmAdxInstall.AdxSadfsqCli.CopyFile(localModuleScriptPath + Config.LocalPlatformSep + "servicesnew",
                         remoteServicesPath);
-                    if (results1 != AdxServerClient.CST_RESPONSE_OK)
+                    if (result != AdxServerClient.CST_RESPONSE_OK)
                     {
-                        Tra.Warning("Error while sending Services file " + remoteServicesPath + " : " + results1 + ". (LibAdm.RemoveFilesUnix)");
+                        Tra.Warning("Error while sending Services file " + remoteServicesPath + " : " + result + ". (LibAdm.RemoveFilesUnix)");
                         Tra.Warning("Please edit the file " + remoteServicesPath + " manually to remove item " + AdxRuntimeName + " " + AdxRuntimePort);
                         warningPB = true;
                     }
@@ -565,13 +565,13 @@ namespace BeldeLix.Console.Solution.Configurators
             // the encoded service password. It is switched back on right after, on both success
             // and failure.
             AdxAdmAdxInstall.AdxSadfsqCli.LogCommandDebug = false; // Cache le mot de passe
-            string resu1;
+            string result;
             string errOutput;
-            resu1 = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(statements, out string cmdOutput, out errOutput);
+            result = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(statements, out string cmdOutput, out errOutput);
             AdxAdmAdxInstall.AdxSadfsqCli.LogCommandDebug = true;
-            if (resu1 != AdxServerClient.CST_RESPONSE_OK || !string.IsNullOrEmpty(errOutput))
+            if (result != AdxServerClient.CST_RESPONSE_OK || !string.IsNullOrEmpty(errOutput))
             {
-                Tra.Error("Error when creating service " + AdxRuntimeName + " on " + AdxAdmAdxInstall.AdxSadfsqCli.GetHostName() + " : " + resu1 + ". (LibAdm.InstallGessrv)");
+                Tra.Error("Error when creating service " + AdxRuntimeName + " on " + AdxAdmAdxInstall.AdxSadfsqCli.GetHostName() + " : " + result + ". (LibAdm.InstallGessrv)");
 
                 // Erreur OpenService qui apparait dans un cas de run dégradé quand le run est installé en double
                 // c.a.d. lancement de l'installation sur le même PC de 2 run différents
@@ -588,9 +588,9 @@ namespace BeldeLix.Console.Solution.Configurators
                         if (Config.LocalMode || Config.RestrictedMode)
                         {
                             Tra.Warning("RestrictedMode: ignore error");
-                            string LocalPlatformBr = Config.LocalPlatformBr + Config.LocalPlatformBr;
-                            string tmp = LocalPlatformBr + HidePassword(statements, "ENTER_THE_ACCOUNT_PASSWORD") + Config.LocalPlatformBr;
-                            Tra.Warning("WARNING: Please launch manually this command to install the service: " + tmp);
+                            string doubleBreak = Config.LocalPlatformBr + Config.LocalPlatformBr;
+                            string manualCommand = doubleBreak + HidePassword(statements, "ENTER_THE_ACCOUNT_PASSWORD") + Config.LocalPlatformBr;
+                            Tra.Warning("WARNING: Please launch manually this command to install the service: " + manualCommand);
 
                             return "WNG_CREATE_SERVICE";
                         }
@@ -598,7 +598,7 @@ namespace BeldeLix.Console.Solution.Configurators
                         Tra.Warning("Launch the Console in restricted mode if needed: " + Config.LocalPlatformBr + "console.exe -restricted" + Config.LocalPlatformBr);
                     }
                 }
-                return resu1;
+                return result;
             }
 
             // Gives the new service time to open its listener before the TCP check.
