@@ -451,53 +451,53 @@ namespace BeldeLix.Console.Solution.ResultPanes
                     _solutionScopePane.Console.FastDialog.CloseAlert();
 
                     // Lancement de la progress bar
-                    List<string> strTraceIni = new System.Collections.Generic.List<string>();
+                    List<string> configArgs = new System.Collections.Generic.List<string>();
                     // The switch options come first and the positional values after them. The
                     // configurator reads the values by position, so their order must stay exactly
                     // as listed in the trailing comments.
                     if (_adxSolution.ComponentDatabase.GetBoolValue("component.database.manualconf"))
-                        strTraceIni.Add("/M");
-                    strTraceIni.Add("/IMPFLD");
+                        configArgs.Add("/M");
+                    configArgs.Add("/IMPFLD");
                     if (frmImportFolder.BNoData)
-                        strTraceIni.Add("/NOSVGDATA");
+                        configArgs.Add("/NOSVGDATA");
                     if (frmImportFolder.DbImport)
-                        strTraceIni.Add("/USEDBIMP");
+                        configArgs.Add("/USEDBIMP");
                     if (frmImportFolder.InitialSizeFromSrf)
-                        strTraceIni.Add("/ORIGINALSIZESRF");
+                        configArgs.Add("/ORIGINALSIZESRF");
                     if (frmImportFolder.DoNotInitSupervisor)
-                        strTraceIni.Add("/NOSUPERV");
+                        configArgs.Add("/NOSUPERV");
                     if (!string.IsNullOrEmpty(frmImportFolder.HistoryFolderName))
-                        strTraceIni.Add("/HISTO");
+                        configArgs.Add("/HISTO");
 
                     // From here on, each entry is one positional value. Adding, removing or
                     // reordering an entry shifts every value after it.
-                    strTraceIni.Add(frmImportFolder.FolderToImport); // CST_RESCONFIG_FOLDERSRC
-                    strTraceIni.Add(frmImportFolder.SvgFolderName); // CST_RESCONFIG_SVGFOLDER
+                    configArgs.Add(frmImportFolder.FolderToImport); // CST_RESCONFIG_FOLDERSRC
+                    configArgs.Add(frmImportFolder.SvgFolderName); // CST_RESCONFIG_SVGFOLDER
                     // The value in this slot is always false for this import.
-                    strTraceIni.Add(bool.FalseString); // CST_RESCONFIG_SVGDEPLEX
-                    strTraceIni.Add(frmImportFolder.SizeData); // CST_RESCONFIG_DATASIZE
-                    strTraceIni.Add(frmImportFolder.SizeIndex); // CST_RESCONFIG_INDEXSIZE
-                    strTraceIni.Add(frmImportFolder.UseFilesGroup); // CST_RESCONFIG_SQLFILEGRP
-                    strTraceIni.Add(frmImportFolder.AdxUser); // CST_RESCONFIG_DBUSR
-                    strTraceIni.Add(frmImportFolder.AdxPwd); // CST_RESCONFIG_DBPWD
+                    configArgs.Add(bool.FalseString); // CST_RESCONFIG_SVGDEPLEX
+                    configArgs.Add(frmImportFolder.SizeData); // CST_RESCONFIG_DATASIZE
+                    configArgs.Add(frmImportFolder.SizeIndex); // CST_RESCONFIG_INDEXSIZE
+                    configArgs.Add(frmImportFolder.UseFilesGroup); // CST_RESCONFIG_SQLFILEGRP
+                    configArgs.Add(frmImportFolder.AdxUser); // CST_RESCONFIG_DBUSR
+                    configArgs.Add(frmImportFolder.AdxPwd); // CST_RESCONFIG_DBPWD
                     // The reference folder is the value for CST_RESCONFIG_REFFOLDER, even though
                     // that comment sits on the following line.
-                    strTraceIni.Add(frmImportFolder.ReferenceFolder);
+                    configArgs.Add(frmImportFolder.ReferenceFolder);
                     // CST_RESCONFIG_REFFOLDER
-                    strTraceIni.Add(frmImportFolder.StrDosCop); // CST_RESCONFIG_DOSCOP
-                    strTraceIni.Add(frmImportFolder.FolderToImport); // CST_RESCONFIG_NEWFFOLDERNAME
-                    strTraceIni.Add(frmImportFolder.HistoryFolderName); // CST_RESCONFIG_NEWHISTOFOLDERNAME
+                    configArgs.Add(frmImportFolder.StrDosCop); // CST_RESCONFIG_DOSCOP
+                    configArgs.Add(frmImportFolder.FolderToImport); // CST_RESCONFIG_NEWFFOLDERNAME
+                    configArgs.Add(frmImportFolder.HistoryFolderName); // CST_RESCONFIG_NEWHISTOFOLDERNAME
 
                     // A repair is never requested from this screen.
-                    strTraceIni.Add(bool.FalseString); // CST_RESCONFIG_REPAIR
-                    strTraceIni.Add(frmImportFolder.BOnlyHisto.ToString()); // CST_RESCONFIG_ONLYHISTO
-                    strTraceIni.Add(frmImportFolder.MultiThreadMode.ToString()); // CST_RESCONFIG_MULTITHREADMODE
-                    strTraceIni.Add(frmImportFolder.NumberOfThreads.ToString()); // CST_RESCONFIG_MAXTHREADS
+                    configArgs.Add(bool.FalseString); // CST_RESCONFIG_REPAIR
+                    configArgs.Add(frmImportFolder.BOnlyHisto.ToString()); // CST_RESCONFIG_ONLYHISTO
+                    configArgs.Add(frmImportFolder.MultiThreadMode.ToString()); // CST_RESCONFIG_MULTITHREADMODE
+                    configArgs.Add(frmImportFolder.NumberOfThreads.ToString()); // CST_RESCONFIG_MAXTHREADS
 
                     // The runtime picked in the dialog wins; without one, the solution's main
                     // runtime is used.
                     IAdxComponent adxComponent = frmImportFolder.GetSelectedRuntime() ?? _adxSolution.ComponentRuntimeMain;
-                    ApplicationConfigurator appCfgImp = new ApplicationConfigurator(_adxSolution, _adxSolution.ComponentApplication.ToXml(), adxComponent.ToXml(), strTraceIni.ToArray(), _solutionCtrl, _cfgConfig);
+                    ApplicationConfigurator appCfgImp = new ApplicationConfigurator(_adxSolution, _adxSolution.ComponentApplication.ToXml(), adxComponent.ToXml(), configArgs.ToArray(), _solutionCtrl, _cfgConfig);
 
                     AdxFrmProgress appCfgView = null;
 
@@ -506,37 +506,37 @@ namespace BeldeLix.Console.Solution.ResultPanes
                     // empty, so it does not chain further.
                     if (!string.IsNullOrEmpty(frmImportFolder.HistoryFolderName))
                     {
-                        System.Collections.Generic.List<string> strTraceIni2 = new System.Collections.Generic.List<string>();
+                        System.Collections.Generic.List<string> viewConfigArgs = new System.Collections.Generic.List<string>();
                         if (_adxSolution.ComponentDatabase.GetBoolValue("component.database.manualconf"))
-                            strTraceIni2.Add("/M");
-                        strTraceIni2.Add("/IMPFLD");
+                            viewConfigArgs.Add("/M");
+                        viewConfigArgs.Add("/IMPFLD");
                         if (frmImportFolder.BNoData)
-                            strTraceIni2.Add("/NOSVGDATA");
+                            viewConfigArgs.Add("/NOSVGDATA");
                         if (frmImportFolder.DbImport)
-                            strTraceIni2.Add("/USEDBIMP");
+                            viewConfigArgs.Add("/USEDBIMP");
                         // /VIEW is what separates this second run from the main import. It is
                         // placed after the data options and before the positional values.
-                        strTraceIni2.Add("/VIEW");
-                        strTraceIni2.Add(frmImportFolder.HistoryFolderName); // CST_RESCONFIG_FOLDERSRC
-                        strTraceIni2.Add(frmImportFolder.SvgFolderName); // CST_RESCONFIG_SVGFOLDER
-                        strTraceIni2.Add(bool.FalseString); // CST_RESCONFIG_SVGDEPLEX
-                        strTraceIni2.Add(frmImportFolder.SizeData); // CST_RESCONFIG_DATASIZE
-                        strTraceIni2.Add(frmImportFolder.SizeIndex); // CST_RESCONFIG_INDEXSIZE
-                        strTraceIni2.Add(frmImportFolder.UseFilesGroup); // CST_RESCONFIG_SQLFILEGRP
-                        strTraceIni2.Add(frmImportFolder.AdxUser); // CST_RESCONFIG_DBUSR
-                        strTraceIni2.Add(frmImportFolder.AdxPwd); // CST_RESCONFIG_DBPWD
-                        strTraceIni2.Add(frmImportFolder.ReferenceFolder);
+                        viewConfigArgs.Add("/VIEW");
+                        viewConfigArgs.Add(frmImportFolder.HistoryFolderName); // CST_RESCONFIG_FOLDERSRC
+                        viewConfigArgs.Add(frmImportFolder.SvgFolderName); // CST_RESCONFIG_SVGFOLDER
+                        viewConfigArgs.Add(bool.FalseString); // CST_RESCONFIG_SVGDEPLEX
+                        viewConfigArgs.Add(frmImportFolder.SizeData); // CST_RESCONFIG_DATASIZE
+                        viewConfigArgs.Add(frmImportFolder.SizeIndex); // CST_RESCONFIG_INDEXSIZE
+                        viewConfigArgs.Add(frmImportFolder.UseFilesGroup); // CST_RESCONFIG_SQLFILEGRP
+                        viewConfigArgs.Add(frmImportFolder.AdxUser); // CST_RESCONFIG_DBUSR
+                        viewConfigArgs.Add(frmImportFolder.AdxPwd); // CST_RESCONFIG_DBPWD
+                        viewConfigArgs.Add(frmImportFolder.ReferenceFolder);
                         // CST_RESCONFIG_REFFOLDER
-                        strTraceIni2.Add(frmImportFolder.StrDosCop); // CST_RESCONFIG_DOSCOP
-                        strTraceIni2.Add(frmImportFolder.FolderToImport); // CST_RESCONFIG_NEWFFOLDERNAME
+                        viewConfigArgs.Add(frmImportFolder.StrDosCop); // CST_RESCONFIG_DOSCOP
+                        viewConfigArgs.Add(frmImportFolder.FolderToImport); // CST_RESCONFIG_NEWFFOLDERNAME
                         // An empty new-history name stops the history run from creating another
                         // history folder.
-                        strTraceIni2.Add(""); // CST_RESCONFIG_NEWHISTOFOLDERNAME
-                        strTraceIni2.Add("false"); // CST_RESCONFIG_REPAIR
-                        strTraceIni2.Add(frmImportFolder.BOnlyHisto.ToString()); // CST_RESCONFIG_ONLYHISTO
-                        strTraceIni2.Add(frmImportFolder.MultiThreadMode.ToString()); // CST_RESCONFIG_MULTITHREADMODE
-                        strTraceIni2.Add(frmImportFolder.NumberOfThreads.ToString()); // CST_RESCONFIG_MAXTHREADS
-                        string[] fldCfgView = strTraceIni2.ToArray();
+                        viewConfigArgs.Add(""); // CST_RESCONFIG_NEWHISTOFOLDERNAME
+                        viewConfigArgs.Add("false"); // CST_RESCONFIG_REPAIR
+                        viewConfigArgs.Add(frmImportFolder.BOnlyHisto.ToString()); // CST_RESCONFIG_ONLYHISTO
+                        viewConfigArgs.Add(frmImportFolder.MultiThreadMode.ToString()); // CST_RESCONFIG_MULTITHREADMODE
+                        viewConfigArgs.Add(frmImportFolder.NumberOfThreads.ToString()); // CST_RESCONFIG_MAXTHREADS
+                        string[] fldCfgView = viewConfigArgs.ToArray();
                         ApplicationConfigurator folderCfgView = new ApplicationConfigurator(_adxSolution, _adxSolution.ComponentApplication.ToXml(), adxComponent.ToXml(), fldCfgView, _solutionCtrl, _cfgConfig);
                         // When only history is wanted, the main import configurator is left out
                         // and only the history run is executed.
@@ -715,50 +715,50 @@ namespace BeldeLix.Console.Solution.ResultPanes
                         dfolderWizard.MultiThreadsMode, dfolderWizard.MaxThreads,_cfgConfig);
                     arParam.Add(folderCfgImp);
 
-                    System.Collections.Generic.List<string> strTraceIni = new System.Collections.Generic.List<string>();
+                    System.Collections.Generic.List<string> configArgs = new System.Collections.Generic.List<string>();
                     if (_adxSolution.ComponentDatabase.GetBoolValue("component.database.manualconf"))
-                        strTraceIni.Add("/M");
-                    strTraceIni.Add("/IMPFLD");
+                        configArgs.Add("/M");
+                    configArgs.Add("/IMPFLD");
                     if (dfolderWizard.SVGNodata)
-                        strTraceIni.Add("/NOSVGDATA");
+                        configArgs.Add("/NOSVGDATA");
                     if (dfolderWizard.UseDBImport)
-                        strTraceIni.Add("/USEDBIMP");
+                        configArgs.Add("/USEDBIMP");
                     // The /HISTO switch needs a non-empty history source, while the name
                     // expression above only tests for null. An empty history source therefore
                     // yields no /HISTO but still passes through as the history name.
                     if (dfolderWizard.FolderHistoSrc != null && dfolderWizard.FolderHistoSrc != "")
-                        strTraceIni.Add("/HISTO");
+                        configArgs.Add("/HISTO");
                     // Positional values follow. As in the local import, their order must match the
                     // configurator's expected slots.
-                    strTraceIni.Add(folderDossier);
+                    configArgs.Add(folderDossier);
                     // CST_RESCONFIG_FOLDERSRC
-                    strTraceIni.Add(SVGDir);
+                    configArgs.Add(SVGDir);
                     // CST_RESCONFIG_SVGFOLDER
-                    strTraceIni.Add("false");
+                    configArgs.Add("false");
                     // CST_RESCONFIG_SVGDEPLEX
-                    strTraceIni.Add(dfolderWizard.SizeData);
+                    configArgs.Add(dfolderWizard.SizeData);
                     // CST_RESCONFIG_DATASIZE
-                    strTraceIni.Add(dfolderWizard.SizeIndex);
+                    configArgs.Add(dfolderWizard.SizeIndex);
                     // CST_RESCONFIG_INDEXSIZE
-                    strTraceIni.Add(dfolderWizard.UseSqlFileGroup);
+                    configArgs.Add(dfolderWizard.UseSqlFileGroup);
                     // CST_RESCONFIG_SQLFILEGRP
-                    strTraceIni.Add(dfolderWizard.AdxUser);
+                    configArgs.Add(dfolderWizard.AdxUser);
                     // CST_RESCONFIG_DBUSR
-                    strTraceIni.Add(dfolderWizard.AdxPwd);
+                    configArgs.Add(dfolderWizard.AdxPwd);
                     // CST_RESCONFIG_DBPWD
-                    strTraceIni.Add(dfolderWizard.ReferenceFolder);
+                    configArgs.Add(dfolderWizard.ReferenceFolder);
                     // CST_RESCONFIG_REFFOLDER
-                    strTraceIni.Add(dfolderWizard.StrDosCop);
+                    configArgs.Add(dfolderWizard.StrDosCop);
                     // CST_RESCONFIG_DOSCOP
-                    strTraceIni.Add(folderDossier);
+                    configArgs.Add(folderDossier);
                     // CST_RESCONFIG_NEWFFOLDERNAME
-                    strTraceIni.Add(folderDossier != dfolderWizard.FolderSrc && dfolderWizard.FolderHistoSrc != null ? vhs : dfolderWizard.FolderHistoSrc);
+                    configArgs.Add(folderDossier != dfolderWizard.FolderSrc && dfolderWizard.FolderHistoSrc != null ? vhs : dfolderWizard.FolderHistoSrc);
                     // CST_RESCONFIG_NEWHISTOFOLDERNAME
-                    strTraceIni.Add("false"); // CST_RESCONFIG_REPAIR
-                    strTraceIni.Add("false"); // CST_RESCONFIG_ONLYHISTO
-                    strTraceIni.Add(dfolderWizard.MultiThreadsMode.ToString());
-                    strTraceIni.Add(dfolderWizard.MaxThreads.ToString());
-                    string[] fldCfgImp = strTraceIni.ToArray();
+                    configArgs.Add("false"); // CST_RESCONFIG_REPAIR
+                    configArgs.Add("false"); // CST_RESCONFIG_ONLYHISTO
+                    configArgs.Add(dfolderWizard.MultiThreadsMode.ToString());
+                    configArgs.Add(dfolderWizard.MaxThreads.ToString());
+                    string[] fldCfgImp = configArgs.ToArray();
                     ApplicationConfigurator appCfgImp = new ApplicationConfigurator(_adxSolution, _adxSolution.ComponentApplication.ToXml(), adxComponent.ToXml(), fldCfgImp, _solutionCtrl, _cfgConfig);
 
 
@@ -766,38 +766,38 @@ namespace BeldeLix.Console.Solution.ResultPanes
                     // import and history view. Without one, only the first two run.
                     if (!string.IsNullOrEmpty(dfolderWizard.FolderHistoSrc))
                     {
-                        System.Collections.Generic.List<string> strTraceIni2 = new System.Collections.Generic.List<string>();
+                        System.Collections.Generic.List<string> viewConfigArgs = new System.Collections.Generic.List<string>();
                         if (_adxSolution.ComponentDatabase.GetBoolValue("component.database.manualconf"))
-                            strTraceIni2.Add("/M");
-                        strTraceIni2.Add("/IMPFLD");
+                            viewConfigArgs.Add("/M");
+                        viewConfigArgs.Add("/IMPFLD");
                         if (dfolderWizard.SVGNodata)
-                            strTraceIni2.Add("/NOSVGDATA");
+                            viewConfigArgs.Add("/NOSVGDATA");
                         if (dfolderWizard.UseDBImport)
-                            strTraceIni2.Add("/USEDBIMP");
-                        strTraceIni2.Add("/VIEW");
+                            viewConfigArgs.Add("/USEDBIMP");
+                        viewConfigArgs.Add("/VIEW");
                         // The view run's source is the history folder under its new name, as
                         // derived above.
-                        strTraceIni2.Add(folderDossier != dfolderWizard.FolderSrc && dfolderWizard.FolderHistoSrc != null ? vhs : dfolderWizard.FolderHistoSrc); // CST_RESCONFIG_FOLDERSRC
-                        strTraceIni2.Add(SVGDir);                                                                                                                // CST_RESCONFIG_SVGFOLDER
-                        strTraceIni2.Add("false"); // CST_RESCONFIG_SVGPLEX
-                        strTraceIni2.Add(dfolderWizard.SizeData); // CST_RESCONFIG_DATASIZE
-                        strTraceIni2.Add(dfolderWizard.SizeIndex); // CST_RESCONFIG_INDEXSIZE
-                        strTraceIni2.Add(dfolderWizard.UseSqlFileGroup); // CST_RESCONFIG_SQLFILEGRP
-                        strTraceIni2.Add(dfolderWizard.AdxUser); // CST_RESCONFIG_DBUSR
-                        strTraceIni2.Add(dfolderWizard.AdxPwd); // CST_RESCONFIG_DBPWD
-                        strTraceIni2.Add(dfolderWizard.ReferenceFolder); // CST_RESCONFIG_REFFOLDER
-                        strTraceIni2.Add(dfolderWizard.StrDosCop); // CST_RESCONFIG_DOSCOP
-                        strTraceIni2.Add(folderDossier); // CST_RESCONFIG_NEWFFOLDERNAME
-                        strTraceIni2.Add(""); // CST_RESCONFIG_NEWHISTOFOLDERNAME
-                        strTraceIni2.Add("false"); // CST_RESCONFIG_REPAIR
-                        strTraceIni2.Add("false"); // CST_RESCONFIG_ONLYHISTO
-                        strTraceIni2.Add(dfolderWizard.MultiThreadsMode.ToString());
-                        strTraceIni2.Add(dfolderWizard.MaxThreads.ToString());
-                        string[] fldCfgImp2 = strTraceIni2.ToArray();
+                        viewConfigArgs.Add(folderDossier != dfolderWizard.FolderSrc && dfolderWizard.FolderHistoSrc != null ? vhs : dfolderWizard.FolderHistoSrc); // CST_RESCONFIG_FOLDERSRC
+                        viewConfigArgs.Add(SVGDir);                                                                                                                // CST_RESCONFIG_SVGFOLDER
+                        viewConfigArgs.Add("false"); // CST_RESCONFIG_SVGPLEX
+                        viewConfigArgs.Add(dfolderWizard.SizeData); // CST_RESCONFIG_DATASIZE
+                        viewConfigArgs.Add(dfolderWizard.SizeIndex); // CST_RESCONFIG_INDEXSIZE
+                        viewConfigArgs.Add(dfolderWizard.UseSqlFileGroup); // CST_RESCONFIG_SQLFILEGRP
+                        viewConfigArgs.Add(dfolderWizard.AdxUser); // CST_RESCONFIG_DBUSR
+                        viewConfigArgs.Add(dfolderWizard.AdxPwd); // CST_RESCONFIG_DBPWD
+                        viewConfigArgs.Add(dfolderWizard.ReferenceFolder); // CST_RESCONFIG_REFFOLDER
+                        viewConfigArgs.Add(dfolderWizard.StrDosCop); // CST_RESCONFIG_DOSCOP
+                        viewConfigArgs.Add(folderDossier); // CST_RESCONFIG_NEWFFOLDERNAME
+                        viewConfigArgs.Add(""); // CST_RESCONFIG_NEWHISTOFOLDERNAME
+                        viewConfigArgs.Add("false"); // CST_RESCONFIG_REPAIR
+                        viewConfigArgs.Add("false"); // CST_RESCONFIG_ONLYHISTO
+                        viewConfigArgs.Add(dfolderWizard.MultiThreadsMode.ToString());
+                        viewConfigArgs.Add(dfolderWizard.MaxThreads.ToString());
+                        string[] fldCfgView = viewConfigArgs.ToArray();
                         // This run uses the panel's selected runtime, while the other two use the
                         // runtime chosen in the wizard when there is one.
-                        ApplicationConfigurator appCfgImp2 = new ApplicationConfigurator(_adxSolution, _adxSolution.ComponentApplication.ToXml(), SelectedRuntime.ToXml(), fldCfgImp2, _solutionCtrl, _cfgConfig);
-                        appCfg = new AdxFrmProgress(new IAdxConfigurator[] { folderCfgImp, appCfgImp, appCfgImp2 }, _cfgConfig);
+                        ApplicationConfigurator folderCfgView = new ApplicationConfigurator(_adxSolution, _adxSolution.ComponentApplication.ToXml(), SelectedRuntime.ToXml(), fldCfgView, _solutionCtrl, _cfgConfig);
+                        appCfg = new AdxFrmProgress(new IAdxConfigurator[] { folderCfgImp, appCfgImp, folderCfgView }, _cfgConfig);
                     }
                     else
                         appCfg = new AdxFrmProgress(folderCfgImp, appCfgImp, _cfgConfig);
@@ -943,75 +943,75 @@ namespace BeldeLix.Console.Solution.ResultPanes
                             bnativedump, bnodata, false, folderName, folderHistoSourceName, folderDossier, vhs, folderSVGName, true, cpWizard.MultiThreadMode, cpWizard.MaxThreads, _cfgConfig);
                         arParam.Add(folderCfg);
 
-                        System.Collections.Generic.List<string> strTraceIni = new System.Collections.Generic.List<string>();
+                        System.Collections.Generic.List<string> configArgs = new System.Collections.Generic.List<string>();
                         if (_adxSolution.ComponentDatabase.GetBoolValue("component.database.manualconf"))
-                            strTraceIni.Add("/M");
-                        strTraceIni.Add("/IMPFLD");
+                            configArgs.Add("/M");
+                        configArgs.Add("/IMPFLD");
 
                         // A native dump adds both the no-save-data and database-import switches
                         // together.
                         if (bnativedump)
                         {
-                            strTraceIni.Add("/NOSVGDATA");
-                            strTraceIni.Add("/USEDBIMP");
+                            configArgs.Add("/NOSVGDATA");
+                            configArgs.Add("/USEDBIMP");
                         }
 
                         if (!string.IsNullOrEmpty(folderHistoSourceName))
-                            strTraceIni.Add("/HISTO");
+                            configArgs.Add("/HISTO");
 
-                        strTraceIni.Add(folderDossier); // CST_RESCONFIG_FOLDERSRC
-                        strTraceIni.Add(folderSVGName); // CST_RESCONFIG_SVGFOLDER
-                        strTraceIni.Add("false"); // CST_RESCONFIG_SVGPLEX
-                        strTraceIni.Add(cpWizard.SizeData); // CST_RESCONFIG_DATASIZE
-                        strTraceIni.Add(cpWizard.SizeIndex); // CST_RESCONFIG_INDEXSIZE
-                        strTraceIni.Add(cpWizard.StrSqlOtherFileGrp); // CST_RESCONFIG_SQLFILEGRP
-                        strTraceIni.Add(cpWizard.AdxUser); // CST_RESCONFIG_DBUSR
-                        strTraceIni.Add(cpWizard.AdxPwd); // CST_RESCONFIG_DBPWD
-                        strTraceIni.Add(cpWizard.DosRef); // CST_RESCONFIG_REFFOLDER
-                        strTraceIni.Add(cpWizard.StrDosCop); // CST_RESCONFIG_DOSCOP
-                        strTraceIni.Add(folderDossier); // CST_RESCONFIG_NEWFFOLDERNAME
+                        configArgs.Add(folderDossier); // CST_RESCONFIG_FOLDERSRC
+                        configArgs.Add(folderSVGName); // CST_RESCONFIG_SVGFOLDER
+                        configArgs.Add("false"); // CST_RESCONFIG_SVGPLEX
+                        configArgs.Add(cpWizard.SizeData); // CST_RESCONFIG_DATASIZE
+                        configArgs.Add(cpWizard.SizeIndex); // CST_RESCONFIG_INDEXSIZE
+                        configArgs.Add(cpWizard.StrSqlOtherFileGrp); // CST_RESCONFIG_SQLFILEGRP
+                        configArgs.Add(cpWizard.AdxUser); // CST_RESCONFIG_DBUSR
+                        configArgs.Add(cpWizard.AdxPwd); // CST_RESCONFIG_DBPWD
+                        configArgs.Add(cpWizard.DosRef); // CST_RESCONFIG_REFFOLDER
+                        configArgs.Add(cpWizard.StrDosCop); // CST_RESCONFIG_DOSCOP
+                        configArgs.Add(folderDossier); // CST_RESCONFIG_NEWFFOLDERNAME
                         // The new history slot is empty when no history is copied, so no history
                         // folder name is passed on.
-                        strTraceIni.Add(!string.IsNullOrEmpty(folderHistoSourceName) ? vhs : ""); // CST_RESCONFIG_NEWHISTOFOLDERNAME
-                        strTraceIni.Add("false"); // CST_RESCONFIG_REPAIR
-                        strTraceIni.Add("false"); // CST_RESCONFIG_ONLYHISTO
-                        strTraceIni.Add(cpWizard.MultiThreadMode.ToString());
-                        strTraceIni.Add(cpWizard.MaxThreads.ToString());
-                        string[] fldCfg = strTraceIni.ToArray();
+                        configArgs.Add(!string.IsNullOrEmpty(folderHistoSourceName) ? vhs : ""); // CST_RESCONFIG_NEWHISTOFOLDERNAME
+                        configArgs.Add("false"); // CST_RESCONFIG_REPAIR
+                        configArgs.Add("false"); // CST_RESCONFIG_ONLYHISTO
+                        configArgs.Add(cpWizard.MultiThreadMode.ToString());
+                        configArgs.Add(cpWizard.MaxThreads.ToString());
+                        string[] fldCfg = configArgs.ToArray();
                         ApplicationConfigurator appCfgImp = new ApplicationConfigurator(_adxSolution, _adxSolution.ComponentApplication.ToXml(), adxComponent?.ToXml(), fldCfg, _solutionCtrl, _cfgConfig);
                         if (!string.IsNullOrEmpty(folderHistoSourceName))
                         {
-                            System.Collections.Generic.List<string> strTraceIni2 = new System.Collections.Generic.List<string>();
+                            System.Collections.Generic.List<string> viewConfigArgs = new System.Collections.Generic.List<string>();
                             if (_adxSolution.ComponentDatabase.GetBoolValue("component.database.manualconf"))
-                                strTraceIni2.Add("/M");
-                            strTraceIni2.Add("/IMPFLD");
+                                viewConfigArgs.Add("/M");
+                            viewConfigArgs.Add("/IMPFLD");
                             if (bnativedump)
                             {
-                                strTraceIni2.Add("/NOSVGDATA");
-                                strTraceIni2.Add("/USEDBIMP");
+                                viewConfigArgs.Add("/NOSVGDATA");
+                                viewConfigArgs.Add("/USEDBIMP");
                             }
 
-                            strTraceIni2.Add("/VIEW");
+                            viewConfigArgs.Add("/VIEW");
                             // The view run takes the derived history name as its source.
-                            strTraceIni2.Add(vhs); // CST_RESCONFIG_FOLDERSRC
-                            strTraceIni2.Add(folderSVGName); // CST_RESCONFIG_SVGFOLDER
-                            strTraceIni2.Add("false"); // CST_RESCONFIG_SVGPLEX
-                            strTraceIni2.Add(cpWizard.SizeData); // CST_RESCONFIG_DATASIZE
-                            strTraceIni2.Add(cpWizard.SizeIndex); // CST_RESCONFIG_INDEXSIZE
-                            strTraceIni2.Add(cpWizard.StrSqlOtherFileGrp); // CST_RESCONFIG_SQLFILEGRP
-                            strTraceIni2.Add(cpWizard.AdxUser); // CST_RESCONFIG_DBUSR
-                            strTraceIni2.Add(cpWizard.AdxPwd); // CST_RESCONFIG_DBPWD
-                            strTraceIni2.Add(cpWizard.DosRef); // CST_RESCONFIG_REFFOLDER
-                            strTraceIni2.Add(cpWizard.StrDosCop); // CST_RESCONFIG_DOSCOP
-                            strTraceIni2.Add(folderDossier); // CST_RESCONFIG_NEWFFOLDERNAME
-                            strTraceIni2.Add(""); // CST_RESCONFIG_NEWHISTOFOLDERNAME
-                            strTraceIni2.Add("false"); // CST_RESCONFIG_REPAIR
-                            strTraceIni2.Add("false"); // CST_RESCONFIG_ONLYHISTO
-                            strTraceIni2.Add(cpWizard.MultiThreadMode.ToString());
-                            strTraceIni2.Add(cpWizard.MaxThreads.ToString());
-                            string[] fldCfg2 = strTraceIni2.ToArray();
-                            ApplicationConfigurator appCfgImp2 = new ApplicationConfigurator(_adxSolution, _adxSolution.ComponentApplication.ToXml(), adxComponent?.ToXml(), fldCfg2, _solutionCtrl, _cfgConfig);
-                            appCfg = new AdxFrmProgress(new IAdxConfigurator[] { folderCfg, appCfgImp, appCfgImp2 }, _cfgConfig);
+                            viewConfigArgs.Add(vhs); // CST_RESCONFIG_FOLDERSRC
+                            viewConfigArgs.Add(folderSVGName); // CST_RESCONFIG_SVGFOLDER
+                            viewConfigArgs.Add("false"); // CST_RESCONFIG_SVGPLEX
+                            viewConfigArgs.Add(cpWizard.SizeData); // CST_RESCONFIG_DATASIZE
+                            viewConfigArgs.Add(cpWizard.SizeIndex); // CST_RESCONFIG_INDEXSIZE
+                            viewConfigArgs.Add(cpWizard.StrSqlOtherFileGrp); // CST_RESCONFIG_SQLFILEGRP
+                            viewConfigArgs.Add(cpWizard.AdxUser); // CST_RESCONFIG_DBUSR
+                            viewConfigArgs.Add(cpWizard.AdxPwd); // CST_RESCONFIG_DBPWD
+                            viewConfigArgs.Add(cpWizard.DosRef); // CST_RESCONFIG_REFFOLDER
+                            viewConfigArgs.Add(cpWizard.StrDosCop); // CST_RESCONFIG_DOSCOP
+                            viewConfigArgs.Add(folderDossier); // CST_RESCONFIG_NEWFFOLDERNAME
+                            viewConfigArgs.Add(""); // CST_RESCONFIG_NEWHISTOFOLDERNAME
+                            viewConfigArgs.Add("false"); // CST_RESCONFIG_REPAIR
+                            viewConfigArgs.Add("false"); // CST_RESCONFIG_ONLYHISTO
+                            viewConfigArgs.Add(cpWizard.MultiThreadMode.ToString());
+                            viewConfigArgs.Add(cpWizard.MaxThreads.ToString());
+                            string[] fldCfgView = viewConfigArgs.ToArray();
+                            ApplicationConfigurator folderCfgView = new ApplicationConfigurator(_adxSolution, _adxSolution.ComponentApplication.ToXml(), adxComponent?.ToXml(), fldCfgView, _solutionCtrl, _cfgConfig);
+                            appCfg = new AdxFrmProgress(new IAdxConfigurator[] { folderCfg, appCfgImp, folderCfgView }, _cfgConfig);
                         }
                         else
                             appCfg = new AdxFrmProgress(folderCfg, appCfgImp, _cfgConfig);
@@ -1324,21 +1324,21 @@ namespace BeldeLix.Console.Solution.ResultPanes
                     else
                     {
                         _solutionScopePane.Console.FastDialog.CloseAlert();
-                        XmlNode xmlDC1 = xmlParam.SelectSingleNode("/param/label");
-                        XmlNode xmlDC2 = xmlParam.SelectSingleNode("/param/info");
+                        XmlNode labelNode = xmlParam.SelectSingleNode("/param/label");
+                        XmlNode infoNode = xmlParam.SelectSingleNode("/param/info");
                         string strTitle = _txtHelper.GetText("lblPwdFolder");
                         string strMessage = _txtHelper.GetText("msgPwdFolder");
                         // This step writes the text straight into the label and info nodes,
                         // replacing the language child elements added in step 1.
-                        xmlDC1.InnerText = strTitle;
-                        xmlDC2.InnerText = strMessage;
+                        labelNode.InnerText = strTitle;
+                        infoNode.InnerText = strMessage;
                         BeldeLix.Console.CommonControls.EditValueForm frmPwd = new BeldeLix.Console.CommonControls.EditValueForm(xmlParam.DocumentElement, xmltype.DocumentElement, "PwdFolder", _cfgConfig);
                         if (frmPwd.ShowDialog() == DialogResult.OK)
                         {
                             strTitle = _txtHelper.GetText("lblPwdFolderConfirm");
                             strMessage = _txtHelper.GetText("msgPwdFolderConfirm");
-                            xmlDC1.InnerText = strTitle;
-                            xmlDC2.InnerText = strMessage;
+                            labelNode.InnerText = strTitle;
+                            infoNode.InnerText = strMessage;
                             BeldeLix.Console.CommonControls.EditValueForm frmPwdVerif = new BeldeLix.Console.CommonControls.EditValueForm(xmlParam.DocumentElement, xmltype.DocumentElement, "PwdFolder", _cfgConfig);
                             if (frmPwdVerif.ShowDialog() == DialogResult.OK)
                             {
