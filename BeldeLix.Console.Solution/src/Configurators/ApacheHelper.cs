@@ -318,17 +318,17 @@ namespace BeldeLix.Console.Solution.Configurators
                                 // logged.
                                 if (!fic.StartsWith("httpd:", StringComparison.CurrentCultureIgnoreCase))
                                 {
-                                    string cmdV2 = fic + " -v";
+                                    string candidateCmdV = fic + " -v";
                                     //Try to find specific httpd
-                                    retour = AdxAdmSolution.AdxSadfsqCli.RunCmd(cmdV2, out strOut, out strErr);
+                                    retour = AdxAdmSolution.AdxSadfsqCli.RunCmd(candidateCmdV, out strOut, out strErr);
                                     if (retour == AdxServer.CST_RESPONSE_OK)
                                     {
-                                        Tra.Debug("Command: " + cmdV2 + "  returned: " + strOut + "  (LibAdm.ConfigureHttpServer)");
+                                        Tra.Debug("Command: " + candidateCmdV + "  returned: " + strOut + "  (LibAdm.ConfigureHttpServer)");
                                         break;
                                     }
                                     else
                                     {
-                                        Tra.Debug("Command failed: " + cmdV2 + "  Error: " + strErr + "  (LibAdm.ConfigureHttpServer)");
+                                        Tra.Debug("Command failed: " + candidateCmdV + "  Error: " + strErr + "  (LibAdm.ConfigureHttpServer)");
                                     }
                                 }
                             }

@@ -2138,8 +2138,8 @@ namespace BeldeLix.Console.Solution.Configurators
 				}
 				else
 				{
-					char tmp = _adxSolutionSrc.ConfigPath[0];
-					adxCmd = tmp + ":\r\n";
+					char driveLetter = _adxSolutionSrc.ConfigPath[0];
+					adxCmd = driveLetter + ":\r\n";
 					adxCmd += "cd " + _adxSolutionSrc.ConfigPath + "\n";
 					adxCmd += "dir /B " + pstrFolder + ".tar.gz.*";
 				}

@@ -137,8 +137,8 @@ namespace BeldeLix.Console.Solution.Configurators
             string sLocalDir = GetLocalTempScriptPath();
             // The mkdir result is overwritten by the copy below, so an already existing .oracle
             // folder does not stop the method.
-            string sRemoteCommand1 = "mkdir " + AdxRuntimeDir + "/.oracle";
-            string returnValue = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(sRemoteCommand1, out _, out _);
+            string mkdirCommand = "mkdir " + AdxRuntimeDir + "/.oracle";
+            string returnValue = AdxAdmAdxInstall.AdxSadfsqCli.RunCmd(mkdirCommand, out _, out _);
 
             // The file is written locally in ISO-8859-1 and then copied, so the remote file keeps
             // that encoding.

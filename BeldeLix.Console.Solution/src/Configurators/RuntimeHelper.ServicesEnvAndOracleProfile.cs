@@ -259,20 +259,19 @@ namespace BeldeLix.Console.Solution.Configurators
                 }
 
                 // Get the PowerShell path
-                string javaHomePath = XmlComposantRuntime?.SelectSingleNode("/module/runtime.powershell.path")?.InnerText;
-                if (javaHomePath == null)
+                string powerShellPath = XmlComposantRuntime?.SelectSingleNode("/module/runtime.powershell.path")?.InnerText;
+                if (powerShellPath == null)
                 {
-                    javaHomePath = AdxSolution.DefaultMainRuntimeComponent?.GetStringValue("runtime.powershell.path");
+                    powerShellPath = AdxSolution.DefaultMainRuntimeComponent?.GetStringValue("runtime.powershell.path");
                 }
 
-                string javaHome = javaHomePath;
                 string pshHome = null;
                 // pshHome is the folder holding the pwsh executable. For example, "C:\Program
                 // Files\PowerShell\7\pwsh.exe" gives "C:\Program Files\PowerShell\7\", which is
                 // put on PATH ahead of %PATH%.
-                if (!string.IsNullOrEmpty(javaHome) && javaHome.IndexOf("pwsh") >= 0)
+                if (!string.IsNullOrEmpty(powerShellPath) && powerShellPath.IndexOf("pwsh") >= 0)
                 {
-                    pshHome = javaHome.Substring(0, javaHome.LastIndexOf("pwsh", StringComparison.InvariantCultureIgnoreCase));
+                    pshHome = powerShellPath.Substring(0, powerShellPath.LastIndexOf("pwsh", StringComparison.InvariantCultureIgnoreCase));
                 }
 
                 ftxt.WriteLine("SET TMPDIR=%ADXDIR%\\tmp");
@@ -491,29 +490,27 @@ namespace BeldeLix.Console.Solution.Configurators
                 ftxt.Write("if [ -f ${ADXDIR}/.oracle/oracle_params ]\n");
                 ftxt.Write("then\n");
                 ftxt.Write("    . ${ADXDIR}/.oracle/oracle_params\n");
-                string path1 = "    PATH=/usr/bin:/usr/local/bin/:/bin:${ORACLE_HOME}/bin:${ADXDIR}/bin:${ADXDIR}/ebin";
-                string path2 = "    PATH=/usr/bin:/usr/local/bin/:/bin:${ADXDIR}/bin:${ADXDIR}/ebin";
+                string oraclePath = "    PATH=/usr/bin:/usr/local/bin/:/bin:${ORACLE_HOME}/bin:${ADXDIR}/bin:${ADXDIR}/ebin";
+                string plainPath = "    PATH=/usr/bin:/usr/local/bin/:/bin:${ADXDIR}/bin:${ADXDIR}/ebin";
 
                 // Get the PowerShell path
-                string javaHomePath = XmlComposantRuntime?.SelectSingleNode("/module/runtime.powershell.path")?.InnerText;
-                if (javaHomePath == null)
+                string powerShellPath = XmlComposantRuntime?.SelectSingleNode("/module/runtime.powershell.path")?.InnerText;
+                if (powerShellPath == null)
                 {
-                    javaHomePath = AdxSolution.DefaultMainRuntimeComponent?.GetStringValue("runtime.powershell.path");
+                    powerShellPath = AdxSolution.DefaultMainRuntimeComponent?.GetStringValue("runtime.powershell.path");
                 }
 
-                string javaHome = javaHomePath;
-
-                if (!string.IsNullOrEmpty(javaHome) && javaHome.IndexOf("pwsh") >= 0)
+                if (!string.IsNullOrEmpty(powerShellPath) && powerShellPath.IndexOf("pwsh") >= 0)
                 {
-                    string pshHome = javaHome.Substring(0, javaHome.LastIndexOf("pwsh", StringComparison.InvariantCultureIgnoreCase));
-                    path1 += ":" + pshHome;
-                    path2 += ":" + pshHome;
+                    string pshHome = powerShellPath.Substring(0, powerShellPath.LastIndexOf("pwsh", StringComparison.InvariantCultureIgnoreCase));
+                    oraclePath += ":" + pshHome;
+                    plainPath += ":" + pshHome;
                 }
 
-                ftxt.Write(path1 + "\n");
+                ftxt.Write(oraclePath + "\n");
                 ftxt.Write("    export ORACLE_HOME ORACLE_SID\n");
                 ftxt.Write("else\n");
-                ftxt.Write(path2 + "\n");
+                ftxt.Write(plainPath + "\n");
                 ftxt.Write("fi\n");
                 ftxt.Write("TMPDIR=" + AdxRuntimeDir + "/tmp\n");
                 // ADXTERM is TERM with dots replaced by underscores. For example, "vt100.x"
@@ -525,9 +522,9 @@ namespace BeldeLix.Console.Solution.Configurators
                 ftxt.Write("ADX_CACHE_ENABLED=" + (solutionHelper.GetAdxCacheEnabled() ? "YES" : "NO") + "\n");
                 ftxt.Write("export ATX_IND_DISABLED FDE_CACHE_DISABLED ADX_CACHE_ENABLED\n");
 
-                if (!string.IsNullOrEmpty(javaHome))
+                if (!string.IsNullOrEmpty(powerShellPath))
                 {
-                    ftxt.Write("export EXE_PWSH=" + javaHome + "\n");
+                    ftxt.Write("export EXE_PWSH=" + powerShellPath + "\n");
                 }
 
                 string configKey = Cfg.GetModuleParameter(CST_MODULE_RUNTIME_USEADXSDC_ENABLED_KEY);

@@ -423,9 +423,9 @@ namespace BeldeLix.Console.Solution.Configurators
             {
                 //6.0.0 : suppression composant
                 CAdxComponentList clone = new CAdxComponentList(Cfg);
-                foreach (IAdxComponent tmp in AdxSolution.Components)
+                foreach (IAdxComponent component in AdxSolution.Components)
                 {
-                    clone.Add(tmp);
+                    clone.Add(component);
                 }
                 foreach (IAdxComponent comp in clone)
                 {
