@@ -146,22 +146,22 @@ namespace BeldeLix.Console.Solution
 				var newadxport = PromptHelper.EnterValue("Enter AdxAdmin port (Default : " + adxAdminPort + ") : ", adxAdminPort, PromptHelper.EnterValueOption.NotEmpty);
 				var newadxuser = PromptHelper.EnterValue("Enter AdxAdmin username (Default: " + adxAdminUser + ") : ", adxAdminUser, PromptHelper.EnterValueOption.NotEmpty);
 				var newadxpassword = EnterPasswordValue("Enter AdxAdmin password (Default: *****): ", defaultPassword);
-				IAdxAdmin adxAdmin2 = ClientBuilder.NewAdxAdmin(dbServerName, newadxport, newadxuser, newadxpassword, _cfgConfig);
-				CAdxInstall adxInstall2;
-				var sret2 = adxAdmin2.GetAdxInstall(out adxInstall2);
+				IAdxAdmin dbAdxAdmin = ClientBuilder.NewAdxAdmin(dbServerName, newadxport, newadxuser, newadxpassword, _cfgConfig);
+				CAdxInstall dbAdxInstall;
+				var dbAdxAdminResponse = dbAdxAdmin.GetAdxInstall(out dbAdxInstall);
 				
 				// A failed database-host connection gives no retry here, unlike the first
 				// connection, and nothing is saved.
-				if (sret2 != AdxServer.CST_RESPONSE_OK)
+				if (dbAdxAdminResponse != AdxServer.CST_RESPONSE_OK)
 				{
-					log.Error(sret2);
+					log.Error(dbAdxAdminResponse);
 					return null;
 				}
 
 				PromptHelper.ShowPromptInfo("Choose the Database component to use : ");
 				// Unlike the application and runtime lists, database components are not filtered
 				// on READY status.
-				var listDatabaseComponents = PromptHelperLauncher.GetListComponents(adxInstall2, "DATABASE");
+				var listDatabaseComponents = PromptHelperLauncher.GetListComponents(dbAdxInstall, "DATABASE");
 				var listcomponentDatabaseName = new List<string>();
 				foreach (var databaseComponent in listDatabaseComponents)
 				{
@@ -373,27 +373,27 @@ namespace BeldeLix.Console.Solution
 
 			PromptHelper.ShowPromptInfo("");
 			PromptHelper.ShowPromptInfo("Please, enter the following parameters to configure the database component: ");
-			var keylist0 = new List<string>();
-			keylist0.Add("component.database.servername");
-			keylist0.Add("database.lornetro.sqlinstance");
-			keylist0.Add("database.software.sqlinternallogin");
-			keylist0.Add("database.software.sqlinternalpwd");
-			keylist0.Add("database.software.sqlfolderpwd");
-			keylist0.Add("");
-			keylist0.Add("database.software.dbhome");
-			keylist0.Add("database.software.sqlodbctools");
-			foreach (var str in keylist0)
+			var parameterKeys = new List<string>();
+			parameterKeys.Add("component.database.servername");
+			parameterKeys.Add("database.lornetro.sqlinstance");
+			parameterKeys.Add("database.software.sqlinternallogin");
+			parameterKeys.Add("database.software.sqlinternalpwd");
+			parameterKeys.Add("database.software.sqlfolderpwd");
+			parameterKeys.Add("");
+			parameterKeys.Add("database.software.dbhome");
+			parameterKeys.Add("database.software.sqlodbctools");
+			foreach (var parameterKey in parameterKeys)
 			{
-				EditParameter(str, solution);
+				EditParameter(parameterKey, solution);
 			}
 
 			_solutionCTRL.SaveSolution(solution, null, true, _cfgConfig);
 
-			var valueList0 = new List<string>();
-			valueList0.Add("");
-			valueList0.Add("");
-			valueList0.Add("");
-			valueList0.Add("");
+			var valueList = new List<string>();
+			valueList.Add("");
+			valueList.Add("");
+			valueList.Add("");
+			valueList.Add("");
 
 			var listinfo = new List<string>();
 			listinfo.Add("");

@@ -419,7 +419,7 @@ namespace BeldeLix.Console.Solution
 
         private List<string> GetRemoteZipFilesList()
         {
-            List<string> lstCmdUnix = new List<string>();
+            List<string> zipFiles = new List<string>();
             ISadFsq adxSadFsq = ClientBuilder.NewSadfsq(ServerProvider.GetServer(openedSolution.Server, _cfgConfig), _cfgConfig);
             string result = adxSadFsq.Connect();
             // On a failed connection an empty list is returned instead of throwing, so callers
@@ -427,7 +427,7 @@ namespace BeldeLix.Console.Solution
             if (result != AdxServer.CST_RESPONSE_OK)
             {
                 PromptHelper.ShowPromptError(_textHelper?.GetText("errCanConnect") ?? "");
-                return lstCmdUnix;
+                return zipFiles;
             }
             string results;
             string errors;
@@ -447,7 +447,7 @@ namespace BeldeLix.Console.Solution
             if (result != AdxServer.CST_RESPONSE_OK || !string.IsNullOrEmpty(errors))
             {
                 PromptHelper.ShowPromptError(result ?? "");
-                return lstCmdUnix;
+                return zipFiles;
             }
             // Output is split on '\r' and '\n'; Trim strips any spaces left on each piece, and
             // pieces without ".tar.gz" (blank lines, echoed commands) are skipped.
@@ -455,17 +455,17 @@ namespace BeldeLix.Console.Solution
             {
                 if (str.IndexOf(".tar.gz") >= 0)
                 {
-                    lstCmdUnix.Add(str.Trim());
+                    zipFiles.Add(str.Trim());
                 }
             }
 
-            return lstCmdUnix;
+            return zipFiles;
 
         }
 
         private List<string> GetFolders()
         {
-            List<string> lstCmdUnix = new List<string>();
+            List<string> folders = new List<string>();
             // Folders are listed on the server of the default runtime, while the archive list uses
             // the solution's main server.
             ISadFsq adxSadFsq = ClientBuilder.NewSadfsq(ServerProvider.GetServer(SolutionHelper.GetDefaultRuntime(openedSolution).ServerName, _cfgConfig), _cfgConfig);
@@ -473,7 +473,7 @@ namespace BeldeLix.Console.Solution
             if (result != AdxServer.CST_RESPONSE_OK)
             {
                 PromptHelper.ShowPromptError(_textHelper?.GetText("errCanConnect") ?? "");
-                return lstCmdUnix;
+                return folders;
             }
             string results = "";
             string errors = "";
@@ -499,7 +499,7 @@ namespace BeldeLix.Console.Solution
             if (result != AdxServer.CST_RESPONSE_OK || !string.IsNullOrEmpty(errors))
             {
                 PromptHelper.ShowPromptError("Error while listing files from directory " + openedSolution.ComponentApplication.Path + " : " + result + "  " + errors);
-                return lstCmdUnix;
+                return folders;
             }
 
             List<string> notFolders = new List<string> { "X3_PUB", "Uninstaller", "Solution_Backup" };
@@ -515,12 +515,12 @@ namespace BeldeLix.Console.Solution
                 // A folder holding more than one of the probed entries yields several lines, so
                 // duplicates are dropped here; the names in notFolders are never offered for
                 // import.
-                if (!lstCmdUnix.Contains(strcurrent) && !notFolders.Contains(strcurrent))
+                if (!folders.Contains(strcurrent) && !notFolders.Contains(strcurrent))
                 {
-                    lstCmdUnix.Add(strcurrent);
+                    folders.Add(strcurrent);
                 }
             }
-            return lstCmdUnix;
+            return folders;
 
         }
     }

@@ -130,8 +130,8 @@ namespace BeldeLix.Console.Solution
                     // The second directory lives under X3_PUB inside the application path, with
                     // the same folder name as the first.
                     string pathSvg = openedSolution.ComponentApplication.Path + adxFsq.PfSeparator + "X3_PUB" + adxFsq.PfSeparator + folderName;
-                    bool valid1 = PromptHelper.EnterBooleanValue("Do you want to delete directory " + folderName + "  (" + pathExpl + " and " + pathSvg + ") (yes/NO) ?", false);
-                    if (!valid1) return;
+                    bool deleteDirectories = PromptHelper.EnterBooleanValue("Do you want to delete directory " + folderName + "  (" + pathExpl + " and " + pathSvg + ") (yes/NO) ?", false);
+                    if (!deleteDirectories) return;
 
                     String outputCode;
                     String outputMessage = null;
@@ -403,12 +403,12 @@ namespace BeldeLix.Console.Solution
                 GenerateScripts = true,
                 BAdxMain = false
             };
-            List<string> ls = GetFolders();
-            foreach (string s in ls)
+            List<string> folders = GetFolders();
+            foreach (string folder in folders)
             {
-                PromptHelper.ShowPromptInfo(s ?? "");
+                PromptHelper.ShowPromptInfo(folder ?? "");
             }
-            string parentFolder = PromptHelper.EnterValue("Choose folder to initialize: ", null, PromptHelper.EnterValueOption.Uppercase, ls);
+            string parentFolder = PromptHelper.EnterValue("Choose folder to initialize: ", null, PromptHelper.EnterValueOption.Uppercase, folders);
             configurator.ParentFldNameMain = parentFolder;
             string language = "ENG";
             int result = configurator.InitConsole(language, initConsoleProgName);

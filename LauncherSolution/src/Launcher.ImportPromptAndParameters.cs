@@ -19,15 +19,15 @@ namespace BeldeLix.Console.Solution
         private void ConfigureMainRuntime(IAdxComponent mainRuntimeComponent, IAdxSolution existingSolution)
         {
             // if the runtime component doesn't exist yet, the sent component is added to the solution
-            IAdxComponent existtingRuntimeComponent = existingSolution.GetComponentRuntimeMain(mainRuntimeComponent.Name, mainRuntimeComponent.ServerName);
+            IAdxComponent existingRuntimeComponent = existingSolution.GetComponentRuntimeMain(mainRuntimeComponent.Name, mainRuntimeComponent.ServerName);
             // The sent component is added only when the solution already has at least one main
             // runtime and none matches this name and server. With no main runtimes at all it is
             // not added here.
-            if (existtingRuntimeComponent == null && existingSolution.ComponentRuntimeMains.Count >= 1)
+            if (existingRuntimeComponent == null && existingSolution.ComponentRuntimeMains.Count >= 1)
             {
                 existingSolution.Components.Add(mainRuntimeComponent);
             }
-            WriteInfoMessage("Creating " + (existtingRuntimeComponent == null ? "NEW" : "") + " runtime " + mainRuntimeComponent.Name + " configurator.");
+            WriteInfoMessage("Creating " + (existingRuntimeComponent == null ? "NEW" : "") + " runtime " + mainRuntimeComponent.Name + " configurator.");
             // First Get Default to read initial parameters from solution
             IAdxComponent runtimeParamsSource = existingSolution.DefaultMainRuntimeComponent;
             // Select component to get componentList parameters
@@ -58,14 +58,14 @@ namespace BeldeLix.Console.Solution
                 tmpComponent.Name = mainRuntimeComponent.Name;
             }
             // if the runtime exist, we init Params with the existing.
-            if (existtingRuntimeComponent != null)
+            if (existingRuntimeComponent != null)
             {
                 // Existing runtime values are applied first, and the sent values are applied after
                 // them, so sent values win wherever both define a key.
-                foreach (string key in existtingRuntimeComponent.Keys())
+                foreach (string key in existingRuntimeComponent.Keys())
                 {
-                    string value1 = existtingRuntimeComponent.GetStringValue(key);
-                    tmpComponent.SetOrAdd(key, value1);
+                    string existingValue = existingRuntimeComponent.GetStringValue(key);
+                    tmpComponent.SetOrAdd(key, existingValue);
                 }
             }
             // add params from the sent component

@@ -422,8 +422,8 @@ namespace BeldeLix.Console.Solution
             }
 
             // A default name is proposed only when exactly one unconfigured runtime is available.
-            string result01 = components.Count == 1 ? components[0].Name : null;
-            var componentRuntimeName = PromptHelper.EnterValue("Enter the Runtime name to use " + (!string.IsNullOrEmpty(result01) ? "(Default: " + result01 + ")" : string.Empty) + ": ", result01, PromptHelper.EnterValueOption.NotEmpty, listPropositions);
+            string defaultRuntimeName = components.Count == 1 ? components[0].Name : null;
+            var componentRuntimeName = PromptHelper.EnterValue("Enter the Runtime name to use " + (!string.IsNullOrEmpty(defaultRuntimeName) ? "(Default: " + defaultRuntimeName + ")" : string.Empty) + ": ", defaultRuntimeName, PromptHelper.EnterValueOption.NotEmpty, listPropositions);
             IAdxComponent newComponent = components.Find(p => p.Name == componentRuntimeName);
             if (newComponent != null)
             {

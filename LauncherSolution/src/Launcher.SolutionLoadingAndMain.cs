@@ -249,10 +249,10 @@ public partial class Launcher : CLauncherBase
             //solutioninfo name=demo;configpath=/path/solution;servername=host1,host2
             var info = FormatArguments(SolutionInfo);
             WriteInfoMessage("Loading SolutionInfo : " + info);
-            var array = info?.Trim().Split(';');
-            if (array != null)
+            var tokens = info?.Trim().Split(';');
+            if (tokens != null)
             {
-                foreach (var arg in array)
+                foreach (var arg in tokens)
                 {
                     // Keys are matched ignoring case and the value is everything after the "=". An
                     // unknown key is ignored, and a repeated key keeps its last value.
