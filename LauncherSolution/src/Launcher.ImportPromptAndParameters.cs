@@ -40,7 +40,7 @@ namespace BeldeLix.Console.Solution
                 runtimeParamsSource = existingSolution.GetComponentRuntimeMain(mainRuntimeComponent.Name, mainRuntimeComponent.ServerName);
                 if (runtimeParamsSource == null)
                 {
-                    ExitWithMessage((int)CExitCode.ConfigureFolderConfigurationFailed, "Runtime " + mainRuntimeComponent.Name + " (" + mainRuntimeComponent.ServerName + ") not found in solution " + existingSolution.Name);
+                    ExitWithMessage(CExitCode.ConfigureFolderConfigurationFailed, "Runtime " + mainRuntimeComponent.Name + " (" + mainRuntimeComponent.ServerName + ") not found in solution " + existingSolution.Name);
                 }
             }
             // Going through the XML form gives a fresh component built from the source's
@@ -112,9 +112,9 @@ namespace BeldeLix.Console.Solution
             RuntimeConfigurator configurator = new RuntimeConfigurator(existingSolution, tmpComponent.ToXml(), existingSolution.ComponentApplication.ToXml(), new string[] { "/MAIN" }, _solutionCTRL, _cfgConfig);
             int ExitCode = MonitorConfigurator(configurator);
             // A success with warnings is accepted like OK; any other code stops the run.
-            if (ExitCode != (int)CExitCode.OK && ExitCode != (int)CExitCode.ConfigureSucceededWithWarning)
+            if (ExitCode != CExitCode.OK && ExitCode != CExitCode.ConfigureSucceededWithWarning)
             {
-                ExitWithMessage((int)CExitCode.ConfigureFolderConfigurationFailed, "Error during component runtime configuration " + mainRuntimeComponent.Name);
+                ExitWithMessage(CExitCode.ConfigureFolderConfigurationFailed, "Error during component runtime configuration " + mainRuntimeComponent.Name);
                 return;
             }
             WriteInfoMessage("Main runtime " + mainRuntimeComponent.Name + " configuration succeeded");
@@ -281,7 +281,7 @@ namespace BeldeLix.Console.Solution
             // The runtime, database and application must all be READY before anything is imported.
             if ((runtime.Status != CAdxComponentStatus.ACTIVE || targetSolution.ComponentDatabase.Status != CAdxComponentStatus.ACTIVE || targetSolution.ComponentApplication.Status != CAdxComponentStatus.ACTIVE))
             {
-                ExitWithMessage((int)CExitCode.ConfigureFolderConfigurationFailed, "Solution must be configured : RuntimeMain=" + runtime.Status + "  Database=" + targetSolution.ComponentDatabase.Status + "  Application=" + targetSolution.ComponentApplication.Status);
+                ExitWithMessage(CExitCode.ConfigureFolderConfigurationFailed, "Solution must be configured : RuntimeMain=" + runtime.Status + "  Database=" + targetSolution.ComponentDatabase.Status + "  Application=" + targetSolution.ComponentApplication.Status);
                 return;
             }
 
@@ -292,9 +292,9 @@ namespace BeldeLix.Console.Solution
             if (!importOptions.OnlyHisto || string.IsNullOrEmpty(importOptions.FolderHistoName))
             {
                 int ExitCode = ImportFolderLaunch(importOptions, targetSolution, runtime, false);
-                if (ExitCode != (int)CExitCode.OK && ExitCode != (int)CExitCode.ConfigureSucceededWithWarning)
+                if (ExitCode != CExitCode.OK && ExitCode != CExitCode.ConfigureSucceededWithWarning)
                 {
-                    ExitWithMessage((int)CExitCode.ConfigureFolderConfigurationFailed, "Error during folder import " + importOptions.FolderName + ", SVG: " + importOptions.SvgName + ", Runtime: " + runtime.Name + ". FinalStatus: " + ExitCode);
+                    ExitWithMessage(CExitCode.ConfigureFolderConfigurationFailed, "Error during folder import " + importOptions.FolderName + ", SVG: " + importOptions.SvgName + ", Runtime: " + runtime.Name + ". FinalStatus: " + ExitCode);
                     return;
                 }
             }
@@ -303,10 +303,10 @@ namespace BeldeLix.Console.Solution
             if (!string.IsNullOrEmpty(importOptions.FolderHistoName))
             {
                 int ExitCode = ImportFolderLaunch(importOptions, targetSolution, runtime, true);
-                if (ExitCode != (int)CExitCode.OK && ExitCode != (int)CExitCode.ConfigureSucceededWithWarning)
+                if (ExitCode != CExitCode.OK && ExitCode != CExitCode.ConfigureSucceededWithWarning)
                 {
                     string msg = "Error during folder import " + importOptions.FolderHistoName + " (archived folder). ";
-                    ExitWithMessage((int)CExitCode.ConfigureFolderConfigurationFailed, msg);
+                    ExitWithMessage(CExitCode.ConfigureFolderConfigurationFailed, msg);
                     return;
                 }
             }

@@ -970,14 +970,14 @@ namespace BeldeLix.Console.Solution.Configurators
             // Empty sizes fall back to CommCST.SizeData and CommCST.SizeIndex.
             if (string.IsNullOrEmpty(ApplicationHelper.ImpOraSizDat))
             {
-                ApplicationHelper.ImpOraSizDat = ((int)CommCST.SizeData).ToString();
+                ApplicationHelper.ImpOraSizDat = CommCST.SizeData.ToString();
             }
 
             ApplicationHelper.ImpOraSizIdx = Args[i + 4];
 
             if (string.IsNullOrEmpty(ApplicationHelper.ImpOraSizIdx))
             {
-                ApplicationHelper.ImpOraSizIdx = ((int)CommCST.SizeIndex).ToString();
+                ApplicationHelper.ImpOraSizIdx = CommCST.SizeIndex.ToString();
             }
 
             ApplicationHelper.SqlOtherFileGroup = Args[i + 5];

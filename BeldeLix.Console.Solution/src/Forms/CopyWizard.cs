@@ -297,7 +297,7 @@ namespace BeldeLix.Console.Solution.Forms
             {
                 // Returns "1" without a separate file group and "2" with one; the caller takes the
                 // codes as text.
-                if (!(bool)wizard1.CbUseGroup)
+                if (!wizard1.CbUseGroup)
                     return "1";
                 return "2";
             }

@@ -273,7 +273,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                         {
                             string pVersion = null;
                             // Update version
-                            if ((string)LvItem.SubItems[2].Text == "WEB")
+                            if (LvItem.SubItems[2].Text == "WEB")
                             {
                                 if (_solutionCtrl.GetWebServerVersion((IAdxComponent)LvItem.Tag, out pVersion, true, _cfgConfig))
                                 {
@@ -284,7 +284,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                                     strTxtVersion = "???";
                                 }
                             }
-                            else if ((string)LvItem.SubItems[2].Text == "SERVERJAVA")
+                            else if (LvItem.SubItems[2].Text == "SERVERJAVA")
                             {
                                 if (_solutionCtrl.GetWebServerVersion((IAdxComponent)LvItem.Tag, out pVersion, true, _cfgConfig))
                                 {
