@@ -1294,22 +1294,22 @@ namespace BeldeLix.Console.Solution.Configurators
                 _traceHelper.Info(_txtHelper.GetText("msgScrExec") + " - " + strFichier);
 
 
-				string strOutput, strErr2;
+				string strOutput, strStdErr;
 				if (strPlatFormSep == ConfigCST.CST_UNIX_SEP)
 				{
 					// Generated scripts may not be executable after the upload, so they are made
 					// executable before running, in the same shell call.
 					strFic = "chmod 755 " + strFic + "; " + strFic;
-					strErr = _adxAdmDbAdxInstall.AdxSadfsqCli.RunUnixCmd(strFic, false, out strOutput, out strErr2);
+					strErr = _adxAdmDbAdxInstall.AdxSadfsqCli.RunUnixCmd(strFic, false, out strOutput, out strStdErr);
 				}
 				else
 				{
-					strErr = _adxAdmDbAdxInstall.AdxSadfsqCli.RunCmd(strFic, out strOutput, out strErr2);
+					strErr = _adxAdmDbAdxInstall.AdxSadfsqCli.RunCmd(strFic, out strOutput, out strStdErr);
 				}
 
 				// Any text on stderr counts as a failure, even when the command itself reports
 				// success.
-				if (strErr != AdxServer.CST_RESPONSE_OK || strErr2 != string.Empty)
+				if (strErr != AdxServer.CST_RESPONSE_OK || strStdErr != string.Empty)
 				{
                     _traceHelper.Error(_txtHelper.GetText("errDBFileExec") + " - " + strFichier);
                     _traceHelper.Error(strErr);
@@ -1317,7 +1317,7 @@ namespace BeldeLix.Console.Solution.Configurators
 					if (!string.IsNullOrEmpty(strOutput)) { 
                         _traceHelper.Warning(strOutput);
 					}
-                        _traceHelper.Error(strErr2);
+                        _traceHelper.Error(strStdErr);
                     
 					return "ko";
 				}

@@ -410,15 +410,16 @@ namespace BeldeLix.Console.Solution.Configurators
                             Tra.Error("Error when reading file configRuntime.json : " + res + ", " + AdxAdmAdxInstall.AdxSadfsqCli.GetHostName() + ". (LibAdm.configRuntime)");
                             return res;
                         }
-                        // Two parses of the same text: o is read unchanged while o2 takes the
-                        // insertions. Reading from o keeps indexes stable while o2 grows.
-                        Newtonsoft.Json.Linq.JObject o = Newtonsoft.Json.Linq.JObject.Parse(configRuntimeContent);
-                        Newtonsoft.Json.Linq.JObject o2 = Newtonsoft.Json.Linq.JObject.Parse(configRuntimeContent);
+                        // Two parses of the same text: originalConfig is read unchanged while
+                        // updatedConfig takes the insertions. Reading from originalConfig keeps indexes
+                        // stable while updatedConfig grows.
+                        Newtonsoft.Json.Linq.JObject originalConfig = Newtonsoft.Json.Linq.JObject.Parse(configRuntimeContent);
+                        Newtonsoft.Json.Linq.JObject updatedConfig = Newtonsoft.Json.Linq.JObject.Parse(configRuntimeContent);
 
-                        string config2Str;
+                        string updatedConfigText;
                         // Spawn is added only when absent, so an existing spawn list is left as
                         // is.
-                        if (o["sandbox"]["spawn"] == null)
+                        if (originalConfig["sandbox"]["spawn"] == null)
                         {
                             Newtonsoft.Json.Linq.JArray spawnObject = new Newtonsoft.Json.Linq.JArray();
                             Newtonsoft.Json.Linq.JObject spawnElm = new Newtonsoft.Json.Linq.JObject()
@@ -427,33 +428,33 @@ namespace BeldeLix.Console.Solution.Configurators
                                 ["path"] = "*"
                             };
                             spawnObject.Add(spawnElm);
-                            o2["sandbox"]["spawn"] = spawnObject;
+                            updatedConfig["sandbox"]["spawn"] = spawnObject;
                         }
-                        int countDir = ((o["sandbox"]["directories"] as Newtonsoft.Json.Linq.JArray).Count);
-                        // Walking from the last entry backwards means each insertion in o2 lands
-                        // after index i-1. No entry at a lower index shifts, so o and o2 indexes
-                        // still match for the rest of the loop.
+                        int countDir = ((originalConfig["sandbox"]["directories"] as Newtonsoft.Json.Linq.JArray).Count);
+                        // Walking from the last entry backwards means each insertion in updatedConfig
+                        // lands after index i-1. No entry at a lower index shifts, so originalConfig and
+                        // updatedConfig indexes still match for the rest of the loop.
                         for (int i = countDir; i >= 1; i--)
                         {
-                            if (o["sandbox"]["directories"][i - 1]["volume"] != null)
+                            if (originalConfig["sandbox"]["directories"][i - 1]["volume"] != null)
                             {
                                 // in .status import case, no table *_src .stc
                                 // the directories with No volume parameter or/and letter volume like A,B,.. exist
-                                string vol = (o["sandbox"]["directories"][i - 1]["volume"])?.ToString();
+                                string vol = (originalConfig["sandbox"]["directories"][i - 1]["volume"])?.ToString();
                                 if (!string.IsNullOrEmpty(vol))
                                 {
                                     // Only letter volumes such as A or B get a pattern entry.
                                     // Numeric volumes like the runtime's 0 are skipped.
                                     if (char.IsDigit(vol[0]) == false)
                                     {
-                                        string prevPath = (o["sandbox"]["directories"][i - 1]["path"])?.ToString();
+                                        string prevPath = (originalConfig["sandbox"]["directories"][i - 1]["path"])?.ToString();
                                         // The next entry is compared with this one. If it already
                                         // has the same path, the pattern entry is taken to exist
                                         // and nothing is added, which avoids duplicates on
                                         // repeated runs.
-                                        if (o["sandbox"]["directories"][i] != null)
+                                        if (originalConfig["sandbox"]["directories"][i] != null)
                                         {
-                                            string currentPath = (o["sandbox"]["directories"][i]["path"])?.ToString();
+                                            string currentPath = (originalConfig["sandbox"]["directories"][i]["path"])?.ToString();
                                             if (!string.Equals(prevPath, currentPath))
                                             {
                                                 Newtonsoft.Json.Linq.JObject packageDir = new Newtonsoft.Json.Linq.JObject()
@@ -481,17 +482,17 @@ namespace BeldeLix.Console.Solution.Configurators
                                                 // ConfigRuntimeContent writes JSON booleans.
                                                 packageDir["writable"] = "true";
                                                 packageDir["secured"] = "true";
-                                                o2["sandbox"]["directories"][i - 1].AddAfterSelf(packageDir);
+                                                updatedConfig["sandbox"]["directories"][i - 1].AddAfterSelf(packageDir);
                                             }
                                         }
                                     }
                                 }
                             }
                         }
-                        // The whole file is rewritten from o2, and formatting or comments from the
-                        // original text are not kept.
-                        config2Str = o2.ToString();
-                        res = AdxAdmAdxInstall.AdxSadfsqCli.PutFile(configFile, config2Str, Comm.Client.AdxServer.ENCODING_UTF_8);
+                        // The whole file is rewritten from updatedConfig, and formatting or comments from
+                        // the original text are not kept.
+                        updatedConfigText = updatedConfig.ToString();
+                        res = AdxAdmAdxInstall.AdxSadfsqCli.PutFile(configFile, updatedConfigText, Comm.Client.AdxServer.ENCODING_UTF_8);
                         if (res == Comm.Client.AdxServer.CST_RESPONSE_OK)
                         {
                             Tra.Info("Creation and transfer of file configRuntime (LibAdm.GenerateAdxvolumes)");

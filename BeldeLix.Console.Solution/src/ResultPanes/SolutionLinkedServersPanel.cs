@@ -65,12 +65,12 @@ namespace BeldeLix.Console.Solution.ResultPanes
             // Items are cleared, but images from earlier loads stay in the image list. The new
             // icons are appended after them.
             this.listView1.Items.Clear();
-            SortedList sl1 = new SortedList();
-            SortedList sl2 = new SortedList();
-            SortedList sl3 = new SortedList();
-            SortedList sl4 = new SortedList();
-            SortedList sl5 = new SortedList();
-            SortedList sl9 = new SortedList();
+            SortedList reportItems = new SortedList();
+            SortedList webItems = new SortedList();
+            SortedList busObjItems = new SortedList();
+            SortedList docItems = new SortedList();
+            SortedList serverJavaItems = new SortedList();
+            SortedList otherItems = new SortedList();
 
             foreach (IAdxComponent comp in _adxSolution.Components)
             {
@@ -104,26 +104,26 @@ namespace BeldeLix.Console.Solution.ResultPanes
                         case "DOC":
                             // The key is name + type + server, so rows within a group are sorted
                             // by name first.
-                            sl4.Add(comp.Name + comp.Type + comp.ServerName, lvi);
+                            docItems.Add(comp.Name + comp.Type + comp.ServerName, lvi);
                             break;
                         case "REPORT":
                             string doclang = comp.GetStringValue("report.service.adxsolsprof");
                             // REPORT keys also carry the profile, so the same report on the same
                             // server under two profiles gets two rows. SortedList.Add throws
                             // ArgumentException on a duplicate key, which aborts Load.
-                            sl1.Add(comp.Name + comp.Type + comp.ServerName + (string.IsNullOrEmpty(doclang) ? "" : doclang), lvi);
+                            reportItems.Add(comp.Name + comp.Type + comp.ServerName + (string.IsNullOrEmpty(doclang) ? "" : doclang), lvi);
                             break;
                         case "WEB":
-                            sl2.Add(comp.Name + comp.Type + comp.ServerName, lvi);
+                            webItems.Add(comp.Name + comp.Type + comp.ServerName, lvi);
                             break;
                         case "BUSOBJ":
-                            sl3.Add(comp.Name + comp.Type + comp.ServerName, lvi);
+                            busObjItems.Add(comp.Name + comp.Type + comp.ServerName, lvi);
                             break;
                         case "SERVERJAVA":
-                            sl5.Add(comp.Name + comp.Type + comp.ServerName, lvi);
+                            serverJavaItems.Add(comp.Name + comp.Type + comp.ServerName, lvi);
                             break;
                         default:
-                            sl9.Add(comp.Name + comp.Type + comp.ServerName, lvi);
+                            otherItems.Add(comp.Name + comp.Type + comp.ServerName, lvi);
                             break;
                     }
                 }
@@ -131,35 +131,35 @@ namespace BeldeLix.Console.Solution.ResultPanes
 
             // Groups are appended in a fixed order: DOC, REPORT, WEB, BUSOBJ, SERVERJAVA, then all
             // other families.
-            if (sl4.Count > 0)
+            if (docItems.Count > 0)
             {
-                ArrayList l4 = new ArrayList(sl4.Values);
-                listView1.Items.AddRange((ListViewItem[])l4.ToArray(typeof(ListViewItem)));
+                ArrayList rows = new ArrayList(docItems.Values);
+                listView1.Items.AddRange((ListViewItem[])rows.ToArray(typeof(ListViewItem)));
             }
-            if (sl1.Count > 0)
+            if (reportItems.Count > 0)
             {
-                ArrayList l1 = new ArrayList(sl1.Values);
-                listView1.Items.AddRange((ListViewItem[])l1.ToArray(typeof(ListViewItem)));
+                ArrayList rows = new ArrayList(reportItems.Values);
+                listView1.Items.AddRange((ListViewItem[])rows.ToArray(typeof(ListViewItem)));
             }
-            if (sl2.Count > 0)
+            if (webItems.Count > 0)
             {
-                ArrayList l2 = new ArrayList(sl2.Values);
-                listView1.Items.AddRange((ListViewItem[])l2.ToArray(typeof(ListViewItem)));
+                ArrayList rows = new ArrayList(webItems.Values);
+                listView1.Items.AddRange((ListViewItem[])rows.ToArray(typeof(ListViewItem)));
             }
-            if (sl3.Count > 0)
+            if (busObjItems.Count > 0)
             {
-                ArrayList l3 = new ArrayList(sl3.Values);
-                listView1.Items.AddRange((ListViewItem[])l3.ToArray(typeof(ListViewItem)));
+                ArrayList rows = new ArrayList(busObjItems.Values);
+                listView1.Items.AddRange((ListViewItem[])rows.ToArray(typeof(ListViewItem)));
             }
-            if (sl5.Count > 0)
+            if (serverJavaItems.Count > 0)
             {
-                ArrayList l5 = new ArrayList(sl5.Values);
-                listView1.Items.AddRange((ListViewItem[])l5.ToArray(typeof(ListViewItem)));
+                ArrayList rows = new ArrayList(serverJavaItems.Values);
+                listView1.Items.AddRange((ListViewItem[])rows.ToArray(typeof(ListViewItem)));
             }
-            if (sl9.Count > 0)
+            if (otherItems.Count > 0)
             {
-                ArrayList l9 = new ArrayList(sl9.Values);
-                listView1.Items.AddRange((ListViewItem[])l9.ToArray(typeof(ListViewItem)));
+                ArrayList rows = new ArrayList(otherItems.Values);
+                listView1.Items.AddRange((ListViewItem[])rows.ToArray(typeof(ListViewItem)));
             }
 
             UIHelper.AutoResizeColumns(listView1);

@@ -440,7 +440,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
             actionMenu.Add(separatorRefresh);
 
             // Editer environnement
-            IAdxSolution selectedRuntimeComponent = (IAdxSolution)this._scopePane.SelectedElement.Tag;
+            IAdxSolution selectedSolution = (IAdxSolution)this._scopePane.SelectedElement.Tag;
             var action3 = new CMenuEntry(_txtHelper.GetText("mnuEditEnv"), (Icon)ResourceHelper.GetResource(BeldeLix.Console.Resources.ResourceTypes.ICON, "bat16.ico", _cfgConfig), this.MnuEditEnv_Click)
             {
             };
@@ -519,7 +519,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                 Separator = true
             };
 
-            IAdxSolution selectedRuntimeComponent = (IAdxSolution)this._scopePane.SelectedElement.Tag;
+            IAdxSolution selectedSolution = (IAdxSolution)this._scopePane.SelectedElement.Tag;
 
 
             var separatorActionCopy = new CToolBarButton
