@@ -53,7 +53,7 @@ namespace BeldeLix.Console.Solution.Configurators
 
         private readonly bool bWarning;
 
-        private RuntimeHelper _sm;
+        private RuntimeHelper _rtHelper;
 
         private IServer AdxReqSrv;
 
@@ -65,19 +65,19 @@ namespace BeldeLix.Console.Solution.Configurators
         {
             get
             {
-                return _sm;
+                return _rtHelper;
             }
             set
             {
-                if (_sm != null)
+                if (_rtHelper != null)
                 {
-                    _sm.ProgressChanged -= CatchprogresChange;
+                    _rtHelper.ProgressChanged -= CatchprogresChange;
                 }
 
-                _sm = value;
-                if (_sm != null)
+                _rtHelper = value;
+                if (_rtHelper != null)
                 {
-                    _sm.ProgressChanged += CatchprogresChange;
+                    _rtHelper.ProgressChanged += CatchprogresChange;
                 }
             }
         }
