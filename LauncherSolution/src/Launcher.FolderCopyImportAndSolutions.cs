@@ -65,7 +65,7 @@ namespace BeldeLix.Console.Solution
 
                 if (runtimeMain.Status != CAdxComponentStatus.ACTIVE || openedSolution.ComponentDatabase.Status != CAdxComponentStatus.ACTIVE || openedSolution.ComponentApplication.Status != CAdxComponentStatus.ACTIVE)
                 {
-                    ExitWithMessage(26, string.Format("Solution must be configured : RuntimeMain={0}  Database={1}  Application={2}", runtimeMain.Status, openedSolution.ComponentDatabase.Status, openedSolution.ComponentApplication.Status));
+                    ExitWithMessage(CExitCode.ConfigureFolderConfigurationFailed, string.Format("Solution must be configured : RuntimeMain={0}  Database={1}  Application={2}", runtimeMain.Status, openedSolution.ComponentDatabase.Status, openedSolution.ComponentApplication.Status));
                     return;
                 }
             }
@@ -90,14 +90,14 @@ namespace BeldeLix.Console.Solution
 
             // The folder copy step runs first, and its status has to be 2 or 3 before the import
             // steps are built. Any other value stops with code 26.
-            FolderConfigurator folderConfigurator = new FolderConfigurator(openedSolution, openedSolution, runtimeMain.ToXml(), 2, usedbexportimport, noData, false, sourceFoldername, sourceHistofoldername,
+            FolderConfigurator folderConfigurator = new FolderConfigurator(openedSolution, openedSolution, runtimeMain.ToXml(), FolderConfigurator.CST_REMOTEIMPORT_OR_DUP_FOLDER, usedbexportimport, noData, false, sourceFoldername, sourceHistofoldername,
                 destFolderName, viewFolderName, svgName, multithreadsMode, multithreads, maxThreads, _cfgConfig);
 
             int status = MonitorConfigurator(folderConfigurator);
-            if (status != 2 && status != 3)
+            if (status != CExitCode.OK && status != CExitCode.ConfigureSucceededWithWarning)
             {
                 string errorMsg = "Error during folder copy " + sourceFoldername + " !";
-                ExitWithMessage(26, errorMsg);
+                ExitWithMessage(CExitCode.ConfigureFolderConfigurationFailed, errorMsg);
                 return;
             }
 
@@ -171,9 +171,9 @@ namespace BeldeLix.Console.Solution
             // other than 2 or 3 stops the process.
             foreach (int stepStatus in MonitorConfigurator(appliConfigurator, appliConfiguratorHisto))
             {
-                if (stepStatus != 2 && stepStatus != 3)
+                if (stepStatus != CExitCode.OK && stepStatus != CExitCode.ConfigureSucceededWithWarning)
                 {
-                    ExitWithMessage(26, "Error during folder copy");
+                    ExitWithMessage(CExitCode.ConfigureFolderConfigurationFailed, "Error during folder copy");
                     return;
                 }
             }
@@ -284,9 +284,9 @@ namespace BeldeLix.Console.Solution
 
             int status = ImportFolderLaunch(importOptions, openedSolution, currentDefaultRuntime, false);
             // Statuses 2 and 3 count as success here, the same as in CopyFolder.
-            if (status != 2 && status != 3)
+            if (status != CExitCode.OK && status != CExitCode.ConfigureSucceededWithWarning)
             {
-                ExitWithMessage(26, string.Format("Error during folder import {0}, SVGName: {1}.  FinalStatus: {2}  (ImportFolderFromPrompt)",
+                ExitWithMessage(CExitCode.ConfigureFolderConfigurationFailed, string.Format("Error during folder import {0}, SVGName: {1}.  FinalStatus: {2}  (ImportFolderFromPrompt)",
                     importOptions.FolderName, importOptions.SvgName, status));
                 return;
             }

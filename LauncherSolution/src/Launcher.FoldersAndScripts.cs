@@ -491,10 +491,10 @@ namespace BeldeLix.Console.Solution
             folderconfig.ArchiveExpand(folderToImportName, folderToImportName, targetSvgFolderName, delSvg);
             int jaid = MonitorConfigurator(folderconfig);
             // Only monitor results 2 and 3 count as success; any other value exits with code 26.
-            if (jaid != 2 && jaid != 3)
+            if (jaid != CExitCode.OK && jaid != CExitCode.ConfigureSucceededWithWarning)
             {
                 string msg = "Error during folder Import " + folderToImportName + ". ";
-                ExitWithMessage(26, msg);
+                ExitWithMessage(CExitCode.ConfigureFolderConfigurationFailed, msg);
                 return;
             }
             WriteInfoMessage("---------------------------------------------------------------------");

@@ -184,16 +184,16 @@ namespace BeldeLix.Console.Solution
             }
 
             // Prepare configuration
-            FolderConfigurator folderConfigurator = new FolderConfigurator(openedSolution, defaultRuntime != null ? defaultRuntime.ToXml() : null, foldername, folderpasswordNEW, 5, _cfgConfig);
+            FolderConfigurator folderConfigurator = new FolderConfigurator(openedSolution, defaultRuntime != null ? defaultRuntime.ToXml() : null, foldername, folderpasswordNEW, FolderConfigurator.CST_CHANGE_PASSWD_FOLDER, _cfgConfig);
 
             // Exec configuration
             int result = MonitorConfigurator(folderConfigurator);
             // Only monitor results 2 and 3 count as success. Any other value ends the program
             // through ExitWithMessage with code 26, not just a return to the menu.
-            if (result != 2 && result != 3)
+            if (result != CExitCode.OK && result != CExitCode.ConfigureSucceededWithWarning)
             {
                 string message = "Error during folder configuration and password change";
-                ExitWithMessage(26, message);
+                ExitWithMessage(CExitCode.ConfigureFolderConfigurationFailed, message);
                 return;
             }
 
@@ -317,9 +317,9 @@ namespace BeldeLix.Console.Solution
 
             int result = MonitorConfigurator(runtimeConfigurator);
 
-            if (result != 2 && result != 3)
+            if (result != CExitCode.OK && result != CExitCode.ConfigureSucceededWithWarning)
             {
-                ExitWithMessage(26, "Error during component unconfiguration");
+                ExitWithMessage(CExitCode.CST_RC_KO_EXECUTION, "Error during component unconfiguration");
                 return;
             }
             WriteInfoMessage("Runtime " + compRuntime.Name + " UNCONFIGURATION succeeded");
@@ -344,9 +344,9 @@ namespace BeldeLix.Console.Solution
 
                 int result = MonitorConfigurator(runtimeConfigurator);
 
-                if (result != 2 && result != 3)
+                if (result != CExitCode.OK && result != CExitCode.ConfigureSucceededWithWarning)
                 {
-                    ExitWithMessage(26, "Error during component configuration");
+                    ExitWithMessage(CExitCode.CST_RC_KO_EXECUTION, "Error during component configuration");
                     return;
                 }
                 WriteInfoMessage("Runtime " + compRuntime.Name + " configuration succeeded");
@@ -579,15 +579,15 @@ namespace BeldeLix.Console.Solution
             }
 
             // Export uses mode 1, and useRepAddon is always false here.
-            FolderConfigurator folderConfigurator = new FolderConfigurator(openedSolution, openedSolution, selectedRuntime.ToXml(), 1, useBulkCopyUtility, exportOnlyStructure, useRepAddon, Foldername, null, exportDir, delete_folder_cmd, useMultiThreading, maxMultiThreads, _cfgConfig);
+            FolderConfigurator folderConfigurator = new FolderConfigurator(openedSolution, openedSolution, selectedRuntime.ToXml(), FolderConfigurator.CST_EXPORT_FOLDER, useBulkCopyUtility, exportOnlyStructure, useRepAddon, Foldername, null, exportDir, delete_folder_cmd, useMultiThreading, maxMultiThreads, _cfgConfig);
 
             // Exec configuration
             int result = MonitorConfigurator(folderConfigurator);
 
-            if (result != 2 && result != 3)
+            if (result != CExitCode.OK && result != CExitCode.ConfigureSucceededWithWarning)
             {
                 string message = "Error during folder Export " + Foldername + " !";
-                ExitWithMessage(26, message);
+                ExitWithMessage(CExitCode.ConfigureFolderConfigurationFailed, message);
                 return;
             }
 

@@ -587,7 +587,7 @@ namespace BeldeLix.Console.Solution
 			// the process with code 70.
 			if (host_solution.ComponentApplication.Status != CAdxComponentStatus.IDLE)
 			{
-				ExitWithMessage(70, "Application component is already configured. No action needed.");
+				ExitWithMessage(CExitCode.CST_RC_KO_INCONSISTENCY, "Application component is already configured. No action needed.");
 				return;
 			}
 
@@ -596,7 +596,7 @@ namespace BeldeLix.Console.Solution
 			// ToXml is called on the default main runtime.
 			if(defaultRuntime?.Status == CAdxComponentStatus.IDLE )
 			{
-				ExitWithMessage(70, "Runtime component NOT configured. Please configure the MAIN Runtime first.");
+				ExitWithMessage(CExitCode.CST_RC_KO_INCONSISTENCY, "Runtime component NOT configured. Please configure the MAIN Runtime first.");
 				return;
 			}
 
@@ -625,9 +625,9 @@ namespace BeldeLix.Console.Solution
 				host_solution.DefaultMainRuntimeComponent.ToXml(), // pass also a Runtime required for validation
 				new string[] { "/valfil" }, _solutionCTRL, _cfgConfig);
 			// 2 is the only result counted as success for this configurator.
-			if (MonitorConfigurator(configurator) != 2)
+			if (MonitorConfigurator(configurator) != CExitCode.OK)
 			{
-				ExitWithMessage(26, "Error during component configuration !");
+				ExitWithMessage(CExitCode.CST_RC_KO_EXECUTION, "Error during component configuration !");
 				return;
 			}
 
@@ -659,7 +659,7 @@ namespace BeldeLix.Console.Solution
 			// Utilisation des define de la classe DatabaseConfigurator
 			if (configureType < ConfigureDbType.GENERATION || configureType > ConfigureDbType.FULL)
 			{
-				ExitWithMessage(70, "Wrong database configuration type ! - " + configureType);
+				ExitWithMessage(CExitCode.EXITCODE_FORMATERROR, "Wrong database configuration type ! - " + configureType);
 				return;
 			}
 
@@ -684,7 +684,7 @@ namespace BeldeLix.Console.Solution
 			IAdxSolution host_solution = LoadSolutionFromHost();
 			if (host_solution.ComponentDatabase.Status != CAdxComponentStatus.IDLE)
 			{
-				ExitWithMessage(70, "Database component already configured !");
+				ExitWithMessage(CExitCode.CST_RC_KO_INCONSISTENCY, "Database component already configured !");
 				return;
 			}
 			WriteInfoMessage("Creating database configurator.");
@@ -731,7 +731,7 @@ namespace BeldeLix.Console.Solution
 				// On ne peut pas ecrire les script dans mode manuel !
 				if (configureType != ConfigureDbType.GENERATION)
 				{
-					ExitWithMessage(70, "Operation not permitted on manually configured database.");
+					ExitWithMessage(CExitCode.CST_RC_KO_INCONSISTENCY, "Operation not permitted on manually configured database.");
 					return;
 				}
 
@@ -750,9 +750,9 @@ namespace BeldeLix.Console.Solution
 			var configurator = new DatabaseConfigurator(host_solution, component_to_config.ToXml(), configureType, destFolder, _solutionCTRL, _cfgConfig);
 
 			// 4. Configuration de l'ensemble des parametres de la source de donnees
-			if (MonitorConfigurator(configurator) != 2)
+			if (MonitorConfigurator(configurator) != CExitCode.OK)
 			{
-				ExitWithMessage(26, "Error during component configuration !");
+				ExitWithMessage(CExitCode.CST_RC_KO_EXECUTION, "Error during component configuration !");
 				return;
 			}
 
@@ -841,9 +841,9 @@ namespace BeldeLix.Console.Solution
 
 			int response = MonitorConfigurator(configurator);
 			// This configurator accepts 3 as a success as well as 2.
-			if ( response != 2 && response != 3)
+			if ( response != CExitCode.OK && response != CExitCode.ConfigureSucceededWithWarning)
 			{
-				ExitWithMessage(26, "Error during component configuration !");
+				ExitWithMessage(CExitCode.CST_RC_KO_EXECUTION, "Error during component configuration !");
 				return;
 			}
 

@@ -709,7 +709,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                     // kept, so an import under the same name keeps its history folder name. The
                     // same expression is repeated in the positional list and in the view run
                     // below, so all three must agree.
-                    FolderConfigurator folderCfgImp = new FolderConfigurator(dfolderWizard.SolAdxSrc, dfolderWizard.SolAdxDest, adxComponent?.ToXml(), 2, 
+                    FolderConfigurator folderCfgImp = new FolderConfigurator(dfolderWizard.SolAdxSrc, dfolderWizard.SolAdxDest, adxComponent?.ToXml(), FolderConfigurator.CST_REMOTEIMPORT_OR_DUP_FOLDER, 
                         dfolderWizard.UseDBImport, dfolderWizard.SVGNodata, false, dfolderWizard.FolderSrc, dfolderWizard.FolderHistoSrc, folderDossier, 
                         folderDossier != dfolderWizard.FolderSrc && dfolderWizard.FolderHistoSrc != null ? vhs : dfolderWizard.FolderHistoSrc, SVGDir, true, 
                         dfolderWizard.MultiThreadsMode, dfolderWizard.MaxThreads,_cfgConfig);
@@ -939,7 +939,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                         string vhs = "H" + cpWizard.wizard1.TbFolderName.Text;
                         if (vhs.Length > 10)
                             vhs = vhs.Substring(0, 10);
-                        FolderConfigurator folderCfg = new FolderConfigurator(_adxSolution, _adxSolution, adxComponent?.ToXml(), 2, 
+                        FolderConfigurator folderCfg = new FolderConfigurator(_adxSolution, _adxSolution, adxComponent?.ToXml(), FolderConfigurator.CST_REMOTEIMPORT_OR_DUP_FOLDER, 
                             bnativedump, bnodata, false, folderName, folderHistoSourceName, folderDossier, vhs, folderSVGName, true, cpWizard.MultiThreadMode, cpWizard.MaxThreads, _cfgConfig);
                         arParam.Add(folderCfg);
 
@@ -1180,7 +1180,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                                 {
                                     // The configurator gets the save name as entered, not the
                                     // resolved SVGDir path.
-                                    FolderConfigurator folderCfg = new FolderConfigurator(_adxSolution, _adxSolution, runtimeMain.ToXml(), 1, useBcpUtilTrans, bnodata, isOriginalSizeFromSrf, folderName, null,
+                                    FolderConfigurator folderCfg = new FolderConfigurator(_adxSolution, _adxSolution, runtimeMain.ToXml(), FolderConfigurator.CST_EXPORT_FOLDER, useBcpUtilTrans, bnodata, isOriginalSizeFromSrf, folderName, null,
                                         frmExportFolder.SvgFolderName, deleteSvgFolder, frmExportFolder.MultiThreadMode, frmExportFolder.MaxThreads, _cfgConfig);
                                     AdxFrmProgress appCfg = new AdxFrmProgress(folderCfg, _cfgConfig);
                                     appCfg.FormTitle = _txtHelper.GetText("titExportDossiers");
@@ -1348,7 +1348,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
                                 {
                                     if (MessageBox.Show(_txtHelper.GetText("msgConfirmConfig"), _txtHelper.GetText("titPwdDossiers"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                                     {
-                                        AdxFrmProgress appCfg = new AdxFrmProgress(new FolderConfigurator(_adxSolution, SelectedRuntime?.ToXml(), folderName, frmPwd.StrValue, 5, _cfgConfig), _cfgConfig);
+                                        AdxFrmProgress appCfg = new AdxFrmProgress(new FolderConfigurator(_adxSolution, SelectedRuntime?.ToXml(), folderName, frmPwd.StrValue, FolderConfigurator.CST_CHANGE_PASSWD_FOLDER, _cfgConfig), _cfgConfig);
                                         appCfg.FormTitle = _txtHelper.GetText("titPwdDossiers");
 
                                         appCfg.ShowDialog();
