@@ -86,11 +86,11 @@ namespace BeldeLix.Console.Solution.Configurators
 		}
 
 		public FolderConfigurator(IAdxSolution padxSolSrc, IAdxSolution padxSolDest,
-			XmlDocument srcRuntime, int pstrConfig, bool pbUseImp, bool pbSVGNoData,
+			XmlDocument srcRuntime, int actionConfig, bool pbUseImp, bool pbSVGNoData,
 			bool compressData, string pstrFolder, string pstrFolderHisto, string pstrNewFolder,
 			string pstrNewFolderHisto, string pstrSVG, bool deleteSvgFolder,
 			bool multiThreadMode, int maxThreads, Config pConfig) : this(padxSolSrc, padxSolDest,
-			srcRuntime, pstrConfig, pbUseImp, pbSVGNoData, compressData, pstrFolder, pstrFolderHisto,
+			srcRuntime, actionConfig, pbUseImp, pbSVGNoData, compressData, pstrFolder, pstrFolderHisto,
 			pstrSVG, deleteSvgFolder, multiThreadMode, maxThreads, pConfig)
 		{
 			_parameterNewFolder = pstrNewFolder;
