@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using static BeldeLix.Console.Comm.SolutionHelper;
 using BeldeLix.Console.Configuration;
 using BeldeLix.Console.Resources.Configuration;
-using MonitoredTrace = BeldeLix.Console.Traces.MonitoredMemoryTrace;
 
 namespace BeldeLix.Console.Solution.Configurators
 {
@@ -166,7 +165,7 @@ namespace BeldeLix.Console.Solution.Configurators
 
         #region Méthodes Privées
 
-        private readonly MonitoredTrace tra;
+        private readonly MonitoredMemoryTrace tra;
         private readonly IText _txtHelper;
 
         private readonly XmlDocument _xmlComposantApplication;
