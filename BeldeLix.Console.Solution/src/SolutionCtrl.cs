@@ -1442,23 +1442,23 @@ namespace BeldeLix.Console.Solution
     /// <param name="pxmldoc">XML document</param>
     /// <returns>IAdxComponent</returns>
     public IAdxComponent GetComponentFromXmlValue(XmlDocument pxmldoc) {
-      XmlDocument tmpXml = new XmlDocument();
-      tmpXml.LoadXml("<module name=\"\" type=\"UNKNOW\" family=\"\"/>"); 
+      XmlDocument moduleXml = new XmlDocument();
+      moduleXml.LoadXml("<module name=\"\" type=\"UNKNOW\" family=\"\"/>"); 
       foreach (XmlNode param in pxmldoc.SelectNodes("/repository/params/param")) {
-        XmlNode newNode = tmpXml.CreateElement(param.Attributes["id"].InnerText);
-        tmpXml.DocumentElement.AppendChild(newNode);
+        XmlNode newNode = moduleXml.CreateElement(param.Attributes["id"].InnerText);
+        moduleXml.DocumentElement.AppendChild(newNode);
         newNode.InnerText = param.SelectSingleNode("./value_current").InnerText;
         // An id of the form "component.<family>.name" supplies both the component name and its
         // family. For example, "component.runtime.name" gives the family "RUNTIME".
         if (param.Attributes["id"].InnerText.StartsWith("component.") && param.Attributes["id"].InnerText.EndsWith(".name")) {
-          tmpXml.DocumentElement.Attributes["name"].InnerText = param.SelectSingleNode("./value_current").InnerText;
-          tmpXml.DocumentElement.Attributes["family"].InnerText = param.Attributes["id"].InnerText.Split('.')[1].ToUpper();
+          moduleXml.DocumentElement.Attributes["name"].InnerText = param.SelectSingleNode("./value_current").InnerText;
+          moduleXml.DocumentElement.Attributes["family"].InnerText = param.Attributes["id"].InnerText.Split('.')[1].ToUpper();
         }
       }
 
       // If no such id exists, the family is still empty when the factory is called.
-      IAdxComponent retComp = CAdxComponentFactory.GetAdxComponentFromType(tmpXml.DocumentElement.Attributes["family"].InnerText, true, _cfgConfig);
-      retComp.FromXml(tmpXml);
+      IAdxComponent retComp = CAdxComponentFactory.GetAdxComponentFromType(moduleXml.DocumentElement.Attributes["family"].InnerText, true, _cfgConfig);
+      retComp.FromXml(moduleXml);
 
       return retComp;
     }
@@ -1796,7 +1796,7 @@ namespace BeldeLix.Console.Solution
       string folderPath = pxmlDocDico?.SelectSingleNode(pstrPrefix + "/params/param[@id='component.application.path']/value_current")?.InnerText;
 
       _console.FastDialog.Alert(IConsoleAlertIcon.Warning, _textHelper.GetText("msgLoadingChoices"));
-      String tempString = "<datatype><type>ME</type>";
+      String dataTypeXml = "<datatype><type>ME</type>";
       String nodeServerName = pxmlNodeParam.SelectSingleNode("./servername").InnerText;
 
       // GetClientSadFsq closes the alert raised above in its finally block. The alert closed at
@@ -1811,13 +1811,13 @@ namespace BeldeLix.Console.Solution
           // is its target. Otherwise the list is empty.
           if (isItSymLink.IndexOf("itssymlink") >= 0) {
             SolutionHelper.GetSymbolicLink(folderPath, _sadfsq, out isItSymLink);
-            tempString = tempString + "<option value=\"" + isItSymLink + ("\"><" + _textHelper.GetLang().ToLower() + ">") + isItSymLink + ("</" + _textHelper.GetLang().ToLower() + "></option>");
+            dataTypeXml = dataTypeXml + "<option value=\"" + isItSymLink + ("\"><" + _textHelper.GetLang().ToLower() + ">") + isItSymLink + ("</" + _textHelper.GetLang().ToLower() + "></option>");
           }
         }
       }
 
       XmlDocument xmlDocDataType = new XmlDocument();
-      xmlDocDataType.LoadXml(tempString + "</datatype>");
+      xmlDocDataType.LoadXml(dataTypeXml + "</datatype>");
       XmlElement newDataTypeNode = xmlDocDataType.DocumentElement;
       _console.FastDialog.CloseAlert();
       return newDataTypeNode;
@@ -1836,7 +1836,7 @@ namespace BeldeLix.Console.Solution
     /// <param name="cfgConfig">Configuration</param>
     /// <returns>DataType of XML node</returns>
     public XmlNode GetDatatypeForParamPowershell(XmlDocument pxmlDocDico, string pstrPrefix, XmlNode pxmlNodeParam, string pstrNodeId, Config cfgConfig) {
-      String tempString = "<datatype><type>ME</type>";
+      String dataTypeXml = "<datatype><type>ME</type>";
       String nodeServerName = pxmlNodeParam.SelectSingleNode("./servername").InnerText;
 
       using (ISadFsq _sadfsq = GetClientSadFsq(nodeServerName)) {
@@ -1845,12 +1845,12 @@ namespace BeldeLix.Console.Solution
         }
         _console.FastDialog.Alert(IConsoleAlertIcon.Warning, _textHelper.GetText("msgLoadingChoices"));
         foreach (string nodeValue in GetPowershellPath(_sadfsq)) {
-          tempString = tempString + "<option value=\"" + nodeValue + "\"><" + _textHelper.GetLang().ToLower() + ">" + nodeValue + "</" + _textHelper.GetLang().ToLower() + "></option>";
+          dataTypeXml = dataTypeXml + "<option value=\"" + nodeValue + "\"><" + _textHelper.GetLang().ToLower() + ">" + nodeValue + "</" + _textHelper.GetLang().ToLower() + "></option>";
         }
       }
 
       XmlDocument xmlDocDataType = new XmlDocument();
-      xmlDocDataType.LoadXml(tempString + "</datatype>");
+      xmlDocDataType.LoadXml(dataTypeXml + "</datatype>");
       XmlElement newDataTypeNode = xmlDocDataType.DocumentElement;
       _console.FastDialog.CloseAlert();
       return newDataTypeNode;
@@ -1927,8 +1927,8 @@ namespace BeldeLix.Console.Solution
         // version. For example, 130 gives "13" and 150 gives "15". Values of 100 or below leave
         // the version empty.
         if (vDbhome != null && vDbhome.Major > 100) {
-          int strEnd = vDbhome.Major / 10;
-          nodeDbVersion = strEnd.ToString();
+          int dbMajorVersion = vDbhome.Major / 10;
+          nodeDbVersion = dbMajorVersion.ToString();
         }
       }
 
@@ -1938,24 +1938,24 @@ namespace BeldeLix.Console.Solution
           return null;
         }
         _console.FastDialog.Alert(IConsoleAlertIcon.Warning, _textHelper.GetText("msgLoadingChoices"));
-        string tempString = "<datatype><type>ME</type>";
+        string dataTypeXml = "<datatype><type>ME</type>";
         // Without a version, every ODBC tools folder found is offered. With a version, only the
         // single matching folder is offered.
         if (String.IsNullOrEmpty(nodeDbVersion)) {
           // runtime.odbc.tools : If "Database version" is not informed the choice the ODBC ToolPath is choosed by default
           foreach (string nodeValue in GetODBCToolsDirectory(_sadfsq)) {
-            tempString += "<option value=\"" + nodeValue + "\"><" +
+            dataTypeXml += "<option value=\"" + nodeValue + "\"><" +
                           _textHelper.GetLang().ToLower() + ">" + nodeValue + "</" + _textHelper.GetLang().ToLower() + "></option>";
           }
         }
         else {
           // If "Database version" is informed the Odbc tool path is the Datatype choose by default
           string strServer = GetODBCToolsDirectory(nodeDbVersion, _sadfsq);
-          tempString += "<option value=\"" + strServer + "\"><" + _textHelper.GetLang().ToLower() + ">" + strServer + "</" + _textHelper.GetLang().ToLower() + "></option>";
+          dataTypeXml += "<option value=\"" + strServer + "\"><" + _textHelper.GetLang().ToLower() + ">" + strServer + "</" + _textHelper.GetLang().ToLower() + "></option>";
         }
 
         XmlDocument xmlDocDataType = new XmlDocument();
-        xmlDocDataType.LoadXml(tempString + "</datatype>");
+        xmlDocDataType.LoadXml(dataTypeXml + "</datatype>");
         newDataTypeNode = xmlDocDataType.DocumentElement;
         _console.FastDialog.CloseAlert();
         return newDataTypeNode;
@@ -1989,7 +1989,7 @@ namespace BeldeLix.Console.Solution
         using (ISadFsq AdxSadfsq = ClientBuilder.NewSadfsq(aServer, cfgConfig)) {
           string strResponse = AdxSadfsq.Connect();
           if (strResponse == AdxServer.CST_RESPONSE_OK) {
-            string tempString = "<datatype><type>ME</type>"; ;
+            string dataTypeXml = "<datatype><type>ME</type>"; ;
             System.Collections.Hashtable tblPath = new System.Collections.Hashtable();
 
             strResponse = SqlClientPath(AdxSadfsq, tblPath, cfgConfig, strDatabaseVersion);
@@ -1998,10 +1998,10 @@ namespace BeldeLix.Console.Solution
             if (strResponse == AdxServer.CST_RESPONSE_OK) {
               //Process each database software installation
               foreach (string key in tblPath.Keys) {
-                tempString += "<option value=\"" + tblPath[key] + "\"><" + _textHelper.GetLang().ToLower() + ">" + key + "</" + _textHelper.GetLang().ToLower() + "></option>";
+                dataTypeXml += "<option value=\"" + tblPath[key] + "\"><" + _textHelper.GetLang().ToLower() + ">" + key + "</" + _textHelper.GetLang().ToLower() + "></option>";
               }
               XmlDocument xmlDocDataType = new XmlDocument();
-              xmlDocDataType.LoadXml(tempString + "</datatype>");
+              xmlDocDataType.LoadXml(dataTypeXml + "</datatype>");
 
               newDataTypeNode = xmlDocDataType.DocumentElement;
             }
@@ -2175,7 +2175,7 @@ namespace BeldeLix.Console.Solution
           string strResponse = AdxSadfsq.Connect();
           if (strResponse == AdxServer.CST_RESPONSE_OK) {
             if (AdxSadfsq.Platform == ConfigCST.CST_UNIX) {
-              string tempString = "<datatype><type>ME</type>";
+              string dataTypeXml = "<datatype><type>ME</type>";
               List<string> arraySqlServerInstance = new List<string>();
 
               // On Unix, the default instance name is offered, plus the current value if it
@@ -2186,24 +2186,24 @@ namespace BeldeLix.Console.Solution
                 arraySqlServerInstance.Add(lastDb);
               }
               foreach (string item in arraySqlServerInstance) {
-                tempString += "<option value=\"" + item + "\"><" + _textHelper.GetLang().ToLower() + ">" + item + "</" + _textHelper.GetLang().ToLower() + "></option>";
+                dataTypeXml += "<option value=\"" + item + "\"><" + _textHelper.GetLang().ToLower() + ">" + item + "</" + _textHelper.GetLang().ToLower() + "></option>";
               }
               XmlDocument xmlDocDataType = new XmlDocument();
-              xmlDocDataType.LoadXml(tempString + "</datatype>");
+              xmlDocDataType.LoadXml(dataTypeXml + "</datatype>");
               newDataTypeNode = xmlDocDataType.DocumentElement;
               _console.FastDialog.CloseAlert();
             }
             else {
               // The Windows list uses type M, unlike the ME lists used elsewhere.
-              string tempString = "<datatype><type>M</type>";
+              string dataTypeXml = "<datatype><type>M</type>";
               List<string> arraySqlServerInstance = new List<string>();
               strResponse = SQLInstanceList(AdxSadfsq, arraySqlServerInstance, config);
               if (strResponse == AdxServer.CST_RESPONSE_OK) {
                 foreach (string item in arraySqlServerInstance) {
-                  tempString += "<option value=\"" + item + "\"><" + _textHelper.GetLang().ToLower() + ">" + item + "</" + _textHelper.GetLang().ToLower() + "></option>";
+                  dataTypeXml += "<option value=\"" + item + "\"><" + _textHelper.GetLang().ToLower() + ">" + item + "</" + _textHelper.GetLang().ToLower() + "></option>";
                 }
                 XmlDocument xmlDocDataType = new XmlDocument();
-                xmlDocDataType.LoadXml(tempString + "</datatype>");
+                xmlDocDataType.LoadXml(dataTypeXml + "</datatype>");
                 newDataTypeNode = xmlDocDataType.DocumentElement;
               }
               else {
@@ -2350,11 +2350,11 @@ namespace BeldeLix.Console.Solution
     public bool IsUserConnectedFolder(IAdxSolution pAdxSol, String pstrFolder) {
       _traceHelper.Debug(MethodBase.GetCurrentMethod().Name + ": [pstrFolder=\"" + pstrFolder + "\",pAdxSol=\"" + pAdxSol + "\"]");
 
-      IAdxComponent tmpAdxComponent = pAdxSol.ComponentRuntimeMain;
-      String psrvRuntime = tmpAdxComponent.ServerName;
-      String strPort = tmpAdxComponent.GetStringValue("runtime.adxd.adxport").Trim();
+      IAdxComponent runtimeMain = pAdxSol.ComponentRuntimeMain;
+      String psrvRuntime = runtimeMain.ServerName;
+      String strPort = runtimeMain.GetStringValue("runtime.adxd.adxport").Trim();
 
-      Frm_Sessions frm_Sessions = new Frm_Sessions(pAdxSol, psrvRuntime, strPort, tmpAdxComponent.Path, this, tmpAdxComponent, _cfgConfig);
+      Frm_Sessions frm_Sessions = new Frm_Sessions(pAdxSol, psrvRuntime, strPort, runtimeMain.Path, this, runtimeMain, _cfgConfig);
       frm_Sessions.LoadListUsers(pstrFolder);
       int nbUsers = frm_Sessions.NbUsers;
       frm_Sessions.Close();

@@ -46,16 +46,16 @@ namespace BeldeLix.Console.Solution
             // Going through the XML form gives a fresh component built from the source's
             // parameters, so the edits below do not change the source component held by the
             // solution.
-            XmlDocument tmpXml = _solutionCTRL.GetXmlValueFromComponent(runtimeParamsSource, existingSolution);
-            CAdxComponent tmpComponent = (CAdxComponent)_solutionCTRL.GetComponentFromXmlValue(tmpXml);
+            XmlDocument runtimeParamsXml = _solutionCTRL.GetXmlValueFromComponent(runtimeParamsSource, existingSolution);
+            CAdxComponent runtimeToConfigure = (CAdxComponent)_solutionCTRL.GetComponentFromXmlValue(runtimeParamsXml);
             // The type is copied back explicitly because it is not set on the component rebuilt
             // from the XML.
-            tmpComponent.Type = runtimeParamsSource.Type;
+            runtimeToConfigure.Type = runtimeParamsSource.Type;
             // A blank or whitespace-only name on the sent component keeps the source runtime's
             // name.
             if (!string.IsNullOrEmpty(mainRuntimeComponent.Name?.Trim()))
             {
-                tmpComponent.Name = mainRuntimeComponent.Name;
+                runtimeToConfigure.Name = mainRuntimeComponent.Name;
             }
             // if the runtime exist, we init Params with the existing.
             if (existingRuntimeComponent != null)
@@ -65,7 +65,7 @@ namespace BeldeLix.Console.Solution
                 foreach (string key in existingRuntimeComponent.Keys())
                 {
                     string existingValue = existingRuntimeComponent.GetStringValue(key);
-                    tmpComponent.SetOrAdd(key, existingValue);
+                    runtimeToConfigure.SetOrAdd(key, existingValue);
                 }
             }
             // add params from the sent component
@@ -87,29 +87,29 @@ namespace BeldeLix.Console.Solution
                         // below.
                         if (!string.IsNullOrEmpty(value?.Trim()) && !value.StartsWith("CRYPT:"))
                         {
-                            tmpComponent[key] = Comm.Client.AdxServer.CryptPasswd(value);
+                            runtimeToConfigure[key] = Comm.Client.AdxServer.CryptPasswd(value);
                             continue;
                         }
                     }
-                    tmpComponent[key] = value;
+                    runtimeToConfigure[key] = value;
                 }
             }
             // re Load helper to have installstatus and version in init with up to date of params
-            SolutionHelper sh = new SolutionHelper(existingSolution, tmpComponent?.ToXml(), _cfgConfig);
-            string installStatus = sh.GetParameterValue("component.runtime.installstatus", tmpComponent);
+            SolutionHelper sh = new SolutionHelper(existingSolution, runtimeToConfigure?.ToXml(), _cfgConfig);
+            string installStatus = sh.GetParameterValue("component.runtime.installstatus", runtimeToConfigure);
             // The version is written back only for an "update" install status, compared without
             // regard to case. This replaces the user-sent version that was dropped above.
             if (installStatus?.ToLower() == "update")
             {
-                tmpComponent.SetOrAdd("component.runtime.installstatus", installStatus);
-                string version = sh.GetParameterValue("component.runtime.version", tmpComponent);
-                tmpComponent.SetOrAdd("component.runtime.version", version);
+                runtimeToConfigure.SetOrAdd("component.runtime.installstatus", installStatus);
+                string version = sh.GetParameterValue("component.runtime.version", runtimeToConfigure);
+                runtimeToConfigure.SetOrAdd("component.runtime.version", version);
             }
             WriteInfoMessage("Updating Xml file adxinstalls.xml");
             // adxinstalls.xml is updated before the configurator runs, so the file holds the new
             // values even when configuration later fails.
-            _solutionCTRL.UpdateAdxInstalls(tmpComponent);
-            RuntimeConfigurator configurator = new RuntimeConfigurator(existingSolution, tmpComponent.ToXml(), existingSolution.ComponentApplication.ToXml(), new string[] { "/MAIN" }, _solutionCTRL, _cfgConfig);
+            _solutionCTRL.UpdateAdxInstalls(runtimeToConfigure);
+            RuntimeConfigurator configurator = new RuntimeConfigurator(existingSolution, runtimeToConfigure.ToXml(), existingSolution.ComponentApplication.ToXml(), new string[] { "/MAIN" }, _solutionCTRL, _cfgConfig);
             int ExitCode = MonitorConfigurator(configurator);
             // A success with warnings is accepted like OK; any other code stops the run.
             if (ExitCode != CExitCode.OK && ExitCode != CExitCode.ConfigureSucceededWithWarning)

@@ -140,25 +140,25 @@ public partial class Launcher : CLauncherBase
                 return null;
             }
 
-            var tmpSolution = (CAdxSolution)solList[solution.Name];
-            WriteInfoMessage("Solutions loaded from " + SolutionMainHost + ". Solution " + solution.Name + " " + (tmpSolution == null? " NOT FOUND" : " found")+" ");
+            var hostSolution = (CAdxSolution)solList[solution.Name];
+            WriteInfoMessage("Solutions loaded from " + SolutionMainHost + ". Solution " + solution.Name + " " + (hostSolution == null? " NOT FOUND" : " found")+" ");
 
-            // tmpSolution is read here without a null check, so this line relies on the Contains
+            // hostSolution is read here without a null check, so this line relies on the Contains
             // test at 128 to guarantee the host list holds an entry under solution.Name.
-            if (!solution.ConfigPath.TrimEnd('/', '\\').Equals(tmpSolution.ConfigPath.TrimEnd('/', '\\'), StringComparison.CurrentCultureIgnoreCase))
+            if (!solution.ConfigPath.TrimEnd('/', '\\').Equals(hostSolution.ConfigPath.TrimEnd('/', '\\'), StringComparison.CurrentCultureIgnoreCase))
             {
                 ExitWithMessage(CExitCode.EXITCODE_FORMATERROR, "Solution path mismatch: " +
-                    solution.ConfigPath + " <> " + tmpSolution.ConfigPath);
+                    solution.ConfigPath + " <> " + hostSolution.ConfigPath);
                 return null;
             }
 
             //Hosts are for info only. Does not really impact solution definition
-            solution.Comment = tmpSolution.Comment;
-            solution.Label = tmpSolution.Label;
-            solution.Type = tmpSolution.Type;
-            solution.Hostnames = tmpSolution.Hostnames;
+            solution.Comment = hostSolution.Comment;
+            solution.Label = hostSolution.Label;
+            solution.Type = hostSolution.Type;
+            solution.Hostnames = hostSolution.Hostnames;
             //RuntimeMainList will be done locally at this step
-            tmpSolution.Server = solution.Server;
+            hostSolution.Server = solution.Server;
 
             // Remove-then-Add replaces any existing entry of the same name rather than failing on
             // a duplicate key. The list is saved before the definition file is fetched, so the
@@ -214,9 +214,9 @@ public partial class Launcher : CLauncherBase
             solution = (CAdxSolution) solution.FromXml(doc);
 
             //restore local settings
-            solution.Comment = tmpSolution.Comment;
-            solution.Label = tmpSolution.Label;
-            solution.Server = tmpSolution.Server;
+            solution.Comment = hostSolution.Comment;
+            solution.Label = hostSolution.Label;
+            solution.Server = hostSolution.Server;
         }
 
         return solution;

@@ -252,20 +252,20 @@ namespace BeldeLix.Console.Solution
 						}
 						else if (folderInfo.Trim().StartsWith("data=", StringComparison.InvariantCultureIgnoreCase))
 						{
-							int tmpNbr;
+							int parsedSize;
 							// A size that is not a number leaves the default from CommCST in
 							// place.
-							if (Int32.TryParse(folderInfo.Trim().Substring(5), out tmpNbr))
+							if (Int32.TryParse(folderInfo.Trim().Substring(5), out parsedSize))
 							{
-								options.SizeData = tmpNbr;
+								options.SizeData = parsedSize;
 							}
 						}
 						else if (folderInfo.Trim().StartsWith("index=", StringComparison.InvariantCultureIgnoreCase))
 						{
-							int tmpNbr;
-							if (Int32.TryParse(folderInfo.Trim().Substring(6), out tmpNbr))
+							int parsedSize;
+							if (Int32.TryParse(folderInfo.Trim().Substring(6), out parsedSize))
 							{
-								options.SizeIdx = tmpNbr;
+								options.SizeIdx = parsedSize;
 							}
 						}
 						else if (folderInfo.Trim().StartsWith("x3user=", StringComparison.InvariantCultureIgnoreCase))
