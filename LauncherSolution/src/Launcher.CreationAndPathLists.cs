@@ -103,7 +103,7 @@ namespace BeldeLix.Console.Solution
 			// The Checked option limits input to listed names, so the lookup is expected to find a
 			// component here.
 			var adxComponentApplication = listAppComponents.Find((p) => p.Name == componentApplicationName);
-			var javaAdxMonDir = adxComponentApplication.Path;
+			var applicationPath = adxComponentApplication.Path;
 			var applicationName = adxComponentApplication.Name;
 
 
@@ -560,10 +560,10 @@ namespace BeldeLix.Console.Solution
 
 				foreach (string key in list.Keys)
 				{
-					var strList = key + ";" + list[key] + "\r\n";
+					var line = key + ";" + list[key] + "\r\n";
 					// Each line is appended as it is written, so a failure partway leaves a
 					// partial file and exits with an execution error.
-					File.AppendAllText(pstrFileDest, strList);
+					File.AppendAllText(pstrFileDest, line);
 				}
 			}
 			catch (Exception e)
@@ -612,8 +612,8 @@ namespace BeldeLix.Console.Solution
 
 				foreach (var strInstance in instanceList)
 				{
-					var strList = strInstance + "\r\n";
-					File.AppendAllText(pstrFileDest, strList);
+					var line = strInstance + "\r\n";
+					File.AppendAllText(pstrFileDest, line);
 				}
 			}
 			catch (Exception e)
@@ -701,8 +701,8 @@ namespace BeldeLix.Console.Solution
 
 				foreach (string key in list.Keys)
 				{
-					var strList = key + ";" + list[key] + "\r\n";
-					File.AppendAllText(pstrFileDest, strList);
+					var line = key + ";" + list[key] + "\r\n";
+					File.AppendAllText(pstrFileDest, line);
 				}
 			}
 			catch (Exception e)
@@ -754,8 +754,8 @@ namespace BeldeLix.Console.Solution
 
 				foreach (var key in databaseList.Keys)
 				{
-					var strList = key + ";" + databaseList[key] + "\r\n";
-					File.AppendAllText(pstrFileDest, strList);
+					var line = key + ";" + databaseList[key] + "\r\n";
+					File.AppendAllText(pstrFileDest, line);
 				}
 			}
 			catch (Exception e)

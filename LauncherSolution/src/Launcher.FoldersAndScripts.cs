@@ -489,9 +489,9 @@ namespace BeldeLix.Console.Solution
             string folderToImportName = Path.GetFileNameWithoutExtension(folderToImport);
             FolderConfigurator folderconfig = new FolderConfigurator(openedSolution, openedSolution, openedSolution.DefaultMainRuntimeComponent.ToXml(), FolderConfigurator.CST_IMPORT_FOLDER, delSvg, delhisto, nodata, folderToImportName, null, targetSvgFolderName, svg, false, 0, _cfgConfig);
             folderconfig.ArchiveExpand(folderToImportName, folderToImportName, targetSvgFolderName, delSvg);
-            int jaid = MonitorConfigurator(folderconfig);
+            int status = MonitorConfigurator(folderconfig);
             // Only monitor results 2 and 3 count as success; any other value exits with code 26.
-            if (jaid != CExitCode.OK && jaid != CExitCode.ConfigureSucceededWithWarning)
+            if (status != CExitCode.OK && status != CExitCode.ConfigureSucceededWithWarning)
             {
                 string msg = "Error during folder Import " + folderToImportName + ". ";
                 ExitWithMessage(CExitCode.ConfigureFolderConfigurationFailed, msg);

@@ -357,15 +357,15 @@ namespace BeldeLix.Console.Solution
 
             foreach (string myString in stringList)
             {
-                string valTemp = myString;
+                string paddedValue = myString;
                 // Only non-empty values are padded, with trailing spaces up to 10 characters, so
                 // "ab" becomes "ab" followed by eight spaces. Values of 10 or more characters pass
                 // through untruncated, so columns can drift. A null or empty entry still emits the
                 // " \t " separator, which keeps later cells roughly in place.
-                while (!string.IsNullOrEmpty(valTemp) && valTemp.Length < countColumn)
-                    valTemp += " ";
+                while (!string.IsNullOrEmpty(paddedValue) && paddedValue.Length < countColumn)
+                    paddedValue += " ";
 
-                display += valTemp + " \t ";
+                display += paddedValue + " \t ";
             }
             // Writes straight to System.Console, not through PromptHelper, so this output does not
             // go through ShowPromptInfo.

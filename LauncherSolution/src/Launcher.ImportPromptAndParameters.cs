@@ -127,14 +127,14 @@ namespace BeldeLix.Console.Solution
         /// </summary>
         private void CreateDefaultTargetComponentDatabase(IAdxSolution solution)
         {
-            string Info = "Missing DATABASE component, Target solution file is incomplete. ";
-            Info += "Add default missing balise 'module': ";
+            string info = "Missing DATABASE component, Target solution file is incomplete. ";
+            info += "Add default missing balise 'module': ";
             // The solution name and server are concatenated into the XML without escaping, so
             // characters such as '<' or '&' in them would make LoadXml throw.
             string xmlText = "<module name=\"" + solution.Name + "\" family=\"DATABASE\">\r\n";
             xmlText += " <component.runtime.servername>" + solution.Server + "</component.runtime.servername>\r\n";
             xmlText += "</module>";
-            WriteInfoMessage(Info + " " + xmlText);
+            WriteInfoMessage(info + " " + xmlText);
             XmlDocument solutionBaliseDoc = new XmlDocument();
             solutionBaliseDoc.LoadXml(xmlText);
             solution.ComponentDatabase = new CAdxComponent(solutionBaliseDoc, _cfgConfig)
@@ -151,12 +151,12 @@ namespace BeldeLix.Console.Solution
         /// </summary>
         private void CreateDefaultTargetComponentRuntime(IAdxSolution solution)
         {
-            string Info = "Missing MAIN RUNTIME component, Target solution file is incomplete. ";
-            Info += "Add default missing balise 'module': ";
+            string info = "Missing MAIN RUNTIME component, Target solution file is incomplete. ";
+            info += "Add default missing balise 'module': ";
             string xmlText = "<module name=\"" + solution.Name + "\" family=\"RUNTIME\" type=\"MAIN\">\r\n";
             xmlText += " <component.runtime.servername>" + solution.Server + "</component.runtime.servername>\r\n";
             xmlText += "</module>";
-            WriteInfoMessage(Info + " " + xmlText);
+            WriteInfoMessage(info + " " + xmlText);
             XmlDocument solutionBaliseDoc = new XmlDocument();
             solutionBaliseDoc.LoadXml(xmlText);
             solution.ComponentRuntimeMain = new CAdxComponent(solutionBaliseDoc, _cfgConfig);
@@ -169,11 +169,11 @@ namespace BeldeLix.Console.Solution
         /// </summary>
         private void CreateDefaultTargetComponentApplication(IAdxSolution solution)
         {
-            string Info = "Missing MAIN APPLICATION component, Target solution file is incomplete. ";
-            Info += "Add default missing balise 'module': ";
+            string info = "Missing MAIN APPLICATION component, Target solution file is incomplete. ";
+            info += "Add default missing balise 'module': ";
             string xmlText = "<module name=\"" + solution.Name + "\" family=\"APPLICATION\" type=\"X3\">\r\n";
             xmlText += "</module>";
-            WriteInfoMessage(Info + " " + xmlText);
+            WriteInfoMessage(info + " " + xmlText);
             XmlDocument solutionBaliseDoc = new XmlDocument();
             solutionBaliseDoc.LoadXml(xmlText);
             solution.ComponentApplication = new CAdxComponent(solutionBaliseDoc, _cfgConfig)
@@ -424,11 +424,11 @@ namespace BeldeLix.Console.Solution
                 }
                 userChoice = PromptHelper.EnterValue("", null, PromptHelper.EnterValueOption.NotEmpty, choices);
                 nUserChoice = -1;
-                bool bNumber = int.TryParse(userChoice, out nUserChoice);
+                bool isNumber = int.TryParse(userChoice, out nUserChoice);
                 string param = null;
                 // Text that is not a number is read as a quit request or as a solution name to
                 // connect to.
-                if (!bNumber)
+                if (!isNumber)
                 {
                     if (userChoice.Equals("Quit", StringComparison.InvariantCultureIgnoreCase) || userChoice.Equals("Exit", StringComparison.InvariantCultureIgnoreCase))
                     {
@@ -518,7 +518,7 @@ namespace BeldeLix.Console.Solution
                             EditParameters();
                             break;
                         case (int)Menu.ConfigureDatabase:
-                            ConfigureDatabasePromtp();
+                            ConfigureDatabasePrompt();
                             break;
                         case (int)Menu.ConfigureApplication:
                             ConfigureApplication(false);

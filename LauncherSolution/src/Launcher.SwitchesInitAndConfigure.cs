@@ -635,18 +635,18 @@ namespace BeldeLix.Console.Solution
 			WriteInfoMessage( "---------------------------------------------------------------------");
 		}
 
-		private void ConfigureDatabasePromtp()
+		private void ConfigureDatabasePrompt()
 		{
 			PromptHelper.ShowPromptInfo("1. " + DBConfigName(ConfigureDbType.GENERATION));
 			PromptHelper.ShowPromptInfo("2. " + DBConfigName(ConfigureDbType.EXECUTION));
 			PromptHelper.ShowPromptInfo("3. " + DBConfigName(ConfigureDbType.FULL));
-			int dbConfigureTyn = ConfigureDbType.FULL;
+			int dbConfigureType = ConfigureDbType.FULL;
 			// A value that is not a number sets the type to 0, not to the default, because
 			// TryParse writes 0 on failure. The range check in ConfigureDatabase then rejects it.
-			int.TryParse(PromptHelper.EnterValue( $"Select the configuration mode : (Default: {dbConfigureTyn} - {DBConfigName(dbConfigureTyn)})",
-				dbConfigureTyn.ToString() ), out dbConfigureTyn);
+			int.TryParse(PromptHelper.EnterValue( $"Select the configuration mode : (Default: {dbConfigureType} - {DBConfigName(dbConfigureType)})",
+				dbConfigureType.ToString() ), out dbConfigureType);
 
-			ConfigureDatabase(dbConfigureTyn, false);
+			ConfigureDatabase(dbConfigureType, false);
 
 		}
 
