@@ -480,7 +480,7 @@ namespace BeldeLix.Console.Solution.Configurators
                 solRuntimeVersion = GetAdxInstallvalue("component.runtime.version", _xmlComposantRuntime.SelectSingleNode("/module").Attributes["name"]?.InnerText, _xmlComposantRuntime.SelectSingleNode("/module").Attributes["family"]?.InnerText, _xmlComposantRuntime.SelectSingleNode("/module").Attributes["type"]?.InnerText);
             }
 
-            string srvr = _adxSolution.ComponentDatabase.GetStringValue("component.database.name");
+            string databaseName = _adxSolution.ComponentDatabase.GetStringValue("component.database.name");
             tra.Info("UpdateScripts : Update Runtime '" + adxInstallRuntimeVersion + "' to '" + solRuntimeVersion + "'");
             if (sqlUpdateScripts.Count == 0)
             {
@@ -496,13 +496,13 @@ namespace BeldeLix.Console.Solution.Configurators
             {
                 case "ORACLE":
                     string oracleMesg = _txtHelper.GetText("wngOracleUpdateScripts")?.Trim();
-                    string msgbUp = string.Format(oracleMesg, adxInstallRuntimeVersion, solRuntimeVersion, updateDbType, srvr, string.Join(Config.LocalPlatformBr, sqlUpdateScripts.ToArray()));
+                    string msgbUp = string.Format(oracleMesg, adxInstallRuntimeVersion, solRuntimeVersion, updateDbType, databaseName, string.Join(Config.LocalPlatformBr, sqlUpdateScripts.ToArray()));
                     bResult = ShowOracleUpdateScripts(sqlUpdateScripts, solRuntimeVersion, msgbUp, nonInteractive);
                     break;
                 case "SQLSERVER":
                 case "AZUREPOOL":
                     string sqlServerMesg = _txtHelper.GetText("wngSQLServerUpdateScripts")?.Trim();
-                    string msgbUpScript = string.Format(sqlServerMesg, adxInstallRuntimeVersion, solRuntimeVersion, updateDbType, srvr, string.Join(Config.LocalPlatformBr, sqlUpdateScripts.ToArray()));
+                    string msgbUpScript = string.Format(sqlServerMesg, adxInstallRuntimeVersion, solRuntimeVersion, updateDbType, databaseName, string.Join(Config.LocalPlatformBr, sqlUpdateScripts.ToArray()));
                     // curRuntime can be null here, because the else branch above handles that
                     // case. ToXml would then throw inside the SQL Server path.
                     SolutionHelper solutionHelper = new SolutionHelper(_adxSolution, curRuntime.ToXml(), Cfg);

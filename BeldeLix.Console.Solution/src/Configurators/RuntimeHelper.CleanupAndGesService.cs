@@ -32,13 +32,13 @@ namespace BeldeLix.Console.Solution.Configurators
         private string GenTnsnamesOra()
         {
             string nameDomain = null;
-            string er = "OK";
+            string sqlnetResult = "OK";
             string lBreakRow = AdxAdmAdxInstall.AdxSadfsqCli.PfBreakRow;
 
             string resultat = SqlNetOraAuthent(ref nameDomain);
             // A sqlnet authentication problem does not stop the alias file from being written; its
             // code is kept and returned only if the file transfer succeeds.
-            if (resultat != "OK") er = resultat;
+            if (resultat != "OK") sqlnetResult = resultat;
 
             string port;
             // Only an empty string falls back to the default Oracle listener port 1521. A null
@@ -61,9 +61,9 @@ namespace BeldeLix.Console.Solution.Configurators
             resultat = AdxAdmAdxInstall.AdxSadfsqCli.PutFile(sFichOra, sParsedTnsNamesOra, AdxServerClient.ENCODING_ISO_8859_1);
             if (resultat == AdxServerClient.CST_RESPONSE_OK)
             {
-                string oldsp = lDbLinkODBCName.Replace(AdxAdmAdxInstall.AdxSadfsqCli.PfSeparator, string.Empty);
-                oldsp = oldsp.Replace("=", string.Empty);
-                Tra.Info("Creation and transfer of file " + sFichOra + " in runtime directory done. Alias : " + oldsp + " (LibAdm.GenTnsnamesOra)");
+                string shownAlias = lDbLinkODBCName.Replace(AdxAdmAdxInstall.AdxSadfsqCli.PfSeparator, string.Empty);
+                shownAlias = shownAlias.Replace("=", string.Empty);
+                Tra.Info("Creation and transfer of file " + sFichOra + " in runtime directory done. Alias : " + shownAlias + " (LibAdm.GenTnsnamesOra)");
             }
             else
             {
@@ -72,7 +72,7 @@ namespace BeldeLix.Console.Solution.Configurators
                 Tra.Warning("Please configure manually Oracle Sqlnet alias on runtime server. (LibAdm.GenTnsnamesOra)");
                 return "WNG_ORA_TNSNAMES";
             }
-            return er;
+            return sqlnetResult;
         }
 
         /// <summary>

@@ -603,10 +603,10 @@ namespace BeldeLix.Console.Solution.Configurators
             if (!string.IsNullOrEmpty(forceODBCLink) && Strings.UCase(forceODBCLink)== "ON" || Strings.UCase(forceODBCLink) == "TRUE")
             {
                 Tra.Info("Checking Sql Server ODBC data source on " + AdxServer + " ok. (LibAdm.CreateSqlOdbc)");
-                List<string> temp = new List<string>();
+                List<string> registryValues = new List<string>();
                 // With a forced link, an existing data source entry in the registry is kept and
                 // nothing is written.
-                adxCliResponse = Ctrl.AdxTestRegistry(AdxAdmAdxInstall.AdxSadfsqCli, temp, "HKEY_LOCAL_MACHINE\\SOFTWARE\\ODBC\\ODBC.INI\\ODBC Data Sources", dbLinkODBCName,
+                adxCliResponse = Ctrl.AdxTestRegistry(AdxAdmAdxInstall.AdxSadfsqCli, registryValues, "HKEY_LOCAL_MACHINE\\SOFTWARE\\ODBC\\ODBC.INI\\ODBC Data Sources", dbLinkODBCName,
                               out bool existingSource, Cfg);
                 if (adxCliResponse != Comm.Client.AdxServer.CST_RESPONSE_OK)
                 {

@@ -25,7 +25,7 @@ namespace BeldeLix.Console.Solution.Configurators
             bool wngupdate = false;
             string csep;
 
-            string os_tmp = GetLocalTempScriptPath();
+            string localModuleScriptPath = GetLocalTempScriptPath();
 
             // Only the literal platform "UNIX" uses /etc/services with LF endings. Anything else
             // is treated as Windows and needs WINDIR from the server plus CRLF endings.
@@ -49,7 +49,7 @@ namespace BeldeLix.Console.Solution.Configurators
             }
 
             // Get the Service file
-            err = AdxAdmAdxInstall.AdxSadfsqCli.GetFile(fileName, os_tmp + Config.LocalPlatformSep + "services");
+            err = AdxAdmAdxInstall.AdxSadfsqCli.GetFile(fileName, localModuleScriptPath + Config.LocalPlatformSep + "services");
             if (err != BeldeLix.Console.Comm.Client.AdxServer.CST_RESPONSE_OK)
             {
                 Tra.Error("Error while retrieving Services file : " + err + ". (LibAdm.UpdServicesFile)");
@@ -62,57 +62,57 @@ namespace BeldeLix.Console.Solution.Configurators
             bool alreadyUsedPort = false;
             // The rewritten copy is written as ISO-8859-1 and always replaces any previous
             // servicesnew in the temp folder.
-            using (StreamWriter ftxt = new StreamWriter(os_tmp + Config.LocalPlatformSep + "servicesnew", false, Encoding.GetEncoding("ISO-8859-1")))
+            using (StreamWriter ftxt = new StreamWriter(localModuleScriptPath + Config.LocalPlatformSep + "servicesnew", false, Encoding.GetEncoding("ISO-8859-1")))
             {
-                using (StreamReader fsvc = new StreamReader(os_tmp + Config.LocalPlatformSep + "services"))
+                using (StreamReader fsvc = new StreamReader(localModuleScriptPath + Config.LocalPlatformSep + "services"))
                 {
-                    string l = fsvc.ReadLine();
-                    while (l != null)
+                    string line = fsvc.ReadLine();
+                    while (line != null)
                     {
                         // Spaces and tabs both separate the columns. With RemoveEmptyEntries,
                         // "name   20100/tcp" splits into ["name", "20100/tcp"].
-                        string[] ltempsplit = l.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                        string[] fields = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                         // Blank lines and one-token lines can't be service entries, so they are
                         // copied through unchanged.
-                        if (ltempsplit.Length > 1)
+                        if (fields.Length > 1)
                         {
                             // An uncommented line with the same name and port means the entry
                             // already exists. It is kept, and the services file is later left
                             // untouched.
-                            if (!l.Trim().StartsWith("#") && AdxRuntimeName == ltempsplit[0].Trim() && ltempsplit[1].Trim() == AdxRuntimePort + "/tcp")
+                            if (!line.Trim().StartsWith("#") && AdxRuntimeName == fields[0].Trim() && fields[1].Trim() == AdxRuntimePort + "/tcp")
                             {
                                 writtenService = true;
-                                ftxt.Write(l + csep);
+                                ftxt.Write(line + csep);
                             }
-                            else if (!l.Trim().StartsWith("#") && AdxRuntimeName == ltempsplit[0].Trim())
+                            else if (!line.Trim().StartsWith("#") && AdxRuntimeName == fields[0].Trim())
                             { // Service name already used
                                 // The warning is skipped once a port conflict has been seen,
                                 // because the run will fail anyway.
                                 if (!alreadyUsedPort)
                                 {
                                     Tra.Warning("Service name " + AdxRuntimeName + " already used in Services file " + fileName + ". Port assigned to service will be updated.");
-                                    Tra.Warning(l ?? "");
+                                    Tra.Warning(line ?? "");
                                 }
                             }
-                            else if (!l.Trim().StartsWith("#") && ltempsplit[1].Trim() == AdxRuntimePort + "/tcp")
+                            else if (!line.Trim().StartsWith("#") && fields[1].Trim() == AdxRuntimePort + "/tcp")
                             { // Port number already used
                                 alreadyUsedPort = true;
                                 Tra.Error("Port number " + AdxRuntimePort + " is already used in Services file " + fileName + " : ");
-                                Tra.Error(l ?? "");
+                                Tra.Error(line ?? "");
                                 Tra.Warning("Please use a different port than " + AdxRuntimePort + " : this port is already reserved on your server for an other service. ");
                                 Tra.Warning("For example, ports 20100, 20101, 20102 or 20200 are generally available. Check the file " + fileName + ".");
                             }
                             else
                             { // Other service
-                                ftxt.Write(l + csep);
+                                ftxt.Write(line + csep);
                             }
                         }
                         else
                         {
-                            ftxt.Write(l + csep);
+                            ftxt.Write(line + csep);
                         }
 
-                        l = fsvc.ReadLine();
+                        line = fsvc.ReadLine();
                     }
                 }
                 // The entry is appended only after the whole file has been scanned, so an exact
@@ -132,7 +132,7 @@ namespace BeldeLix.Console.Solution.Configurators
             // Recopie du fichier Services
             if (!writtenService && !alreadyUsedPort)
             {
-                err = AdxAdmAdxInstall.AdxSadfsqCli.CopyFile(os_tmp + Config.LocalPlatformSep + "servicesnew", fileName, false);
+                err = AdxAdmAdxInstall.AdxSadfsqCli.CopyFile(localModuleScriptPath + Config.LocalPlatformSep + "servicesnew", fileName, false);
                 if (err != BeldeLix.Console.Comm.Client.AdxServer.CST_RESPONSE_OK)
                 {
                     // On Unix the first copy may lack write permission on /etc/services. The file
@@ -142,7 +142,7 @@ namespace BeldeLix.Console.Solution.Configurators
                     {
                         Tra.Warning("Retrying as sudoer (" + AdxAdmAdxInstall.AdxSadfsqCli.GetExecutionUser() + ")...");
                         string freeplace = AdxRuntimeDir + "/tmp/services";
-                        err = AdxAdmAdxInstall.AdxSadfsqCli.CopyFile(os_tmp + Config.LocalPlatformSep + "servicesnew", freeplace);
+                        err = AdxAdmAdxInstall.AdxSadfsqCli.CopyFile(localModuleScriptPath + Config.LocalPlatformSep + "servicesnew", freeplace);
                         AdxAdmAdxInstall.AdxSadfsqCli.RunUnixCmd("cp \"" + freeplace + "\" \"" + fileName + "\"", true, out string output, out string errOutput);
                         if (err == BeldeLix.Console.Comm.Client.AdxServer.CST_RESPONSE_OK && !string.IsNullOrEmpty(errOutput))
                         {
@@ -211,14 +211,14 @@ namespace BeldeLix.Console.Solution.Configurators
         /// </summary>
         private string GenerateEnvNT()
         {
-            string os_tmp = GetLocalTempScriptPath();
+            string localModuleScriptPath = GetLocalTempScriptPath();
             string err;
             SolutionHelper solutionHelper = new SolutionHelper(AdxSolution, XmlComposantRuntime, Cfg);
 
             string adxdir = AdxRuntimeDir;
             string drep = DbHome;
 
-            using (StreamWriter ftxt = new StreamWriter(os_tmp + Config.LocalPlatformSep + "env.bat", false, Codage_8859_1))
+            using (StreamWriter ftxt = new StreamWriter(localModuleScriptPath + Config.LocalPlatformSep + "env.bat", false, Codage_8859_1))
             {
                 ftxt.WriteLine("@echo off");
                 if (Config.GDEBUG)
@@ -419,7 +419,7 @@ namespace BeldeLix.Console.Solution.Configurators
 
             }
 
-            err = AdxAdmAdxInstall.AdxSadfsqCli.CopyFile(os_tmp + Config.LocalPlatformSep + "env.bat", AdxRuntimeDir + "\\bin\\env.bat");
+            err = AdxAdmAdxInstall.AdxSadfsqCli.CopyFile(localModuleScriptPath + Config.LocalPlatformSep + "env.bat", AdxRuntimeDir + "\\bin\\env.bat");
             if (err == BeldeLix.Console.Comm.Client.AdxServer.CST_RESPONSE_OK)
             {
                 Tra.Info("Transfer of file " + AdxRuntimeDir + "\\bin\\env.bat, " + AdxAdmAdxInstall.AdxSadfsqCli.GetHostName() + " ok.");
@@ -462,14 +462,14 @@ namespace BeldeLix.Console.Solution.Configurators
         /// </summary>
         private string GenerateProfileUnixOracle()
         {
-            string os_tmp = GetLocalTempScriptPath();
+            string localModuleScriptPath = GetLocalTempScriptPath();
             string err;
             string cmd;
             string cmdOutput;
             string cmdErrOutput;
             SolutionHelper solutionHelper = new SolutionHelper(AdxSolution, XmlComposantRuntime, Cfg);
 
-            using (StreamWriter ftxt = new StreamWriter(os_tmp + Config.LocalPlatformSep + "profile", false, Codage_8859_1))
+            using (StreamWriter ftxt = new StreamWriter(localModuleScriptPath + Config.LocalPlatformSep + "profile", false, Codage_8859_1))
             {
                 ftxt.Write("##################\n");
                 ftxt.Write("# Northwind X3 Profile\n");
@@ -652,7 +652,7 @@ namespace BeldeLix.Console.Solution.Configurators
                 ftxt.Write("LIBPATH=${ORACLE_HOME}/lib:/usr/lib:" + AdxRuntimeDir + "/lib\n");
                 ftxt.Write("export LIBPATH\n");
             }
-            err = AdxAdmAdxInstall.AdxSadfsqCli.CopyFile(os_tmp + Config.LocalPlatformSep + "profile", AdxRuntimeDir + AdxAdmAdxInstall.AdxSadfsqCli.PfSeparator + "profile");
+            err = AdxAdmAdxInstall.AdxSadfsqCli.CopyFile(localModuleScriptPath + Config.LocalPlatformSep + "profile", AdxRuntimeDir + AdxAdmAdxInstall.AdxSadfsqCli.PfSeparator + "profile");
             if (err == BeldeLix.Console.Comm.Client.AdxServer.CST_RESPONSE_OK)
             {
                 Tra.Info("Creation and transfer of file .profile done. (LibAdm.GenProfileUnix)");

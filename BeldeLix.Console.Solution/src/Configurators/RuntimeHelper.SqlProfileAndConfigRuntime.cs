@@ -374,8 +374,8 @@ namespace BeldeLix.Console.Solution.Configurators
                 res = AdxAdmAdxInstall.AdxSadfsqCli.IsFileExist(configFile);
                 if (res != Comm.Client.AdxServer.CST_RESPONSE_OK)
                 {
-                    string val2ConfigRuntime = ConfigRuntimeContent(majorVersion, minorVersion, configFile);
-                    res = AdxAdmAdxInstall.AdxSadfsqCli.PutFile(configFile, val2ConfigRuntime,
+                    string newConfigRuntime = ConfigRuntimeContent(majorVersion, minorVersion, configFile);
+                    res = AdxAdmAdxInstall.AdxSadfsqCli.PutFile(configFile, newConfigRuntime,
                     Comm.Client.AdxServer.ENCODING_UTF_8);
                     // A failed upload is only logged, and res carries the error code out at the
                     // end.

@@ -2050,12 +2050,12 @@ namespace BeldeLix.Console.Solution.Forms
 
         private void CbRuntime_Format(object sender, ListControlConvertEventArgs e)
         {
-            var not = ((IAdxComponent)e.ListItem).Name;
+            var runtimeName = ((IAdxComponent)e.ListItem).Name;
             var port = ((IAdxComponent)e.ListItem).GetStringValue("runtime.adxd.adxport");
-            var serveur = CAdxSolution.GetShortServername(((IAdxComponent)e.ListItem).ServerName);
+            var shortServer = CAdxSolution.GetShortServername(((IAdxComponent)e.ListItem).ServerName);
 
             // Shown as "server / name:port", with the server name shortened.
-            e.Value = serveur + " / " + not + ":" + port;
+            e.Value = shortServer + " / " + runtimeName + ":" + port;
         }
 
         private void BtBrowse_Click(object sender, EventArgs e)

@@ -437,9 +437,9 @@ namespace BeldeLix.Console.Solution.Forms {
             // From here every path closes the client before returning, either directly or inside
             // the called loader.
             var sadfsqClient = ClientBuilder.NewSadfsq(adxServer.GetHostName(), adxServer.GetPort(), adxServer.GetUser(), adxServer.GetPwd(), _cfgConfig);
-            string retTest = sadfsqClient.Connect();
-            if (!AdxServer.CST_RESPONSE_OK.Equals(retTest)) {
-                tbUserMessage.Text = _txtHelper.GetText("errGetNbUsrConnected") + Config.LocalPlatformBr + retTest;
+            string connectResult = sadfsqClient.Connect();
+            if (!AdxServer.CST_RESPONSE_OK.Equals(connectResult)) {
+                tbUserMessage.Text = _txtHelper.GetText("errGetNbUsrConnected") + Config.LocalPlatformBr + connectResult;
                 sadfsqClient.Close();
                 listView1.EndUpdate();
                 return false;

@@ -1043,10 +1043,10 @@ namespace BeldeLix.Console.Solution.ResultPanes
 				if (comp.Type == "TEST")
 				{
 					// check the test env is on the same host
-					var server1 = Server.GetFullHostName(comp.ServerName, _cfgConfig);
-					var server2 = Server.GetFullHostName(_adxSolution.ComponentRuntimeMain.ServerName,
+					var testHost = Server.GetFullHostName(comp.ServerName, _cfgConfig);
+					var mainHost = Server.GetFullHostName(_adxSolution.ComponentRuntimeMain.ServerName,
 						_cfgConfig);
-					if (server1 != server2)
+					if (testHost != mainHost)
 					{
 						System.Windows.Forms.MessageBox.Show(_txtHelper.GetText("errDistantTest"),
 							_txtHelper.GetText("titVerifAdxParams"), MessageBoxButtons.OK, MessageBoxIcon.Error);

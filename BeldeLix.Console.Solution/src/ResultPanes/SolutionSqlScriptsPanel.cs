@@ -546,13 +546,13 @@ namespace BeldeLix.Console.Solution.ResultPanes
             string sErr = "";
 
             // On limite maintenant la recherche au répertoires strParm. C'est pour éviter de remonter les répertoires "secteurs"
-            string sTmpRet = "";
+            string fileListing = "";
             if (adxSadFsq.Platform == ConfigCST.CST_UNIX)
             {
               // "ls -F" appends "/" to directories, and the grep drops those lines, so only files
               // are listed. -F also adds "*", "@" and "|" markers, which the parsing loop strips
               // or skips.
-              sRet = adxSadFsq.RunUnixCmd("ls -F " + QuoteUnixArg(strParm) + "| grep -v \"/\"", false, out sTmpRet, out sErr);
+              sRet = adxSadFsq.RunUnixCmd("ls -F " + QuoteUnixArg(strParm) + "| grep -v \"/\"", false, out fileListing, out sErr);
               // The separator matches the server platform, so Tag holds a full server path that
               // LoadFile and SaveFile use unchanged.
               sPath = strParm + "/";
@@ -561,7 +561,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
             {
               // "/A:-D" excludes directories and "/B" prints bare names, one per line, matching
               // the Unix output format.
-              sRet = adxSadFsq.RunDosCmd("dir /A:-D /B " + QuoteDosArg(strParm), out sTmpRet, out sErr);
+              sRet = adxSadFsq.RunDosCmd("dir /A:-D /B " + QuoteDosArg(strParm), out fileListing, out sErr);
               sPath = strParm + "\\";
             }
 
@@ -584,7 +584,7 @@ namespace BeldeLix.Console.Solution.ResultPanes
             }
             else
             {
-              var fileReader = new StringReader(sTmpRet);
+              var fileReader = new StringReader(fileListing);
               string scriptfile;
               while ((scriptfile = fileReader.ReadLine()) != null)
               {
