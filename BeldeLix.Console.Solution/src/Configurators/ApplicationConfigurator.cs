@@ -180,7 +180,7 @@ namespace BeldeLix.Console.Solution.Configurators
 
         private readonly string[] Args;
          
-        private int i = 0;
+        private int argIndex = 0;
         private bool silentMode = false;
         private readonly bool bWarning = false;
         private IServer FolderRuntimeServer;
@@ -548,15 +548,15 @@ namespace BeldeLix.Console.Solution.Configurators
             if (Args.Length != 0)
             {
                 int upperBound = Args.Length - 1;
-                // The loop writes the field i rather than a local, so its value after the loop is
-                // used later by ParamsImportFolder as the start of the positional arguments.
-                for (i = 0; i <= upperBound; i++)
+                // The loop writes the field argIndex rather than a local, so its value after the
+                // loop is used later by ParamsImportFolder as the start of the positional arguments.
+                for (argIndex = 0; argIndex <= upperBound; argIndex++)
                 {
                     // An empty string argument throws here, because index 0 is read without a
                     // length check.
-                    if (Args[i][0] == '/')
+                    if (Args[argIndex][0] == '/')
                     {
-                        switch (Strings.UCase(Args[i]))
+                        switch (Strings.UCase(Args[argIndex]))
                         {
                             case "/M":
                                 {
@@ -669,9 +669,9 @@ namespace BeldeLix.Console.Solution.Configurators
                     else
                     {
                         // The first argument that starts with neither '/' nor '@' ends switch
-                        // parsing, leaving i on it. For example, with "/IMPFLD FOLD1 DATA ...", i
-                        // stays at 1, so Args[1] is the folder name.
-                        if ((Args[i][0] != '@'))
+                        // parsing, leaving argIndex on it. For example, with "/IMPFLD FOLD1 DATA ...",
+                        // argIndex stays at 1, so Args[1] is the folder name.
+                        if ((Args[argIndex][0] != '@'))
                         {
                             break;
                         }
@@ -680,10 +680,10 @@ namespace BeldeLix.Console.Solution.Configurators
                         // before it is /MAIN. Any other '@' argument is only checked for existence
                         // and then ignored. An '@' in the first position would read Args[-1] and
                         // throw.
-                        if (Strings.UCase(Args[i - 1]) == "/MAIN")
+                        if (Strings.UCase(Args[argIndex - 1]) == "/MAIN")
                         {
                             // Drops the leading '@'. For example, "@C:\p.par" becomes "C:\p.par".
-                            string cFichierparFull = Strings.Right(Args[i], Strings.Len(Args[i]) - 1);
+                            string cFichierparFull = Strings.Right(Args[argIndex], Strings.Len(Args[argIndex]) - 1);
                             if (!System.IO.File.Exists(cFichierparFull))
                             {
                                 LogErrorAndExit(21, tra);
@@ -693,7 +693,7 @@ namespace BeldeLix.Console.Solution.Configurators
                                 ApplicationHelper.AdxFicParams = cFichierparFull;
                             }
                         }
-                        else if (!System.IO.File.Exists(Strings.Right(Args[i], Strings.Len(Args[i]) - 1)))
+                        else if (!System.IO.File.Exists(Strings.Right(Args[argIndex], Strings.Len(Args[argIndex]) - 1)))
                         {
                             LogErrorAndExit(2, tra);
                         }
@@ -940,14 +940,16 @@ namespace BeldeLix.Console.Solution.Configurators
 
             var db = new SolutionHelper(_adxSolution, _xmlComposantRuntime, Cfg);
 
-            // Import positional arguments start at index i, the first argument after the switches
-            // where ReadArguments stopped: i is the folder name, i+1 the data folder, i+3 and i+4
-            // the data and index sizes, i+5 the SQL file group, i+6 and i+7 the user and password,
-            // i+8 the reference folder, i+9 to i+11 cop, dos and history, i+12 and i+13 two
-            // TRUE/FALSE flags. All of these are read without a length check, so a short command
-            // line throws here and ManageArguments turns it into ERR_INCORRECT_PARAMETER.
-            ApplicationHelper.FoldernameToImport = Args[i];
-            ApplicationHelper.FolderImportData = Args[i + 1];
+            // Import positional arguments start at index argIndex, the first argument after the
+            // switches where ReadArguments stopped: argIndex is the folder name, argIndex+1 the
+            // data folder, argIndex+3 and argIndex+4 the data and index sizes, argIndex+5 the SQL
+            // file group, argIndex+6 and argIndex+7 the user and password, argIndex+8 the
+            // reference folder, argIndex+9 to argIndex+11 cop, dos and history, argIndex+12 and
+            // argIndex+13 two TRUE/FALSE flags. All of these are read without a length check, so a
+            // short command line throws here and ManageArguments turns it into
+            // ERR_INCORRECT_PARAMETER.
+            ApplicationHelper.FoldernameToImport = Args[argIndex];
+            ApplicationHelper.FolderImportData = Args[argIndex + 1];
 
             // Gérer le dossier frais dans le cadre d'un import de produit
 
@@ -964,7 +966,7 @@ namespace BeldeLix.Console.Solution.Configurators
 
             // La taille des fichiers de data .dat et index .ndx
 
-            ApplicationHelper.ImpOraSizDat = Args[i + 3];
+            ApplicationHelper.ImpOraSizDat = Args[argIndex + 3];
 
             // Empty sizes fall back to CommCST.SizeData and CommCST.SizeIndex.
             if (string.IsNullOrEmpty(ApplicationHelper.ImpOraSizDat))
@@ -972,47 +974,47 @@ namespace BeldeLix.Console.Solution.Configurators
                 ApplicationHelper.ImpOraSizDat = CommCST.SizeData.ToString();
             }
 
-            ApplicationHelper.ImpOraSizIdx = Args[i + 4];
+            ApplicationHelper.ImpOraSizIdx = Args[argIndex + 4];
 
             if (string.IsNullOrEmpty(ApplicationHelper.ImpOraSizIdx))
             {
                 ApplicationHelper.ImpOraSizIdx = CommCST.SizeIndex.ToString();
             }
 
-            ApplicationHelper.SqlOtherFileGroup = Args[i + 5];
+            ApplicationHelper.SqlOtherFileGroup = Args[argIndex + 5];
             if (string.IsNullOrEmpty(ApplicationHelper.SqlOtherFileGroup))
             {
                 ApplicationHelper.SqlOtherFileGroup = "1";
             }
 
-            ApplicationHelper.LornetroUser = Args[i + 6];
-            ApplicationHelper.LornetroPasswd = Args[i + 7];
+            ApplicationHelper.LornetroUser = Args[argIndex + 6];
+            ApplicationHelper.LornetroPasswd = Args[argIndex + 7];
 
-            ApplicationHelper.ReferenceFolder = Args[i + 8];
+            ApplicationHelper.ReferenceFolder = Args[argIndex + 8];
 
             //' VersionH7 on remet les parametres manquants cop et dos
 
-            ApplicationHelper.DosCop = Args[i + 9];
-            ApplicationHelper.DosDos = Args[i + 10];
-            ApplicationHelper.FolderHistory = Args[i + 11];
+            ApplicationHelper.DosCop = Args[argIndex + 9];
+            ApplicationHelper.DosDos = Args[argIndex + 10];
+            ApplicationHelper.FolderHistory = Args[argIndex + 11];
             //' Versionh8 petits dossiers
 
-            ApplicationHelper.SvgDel = AreEqualsIC(Args[i + 12], "TRUE");
+            ApplicationHelper.SvgDel = AreEqualsIC(Args[argIndex + 12], "TRUE");
 
             // Le flag histo only
-            ApplicationHelper.HistoOnly = AreEqualsIC(Args[i + 13], "TRUE");
+            ApplicationHelper.HistoOnly = AreEqualsIC(Args[argIndex + 13], "TRUE");
 
             // Besoin du multithreadsMode
 
-            if (Args.Length > (i + 14))
+            if (Args.Length > (argIndex + 14))
             {
-                bool.TryParse(Args[i + 14], out bool mt);
+                bool.TryParse(Args[argIndex + 14], out bool mt);
                 ApplicationHelper.MultiThreadsMode = mt;
             }
 
-            if (Args.Length > (i + 15))
+            if (Args.Length > (argIndex + 15))
             {
-                int.TryParse(Args[i + 15], out int noftr);
+                int.TryParse(Args[argIndex + 15], out int noftr);
                 ApplicationHelper.NumberOfThreads = noftr;
             }
 
