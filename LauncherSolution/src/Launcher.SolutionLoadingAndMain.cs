@@ -107,7 +107,7 @@ public partial class Launcher : CLauncherBase
             tryCount = 3;//retry 3 times
             // The loop makes at most 3 connection attempts. The 60-second wait runs only before
             // the second and third attempts, so a host that never answers costs about two minutes
-            // before the exit at 116.
+            // before the exit below.
             while (response != AdxServer.CST_RESPONSE_OK && tryCount>0)
             {
                 if (tryCount != 3)
@@ -144,7 +144,7 @@ public partial class Launcher : CLauncherBase
             WriteInfoMessage("Solutions loaded from " + SolutionMainHost + ". Solution " + solution.Name + " " + (hostSolution == null? " NOT FOUND" : " found")+" ");
 
             // hostSolution is read here without a null check, so this line relies on the Contains
-            // test at 128 to guarantee the host list holds an entry under solution.Name.
+            // test above to guarantee the host list holds an entry under solution.Name.
             if (!solution.ConfigPath.TrimEnd('/', '\\').Equals(hostSolution.ConfigPath.TrimEnd('/', '\\'), StringComparison.CurrentCultureIgnoreCase))
             {
                 ExitWithMessage(CExitCode.EXITCODE_FORMATERROR, "Solution path mismatch: " +
