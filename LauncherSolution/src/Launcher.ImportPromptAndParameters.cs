@@ -110,9 +110,9 @@ namespace BeldeLix.Console.Solution
             // values even when configuration later fails.
             _solutionCTRL.UpdateAdxInstalls(runtimeToConfigure);
             RuntimeConfigurator configurator = new RuntimeConfigurator(existingSolution, runtimeToConfigure.ToXml(), existingSolution.ComponentApplication.ToXml(), new string[] { "/MAIN" }, _solutionCTRL, _cfgConfig);
-            int ExitCode = MonitorConfigurator(configurator);
+            int status = MonitorConfigurator(configurator);
             // A success with warnings is accepted like OK; any other code stops the run.
-            if (ExitCode != CExitCode.OK && ExitCode != CExitCode.ConfigureSucceededWithWarning)
+            if (status != CExitCode.OK && status != CExitCode.ConfigureSucceededWithWarning)
             {
                 ExitWithMessage(CExitCode.ConfigureFolderConfigurationFailed, "Error during component runtime configuration " + mainRuntimeComponent.Name);
                 return;
@@ -291,10 +291,10 @@ namespace BeldeLix.Console.Solution
             // given. OnlyHisto without a histo name still imports the main folder.
             if (!importOptions.OnlyHisto || string.IsNullOrEmpty(importOptions.FolderHistoName))
             {
-                int ExitCode = ImportFolderLaunch(importOptions, targetSolution, runtime, false);
-                if (ExitCode != CExitCode.OK && ExitCode != CExitCode.ConfigureSucceededWithWarning)
+                int status = ImportFolderLaunch(importOptions, targetSolution, runtime, false);
+                if (status != CExitCode.OK && status != CExitCode.ConfigureSucceededWithWarning)
                 {
-                    ExitWithMessage(CExitCode.ConfigureFolderConfigurationFailed, "Error during folder import " + importOptions.FolderName + ", SVG: " + importOptions.SvgName + ", Runtime: " + runtime.Name + ". FinalStatus: " + ExitCode);
+                    ExitWithMessage(CExitCode.ConfigureFolderConfigurationFailed, "Error during folder import " + importOptions.FolderName + ", SVG: " + importOptions.SvgName + ", Runtime: " + runtime.Name + ". FinalStatus: " + status);
                     return;
                 }
             }
@@ -302,8 +302,8 @@ namespace BeldeLix.Console.Solution
             // import runs only if the main import succeeded.
             if (!string.IsNullOrEmpty(importOptions.FolderHistoName))
             {
-                int ExitCode = ImportFolderLaunch(importOptions, targetSolution, runtime, true);
-                if (ExitCode != CExitCode.OK && ExitCode != CExitCode.ConfigureSucceededWithWarning)
+                int status = ImportFolderLaunch(importOptions, targetSolution, runtime, true);
+                if (status != CExitCode.OK && status != CExitCode.ConfigureSucceededWithWarning)
                 {
                     string msg = "Error during folder import " + importOptions.FolderHistoName + " (archived folder). ";
                     ExitWithMessage(CExitCode.ConfigureFolderConfigurationFailed, msg);
