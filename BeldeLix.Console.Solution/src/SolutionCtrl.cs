@@ -916,7 +916,7 @@ namespace BeldeLix.Console.Solution
       SolutionHelper helper = null;
       // The helper exists only for the database component or a runtime, and only when the solution
       // has a main runtime. Every helper-based rule below is skipped when it is null.
-      if (pComponent == (IAdxComponent)solution.ComponentDatabase || (pComponent.Family == "RUNTIME")) {
+      if (pComponent == solution.ComponentDatabase || (pComponent.Family == "RUNTIME")) {
         if (solution.ComponentRuntimeMain != null) {
           XmlDocument xmlRun = null;
           if ((pComponent.Family == "RUNTIME")) {
@@ -1196,7 +1196,7 @@ namespace BeldeLix.Console.Solution
       // For the database component and for runtimes, the folder is chosen by the raw runtime
       // version and not by the component's own version. This only happens when the solution has a
       // main runtime; otherwise pComponent.Version is used as it is.
-      if (pComponent == (IAdxComponent)solution.ComponentDatabase || (pComponent.Family == "RUNTIME")) {
+      if (pComponent == solution.ComponentDatabase || (pComponent.Family == "RUNTIME")) {
         if (solution.ComponentRuntimeMain != null) {
           XmlDocument xmlRun = null;
           if ((pComponent.Family == "RUNTIME")) {
