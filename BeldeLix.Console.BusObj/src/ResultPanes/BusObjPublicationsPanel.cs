@@ -305,135 +305,135 @@ namespace BeldeLix.Console.BusObj.ResultPanes
             if (this._busobjCtrl.LoadServer(iserver, this._cfgConfig))
             {
                 ISadFsq sadFsq = ClientBuilder.NewSadfsq(iserver, this._cfgConfig);
-                string text = ((IFSServer)sadFsq).Connect();
+                string response = ((IFSServer)sadFsq).Connect();
                 // The connection is not closed on this path, and CloseAlert is not called either,
                 // because no alert has been raised yet.
-                if (text != AdxServer.CST_RESPONSE_OK)
+                if (response != AdxServer.CST_RESPONSE_OK)
                 {
                     this._busobjScopePane.Console.SetStatusText(this._txtHelper.GetText("errConnectEchec"));
-                    MessageBox.Show(this._txtHelper.GetText("errConnectEchec") + Config.LocalPlatformBr + text, this._txtHelper.GetText("errConnectEchec"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(this._txtHelper.GetText("errConnectEchec") + Config.LocalPlatformBr + response, this._txtHelper.GetText("errConnectEchec"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return;
                 }
                 this._busobjScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, this._txtHelper.GetText("msgLoadDocPubs"));
-                string text2 = this._xmlBusObjServer.DocumentElement.SelectSingleNode("./module/component.busobj.path").InnerText;
-                text2 = text2 + ((IServer)sadFsq).PfSeparator + BusObjCST.CST_PUBLISH_FILENAME;
+                string publishFilePath = this._xmlBusObjServer.DocumentElement.SelectSingleNode("./module/component.busobj.path").InnerText;
+                publishFilePath = publishFilePath + ((IServer)sadFsq).PfSeparator + BusObjCST.CST_PUBLISH_FILENAME;
                 // A missing publish file is not an error: the list simply stays empty.
-                if (sadFsq.IsFileExist(text2) == AdxServer.CST_RESPONSE_OK)
+                if (sadFsq.IsFileExist(publishFilePath) == AdxServer.CST_RESPONSE_OK)
                 {
-                    byte[] array;
-                    text = sadFsq.GetFile(text2, out array);
-                    if (text != AdxServer.CST_RESPONSE_OK)
+                    byte[] publishFileBytes;
+                    response = sadFsq.GetFile(publishFilePath, out publishFileBytes);
+                    if (response != AdxServer.CST_RESPONSE_OK)
                     {
                         this._busobjScopePane.Console.SetStatusText(this._txtHelper.GetText("errGetDocPubs"));
                         this._busobjScopePane.Console.FastDialog.CloseAlert();
-                        MessageBox.Show(this._txtHelper.GetText("errGetDocPubs") + "\r\n" + text, this._txtHelper.GetText("titGetDocPubs"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        MessageBox.Show(this._txtHelper.GetText("errGetDocPubs") + "\r\n" + response, this._txtHelper.GetText("titGetDocPubs"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
                     else
                     {
                         try
                         {
                             XmlDocument xmlDocument = new XmlDocument();
-                            StreamReader streamReader = new StreamReader(new MemoryStream(array));
+                            StreamReader streamReader = new StreamReader(new MemoryStream(publishFileBytes));
                             xmlDocument.LoadXml(streamReader.ReadToEnd());
                             streamReader.Close();
                             XmlNodeList xmlNodeList = xmlDocument.SelectNodes("/boworld/data/solutions/solution");
                             if (xmlNodeList.Count > 0)
                             {
                                 CAdxSolutionList getSolutionListDelegate = ModuleCtrl.getSolutionListDelegate();
-                                foreach (XmlNode ixmlNode in xmlNodeList)
+                                foreach (XmlNode solutionNode in xmlNodeList)
                                 {
-                                    string innerText = ixmlNode.Attributes["id"].InnerText;
-                                    string text3 = "";
-                                    string innerText2 = "";
-                                    string strValue = this._txtHelper.GetText("motNo");
-                                    int key = 0;
+                                    string solutionId = solutionNode.Attributes["id"].InnerText;
+                                    string solutionLabel = "";
+                                    string solutionBiId = "";
+                                    string lockedText = this._txtHelper.GetText("motNo");
+                                    int imageIndex = 0;
                                     ListViewItem listViewItem = null;
-                                    XmlNode xmlNode = ixmlNode.SelectSingleNode("./solutionbis/solutionbi");
+                                    XmlNode xmlNode = solutionNode.SelectSingleNode("./solutionbis/solutionbi");
                                     // Only the first solutionbi is compared. The linked reporting
                                     // solution is shown only when its id, host or path differs
                                     // from the published solution's own, so a self-linked solution
                                     // shows an empty third column. If the solutionbis node is
                                     // missing, xmlNode is null; the exception is caught by the
                                     // outer handler and aborts the whole list.
-                                    if (ixmlNode.Attributes["id"].InnerText != xmlNode.Attributes["id"].InnerText || ixmlNode.Attributes["host"].InnerText != xmlNode.SelectSingleNode("./host").InnerText || ixmlNode.Attributes["path"].InnerText != xmlNode.SelectSingleNode("./path").InnerText)
+                                    if (solutionNode.Attributes["id"].InnerText != xmlNode.Attributes["id"].InnerText || solutionNode.Attributes["host"].InnerText != xmlNode.SelectSingleNode("./host").InnerText || solutionNode.Attributes["path"].InnerText != xmlNode.SelectSingleNode("./path").InnerText)
                                     {
-                                        innerText2 = xmlNode.Attributes["id"].InnerText;
+                                        solutionBiId = xmlNode.Attributes["id"].InnerText;
                                     }
                                     string fullHostName = null;
-                                    string text4 = "";
+                                    string localFullHostName = "";
                                     // Resolution failures are swallowed on purpose. A host that
                                     // cannot be resolved leaves fullHostName null, and the row
                                     // then falls into the locked branch instead of stopping the
                                     // load.
                                     try
                                     {
-                                        fullHostName = Server.GetFullHostName(ixmlNode.Attributes["host"].InnerText, this._cfgConfig);
+                                        fullHostName = Server.GetFullHostName(solutionNode.Attributes["host"].InnerText, this._cfgConfig);
                                     }
                                     catch (Exception)
                                     {
                                     }
                                     this._busobjScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, this._txtHelper.GetText("msgRecupPub"));
-                                    if (getSolutionListDelegate.Contains((object)innerText))
+                                    if (getSolutionListDelegate.Contains((object)solutionId))
                                     {
-                                        text4 = Server.GetFullHostName(((IAdxSolution)getSolutionListDelegate[(object)innerText]).Server, this._cfgConfig);
+                                        localFullHostName = Server.GetFullHostName(((IAdxSolution)getSolutionListDelegate[(object)solutionId]).Server, this._cfgConfig);
                                     }
                                     // Host names are compared after both go through
                                     // GetFullHostName. If the first lookup threw, fullHostName
-                                    // stays null, and text4 (initialised to "") never equals null,
+                                    // stays null, and localFullHostName (initialised to "") never equals null,
                                     // so the row is shown as locked. A solution missing from the
-                                    // local list also leaves text4 empty and is treated as locked.
-                                    if (text4 == fullHostName)
+                                    // local list also leaves localFullHostName empty and is treated as locked.
+                                    if (localFullHostName == fullHostName)
                                     {
-                                        IAdxSolution adxSolution = (IAdxSolution)getSolutionListDelegate[(object)innerText];
-                                        text3 = adxSolution.Label;
+                                        IAdxSolution adxSolution = (IAdxSolution)getSolutionListDelegate[(object)solutionId];
+                                        solutionLabel = adxSolution.Label;
                                         // Each matching row adds a product icon to the shared
                                         // image list and uses the returned index. Repeated loads
                                         // keep growing the list, so the indices above 13 are not
                                         // stable.
-                                        key = this.imageList1.Images.Add(ModuleCtrl.GetProductIcon(adxSolution.Type, true, this._cfgConfig).ToBitmap(), Color.Transparent);
+                                        imageIndex = this.imageList1.Images.Add(ModuleCtrl.GetProductIcon(adxSolution.Type, true, this._cfgConfig).ToBitmap(), Color.Transparent);
                                         listViewItem = new ListViewItem(new string[]
                                         {
-                                            innerText,
-                                            text3,
-                                            innerText2,
-                                            strValue
-                                        }, key);
+                                            solutionId,
+                                            solutionLabel,
+                                            solutionBiId,
+                                            lockedText
+                                        }, imageIndex);
                                         try
                                         {
-                                            XmlDocument xmlDocument2 = new XmlDocument();
+                                            XmlDocument tagDocument = new XmlDocument();
                                             // The Tag is rebuilt from a template rather than
                                             // reused from the file. Host and path are replaced
                                             // with the values resolved now, so an unpublish acts
                                             // on current locations. The nb attribute stays ""
                                             // unless the source has a non-blank value.
-                                            xmlDocument2.LoadXml("<solution id='' host='' path='' nb=''><proxypass></proxypass><solutionbis/></solution>");
-                                            xmlDocument2.DocumentElement.Attributes["id"].InnerText = innerText;
-                                            xmlDocument2.DocumentElement.Attributes["host"].InnerText = fullHostName;
-                                            xmlDocument2.DocumentElement.Attributes["path"].InnerText = adxSolution.ConfigPath;
-                                            if (ixmlNode.Attributes["nb"] != null && ixmlNode.Attributes["nb"].InnerText.Trim() != "")
+                                            tagDocument.LoadXml("<solution id='' host='' path='' nb=''><proxypass></proxypass><solutionbis/></solution>");
+                                            tagDocument.DocumentElement.Attributes["id"].InnerText = solutionId;
+                                            tagDocument.DocumentElement.Attributes["host"].InnerText = fullHostName;
+                                            tagDocument.DocumentElement.Attributes["path"].InnerText = adxSolution.ConfigPath;
+                                            if (solutionNode.Attributes["nb"] != null && solutionNode.Attributes["nb"].InnerText.Trim() != "")
                                             {
-                                                xmlDocument2.DocumentElement.Attributes["nb"].InnerText = ixmlNode.Attributes["nb"].InnerText.Trim();
+                                                tagDocument.DocumentElement.Attributes["nb"].InnerText = solutionNode.Attributes["nb"].InnerText.Trim();
                                             }
-                                            xmlDocument2.DocumentElement.SelectSingleNode("./proxypass").InnerText = "/businessobjects/";
+                                            tagDocument.DocumentElement.SelectSingleNode("./proxypass").InnerText = "/businessobjects/";
                                             try
                                             {
-                                                innerText2 = ixmlNode.SelectSingleNode("./solutionbis/solutionbi").Attributes["id"].InnerText;
-                                                string innerText3 = ixmlNode.SelectSingleNode("./solutionbis/solutionbi/host").InnerText;
+                                                solutionBiId = solutionNode.SelectSingleNode("./solutionbis/solutionbi").Attributes["id"].InnerText;
+                                                string solutionBiHost = solutionNode.SelectSingleNode("./solutionbis/solutionbi/host").InnerText;
                                                 // The reporting node is regenerated from live
                                                 // settings only when its solution is still known
                                                 // locally and the stored host resolves to the same
                                                 // machine. Otherwise the stored node is copied as it
                                                 // is.
-                                                if (getSolutionListDelegate.Contains((object)innerText2) && Server.GetFullHostName(((IAdxSolution)getSolutionListDelegate[(object)innerText2]).Server, this._cfgConfig) == Server.GetFullHostName(innerText3, this._cfgConfig))
+                                                if (getSolutionListDelegate.Contains((object)solutionBiId) && Server.GetFullHostName(((IAdxSolution)getSolutionListDelegate[(object)solutionBiId]).Server, this._cfgConfig) == Server.GetFullHostName(solutionBiHost, this._cfgConfig))
                                                 {
-                                                    XmlNode newSolutionBi = this.CreateNewNodeSolutionBi((IAdxSolution)getSolutionListDelegate[(object)innerText2]);
+                                                    XmlNode newSolutionBi = this.CreateNewNodeSolutionBi((IAdxSolution)getSolutionListDelegate[(object)solutionBiId]);
                                                     if (newSolutionBi != null)
                                                     {
                                                         // The regenerated node would get a default dblink of
                                                         // name_HOST. The value already stored is copied over
                                                         // it so the published link name is kept.
-                                                        newSolutionBi.SelectSingleNode("./database/dblink").InnerText = ixmlNode.SelectSingleNode("./solutionbis/solutionbi/database/dblink").InnerText;
-                                                        xmlDocument2.DocumentElement.SelectSingleNode("./solutionbis").AppendChild(xmlDocument2.ImportNode(newSolutionBi, true));
+                                                        newSolutionBi.SelectSingleNode("./database/dblink").InnerText = solutionNode.SelectSingleNode("./solutionbis/solutionbi/database/dblink").InnerText;
+                                                        tagDocument.DocumentElement.SelectSingleNode("./solutionbis").AppendChild(tagDocument.ImportNode(newSolutionBi, true));
                                                     }
                                                     else
                                                     {
@@ -443,12 +443,12 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                                                         // error by this point.
                                                         listViewItem.BackColor = Color.Red;
                                                         listViewItem.ForeColor = Color.White;
-                                                        xmlDocument2.DocumentElement.SelectSingleNode("./solutionbis").AppendChild(xmlDocument2.ImportNode(ixmlNode.SelectSingleNode("./solutionbis/solutionbi"), true));
+                                                        tagDocument.DocumentElement.SelectSingleNode("./solutionbis").AppendChild(tagDocument.ImportNode(solutionNode.SelectSingleNode("./solutionbis/solutionbi"), true));
                                                     }
                                                 }
                                                 else
                                                 {
-                                                    xmlDocument2.DocumentElement.SelectSingleNode("./solutionbis").AppendChild(xmlDocument2.ImportNode(ixmlNode.SelectSingleNode("./solutionbis/solutionbi"), true));
+                                                    tagDocument.DocumentElement.SelectSingleNode("./solutionbis").AppendChild(tagDocument.ImportNode(solutionNode.SelectSingleNode("./solutionbis/solutionbi"), true));
                                                 }
                                             }
                                             catch (Exception)
@@ -456,11 +456,11 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                                                 // Any failure while reading the stored reporting
                                                 // node, such as a missing host or dblink, keeps the
                                                 // raw stored node and flags the row red.
-                                                xmlDocument2.DocumentElement.SelectSingleNode("./solutionbis").AppendChild(xmlDocument2.ImportNode(ixmlNode.SelectSingleNode("./solutionbis/solutionbi"), true));
+                                                tagDocument.DocumentElement.SelectSingleNode("./solutionbis").AppendChild(tagDocument.ImportNode(solutionNode.SelectSingleNode("./solutionbis/solutionbi"), true));
                                                 listViewItem.BackColor = Color.Red;
                                                 listViewItem.ForeColor = Color.White;
                                             }
-                                            listViewItem.Tag = xmlDocument2.DocumentElement;
+                                            listViewItem.Tag = tagDocument.DocumentElement;
                                         }
                                         catch (Exception)
                                         {
@@ -470,34 +470,34 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                                             // to the raw published node. ShowSelectedSol and
                                             // ButtonDel_Click read either shape through the same
                                             // relative paths.
-                                            listViewItem.Tag = ixmlNode;
+                                            listViewItem.Tag = solutionNode;
                                         }
                                     }
                                     else
                                     {
-                                        strValue = this._txtHelper.GetText("motYes");
+                                        lockedText = this._txtHelper.GetText("motYes");
                                         listViewItem = new ListViewItem(new string[]
                                         {
-                                            innerText,
-                                            text3,
-                                            innerText2,
-                                            strValue
-                                        }, key);
+                                            solutionId,
+                                            solutionLabel,
+                                            solutionBiId,
+                                            lockedText
+                                        }, imageIndex);
                                         // Locked rows are greyed and keep the raw node. Their
                                         // fourth column holds "motYes", which ButtonDel_Click uses
                                         // to refuse unpublishing.
                                         listViewItem.ForeColor = SystemColors.GrayText;
-                                        listViewItem.Tag = ixmlNode;
+                                        listViewItem.Tag = solutionNode;
                                     }
                                     this.listView1.Items.Add(listViewItem);
                                 }
                             }
                         }
-                        catch (Exception ex4)
+                        catch (Exception ex)
                         {
                             this._busobjScopePane.Console.FastDialog.CloseAlert();
                             this._busobjScopePane.Console.SetStatusText(this._txtHelper.GetText("errLoadDocPubs"));
-                            MessageBox.Show(this._txtHelper.GetText("errLoadDocPubs") + Config.LocalPlatformBr + ex4.Message, this._txtHelper.GetText("titGetDocPubs"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                            MessageBox.Show(this._txtHelper.GetText("errLoadDocPubs") + Config.LocalPlatformBr + ex.Message, this._txtHelper.GetText("titGetDocPubs"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         }
                     }
                 }
@@ -552,23 +552,23 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                 }
                 this._busobjScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, this._txtHelper.GetText("msgUpdateSolution") + "(" + pAdxSol.Name + ")");
                 ISadFsq sadFsq = ClientBuilder.NewSadfsq(iserver.GetHostName(), iserver.GetPort(), iserver.GetUser(), iserver.GetPwd(), this._cfgConfig);
-                string text = ((IFSServer)sadFsq).Connect();
-                if (text != AdxServer.CST_RESPONSE_OK)
+                string response = ((IFSServer)sadFsq).Connect();
+                if (response != AdxServer.CST_RESPONSE_OK)
                 {
                     this._busobjScopePane.Console.FastDialog.CloseAlert();
                     MessageBox.Show(this._txtHelper.GetText("errCantConnect"), this._txtHelper.GetText("errCantConnect"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return false;
                 }
-                byte[] array;
-                text = sadFsq.GetFile(pAdxSol.ConfigPath + ((IServer)sadFsq).PfSeparator + "solution.xml", out array);
-                if (text != AdxServer.CST_RESPONSE_OK)
+                byte[] fileBytes;
+                response = sadFsq.GetFile(pAdxSol.ConfigPath + ((IServer)sadFsq).PfSeparator + "solution.xml", out fileBytes);
+                if (response != AdxServer.CST_RESPONSE_OK)
                 {
                     ((IAdxServer)sadFsq).Close();
                     this._busobjScopePane.Console.FastDialog.CloseAlert();
-                    MessageBox.Show(this._txtHelper.GetText("errCanGetSolution") + Config.LocalPlatformBr + text, this._txtHelper.GetText("titPubSol"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(this._txtHelper.GetText("errCanGetSolution") + Config.LocalPlatformBr + response, this._txtHelper.GetText("titPubSol"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return false;
                 }
-                StreamReader streamReader = new StreamReader(new MemoryStream(array));
+                StreamReader streamReader = new StreamReader(new MemoryStream(fileBytes));
                 string xmlString = streamReader.ReadToEnd();
                 streamReader.Close();
                 XmlDocument xmlDocument = new XmlDocument();
@@ -594,57 +594,57 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                     MessageBox.Show(this._txtHelper.GetText("errSolMustConfigure"), this._txtHelper.GetText("titPubSol"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return false;
                 }
-                text = sadFsq.GetFile(pAdxSol.ConfigPath + ((IServer)sadFsq).PfSeparator + "FOLDERS.xml", out array);
+                response = sadFsq.GetFile(pAdxSol.ConfigPath + ((IServer)sadFsq).PfSeparator + "FOLDERS.xml", out fileBytes);
                 ((IAdxServer)sadFsq).Close();
-                if (text != AdxServer.CST_RESPONSE_OK)
+                if (response != AdxServer.CST_RESPONSE_OK)
                 {
                     this._busobjScopePane.Console.FastDialog.CloseAlert();
                     MessageBox.Show(this._txtHelper.GetText("errGetFolders"), this._txtHelper.GetText("titPubSol"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return false;
                 }
-                StreamReader streamReader2 = new StreamReader(new MemoryStream(array));
-                string xmlString2 = streamReader2.ReadToEnd();
-                streamReader2.Close();
-                XmlDocument xmlDocument2 = new XmlDocument();
-                xmlDocument2.LoadXml(xmlString2);
-                string text2 = "";
-                string text3 = "";
+                StreamReader foldersReader = new StreamReader(new MemoryStream(fileBytes));
+                string foldersXml = foldersReader.ReadToEnd();
+                foldersReader.Close();
+                XmlDocument foldersDocument = new XmlDocument();
+                foldersDocument.LoadXml(foldersXml);
+                string userX3 = "";
+                string passX3 = "";
                 string hostName = ((IServer)sadFsq).GetHostName();
-                string text4 = cadxSolution.ComponentRuntimeMain.GetStringValue("runtime.adxd.adxport");
-                ((IServer)sadFsq).SetPort(text4);
+                string adxPort = cadxSolution.ComponentRuntimeMain.GetStringValue("runtime.adxd.adxport");
+                ((IServer)sadFsq).SetPort(adxPort);
                 string user = ((IServer)sadFsq).GetUser();
                 string pwd = ((IServer)sadFsq).GetPwd();
                 // The main folder is taken as the last path segment after backslashes are
                 // normalised. For example, "D:\\Sage\\X3\\folders\\PROD" gives "PROD".
-                string text5 = cadxSolution.ComponentApplication.GetStringValue("application.folders.flddirmain").Replace("\\", "/");
-                text5 = text5.Substring(text5.LastIndexOf("/") + 1).Trim();
+                string mainFolder = cadxSolution.ComponentApplication.GetStringValue("application.folders.flddirmain").Replace("\\", "/");
+                mainFolder = mainFolder.Substring(mainFolder.LastIndexOf("/") + 1).Trim();
                 // If FOLDERS.xml has no entry for that folder, this throws and is reported as
                 // errUnknow.
-                string innerText = xmlDocument2.SelectSingleNode("/INFOFOLDERS/ACTUAL/FOLDER[@ID='" + text5 + "']/LANGS").InnerText;
+                string language = foldersDocument.SelectSingleNode("/INFOFOLDERS/ACTUAL/FOLDER[@ID='" + mainFolder + "']/LANGS").InnerText;
                 // Only the first of several languages is kept. For example, "ENG;FRA" gives "ENG".
                 // A leading ";" (index 0) leaves the string untouched.
-                if (innerText.IndexOf(";") > 0)
+                if (language.IndexOf(";") > 0)
                 {
-                    innerText = innerText.Substring(0, innerText.IndexOf(";"));
+                    language = language.Substring(0, language.IndexOf(";"));
                 }
                 this._busobjScopePane.Console.FastDialog.CloseAlert();
-                X3AccountForm x3AccountForm = new X3AccountForm(sadFsq, text5, innerText, this._cfgConfig);
+                X3AccountForm x3AccountForm = new X3AccountForm(sadFsq, mainFolder, language, this._cfgConfig);
                 // Cancelling the account dialog returns false without a message. pstrOptionsX3Cli
                 // is still null at that point.
                 if (x3AccountForm.ShowDialog() != DialogResult.OK)
                 {
                     return false;
                 }
-                text2 = x3AccountForm.UserX3;
-                text3 = x3AccountForm.PassX3;
+                userX3 = x3AccountForm.UserX3;
+                passX3 = x3AccountForm.PassX3;
                 pstrOptionsX3Cli = new string[]
                 {
-                    text5,
-                    text2,
-                    text3,
-                    innerText,
+                    mainFolder,
+                    userX3,
+                    passX3,
+                    language,
                     hostName,
-                    text4,
+                    adxPort,
                     user,
                     pwd
                 };
@@ -678,23 +678,23 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                 }
                 this._busobjScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, this._txtHelper.GetText("msgUpdateSolution") + "(" + padxSolBi.Name + ")");
                 ISadFsq sadFsq = ClientBuilder.NewSadfsq(iserver.GetHostName(), iserver.GetPort(), iserver.GetUser(), iserver.GetPwd(), this._cfgConfig);
-                string text = ((IFSServer)sadFsq).Connect();
-                if (text != AdxServer.CST_RESPONSE_OK)
+                string response = ((IFSServer)sadFsq).Connect();
+                if (response != AdxServer.CST_RESPONSE_OK)
                 {
                     this._busobjScopePane.Console.FastDialog.CloseAlert();
                     MessageBox.Show(this._txtHelper.GetText("errCantConnect"), this._txtHelper.GetText("errCantConnect"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return null;
                 }
-                byte[] array;
-                text = sadFsq.GetFile(padxSolBi.ConfigPath + ((IServer)sadFsq).PfSeparator + "solution.xml", out array);
+                byte[] fileBytes;
+                response = sadFsq.GetFile(padxSolBi.ConfigPath + ((IServer)sadFsq).PfSeparator + "solution.xml", out fileBytes);
                 ((IAdxServer)sadFsq).Close();
-                if (text != AdxServer.CST_RESPONSE_OK)
+                if (response != AdxServer.CST_RESPONSE_OK)
                 {
                     this._busobjScopePane.Console.FastDialog.CloseAlert();
-                    MessageBox.Show(this._txtHelper.GetText("errCanGetSolution") + Config.LocalPlatformBr + text, this._txtHelper.GetText("titPubSol"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(this._txtHelper.GetText("errCanGetSolution") + Config.LocalPlatformBr + response, this._txtHelper.GetText("titPubSol"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return null;
                 }
-                StreamReader streamReader = new StreamReader(new MemoryStream(array));
+                StreamReader streamReader = new StreamReader(new MemoryStream(fileBytes));
                 string xmlString = streamReader.ReadToEnd();
                 streamReader.Close();
                 XmlDocument xmlDocument = new XmlDocument();
@@ -756,9 +756,9 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                 stringBuilder.Append("<os>").Append(SecurityElement.Escape(cadxSolution.ComponentRuntimeMain.GetStringValue("component.runtime.platform"))).Append("</os>");
                 stringBuilder.Append("</runtime>");
                 stringBuilder.Append("</solutionbi>");
-                XmlDocument xmlDocument2 = new XmlDocument();
-                xmlDocument2.LoadXml(stringBuilder.ToString());
-                result = xmlDocument2.DocumentElement;
+                XmlDocument solutionBiDocument = new XmlDocument();
+                solutionBiDocument.LoadXml(stringBuilder.ToString());
+                result = solutionBiDocument.DocumentElement;
             }
             catch (Exception ex)
             {
@@ -779,86 +779,86 @@ namespace BeldeLix.Console.BusObj.ResultPanes
             this.listView2.Items.Clear();
             this.tabSolBi.Enabled = true;
             this.listView2.Enabled = true;
-            XmlNode xmlNode = ((XmlNode)pItemSelected.Tag).SelectSingleNode("./solutionbis/solutionbi");
-            string innerText = xmlNode.Attributes["id"].InnerText;
-            string innerText2 = xmlNode.SelectSingleNode("./host").InnerText;
-            string innerText3 = xmlNode.SelectSingleNode("./path").InnerText;
+            XmlNode solutionBiNode = ((XmlNode)pItemSelected.Tag).SelectSingleNode("./solutionbis/solutionbi");
+            string solutionBiId = solutionBiNode.Attributes["id"].InnerText;
+            string storedHost = solutionBiNode.SelectSingleNode("./host").InnerText;
+            string solutionPath = solutionBiNode.SelectSingleNode("./path").InnerText;
             CAdxSolutionList getSolutionListDelegate = ModuleCtrl.getSolutionListDelegate();
-            string text = null;
-            string text2 = "";
-            string text3 = "";
-            string strValue = this._txtHelper.GetText("motNo");
-            string innerText4 = xmlNode.SelectSingleNode("./runtime/port")?.InnerText ?? "";
-            string innerText5 = xmlNode.SelectSingleNode("./database/name")?.InnerText ?? "";
-            string innerText6 = xmlNode.SelectSingleNode("./database/type")?.InnerText ?? "";
-            string innerText7 = xmlNode.SelectSingleNode("./database/dblink")?.InnerText ?? "";
-            int key = 0;
+            string fullHostName = null;
+            string localServer = "";
+            string solutionLabel = "";
+            string lockedText = this._txtHelper.GetText("motNo");
+            string runtimePort = solutionBiNode.SelectSingleNode("./runtime/port")?.InnerText ?? "";
+            string databaseName = solutionBiNode.SelectSingleNode("./database/name")?.InnerText ?? "";
+            string databaseType = solutionBiNode.SelectSingleNode("./database/type")?.InnerText ?? "";
+            string dbLink = solutionBiNode.SelectSingleNode("./database/dblink")?.InnerText ?? "";
+            int imageIndex = 0;
             ListViewItem listViewItem = null;
             try
             {
-                text = Server.GetFullHostName(innerText2, this._cfgConfig);
+                fullHostName = Server.GetFullHostName(storedHost, this._cfgConfig);
             }
             catch (Exception)
             {
             }
-            if (getSolutionListDelegate.Contains((object)innerText))
+            if (getSolutionListDelegate.Contains((object)solutionBiId))
             {
-                text2 = ((IAdxSolution)getSolutionListDelegate[(object)innerText]).Server;
+                localServer = ((IAdxSolution)getSolutionListDelegate[(object)solutionBiId]).Server;
             }
             // Unlike Launch, the stored server is compared without resolving it, so a short name
             // against a full name shows as locked.
-            if (text2 == text)
+            if (localServer == fullHostName)
             {
-                IAdxSolution adxSolution = (IAdxSolution)getSolutionListDelegate[(object)innerText];
-                text3 = adxSolution.Label;
-                key = this.imageList1.Images.Add(ModuleCtrl.GetProductIcon(adxSolution.Type, true, this._cfgConfig).ToBitmap(), Color.Transparent);
+                IAdxSolution adxSolution = (IAdxSolution)getSolutionListDelegate[(object)solutionBiId];
+                solutionLabel = adxSolution.Label;
+                imageIndex = this.imageList1.Images.Add(ModuleCtrl.GetProductIcon(adxSolution.Type, true, this._cfgConfig).ToBitmap(), Color.Transparent);
                 // Nine values are given for eight columns. The ninth, the locked flag, is kept as
                 // a subitem but not shown.
                 listViewItem = new ListViewItem(new string[]
                 {
-                    innerText,
-                    text3,
-                    text,
-                    innerText4,
-                    innerText3,
-                    innerText5,
-                    innerText6,
-                    innerText7,
-                    strValue
-                }, key);
+                    solutionBiId,
+                    solutionLabel,
+                    fullHostName,
+                    runtimePort,
+                    solutionPath,
+                    databaseName,
+                    databaseType,
+                    dbLink,
+                    lockedText
+                }, imageIndex);
                 try
                 {
-                    listViewItem.Tag = xmlNode;
+                    listViewItem.Tag = solutionBiNode;
                 }
                 catch (Exception)
                 {
                     listViewItem.BackColor = Color.Red;
                     listViewItem.ForeColor = Color.White;
-                    listViewItem.Tag = xmlNode;
+                    listViewItem.Tag = solutionBiNode;
                 }
             }
             else
             {
-                strValue = this._txtHelper.GetText("motYes");
+                lockedText = this._txtHelper.GetText("motYes");
                 listViewItem = new ListViewItem(new string[]
                 {
-                    innerText,
-                    text3,
-                    text,
-                    innerText4,
-                    innerText3,
-                    innerText5,
-                    innerText6,
-                    innerText7,
-                    strValue
-                }, key)
+                    solutionBiId,
+                    solutionLabel,
+                    fullHostName,
+                    runtimePort,
+                    solutionPath,
+                    databaseName,
+                    databaseType,
+                    dbLink,
+                    lockedText
+                }, imageIndex)
                 {
                     ForeColor = SystemColors.GrayText
                 };
             }
             // The Tag is always set here, so the assignments in both branches above have no
             // further effect.
-            listViewItem.Tag = xmlNode;
+            listViewItem.Tag = solutionBiNode;
             this.listView2.Items.Add(listViewItem);
         }
 
@@ -895,8 +895,8 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                 }
                 if (publishedItem == null)
                 {
-                    string[] array;
-                    if (this.VerifSolution(selectedSolution, out array))
+                    string[] optionsX3Cli;
+                    if (this.VerifSolution(selectedSolution, out optionsX3Cli))
                     {
                         // By default a solution is its own reporting solution. Answering Yes lets
                         // another be chosen, and cancelling that chooser abandons the whole
@@ -919,8 +919,8 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                             }
                             if (adxSolBi != null)
                             {
-                                XmlNode xmlNode = this.CreateNewNodeSolutionBi(adxSolBi);
-                                if (xmlNode != null)
+                                XmlNode solutionBiNode = this.CreateNewNodeSolutionBi(adxSolBi);
+                                if (solutionBiNode != null)
                                 {
                                     IAdxConfigurator adxConfigurator = null;
                                     XmlDocument xmlDocument = new XmlDocument();
@@ -932,11 +932,11 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                                     // uses the newer one.
                                     if (adxComponentFromType.Version.StartsWith("V16") || adxComponentFromType.Version.StartsWith("16") || adxComponentFromType.Version.StartsWith("V6"))
                                     {
-                                        adxConfigurator = new BusObjConfiguratorV6(xmlDocument, "publish", selectedSolution, xmlNode, array, this._busobjCtrl, this._cfgConfig);
+                                        adxConfigurator = new BusObjConfiguratorV6(xmlDocument, "publish", selectedSolution, solutionBiNode, optionsX3Cli, this._busobjCtrl, this._cfgConfig);
                                     }
                                     else
                                     {
-                                        adxConfigurator = new BusObjNewConfigurator(xmlDocument, "publish", selectedSolution, xmlNode, array, this._busobjCtrl, this._cfgConfig);
+                                        adxConfigurator = new BusObjNewConfigurator(xmlDocument, "publish", selectedSolution, solutionBiNode, optionsX3Cli, this._busobjCtrl, this._cfgConfig);
                                     }
                                     AdxFrmProgress adxFrmProgress = new AdxFrmProgress(adxConfigurator, this._cfgConfig);
                                     adxFrmProgress.FormTitle = this._txtHelper.GetText("msgPublishBusObj");
@@ -970,12 +970,12 @@ namespace BeldeLix.Console.BusObj.ResultPanes
             if (this.listView1.SelectedItems[0].SubItems[3].Text == this._txtHelper.GetText("motNo"))
             {
                 CAdxSolutionList getSolutionListDelegate = ModuleCtrl.getSolutionListDelegate();
-                XmlNode xmlNode = (XmlNode)this.listView1.SelectedItems[0].Tag;
-                XmlNode xmlNode2 = xmlNode.SelectSingleNode("./solutionbis/solutionbi");
+                XmlNode publishedNode = (XmlNode)this.listView1.SelectedItems[0].Tag;
+                XmlNode solutionBiNode = publishedNode.SelectSingleNode("./solutionbis/solutionbi");
                 // The solution is looked up by the published id. An id absent from the local list
                 // yields whatever the indexer returns for a missing key, and the configurator
                 // receives that.
-                IAdxSolution adxSolutionBi = (IAdxSolution)getSolutionListDelegate[(object)xmlNode.Attributes["id"].InnerText];
+                IAdxSolution adxSolutionBi = (IAdxSolution)getSolutionListDelegate[(object)publishedNode.Attributes["id"].InnerText];
                 if (MessageBox.Show(this._txtHelper.GetText("msgAskDecrocheBusObj"), this._txtHelper.GetText("titUnpubSol"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     IAdxConfigurator adxConfigurator = null;
@@ -986,11 +986,11 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                     if (adxComponentFromType.Version.StartsWith("V16") || adxComponentFromType.Version.StartsWith("16") || adxComponentFromType.Version.StartsWith("V6"))
                     {
                         // The unpublish overloads take no account options, unlike publish.
-                        adxConfigurator = new BusObjConfiguratorV6(xmlDocument, "unpublish", adxSolutionBi, xmlNode2, this._busobjCtrl, this._cfgConfig);
+                        adxConfigurator = new BusObjConfiguratorV6(xmlDocument, "unpublish", adxSolutionBi, solutionBiNode, this._busobjCtrl, this._cfgConfig);
                     }
                     else
                     {
-                        adxConfigurator = new BusObjNewConfigurator(xmlDocument, "unpublish", adxSolutionBi, xmlNode2, this._busobjCtrl, this._cfgConfig);
+                        adxConfigurator = new BusObjNewConfigurator(xmlDocument, "unpublish", adxSolutionBi, solutionBiNode, this._busobjCtrl, this._cfgConfig);
                     }
                     AdxFrmProgress adxFrmProgress = new AdxFrmProgress(adxConfigurator, this._cfgConfig);
                     adxFrmProgress.FormTitle = this._txtHelper.GetText("titUnpubSol");
