@@ -315,60 +315,60 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
 
     protected override void ConstructActionMenu()
     {
-      CMenuEntry cmenuEntry1 = new CMenuEntry(this._txtHelper.GetText("tipAddPublish"), (System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "applinew16.ico", this._cfgConfig));
-      cmenuEntry1.Clicked += new EventHandler(this.ButtonAdd_Click);
-      CMenuEntry cmenuEntry2 = new CMenuEntry(this._txtHelper.GetText("tipDelPublish"), (System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "applidel16.ico", this._cfgConfig));
-      cmenuEntry2.Clicked += new EventHandler(this.ButtonDel_Click);
-      CMenuEntry cmenuEntry3 = new CMenuEntry(this._txtHelper.GetText("tipApplyPublish"), (System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "pub16.ico", this._cfgConfig));
-      cmenuEntry3.Clicked += new EventHandler(this.ButtonPublish_Click);
-      CMenuEntry cmenuEntry4 = new CMenuEntry();
-      cmenuEntry4.Separator = true;
-      CMenuEntry cmenuEntry5 = new CMenuEntry(this._txtHelper.GetText("btnHelp"), (System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", this._cfgConfig), new EventHandler(this.HelpJavaServer));
-      CMenuEntry cmenuEntry6 = new CMenuEntry(this._txtHelper.GetText("btnRefresh"), (System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", this._cfgConfig), new EventHandler(this.Refresh_ButtonClick));
+      CMenuEntry addEntry = new CMenuEntry(this._txtHelper.GetText("tipAddPublish"), (System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "applinew16.ico", this._cfgConfig));
+      addEntry.Clicked += new EventHandler(this.ButtonAdd_Click);
+      CMenuEntry delEntry = new CMenuEntry(this._txtHelper.GetText("tipDelPublish"), (System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "applidel16.ico", this._cfgConfig));
+      delEntry.Clicked += new EventHandler(this.ButtonDel_Click);
+      CMenuEntry publishEntry = new CMenuEntry(this._txtHelper.GetText("tipApplyPublish"), (System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "pub16.ico", this._cfgConfig));
+      publishEntry.Clicked += new EventHandler(this.ButtonPublish_Click);
+      CMenuEntry separator = new CMenuEntry();
+      separator.Separator = true;
+      CMenuEntry helpEntry = new CMenuEntry(this._txtHelper.GetText("btnHelp"), (System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", this._cfgConfig), new EventHandler(this.HelpJavaServer));
+      CMenuEntry refreshEntry = new CMenuEntry(this._txtHelper.GetText("btnRefresh"), (System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", this._cfgConfig), new EventHandler(this.Refresh_ButtonClick));
       JavaServerFoldersPanel javaServerFoldersPanel = this;
       CMenuEntry[] cmenuEntryArray = new CMenuEntry[6]
       {
-        cmenuEntry1,
-        cmenuEntry2,
-        cmenuEntry3,
-        cmenuEntry4,
-        cmenuEntry6,
-        cmenuEntry5
+        addEntry,
+        delEntry,
+        publishEntry,
+        separator,
+        refreshEntry,
+        helpEntry
       };
       javaServerFoldersPanel._actionMenu = (IMenuEntry[]) cmenuEntryArray;
     }
 
     protected override void ContructActionToolBar()
     {
-      CToolBarButton ctoolBarButton1 = new CToolBarButton((System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "applinew16.ico", this._cfgConfig));
-      ctoolBarButton1.Clicked += new EventHandler(this.ButtonAdd_Click);
-      ctoolBarButton1.ToolTipText = this._txtHelper.GetText("tipAddPublish");
-      ctoolBarButton1.Text = this._txtHelper.GetText("btnAddPublish");
-      CToolBarButton ctoolBarButton2 = new CToolBarButton((System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "applidel16.ico", this._cfgConfig));
-      ctoolBarButton2.Clicked += new EventHandler(this.ButtonDel_Click);
-      ctoolBarButton2.ToolTipText = this._txtHelper.GetText("tipDelPublish");
-      ctoolBarButton2.Text = this._txtHelper.GetText("btnUnpublish");
-      CToolBarButton ctoolBarButton3 = new CToolBarButton((System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "pub16.ico", this._cfgConfig));
-      ctoolBarButton3.Clicked += new EventHandler(this.ButtonPublish_Click);
-      ctoolBarButton3.ToolTipText = this._txtHelper.GetText("tipApplyPublish");
-      ctoolBarButton3.Text = this._txtHelper.GetText("btnPublish");
-      CToolBarButton ctoolBarButton4 = new CToolBarButton();
-      ctoolBarButton4.Separator = true;
-      CToolBarButton ctoolBarButton5 = new CToolBarButton((System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", this._cfgConfig), new EventHandler(this.Refresh_ButtonClick));
-      ctoolBarButton5.Text = this._txtHelper.GetText("btnRefresh");
-      ctoolBarButton5.ToolTipText = this._txtHelper.GetText("tipRefreshScreen");
-      CToolBarButton ctoolBarButton6 = new CToolBarButton((System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", this._cfgConfig), new EventHandler(this.HelpJavaServer));
-      ctoolBarButton6.Text = this._txtHelper.GetText("btnHelp");
-      ctoolBarButton6.ToolTipText = this._txtHelper.GetText("tipHelp");
+      CToolBarButton addButton = new CToolBarButton((System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "applinew16.ico", this._cfgConfig));
+      addButton.Clicked += new EventHandler(this.ButtonAdd_Click);
+      addButton.ToolTipText = this._txtHelper.GetText("tipAddPublish");
+      addButton.Text = this._txtHelper.GetText("btnAddPublish");
+      CToolBarButton delButton = new CToolBarButton((System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "applidel16.ico", this._cfgConfig));
+      delButton.Clicked += new EventHandler(this.ButtonDel_Click);
+      delButton.ToolTipText = this._txtHelper.GetText("tipDelPublish");
+      delButton.Text = this._txtHelper.GetText("btnUnpublish");
+      CToolBarButton publishButton = new CToolBarButton((System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "pub16.ico", this._cfgConfig));
+      publishButton.Clicked += new EventHandler(this.ButtonPublish_Click);
+      publishButton.ToolTipText = this._txtHelper.GetText("tipApplyPublish");
+      publishButton.Text = this._txtHelper.GetText("btnPublish");
+      CToolBarButton separator = new CToolBarButton();
+      separator.Separator = true;
+      CToolBarButton refreshButton = new CToolBarButton((System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", this._cfgConfig), new EventHandler(this.Refresh_ButtonClick));
+      refreshButton.Text = this._txtHelper.GetText("btnRefresh");
+      refreshButton.ToolTipText = this._txtHelper.GetText("tipRefreshScreen");
+      CToolBarButton helpButton = new CToolBarButton((System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", this._cfgConfig), new EventHandler(this.HelpJavaServer));
+      helpButton.Text = this._txtHelper.GetText("btnHelp");
+      helpButton.ToolTipText = this._txtHelper.GetText("tipHelp");
       JavaServerFoldersPanel javaServerFoldersPanel = this;
       CToolBarButton[] ctoolBarButtonArray = new CToolBarButton[6]
       {
-        ctoolBarButton1,
-        ctoolBarButton2,
-        ctoolBarButton3,
-        ctoolBarButton4,
-        ctoolBarButton5,
-        ctoolBarButton6
+        addButton,
+        delButton,
+        publishButton,
+        separator,
+        refreshButton,
+        helpButton
       };
       javaServerFoldersPanel._actionToolBar = (IToolBarButton[]) ctoolBarButtonArray;
     }
@@ -405,11 +405,11 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       if (!this._javaserverCtrl.LoadServer(server, this._cfgConfig))
         return;
       ISadFsq sadFsq = ClientBuilder.NewSadfsq(server, this._cfgConfig);
-      string str1 = ((IFSServer) sadFsq).Connect();
-      if (str1 != AdxServer.CST_RESPONSE_OK)
+      string response = ((IFSServer) sadFsq).Connect();
+      if (response != AdxServer.CST_RESPONSE_OK)
       {
         this._javaserverScopePane.Console.SetStatusText(this._txtHelper.GetText("errConnectEchec"));
-        int num = (int) MessageBox.Show(this._txtHelper.GetText("errConnectEchec") + Config.LocalPlatformBr + str1, this._txtHelper.GetText("errConnectEchec"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        int num = (int) MessageBox.Show(this._txtHelper.GetText("errConnectEchec") + Config.LocalPlatformBr + response, this._txtHelper.GetText("errConnectEchec"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
       }
       else
       {
@@ -422,11 +422,11 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
           document = new XmlDocument();
           document.AppendChild(document.ImportNode(this._xmlJavaServer.DocumentElement.SelectSingleNode("./getx3world/x3webadmin"), true));
           // Forces the success path when the cached reply is used, since no request was made.
-          str1 = "OK";
+          response = "OK";
         }
         else
-          str1 = this._javaserverCtrl.AdxAdminRequest(this._xmlJavaServer, sadFsq, this._javaserverCtrl.GetXmlRequest(this._xmlJavaServer, "getx3world"), out document);
-        if (str1 == "OK")
+          response = this._javaserverCtrl.AdxAdminRequest(this._xmlJavaServer, sadFsq, this._javaserverCtrl.GetXmlRequest(this._xmlJavaServer, "getx3world"), out document);
+        if (response == "OK")
         {
           // Stores the reply as the cache only when none was there, so the cache is filled once
           // per refresh cycle.
@@ -442,7 +442,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
           {
             foreach (XmlNode xmlNode in xmlNodeList)
             {
-              string innerText1 = xmlNode.Attributes["id"].InnerText;
+              string solutionId = xmlNode.Attributes["id"].InnerText;
               string strHostName;
               try
               {
@@ -455,32 +455,32 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
                 this._traceHelper.Warning((object) "Java server x3world migration detected !");
                 strHostName = Server.GetFullHostName(xmlNode.SelectSingleNode("./servername").InnerText, this._cfgConfig);
               }
-              string str2 = "";
-              string text1 = this._txtHelper.GetText("motNo");
+              string localServer = "";
+              string lockedNo = this._txtHelper.GetText("motNo");
               this._javaserverScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, this._txtHelper.GetText("msgRecupPub"));
-              if (solList.Contains((object) innerText1))
-                str2 = ((IAdxSolution) solList[(object) innerText1]).Server;
+              if (solList.Contains((object) solutionId))
+                localServer = ((IAdxSolution) solList[(object) solutionId]).Server;
               ListViewItem lvi;
               // A solution is editable only when the console's registered server for that id
-              // equals the host of the published application connection; an unknown id leaves str2
+              // equals the host of the published application connection; an unknown id leaves localServer
               // empty and falls to the locked branch.
-              if (str2 == strHostName)
+              if (localServer == strHostName)
               {
-                lvi = this.BuildListViewItem(document, solList, xmlNode, innerText1, text1);
+                lvi = this.BuildListViewItem(document, solList, xmlNode, solutionId, lockedNo);
               }
               else
               {
                 XmlNodeList lstNodeFolders = xmlNode.SelectNodes("./dossiers/dossier");
                 string strFolders = JavaServerFoldersPanel.AddCheckboxes(document, "", lstNodeFolders);
-                string text2 = this._txtHelper.GetText("motYes");
+                string lockedYes = this._txtHelper.GetText("motYes");
                 // Locked row: image 0 (the lock icon), empty label and "yes" in the locked column;
                 // ButtonDel_Click refuses to withdraw rows whose locked text is not "no".
                 lvi = new ListViewItem(new string[4]
                 {
-                  innerText1,
+                  solutionId,
                   "",
                   strFolders,
-                  text2
+                  lockedYes
                 }, 0);
                 // Tag holds the raw node from the reply, with every folder marked coche="yes" by
                 // AddCheckboxes, so a later publish keeps all of its folders.
@@ -494,7 +494,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
         else
         {
           this._javaserverScopePane.Console.FastDialog.CloseAlert();
-          int num = (int) MessageBox.Show(this._txtHelper.GetText("errLoadPubs") + Config.LocalPlatformBr + str1, this._txtHelper.GetText("errCommandLaunch"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+          int num = (int) MessageBox.Show(this._txtHelper.GetText("errLoadPubs") + Config.LocalPlatformBr + response, this._txtHelper.GetText("errCommandLaunch"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
         }
         this._javaserverScopePane.Console.FastDialog.CloseAlert();
         ((IAdxServer) sadFsq).Close();
@@ -566,14 +566,14 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       {
         XmlNodeList lstNodeFolders = nodePublishedSolution.SelectNodes("./dossiers/dossier");
         strFolders = JavaServerFoldersPanel.AddCheckboxes(xmlReply, strFolders, lstNodeFolders);
-        int num = this.imageList1.Images.Add((Image) ModuleCtrl.GetProductIcon(nodePublishedSolution.Attributes["product"].InnerText, true, this._cfgConfig).ToBitmap(), Color.Transparent);
+        int index = this.imageList1.Images.Add((Image) ModuleCtrl.GetProductIcon(nodePublishedSolution.Attributes["product"].InnerText, true, this._cfgConfig).ToBitmap(), Color.Transparent);
         lvi = new ListViewItem(new string[4]
         {
           solutionId,
           "",
           strFolders,
           strLocked
-        }, num);
+        }, index);
         // Red row: the console could not match this published solution, so the row shows the
         // server's data with every folder ticked and no label.
         lvi.BackColor = Color.Red;
@@ -628,14 +628,14 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       foreach (XmlNode xmlNode in xmlNodeList)
       {
         int imgdirIndex = 1;
-        string str = xmlNode.Attributes["id"].InnerText;
+        string folderLabel = xmlNode.Attributes["id"].InnerText;
         // An archive folder shows its source in brackets and uses the second folder icon.
         if (xmlNode.Attributes["archiveof"] != null)
         {
           imgdirIndex = 2;
-          str = str + " (" + xmlNode.Attributes["archiveof"].InnerText + ")";
+          folderLabel = folderLabel + " (" + xmlNode.Attributes["archiveof"].InnerText + ")";
         }
-        ListViewItem listViewItem = new ListViewItem(str, imgdirIndex);
+        ListViewItem listViewItem = new ListViewItem(folderLabel, imgdirIndex);
         listViewItem.Tag = (object) xmlNode;
         if (xmlNode.Attributes["coche"].InnerText == "yes")
           listViewItem.Checked = true;
@@ -646,22 +646,22 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       this.listView2.EndUpdate();
       // Port of the application connection; other connections on the same port get icon 4, on
       // other ports icon 5, and the application one keeps icon 3.
-      string innerText = tag.SelectSingleNode("./connexions/connexion[@applisrv='yes']/port")?.Attributes["id"].InnerText;
+      string applicationPort = tag.SelectSingleNode("./connexions/connexion[@applisrv='yes']/port")?.Attributes["id"].InnerText;
       foreach (XmlNode xmlNode in tag.SelectNodes("./connexions/connexion"))
       {
         int imageIndex = 3;
-        string str1 = xmlNode.SelectSingleNode("./host").Attributes["id"].InnerText;
-        string str2 = xmlNode.SelectSingleNode("./port").Attributes["id"].InnerText;
-        string str3 = xmlNode.Attributes["user"].InnerText;
-        string str4 = xmlNode.Attributes["pass"].InnerText;
+        string host = xmlNode.SelectSingleNode("./host").Attributes["id"].InnerText;
+        string port = xmlNode.SelectSingleNode("./port").Attributes["id"].InnerText;
+        string user = xmlNode.Attributes["user"].InnerText;
+        string pass = xmlNode.Attributes["pass"].InnerText;
         if (xmlNode.Attributes["applisrv"] == null)
-          imageIndex = str2 != innerText ? 5 : 4;
+          imageIndex = port != applicationPort ? 5 : 4;
         ListViewItem listViewItem = new ListViewItem(new string[4]
         {
-          str1,
-          str2,
-          str3,
-          str4
+          host,
+          port,
+          user,
+          pass
         }, imageIndex);
         listViewItem.Tag = (object) xmlNode;
         this.listView3.Items.Add(listViewItem);
@@ -739,52 +739,52 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       if (frmLstSol.ShowDialog() != DialogResult.OK)
         return;
       IAdxSolution selectedSolution = frmLstSol.SelectedSolution;
-      ListViewItem listViewItem = (ListViewItem) null;
-      foreach (ListViewItem listViewItem1 in this.listView1.Items)
+      ListViewItem publishedItem = (ListViewItem) null;
+      foreach (ListViewItem listViewItem in this.listView1.Items)
       {
-        if (listViewItem1.SubItems[0].Text == selectedSolution.Name)
+        if (listViewItem.SubItems[0].Text == selectedSolution.Name)
         {
-          listViewItem = listViewItem1;
+          publishedItem = listViewItem;
           int num = (int) MessageBox.Show(this._txtHelper.GetText("msgAlreadyPublishedSol"), this._txtHelper.GetText("titPublication"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
           break;
         }
       }
-      if (listViewItem != null)
+      if (publishedItem != null)
         return;
       XmlDocument doc = new XmlDocument();
       // Every request resends the full list of published solutions, because the server replaces
       // its whole set from what it receives.
       doc.LoadXml("<x3webadmin><request id=\"setx3world\"><data><solutions/></data></request></x3webadmin>");
-      foreach (ListViewItem listViewItem2 in this.listView1.Items)
+      foreach (ListViewItem listViewItem in this.listView1.Items)
       {
-        XmlNode tag = (XmlNode) listViewItem2.Tag;
+        XmlNode tag = (XmlNode) listViewItem.Tag;
         foreach (XmlNode xmlNode in tag.SelectNodes("./connexions/connexion"))
         {
           // Locked rows are sent as they are; only editable rows get prompted for missing
           // credentials.
-          if (listViewItem2.ImageIndex != 0)
+          if (listViewItem.ImageIndex != 0)
           {
-            string innerText1 = xmlNode.SelectSingleNode("./host").Attributes["id"].InnerText;
-            string innerText2 = xmlNode.SelectSingleNode("./port").Attributes["id"].InnerText;
+            string host = xmlNode.SelectSingleNode("./host").Attributes["id"].InnerText;
+            string port = xmlNode.SelectSingleNode("./port").Attributes["id"].InnerText;
             if (xmlNode.Attributes["user"].InnerText == "")
             {
-              Server server1 = new Server(innerText1, innerText2, "", "", this._cfgConfig);
+              Server loginServer = new Server(host, port, "", "", this._cfgConfig);
               // Repeats the login prompt until a user is entered; cancelling abandons the whole
               // operation without sending anything.
-              while (((IServer) server1).GetUser() == "")
+              while (((IServer) loginServer).GetUser() == "")
               {
-                if (!this._javaserverCtrl.LoadServer((IServer) server1, false, this._txtHelper.GetText("titWebLogin"), this._txtHelper.GetText("lblWebLogin"), this._cfgConfig))
+                if (!this._javaserverCtrl.LoadServer((IServer) loginServer, false, this._txtHelper.GetText("titWebLogin"), this._txtHelper.GetText("lblWebLogin"), this._cfgConfig))
                   return;
                 // Stored in plain form here because the loop at 754 encrypts every user in the
                 // request; encrypting now would encrypt this one twice.
-                xmlNode.Attributes["user"].InnerText = ((IServer) server1).GetUser();
-                xmlNode.Attributes["pass"].InnerText = ((IServer) server1).GetPwd();
+                xmlNode.Attributes["user"].InnerText = ((IServer) loginServer).GetUser();
+                xmlNode.Attributes["pass"].InnerText = ((IServer) loginServer).GetPwd();
               }
             }
           }
         }
-        XmlNode xmlNode1 = doc.ImportNode(tag, true);
-        doc.SelectSingleNode("/x3webadmin/request/data/solutions").AppendChild(xmlNode1);
+        XmlNode importedSolution = doc.ImportNode(tag, true);
+        doc.SelectSingleNode("/x3webadmin/request/data/solutions").AppendChild(importedSolution);
       }
       XmlDocument xmlSolution;
       if ((xmlSolution = this._javaserverCtrl.CreateNewNodeSolution(this._xmlJavaServer, selectedSolution)) != null)
@@ -796,19 +796,19 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
         JavaServerFoldersPanel.CleanCheckBox(doc.SelectNodes("/x3webadmin/request/data/solutions/solution/dossiers/dossier"));
         foreach (XmlNode xmlNode in node.SelectNodes("./connexions/connexion"))
         {
-          string innerText1 = xmlNode.SelectSingleNode("./host").Attributes["id"].InnerText;
-          string innerText2 = xmlNode.SelectSingleNode("./port").Attributes["id"].InnerText;
+          string host = xmlNode.SelectSingleNode("./host").Attributes["id"].InnerText;
+          string port = xmlNode.SelectSingleNode("./port").Attributes["id"].InnerText;
           if (xmlNode.Attributes["user"].InnerText == "")
           {
-            Server server1 = new Server(innerText1, innerText2, "", "", this._cfgConfig);
-            while (((IServer) server1).GetUser() == "")
+            Server loginServer = new Server(host, port, "", "", this._cfgConfig);
+            while (((IServer) loginServer).GetUser() == "")
             {
-              if (!this._javaserverCtrl.LoadServer((IServer) server1, false, this._txtHelper.GetText("titWebLogin"), this._txtHelper.GetText("lblWebLogin"), this._cfgConfig))
+              if (!this._javaserverCtrl.LoadServer((IServer) loginServer, false, this._txtHelper.GetText("titWebLogin"), this._txtHelper.GetText("lblWebLogin"), this._cfgConfig))
                 return;
               // Stored in plain form, like the prompts for existing rows; the loop below encrypts
               // it.
-              xmlNode.Attributes["user"].InnerText = ((IServer) server1).GetUser();
-              xmlNode.Attributes["pass"].InnerText = ((IServer) server1).GetPwd();
+              xmlNode.Attributes["user"].InnerText = ((IServer) loginServer).GetUser();
+              xmlNode.Attributes["pass"].InnerText = ((IServer) loginServer).GetPwd();
             }
           }
         }
@@ -826,12 +826,12 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
         this._javaserverScopePane.LoadJavaServer(this._xmlJavaServer);
         this.Refresh_ButtonClick((object) null, (EventArgs) null);
         // Reselects the newly added solution after the refresh so its folders are shown at once.
-        foreach (ListViewItem listView1 in this.listView1.Items)
+        foreach (ListViewItem listViewItem in this.listView1.Items)
         {
-          if (((XmlNode) listView1.Tag).Attributes["id"].InnerText == selectedSolution.Name)
+          if (((XmlNode) listViewItem.Tag).Attributes["id"].InnerText == selectedSolution.Name)
           {
-            this.ShowSelectedSol(listView1);
-            listView1.Selected = true;
+            this.ShowSelectedSol(listViewItem);
+            listViewItem.Selected = true;
           }
         }
       }
@@ -850,23 +850,23 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
         {
           if (listViewItem.ImageIndex != 0)
           {
-            string innerText1 = xmlNode.SelectSingleNode("./host").Attributes["id"].InnerText;
-            string innerText2 = xmlNode.SelectSingleNode("./port").Attributes["id"].InnerText;
+            string host = xmlNode.SelectSingleNode("./host").Attributes["id"].InnerText;
+            string port = xmlNode.SelectSingleNode("./port").Attributes["id"].InnerText;
             if (xmlNode.Attributes["user"].InnerText == "")
             {
-              Server server1 = new Server(innerText1, innerText2, "", "", this._cfgConfig);
-              while (((IServer) server1).GetUser() == "")
+              Server loginServer = new Server(host, port, "", "", this._cfgConfig);
+              while (((IServer) loginServer).GetUser() == "")
               {
-                if (!this._javaserverCtrl.LoadServer((IServer) server1, false, this._txtHelper.GetText("titWebLogin"), this._txtHelper.GetText("lblWebLogin"), this._cfgConfig))
+                if (!this._javaserverCtrl.LoadServer((IServer) loginServer, false, this._txtHelper.GetText("titWebLogin"), this._txtHelper.GetText("lblWebLogin"), this._cfgConfig))
                   return;
-                xmlNode.Attributes["user"].InnerText = ((IServer) server1).GetUser();
-                xmlNode.Attributes["pass"].InnerText = ((IServer) server1).GetPwd();
+                xmlNode.Attributes["user"].InnerText = ((IServer) loginServer).GetUser();
+                xmlNode.Attributes["pass"].InnerText = ((IServer) loginServer).GetPwd();
               }
             }
           }
         }
-        XmlNode xmlNode1 = doc.ImportNode(tag, true);
-        doc.SelectSingleNode("/x3webadmin/request/data/solutions").AppendChild(xmlNode1);
+        XmlNode importedSolution = doc.ImportNode(tag, true);
+        doc.SelectSingleNode("/x3webadmin/request/data/solutions").AppendChild(importedSolution);
       }
       // Removes unticked folders from the copy only; the on-screen nodes keep their ticks and
       // "coche" markers.
@@ -919,30 +919,30 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
             {
               if (listViewItem.ImageIndex != 0)
               {
-                string innerText1 = xmlNode.SelectSingleNode("./host").Attributes["id"].InnerText;
-                string innerText2 = xmlNode.SelectSingleNode("./port").Attributes["id"].InnerText;
+                string host = xmlNode.SelectSingleNode("./host").Attributes["id"].InnerText;
+                string port = xmlNode.SelectSingleNode("./port").Attributes["id"].InnerText;
                 if (xmlNode.Attributes["user"].InnerText == "")
                 {
-                  Server server1 = new Server(innerText1, innerText2, "", "", this._cfgConfig);
-                  while (((IServer) server1).GetUser() == "")
+                  Server loginServer = new Server(host, port, "", "", this._cfgConfig);
+                  while (((IServer) loginServer).GetUser() == "")
                   {
-                    if (!this._javaserverCtrl.LoadServer((IServer) server1, false, this._txtHelper.GetText("titWebLogin"), this._txtHelper.GetText("lblWebLogin"), this._cfgConfig))
+                    if (!this._javaserverCtrl.LoadServer((IServer) loginServer, false, this._txtHelper.GetText("titWebLogin"), this._txtHelper.GetText("lblWebLogin"), this._cfgConfig))
                       return;
-                    xmlNode.Attributes["user"].InnerText = ((IServer) server1).GetUser();
-                    xmlNode.Attributes["pass"].InnerText = ((IServer) server1).GetPwd();
+                    xmlNode.Attributes["user"].InnerText = ((IServer) loginServer).GetUser();
+                    xmlNode.Attributes["pass"].InnerText = ((IServer) loginServer).GetPwd();
                   }
                 }
               }
             }
-            XmlNode xmlNode1 = doc.ImportNode(tag, true);
-            doc.SelectSingleNode("/x3webadmin/request/data/solutions").AppendChild(xmlNode1);
+            XmlNode importedSolution = doc.ImportNode(tag, true);
+            doc.SelectSingleNode("/x3webadmin/request/data/solutions").AppendChild(importedSolution);
           }
         }
         JavaServerFoldersPanel.CleanCheckBox(doc.SelectNodes("/x3webadmin/request/data/solutions/solution/dossiers/dossier"));
         foreach (XmlNode xmlNode in doc.SelectNodes("/x3webadmin/request/data/solutions/solution/connexions/connexion"))
           xmlNode.Attributes["user"].InnerText = AdxServer.CryptPasswd(xmlNode.Attributes["user"].InnerText);
-        XmlNode tag1 = (XmlNode) this.listView1.SelectedItems[0].Tag;
-        IAdxSolution solutionFromSymbolicName = (IAdxSolution) ModuleCtrl.getSolutionListDelegate()[(object) tag1.Attributes["id"].InnerText];
+        XmlNode selectedSolutionNode = (XmlNode) this.listView1.SelectedItems[0].Tag;
+        IAdxSolution solutionFromSymbolicName = (IAdxSolution) ModuleCtrl.getSolutionListDelegate()[(object) selectedSolutionNode.Attributes["id"].InnerText];
         // Asked after the credential prompts and request building, so cancelling here discards
         // that work.
         if (MessageBox.Show(this._txtHelper.GetText("msgUnpubAsk") + this._txtHelper.GetText("motYes") + " / " + this._txtHelper.GetText("motNo") + " ?", this._txtHelper.GetText("titUnpubSol"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
@@ -996,22 +996,22 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
     private void SelectDriverToUsePort()
     {
       XmlAttribute tag = (XmlAttribute) this.listView4.SelectedItems[0].Tag;
-      string text1 = this._txtHelper.GetText("lblportpublicof");
-      string text2 = this._txtHelper.GetText("ckbportpublicof");
-      XmlDocument doc1 = new XmlDocument();
-      doc1.LoadXml("<param id=\"portpublicof\"><label></label><info></info><value_current>" + tag.InnerText + "</value_current><value_init>" + tag.InnerText + "</value_init></param>");
+      string label = this._txtHelper.GetText("lblportpublicof");
+      string info = this._txtHelper.GetText("ckbportpublicof");
+      XmlDocument paramDocument = new XmlDocument();
+      paramDocument.LoadXml("<param id=\"portpublicof\"><label></label><info></info><value_current>" + tag.InnerText + "</value_current><value_init>" + tag.InnerText + "</value_init></param>");
       // The label and info are stored under an element named after the console language,
       // lower-cased, as EditValueForm expects.
-      XmlNode element1 = (XmlNode) doc1.CreateElement(this._cfgConfig.GetValue(this._cfgConfig.GetModuleParameter(ConfigCST.CST_MODULE_RESOURCES_LANG_KEY)).ToLower());
-      element1.InnerText = text1;
-      doc1.SelectSingleNode("/param/label").AppendChild(element1);
-      XmlNode element2 = (XmlNode) doc1.CreateElement(this._cfgConfig.GetValue(this._cfgConfig.GetModuleParameter(ConfigCST.CST_MODULE_RESOURCES_LANG_KEY)).ToLower());
-      element2.InnerText = text2;
-      doc1.SelectSingleNode("/param/info").AppendChild(element2);
-      XmlDocument doc2 = new XmlDocument();
+      XmlNode labelElement = (XmlNode) paramDocument.CreateElement(this._cfgConfig.GetValue(this._cfgConfig.GetModuleParameter(ConfigCST.CST_MODULE_RESOURCES_LANG_KEY)).ToLower());
+      labelElement.InnerText = label;
+      paramDocument.SelectSingleNode("/param/label").AppendChild(labelElement);
+      XmlNode infoElement = (XmlNode) paramDocument.CreateElement(this._cfgConfig.GetValue(this._cfgConfig.GetModuleParameter(ConfigCST.CST_MODULE_RESOURCES_LANG_KEY)).ToLower());
+      infoElement.InnerText = info;
+      paramDocument.SelectSingleNode("/param/info").AppendChild(infoElement);
+      XmlDocument datatypeDocument = new XmlDocument();
       // Public port accepted from 1024 to 65535, digits only.
-      doc2.LoadXml("<datatype id=\"portnumber\"><type>L</type><min>1024</min><max>65535</max><format>N:6#</format><like>[0-9]</like></datatype>");
-      EditValueForm editValueForm = new EditValueForm((XmlNode) doc1.DocumentElement, (XmlNode) doc2.DocumentElement, "portpublicof", this._cfgConfig);
+      datatypeDocument.LoadXml("<datatype id=\"portnumber\"><type>L</type><min>1024</min><max>65535</max><format>N:6#</format><like>[0-9]</like></datatype>");
+      EditValueForm editValueForm = new EditValueForm((XmlNode) paramDocument.DocumentElement, (XmlNode) datatypeDocument.DocumentElement, "portpublicof", this._cfgConfig);
       if (editValueForm.ShowDialog() != DialogResult.OK)
         return;
       tag.InnerText = editValueForm.StrValue;
@@ -1022,19 +1022,19 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
     private void SelectDriverToUse()
     {
       XmlAttribute tag = (XmlAttribute) this.listView4.SelectedItems[0].Tag;
-      string text1 = this._txtHelper.GetText("lblhostnamepublic");
-      string text2 = this._txtHelper.GetText("ckbhostnamepublic");
-      XmlDocument doc1 = new XmlDocument();
-      doc1.LoadXml("<param id=\"hostnamepublic\"><label></label><info></info><value_current>" + tag.InnerText + "</value_current><value_init>" + tag.InnerText + "</value_init></param>");
-      XmlNode element1 = (XmlNode) doc1.CreateElement(this._cfgConfig.GetValue(this._cfgConfig.GetModuleParameter(ConfigCST.CST_MODULE_RESOURCES_LANG_KEY)).ToLower());
-      element1.InnerText = text1;
-      doc1.SelectSingleNode("/param/label").AppendChild(element1);
-      XmlNode element2 = (XmlNode) doc1.CreateElement(this._cfgConfig.GetValue(this._cfgConfig.GetModuleParameter(ConfigCST.CST_MODULE_RESOURCES_LANG_KEY)).ToLower());
-      element2.InnerText = text2;
-      doc1.SelectSingleNode("/param/info").AppendChild(element2);
-      XmlDocument doc2 = new XmlDocument();
-      doc2.LoadXml("<datatype id=\"server\"><type>A</type><format>K:250X</format></datatype>");
-      EditValueForm editValueForm = new EditValueForm((XmlNode) doc1.DocumentElement, (XmlNode) doc2.DocumentElement, "hostnamepublic", this._cfgConfig);
+      string label = this._txtHelper.GetText("lblhostnamepublic");
+      string info = this._txtHelper.GetText("ckbhostnamepublic");
+      XmlDocument paramDocument = new XmlDocument();
+      paramDocument.LoadXml("<param id=\"hostnamepublic\"><label></label><info></info><value_current>" + tag.InnerText + "</value_current><value_init>" + tag.InnerText + "</value_init></param>");
+      XmlNode labelElement = (XmlNode) paramDocument.CreateElement(this._cfgConfig.GetValue(this._cfgConfig.GetModuleParameter(ConfigCST.CST_MODULE_RESOURCES_LANG_KEY)).ToLower());
+      labelElement.InnerText = label;
+      paramDocument.SelectSingleNode("/param/label").AppendChild(labelElement);
+      XmlNode infoElement = (XmlNode) paramDocument.CreateElement(this._cfgConfig.GetValue(this._cfgConfig.GetModuleParameter(ConfigCST.CST_MODULE_RESOURCES_LANG_KEY)).ToLower());
+      infoElement.InnerText = info;
+      paramDocument.SelectSingleNode("/param/info").AppendChild(infoElement);
+      XmlDocument datatypeDocument = new XmlDocument();
+      datatypeDocument.LoadXml("<datatype id=\"server\"><type>A</type><format>K:250X</format></datatype>");
+      EditValueForm editValueForm = new EditValueForm((XmlNode) paramDocument.DocumentElement, (XmlNode) datatypeDocument.DocumentElement, "hostnamepublic", this._cfgConfig);
       if (editValueForm.ShowDialog() != DialogResult.OK)
         return;
       tag.InnerText = editValueForm.StrValue;
