@@ -242,8 +242,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
             imenuEntry.Separator = true;
             CMenuEntry imenuEntry2 = new CMenuEntry(this._txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", this._cfgConfig), new EventHandler(this.HelpBusObj));
             CMenuEntry cmenuEntry4 = new CMenuEntry(this._txtHelper.GetText("btnRefresh"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", this._cfgConfig), new EventHandler(this.Refresh_ButtonClick));
-            BusObjPublicationsPanel busObjPublicationsPanel = this;
-            IMenuEntry[] array = new CMenuEntry[]
+            this._actionMenu = new CMenuEntry[]
             {
                 cmenuEntry,
                 cmenuEntry2,
@@ -251,7 +250,6 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                 cmenuEntry4,
                 imenuEntry2
             };
-            busObjPublicationsPanel._actionMenu = array;
         }
 
         protected override void ContructActionToolBar()
@@ -276,8 +274,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
             CToolBarButton ctoolBarButton5 = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", this._cfgConfig), new EventHandler(this.HelpBusObj));
             ctoolBarButton5.Text = this._txtHelper.GetText("btnHelp");
             ctoolBarButton5.ToolTipText = this._txtHelper.GetText("tipHelp");
-            BusObjPublicationsPanel busObjPublicationsPanel = this;
-            IToolBarButton[] array = new CToolBarButton[]
+            this._actionToolBar = new CToolBarButton[]
             {
                 ctoolBarButton,
                 ctoolBarButton2,
@@ -285,7 +282,6 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                 ctoolBarButton4,
                 ctoolBarButton5
             };
-            busObjPublicationsPanel._actionToolBar = array;
         }
 
         protected override BusObjScreenType ScreenType
@@ -373,9 +369,9 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                                     {
                                     }
                                     this._busobjScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, this._txtHelper.GetText("msgRecupPub"));
-                                    if (getSolutionListDelegate.Contains((object)solutionId))
+                                    if (getSolutionListDelegate.Contains(solutionId))
                                     {
-                                        localFullHostName = Server.GetFullHostName(((IAdxSolution)getSolutionListDelegate[(object)solutionId]).Server, this._cfgConfig);
+                                        localFullHostName = Server.GetFullHostName(((IAdxSolution)getSolutionListDelegate[solutionId]).Server, this._cfgConfig);
                                     }
                                     // Host names are compared after both go through
                                     // GetFullHostName. If the first lookup threw, fullHostName
@@ -384,7 +380,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                                     // local list also leaves localFullHostName empty and is treated as locked.
                                     if (localFullHostName == fullHostName)
                                     {
-                                        IAdxSolution adxSolution = (IAdxSolution)getSolutionListDelegate[(object)solutionId];
+                                        IAdxSolution adxSolution = (IAdxSolution)getSolutionListDelegate[solutionId];
                                         solutionLabel = adxSolution.Label;
                                         // Each matching row adds a product icon to the shared
                                         // image list and uses the returned index. Repeated loads
@@ -424,9 +420,9 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                                                 // locally and the stored host resolves to the same
                                                 // machine. Otherwise the stored node is copied as it
                                                 // is.
-                                                if (getSolutionListDelegate.Contains((object)solutionBiId) && Server.GetFullHostName(((IAdxSolution)getSolutionListDelegate[(object)solutionBiId]).Server, this._cfgConfig) == Server.GetFullHostName(solutionBiHost, this._cfgConfig))
+                                                if (getSolutionListDelegate.Contains(solutionBiId) && Server.GetFullHostName(((IAdxSolution)getSolutionListDelegate[solutionBiId]).Server, this._cfgConfig) == Server.GetFullHostName(solutionBiHost, this._cfgConfig))
                                                 {
-                                                    XmlNode newSolutionBi = this.CreateNewNodeSolutionBi((IAdxSolution)getSolutionListDelegate[(object)solutionBiId]);
+                                                    XmlNode newSolutionBi = this.CreateNewNodeSolutionBi((IAdxSolution)getSolutionListDelegate[solutionBiId]);
                                                     if (newSolutionBi != null)
                                                     {
                                                         // The regenerated node would get a default dblink of
@@ -801,15 +797,15 @@ namespace BeldeLix.Console.BusObj.ResultPanes
             catch (Exception)
             {
             }
-            if (getSolutionListDelegate.Contains((object)solutionBiId))
+            if (getSolutionListDelegate.Contains(solutionBiId))
             {
-                localServer = ((IAdxSolution)getSolutionListDelegate[(object)solutionBiId]).Server;
+                localServer = ((IAdxSolution)getSolutionListDelegate[solutionBiId]).Server;
             }
             // Unlike Launch, the stored server is compared without resolving it, so a short name
             // against a full name shows as locked.
             if (localServer == fullHostName)
             {
-                IAdxSolution adxSolution = (IAdxSolution)getSolutionListDelegate[(object)solutionBiId];
+                IAdxSolution adxSolution = (IAdxSolution)getSolutionListDelegate[solutionBiId];
                 solutionLabel = adxSolution.Label;
                 imageIndex = this.imageList1.Images.Add(ModuleCtrl.GetProductIcon(adxSolution.Type, true, this._cfgConfig).ToBitmap(), Color.Transparent);
                 // Nine values are given for eight columns. The ninth, the locked flag, is kept as
@@ -975,7 +971,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                 // The solution is looked up by the published id. An id absent from the local list
                 // yields whatever the indexer returns for a missing key, and the configurator
                 // receives that.
-                IAdxSolution adxSolutionBi = (IAdxSolution)getSolutionListDelegate[(object)publishedNode.Attributes["id"].InnerText];
+                IAdxSolution adxSolutionBi = (IAdxSolution)getSolutionListDelegate[publishedNode.Attributes["id"].InnerText];
                 if (MessageBox.Show(this._txtHelper.GetText("msgAskDecrocheBusObj"), this._txtHelper.GetText("titUnpubSol"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     IAdxConfigurator adxConfigurator = null;

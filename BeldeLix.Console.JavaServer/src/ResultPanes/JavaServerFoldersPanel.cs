@@ -64,10 +64,10 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       : base(pmodJavaServer, pxmlJavaServer, pConfig)
     {
       if (JavaServerFoldersPanel.log.IsDebugEnabled)
-        JavaServerFoldersPanel.log.Debug((object) (MethodBase.GetCurrentMethod().Name + ": " + "[pmodJavaServer=\"" + pmodJavaServer + "\",pxmlJavaServer=\"" + pxmlJavaServer + "\",pConfig=\"" + pConfig + "\"]"));
+        JavaServerFoldersPanel.log.Debug(MethodBase.GetCurrentMethod().Name + ": " + "[pmodJavaServer=\"" + pmodJavaServer + "\",pxmlJavaServer=\"" + pxmlJavaServer + "\",pConfig=\"" + pConfig + "\"]");
       this.InitializeComponent();
       this.labelMainTitle.Text = this._txtHelper.GetText("tbcPublications");
-      this.icoSol.Image = (Image) ((System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "pub32.ico", this._cfgConfig)).ToBitmap();
+      this.icoSol.Image = ((System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "pub32.ico", this._cfgConfig)).ToBitmap();
       this.column1.Text = this._txtHelper.GetText("hdrIdSolution");
       this.column2.Text = this._txtHelper.GetText("hdrLabelSolution");
       this.column3.Text = this._txtHelper.GetText("hdrPublishFolders");
@@ -325,8 +325,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       separator.Separator = true;
       CMenuEntry helpEntry = new CMenuEntry(this._txtHelper.GetText("btnHelp"), (System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", this._cfgConfig), new EventHandler(this.HelpJavaServer));
       CMenuEntry refreshEntry = new CMenuEntry(this._txtHelper.GetText("btnRefresh"), (System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", this._cfgConfig), new EventHandler(this.Refresh_ButtonClick));
-      JavaServerFoldersPanel javaServerFoldersPanel = this;
-      CMenuEntry[] cmenuEntryArray = new CMenuEntry[6]
+      this._actionMenu = new CMenuEntry[6]
       {
         addEntry,
         delEntry,
@@ -335,7 +334,6 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
         refreshEntry,
         helpEntry
       };
-      javaServerFoldersPanel._actionMenu = (IMenuEntry[]) cmenuEntryArray;
     }
 
     protected override void ContructActionToolBar()
@@ -360,8 +358,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       CToolBarButton helpButton = new CToolBarButton((System.Drawing.Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", this._cfgConfig), new EventHandler(this.HelpJavaServer));
       helpButton.Text = this._txtHelper.GetText("btnHelp");
       helpButton.ToolTipText = this._txtHelper.GetText("tipHelp");
-      JavaServerFoldersPanel javaServerFoldersPanel = this;
-      CToolBarButton[] ctoolBarButtonArray = new CToolBarButton[6]
+      this._actionToolBar = new CToolBarButton[6]
       {
         addButton,
         delButton,
@@ -370,7 +367,6 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
         refreshButton,
         helpButton
       };
-      javaServerFoldersPanel._actionToolBar = (IToolBarButton[]) ctoolBarButtonArray;
     }
 
     public override bool Load()
@@ -391,7 +387,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       if (CAdxComponentFactory.GetAdxComponentFromType("JAVASERVER", true, this._cfgConfig).FromXml(xmlJavaserver).Status != CAdxComponentStatus.ACTIVE)
       {
         base.Load();
-        int num = (int) MessageBox.Show(this._txtHelper.GetText("msgJavaServerNeedConfig"), this._txtHelper.GetText("msgLoadJavaServerPubs"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        MessageBox.Show(this._txtHelper.GetText("msgJavaServerNeedConfig"), this._txtHelper.GetText("msgLoadJavaServerPubs"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
         return false;
       }
       return base.Load();
@@ -400,7 +396,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
     public override void Launch()
     {
       if (JavaServerFoldersPanel.log.IsInfoEnabled)
-        JavaServerFoldersPanel.log.Info((object) MethodBase.GetCurrentMethod().Name);
+        JavaServerFoldersPanel.log.Info(MethodBase.GetCurrentMethod().Name);
       IServer server = ServerProvider.GetServer(this._xmlJavaServer.DocumentElement.SelectSingleNode("./servername").InnerText, this._cfgConfig);
       if (!this._javaserverCtrl.LoadServer(server, this._cfgConfig))
         return;
@@ -409,7 +405,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       if (response != AdxServer.CST_RESPONSE_OK)
       {
         this._javaserverScopePane.Console.SetStatusText(this._txtHelper.GetText("errConnectEchec"));
-        int num = (int) MessageBox.Show(this._txtHelper.GetText("errConnectEchec") + Config.LocalPlatformBr + response, this._txtHelper.GetText("errConnectEchec"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        MessageBox.Show(this._txtHelper.GetText("errConnectEchec") + Config.LocalPlatformBr + response, this._txtHelper.GetText("errConnectEchec"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
       }
       else
       {
@@ -433,7 +429,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
           if (this._xmlJavaServer.DocumentElement.SelectSingleNode("./getx3world") == null)
           {
             XmlNode node = this._xmlJavaServer.CreateElement("getx3world");
-            node.AppendChild(this._xmlJavaServer.ImportNode((XmlNode) document.DocumentElement, true));
+            node.AppendChild(this._xmlJavaServer.ImportNode(document.DocumentElement, true));
             this._xmlJavaServer.DocumentElement.AppendChild(node);
           }
           XmlNodeList xmlNodeList = document.SelectNodes("/x3webadmin/reply/data/solutions/solution");
@@ -452,14 +448,14 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
               }
               catch (Exception)
               {
-                this._traceHelper.Warning((object) "Java server x3world migration detected !");
+                this._traceHelper.Warning("Java server x3world migration detected !");
                 strHostName = Server.GetFullHostName(xmlNode.SelectSingleNode("./servername").InnerText, this._cfgConfig);
               }
               string localServer = "";
               string lockedNo = this._txtHelper.GetText("motNo");
               this._javaserverScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Info, this._txtHelper.GetText("msgRecupPub"));
-              if (solList.Contains((object) solutionId))
-                localServer = ((IAdxSolution) solList[(object) solutionId]).Server;
+              if (solList.Contains(solutionId))
+                localServer = ((IAdxSolution) solList[solutionId]).Server;
               ListViewItem lvi;
               // A solution is editable only when the console's registered server for that id
               // equals the host of the published application connection; an unknown id leaves localServer
@@ -485,7 +481,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
                 // Tag holds the raw node from the reply, with every folder marked coche="yes" by
                 // AddCheckboxes, so a later publish keeps all of its folders.
                 lvi.ForeColor = SystemColors.GrayText;
-                lvi.Tag = (object) xmlNode;
+                lvi.Tag = xmlNode;
               }
               this.listView1.Items.Add(lvi);
             }
@@ -494,7 +490,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
         else
         {
           this._javaserverScopePane.Console.FastDialog.CloseAlert();
-          int num = (int) MessageBox.Show(this._txtHelper.GetText("errLoadPubs") + Config.LocalPlatformBr + response, this._txtHelper.GetText("errCommandLaunch"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+          MessageBox.Show(this._txtHelper.GetText("errLoadPubs") + Config.LocalPlatformBr + response, this._txtHelper.GetText("errCommandLaunch"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
         }
         this._javaserverScopePane.Console.FastDialog.CloseAlert();
         ((IAdxServer) sadFsq).Close();
@@ -516,7 +512,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       string strFolders = string.Empty;
       try
       {
-        IAdxSolution solution = (IAdxSolution) adxConsoleSolList[(object) nodePublishedSolution.Attributes["id"].InnerText];
+        IAdxSolution solution = (IAdxSolution) adxConsoleSolList[nodePublishedSolution.Attributes["id"].InnerText];
         XmlDocument xmlToCompare = this._javaserverCtrl.CreateNewNodeSolution2(this._xmlJavaServer, solution);
         // Converted to an exception so the catch below builds the red fallback row from the
         // published node alone.
@@ -552,7 +548,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
         }
         // Every call adds a new image to the shared list, so the list grows with each refresh;
         // indexes below 13 are the fixed icons loaded in the constructor.
-        int index = this.imageList1.Images.Add((Image) ModuleCtrl.GetProductIcon(solution.Type, true, this._cfgConfig).ToBitmap(), Color.Transparent);
+        int index = this.imageList1.Images.Add(ModuleCtrl.GetProductIcon(solution.Type, true, this._cfgConfig).ToBitmap(), Color.Transparent);
         lvi = new ListViewItem(new string[4]
         {
           solutionId,
@@ -560,13 +556,13 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
           strFolders,
           strLocked
         }, index);
-        lvi.Tag = (object) xmlToCompare.DocumentElement;
+        lvi.Tag = xmlToCompare.DocumentElement;
       }
       catch (Exception)
       {
         XmlNodeList lstNodeFolders = nodePublishedSolution.SelectNodes("./dossiers/dossier");
         strFolders = JavaServerFoldersPanel.AddCheckboxes(xmlReply, strFolders, lstNodeFolders);
-        int index = this.imageList1.Images.Add((Image) ModuleCtrl.GetProductIcon(nodePublishedSolution.Attributes["product"].InnerText, true, this._cfgConfig).ToBitmap(), Color.Transparent);
+        int index = this.imageList1.Images.Add(ModuleCtrl.GetProductIcon(nodePublishedSolution.Attributes["product"].InnerText, true, this._cfgConfig).ToBitmap(), Color.Transparent);
         lvi = new ListViewItem(new string[4]
         {
           solutionId,
@@ -578,7 +574,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
         // server's data with every folder ticked and no label.
         lvi.BackColor = Color.Red;
         lvi.ForeColor = Color.White;
-        lvi.Tag = (object) nodePublishedSolution;
+        lvi.Tag = nodePublishedSolution;
       }
       return lvi;
     }
@@ -636,10 +632,10 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
           folderLabel = folderLabel + " (" + xmlNode.Attributes["archiveof"].InnerText + ")";
         }
         ListViewItem listViewItem = new ListViewItem(folderLabel, imgdirIndex);
-        listViewItem.Tag = (object) xmlNode;
+        listViewItem.Tag = xmlNode;
         if (xmlNode.Attributes["coche"].InnerText == "yes")
           listViewItem.Checked = true;
-        itemsArrayList.Add((object) listViewItem);
+        itemsArrayList.Add(listViewItem);
       }
       if (itemsArrayList.Count > 0)
         this.listView2.Items.AddRange((ListViewItem[]) itemsArrayList.ToArray(typeof (ListViewItem)));
@@ -663,7 +659,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
           user,
           pass
         }, imageIndex);
-        listViewItem.Tag = (object) xmlNode;
+        listViewItem.Tag = xmlNode;
         this.listView3.Items.Add(listViewItem);
       }
       foreach (XmlNode attribute in tag.SelectSingleNode("./http").Attributes)
@@ -690,7 +686,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
             attribute.Name,
             attribute.InnerText
           });
-        listViewItem.Tag = (object) attribute;
+        listViewItem.Tag = attribute;
         this.listView4.Items.Add(listViewItem);
       }
       // Re-enabled only after all lists are filled; an exception earlier leaves check handling off
@@ -739,13 +735,13 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       if (frmLstSol.ShowDialog() != DialogResult.OK)
         return;
       IAdxSolution selectedSolution = frmLstSol.SelectedSolution;
-      ListViewItem publishedItem = (ListViewItem) null;
+      ListViewItem publishedItem = null;
       foreach (ListViewItem listViewItem in this.listView1.Items)
       {
         if (listViewItem.SubItems[0].Text == selectedSolution.Name)
         {
           publishedItem = listViewItem;
-          int num = (int) MessageBox.Show(this._txtHelper.GetText("msgAlreadyPublishedSol"), this._txtHelper.GetText("titPublication"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+          MessageBox.Show(this._txtHelper.GetText("msgAlreadyPublishedSol"), this._txtHelper.GetText("titPublication"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
           break;
         }
       }
@@ -789,7 +785,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       XmlDocument xmlSolution;
       if ((xmlSolution = this._javaserverCtrl.CreateNewNodeSolution(this._xmlJavaServer, selectedSolution)) != null)
       {
-        XmlNode node = doc.ImportNode((XmlNode) xmlSolution.DocumentElement, true);
+        XmlNode node = doc.ImportNode(xmlSolution.DocumentElement, true);
         doc.SelectSingleNode("/x3webadmin/request/data/solutions").AppendChild(node);
         // Must run after every solution is appended: ticked folders lose their marker, unticked
         // ones are removed from the request.
@@ -815,16 +811,16 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
         // Encrypts users only in the request copy; the nodes shown on screen keep decrypted users.
         foreach (XmlNode xmlNode in doc.SelectNodes("/x3webadmin/request/data/solutions/solution/connexions/connexion"))
           xmlNode.Attributes["user"].InnerText = AdxServer.CryptPasswd(xmlNode.Attributes["user"].InnerText);
-        AdxFrmProgress adxFrmProgress = new AdxFrmProgress((IAdxConfigurator) new JavaServerConfigurator(this._xmlJavaServer, "addx3world", doc, selectedSolution, this._javaserverCtrl, this._cfgConfig), this._cfgConfig);
+        AdxFrmProgress adxFrmProgress = new AdxFrmProgress(new JavaServerConfigurator(this._xmlJavaServer, "addx3world", doc, selectedSolution, this._javaserverCtrl, this._cfgConfig), this._cfgConfig);
         adxFrmProgress.FormTitle = this._txtHelper.GetText("tipPublish");
-        int num = (int) adxFrmProgress.ShowDialog();
+        adxFrmProgress.ShowDialog();
         if (this._traceHelper != Config.GLOBALTRACE)
-          this._traceHelper.Info((object) ("------------------------------------------------------------------" + Config.LocalPlatformBr + adxFrmProgress.StrTrace));
+          this._traceHelper.Info("------------------------------------------------------------------" + Config.LocalPlatformBr + adxFrmProgress.StrTrace);
         // Drops the cached reply so the refresh below queries the server for the new state.
         if (this._xmlJavaServer.DocumentElement.SelectSingleNode("./getx3world") != null)
           this._xmlJavaServer.DocumentElement.RemoveChild(this._xmlJavaServer.DocumentElement.SelectSingleNode("./getx3world"));
         this._javaserverScopePane.LoadJavaServer(this._xmlJavaServer);
-        this.Refresh_ButtonClick((object) null, (EventArgs) null);
+        this.Refresh_ButtonClick(null, null);
         // Reselects the newly added solution after the refresh so its folders are shown at once.
         foreach (ListViewItem listViewItem in this.listView1.Items)
         {
@@ -840,7 +836,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
     protected void ButtonPublish_Click(object sender, EventArgs e)
     {
       if (JavaServerFoldersPanel.log.IsInfoEnabled)
-        JavaServerFoldersPanel.log.Info((object) MethodBase.GetCurrentMethod().Name);
+        JavaServerFoldersPanel.log.Info(MethodBase.GetCurrentMethod().Name);
       XmlDocument doc = new XmlDocument();
       doc.LoadXml("<x3webadmin><request id=\"setx3world\"><data><solutions/></data></request></x3webadmin>");
       foreach (ListViewItem listViewItem in this.listView1.Items)
@@ -873,15 +869,15 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       JavaServerFoldersPanel.CleanCheckBox(doc.SelectNodes("/x3webadmin/request/data/solutions/solution/dossiers/dossier"));
       foreach (XmlNode xmlNode in doc.SelectNodes("/x3webadmin/request/data/solutions/solution/connexions/connexion"))
         xmlNode.Attributes["user"].InnerText = AdxServer.CryptPasswd(xmlNode.Attributes["user"].InnerText);
-      AdxFrmProgress adxFrmProgress = new AdxFrmProgress((IAdxConfigurator) new JavaServerConfigurator(this._xmlJavaServer, "setx3world", doc, (IAdxSolution) null, this._javaserverCtrl, this._cfgConfig), this._cfgConfig);
+      AdxFrmProgress adxFrmProgress = new AdxFrmProgress(new JavaServerConfigurator(this._xmlJavaServer, "setx3world", doc, (IAdxSolution) null, this._javaserverCtrl, this._cfgConfig), this._cfgConfig);
       adxFrmProgress.FormTitle = this._txtHelper.GetText("tipApplyPublish");
-      int num = (int) adxFrmProgress.ShowDialog();
+      adxFrmProgress.ShowDialog();
       if (this._traceHelper != Config.GLOBALTRACE)
-        this._traceHelper.Info((object) ("------------------------------------------------------------------\r\n" + adxFrmProgress.StrTrace));
+        this._traceHelper.Info("------------------------------------------------------------------\r\n" + adxFrmProgress.StrTrace);
       if (this._xmlJavaServer.DocumentElement.SelectSingleNode("./getx3world") != null)
         this._xmlJavaServer.DocumentElement.RemoveChild(this._xmlJavaServer.DocumentElement.SelectSingleNode("./getx3world"));
       this._javaserverScopePane.LoadJavaServer(this._xmlJavaServer);
-      this.Refresh_ButtonClick((object) null, (EventArgs) null);
+      this.Refresh_ButtonClick(null, null);
     }
 
     /// <summary>
@@ -942,20 +938,20 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
         foreach (XmlNode xmlNode in doc.SelectNodes("/x3webadmin/request/data/solutions/solution/connexions/connexion"))
           xmlNode.Attributes["user"].InnerText = AdxServer.CryptPasswd(xmlNode.Attributes["user"].InnerText);
         XmlNode selectedSolutionNode = (XmlNode) this.listView1.SelectedItems[0].Tag;
-        IAdxSolution solutionFromSymbolicName = (IAdxSolution) ModuleCtrl.getSolutionListDelegate()[(object) selectedSolutionNode.Attributes["id"].InnerText];
+        IAdxSolution solutionFromSymbolicName = (IAdxSolution) ModuleCtrl.getSolutionListDelegate()[selectedSolutionNode.Attributes["id"].InnerText];
         // Asked after the credential prompts and request building, so cancelling here discards
         // that work.
         if (MessageBox.Show(this._txtHelper.GetText("msgUnpubAsk") + this._txtHelper.GetText("motYes") + " / " + this._txtHelper.GetText("motNo") + " ?", this._txtHelper.GetText("titUnpubSol"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
           return;
-        AdxFrmProgress adxFrmProgress = new AdxFrmProgress((IAdxConfigurator) new JavaServerConfigurator(this._xmlJavaServer, "delx3world", doc, solutionFromSymbolicName, this._javaserverCtrl, this._cfgConfig), this._cfgConfig);
+        AdxFrmProgress adxFrmProgress = new AdxFrmProgress(new JavaServerConfigurator(this._xmlJavaServer, "delx3world", doc, solutionFromSymbolicName, this._javaserverCtrl, this._cfgConfig), this._cfgConfig);
         adxFrmProgress.FormTitle = this._txtHelper.GetText("tipUnpublish");
-        int num = (int) adxFrmProgress.ShowDialog();
+        adxFrmProgress.ShowDialog();
         if (this._traceHelper != Config.GLOBALTRACE)
-          this._traceHelper.Info((object) ("------------------------------------------------------------------\r\n" + adxFrmProgress.StrTrace));
+          this._traceHelper.Info("------------------------------------------------------------------\r\n" + adxFrmProgress.StrTrace);
         if (this._xmlJavaServer.DocumentElement.SelectSingleNode("./getx3world") != null)
           this._xmlJavaServer.DocumentElement.RemoveChild(this._xmlJavaServer.DocumentElement.SelectSingleNode("./getx3world"));
         this._javaserverScopePane.LoadJavaServer(this._xmlJavaServer);
-        this.Refresh_ButtonClick((object) null, (EventArgs) null);
+        this.Refresh_ButtonClick(null, null);
       }
     }
 
@@ -989,7 +985,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
         this.SelectDriverToUsePort();
       else
       {
-        int num = (int) MessageBox.Show(this._txtHelper.GetText("msgLockedParam"));
+        MessageBox.Show(this._txtHelper.GetText("msgLockedParam"));
       }
     }
 
@@ -1002,16 +998,16 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       paramDocument.LoadXml("<param id=\"portpublicof\"><label></label><info></info><value_current>" + tag.InnerText + "</value_current><value_init>" + tag.InnerText + "</value_init></param>");
       // The label and info are stored under an element named after the console language,
       // lower-cased, as EditValueForm expects.
-      XmlNode labelElement = (XmlNode) paramDocument.CreateElement(this._cfgConfig.GetValue(this._cfgConfig.GetModuleParameter(ConfigCST.CST_MODULE_RESOURCES_LANG_KEY)).ToLower());
+      XmlNode labelElement = paramDocument.CreateElement(this._cfgConfig.GetValue(this._cfgConfig.GetModuleParameter(ConfigCST.CST_MODULE_RESOURCES_LANG_KEY)).ToLower());
       labelElement.InnerText = label;
       paramDocument.SelectSingleNode("/param/label").AppendChild(labelElement);
-      XmlNode infoElement = (XmlNode) paramDocument.CreateElement(this._cfgConfig.GetValue(this._cfgConfig.GetModuleParameter(ConfigCST.CST_MODULE_RESOURCES_LANG_KEY)).ToLower());
+      XmlNode infoElement = paramDocument.CreateElement(this._cfgConfig.GetValue(this._cfgConfig.GetModuleParameter(ConfigCST.CST_MODULE_RESOURCES_LANG_KEY)).ToLower());
       infoElement.InnerText = info;
       paramDocument.SelectSingleNode("/param/info").AppendChild(infoElement);
       XmlDocument datatypeDocument = new XmlDocument();
       // Public port accepted from 1024 to 65535, digits only.
       datatypeDocument.LoadXml("<datatype id=\"portnumber\"><type>L</type><min>1024</min><max>65535</max><format>N:6#</format><like>[0-9]</like></datatype>");
-      EditValueForm editValueForm = new EditValueForm((XmlNode) paramDocument.DocumentElement, (XmlNode) datatypeDocument.DocumentElement, "portpublicof", this._cfgConfig);
+      EditValueForm editValueForm = new EditValueForm(paramDocument.DocumentElement, datatypeDocument.DocumentElement, "portpublicof", this._cfgConfig);
       if (editValueForm.ShowDialog() != DialogResult.OK)
         return;
       tag.InnerText = editValueForm.StrValue;
@@ -1026,15 +1022,15 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       string info = this._txtHelper.GetText("ckbhostnamepublic");
       XmlDocument paramDocument = new XmlDocument();
       paramDocument.LoadXml("<param id=\"hostnamepublic\"><label></label><info></info><value_current>" + tag.InnerText + "</value_current><value_init>" + tag.InnerText + "</value_init></param>");
-      XmlNode labelElement = (XmlNode) paramDocument.CreateElement(this._cfgConfig.GetValue(this._cfgConfig.GetModuleParameter(ConfigCST.CST_MODULE_RESOURCES_LANG_KEY)).ToLower());
+      XmlNode labelElement = paramDocument.CreateElement(this._cfgConfig.GetValue(this._cfgConfig.GetModuleParameter(ConfigCST.CST_MODULE_RESOURCES_LANG_KEY)).ToLower());
       labelElement.InnerText = label;
       paramDocument.SelectSingleNode("/param/label").AppendChild(labelElement);
-      XmlNode infoElement = (XmlNode) paramDocument.CreateElement(this._cfgConfig.GetValue(this._cfgConfig.GetModuleParameter(ConfigCST.CST_MODULE_RESOURCES_LANG_KEY)).ToLower());
+      XmlNode infoElement = paramDocument.CreateElement(this._cfgConfig.GetValue(this._cfgConfig.GetModuleParameter(ConfigCST.CST_MODULE_RESOURCES_LANG_KEY)).ToLower());
       infoElement.InnerText = info;
       paramDocument.SelectSingleNode("/param/info").AppendChild(infoElement);
       XmlDocument datatypeDocument = new XmlDocument();
       datatypeDocument.LoadXml("<datatype id=\"server\"><type>A</type><format>K:250X</format></datatype>");
-      EditValueForm editValueForm = new EditValueForm((XmlNode) paramDocument.DocumentElement, (XmlNode) datatypeDocument.DocumentElement, "hostnamepublic", this._cfgConfig);
+      EditValueForm editValueForm = new EditValueForm(paramDocument.DocumentElement, datatypeDocument.DocumentElement, "hostnamepublic", this._cfgConfig);
       if (editValueForm.ShowDialog() != DialogResult.OK)
         return;
       tag.InnerText = editValueForm.StrValue;
@@ -1049,7 +1045,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
 
     public void HelpJavaServer(object sender, EventArgs e)
     {
-      ((HelpObject) ResourceHelper.GetResource(ResourceTypes.HELP, "ADX_Help_Install.chm", this._cfgConfig))?.ShowHelpTopic((Control) new Button(), "CONSOLE/SRVJAVA.htm");
+      ((HelpObject) ResourceHelper.GetResource(ResourceTypes.HELP, "ADX_Help_Install.chm", this._cfgConfig))?.ShowHelpTopic(new Button(), "CONSOLE/SRVJAVA.htm");
     }
   }
 }
