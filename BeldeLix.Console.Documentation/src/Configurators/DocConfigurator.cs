@@ -540,9 +540,9 @@ namespace BeldeLix.Console.Documentation.Configurators {
 				IServer svrXmlSessionAdmin = ServerProvider.GetServer(_xmlDocumentation.SelectSingleNode("/module/component.doc.servername").InnerText, _cfgConfig);
 				try {
 					_adxAdmAdxInstall = ClientBuilder.NewAdxAdmin(svrXmlSessionAdmin.GetHostName(), svrXmlSessionAdmin.GetPort(), svrXmlSessionAdmin.GetUser(), svrXmlSessionAdmin.GetPwd(), _cfgConfig);
-				} catch(Exception ex1) {
+				} catch(Exception ex) {
 					_traceHelper.Error(_txtHelper.GetText("errConnectAdxAdmin"));
-					_traceHelper.Error(ex1.Message);
+					_traceHelper.Error(ex.Message);
 					// When the client cannot be built the field stays null, so the next call tries
 					// again from the start.
 					return AdxServer.CST_RESPONSE_NOK;
@@ -637,9 +637,9 @@ namespace BeldeLix.Console.Documentation.Configurators {
 								sbConf.Append(strData).Append(strNewLine);
 						}
 					}
-				} catch(Exception ex2) {
+				} catch(Exception ex) {
 					_traceHelper.Error(_txtHelper.GetText("errApacheReadConf"));
-					_traceHelper.Error(ex2);
+					_traceHelper.Error(ex);
 					return "ko";
 				}
 
@@ -725,9 +725,9 @@ namespace BeldeLix.Console.Documentation.Configurators {
 					using( StreamReader srApacheConf = new StreamReader( strBakLocalFile, true)) {
 						sbConf.Append(srApacheConf.ReadToEnd());
 					}
-				} catch(Exception ex2) {
+				} catch(Exception ex) {
 					_traceHelper.Error(_txtHelper.GetText("errApacheReadConf"));
-					_traceHelper.Error(ex2);
+					_traceHelper.Error(ex);
 					return "ko";
 				}
 
@@ -930,9 +930,9 @@ namespace BeldeLix.Console.Documentation.Configurators {
 			XmlDocument xdocPubs = new XmlDocument();
 			try {
 				xdocPubs.Load(new MemoryStream(tbRawData));
-			} catch(Exception ex1) {
+			} catch(Exception ex) {
 				_traceHelper.Error(_txtHelper.GetText("errInvalidXml"));
-				_traceHelper.Error(ex1.Message);
+				_traceHelper.Error(ex.Message);
 				return "ko";
 			}
 
@@ -941,9 +941,9 @@ namespace BeldeLix.Console.Documentation.Configurators {
 				IServer svrXmlSessionAdmin = ServerProvider.GetServer(solTarget.Server, _cfgConfig);
 				try {
 					_adxAdmSolution = ClientBuilder.NewAdxAdmin(svrXmlSessionAdmin.GetHostName(), svrXmlSessionAdmin.GetPort(), svrXmlSessionAdmin.GetUser(), svrXmlSessionAdmin.GetPwd(), _cfgConfig);
-				} catch(Exception ex1) {
+				} catch(Exception ex) {
 					_traceHelper.Error(_txtHelper.GetText("errConnectAdxAdmin") + " - (" + svrXmlSessionAdmin.GetHostName() + ")");
-					_traceHelper.Error(ex1.Message);
+					_traceHelper.Error(ex.Message);
 					strReturn = "warn";
 					continue;
 				}
@@ -974,9 +974,9 @@ namespace BeldeLix.Console.Documentation.Configurators {
 				XmlDocument xdocSol = new XmlDocument();
 				try {
 					xdocSol.Load(new MemoryStream(tbRawDataSol));
-				} catch(Exception ex1) {
+				} catch(Exception ex) {
 					_traceHelper.Error(_txtHelper.GetText("errInvalidXml"));
-					_traceHelper.Error(ex1.Message);
+					_traceHelper.Error(ex.Message);
 					_adxAdmSolution.Close();
 					strReturn = "warn";
 					continue;
@@ -1211,9 +1211,9 @@ namespace BeldeLix.Console.Documentation.Configurators {
 			IServer svrXmlSessionAdmin = ServerProvider.GetServer(_solpublished.Server, _cfgConfig);
 			try {
 				_adxAdmSolution = ClientBuilder.NewAdxAdmin(svrXmlSessionAdmin.GetHostName(), svrXmlSessionAdmin.GetPort(), svrXmlSessionAdmin.GetUser(), svrXmlSessionAdmin.GetPwd(), _cfgConfig);
-			} catch(Exception ex1) {
+			} catch(Exception ex) {
 				_traceHelper.Error(_txtHelper.GetText("errConnectAdxAdmin") + " - (" + svrXmlSessionAdmin.GetHostName() + ")");
-				_traceHelper.Error(ex1.Message);
+				_traceHelper.Error(ex.Message);
 				return "ko";
 			}
 			strAnswer = _adxAdmSolution.Connect();
@@ -1233,8 +1233,8 @@ namespace BeldeLix.Console.Documentation.Configurators {
 
 			//load solution
 			_traceHelper.Info(_txtHelper.GetText("msgLoadSolutionFile"));
-			byte[] tbRawData=null;
-			strAnswer = _adxAdmSolution.AdxSadfsqCli.GetFile(strSolutionPath, out tbRawData);
+			byte[] tbRawDataSol=null;
+			strAnswer = _adxAdmSolution.AdxSadfsqCli.GetFile(strSolutionPath, out tbRawDataSol);
 			if( strAnswer != AdxServer.CST_RESPONSE_OK) {
 				_traceHelper.Error(_txtHelper.GetText("errCanGetSolution"));
 				_traceHelper.Error(strAnswer);
@@ -1242,10 +1242,10 @@ namespace BeldeLix.Console.Documentation.Configurators {
 			}
 			XmlDocument xdocSol = new XmlDocument();
 			try {
-				xdocSol.Load(new MemoryStream(tbRawData));
-			} catch(Exception ex1) {
+				xdocSol.Load(new MemoryStream(tbRawDataSol));
+			} catch(Exception ex) {
 				_traceHelper.Error(_txtHelper.GetText("errInvalidXml"));
-				_traceHelper.Error(ex1.Message);
+				_traceHelper.Error(ex.Message);
 				return "ko";
 			}
 
@@ -1262,8 +1262,8 @@ namespace BeldeLix.Console.Documentation.Configurators {
 			// server's separator.
 			if( _adxAdmAdxInstall.AdxSadfsqCli.IsFileExist(strPubFilePath) == AdxServer.CST_RESPONSE_OK) {
 				_traceHelper.Info(_txtHelper.GetText("msgLoadPubsFile"));
-				byte[] tbRawData2=null;
-				strAnswer = _adxAdmAdxInstall.AdxSadfsqCli.GetFile(strPubFilePath, out tbRawData2);
+				byte[] tbRawDataPubs=null;
+				strAnswer = _adxAdmAdxInstall.AdxSadfsqCli.GetFile(strPubFilePath, out tbRawDataPubs);
 				if( strAnswer != AdxServer.CST_RESPONSE_OK) {
 					_traceHelper.Error(_txtHelper.GetText("errLoadPubFile"));
 					_traceHelper.Error(strAnswer);
@@ -1273,10 +1273,10 @@ namespace BeldeLix.Console.Documentation.Configurators {
 
 				XmlDocument xdocPub = new XmlDocument();
 				try {
-					xdocPub.Load(new MemoryStream(tbRawData2));
-				} catch(Exception ex1) {
+					xdocPub.Load(new MemoryStream(tbRawDataPubs));
+				} catch(Exception ex) {
 					_traceHelper.Error(_txtHelper.GetText("errInvalidXml"));
-					_traceHelper.Error(ex1.Message);
+					_traceHelper.Error(ex.Message);
 					return "ko";
 				}
 
@@ -1324,19 +1324,19 @@ namespace BeldeLix.Console.Documentation.Configurators {
 			_traceHelper.Info(_txtHelper.GetText("msgSaveSolution"));
 
 			//convert pubs xml object in string
-			MemoryStream mem = new MemoryStream();
-			XmlTextWriter xmlWriter = new XmlTextWriter(mem, System.Text.Encoding.UTF8);
-			xmlWriter.Formatting=Formatting.Indented;
-			xmlWriter.WriteStartDocument();
-			listPubs.ToXml().WriteContentTo(xmlWriter);
-			xmlWriter.Flush();
-			StreamReader r = new StreamReader(mem);
+			MemoryStream pubsStream = new MemoryStream();
+			XmlTextWriter pubsWriter = new XmlTextWriter(pubsStream, System.Text.Encoding.UTF8);
+			pubsWriter.Formatting=Formatting.Indented;
+			pubsWriter.WriteStartDocument();
+			listPubs.ToXml().WriteContentTo(pubsWriter);
+			pubsWriter.Flush();
+			StreamReader pubsReader = new StreamReader(pubsStream);
 			// The stream is rewound before reading, otherwise the reader starts at the end and
 			// returns an empty string.
-			mem.Seek(0, SeekOrigin.Begin);
-			string strPub = r.ReadToEnd();
-			r.Close();
-			xmlWriter.Close();
+			pubsStream.Seek(0, SeekOrigin.Begin);
+			string strPub = pubsReader.ReadToEnd();
+			pubsReader.Close();
+			pubsWriter.Close();
 
 			//save the pubs.xml
 			strAnswer = _adxAdmAdxInstall.AdxSadfsqCli.PutFile(strPubFilePath, strPub);
@@ -1347,17 +1347,17 @@ namespace BeldeLix.Console.Documentation.Configurators {
 				_traceHelper.Info(_txtHelper.GetText("msgSaveSolution") + "\n" + strAnswer);
 
 				//convert solution xml object in string
-				MemoryStream mem2 = new MemoryStream();
-				XmlTextWriter xmlWriter2 = new XmlTextWriter(mem2, System.Text.Encoding.UTF8);
-				xmlWriter2.Formatting=Formatting.Indented;
-				xmlWriter2.WriteStartDocument();
-				solCurrent.ToXml().WriteContentTo(xmlWriter2);
-				xmlWriter2.Flush();
-				mem2.Seek(0, SeekOrigin.Begin);
-				StreamReader r2 = new StreamReader(mem2);
-				String strSol = r2.ReadToEnd();
-				r2.Close();
-				xmlWriter2.Close();
+				MemoryStream solStream = new MemoryStream();
+				XmlTextWriter solWriter = new XmlTextWriter(solStream, System.Text.Encoding.UTF8);
+				solWriter.Formatting=Formatting.Indented;
+				solWriter.WriteStartDocument();
+				solCurrent.ToXml().WriteContentTo(solWriter);
+				solWriter.Flush();
+				solStream.Seek(0, SeekOrigin.Begin);
+				StreamReader solReader = new StreamReader(solStream);
+				String strSol = solReader.ReadToEnd();
+				solReader.Close();
+				solWriter.Close();
 
 				//restore the solution
 				strAnswer = _adxAdmSolution.AdxSadfsqCli.PutFile(strSolutionPath, strSol);
