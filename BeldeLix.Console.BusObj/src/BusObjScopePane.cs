@@ -821,30 +821,30 @@ namespace BeldeLix.Console.BusObj
 				foreach (XmlNode cmdsServer in node.SelectNodes("./datawarehouses/datawarehouse"))
 				{
 					string strServer = "";
-					string strId2 = cmdsServer.Attributes["id"].InnerText;
-					string strMainSrv2 = null;
+					string strDwhId = cmdsServer.Attributes["id"].InnerText;
+					string strDwhSrv = null;
 
 					try
 					{
-						strMainSrv2 = Server.GetFullHostName(cmdsServer.Attributes["host"].InnerText, _cfgConfig);
+						strDwhSrv = Server.GetFullHostName(cmdsServer.Attributes["host"].InnerText, _cfgConfig);
 					}
 					catch (Exception) { }
 
 					// This skips the entry that names the solution itself on the same host, so a
 					// solution is not listed as its own child.
-					if (strId == strId2 && strMainSrv == strMainSrv2)
+					if (strId == strDwhId && strMainSrv == strDwhSrv)
 						continue;
 
-					if (adxConsoleSolList.Contains(strId2))
+					if (adxConsoleSolList.Contains(strDwhId))
 					{
-						strServer = ((IAdxSolution)adxConsoleSolList[strId2]).Server;
+						strServer = ((IAdxSolution)adxConsoleSolList[strDwhId]).Server;
 					}
 
-					string strSrvInfo = string.Format("[ID : {0}]", strId2);
+					string strSrvInfo = string.Format("[ID : {0}]", strDwhId);
 					Icon icoSol = null;
-					if (strServer == strMainSrv2)
+					if (strServer == strDwhSrv)
 					{
-						IAdxSolution cmds = (IAdxSolution)adxConsoleSolList[strId2];
+						IAdxSolution cmds = (IAdxSolution)adxConsoleSolList[strDwhId];
 						if (cmds.Label != null && cmds.Label != "")
 							strSrvInfo = cmds.Label + " " + strSrvInfo;
 

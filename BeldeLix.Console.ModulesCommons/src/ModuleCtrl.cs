@@ -679,8 +679,8 @@ namespace BeldeLix.Console.ModulesCommons
                     }
                 }
             }
-            string strRet2 = GetRegistrySubKeys(pSadfsqCli, @"SOFTWARE\Apache Software Foundation\Apache", out listvalResult);
-            if (strRet2 == AdxServer.CST_RESPONSE_OK)
+            string strRetFoundation = GetRegistrySubKeys(pSadfsqCli, @"SOFTWARE\Apache Software Foundation\Apache", out listvalResult);
+            if (strRetFoundation == AdxServer.CST_RESPONSE_OK)
             {
                 foreach (string strApacheVersion in listvalResult)
                 {
@@ -701,13 +701,13 @@ namespace BeldeLix.Console.ModulesCommons
                     }
                 }
             }
-            if (strRet2 == AdxServer.CST_RESPONSE_OK || strRet == AdxServer.CST_RESPONSE_OK)
+            if (strRetFoundation == AdxServer.CST_RESPONSE_OK || strRet == AdxServer.CST_RESPONSE_OK)
             {
                 return strRet;
             }
             else
             {
-                return strRet + "\r\n" + strRet2;
+                return strRet + "\r\n" + strRetFoundation;
             }
         }
 

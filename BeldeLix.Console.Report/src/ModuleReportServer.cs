@@ -192,9 +192,9 @@ namespace BeldeLix.Console.Report
                 XmlDocument xdoc = new XmlDocument();
                 xdoc.LoadXml("<reportservers/>");
 
-                foreach (XmlDocument xDoc1 in _lstReportServers.Values)
+                foreach (XmlDocument reportServerDoc in _lstReportServers.Values)
                 {
-                    XmlNode mxn = xdoc.ImportNode(xDoc1.DocumentElement, true);
+                    XmlNode mxn = xdoc.ImportNode(reportServerDoc.DocumentElement, true);
                     xdoc.DocumentElement.AppendChild(mxn);
 
                     // The module node is stripped from the written copy only; the in-memory

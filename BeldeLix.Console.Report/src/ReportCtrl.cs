@@ -429,9 +429,9 @@ namespace BeldeLix.Console.Report
 
                     xmlDictionnaire.SelectSingleNode("/x3webadmin/reply/data/params").AppendChild(xmlNodeParam);
 
-                    var xmlNode1 = xmlDictionnaire.CreateElement("hidden");
-                    xmlNode1.InnerText = "true";
-                    xmlNodeParam.AppendChild(xmlNode1);
+                    var hiddenNode = xmlDictionnaire.CreateElement("hidden");
+                    hiddenNode.InnerText = "true";
+                    xmlNodeParam.AppendChild(hiddenNode);
                     var newXmlNodeParam = xmlConfig.CreateElement(componentReportInstallStatus);
                     var installstatusNode = pxmlServer.DocumentElement.SelectSingleNode("./module/" + componentReportInstallStatus);
                     var value = installstatusNode.InnerText;
@@ -479,19 +479,19 @@ namespace BeldeLix.Console.Report
 
                 foreach (string unwantedValue in lstUnwantedValues)
                 {
-                    var mxn2 = mxn.SelectSingleNode("./" + unwantedValue);
+                    var unwantedNode = mxn.SelectSingleNode("./" + unwantedValue);
 
-                    if (mxn2 != null)
+                    if (unwantedNode != null)
                     {
-                        _traceHelper.Error("Deleting unwanted value \"" + mxn2.Name + "\" in dictionary ");
-                        mxn.RemoveChild(mxn2);
+                        _traceHelper.Error("Deleting unwanted value \"" + unwantedNode.Name + "\" in dictionary ");
+                        mxn.RemoveChild(unwantedNode);
                     }
                 }
 
                 _traceHelper.Debug($"Adding current value \"{mxn.Name}\" in dictionary");
                 foreach (string newValue in lstUnwantedValues)
                 {
-                    XmlNode mxn2 = xmlDictionnaire.CreateElement(newValue);
+                    XmlNode newValueNode = xmlDictionnaire.CreateElement(newValue);
 
                     string strXmlConfig = "";
                     try
@@ -531,11 +531,11 @@ namespace BeldeLix.Console.Report
                             {
                                 strXmlConfigValue = strDefaultValue;
                             }
-                            mxn2.InnerText = strXmlConfigValue;
+                            newValueNode.InnerText = strXmlConfigValue;
                             break;
 
                         case "value_init":
-                            mxn2.InnerText = strXmlConfig;
+                            newValueNode.InnerText = strXmlConfig;
                             break;
 
                         case "changed":
@@ -545,23 +545,23 @@ namespace BeldeLix.Console.Report
                             // case.
                             if (strXmlConfig == "" && strXmlConfig == strXmlConfigValue && strDefaultValue != "")
                             {
-                                mxn2.InnerText = Boolean.TrueString;
+                                newValueNode.InnerText = Boolean.TrueString;
                             }
                             else
                             {
-                                mxn2.InnerText = Boolean.FalseString;
+                                newValueNode.InnerText = Boolean.FalseString;
                             }
                             break;
 
                         case "updated":
                             // Compares the config value with an unmodified copy of itself, so
                             // updated is always False here.
-                            mxn2.InnerText = strXmlConfig == strXmlConfigValue ? Boolean.FalseString : Boolean.TrueString;
+                            newValueNode.InnerText = strXmlConfig == strXmlConfigValue ? Boolean.FalseString : Boolean.TrueString;
                             break;
                     }
 
                     // ajout dans l'attribut
-                    mxn.AppendChild(mxn2);
+                    mxn.AppendChild(newValueNode);
                 }
             }
         }

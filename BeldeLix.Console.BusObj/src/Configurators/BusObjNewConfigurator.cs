@@ -746,9 +746,9 @@ namespace BeldeLix.Console.BusObj.Configurators
 
                 stsol.Seek(0, SeekOrigin.Begin);
                 string strContentSol;
-                using (var sr1 = new StreamReader(stsol))
+                using (var srSol = new StreamReader(stsol))
                 {
-                    strContentSol = sr1.ReadToEnd();
+                    strContentSol = srSol.ReadToEnd();
                 }
                 xmlwrtsol.Close();
                 //On envoie le fichier solution sur l'Adxadmin de la solution.

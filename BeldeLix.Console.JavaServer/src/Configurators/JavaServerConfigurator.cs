@@ -284,16 +284,16 @@ namespace BeldeLix.Console.JavaServer.Configurators
                     // The request/reply for "getx3world" is written back into _xmlCommand,
                     // replacing the incoming command. UpdateSolutionpubs depends on this: when the
                     // request part lists no solutions, it reads them from the reply part.
-                    String strState2 = _javaserverCtrl.AdxAdminRequest(_xmlCompJavaServer, _adxAdmAdxInstall.AdxSadfsqCli, _javaserverCtrl.GetXmlRequest(_xmlCompJavaServer, "getx3world"), out _xmlCommand);
+                    String strReplyState = _javaserverCtrl.AdxAdminRequest(_xmlCompJavaServer, _adxAdmAdxInstall.AdxSadfsqCli, _javaserverCtrl.GetXmlRequest(_xmlCompJavaServer, "getx3world"), out _xmlCommand);
                     // The controller signals success with the literal "OK", while the local step
                     // states are lowercase "ok". The two are not interchangeable.
-                    if ( strState2 == "OK" )
+                    if ( strReplyState == "OK" )
                     {
                         strState = UpdateSolutionpubs();
                     }
                     else
                     {
-                        _traceHelper.Error(_txtHelper.GetText("errLoadPubs") + Config.LocalPlatformBr + strState2);
+                        _traceHelper.Error(_txtHelper.GetText("errLoadPubs") + Config.LocalPlatformBr + strReplyState);
                         strState = "ko";
                     }
                     _lstStepState[_nCurrentStep] = strState;
@@ -619,23 +619,23 @@ namespace BeldeLix.Console.JavaServer.Configurators
                     strResult = "warn";
                     continue;
                 }
-                string strHttpCode2 = _adxAdmSolution.Connect();
-                if ( strHttpCode2 != AdxServer.CST_RESPONSE_OK )
+                string strSolHttpCode = _adxAdmSolution.Connect();
+                if ( strSolHttpCode != AdxServer.CST_RESPONSE_OK )
                 {
                     _adxAdmSolution.Close();
                     _traceHelper.Error(_txtHelper.GetText("errConnectAdxAdmin") + " - (" + server.GetHostName() + ")");
-                    _traceHelper.Error(strHttpCode2);
+                    _traceHelper.Error(strSolHttpCode);
                     strResult = "warn";
                     continue;
                 }
 
                 CAdxSolutionList adxSolutionList = null;
-                strHttpCode2 = _adxAdmSolution.GetListSolutions(out adxSolutionList);
-                if ( strHttpCode2 != AdxServer.CST_RESPONSE_OK )
+                strSolHttpCode = _adxAdmSolution.GetListSolutions(out adxSolutionList);
+                if ( strSolHttpCode != AdxServer.CST_RESPONSE_OK )
                 {
                     _adxAdmSolution.Close();
                     _traceHelper.Error(_txtHelper.GetText("errCanGetListSolution") + " - (" + server.GetHostName() + ")");
-                    _traceHelper.Error(strHttpCode2);
+                    _traceHelper.Error(strSolHttpCode);
                     strResult = "warn";
                     continue;
                 }
@@ -662,11 +662,11 @@ namespace BeldeLix.Console.JavaServer.Configurators
                 _traceHelper.Info(_txtHelper.GetText("msgLoadSolutionFile") + " (" + solution.Name + ")");
 
                 byte[] baSolution = null;
-                strHttpCode2 = _adxAdmSolution.AdxSadfsqCli.GetFile(strPathfile, out baSolution);
-                if ( strHttpCode2 != AdxServer.CST_RESPONSE_OK )
+                strSolHttpCode = _adxAdmSolution.AdxSadfsqCli.GetFile(strPathfile, out baSolution);
+                if ( strSolHttpCode != AdxServer.CST_RESPONSE_OK )
                 {
                     _traceHelper.Error(_txtHelper.GetText("errCanGetSolution"));
-                    _traceHelper.Error(strHttpCode2);
+                    _traceHelper.Error(strSolHttpCode);
                     _adxAdmSolution.Close();
                     strResult = "warn";
                     continue;
@@ -736,11 +736,11 @@ namespace BeldeLix.Console.JavaServer.Configurators
                     moduleToCreate.FromXml(xmlModule);
                 }
 
-                strHttpCode2 = _javaserverCtrl.SaveSolutionXmlAndJson(solutionServer, _cfgConfig);
+                strSolHttpCode = _javaserverCtrl.SaveSolutionXmlAndJson(solutionServer, _cfgConfig);
 
-                if ( strHttpCode2 != AdxServer.CST_RESPONSE_OK )
+                if ( strSolHttpCode != AdxServer.CST_RESPONSE_OK )
                 {
-                    _traceHelper.Error(_txtHelper.GetText("errSaveSolution") + "\n" + strHttpCode2);
+                    _traceHelper.Error(_txtHelper.GetText("errSaveSolution") + "\n" + strSolHttpCode);
                     _adxAdmSolution.Close();
                     strResult = "warn";
                 }

@@ -270,17 +270,17 @@ namespace BeldeLix.Console.ModulesCommons.ResultPanes
                             if (this._strForcedExt != null)
                             {
                                 language = this._strForcedExt;
-                                string language2 = properties.GetLanguageFromExtension(language);
-                                if (language2 != null)
+                                string configLanguage = properties.GetLanguageFromExtension(language);
+                                if (configLanguage != null)
                                 {
-                                    this.scintillaEditor.ConfigurationLanguage = language2;
+                                    this.scintillaEditor.ConfigurationLanguage = configLanguage;
                                 }
                             }
                             else if (_strFilename.IndexOf(".") > 0) {
                                 language = _strFilename.Substring(_strFilename.LastIndexOf(".") + 1).ToLower();
-                                string language2 = properties.GetLanguageFromExtension(language);
-                                if (language2 != null) {
-                                    this.scintillaEditor.ConfigurationLanguage = language2;
+                                string configLanguage = properties.GetLanguageFromExtension(language);
+                                if (configLanguage != null) {
+                                    this.scintillaEditor.ConfigurationLanguage = configLanguage;
                                 }
                             }
                         }

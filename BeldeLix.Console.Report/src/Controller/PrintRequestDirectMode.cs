@@ -476,8 +476,8 @@ namespace BeldeLix.Console.Report.Controller
                 {
                     foreach (var subitem in categoryItem.Category)
                     {
-                        var categoryXml2 = BuildCategory(categoryItem, subitem);
-                        categoryXml.Category.Add(categoryXml2);
+                        var subCategoryXml = BuildCategory(categoryItem, subitem);
+                        categoryXml.Category.Add(subCategoryXml);
                         if (subitem.Field != null)
                         {
                             foreach (var field in subitem.Field)
@@ -753,14 +753,14 @@ namespace BeldeLix.Console.Report.Controller
 
             var save2OK = true;
             var solutionConfig = ConfigReadWriteHelper.ReadServerSolutions(_xmlServer, _sadFsqClient, true);
-            var profileToDelete2 = solutionConfig?.Lornetro.Profile.Find(prop => prop.Id == profileIdToRemove);
-            if (profileToDelete2 == null)
+            var solutionProfileToDelete = solutionConfig?.Lornetro.Profile.Find(prop => prop.Id == profileIdToRemove);
+            if (solutionProfileToDelete == null)
             {
                 _traceHelper.Warning("Profile '" + profileIdToRemove + "' doesn't exist in " + ConfigReadWriteHelper.GetServerSolutionsConfigFilename(_xmlServer) + ".");
             }
             else
             {
-                solutionConfig.Lornetro.Profile.Remove(profileToDelete2);
+                solutionConfig.Lornetro.Profile.Remove(solutionProfileToDelete);
                 save2OK = ConfigReadWriteHelper.SaveServerSolutionsConfig(solutionConfig, _sadFsqClient, _xmlServer);
             }
 
@@ -1013,7 +1013,7 @@ namespace BeldeLix.Console.Report.Controller
                 ConfigReadWriteHelper.SaveServerSolutionsConfig(xmlServer, command, sadFsqClient);
             }
 
-            string serviceDisplayName1 = defaultConfig.General.PrefixTitle + profileId;
+            string serviceDisplayName = defaultConfig.General.PrefixTitle + profileId;
 
             string result = null;
             if (!string.IsNullOrEmpty(defaultConfig.General.PrefixTitle))
@@ -1024,7 +1024,7 @@ namespace BeldeLix.Console.Report.Controller
 
                 if (serviceExists)
                 {
-                    result = WinServiceStop(serviceDisplayName1, string.Empty, sadFsqClient, false);
+                    result = WinServiceStop(serviceDisplayName, string.Empty, sadFsqClient, false);
                     result = UninstallPrintServer(fullName, xmlServer);
 
                     if (result == AdxServer.CST_RESPONSE_OK)
@@ -1044,8 +1044,8 @@ namespace BeldeLix.Console.Report.Controller
                 }
                 passwd = ToHex(passwd);
 
-                result = InstallPrintServer(serviceDisplayName1, defaultConfig.General.PrefixName + profileId, defaultConfig.General.Description, profileId, defaultConfig.General.User, passwd, (defaultConfig.General.SafeMode == 1), xmlServer);
-                result = WinServiceStart(serviceDisplayName1, string.Empty, sadFsqClient);
+                result = InstallPrintServer(serviceDisplayName, defaultConfig.General.PrefixName + profileId, defaultConfig.General.Description, profileId, defaultConfig.General.User, passwd, (defaultConfig.General.SafeMode == 1), xmlServer);
+                result = WinServiceStart(serviceDisplayName, string.Empty, sadFsqClient);
 
                 result = StartServicesIfUpdateCase(xmlServer, sadFsqClient, command, profileId, result);
             }

@@ -497,20 +497,20 @@ namespace BeldeLix.Console.Report.ResultPanes
 
 		protected override void ConstructActionMenu()
 		{
-			var item0 = new CMenuEntry(_txtHelper.GetText("tipAddPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applinew16.ico", _cfgConfig));
-			item0.Clicked += new EventHandler(ButtonAdd_Click);
-			var item2 = new CMenuEntry(_txtHelper.GetText("tipDelPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applidel16.ico", _cfgConfig));
-			item2.Clicked += new EventHandler(BtUnpublish_Click);
-			var item1 = new CMenuEntry(_txtHelper.GetText("tipApplyPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "pub16.ico", _cfgConfig));
-			item1.Clicked += new EventHandler(ButtonPublish_Click);
+			var itemAdd = new CMenuEntry(_txtHelper.GetText("tipAddPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applinew16.ico", _cfgConfig));
+			itemAdd.Clicked += new EventHandler(ButtonAdd_Click);
+			var itemDel = new CMenuEntry(_txtHelper.GetText("tipDelPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applidel16.ico", _cfgConfig));
+			itemDel.Clicked += new EventHandler(BtUnpublish_Click);
+			var itemPub = new CMenuEntry(_txtHelper.GetText("tipApplyPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "pub16.ico", _cfgConfig));
+			itemPub.Clicked += new EventHandler(ButtonPublish_Click);
 
-			var item3Blank = new CMenuEntry { Separator = true };
+			var itemBlank = new CMenuEntry { Separator = true };
 
-			var item7 = new CMenuEntry(_txtHelper.GetText("lblCopyCommandForBatchScript") + " to publish solution(s)", CopyForBatchPrintServerSetSolutions_Click);
-			var item8 = new CMenuEntry(_txtHelper.GetText("lblCopyCommandForBatchScript") + " to add solution", CopyForBatchPrintServerAddSolution_Click);
-			var item9 = new CMenuEntry(_txtHelper.GetText("lblCopyCommandForBatchScript") + " to unpublish solution", CopyForBatchPrintServerDelSolution_Click);
-			var item10 = new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), HelpEdit);
-			var item11 = new CMenuEntry(_txtHelper.GetText("btnRefresh"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig), Refresh_ButtonClick);
+			var itemCopySetSolutions = new CMenuEntry(_txtHelper.GetText("lblCopyCommandForBatchScript") + " to publish solution(s)", CopyForBatchPrintServerSetSolutions_Click);
+			var itemCopyAddSolution = new CMenuEntry(_txtHelper.GetText("lblCopyCommandForBatchScript") + " to add solution", CopyForBatchPrintServerAddSolution_Click);
+			var itemCopyDelSolution = new CMenuEntry(_txtHelper.GetText("lblCopyCommandForBatchScript") + " to unpublish solution", CopyForBatchPrintServerDelSolution_Click);
+			var itemHelp = new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), HelpEdit);
+			var itemRefresh = new CMenuEntry(_txtHelper.GetText("btnRefresh"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig), Refresh_ButtonClick);
 			var itemSqlCert = new CMenuEntry(_txtHelper.GetText("btnSaveSqlCertScript"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "save16.ico", _cfgConfig), AdxGenerateSqlCertificate_Click);
 
 			// GDEBUG adds the batch-script entry for unpublishing. The ordinary menu has only the
@@ -519,35 +519,35 @@ namespace BeldeLix.Console.Report.ResultPanes
 			{
 				_actionMenu = new IMenuEntry[]
 				{
-					item0, 
-					item2, 
-					item1, 
-					item3Blank, 
+					itemAdd, 
+					itemDel, 
+					itemPub, 
+					itemBlank, 
 					itemSqlCert, 
-					item3Blank, 
-					item7, 
-					item8, 
-					item9, 
-					item3Blank, 
-					item11, 
-					item10
+					itemBlank, 
+					itemCopySetSolutions, 
+					itemCopyAddSolution, 
+					itemCopyDelSolution, 
+					itemBlank, 
+					itemRefresh, 
+					itemHelp
 				};
 			}
 			else
 			{
 				_actionMenu = new IMenuEntry[]
 				{
-					item0, 
-					item2, 
-					item1, 
-					item3Blank, 
+					itemAdd, 
+					itemDel, 
+					itemPub, 
+					itemBlank, 
 					itemSqlCert,
-					item3Blank, 
-					item7, 
-					item8, 
-					item3Blank, 
-					item11, 
-					item10
+					itemBlank, 
+					itemCopySetSolutions, 
+					itemCopyAddSolution, 
+					itemBlank, 
+					itemRefresh, 
+					itemHelp
 				};
 			}
 		}
@@ -566,26 +566,26 @@ namespace BeldeLix.Console.Report.ResultPanes
 			itemPub.Clicked += new EventHandler(ButtonPublish_Click);
 			   itemPub.ToolTipText = _txtHelper.GetText("tipApplyPublish");
 			itemPub.Text = _txtHelper.GetText("tipApplyPublish");
-			  var itemBlank1 = new CToolBarButton { Separator = true };
-			  var item11 = new CToolBarButton( (Icon) ResourceHelper.GetResource( ResourceTypes.ICON,"refresh16.ico", _cfgConfig), Refresh_ButtonClick){
+			  var itemBlank = new CToolBarButton { Separator = true };
+			  var itemRefresh = new CToolBarButton( (Icon) ResourceHelper.GetResource( ResourceTypes.ICON,"refresh16.ico", _cfgConfig), Refresh_ButtonClick){
 			     Text = _txtHelper.GetText("btnRefresh"), ToolTipText = _txtHelper.GetText("tipRefreshScreen") };
-			 var item10 = new CToolBarButton( (Icon) ResourceHelper.GetResource( ResourceTypes.ICON,"help16.ico", _cfgConfig), HelpEdit){
+			 var itemHelp = new CToolBarButton( (Icon) ResourceHelper.GetResource( ResourceTypes.ICON,"help16.ico", _cfgConfig), HelpEdit){
 			     Text = _txtHelper.GetText("btnHelp"), ToolTipText = _txtHelper.GetText("tipHelp") };
-			 var item12 = new CToolBarButton( (Icon) null, CopyForBatchPrintServerSetSolutions_Click)
+			 var itemCopySetSolutions = new CToolBarButton( (Icon) null, CopyForBatchPrintServerSetSolutions_Click)
 			    { Text = _txtHelper.GetText("lblCopyCommandForBatchScript") + " publish solutions" };
-			 var item13 = new CToolBarButton( (Icon) null, CopyForBatchPrintServerAddSolution_Click)
+			 var itemCopyAddSolution = new CToolBarButton( (Icon) null, CopyForBatchPrintServerAddSolution_Click)
 			    { Text = _txtHelper.GetText("lblCopyCommandForBatchScript") + " add solution" };
-			 var item14 = new CToolBarButton( (Icon) null, CopyForBatchPrintServerDelSolution_Click)
+			 var itemCopyDelSolution = new CToolBarButton( (Icon) null, CopyForBatchPrintServerDelSolution_Click)
 			    { Text = _txtHelper.GetText("lblCopyCommandForBatchScript") + " del solution" };
 
 			// The batch-script buttons appear on the toolbar only in GDEBUG.
 			if (Config.GDEBUG)
 			{
-				_actionToolBar = new IToolBarButton[] { itemAdd, itemPub, itemDel, itemBlank1, item11, item10, item12, item13, item14 };
+				_actionToolBar = new IToolBarButton[] { itemAdd, itemPub, itemDel, itemBlank, itemRefresh, itemHelp, itemCopySetSolutions, itemCopyAddSolution, itemCopyDelSolution };
 			}
 			else
 			{
-				_actionToolBar = new IToolBarButton[] { itemAdd, itemPub, itemDel, itemBlank1, item11, item10};
+				_actionToolBar = new IToolBarButton[] { itemAdd, itemPub, itemDel, itemBlank, itemRefresh, itemHelp};
 			}
 		}
 

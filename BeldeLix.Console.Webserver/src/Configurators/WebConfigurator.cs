@@ -1082,31 +1082,31 @@ namespace BeldeLix.Console.Webserver.Configurators
 
             string strHttpPort = "";
             XmlDocument xmlReqDictionary = null, xmlReqData = null;
-            string strResponse2 = "";
+            string strRequestResponse = "";
             // A repository reply already embedded in the component document is used before a fresh
             // request is sent.
             if (_xmlCompWeb.DocumentElement.SelectSingleNode("./getrepository") != null)
             {
                 xmlReqDictionary = new XmlDocument();
                 xmlReqDictionary.AppendChild(xmlReqDictionary.ImportNode(_xmlCompWeb.DocumentElement.SelectSingleNode("./getrepository/x3webadmin"), true));
-                strResponse2 = "OK";
+                strRequestResponse = "OK";
             }
             else
             {
-                strResponse2 = _webCtrl.AdxAdminRequest(_xmlCompWeb, _adxAdmAdxInstall.AdxSadfsqCli, _webCtrl.GetXmlRequest(_xmlCompWeb, "getrepository"), out xmlReqDictionary);
+                strRequestResponse = _webCtrl.AdxAdminRequest(_xmlCompWeb, _adxAdmAdxInstall.AdxSadfsqCli, _webCtrl.GetXmlRequest(_xmlCompWeb, "getrepository"), out xmlReqDictionary);
             }
-            if (strResponse2 != "OK")
+            if (strRequestResponse != "OK")
             {
-                throw new ApplicationException(_txtHelper.GetText("errCommandLaunch") + "(getrepository)" + "\r\n" + strResponse2);
+                throw new ApplicationException(_txtHelper.GetText("errCommandLaunch") + "(getrepository)" + "\r\n" + strRequestResponse);
             }
             // The HTTP port is known only when the dictionary maps an apache port. Otherwise
             // web.http.port is stored as an empty string.
             if (xmlReqDictionary.SelectSingleNode("/x3webadmin/reply/data/params/param[consolemapping='all.apache.apacheport']") != null)
             {
-                strResponse2 = _webCtrl.AdxAdminRequest(_xmlCompWeb, _adxAdmAdxInstall.AdxSadfsqCli, _webCtrl.GetXmlRequest(_xmlCompWeb, "getconfig"), out xmlReqData);
-                if (strResponse2 != "OK")
+                strRequestResponse = _webCtrl.AdxAdminRequest(_xmlCompWeb, _adxAdmAdxInstall.AdxSadfsqCli, _webCtrl.GetXmlRequest(_xmlCompWeb, "getconfig"), out xmlReqData);
+                if (strRequestResponse != "OK")
                 {
-                    throw new ApplicationException(_txtHelper.GetText("errCommandLaunch") + "(getconfig)" + "\r\n" + strResponse2);
+                    throw new ApplicationException(_txtHelper.GetText("errCommandLaunch") + "(getconfig)" + "\r\n" + strRequestResponse);
                 }
                 strHttpPort = xmlReqData.SelectSingleNode($"//{xmlReqDictionary.SelectSingleNode("/x3webadmin/reply/data/params/param[consolemapping='all.apache.apacheport']").Attributes["id"].InnerText}").InnerText;
             }

@@ -781,7 +781,7 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 		{			
 			if(lstWebSrvs.Count>0)
 			{
-				ArrayList liste1 = new ArrayList();
+				ArrayList serviceNodes = new ArrayList();
 				foreach(XmlNode nodeWebService in lstWebSrvs)
 				{						
 					#region decompactage@
@@ -843,32 +843,32 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 						else
 							imageIndex = 5;
 							
-						TreeNode item3 = new TreeNode(curLabel ,imageIndex ,imageIndex);	
-						item3.ForeColor = item.ForeColor;
+						TreeNode serviceNode = new TreeNode(curLabel ,imageIndex ,imageIndex);	
+						serviceNode.ForeColor = item.ForeColor;
 						
 						// The entry is copied under its solution node in the definitions document.
 						// Tag holds that copy, so later edits change the copy and not the
 						// poolgetdef reply.
 						XmlNode newNode = nodePublishedSolution.OwnerDocument.ImportNode(nodeWebService, true);
 						nodePublishedSolution.AppendChild(newNode);	
-						item3.Tag = newNode; //On met en tag le Pool de service trouvé afin d'avoir son ID()
+						serviceNode.Tag = newNode; //On met en tag le Pool de service trouvé afin d'avoir son ID()
 						
-						item3.Nodes.Add(itemState);
+						serviceNode.Nodes.Add(itemState);
 						
 						// Branches of unmatched solutions stay collapsed.
 						if(item.ImageIndex != 12)
 						{
-							item3.Expand();
+							serviceNode.Expand();
 							nodeAdxSrv.Expand();
 							treeFolder.Expand();
 							item.Expand();
 						}
 						
-						liste1.Add(item3);
+						serviceNodes.Add(serviceNode);
 					}
 				}
 				
-				nodeAdxSrv.Nodes.AddRange((TreeNode[])liste1.ToArray(typeof(TreeNode)));
+				nodeAdxSrv.Nodes.AddRange((TreeNode[])serviceNodes.ToArray(typeof(TreeNode)));
 			}
 		}
 		#endregion
@@ -1488,9 +1488,9 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 			}
 			else
 			{
-				XmlElement elt1 = curData.OwnerDocument.CreateElement(propertyName);
-				elt1.InnerText = propertyValue;
-				curData.AppendChild(elt1);
+				XmlElement propertyElement = curData.OwnerDocument.CreateElement(propertyName);
+				propertyElement.InnerText = propertyValue;
+				curData.AppendChild(propertyElement);
 			}                       
 		}
 		
