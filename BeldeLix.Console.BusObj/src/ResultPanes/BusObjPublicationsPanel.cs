@@ -232,55 +232,55 @@ namespace BeldeLix.Console.BusObj.ResultPanes
 
         protected override void ConstructActionMenu()
         {
-            CMenuEntry cmenuEntry = new CMenuEntry(this._txtHelper.GetText("tipAddPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applinew16.ico", this._cfgConfig));
-            cmenuEntry.Clicked += this.ButtonAdd_Click;
-            CMenuEntry cmenuEntry2 = new CMenuEntry(this._txtHelper.GetText("tipDelPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applidel16.ico", this._cfgConfig));
-            cmenuEntry2.Clicked += this.ButtonDel_Click;
-            CMenuEntry cmenuEntry3 = new CMenuEntry(this._txtHelper.GetText("tipApplyPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "bo16link.ico", this._cfgConfig));
-            cmenuEntry3.Clicked += this.ButtonPublish_Click;
-            CMenuEntry imenuEntry = new CMenuEntry();
-            imenuEntry.Separator = true;
-            CMenuEntry imenuEntry2 = new CMenuEntry(this._txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", this._cfgConfig), new EventHandler(this.HelpBusObj));
-            CMenuEntry cmenuEntry4 = new CMenuEntry(this._txtHelper.GetText("btnRefresh"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", this._cfgConfig), new EventHandler(this.Refresh_ButtonClick));
+            CMenuEntry addEntry = new CMenuEntry(this._txtHelper.GetText("tipAddPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applinew16.ico", this._cfgConfig));
+            addEntry.Clicked += this.ButtonAdd_Click;
+            CMenuEntry delEntry = new CMenuEntry(this._txtHelper.GetText("tipDelPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applidel16.ico", this._cfgConfig));
+            delEntry.Clicked += this.ButtonDel_Click;
+            CMenuEntry publishEntry = new CMenuEntry(this._txtHelper.GetText("tipApplyPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "bo16link.ico", this._cfgConfig));
+            publishEntry.Clicked += this.ButtonPublish_Click;
+            CMenuEntry separator = new CMenuEntry();
+            separator.Separator = true;
+            CMenuEntry helpEntry = new CMenuEntry(this._txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", this._cfgConfig), new EventHandler(this.HelpBusObj));
+            CMenuEntry refreshEntry = new CMenuEntry(this._txtHelper.GetText("btnRefresh"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", this._cfgConfig), new EventHandler(this.Refresh_ButtonClick));
             this._actionMenu = new CMenuEntry[]
             {
-                cmenuEntry,
-                cmenuEntry2,
-                imenuEntry,
-                cmenuEntry4,
-                imenuEntry2
+                addEntry,
+                delEntry,
+                separator,
+                refreshEntry,
+                helpEntry
             };
         }
 
         protected override void ContructActionToolBar()
         {
-            CToolBarButton ctoolBarButton = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applinew16.ico", this._cfgConfig));
-            ctoolBarButton.Clicked += this.ButtonAdd_Click;
-            ctoolBarButton.ToolTipText = this._txtHelper.GetText("tipAddPublish");
-            ctoolBarButton.Text = this._txtHelper.GetText("btnAddPublish");
-            CToolBarButton ctoolBarButton2 = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applidel16.ico", this._cfgConfig));
-            ctoolBarButton2.Clicked += this.ButtonDel_Click;
-            ctoolBarButton2.ToolTipText = this._txtHelper.GetText("tipDelPublish");
-            ctoolBarButton2.Text = this._txtHelper.GetText("btnUnpublish");
-            CToolBarButton ctoolBarButton3 = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "bo16link.ico", this._cfgConfig));
-            ctoolBarButton3.Clicked += this.ButtonPublish_Click;
-            ctoolBarButton3.ToolTipText = this._txtHelper.GetText("tipApplyPublish");
-            ctoolBarButton3.Text = this._txtHelper.GetText("btnPublish");
+            CToolBarButton addButton = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applinew16.ico", this._cfgConfig));
+            addButton.Clicked += this.ButtonAdd_Click;
+            addButton.ToolTipText = this._txtHelper.GetText("tipAddPublish");
+            addButton.Text = this._txtHelper.GetText("btnAddPublish");
+            CToolBarButton delButton = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applidel16.ico", this._cfgConfig));
+            delButton.Clicked += this.ButtonDel_Click;
+            delButton.ToolTipText = this._txtHelper.GetText("tipDelPublish");
+            delButton.Text = this._txtHelper.GetText("btnUnpublish");
+            CToolBarButton publishButton = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "bo16link.ico", this._cfgConfig));
+            publishButton.Clicked += this.ButtonPublish_Click;
+            publishButton.ToolTipText = this._txtHelper.GetText("tipApplyPublish");
+            publishButton.Text = this._txtHelper.GetText("btnPublish");
             CToolBarButton separator = new CToolBarButton();
             separator.Separator = true;
-            CToolBarButton ctoolBarButton4 = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", this._cfgConfig), new EventHandler(this.Refresh_ButtonClick));
-            ctoolBarButton4.Text = this._txtHelper.GetText("btnRefresh");
-            ctoolBarButton4.ToolTipText = this._txtHelper.GetText("tipRefreshScreen");
-            CToolBarButton ctoolBarButton5 = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", this._cfgConfig), new EventHandler(this.HelpBusObj));
-            ctoolBarButton5.Text = this._txtHelper.GetText("btnHelp");
-            ctoolBarButton5.ToolTipText = this._txtHelper.GetText("tipHelp");
+            CToolBarButton refreshButton = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", this._cfgConfig), new EventHandler(this.Refresh_ButtonClick));
+            refreshButton.Text = this._txtHelper.GetText("btnRefresh");
+            refreshButton.ToolTipText = this._txtHelper.GetText("tipRefreshScreen");
+            CToolBarButton helpButton = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", this._cfgConfig), new EventHandler(this.HelpBusObj));
+            helpButton.Text = this._txtHelper.GetText("btnHelp");
+            helpButton.ToolTipText = this._txtHelper.GetText("tipHelp");
             this._actionToolBar = new CToolBarButton[]
             {
-                ctoolBarButton,
-                ctoolBarButton2,
+                addButton,
+                delButton,
                 separator,
-                ctoolBarButton4,
-                ctoolBarButton5
+                refreshButton,
+                helpButton
             };
         }
 

@@ -346,10 +346,10 @@ namespace BeldeLix.Console.ModulesCommons.ResultPanes
         #region Menus
         protected override void ConstructActionMenu()
         {
-            CMenuEntry menuitem1;
-            menuitem1 = new CMenuEntry(_txtHelper.GetText("btnSave"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "save16.ico", _cfgConfig));
-            menuitem1.Clicked += new System.EventHandler(this.ClickMnuSave);
-            menuitem1.ShortCut = Shortcut.CtrlS;
+            CMenuEntry menuitemSave;
+            menuitemSave = new CMenuEntry(_txtHelper.GetText("btnSave"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "save16.ico", _cfgConfig));
+            menuitemSave.Clicked += new System.EventHandler(this.ClickMnuSave);
+            menuitemSave.ShortCut = Shortcut.CtrlS;
 
             CMenuEntry mitBarre1 = new CMenuEntry();
             mitBarre1.Separator = true;
@@ -358,62 +358,62 @@ namespace BeldeLix.Console.ModulesCommons.ResultPanes
             menuitemRefresh = new CMenuEntry(_txtHelper.GetText("btnRefresh"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig));
             menuitemRefresh.Clicked += new System.EventHandler(this.Refresh_ButtonClick);
 
-            CMenuEntry menuhmenu205_5;
-            menuhmenu205_5 = new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), new System.EventHandler(this.HelpClick));
+            CMenuEntry menuitemHelp;
+            menuitemHelp = new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), new System.EventHandler(this.HelpClick));
 
             // For adxinstalls.xml the Save entry and its separator are left out of the menu.
             if (this._strFilename == "adxinstalls.xml")
             {
                 _actionMenu = new IMenuEntry[] { menuitemRefresh, 
-                                    menuhmenu205_5
+                                    menuitemHelp
                 };
             }
             else
             {
-                _actionMenu = new IMenuEntry[] { menuitem1, 
+                _actionMenu = new IMenuEntry[] { menuitemSave, 
                                     mitBarre1,
                                     menuitemRefresh,
-                                    menuhmenu205_5
+                                    menuitemHelp
                 };
             }
         }
 
         protected override void ContructActionToolBar()
         {
-            CToolBarButton toolBarButton1;
-            toolBarButton1 = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "save16.ico", _cfgConfig));
-            toolBarButton1.Clicked += new System.EventHandler(this.ClickMnuSave);
-            toolBarButton1.ToolTipText = _txtHelper.GetText("tipSave");
-            toolBarButton1.Text = _txtHelper.GetText("btnSave");
-            toolBarButton1.ShortCut = System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.S;
+            CToolBarButton toolBarButtonSave;
+            toolBarButtonSave = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "save16.ico", _cfgConfig));
+            toolBarButtonSave.Clicked += new System.EventHandler(this.ClickMnuSave);
+            toolBarButtonSave.ToolTipText = _txtHelper.GetText("tipSave");
+            toolBarButtonSave.Text = _txtHelper.GetText("btnSave");
+            toolBarButtonSave.ShortCut = System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.S;
 
-            CToolBarButton tbrbtnAdvanced = new CToolBarButton();
-            tbrbtnAdvanced.Separator = true;
+            CToolBarButton toolBarSeparator = new CToolBarButton();
+            toolBarSeparator.Separator = true;
 
-            CToolBarButton toolBarButton3;
-            toolBarButton3 = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig));
-            toolBarButton3.ToolTipText = _txtHelper.GetText("tipRefreshSolution");
-            toolBarButton3.Clicked += new System.EventHandler(this.Refresh_ButtonClick);
+            CToolBarButton toolBarButtonRefresh;
+            toolBarButtonRefresh = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig));
+            toolBarButtonRefresh.ToolTipText = _txtHelper.GetText("tipRefreshSolution");
+            toolBarButtonRefresh.Clicked += new System.EventHandler(this.Refresh_ButtonClick);
 
-            CToolBarButton toolBarButton4;
-            toolBarButton4 = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), new System.EventHandler(this.HelpClick));
-            toolBarButton4.ToolTipText = _txtHelper.GetText("tipHelp");
+            CToolBarButton toolBarButtonHelp;
+            toolBarButtonHelp = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), new System.EventHandler(this.HelpClick));
+            toolBarButtonHelp.ToolTipText = _txtHelper.GetText("tipHelp");
 
             // For the install list the save button is disabled and also left out of the array,
             // together with its separator.
             if (this._strFilename == "adxinstalls.xml")
             {
-                toolBarButton1.Enabled = false;
-                _actionToolBar = new IToolBarButton[] { toolBarButton3 
-                                            , toolBarButton4
+                toolBarButtonSave.Enabled = false;
+                _actionToolBar = new IToolBarButton[] { toolBarButtonRefresh 
+                                            , toolBarButtonHelp
                 };
             }
             else
             {
-                _actionToolBar = new IToolBarButton[] { toolBarButton1
-                                            , tbrbtnAdvanced
-                                            , toolBarButton3 
-                                            , toolBarButton4
+                _actionToolBar = new IToolBarButton[] { toolBarButtonSave
+                                            , toolBarSeparator
+                                            , toolBarButtonRefresh 
+                                            , toolBarButtonHelp
                 };
             }
         }

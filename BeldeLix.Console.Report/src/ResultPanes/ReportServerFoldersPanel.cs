@@ -859,11 +859,11 @@ namespace BeldeLix.Console.Report.ResultPanes
 					{
 						foreach (XmlNode nodeConsoleConnection in xmlConsoleSol.SelectNodes("/solution/connexions/connexion [@id='" + id + "']"))
 						{
-							string strServerName1 = nodeConsoleConnection.SelectSingleNode("./host").Attributes["id"]?.InnerText;
-							string strServerName2 = nodePublishedConnection.SelectSingleNode("./host").Attributes["id"]?.InnerText;
+							string strConsoleServerName = nodeConsoleConnection.SelectSingleNode("./host").Attributes["id"]?.InnerText;
+							string strPublishedServerName = nodePublishedConnection.SelectSingleNode("./host").Attributes["id"]?.InnerText;
 							// Stored credentials are copied onto a console connection only when
 							// both hosts resolve to the same full host name.
-							if (Server.GetFullHostName(strServerName1, _cfgConfig) == Server.GetFullHostName(strServerName2, _cfgConfig))
+							if (Server.GetFullHostName(strConsoleServerName, _cfgConfig) == Server.GetFullHostName(strPublishedServerName, _cfgConfig))
 							{
 								nodeConsoleConnection.Attributes["user"].InnerText = nodePublishedConnection.Attributes["user"]?.InnerText;
 								nodeConsoleConnection.Attributes["pass"].InnerText = nodePublishedConnection.Attributes["pass"]?.InnerText;
@@ -1097,22 +1097,22 @@ namespace BeldeLix.Console.Report.ResultPanes
 			{
 				folderList = folderList + " " + nodeFolder.Attributes["ID"].InnerText;
 				XmlNode newNodeDossier = pXmlSol.CreateElement("dossier");
-				XmlAttribute attr1 = pXmlSol.CreateAttribute("id");
-				attr1.InnerText = nodeFolder.Attributes["ID"].InnerText;
-				newNodeDossier.Attributes.Append(attr1);
+				XmlAttribute attrId = pXmlSol.CreateAttribute("id");
+				attrId.InnerText = nodeFolder.Attributes["ID"].InnerText;
+				newNodeDossier.Attributes.Append(attrId);
 				// Every folder starts unchecked. DisplayPrintSolution or the user sets "yes"
 				// later.
-				XmlAttribute attr2 = pXmlSol.CreateAttribute("coche");
-				attr2.InnerText = "no";
-				newNodeDossier.Attributes.Append(attr2);
+				XmlAttribute attrCoche = pXmlSol.CreateAttribute("coche");
+				attrCoche.InnerText = "no";
+				newNodeDossier.Attributes.Append(attrCoche);
 				// Archive folders carry the folder they archive. LoadlistFolders shows this in
 				// brackets with image 2.
 				if (nodeFolder.SelectSingleNode("./ORIGINE") != null)
 				{
 					string txtArchiveOf = nodeFolder.SelectSingleNode("./ORIGINE").InnerText;
-					XmlAttribute attr3 = pXmlSol.CreateAttribute("archiveof");
-					attr3.InnerText = txtArchiveOf;
-					newNodeDossier.Attributes.Append(attr3);
+					XmlAttribute attrArchiveOf = pXmlSol.CreateAttribute("archiveof");
+					attrArchiveOf.InnerText = txtArchiveOf;
+					newNodeDossier.Attributes.Append(attrArchiveOf);
 				}
 
 				pXmlSol.SelectSingleNode("/solution/dossiers").AppendChild(newNodeDossier);
@@ -1171,9 +1171,9 @@ namespace BeldeLix.Console.Report.ResultPanes
 				if (nodeRuntime.Attributes["type"].InnerText == "MAIN")
 				{
 					mainServerName = nodeRuntime.Attributes["name"]?.InnerText;
-					XmlAttribute attr3 = pXmlSol.CreateAttribute("applisrv");
-					attr3.InnerText = "yes";
-					newNodeServer.Attributes.Append(attr3);
+					XmlAttribute attrApplisrv = pXmlSol.CreateAttribute("applisrv");
+					attrApplisrv.InnerText = "yes";
+					newNodeServer.Attributes.Append(attrApplisrv);
 				}
 
 				pXmlSol.SelectSingleNode("/solution/connexions").AppendChild(newNodeServer);
