@@ -1173,7 +1173,6 @@ namespace BeldeLix.Console.Report
                     else
                     {
                         //Same folder can be use for multiple solution
-                        //Correction ticket 311-30771-7065
                         if (!lstNodeSolutions.ContainsKey(solutionId))
                         {
                             lstNodeSolutions.Add(solutionId, objSolutionElem);
@@ -1249,7 +1248,6 @@ namespace BeldeLix.Console.Report
                 pxmlReportServer.DocumentElement.AppendChild(nodeProfilesSave);
             }
 
-            //Correction TA #311-30763 / 24285836
             //PrintRequestDirectMode writes a inistatus in the report xml.
             //we need to clean this node
             if (forceReload && (!String.IsNullOrEmpty(selectProfileId)) && (selectProfileId != "DEFAULT"))
