@@ -437,9 +437,9 @@ namespace BeldeLix.Console.Report
 				objInsElem.DoubleClick		+= Elem_DoubleClick;
 				// The Tag gets its own copy of the document, so nodes later cached into it
 				// (getadxsols, status nodes) never alter the entry kept in the module list.
-				XmlDocument x = new XmlDocument();
-				x.LoadXml(xmlPub.OuterXml);
-				objInsElem.Tag				= x;
+				XmlDocument xmlPubCopy = new XmlDocument();
+				xmlPubCopy.LoadXml(xmlPub.OuterXml);
+				objInsElem.Tag				= xmlPubCopy;
 				slElems.Add (strName, objInsElem);
 
 				lstElements.Add(objInsElem);
@@ -509,9 +509,9 @@ namespace BeldeLix.Console.Report
 				strToolTip, objIconReportServer);
 			objInsElem.Select		+= Elem_Select;
 			objInsElem.DoubleClick	+= Elem_DoubleClick;
-			XmlDocument x = new XmlDocument();
-			x.LoadXml(objXmlNewReportServer.OuterXml);
-			objInsElem.Tag = x;
+			XmlDocument xmlServerCopy = new XmlDocument();
+			xmlServerCopy.LoadXml(objXmlNewReportServer.OuterXml);
+			objInsElem.Tag = xmlServerCopy;
 			_lstReportElements.Add(objAdxRepServer.Name, objInsElem);
 
 			CModuleScopeElement[]	paElements	= new CModuleScopeElement[(_lstReportElements.Values).Count];

@@ -335,7 +335,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                             XmlNodeList xmlNodeList = xmlDocument.SelectNodes("/boworld/data/solutions/solution");
                             if (xmlNodeList.Count > 0)
                             {
-                                CAdxSolutionList getSolutionListDelegate = ModuleCtrl.getSolutionListDelegate();
+                                CAdxSolutionList solList = ModuleCtrl.getSolutionListDelegate();
                                 foreach (XmlNode solutionNode in xmlNodeList)
                                 {
                                     string solutionId = solutionNode.Attributes["id"].InnerText;
@@ -369,9 +369,9 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                                     {
                                     }
                                     this._busobjScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, this._txtHelper.GetText("msgRecupPub"));
-                                    if (getSolutionListDelegate.Contains(solutionId))
+                                    if (solList.Contains(solutionId))
                                     {
-                                        localFullHostName = Server.GetFullHostName(((IAdxSolution)getSolutionListDelegate[solutionId]).Server, this._cfgConfig);
+                                        localFullHostName = Server.GetFullHostName(((IAdxSolution)solList[solutionId]).Server, this._cfgConfig);
                                     }
                                     // Host names are compared after both go through
                                     // GetFullHostName. If the first lookup threw, fullHostName
@@ -380,7 +380,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                                     // local list also leaves localFullHostName empty and is treated as locked.
                                     if (localFullHostName == fullHostName)
                                     {
-                                        IAdxSolution adxSolution = (IAdxSolution)getSolutionListDelegate[solutionId];
+                                        IAdxSolution adxSolution = (IAdxSolution)solList[solutionId];
                                         solutionLabel = adxSolution.Label;
                                         // Each matching row adds a product icon to the shared
                                         // image list and uses the returned index. Repeated loads
@@ -420,9 +420,9 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                                                 // locally and the stored host resolves to the same
                                                 // machine. Otherwise the stored node is copied as it
                                                 // is.
-                                                if (getSolutionListDelegate.Contains(solutionBiId) && Server.GetFullHostName(((IAdxSolution)getSolutionListDelegate[solutionBiId]).Server, this._cfgConfig) == Server.GetFullHostName(solutionBiHost, this._cfgConfig))
+                                                if (solList.Contains(solutionBiId) && Server.GetFullHostName(((IAdxSolution)solList[solutionBiId]).Server, this._cfgConfig) == Server.GetFullHostName(solutionBiHost, this._cfgConfig))
                                                 {
-                                                    XmlNode newSolutionBi = this.CreateNewNodeSolutionBi((IAdxSolution)getSolutionListDelegate[solutionBiId]);
+                                                    XmlNode newSolutionBi = this.CreateNewNodeSolutionBi((IAdxSolution)solList[solutionBiId]);
                                                     if (newSolutionBi != null)
                                                     {
                                                         // The regenerated node would get a default dblink of
@@ -779,7 +779,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
             string solutionBiId = solutionBiNode.Attributes["id"].InnerText;
             string storedHost = solutionBiNode.SelectSingleNode("./host").InnerText;
             string solutionPath = solutionBiNode.SelectSingleNode("./path").InnerText;
-            CAdxSolutionList getSolutionListDelegate = ModuleCtrl.getSolutionListDelegate();
+            CAdxSolutionList solList = ModuleCtrl.getSolutionListDelegate();
             string fullHostName = null;
             string localServer = "";
             string solutionLabel = "";
@@ -797,15 +797,15 @@ namespace BeldeLix.Console.BusObj.ResultPanes
             catch (Exception)
             {
             }
-            if (getSolutionListDelegate.Contains(solutionBiId))
+            if (solList.Contains(solutionBiId))
             {
-                localServer = ((IAdxSolution)getSolutionListDelegate[solutionBiId]).Server;
+                localServer = ((IAdxSolution)solList[solutionBiId]).Server;
             }
             // Unlike Launch, the stored server is compared without resolving it, so a short name
             // against a full name shows as locked.
             if (localServer == fullHostName)
             {
-                IAdxSolution adxSolution = (IAdxSolution)getSolutionListDelegate[solutionBiId];
+                IAdxSolution adxSolution = (IAdxSolution)solList[solutionBiId];
                 solutionLabel = adxSolution.Label;
                 imageIndex = this.imageList1.Images.Add(ModuleCtrl.GetProductIcon(adxSolution.Type, true, this._cfgConfig).ToBitmap(), Color.Transparent);
                 // Nine values are given for eight columns. The ninth, the locked flag, is kept as
@@ -965,13 +965,13 @@ namespace BeldeLix.Console.BusObj.ResultPanes
             // may be unpublished.
             if (this.listView1.SelectedItems[0].SubItems[3].Text == this._txtHelper.GetText("motNo"))
             {
-                CAdxSolutionList getSolutionListDelegate = ModuleCtrl.getSolutionListDelegate();
+                CAdxSolutionList solList = ModuleCtrl.getSolutionListDelegate();
                 XmlNode publishedNode = (XmlNode)this.listView1.SelectedItems[0].Tag;
                 XmlNode solutionBiNode = publishedNode.SelectSingleNode("./solutionbis/solutionbi");
                 // The solution is looked up by the published id. An id absent from the local list
                 // yields whatever the indexer returns for a missing key, and the configurator
                 // receives that.
-                IAdxSolution adxSolutionBi = (IAdxSolution)getSolutionListDelegate[publishedNode.Attributes["id"].InnerText];
+                IAdxSolution adxSolutionBi = (IAdxSolution)solList[publishedNode.Attributes["id"].InnerText];
                 if (MessageBox.Show(this._txtHelper.GetText("msgAskDecrocheBusObj"), this._txtHelper.GetText("titUnpubSol"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     IAdxConfigurator adxConfigurator = null;

@@ -838,8 +838,8 @@ namespace BeldeLix.Console.Report.Configurators
             // The updated component XML is appended to the cached module document, so later
             // GetModuleXml/BuildModuleXml calls see the new values. CleanModule runs first to
             // remove the old copy.
-            XmlNode temp = _xmlCompReport.ImportNode(compReport.ToXml().DocumentElement, true);
-            _xmlCompReport.DocumentElement.AppendChild(temp);
+            XmlNode compReportNode = _xmlCompReport.ImportNode(compReport.ToXml().DocumentElement, true);
+            _xmlCompReport.DocumentElement.AppendChild(compReportNode);
             // The install registry is written only after the module cache has been updated. If
             // this call fails, the cache is already changed while the registry is not.
             strAdxAdminResult = _adxAdmAdxInstall.SetAdxInstall(adxInstall);

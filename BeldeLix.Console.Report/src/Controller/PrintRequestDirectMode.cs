@@ -427,16 +427,16 @@ namespace BeldeLix.Console.Report.Controller
             {
                 throw (new Exception("Config error : " + profileId + " not found in file " + ConfigReadWriteHelper.GetAdxEditionServerConfigFilename(xmlServer) + "."));
             }
-            var sb = new X3WebadminXml();
+            var webadminXml = new X3WebadminXml();
             var dataValuesString = string.Empty;
             var val = dataValuesString;
-            sb.Reply.Data.TextValue = val;
-            sb.Reply.Data.Id = "getconfig";
+            webadminXml.Reply.Data.TextValue = val;
+            webadminXml.Reply.Data.Id = "getconfig";
             var elapsedTimeOfMethod = DateTime.Now.Subtract(startOfMethod);
-            sb.Reply.SetStartDateTime(startOfMethod);
-            sb.Reply.ElapsedTime = elapsedTimeOfMethod;
-            sb.Reply.Status = "ok";
-            var getResponseXml = ConfigReadWriteHelper.SerializeToXml(sb);
+            webadminXml.Reply.SetStartDateTime(startOfMethod);
+            webadminXml.Reply.ElapsedTime = elapsedTimeOfMethod;
+            webadminXml.Reply.Status = "ok";
+            var getResponseXml = ConfigReadWriteHelper.SerializeToXml(webadminXml);
             var replyData = getResponseXml.SelectSingleNode("x3webadmin/reply/data");
             foreach (var kvp in getServerConfigIni)
             {

@@ -670,9 +670,9 @@ namespace BeldeLix.Console.Webserver.Configurators
                         // "@", the node is the solution host.
                         if (strSolutionBd.Contains("@"))
                         {
-                            string[] tmp = strSolutionBd.Split('@');
-                            strSolutionNode = tmp[0];
-                            strSolutionBd = tmp[1];
+                            string[] solutionBdParts = strSolutionBd.Split('@');
+                            strSolutionNode = solutionBdParts[0];
+                            strSolutionBd = solutionBdParts[1];
                         }
                         else
                         {
