@@ -985,9 +985,7 @@ namespace BeldeLix.Console.Report
 		{
 			XmlDocument xmlDocument = GetReportDocument(_formerSelectedElement);
 
-			bool res = xmlDocument != null && xmlDocument.Equals(pxmlReportServer);
-			
-			return res;
+			return xmlDocument != null && xmlDocument.Equals(pxmlReportServer);
 		}
 		#endregion
 

@@ -153,9 +153,7 @@ namespace BeldeLix.Console.Report.Controller
             webAdmin.Reply.Status = "ok";
             webAdmin.Reply.Data.Id = "getservices";
 
-            var xml = ConfigReadWriteHelper.SerializeToXml(webAdmin);
-
-            return xml;
+            return ConfigReadWriteHelper.SerializeToXml(webAdmin);
         }
 
         private string GetWinServiceStatus(string serviceName, string serviceDisplayName)
@@ -186,14 +184,12 @@ namespace BeldeLix.Console.Report.Controller
 
         private string WinServiceStart(string serviceName, string optionParameters, ISadFsq sadFsqClient)
         {
-            var result = WinServiceStartStop(new List<string>() { serviceName }, 1, optionParameters, sadFsqClient, true);
-            return result;
+            return WinServiceStartStop(new List<string>() { serviceName }, 1, optionParameters, sadFsqClient, true);
         }
 
         private string WinServiceStop(string serviceName, string optionParameters, ISadFsq sadFsqClient, bool showError)
         {
-            var result = WinServiceStartStop(new List<string>() { serviceName }, 0, optionParameters, sadFsqClient, showError);
-            return result;
+            return WinServiceStartStop(new List<string>() { serviceName }, 0, optionParameters, sadFsqClient, showError);
         }
 
         private string WinServiceStartStop(string serviceName, int startOrStop, string optionParameters, ISadFsq sadFsqClient)
@@ -429,8 +425,7 @@ namespace BeldeLix.Console.Report.Controller
             }
             var webadminXml = new X3WebadminXml();
             var dataValuesString = string.Empty;
-            var val = dataValuesString;
-            webadminXml.Reply.Data.TextValue = val;
+            webadminXml.Reply.Data.TextValue = dataValuesString;
             webadminXml.Reply.Data.Id = "getconfig";
             var elapsedTimeOfMethod = DateTime.Now.Subtract(startOfMethod);
             webadminXml.Reply.SetStartDateTime(startOfMethod);
@@ -716,8 +711,7 @@ namespace BeldeLix.Console.Report.Controller
                 sResult = WinServiceStartStop(serviceName, verb.Equals("start", StringComparison.InvariantCultureIgnoreCase) ? 1 : 0, optionParam, _sadFsqClient);
             }
 
-            var xml = GetReply(startOfMethod, "startstop", sResult?.ToLower());
-            return xml;
+            return GetReply(startOfMethod, "startstop", sResult?.ToLower());
         }
 
         private bool DeleteProfilFromConfigXml(string profileIdToRemove)
@@ -1054,8 +1048,7 @@ namespace BeldeLix.Console.Report.Controller
                 _traceHelper.Error("SetConfig() Servicename empty defaultConfig.General.PrefixTitle, server " + ConfigReadWriteHelper.GetServerName(xmlServer));
             }
 
-            var xml = GetReply(startOfMethod, "setconfig", result?.ToLower());
-            return xml;
+            return GetReply(startOfMethod, "setconfig", result?.ToLower());
         }
 
         private string StartServicesIfUpdateCase(XmlDocument xmlServer, ISadFsq sadFsqClient, XmlDocument command, string profileId, string result)
@@ -1097,9 +1090,7 @@ namespace BeldeLix.Console.Report.Controller
         private bool IsUpdateMode(XmlDocument xmlServer, XmlDocument command)
         {
             var componentInstallStatus = xmlServer.DocumentElement.SelectSingleNode("./module/component.report.installstatus")?.InnerText;
-            var result = (!string.IsNullOrEmpty(componentInstallStatus) && componentInstallStatus.Equals("update", StringComparison.InvariantCultureIgnoreCase));
-
-            return result;
+            return !string.IsNullOrEmpty(componentInstallStatus) && componentInstallStatus.Equals("update", StringComparison.InvariantCultureIgnoreCase);
         }
 
         private int GetOnOff(string stringVal)
@@ -1221,8 +1212,7 @@ namespace BeldeLix.Console.Report.Controller
                 result = WinServiceStartStop(serviceNames, 3, string.Empty, sadFsqClient, true);
             }
 
-            var xml = GetReply(startOfMethod, "setadxsols", result);
-            return xml;
+            return GetReply(startOfMethod, "setadxsols", result);
         }
 
         private XmlDocument DelAdxSols(XmlDocument xmlServer, ISadFsq sadFsqClient, XmlDocument command, bool useCache)
@@ -1293,8 +1283,7 @@ namespace BeldeLix.Console.Report.Controller
                 CleanUpODBCDatasource(ODBCListToRemove, sadFsqClient);
             }
 
-            var xml = GetReply(startOfMethod, "deladxsols", result);
-            return xml;
+            return GetReply(startOfMethod, "deladxsols", result);
         }
 
         private void CheckAddODBCToRemove(string ODBCToRemove, AdxEditionServerSolutionsXml.RootObject solutions, List<string> ODBCListToRemove)
@@ -1362,8 +1351,7 @@ namespace BeldeLix.Console.Report.Controller
             var profileId = command.SelectSingleNode("x3webadmin/request/data/components/component").SelectSingleNode("report.service.adxsolsprof")?.InnerText;
 
             var resultComp = DeleteProfilFromConfigXml(profileId) ? AdxServer.CST_RESPONSE_OK : AdxServer.CST_RESPONSE_NOK;
-            var xml = GetReply(startOfMethod, "removeprofile", resultComp);
-            return xml;
+            return GetReply(startOfMethod, "removeprofile", resultComp);
         }
 
         private XmlDocument ResetComponent(XmlDocument xmlServer, ISadFsq sadFsqClient, XmlDocument command, string profileId)
@@ -1404,8 +1392,7 @@ namespace BeldeLix.Console.Report.Controller
             }
 
             // Services reply
-            var xml = GetReply(startOfMethod, "resetcomponent", uninstallResult);
-            return xml;
+            return GetReply(startOfMethod, "resetcomponent", uninstallResult);
         }
 
         private static XmlDocument GetReply(DateTime dateTimeBegin, string idReply, string statusOKNOOK)
@@ -1416,9 +1403,7 @@ namespace BeldeLix.Console.Report.Controller
             webadmin.Reply.ElapsedTime = elapsedTimeOfMethod;
             webadmin.Reply.Status = statusOKNOOK ?? "ok";
 
-            var xml = ConfigReadWriteHelper.SerializeToXml(webadmin);
-
-            return xml;
+            return ConfigReadWriteHelper.SerializeToXml(webadmin);
         }
 
         private static AdxOdbcConfigXml.RootObject ReadAdxOdbc(string xmlContent)

@@ -1243,8 +1243,7 @@ namespace BeldeLix.Console.Report.ResultPanes
 
 		private static string GetDatabaseType(XmlDocument xmlSolution)
 		{
-			var dbType = xmlSolution.SelectSingleNode("/solution/module [@family='DATABASE']").Attributes["type"].InnerText;
-			return dbType;
+			return xmlSolution.SelectSingleNode("/solution/module [@family='DATABASE']").Attributes["type"].InnerText;
 		}
 
 		private void ShowSelectedSolution(ListViewItem pItemSelected)
