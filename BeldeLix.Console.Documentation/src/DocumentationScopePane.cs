@@ -671,7 +671,7 @@ namespace BeldeLix.Console.Documentation
                     ISadFsq cl_fst = ClientBuilder.NewSadfsq(server, _cfgConfig);
 
                     // Login sur le serveur
-                    string response = ((IFSServer)cl_fst).Connect();
+                    string response = cl_fst.Connect();
 
                     // Publications are read only after a successful connect; on any other response
                     // the method still returns true, with no message and no Close call.
@@ -685,7 +685,7 @@ namespace BeldeLix.Console.Documentation
                         string _sPubFile = pxmlDocServer.DocumentElement.SelectSingleNode("./module/component.doc.path").InnerText;
                         // Publication file path is the component doc path plus the server's
                         // separator and the fixed publish file name.
-                        _sPubFile = _sPubFile + ((IServer)cl_fst).PfSeparator +
+                        _sPubFile = _sPubFile + cl_fst.PfSeparator +
                                     DocumentationCtrl.CST_PUBLISH_FILENAME;
 
                         // Test de l'existence du fichier de publication
@@ -859,7 +859,7 @@ namespace BeldeLix.Console.Documentation
                             }
                         }
                         // Déconnection du serveur
-                        ((IAdxServer)cl_fst).Close();
+                        cl_fst.Close();
                         Console.FastDialog.CloseAlert();
 
                     }

@@ -1242,7 +1242,7 @@ namespace BeldeLix.Console.Report
             if (nodeAdxsols == null || forceReload)
             {
                 XmlNode nodeProfilesSave = pxmlReportServer.CreateElement("getadxsols");
-                nodeProfilesSave.AppendChild(pxmlReportServer.ImportNode((XmlNode)xmlReply.DocumentElement, true));
+                nodeProfilesSave.AppendChild(pxmlReportServer.ImportNode(xmlReply.DocumentElement, true));
                 pxmlReportServer.DocumentElement.AppendChild(nodeProfilesSave);
             }
 

@@ -301,7 +301,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
             if (this._busobjCtrl.LoadServer(iserver, this._cfgConfig))
             {
                 ISadFsq sadFsq = ClientBuilder.NewSadfsq(iserver, this._cfgConfig);
-                string response = ((IFSServer)sadFsq).Connect();
+                string response = sadFsq.Connect();
                 // The connection is not closed on this path, and CloseAlert is not called either,
                 // because no alert has been raised yet.
                 if (response != AdxServer.CST_RESPONSE_OK)
@@ -312,7 +312,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                 }
                 this._busobjScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, this._txtHelper.GetText("msgLoadDocPubs"));
                 string publishFilePath = this._xmlBusObjServer.DocumentElement.SelectSingleNode("./module/component.busobj.path").InnerText;
-                publishFilePath = publishFilePath + ((IServer)sadFsq).PfSeparator + BusObjCST.CST_PUBLISH_FILENAME;
+                publishFilePath = publishFilePath + sadFsq.PfSeparator + BusObjCST.CST_PUBLISH_FILENAME;
                 // A missing publish file is not an error: the list simply stays empty.
                 if (sadFsq.IsFileExist(publishFilePath) == AdxServer.CST_RESPONSE_OK)
                 {
@@ -497,7 +497,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                         }
                     }
                 }
-                ((IAdxServer)sadFsq).Close();
+                sadFsq.Close();
                 this._busobjScopePane.Console.FastDialog.CloseAlert();
             }
         }
@@ -548,7 +548,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                 }
                 this._busobjScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, this._txtHelper.GetText("msgUpdateSolution") + "(" + pAdxSol.Name + ")");
                 ISadFsq sadFsq = ClientBuilder.NewSadfsq(iserver.GetHostName(), iserver.GetPort(), iserver.GetUser(), iserver.GetPwd(), this._cfgConfig);
-                string response = ((IFSServer)sadFsq).Connect();
+                string response = sadFsq.Connect();
                 if (response != AdxServer.CST_RESPONSE_OK)
                 {
                     this._busobjScopePane.Console.FastDialog.CloseAlert();
@@ -556,10 +556,10 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                     return false;
                 }
                 byte[] fileBytes;
-                response = sadFsq.GetFile(pAdxSol.ConfigPath + ((IServer)sadFsq).PfSeparator + "solution.xml", out fileBytes);
+                response = sadFsq.GetFile(pAdxSol.ConfigPath + sadFsq.PfSeparator + "solution.xml", out fileBytes);
                 if (response != AdxServer.CST_RESPONSE_OK)
                 {
-                    ((IAdxServer)sadFsq).Close();
+                    sadFsq.Close();
                     this._busobjScopePane.Console.FastDialog.CloseAlert();
                     MessageBox.Show(this._txtHelper.GetText("errCanGetSolution") + Config.LocalPlatformBr + response, this._txtHelper.GetText("titPubSol"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return false;
@@ -578,20 +578,20 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                 // elsewhere.
                 if (xmlDocument.SelectSingleNode("/solution/module[@family='BUSOBJ']") != null)
                 {
-                    ((IAdxServer)sadFsq).Close();
+                    sadFsq.Close();
                     this._busobjScopePane.Console.FastDialog.CloseAlert();
                     MessageBox.Show(this._txtHelper.GetText("errSolDejaBoPub"), this._txtHelper.GetText("titPubSol"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return false;
                 }
                 if (cadxSolution.ComponentApplication.Status != CAdxComponentStatus.ACTIVE)
                 {
-                    ((IAdxServer)sadFsq).Close();
+                    sadFsq.Close();
                     this._busobjScopePane.Console.FastDialog.CloseAlert();
                     MessageBox.Show(this._txtHelper.GetText("errSolMustConfigure"), this._txtHelper.GetText("titPubSol"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return false;
                 }
-                response = sadFsq.GetFile(pAdxSol.ConfigPath + ((IServer)sadFsq).PfSeparator + "FOLDERS.xml", out fileBytes);
-                ((IAdxServer)sadFsq).Close();
+                response = sadFsq.GetFile(pAdxSol.ConfigPath + sadFsq.PfSeparator + "FOLDERS.xml", out fileBytes);
+                sadFsq.Close();
                 if (response != AdxServer.CST_RESPONSE_OK)
                 {
                     this._busobjScopePane.Console.FastDialog.CloseAlert();
@@ -605,11 +605,11 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                 foldersDocument.LoadXml(foldersXml);
                 string userX3 = "";
                 string passX3 = "";
-                string hostName = ((IServer)sadFsq).GetHostName();
+                string hostName = sadFsq.GetHostName();
                 string adxPort = cadxSolution.ComponentRuntimeMain.GetStringValue("runtime.adxd.adxport");
-                ((IServer)sadFsq).SetPort(adxPort);
-                string user = ((IServer)sadFsq).GetUser();
-                string pwd = ((IServer)sadFsq).GetPwd();
+                sadFsq.SetPort(adxPort);
+                string user = sadFsq.GetUser();
+                string pwd = sadFsq.GetPwd();
                 // The main folder is taken as the last path segment after backslashes are
                 // normalised. For example, "D:\\Sage\\X3\\folders\\PROD" gives "PROD".
                 string mainFolder = cadxSolution.ComponentApplication.GetStringValue("application.folders.flddirmain").Replace("\\", "/");
@@ -674,7 +674,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                 }
                 this._busobjScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, this._txtHelper.GetText("msgUpdateSolution") + "(" + padxSolBi.Name + ")");
                 ISadFsq sadFsq = ClientBuilder.NewSadfsq(iserver.GetHostName(), iserver.GetPort(), iserver.GetUser(), iserver.GetPwd(), this._cfgConfig);
-                string response = ((IFSServer)sadFsq).Connect();
+                string response = sadFsq.Connect();
                 if (response != AdxServer.CST_RESPONSE_OK)
                 {
                     this._busobjScopePane.Console.FastDialog.CloseAlert();
@@ -682,8 +682,8 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                     return null;
                 }
                 byte[] fileBytes;
-                response = sadFsq.GetFile(padxSolBi.ConfigPath + ((IServer)sadFsq).PfSeparator + "solution.xml", out fileBytes);
-                ((IAdxServer)sadFsq).Close();
+                response = sadFsq.GetFile(padxSolBi.ConfigPath + sadFsq.PfSeparator + "solution.xml", out fileBytes);
+                sadFsq.Close();
                 if (response != AdxServer.CST_RESPONSE_OK)
                 {
                     this._busobjScopePane.Console.FastDialog.CloseAlert();
@@ -697,7 +697,7 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                 xmlDocument.LoadXml(xmlString);
                 CAdxSolution cadxSolution = new CAdxSolution(this._cfgConfig);
                 cadxSolution.FromXml(xmlDocument);
-                SolutionHelper solutionHelper = new SolutionHelper((IAdxSolution)cadxSolution, (XmlDocument)null, this._cfgConfig);
+                SolutionHelper solutionHelper = new SolutionHelper(cadxSolution, null, this._cfgConfig);
                 if (cadxSolution.ComponentApplication.Status != CAdxComponentStatus.ACTIVE)
                 {
                     this._busobjScopePane.Console.FastDialog.CloseAlert();

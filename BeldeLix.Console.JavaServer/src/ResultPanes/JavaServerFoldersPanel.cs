@@ -401,7 +401,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       if (!this._javaserverCtrl.LoadServer(server, this._cfgConfig))
         return;
       ISadFsq sadFsq = ClientBuilder.NewSadfsq(server, this._cfgConfig);
-      string response = ((IFSServer) sadFsq).Connect();
+      string response = sadFsq.Connect();
       if (response != AdxServer.CST_RESPONSE_OK)
       {
         this._javaserverScopePane.Console.SetStatusText(this._txtHelper.GetText("errConnectEchec"));
@@ -493,7 +493,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
           MessageBox.Show(this._txtHelper.GetText("errLoadPubs") + Config.LocalPlatformBr + response, this._txtHelper.GetText("errCommandLaunch"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
         }
         this._javaserverScopePane.Console.FastDialog.CloseAlert();
-        ((IAdxServer) sadFsq).Close();
+        sadFsq.Close();
       }
     }
 

@@ -214,7 +214,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
          if (_javaserverCtrl.LoadServer(iServer,_cfgConfig) == true)
          {
             ISadFsq iAdxServer = ClientBuilder.NewSadfsq(iServer, _cfgConfig);
-            string reply = ((IFSServer)iAdxServer).Connect();
+            string reply = iAdxServer.Connect();
             // On a failed connection the status bar and a message both show the reply text, and
             // nothing is loaded.
             if (reply != AdxServer.CST_RESPONSE_OK)
@@ -328,7 +328,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
                MessageBox.Show(_txtHelper.GetText("errLoadPubs") + Config.LocalPlatformBr + reply,
                   _txtHelper.GetText("errCommandLaunch"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            ((IAdxServer)iAdxServer).Close();
+            iAdxServer.Close();
             // The busy alert is closed on every path that reaches here, including after the error
             // branches have already closed it.
             _javaserverScopePane.Console.FastDialog.CloseAlert();

@@ -313,7 +313,7 @@ namespace BeldeLix.Console.ModulesCommons.ResultPanes
                         , MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
-            ((IAdxServer)fs).Close();
+            fs.Close();
 
             _scopePane.Console.FastDialog.CloseAlert();
             return true;
