@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using SDW = System.Drawing;
-using SD = System.Diagnostics;
 
 namespace BeldeLix.Console.BusObj
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml;
 using System.Windows.Forms;
 using System.Reflection;
-using SD = System.Diagnostics;
 using log4net;
 using System.IO;
 
