@@ -787,12 +787,12 @@ namespace BeldeLix.Console.JavaServer.Configurators
                 strResult = "warn";
                 return strResult;
             }
-            string strHttpCode2 = _adxAdmSolution.Connect();
-            if ( strHttpCode2 != AdxServer.CST_RESPONSE_OK )
+            string strSolHttpCode = _adxAdmSolution.Connect();
+            if ( strSolHttpCode != AdxServer.CST_RESPONSE_OK )
             {
                 _adxAdmSolution.Close();
                 _traceHelper.Error(_txtHelper.GetText("errConnectAdxAdmin") + " - (" + server.GetHostName() + ")");
-                _traceHelper.Error(strHttpCode2);
+                _traceHelper.Error(strSolHttpCode);
                 strResult = "warn";
                 return strResult;
             }
@@ -804,11 +804,11 @@ namespace BeldeLix.Console.JavaServer.Configurators
 
             _traceHelper.Info(_txtHelper.GetText("msgLoadSolutionFile") + " (" + solution.Name + ")");
             byte[] baSolution = null;
-            strHttpCode2 = _adxAdmSolution.AdxSadfsqCli.GetFile(strPathfile, out baSolution);
-            if ( strHttpCode2 != AdxServer.CST_RESPONSE_OK )
+            strSolHttpCode = _adxAdmSolution.AdxSadfsqCli.GetFile(strPathfile, out baSolution);
+            if ( strSolHttpCode != AdxServer.CST_RESPONSE_OK )
             {
                 _traceHelper.Error(_txtHelper.GetText("errCanGetSolution"));
-                _traceHelper.Error(strHttpCode2);
+                _traceHelper.Error(strSolHttpCode);
                 _adxAdmSolution.Close();
                 strResult = "warn";
                 return strResult;
@@ -886,11 +886,11 @@ namespace BeldeLix.Console.JavaServer.Configurators
 
             // The file is saved even when nothing changed, so a delx3world for an absent component
             // still rewrites solution.xml.
-            strHttpCode2 = _javaserverCtrl.SaveSolutionXmlAndJson(solutionServer, _cfgConfig);
+            strSolHttpCode = _javaserverCtrl.SaveSolutionXmlAndJson(solutionServer, _cfgConfig);
 
-            if ( strHttpCode2 != AdxServer.CST_RESPONSE_OK )
+            if ( strSolHttpCode != AdxServer.CST_RESPONSE_OK )
             {
-                _traceHelper.Error(_txtHelper.GetText("errSaveSolution") + "\n" + strHttpCode2);
+                _traceHelper.Error(_txtHelper.GetText("errSaveSolution") + "\n" + strSolHttpCode);
                 _adxAdmSolution.Close();
                 strResult = "warn";
                 return strResult;

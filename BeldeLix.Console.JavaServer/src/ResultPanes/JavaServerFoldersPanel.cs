@@ -528,21 +528,21 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
             strFolders = strFolders + " " + xmlNode.Attributes["id"].InnerText;
           }
         }
-        foreach (XmlNode xmlNode1 in nodePublishedSolution.SelectNodes("./connexions/connexion"))
+        foreach (XmlNode publishedConnection in nodePublishedSolution.SelectNodes("./connexions/connexion"))
         {
-          string innerText = xmlNode1.Attributes["id"].InnerText;
-          foreach (XmlNode xmlNode2 in xmlToCompare.SelectNodes("/solution/connexions/connexion[@id='" + innerText + "']"))
+          string connectionId = publishedConnection.Attributes["id"].InnerText;
+          foreach (XmlNode consoleConnection in xmlToCompare.SelectNodes("/solution/connexions/connexion[@id='" + connectionId + "']"))
           {
-            string strHost1 = xmlNode2.SelectSingleNode("./host").Attributes["id"].InnerText;
-            string strHost2 = xmlNode1.SelectSingleNode("./host").Attributes["id"].InnerText;
+            string consoleHost = consoleConnection.SelectSingleNode("./host").Attributes["id"].InnerText;
+            string publishedHost = publishedConnection.SelectSingleNode("./host").Attributes["id"].InnerText;
             // Credentials are copied only when both hosts resolve to the same full name, so a
             // connection id matching on another host keeps the console's values.
-            if (Server.GetFullHostName(strHost1, this._cfgConfig) == Server.GetFullHostName(strHost2, this._cfgConfig))
+            if (Server.GetFullHostName(consoleHost, this._cfgConfig) == Server.GetFullHostName(publishedHost, this._cfgConfig))
             {
               // The user is stored encrypted on the server and is decrypted here; the send paths
               // encrypt every user again before building the request.
-              xmlNode2.Attributes["user"].InnerText = AdxServer.DecryptPasswd(xmlNode1.Attributes["user"].InnerText);
-              xmlNode2.Attributes["pass"].InnerText = xmlNode1.Attributes["pass"].InnerText;
+              consoleConnection.Attributes["user"].InnerText = AdxServer.DecryptPasswd(publishedConnection.Attributes["user"].InnerText);
+              consoleConnection.Attributes["pass"].InnerText = publishedConnection.Attributes["pass"].InnerText;
             }
           }
         }

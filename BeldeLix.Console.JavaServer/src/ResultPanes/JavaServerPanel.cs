@@ -283,9 +283,9 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
                     string answerServer;
                     // The connection is only a reachability probe. It is disposed right away, and
                     // the configurator receives no socket.
-                    using (ISadFsq adxfs2 = ClientBuilder.NewSadfsq(server, this._cfgConfig))
+                    using (ISadFsq sadFsq = ClientBuilder.NewSadfsq(server, this._cfgConfig))
                     {
-                        answerServer = (string)adxfs2.Connect();
+                        answerServer = (string)sadFsq.Connect();
                     }
                     // Any reply other than the OK constant aborts before the progress dialog
                     // opens, and that reply text is shown to the user.
@@ -346,10 +346,10 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
             if (this._javaserverCtrl.LoadServer(server, this._cfgConfig))
             {
                 // Check if JavaServer is active
-                ISadFsq adxfs2 = ClientBuilder.NewSadfsq(server, this._cfgConfig);
+                ISadFsq sadFsq = ClientBuilder.NewSadfsq(server, this._cfgConfig);
                 // This connection stays open for the getx3world request below. It is closed at the
                 // end of the success path, but not on the early return that follows.
-                string answerServer = (string)adxfs2.Connect();
+                string answerServer = (string)sadFsq.Connect();
                 if (answerServer != AdxServer.CST_RESPONSE_OK)
                 {
                     _javaserverScopePane.Console.SetStatusText(_txtHelper.GetText("errConnectEchec"));
@@ -373,7 +373,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
                     answerServer = "OK";
                 }
                 else
-                    answerServer = this._javaserverCtrl.AdxAdminRequest(this._xmlJavaServer, adxfs2, this._javaserverCtrl.GetXmlRequest(this._xmlJavaServer, "getx3world"), out xmlReplyAdxSol);
+                    answerServer = this._javaserverCtrl.AdxAdminRequest(this._xmlJavaServer, sadFsq, this._javaserverCtrl.GetXmlRequest(this._xmlJavaServer, "getx3world"), out xmlReplyAdxSol);
                 // The request path must also return the literal "OK" to be accepted; any other
                 // reply is reported as an error and leaves isUnpublish set to true.
                 if (answerServer == "OK")
@@ -403,7 +403,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
                 this._javaserverScopePane.Console.FastDialog.CloseAlert();
                 // This is only reached after a successful connect, so the early return above
                 // leaves the connection open.
-                adxfs2.Close();
+                sadFsq.Close();
             }
             return isUnpublish;
         }
@@ -423,11 +423,11 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
                 if (this._javaserverCtrl.LoadServer(server, this._cfgConfig))
                 {
                     // Check if JavaServer is active
-                    ISadFsq adxfs2 = ClientBuilder.NewSadfsq(server, this._cfgConfig);
+                    ISadFsq sadFsq = ClientBuilder.NewSadfsq(server, this._cfgConfig);
                     // The connection is closed straight after the probe. The reset request itself
                     // is run by the configurator.
-                    string answerServer = (string)adxfs2.Connect();
-                    adxfs2.Close();
+                    string answerServer = (string)sadFsq.Connect();
+                    sadFsq.Close();
                     if (answerServer != AdxServer.CST_RESPONSE_OK)
                     {
                         _javaserverScopePane.Console.SetStatusText(_txtHelper.GetText("errConnectEchec"));
