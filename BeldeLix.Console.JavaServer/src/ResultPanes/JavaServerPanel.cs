@@ -285,7 +285,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
                     // the configurator receives no socket.
                     using (ISadFsq sadFsq = ClientBuilder.NewSadfsq(server, this._cfgConfig))
                     {
-                        answerServer = (string)sadFsq.Connect();
+                        answerServer = sadFsq.Connect();
                     }
                     // Any reply other than the OK constant aborts before the progress dialog
                     // opens, and that reply text is shown to the user.
@@ -349,7 +349,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
                 ISadFsq sadFsq = ClientBuilder.NewSadfsq(server, this._cfgConfig);
                 // This connection stays open for the getx3world request below. It is closed at the
                 // end of the success path, but not on the early return that follows.
-                string answerServer = (string)sadFsq.Connect();
+                string answerServer = sadFsq.Connect();
                 if (answerServer != AdxServer.CST_RESPONSE_OK)
                 {
                     _javaserverScopePane.Console.SetStatusText(_txtHelper.GetText("errConnectEchec"));
@@ -426,7 +426,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
                     ISadFsq sadFsq = ClientBuilder.NewSadfsq(server, this._cfgConfig);
                     // The connection is closed straight after the probe. The reset request itself
                     // is run by the configurator.
-                    string answerServer = (string)sadFsq.Connect();
+                    string answerServer = sadFsq.Connect();
                     sadFsq.Close();
                     if (answerServer != AdxServer.CST_RESPONSE_OK)
                     {
