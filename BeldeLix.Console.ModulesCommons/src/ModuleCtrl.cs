@@ -367,9 +367,9 @@ namespace BeldeLix.Console.ModulesCommons
 			XsltSettings stylesheetSettings = new XsltSettings(false, true);
 			StringBuilder solJsonBuilder = new StringBuilder();
 			StringWriter solJson = new StringWriter(solJsonBuilder);
-			XslCompiledTransform jsonxslt1 = new XslCompiledTransform();
-			jsonxslt1.Load(solutionJSonXSLFilename, stylesheetSettings, new XmlUrlResolver());
-			jsonxslt1.Transform(xmlSolution, null, solJson);
+			XslCompiledTransform jsonXslt = new XslCompiledTransform();
+			jsonXslt.Load(solutionJSonXSLFilename, stylesheetSettings, new XmlUrlResolver());
+			jsonXslt.Transform(xmlSolution, null, solJson);
 			solJsonBuilder.Replace("\"@@\"", "\"\"");
 			solJsonBuilder.Replace("@@", "null");
 			solJsonBuilder.Replace("\"@", "\"");

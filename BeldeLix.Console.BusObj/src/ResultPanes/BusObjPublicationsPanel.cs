@@ -297,10 +297,10 @@ namespace BeldeLix.Console.BusObj.ResultPanes
             // Reads the publish file from the BUSOBJ component path on the server named in the
             // server document. Solutions the local console can match become editable rows, and all
             // others are shown locked.
-            IServer iserver = ServerProvider.GetServer(this._xmlBusObjServer.DocumentElement.SelectSingleNode("./servername").InnerText, this._cfgConfig);
-            if (this._busobjCtrl.LoadServer(iserver, this._cfgConfig))
+            IServer server = ServerProvider.GetServer(this._xmlBusObjServer.DocumentElement.SelectSingleNode("./servername").InnerText, this._cfgConfig);
+            if (this._busobjCtrl.LoadServer(server, this._cfgConfig))
             {
-                ISadFsq sadFsq = ClientBuilder.NewSadfsq(iserver, this._cfgConfig);
+                ISadFsq sadFsq = ClientBuilder.NewSadfsq(server, this._cfgConfig);
                 string response = sadFsq.Connect();
                 // The connection is not closed on this path, and CloseAlert is not called either,
                 // because no alert has been raised yet.
@@ -539,15 +539,15 @@ namespace BeldeLix.Console.BusObj.ResultPanes
             pstrOptionsX3Cli = null;
             try
             {
-                IServer iserver = ServerProvider.GetServer(pAdxSol.Server, this._cfgConfig);
+                IServer server = ServerProvider.GetServer(pAdxSol.Server, this._cfgConfig);
                 this._busobjScopePane.Console.FastDialog.CloseAlert();
-                if (!this._busobjCtrl.LoadServer(iserver, this._cfgConfig))
+                if (!this._busobjCtrl.LoadServer(server, this._cfgConfig))
                 {
                     this._busobjScopePane.Console.FastDialog.CloseAlert();
                     return false;
                 }
                 this._busobjScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, this._txtHelper.GetText("msgUpdateSolution") + "(" + pAdxSol.Name + ")");
-                ISadFsq sadFsq = ClientBuilder.NewSadfsq(iserver.GetHostName(), iserver.GetPort(), iserver.GetUser(), iserver.GetPwd(), this._cfgConfig);
+                ISadFsq sadFsq = ClientBuilder.NewSadfsq(server.GetHostName(), server.GetPort(), server.GetUser(), server.GetPwd(), this._cfgConfig);
                 string response = sadFsq.Connect();
                 if (response != AdxServer.CST_RESPONSE_OK)
                 {
@@ -665,15 +665,15 @@ namespace BeldeLix.Console.BusObj.ResultPanes
             XmlNode result = null;
             try
             {
-                IServer iserver = ServerProvider.GetServer(padxSolBi.Server, this._cfgConfig);
+                IServer server = ServerProvider.GetServer(padxSolBi.Server, this._cfgConfig);
                 this._busobjScopePane.Console.FastDialog.CloseAlert();
-                if (!this._busobjCtrl.LoadServer(iserver, this._cfgConfig))
+                if (!this._busobjCtrl.LoadServer(server, this._cfgConfig))
                 {
                     this._busobjScopePane.Console.FastDialog.CloseAlert();
                     return null;
                 }
                 this._busobjScopePane.Console.FastDialog.Alert(IConsoleAlertIcon.Wait, this._txtHelper.GetText("msgUpdateSolution") + "(" + padxSolBi.Name + ")");
-                ISadFsq sadFsq = ClientBuilder.NewSadfsq(iserver.GetHostName(), iserver.GetPort(), iserver.GetUser(), iserver.GetPwd(), this._cfgConfig);
+                ISadFsq sadFsq = ClientBuilder.NewSadfsq(server.GetHostName(), server.GetPort(), server.GetUser(), server.GetPwd(), this._cfgConfig);
                 string response = sadFsq.Connect();
                 if (response != AdxServer.CST_RESPONSE_OK)
                 {
@@ -921,12 +921,12 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                                     IAdxConfigurator adxConfigurator = null;
                                     XmlDocument xmlDocument = new XmlDocument();
                                     xmlDocument.LoadXml(this._xmlBusObjServer.DocumentElement.SelectSingleNode("./module").OuterXml);
-                                    IAdxComponent adxComponentFromType = CAdxComponentFactory.GetAdxComponentFromType("BUSOBJ", true, this._cfgConfig);
-                                    adxComponentFromType.FromXml(xmlDocument);
+                                    IAdxComponent busObjComponent = CAdxComponentFactory.GetAdxComponentFromType("BUSOBJ", true, this._cfgConfig);
+                                    busObjComponent.FromXml(xmlDocument);
                                     // Version strings starting V16, 16 or V6 use the V6
                                     // configurator. Anything else, including an empty version,
                                     // uses the newer one.
-                                    if (adxComponentFromType.Version.StartsWith("V16") || adxComponentFromType.Version.StartsWith("16") || adxComponentFromType.Version.StartsWith("V6"))
+                                    if (busObjComponent.Version.StartsWith("V16") || busObjComponent.Version.StartsWith("16") || busObjComponent.Version.StartsWith("V6"))
                                     {
                                         adxConfigurator = new BusObjConfiguratorV6(xmlDocument, "publish", selectedSolution, solutionBiNode, optionsX3Cli, this._busobjCtrl, this._cfgConfig);
                                     }
@@ -977,9 +977,9 @@ namespace BeldeLix.Console.BusObj.ResultPanes
                     IAdxConfigurator adxConfigurator = null;
                     XmlDocument xmlDocument = new XmlDocument();
                     xmlDocument.LoadXml(this._xmlBusObjServer.DocumentElement.SelectSingleNode("./module").OuterXml);
-                    IAdxComponent adxComponentFromType = CAdxComponentFactory.GetAdxComponentFromType("BUSOBJ", true, this._cfgConfig);
-                    adxComponentFromType.FromXml(xmlDocument);
-                    if (adxComponentFromType.Version.StartsWith("V16") || adxComponentFromType.Version.StartsWith("16") || adxComponentFromType.Version.StartsWith("V6"))
+                    IAdxComponent busObjComponent = CAdxComponentFactory.GetAdxComponentFromType("BUSOBJ", true, this._cfgConfig);
+                    busObjComponent.FromXml(xmlDocument);
+                    if (busObjComponent.Version.StartsWith("V16") || busObjComponent.Version.StartsWith("16") || busObjComponent.Version.StartsWith("V6"))
                     {
                         // The unpublish overloads take no account options, unlike publish.
                         adxConfigurator = new BusObjConfiguratorV6(xmlDocument, "unpublish", adxSolutionBi, solutionBiNode, this._busobjCtrl, this._cfgConfig);

@@ -156,15 +156,15 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
          lAdd.Clicked += new EventHandler(this.ButtonAdd_Click);
          CMenuEntry lDel = new CMenuEntry(_txtHelper.GetText("tipDelPublish"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "applidel16.ico", _cfgConfig));
          lDel.Clicked += new EventHandler(this.ButtonDel_Click);
-         CMenuEntry lseparator1 = new CMenuEntry();
-         lseparator1.Separator = true;
+         CMenuEntry lseparator = new CMenuEntry();
+         lseparator.Separator = true;
          CMenuEntry lHelp = new CMenuEntry(_txtHelper.GetText("btnHelp"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), new System.EventHandler(HelpJavaServer));
 
          // Screen actions
          CMenuEntry lRefresh = new CMenuEntry(_txtHelper.GetText("btnRefresh"), (Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig), new EventHandler(this.Refresh_ButtonClick));
 
          // The order of this array is the order shown in the action menu.
-         this._actionMenu = new IMenuEntry[]{lAdd, lDel, lseparator1, lRefresh, lHelp};
+         this._actionMenu = new IMenuEntry[]{lAdd, lDel, lseparator, lRefresh, lHelp};
       }
 
       /// <summary>
@@ -182,15 +182,15 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
          lDel.Text = _txtHelper.GetText("btnUnpublish");
 
          // Screen actions
-         CToolBarButton lseparator1 = new CToolBarButton();
-         lseparator1.Separator = true;
+         CToolBarButton lseparator = new CToolBarButton();
+         lseparator.Separator = true;
          CToolBarButton lRefresh = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "refresh16.ico", _cfgConfig), new System.EventHandler(this.Refresh_ButtonClick));
          lRefresh.ToolTipText = _txtHelper.GetText("tipRefreshScreen");
          CToolBarButton lHelp = new CToolBarButton((Icon)ResourceHelper.GetResource(ResourceTypes.ICON, "help16.ico", _cfgConfig), new System.EventHandler(HelpJavaServer));
          lHelp.ToolTipText = _txtHelper.GetText("tipHelp");
 
          // The toolbar uses the same order as the action menu, with help last.
-         this._actionToolBar = new IToolBarButton[]{lAdd, lDel, lseparator1, lRefresh, lHelp};
+         this._actionToolBar = new IToolBarButton[]{lAdd, lDel, lseparator, lRefresh, lHelp};
       }
 
 
@@ -255,12 +255,12 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
                }
                try
                {
-                  XmlNodeList ld = lxmlWebResult.SelectNodes("/x3webadmin/reply/data/solutions/solution");
+                  XmlNodeList solutionNodes = lxmlWebResult.SelectNodes("/x3webadmin/reply/data/solutions/solution");
                   // An empty solutions list leaves the view empty and shows no error.
-                  if(ld.Count > 0)
+                  if(solutionNodes.Count > 0)
                   {
                      CAdxSolutionList lipublishedDictionary = ModuleCtrl.getSolutionListDelegate();
-                     foreach (XmlNode sd in ld)
+                     foreach (XmlNode sd in solutionNodes)
                      {
                         XmlDocument ldef = new XmlDocument();
                         ldef.LoadXml(sd.OuterXml);
@@ -374,8 +374,8 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
       {
 			IAdxSolution sol;
 
-         FrmLstSol frmP = new FrmLstSol(ModuleCtrl.getSolutionListDelegate(), _cfgConfig);
-         if(frmP.ShowDialog() == DialogResult.OK)
+         FrmLstSol frmLstSol = new FrmLstSol(ModuleCtrl.getSolutionListDelegate(), _cfgConfig);
+         if(frmLstSol.ShowDialog() == DialogResult.OK)
          {
             // construction de la commande à envoyer
             // on commence par récupérer les solutions dejà publiées
@@ -384,7 +384,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
             // solution already listed, followed by the new one.
             xmlData.LoadXml("<x3webadmin><request id=\"setx3world\"><data><solutions/></data></request></x3webadmin>");
                    
-				sol = frmP.SelectedSolution;
+				sol = frmLstSol.SelectedSolution;
             // sip selectionée déjà publiée ?
             ListViewItem litem = null;
             // The scan stops at the first row with the same name. Because litem is then set, no

@@ -1340,13 +1340,13 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 						}
 					}					
 					
-					TreeNode nodeSelected_0 = new TreeNode("... "
+					TreeNode itemState = new TreeNode("... "
 															+ "(" + 0 + ")"
 															,18
 															,18); 
-					nodeSelected_0.Tag = xmlData.DocumentElement.SelectSingleNode("./" + this._wssIdMaxSizeParam);
+					itemState.Tag = xmlData.DocumentElement.SelectSingleNode("./" + this._wssIdMaxSizeParam);
 					
-					TreeNode nodeSelected_1 = new TreeNode( xmlData.DocumentElement.SelectSingleNode(this._wssIdLibParam).InnerText
+					TreeNode serviceNode = new TreeNode( xmlData.DocumentElement.SelectSingleNode(this._wssIdLibParam).InnerText
 															+ " - [ID:" + "" + "]"
 															,0
 															,0 );
@@ -1354,16 +1354,16 @@ namespace BeldeLix.Console.Webserver.ResultPanes
 					// Two levels up from a connection element is its solution element, which is
 					// the same parent used for loaded entries in BuildWebserviceNodes.
 					nodeData.ParentNode.ParentNode.AppendChild(newNode);
-					nodeSelected_1.Tag = newNode;
-					nodeSelected_1.Expand();
-					nodeSelected_1.Nodes.Add(nodeSelected_0);
+					serviceNode.Tag = newNode;
+					serviceNode.Expand();
+					serviceNode.Nodes.Add(itemState);
 					
 					this.treeView1.BeginUpdate();
-					nodeSelected.Nodes.Add(nodeSelected_1);
+					nodeSelected.Nodes.Add(serviceNode);
 					nodeSelected.Expand();
 					nodeSelected.Parent.Expand();
 					nodeSelected.Parent.Parent.Expand();
-					this.treeView1.SelectedNode = nodeSelected_1;
+					this.treeView1.SelectedNode = serviceNode;
 					this.treeView1.EndUpdate();
 					
 					this.SelectNode(newNode);		
