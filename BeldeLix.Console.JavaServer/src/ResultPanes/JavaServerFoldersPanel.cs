@@ -771,7 +771,7 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
               {
                 if (!this._javaserverCtrl.LoadServer((IServer) loginServer, false, this._txtHelper.GetText("titWebLogin"), this._txtHelper.GetText("lblWebLogin"), this._cfgConfig))
                   return;
-                // Stored in plain form here because the loop at 754 encrypts every user in the
+                // Stored in plain form here because the loop below encrypts every user in the
                 // request; encrypting now would encrypt this one twice.
                 xmlNode.Attributes["user"].InnerText = ((IServer) loginServer).GetUser();
                 xmlNode.Attributes["pass"].InnerText = ((IServer) loginServer).GetPwd();
