@@ -44,15 +44,15 @@ namespace BeldeLix.Console.AdxComponents
                     // Version.Parse rejects throws and stops the whole load.
                     CAdxRequirement item = new CAdxRequirement()
                     {
-                        RuntimeVersion = !string.IsNullOrEmpty(xmlRequirement["runtimeVersion"]?.InnerText) ? Version.Parse(xmlRequirement["runtimeVersion"]?.InnerText) : (Version)null,
-                        UntilRuntimeVersion = !string.IsNullOrEmpty(xmlRequirement["untilRuntimeVersion"]?.InnerText) ? Version.Parse(xmlRequirement["untilRuntimeVersion"]?.InnerText) : (Version)null,
-                        OracleMinVersion = !string.IsNullOrEmpty(xmlRequirement["oracleMinVersion"]?.InnerText) ? Version.Parse(xmlRequirement["oracleMinVersion"]?.InnerText) : (Version)null,
-                        OracleVersion = !string.IsNullOrEmpty(xmlRequirement["oracleVersion"]?.InnerText) ? Version.Parse(xmlRequirement["oracleVersion"]?.InnerText) : (Version)null,
-                        SqlServerMinVersion = !string.IsNullOrEmpty(xmlRequirement["sqlServerMinVersion"]?.InnerText) ? Version.Parse(xmlRequirement["sqlServerMinVersion"]?.InnerText) : (Version)null,
-                        SqlServerVersion = !string.IsNullOrEmpty(xmlRequirement["sqlServerVersion"]?.InnerText) ? Version.Parse(xmlRequirement["sqlServerVersion"]?.InnerText) : (Version)null,
-                        PowershellMinVersion = !string.IsNullOrEmpty(xmlRequirement["powershellMinVersion"]?.InnerText) ? Version.Parse(xmlRequirement["powershellMinVersion"]?.InnerText) : (Version)null,
+                        RuntimeVersion = !string.IsNullOrEmpty(xmlRequirement["runtimeVersion"]?.InnerText) ? Version.Parse(xmlRequirement["runtimeVersion"]?.InnerText) : null,
+                        UntilRuntimeVersion = !string.IsNullOrEmpty(xmlRequirement["untilRuntimeVersion"]?.InnerText) ? Version.Parse(xmlRequirement["untilRuntimeVersion"]?.InnerText) : null,
+                        OracleMinVersion = !string.IsNullOrEmpty(xmlRequirement["oracleMinVersion"]?.InnerText) ? Version.Parse(xmlRequirement["oracleMinVersion"]?.InnerText) : null,
+                        OracleVersion = !string.IsNullOrEmpty(xmlRequirement["oracleVersion"]?.InnerText) ? Version.Parse(xmlRequirement["oracleVersion"]?.InnerText) : null,
+                        SqlServerMinVersion = !string.IsNullOrEmpty(xmlRequirement["sqlServerMinVersion"]?.InnerText) ? Version.Parse(xmlRequirement["sqlServerMinVersion"]?.InnerText) : null,
+                        SqlServerVersion = !string.IsNullOrEmpty(xmlRequirement["sqlServerVersion"]?.InnerText) ? Version.Parse(xmlRequirement["sqlServerVersion"]?.InnerText) : null,
+                        PowershellMinVersion = !string.IsNullOrEmpty(xmlRequirement["powershellMinVersion"]?.InnerText) ? Version.Parse(xmlRequirement["powershellMinVersion"]?.InnerText) : null,
                         PowershellModules = !string.IsNullOrEmpty(xmlRequirement["powershellModules"]?.InnerText) ? xmlRequirement["powershellModules"]?.InnerText : null,
-                        PowershellModulesMinVersion = !string.IsNullOrEmpty(xmlRequirement["powershellModulesMinVersion"]?.InnerText) ? Version.Parse(xmlRequirement["powershellModulesMinVersion"]?.InnerText) : (Version)null,
+                        PowershellModulesMinVersion = !string.IsNullOrEmpty(xmlRequirement["powershellModulesMinVersion"]?.InnerText) ? Version.Parse(xmlRequirement["powershellModulesMinVersion"]?.InnerText) : null,
                         Label = xmlRequirement["label"]?.InnerText,
                         Info = xmlRequirement["info"]?.InnerText
                     };
@@ -61,7 +61,7 @@ namespace BeldeLix.Console.AdxComponents
                 // The old list is replaced only after every entry has parsed, so a parse failure
                 // leaves the previous requirements in place.
                 this.requirementList.Clear();
-                this.requirementList.AddRange((IEnumerable<CAdxRequirement>)list);
+                this.requirementList.AddRange(list);
             }
         }
 
@@ -70,16 +70,16 @@ namespace BeldeLix.Console.AdxComponents
         /// </summary>
         public CAdxRequirement GetRequirement(Version runtime)
         {
-            CAdxRequirement adxRequirement = (CAdxRequirement)null;
+            CAdxRequirement adxRequirement = null;
             if (this.requirementList != null)
-                adxRequirement = this.requirementList.Find((Predicate<CAdxRequirement>)(req =>
+                adxRequirement = this.requirementList.Find(req =>
                 {
                     // Without an upper bound the entry matches only runtimes sharing its major and
                     // minor and not below its major, e.g. 12.0 matches 12.0.5 but not 12.1.
-                    if (req.UntilRuntimeVersion == (Version)null)
+                    if (req.UntilRuntimeVersion == null)
                     {
                         Version runtimeVersion = req.RuntimeVersion;
-                        if ((object)runtimeVersion != null && runtimeVersion.CompareTo(runtime, 2) == 0)
+                        if (runtimeVersion != null && runtimeVersion.CompareTo(runtime, 2) == 0)
                             return runtimeVersion.CompareTo(runtime, 1) >= 0;
                         return false;
                     }
@@ -93,7 +93,7 @@ namespace BeldeLix.Console.AdxComponents
                         return untilRuntimeVersion != null && untilRuntimeVersion.CompareTo(runtime, 1) >= 0;
                     }
                     return false;
-                }));
+                });
             return adxRequirement;
         }
     }
@@ -110,9 +110,9 @@ namespace BeldeLix.Console.AdxComponents
         /// </summary>
         public static int CompareTo(this Version version, Version otherVersion, int significantParts)
         {
-            if (version == (Version)null)
+            if (version == null)
                 throw new ArgumentNullException("version");
-            if (otherVersion == (Version)null)
+            if (otherVersion == null)
                 return 1;
             if (version.Major != otherVersion.Major && significantParts >= 1)
             {

@@ -24,7 +24,7 @@ namespace BeldeLix.Console.AdxComponents
         {
             this._cfgConfig = pConfig;
             // The list is told its owner so components can be linked back to this solution.
-            this._lstComponents = new CAdxComponentList(this._cfgConfig) { AdxSolution = (IAdxSolution)this };
+            this._lstComponents = new CAdxComponentList(this._cfgConfig) { AdxSolution = this };
         }
 
         public CAdxSolution(XmlDocument pxmlDef, Config pConfig)
@@ -44,10 +44,10 @@ namespace BeldeLix.Console.AdxComponents
             // Requires a "solution" root with name and type attributes; otherwise nothing is
             // changed and null is returned.
             if (!(pxmlDef.DocumentElement.Name == "solution") || pxmlDef.DocumentElement.Attributes["name"] == null || pxmlDef.DocumentElement.Attributes["type"] == null)
-                return (IAdxSolution)null;
+                return null;
             // Detaches current components before clearing so none still points at this solution.
             foreach (IAdxComponent adxComponent in this.Components)
-                adxComponent.Solution = (IAdxSolution)null;
+                adxComponent.Solution = null;
             this.Components.Clear();
             this.Name = pxmlDef.DocumentElement.Attributes["name"].InnerText;
             this.Type = pxmlDef.DocumentElement.Attributes["type"].InnerText;
@@ -64,7 +64,7 @@ namespace BeldeLix.Console.AdxComponents
                 foreach (XmlElement xmlElement in xmlNodeList)
                     this.Hostnames.Add(xmlElement.InnerText);
             }
-            return (IAdxSolution)this;
+            return this;
         }
 
         /// <summary>
@@ -75,9 +75,9 @@ namespace BeldeLix.Console.AdxComponents
             // Unlike FromXmlDef, only name is required; other fields keep their values when
             // absent.
             if (pxml?.DocumentElement.Name != "solution")
-                return (IAdxSolution)null;
+                return null;
             foreach (IAdxComponent adxComponent in this.Components)
-                adxComponent.Solution = (IAdxSolution)null;
+                adxComponent.Solution = null;
             this.Components.Clear();
             this.Name = pxml.DocumentElement.Attributes["name"].InnerText;
             if (pxml.DocumentElement.Attributes["type"] != null)
@@ -97,10 +97,10 @@ namespace BeldeLix.Console.AdxComponents
                 XmlDocument XmlComposant = new XmlDocument();
                 XmlComposant.LoadXml(selectNode.OuterXml);
                 IAdxComponent component = CAdxComponentFactory.GetAdxComponentFromType(selectNode.Attributes["family"].InnerText, true, this._cfgConfig).FromXml(XmlComposant);
-                component.Solution = (IAdxSolution)this;
+                component.Solution = this;
                 this.UpdateComponents(component);
             }
-            return (IAdxSolution)this;
+            return this;
         }
 
         // Méthodes Publiques
@@ -112,7 +112,7 @@ namespace BeldeLix.Console.AdxComponents
 
             // Without database, application and a main runtime no document is produced.
             if (this._adxCompApplication == null || this._adxCompDatabase == null || this._adxCompRuntimeMain == null)
-                return (XmlDocument)null;
+                return null;
             XmlDocument xmlDocument = new XmlDocument();
             string stringValue;
             // With several main runtimes the port comes from the one named like the solution,
@@ -129,7 +129,7 @@ namespace BeldeLix.Console.AdxComponents
             xmlDocument.LoadXml("<solution name=\"" + this.Name + "\" mainport=\"" + stringValue + "\" />");
             XmlDocumentFragment documentFragment = xmlDocument.CreateDocumentFragment();
             documentFragment.InnerXml = this.Components.ToXml().DocumentElement.InnerXml;
-            xmlDocument.DocumentElement.AppendChild((XmlNode)documentFragment);
+            xmlDocument.DocumentElement.AppendChild(documentFragment);
             return xmlDocument;
         }
 
@@ -199,7 +199,7 @@ namespace BeldeLix.Console.AdxComponents
                 return;
             // Each family sets its shortcut field; the component is always added to the list
             // afterwards, whatever its family.
-            pComponent.Solution = (IAdxSolution)this;
+            pComponent.Solution = this;
             switch (pComponent.Family)
             {
                 case "DATABASE":
@@ -319,7 +319,7 @@ namespace BeldeLix.Console.AdxComponents
         {
             get
             {
-                return (IAdxComponent)this._adxCompDatabase;
+                return this._adxCompDatabase;
             }
             set
             {
@@ -327,10 +327,10 @@ namespace BeldeLix.Console.AdxComponents
                 // null just removes it.
                 if (this._adxCompDatabase != null)
                 {
-                    this._adxCompDatabase.Solution = (IAdxSolution)null;
+                    this._adxCompDatabase.Solution = null;
                     this.Components.Remove(this._adxCompDatabase);
                 }
-                this.UpdateComponents((IAdxComponent)value);
+                this.UpdateComponents(value);
             }
         }
 
@@ -341,16 +341,16 @@ namespace BeldeLix.Console.AdxComponents
         {
             get
             {
-                return (IAdxComponent)this._adxCompApplication;
+                return this._adxCompApplication;
             }
             set
             {
                 if (this._adxCompApplication != null)
                 {
-                    this._adxCompApplication.Solution = (IAdxSolution)null;
+                    this._adxCompApplication.Solution = null;
                     this.Components.Remove(this._adxCompApplication);
                 }
-                this.UpdateComponents((IAdxComponent)value);
+                this.UpdateComponents(value);
             }
         }
 
@@ -361,7 +361,7 @@ namespace BeldeLix.Console.AdxComponents
         {
             get
             {
-                return (IAdxComponent)this._adxCompRuntimeMain;
+                return this._adxCompRuntimeMain;
             }
         }
 
@@ -372,16 +372,16 @@ namespace BeldeLix.Console.AdxComponents
         {
             get
             {
-                return (IAdxComponent)this._adxCompRuntimeMain;
+                return this._adxCompRuntimeMain;
             }
             set
             {
                 if (this._adxCompRuntimeMain != null)
                 {
-                    this._adxCompRuntimeMain.Solution = (IAdxSolution)null;
+                    this._adxCompRuntimeMain.Solution = null;
                     this.Components.Remove(this._adxCompRuntimeMain);
                 }
-                this.UpdateComponents((IAdxComponent)value);
+                this.UpdateComponents(value);
             }
         }
 
@@ -392,16 +392,16 @@ namespace BeldeLix.Console.AdxComponents
         {
             get
             {
-                return (IAdxComponent)this._adxCompSyracuse;
+                return this._adxCompSyracuse;
             }
             set
             {
                 if (this._adxCompSyracuse != null)
                 {
-                    this._adxCompSyracuse.Solution = (IAdxSolution)null;
+                    this._adxCompSyracuse.Solution = null;
                     this.Components.Remove(this._adxCompSyracuse);
                 }
-                this.UpdateComponents((IAdxComponent)value);
+                this.UpdateComponents(value);
             }
         }
 
@@ -410,7 +410,7 @@ namespace BeldeLix.Console.AdxComponents
         /// </summary>
         public IAdxComponent GetComponentRuntimeMain(string name)
         {
-            return this.GetComponentRuntimeMain(name, (string)null);
+            return this.GetComponentRuntimeMain(name, null);
         }
 
         public IAdxComponent GetComponentRuntime(string name, string hostname, string type)
@@ -434,9 +434,9 @@ namespace BeldeLix.Console.AdxComponents
             if (!string.IsNullOrEmpty(name))
             {
                 if (!string.IsNullOrEmpty(hostname))
-                    return rtRuntimeMains.FindLast((Predicate<IAdxComponent>)(p => p.Name == name && CAdxSolution.CompareServerNames(p.ServerName, hostname)));
+                    return rtRuntimeMains.FindLast(p => p.Name == name && CAdxSolution.CompareServerNames(p.ServerName, hostname));
                 else
-                    return rtRuntimeMains.FindLast((Predicate<IAdxComponent>)(p => p.Name == name));
+                    return rtRuntimeMains.FindLast(p => p.Name == name);
             }
             else
                 return null;
@@ -487,7 +487,7 @@ namespace BeldeLix.Console.AdxComponents
                 // Every read relinks all components to this solution, undoing any detach done on
                 // items still in the list.
                 foreach (IAdxComponent adxComponent in this._lstComponents)
-                    adxComponent.Solution = (IAdxSolution)this;
+                    adxComponent.Solution = this;
                 return this._lstComponents;
             }
         }

@@ -15,7 +15,7 @@ namespace BeldeLix.Console.AdxComponents
         // Les champs statiques
         public static readonly Type CST_DEFAULT_SOLUTION_TYPE;
         /// <summary>
-        /// Key under which the default solution type is registered; it can never be unregistered.
+        /// Key under which the default solution type is flag; it can never be flag.
         /// </summary>
         public static readonly string CST_DEFAULT_SOLUTION_TYPENAME;
         private static Hashtable _tblSolutionsTypes;
@@ -26,7 +26,7 @@ namespace BeldeLix.Console.AdxComponents
             CST_DEFAULT_SOLUTION_TYPE = typeof(CAdxSolution);
             CST_DEFAULT_SOLUTION_TYPENAME = "CAdxSolution";
             _tblSolutionsTypes = new Hashtable();
-            _tblSolutionsTypes.Add((object)CST_DEFAULT_SOLUTION_TYPENAME, (object)CST_DEFAULT_SOLUTION_TYPE);
+            _tblSolutionsTypes.Add(CST_DEFAULT_SOLUTION_TYPENAME, CST_DEFAULT_SOLUTION_TYPE);
         }
 
         // Les méthodes publiques
@@ -41,9 +41,9 @@ namespace BeldeLix.Console.AdxComponents
             bool flag = false;
             // A type is accepted only once per name, and only if it implements an interface named
             // like IAdxSolution, matched by simple name.
-            if (!_tblSolutionsTypes.ContainsKey((object)pstrTypeName) && pAdxSolType != (Type)null && pAdxSolType.GetInterface(typeof(IAdxSolution).Name) != (Type)null)
+            if (!_tblSolutionsTypes.ContainsKey(pstrTypeName) && pAdxSolType != null && pAdxSolType.GetInterface(typeof(IAdxSolution).Name) != null)
             {
-                _tblSolutionsTypes.Add((object)pstrTypeName, (object)pAdxSolType);
+                _tblSolutionsTypes.Add(pstrTypeName, pAdxSolType);
                 flag = true;
             }
             return flag;
@@ -57,9 +57,9 @@ namespace BeldeLix.Console.AdxComponents
         public static bool UnregisterType(string pstrTypeName, Config pConfig)
         {
             bool flag = false;
-            if (pstrTypeName != CST_DEFAULT_SOLUTION_TYPENAME && _tblSolutionsTypes.ContainsKey((object)pstrTypeName))
+            if (pstrTypeName != CST_DEFAULT_SOLUTION_TYPENAME && _tblSolutionsTypes.ContainsKey(pstrTypeName))
             {
-                _tblSolutionsTypes.Remove((object)pstrTypeName);
+                _tblSolutionsTypes.Remove(pstrTypeName);
                 flag = true;
             }
             return flag;
@@ -73,25 +73,25 @@ namespace BeldeLix.Console.AdxComponents
         /// <param name="pConfig">Configuration</param>
         public static IAdxSolution GetAdxSolutionFromType(string pstrType, bool pbDefType, Config pConfig)
         {
-            IAdxSolution adxSolution = (IAdxSolution)null;
-            Type type = (Type)null;
+            IAdxSolution adxSolution = null;
+            Type type = null;
             // An unknown type name gives null unless pbDefType asks for the default CAdxSolution.
-            if (_tblSolutionsTypes.ContainsKey((object)pstrType))
-                type = (Type)_tblSolutionsTypes[(object)pstrType];
+            if (_tblSolutionsTypes.ContainsKey(pstrType))
+                type = (Type)_tblSolutionsTypes[pstrType];
             else if (pbDefType)
-                type = (Type)_tblSolutionsTypes[(object)CST_DEFAULT_SOLUTION_TYPENAME];
-            if (type != (Type)null)
+                type = (Type)_tblSolutionsTypes[CST_DEFAULT_SOLUTION_TYPENAME];
+            if (type != null)
             {
                 try
                 {
                     // The type needs a public constructor taking only a Config; a failure is
                     // logged and null returned.
-                    adxSolution = (IAdxSolution)type.Assembly.CreateInstance(type.FullName, false, BindingFlags.Default, (Binder)null, new object[] { pConfig }, (CultureInfo)null, new object[0]);
+                    adxSolution = (IAdxSolution)type.Assembly.CreateInstance(type.FullName, false, BindingFlags.Default, null, new object[] { pConfig }, null, new object[0]);
                 }
                 catch (Exception ex)
                 {
-                    pConfig.MODULETRACE.Error((object)("Could not create solution type " + pstrType));
-                    pConfig.MODULETRACE.Error((object)ex);
+                    pConfig.MODULETRACE.Error("Could not create solution type " + pstrType);
+                    pConfig.MODULETRACE.Error(ex);
                 }
             }
             return adxSolution;

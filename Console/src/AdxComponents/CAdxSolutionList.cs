@@ -29,7 +29,7 @@ namespace BeldeLix.Console.AdxComponents
                 XmlComposantRuntime.LoadXml(selectNode.OuterXml);
                 // FromXmlDef can return null when the node lacks required parts, and that null is
                 // stored under the name.
-                this._tblSolutions.Add((object)selectNode.Attributes["name"].InnerText, (object)solutionFromType.FromXmlDef(XmlComposantRuntime));
+                this._tblSolutions.Add(selectNode.Attributes["name"].InnerText, solutionFromType.FromXmlDef(XmlComposantRuntime));
             }
         }
 
@@ -99,7 +99,7 @@ namespace BeldeLix.Console.AdxComponents
             get
             {
                 // Keys must be strings; any other key type throws on the cast.
-                return (object)(_tblSolutions[(string)key]);
+                return _tblSolutions[(string)key];
             }
             set
             {

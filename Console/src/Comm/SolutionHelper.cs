@@ -1144,7 +1144,7 @@ namespace BeldeLix.Console.Comm
             if (result2 > 0)
             {
                 double d = 4194.303; // block size 16380 * oracle 256 max table files = 4194303 mb
-                maxTableSpaceMb = (int)((int)(d * result2)) / 1024; // mb to gb
+                maxTableSpaceMb = (int)(d * result2) / 1024; // mb to gb
             }
             return result2;
         }

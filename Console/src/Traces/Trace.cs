@@ -109,7 +109,7 @@ namespace BeldeLix.Console.Traces
 
 				// Level bands by tens: 0-9 debug, 10-19 info, e.g. 25 is a warning; 40 and above
 				// are fatal.
-				switch( (int)( pnLevel / 10 ) )
+				switch( pnLevel / 10 )
 				{
 					case 0: // CSTDEBUGLEVEL
 					{

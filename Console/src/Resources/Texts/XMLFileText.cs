@@ -40,7 +40,7 @@ namespace BeldeLix.Console.Resources.Texts
                 throw new ArgumentNullException();
             }
 
-            var strText = (string) null;
+            string strText = null;
             // On va le chercher dans le fichier
             string entryEltName = string.Format(XMLENTRYFORMAT, pstrTextId);
             try
