@@ -114,19 +114,19 @@ namespace BeldeLix.Console.AdxComponents
             if (this._adxCompApplication == null || this._adxCompDatabase == null || this._adxCompRuntimeMain == null)
                 return null;
             XmlDocument xmlDocument = new XmlDocument();
-            string stringValue;
+            string adxPort;
             // With several main runtimes the port comes from the one named like the solution,
             // falling back to the default main runtime.
             if (this.ComponentRuntimeMains?.Count > 1)
             {
                 string mainPort = ((this.GetComponentRuntimeMain(this.Name))?.GetStringValue("runtime.adxd.adxport"));
-                stringValue = !string.IsNullOrEmpty(mainPort) ? mainPort : this._adxCompRuntimeMain.GetStringValue("runtime.adxd.adxport");
+                adxPort = !string.IsNullOrEmpty(mainPort) ? mainPort : this._adxCompRuntimeMain.GetStringValue("runtime.adxd.adxport");
             }
             else
-                stringValue = this._adxCompRuntimeMain.GetStringValue("runtime.adxd.adxport");
+                adxPort = this._adxCompRuntimeMain.GetStringValue("runtime.adxd.adxport");
             // Values are concatenated unescaped, so a quote or angle bracket in the name or port
             // makes LoadXml throw.
-            xmlDocument.LoadXml("<solution name=\"" + this.Name + "\" mainport=\"" + stringValue + "\" />");
+            xmlDocument.LoadXml("<solution name=\"" + this.Name + "\" mainport=\"" + adxPort + "\" />");
             XmlDocumentFragment documentFragment = xmlDocument.CreateDocumentFragment();
             documentFragment.InnerXml = this.Components.ToXml().DocumentElement.InnerXml;
             xmlDocument.DocumentElement.AppendChild(documentFragment);
@@ -282,10 +282,10 @@ namespace BeldeLix.Console.AdxComponents
         {
             if (serverHostname == null)
                 return serverHostname;
-            string str = serverHostname;
+            string shortName = serverHostname;
             if (serverHostname.Contains("."))
-                str = serverHostname.Substring(0, serverHostname.IndexOf("."));
-            return str;
+                shortName = serverHostname.Substring(0, serverHostname.IndexOf("."));
+            return shortName;
         }
 
         /// <summary>
@@ -299,9 +299,9 @@ namespace BeldeLix.Console.AdxComponents
                 return false;
             // When both names are fully qualified they must match fully; otherwise only the part
             // before the first dot is compared, so "srv01" equals "srv01.corp".
-            int num = hostname1.Contains(".") ? 1 : 0;
-            bool flag = hostname2.Contains(".");
-            if (num != 0 && flag)
+            bool firstQualified = hostname1.Contains(".");
+            bool secondQualified = hostname2.Contains(".");
+            if (firstQualified && secondQualified)
                 return hostname1.Equals(hostname2, StringComparison.InvariantCultureIgnoreCase);
             string strA = hostname1;
             if (hostname1.Contains("."))

@@ -38,15 +38,15 @@ namespace BeldeLix.Console.AdxComponents
         /// <param name="pConfig">Configuration</param>
         public static bool RegisterNewType(string pstrTypeName, Type pAdxSolType, Config pConfig)
         {
-            bool flag = false;
+            bool registered = false;
             // A type is accepted only once per name, and only if it implements an interface named
             // like IAdxSolution, matched by simple name.
             if (!_tblSolutionsTypes.ContainsKey(pstrTypeName) && pAdxSolType != null && pAdxSolType.GetInterface(typeof(IAdxSolution).Name) != null)
             {
                 _tblSolutionsTypes.Add(pstrTypeName, pAdxSolType);
-                flag = true;
+                registered = true;
             }
-            return flag;
+            return registered;
         }
 
         /// <summary>
@@ -56,13 +56,13 @@ namespace BeldeLix.Console.AdxComponents
         /// <param name="pConfig">Configuration</param>
         public static bool UnregisterType(string pstrTypeName, Config pConfig)
         {
-            bool flag = false;
+            bool unregistered = false;
             if (pstrTypeName != CST_DEFAULT_SOLUTION_TYPENAME && _tblSolutionsTypes.ContainsKey(pstrTypeName))
             {
                 _tblSolutionsTypes.Remove(pstrTypeName);
-                flag = true;
+                unregistered = true;
             }
-            return flag;
+            return unregistered;
         }
 
         /// <summary>

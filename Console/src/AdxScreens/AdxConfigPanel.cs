@@ -284,14 +284,14 @@ namespace BeldeLix.Console.AdxScreens
 				Config cfgConf = Config.GetConfig(configName);
 				DataTable dataSous = (DataTable) selectedTab.Tag;
 				// On commence par vérifier les paramètres pour pas qu'il y ait d'erreur
-				foreach (DataRow dr1 in dataSous.Rows)
+				foreach (DataRow row in dataSous.Rows)
 				{
 					// Every key must start with "config.<name>." or the whole save is aborted
 					// before any value is written, so a bad row never leaves the configuration
 					// half updated.
-					if (!((string) dr1.ItemArray[0]).StartsWith("config."+cfgConf.CONFIGNAME+"."))
+					if (!((string) row.ItemArray[0]).StartsWith("config."+cfgConf.CONFIGNAME+"."))
 					{
-						MessageBox.Show(_txtHelper.GetText("errIncorrectParam") + Config.LocalPlatformBr + (string) dr1.ItemArray[0],
+						MessageBox.Show(_txtHelper.GetText("errIncorrectParam") + Config.LocalPlatformBr + (string) row.ItemArray[0],
 							_txtHelper.GetText("tipSaveParams"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 						return;
 					}
@@ -441,7 +441,7 @@ namespace BeldeLix.Console.AdxScreens
 
 				// The key column is unique and non-null, so a duplicate or empty key raises a grid
 				// data error instead of being added.
-				var myColumn = new DataColumn
+				var keyColumn = new DataColumn
 				{
 					DataType = System.Type.GetType("System.String"),
 					ColumnName = _txtHelper.GetText("hdrOneParam"),
@@ -449,7 +449,7 @@ namespace BeldeLix.Console.AdxScreens
 					Unique = true,
 					AllowDBNull = false
 				};
-				var myColumn2 = new DataColumn
+				var valueColumn = new DataColumn
 				{
 					DataType = System.Type.GetType("System.String"),
 					ColumnName = _txtHelper.GetText("hdrValue"),
@@ -459,8 +459,8 @@ namespace BeldeLix.Console.AdxScreens
 				};
 
 				// Ajout des colonnes dans le tableau
-				myDataTable.Columns.Add(myColumn);
-				myDataTable.Columns.Add(myColumn2);
+				myDataTable.Columns.Add(keyColumn);
+				myDataTable.Columns.Add(valueColumn);
 
 				Config cfgConf = Config.GetConfig((string) name);
 

@@ -991,22 +991,22 @@ namespace BeldeLix.Console.Comm
             if (nodeSolution != null)
             {
                 var nodeServername = nodeSolution.SelectSingleNode("./connexions/connexion/host");
-                string servername2 = nodeServername?.Attributes["id"]?.InnerText;
-                if (nodeServername != null && !string.IsNullOrEmpty(servername2) && servername2 != primaryServername)
+                string additionalServername = nodeServername?.Attributes["id"]?.InnerText;
+                if (nodeServername != null && !string.IsNullOrEmpty(additionalServername) && additionalServername != primaryServername)
                 {
-                    additionalAccount = "host=" + servername2 + ";";
-                    IServer server2 = ServerProvider.GetServer(servername2, (sadFsqClient as IServer).ConfigContext);
-                    string user2 = server2.GetUser();
-                    if (!string.IsNullOrEmpty(user2))
+                    additionalAccount = "host=" + additionalServername + ";";
+                    IServer additionalServer = ServerProvider.GetServer(additionalServername, (sadFsqClient as IServer).ConfigContext);
+                    string additionalUser = additionalServer.GetUser();
+                    if (!string.IsNullOrEmpty(additionalUser))
                     {
-                        additionalAccount += "user=" + user2 + ";";
+                        additionalAccount += "user=" + additionalUser + ";";
                         string pwd = ("ENTER_THE_ACCOUNT_PASSWORD");
                         additionalAccount += ("pass=" + pwd + ";");
                     }
-                    string port2 = server2.GetPort();
-                    if (!string.IsNullOrEmpty(port2))
+                    string additionalPort = additionalServer.GetPort();
+                    if (!string.IsNullOrEmpty(additionalPort))
                     {
-                        additionalAccount += "port=" + port2 + ";";
+                        additionalAccount += "port=" + additionalPort + ";";
                     }
                 }
             }

@@ -249,12 +249,12 @@ namespace BeldeLix.Console.Comm
                 basePath = "HKEY_LOCAL_MACHINE\\SOFTWARE\\ODBC\\ODBCINST.INI";
             }
 
-            string cmd1 = "reg query \"" + basePath + "\" /z";
-            string strOut1, strErr1;
+            string cmd = "reg query \"" + basePath + "\" /z";
+            string strOut, strErr;
 
-            string result1 = sadClient.RunDosCmd(cmd1, out strOut1, out strErr1);
+            string result = sadClient.RunDosCmd(cmd, out strOut, out strErr);
 
-            StringReader readerOut = new StringReader(strOut1);
+            StringReader readerOut = new StringReader(strOut);
             string line;
             while ((line = readerOut.ReadLine()) != null)
             {
@@ -272,7 +272,7 @@ namespace BeldeLix.Console.Comm
             }
             // The RunDosCmd result code is returned unchanged so the caller can compare it with
             // AdxServer.CST_RESPONSE_OK.
-            return result1;
+            return result;
         }
 
         /// <summary>

@@ -62,8 +62,8 @@ namespace BeldeLix.Console.Comm
                 componentSolution = SelectedRuntime;
             }
 
-            string v = GetAdxInstallValue("component." + componentSolution.Family?.ToLower() + ".installstatus", componentSolution);
-            return v != null && v.Equals("UPDATE", StringComparison.CurrentCultureIgnoreCase);
+            string installStatus = GetAdxInstallValue("component." + componentSolution.Family?.ToLower() + ".installstatus", componentSolution);
+            return installStatus != null && installStatus.Equals("UPDATE", StringComparison.CurrentCultureIgnoreCase);
         }
 
         public bool IsIdleMode(AdxComponents.IAdxComponent componentSolution)
@@ -72,8 +72,8 @@ namespace BeldeLix.Console.Comm
             {
                 componentSolution = SelectedRuntime;
             }
-            string v = GetAdxInstallValue("component." + componentSolution.Family?.ToLower() + ".installstatus", componentSolution);
-            return v != null && v.Equals("IDLE", StringComparison.CurrentCultureIgnoreCase);
+            string installStatus = GetAdxInstallValue("component." + componentSolution.Family?.ToLower() + ".installstatus", componentSolution);
+            return installStatus != null && installStatus.Equals("IDLE", StringComparison.CurrentCultureIgnoreCase);
         }
 
         public static bool NeedKerberosMode(string login, Resources.Configuration.Config config)
@@ -124,10 +124,10 @@ namespace BeldeLix.Console.Comm
             Resources.Configuration.Config confg = Resources.Configuration.Config.GetConfig("solution");
             if (confg.ContainsKey(ConfigCST.CST_MODULE_VERBOSE_VALFIL))
             {
-                string v = confg.GetValue(confg.GetModuleParameter(ConfigCST.CST_MODULE_VERBOSE_VALFIL));
-                if (!string.IsNullOrEmpty(v))
+                string verbose = confg.GetValue(confg.GetModuleParameter(ConfigCST.CST_MODULE_VERBOSE_VALFIL));
+                if (!string.IsNullOrEmpty(verbose))
                 {
-                    if (v.Equals("true", StringComparison.InvariantCultureIgnoreCase) || v.Equals("yes", StringComparison.InvariantCultureIgnoreCase))
+                    if (verbose.Equals("true", StringComparison.InvariantCultureIgnoreCase) || verbose.Equals("yes", StringComparison.InvariantCultureIgnoreCase))
                     {
                         return true;
                     }
@@ -193,7 +193,7 @@ namespace BeldeLix.Console.Comm
         public static void SaveDefaultRuntimeInSettings(AdxComponents.IAdxComponent selectedRuntime)
         {
             Resources.Configuration.Config confg = Resources.Configuration.Config.GetConfig("solution");
-            string v = selectedRuntime.Solution.Name + ":" + selectedRuntime.Name + "," + selectedRuntime.ServerName;
+            string runtimeEntry = selectedRuntime.Solution.Name + ":" + selectedRuntime.Name + "," + selectedRuntime.ServerName;
             string strValue = null;
             strValue = confg.GetValue(confg.GetModuleParameter(ConfigCST.CST_MODULE_ADXD_DEFAULT_RUNTIME));
 
@@ -205,13 +205,13 @@ namespace BeldeLix.Console.Comm
                 {
                     valueList.Remove(name);
                 }
-                valueList.Add(v);
+                valueList.Add(runtimeEntry);
                 confg.SetValue(string.Format(ConfigCST.CST_MODULE_ADXD_DEFAULT_RUNTIME, "solution"), string.Join(";", valueList));
-                confg.SetValue(ConfigCST.CST_MODULE_ALL_DEFAULT_RUNTIME, v);
+                confg.SetValue(ConfigCST.CST_MODULE_ALL_DEFAULT_RUNTIME, runtimeEntry);
             }
             else
             {
-                confg.SetValue(string.Format(ConfigCST.CST_MODULE_ADXD_DEFAULT_RUNTIME, "solution"), v + ";");
+                confg.SetValue(string.Format(ConfigCST.CST_MODULE_ADXD_DEFAULT_RUNTIME, "solution"), runtimeEntry + ";");
             }
             confg.SaveConfig();
         }
@@ -305,14 +305,14 @@ namespace BeldeLix.Console.Comm
 
         public bool UseApache(AdxComponents.IAdxComponent applicationComponant)
         {
-            string v = GetParameterValue("application.http.useapache", applicationComponant);
-            return (v != null && v.Equals("true", StringComparison.InvariantCultureIgnoreCase)) || string.IsNullOrEmpty(v);
+            string useApache = GetParameterValue("application.http.useapache", applicationComponant);
+            return (useApache != null && useApache.Equals("true", StringComparison.InvariantCultureIgnoreCase)) || string.IsNullOrEmpty(useApache);
         }
 
         public static bool UseApache(XmlDocument xmlComposantApplication)
         {
-            string v = xmlComposantApplication.SelectSingleNode("/module/application.http.useapache")?.InnerText;
-            return (v != null && v.Equals("true", StringComparison.InvariantCultureIgnoreCase)) || string.IsNullOrEmpty(v);
+            string useApache = xmlComposantApplication.SelectSingleNode("/module/application.http.useapache")?.InnerText;
+            return (useApache != null && useApache.Equals("true", StringComparison.InvariantCultureIgnoreCase)) || string.IsNullOrEmpty(useApache);
         }
 
         public Version ApplicationVersion(string folderId)
@@ -1130,23 +1130,23 @@ namespace BeldeLix.Console.Comm
                     }
                 }
             }
-            int result2 = -2;
+            int dbBlockSize = -2;
             foreach (var word in (transformed ?? string.Empty).Split(new char[] { '\t', ' ' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 if (Regex.IsMatch(word, @"^\d+$"))
                 {
-                    if (Int32.TryParse(word, out result2))
+                    if (Int32.TryParse(word, out dbBlockSize))
                     {
                         break;
                     }
                 }
             }
-            if (result2 > 0)
+            if (dbBlockSize > 0)
             {
                 double d = 4194.303; // block size 16380 * oracle 256 max table files = 4194303 mb
-                maxTableSpaceMb = (int)(d * result2) / 1024; // mb to gb
+                maxTableSpaceMb = (int)(d * dbBlockSize) / 1024; // mb to gb
             }
-            return result2;
+            return dbBlockSize;
         }
 
         public string GetOracleTableSpace(string foldername, IMonitoredTrace traceHelper)

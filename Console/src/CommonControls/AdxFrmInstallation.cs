@@ -382,7 +382,7 @@ namespace BeldeLix.Console.CommonControls
 		/// </summary>
 		bool ContainsFamily(CAdxComponentList list, IAdxAdmin adadmin)
 		{
-			bool b = false;
+			bool found = false;
 			ArrayList family = new ArrayList();
 			if (_family != null)
 			{
@@ -392,12 +392,12 @@ namespace BeldeLix.Console.CommonControls
 			{
 				foreach(IAdxComponent adxCompo in CAdxComponentList)
 				{
-					b =family.Contains(adxCompo.Family) && adadmin.GetHostName().StartsWith(adxCompo.ServerName, System.StringComparison.OrdinalIgnoreCase);
-					if (b)
+					found =family.Contains(adxCompo.Family) && adadmin.GetHostName().StartsWith(adxCompo.ServerName, System.StringComparison.OrdinalIgnoreCase);
+					if (found)
 						break;
 				}
 			}
-			return b;
+			return found;
 		}
 		string SecondFormComponent(IAdxAdmin adxAdmin)
 		{

@@ -35,7 +35,7 @@ namespace BeldeLix.Console.CommonControls
 
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
-                string file1 = openFileDialog1.SafeFileName;
+                string safeFileName = openFileDialog1.SafeFileName;
 
                 // Stores the full path; on cancel the box keeps its earlier text.
                 tbCertificate.Text = openFileDialog1.FileName;

@@ -183,10 +183,10 @@ namespace BeldeLix.Console.Components {
         // Stored before the buttons are added, so it reflects the request even if AddRange then
         // throws.
         _moduleToolBar = ptblToolBarItems;
-        ToolBarButton barButton1 = new() {
+        ToolBarButton moduleSeparator = new() {
           Style = ToolBarButtonStyle.Separator
         };
-        Buttons.Add(barButton1);
+        Buttons.Add(moduleSeparator);
         Buttons.AddRange(ptblToolBarItems);
         ResumeLayout(false);
         FindForm().ResumeLayout(false);

@@ -617,10 +617,10 @@ namespace BeldeLix.Console.Resources
                 {
                     icon = new Icon(strIconFileName);
                 } //try
-                catch (Exception e2)
+                catch (Exception eUnknownIcon)
                 {
                     pConfig.MODULETRACE.Error("Could not load icon resource \"" + strIconFileName + "\"");
-                    pConfig.MODULETRACE.Error(e2);
+                    pConfig.MODULETRACE.Error(eUnknownIcon);
                 } //catch
             } //catch
 

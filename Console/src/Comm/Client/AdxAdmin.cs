@@ -171,9 +171,9 @@ namespace BeldeLix.Console.Comm.Client
                 {
                     lxmlAdxinstall.Load(adxinstallfileStream);
                     pstrXmlDoc = lxmlAdxinstall;
-                    XmlNodeList temp = pstrXmlDoc.SelectNodes("/install/module/*");
+                    XmlNodeList moduleChildren = pstrXmlDoc.SelectNodes("/install/module/*");
 
-                    foreach (XmlNode node in temp)
+                    foreach (XmlNode node in moduleChildren)
                     {
                         // Every module child named like "component.<x>.servername" is rewritten to
                         // the host this client connected to, so the cached and returned document

@@ -198,9 +198,9 @@ namespace BeldeLix.Console.Comm.Client
                 return lstrReplMess + GetCommReplyMessageError(adxReply);
             }
 
-            CLornetroSpgmResult result2 = adxReply.getLornetroSpgmResult();
+            CLornetroSpgmResult spgmResult = adxReply.getLornetroSpgmResult();
 
-            if (result2 == null)
+            if (spgmResult == null)
             {
                 ConfigContext.MODULETRACE.Error("Fatal error : Cannot get results from X3 supervisor.  adxReply.getLornetroSpgmResult() returned NULL. ");
                 ConfigContext.MODULETRACE.Error("Please check logs on supervisor to get more information. ");
@@ -209,20 +209,20 @@ namespace BeldeLix.Console.Comm.Client
             }
 
 
-            if (result2.hasErr())
+            if (spgmResult.hasErr())
             {
                 ConfigContext.MODULETRACE.Error("PGM error : " + adxReply.toStringDescrFull());
-                ConfigContext.MODULETRACE.Error("PGM error : " + result2.toStringDescr());
+                ConfigContext.MODULETRACE.Error("PGM error : " + spgmResult.toStringDescr());
                 return CommCST.CST_ERR_MESSAGE_PREFIX + "PGM_ERROR";
 
             }
 
 
-            if (result2.hasReturnedParams())
+            if (spgmResult.hasReturnedParams())
             {
-                for (int i = 0; i < result2.getNbParams(); i++)
+                for (int i = 0; i < spgmResult.getNbParams(); i++)
                 {
-                    CStructParam param = (CStructParam)result2.getTblParam().get(i);
+                    CStructParam param = (CStructParam)spgmResult.getTblParam().get(i);
                     // The parameter number is used directly as an index, so a number at or beyond
                     // the input count throws ArgumentOutOfRangeException.
                     plstBackVars[param.getParamNum()] = param.getValue();

@@ -65,15 +65,15 @@ namespace BeldeLix.Console.Comm.Client
 			}
 			else
 			{
-				RegistryKey rk1 = null;
+				RegistryKey adxAdminKey = null;
 				// Uses the 64-bit registry view so the key is found even from a 32-bit process.
 				using (RegistryKey hklm = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
 				{
-					rk1 = hklm.OpenSubKey(@"SOFTWARE\Lornetro\X3RUNTIME\ADXADMIN");
+					adxAdminKey = hklm.OpenSubKey(@"SOFTWARE\Lornetro\X3RUNTIME\ADXADMIN");
 				}
-				if (rk1 != null)
+				if (adxAdminKey != null)
 				{
-					AdxDir = rk1.GetValue("ADXDIR")?.ToString();
+					AdxDir = adxAdminKey.GetValue("ADXDIR")?.ToString();
 				}
 				if (string.IsNullOrEmpty(AdxDir))
 				{

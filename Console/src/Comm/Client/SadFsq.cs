@@ -1335,8 +1335,8 @@ namespace BeldeLix.Console.Comm.Client {
             if (mesg.IndexOf("|") > -1) {
                 string[] list_mesg = mesg.Split('|');
                 if (list_mesg[1].Trim() == "CANT_OPEN") {
-                    string m2 = list_mesg[2].Split('=')[0].Trim().ToUpper();
-                    switch (m2) {
+                    string cantOpenReason = list_mesg[2].Split('=')[0].Trim().ToUpper();
+                    switch (cantOpenReason) {
                         case "UNKNOWN":
                             return CommCST.CST_ERR_MESSAGE_PREFIX + list_mesg[1].Trim() + "_SERVER";
                         case "CAN'T OPEN SOCKET":
