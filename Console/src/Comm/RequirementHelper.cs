@@ -289,10 +289,10 @@ namespace BeldeLix.Console.Comm
             // registry query fails or no preferred driver is listed.
             DriverVersion legacyDriverVersion = GetLegacySQLOdbcDriver(winDir);
 
-            List<string> strClt = new List<string>();
-            // A failure is only traced; strClt may then be empty or partial, and the search
+            List<string> installedDrivers = new List<string>();
+            // A failure is only traced; installedDrivers may then be empty or partial, and the search
             // continues.
-            if (GetInstalledODBCDrivers(sadfsqCli, strClt, x64Bits) != AdxServer.CST_RESPONSE_OK)
+            if (GetInstalledODBCDrivers(sadfsqCli, installedDrivers, x64Bits) != AdxServer.CST_RESPONSE_OK)
             {
                 traceHelper.Warning("Cannot get installed ODBC drivers");
             }
@@ -303,7 +303,7 @@ namespace BeldeLix.Console.Comm
             {
                 // Exact, case-sensitive match against the parsed entries. The first preferred name
                 // present wins.
-                driverPresent = strClt.Find(item => item.Equals(driverName));
+                driverPresent = installedDrivers.Find(item => item.Equals(driverName));
                 if (!string.IsNullOrEmpty(driverPresent)) break;
             }
 

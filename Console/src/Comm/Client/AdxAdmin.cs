@@ -134,17 +134,17 @@ namespace BeldeLix.Console.Comm.Client
 
 
         /// <summary> Gets adx install. </summary>
-        /// <param name="pstrXmlDoc"> [out] The XML document.</param>
+        /// <param name="pxmlDoc"> [out] The XML document.</param>
         /// <returns> .</returns>
-        public string GetAdxInstall(out XmlDocument pstrXmlDoc)
+        public string GetAdxInstall(out XmlDocument pxmlDoc)
         {
 
             // A cached document is returned as the same shared instance for all callers on this
             // host and port until it expires, so changes made to it are visible to everyone
             // reading it.
-            pstrXmlDoc = _cache.Get(GetAdxInstallCacheKey()) as XmlDocument;
+            pxmlDoc = _cache.Get(GetAdxInstallCacheKey()) as XmlDocument;
 
-            if (pstrXmlDoc != null)
+            if (pxmlDoc != null)
             {
                 ConfigContext.MODULETRACE.Debug("Get XmlDocument from cache " + GetAdxInstallCacheKey());
                 return "OK";
@@ -170,8 +170,8 @@ namespace BeldeLix.Console.Comm.Client
                 try
                 {
                     lxmlAdxinstall.Load(adxinstallfileStream);
-                    pstrXmlDoc = lxmlAdxinstall;
-                    XmlNodeList moduleChildren = pstrXmlDoc.SelectNodes("/install/module/*");
+                    pxmlDoc = lxmlAdxinstall;
+                    XmlNodeList moduleChildren = pxmlDoc.SelectNodes("/install/module/*");
 
                     foreach (XmlNode node in moduleChildren)
                     {
@@ -187,7 +187,7 @@ namespace BeldeLix.Console.Comm.Client
 
                     // MemoryCache.Add keeps an existing entry and does not replace it; the entry
                     // expires one minute after being added, whatever it is used for in between.
-                    _cache.Add(new CacheItem(GetAdxInstallCacheKey(), pstrXmlDoc), new CacheItemPolicy() { AbsoluteExpiration = DateTimeOffset.UtcNow.AddMinutes(MinutesAferExpiration) });
+                    _cache.Add(new CacheItem(GetAdxInstallCacheKey(), pxmlDoc), new CacheItemPolicy() { AbsoluteExpiration = DateTimeOffset.UtcNow.AddMinutes(MinutesAferExpiration) });
                     ConfigContext.MODULETRACE.Debug("Add XmlDocument in cache " + GetAdxInstallCacheKey());
                 }
                 catch (Exception e)
@@ -303,9 +303,9 @@ namespace BeldeLix.Console.Comm.Client
         #region LISTSOLUTION
 
 
-        private string GetListSolution(out XmlDocument pstrXmlDoc)
+        private string GetListSolution(out XmlDocument pxmlDoc)
         {
-            pstrXmlDoc = null;
+            pxmlDoc = null;
 
             if (!IsServerConnected())
             {
@@ -335,7 +335,7 @@ namespace BeldeLix.Console.Comm.Client
                         try
                         {
                             lxmlListSolution.Load(adxlistsolutionfileStream);
-                            pstrXmlDoc = lxmlListSolution;
+                            pxmlDoc = lxmlListSolution;
                         }
                         catch (Exception e)
                         {
@@ -353,7 +353,7 @@ namespace BeldeLix.Console.Comm.Client
                     // returned so callers always receive a document when the result is OK.
                     XmlDocument xmlactivesolution = new XmlDocument();
                     xmlactivesolution.LoadXml("<solutions/>");
-                    pstrXmlDoc = xmlactivesolution;
+                    pxmlDoc = xmlactivesolution;
                     return AdxServer.CST_RESPONSE_OK;
                 }
             }

@@ -29,7 +29,7 @@ namespace BeldeLix.Console.Comm.Client
         /// <param name="xmlDoc">xml doc</param>
         /// <returns>Error Error.STATE_OK or error message </returns>
         // ******************************************************************************************
-        string GetAdxInstall(out XmlDocument pstrXmlDoc);
+        string GetAdxInstall(out XmlDocument pxmlDoc);
         /// <summary>
         /// 
         /// </summary>

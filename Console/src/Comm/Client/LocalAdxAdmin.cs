@@ -179,9 +179,9 @@ namespace BeldeLix.Console.Comm.Client
         /// before the host names are replaced, so if the rewrite throws, the caller still holds a
         /// partly updated document while the result is NOK.
         /// </summary>
-        public string GetAdxInstall(out XmlDocument pstrXmlDoc)
+        public string GetAdxInstall(out XmlDocument pxmlDoc)
         {
-            pstrXmlDoc = null;
+            pxmlDoc = null;
             if (File.Exists(AdxInstallFile))
             {
                 XmlDocument thexmlDoc = new XmlDocument();
@@ -189,7 +189,7 @@ namespace BeldeLix.Console.Comm.Client
                 try
                 {
                     thexmlDoc.Load(stream);
-                    pstrXmlDoc = thexmlDoc;
+                    pxmlDoc = thexmlDoc;
 
                     var nodes = thexmlDoc.SelectNodes("/install/module/*");
                     foreach (XmlNode node in nodes)
