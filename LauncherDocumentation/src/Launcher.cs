@@ -256,13 +256,13 @@ namespace BeldeLix.Console.Documentation
                 return null;
             }
 
-            IAdxSolution adxSolKey = null;
+            IAdxSolution solution = null;
             // The solution must already be registered in the console; the host is only used to
             // confirm and refresh it.
             if (_moduleSolution.CAdxSolutionList.Contains(SolutionName))
             {
                 WriteInfoMessage("Solution '" + SolutionName + "' already exists in Console. ");
-                adxSolKey = (IAdxSolution)_moduleSolution.CAdxSolutionList[SolutionName];
+                solution = (IAdxSolution)_moduleSolution.CAdxSolutionList[SolutionName];
             }
             else
             {
@@ -271,71 +271,71 @@ namespace BeldeLix.Console.Documentation
             }
 
             // Start with the solution server name informations
-            WriteInfoMessage("Loading solution list on target host ! - " + adxSolKey?.Server);
+            WriteInfoMessage("Loading solution list on target host ! - " + solution?.Server);
 
             string strResponse;
-            IAdxAdmin iadxCnxn;
+            IAdxAdmin adxAdminHost;
             // Opens the connection to the solution's server; its response is overwritten by the
             // list request below.
-            CheckConnect(out strResponse, adxSolKey, out iadxCnxn);
+            CheckConnect(out strResponse, solution, out adxAdminHost);
 
             // Get the list of solutions on the target server
-            BeldeLix.Console.AdxComponents.CAdxSolutionList list;
-            strResponse = iadxCnxn.GetListSolutions(out list);
+            BeldeLix.Console.AdxComponents.CAdxSolutionList solutionListHost;
+            strResponse = adxAdminHost.GetListSolutions(out solutionListHost);
 
             // The connection is not closed on this path, unlike the later failure paths.
-            if (strResponse != Comm.Client.AdxServer.CST_RESPONSE_OK || adxSolKey == null)
+            if (strResponse != Comm.Client.AdxServer.CST_RESPONSE_OK || solution == null)
             {
-                ExitWithMessage((int)CST_LAUNCHER_STATUS.SERVER_ERROR, "Could not get solution list from host ! - " + adxSolKey?.Server);
+                ExitWithMessage((int)CST_LAUNCHER_STATUS.SERVER_ERROR, "Could not get solution list from host ! - " + solution?.Server);
                 return null;
             }
 
             // check if the current solution exist on the target server
-            if (adxSolKey != null)
+            if (solution != null)
             {
-                if (!list.Contains(adxSolKey?.Name))
+                if (!solutionListHost.Contains(solution?.Name))
                 {
-                    ExitWithMessage((int)CST_LAUNCHER_STATUS.NO_DATA, "Solution does not exist host ! - " + adxSolKey?.Server + " : " + adxSolKey?.Name);
+                    ExitWithMessage((int)CST_LAUNCHER_STATUS.NO_DATA, "Solution does not exist host ! - " + solution?.Server + " : " + solution?.Name);
                     return null;
                 }
             }
 
 
             // Get the current solution from target server
-            BeldeLix.Console.AdxComponents.CAdxSolution dsXml = (BeldeLix.Console.AdxComponents.CAdxSolution)list[adxSolKey?.Name];
+            BeldeLix.Console.AdxComponents.CAdxSolution solutionHost = (BeldeLix.Console.AdxComponents.CAdxSolution)solutionListHost[solution?.Name];
 
             // Check the path of the target solution
-            if (!(adxSolKey?.ConfigPath == dsXml.ConfigPath))
+            if (!(solution?.ConfigPath == solutionHost.ConfigPath))
             {
-                iadxCnxn.Close();
+                adxAdminHost.Close();
                 ExitWithMessage((int)CST_LAUNCHER_STATUS.CONTEXT_ERROR, "Solution path mismatch !");
                 return null;
             }
 
             // Set the parameters of the console solution from the target solution
-            adxSolKey.Comment = dsXml.Comment;
-            adxSolKey.Label = dsXml.Label;
+            solution.Comment = solutionHost.Comment;
+            solution.Label = solutionHost.Label;
 
             // Set the solution type
-            adxSolKey.Type = dsXml.Type;
+            solution.Type = solutionHost.Type;
             // Copies the console server name onto the host entry so it survives the reload from
             // XML below.
-            dsXml.Server = adxSolKey.Server;
+            solutionHost.Server = solution.Server;
 
             // Get the current solution from target server
-            WriteInfoMessage("Loading solution on target host ! - " + adxSolKey.Server);
+            WriteInfoMessage("Loading solution on target host ! - " + solution.Server);
             // The remote file path uses the host platform separator, the local temporary path uses
             // the local one.
-            string pathSource = adxSolKey.ConfigPath + iadxCnxn.PfSeparator + "solution.xml";
+            string pathSource = solution.ConfigPath + adxAdminHost.PfSeparator + "solution.xml";
             // A random number names the temporary copy, so concurrent runs are unlikely to share a
             // file.
             string pathDestination = ResourceHelper.GetTempDirectory(_cfgConfig) + Config.LocalPlatformSep + System.Convert.ToString(Config.RANDOM_GENERATOR.Next()) + ".xml";
 
-            strResponse = iadxCnxn.AdxSadfsqCli.GetFile(pathSource, pathDestination);
+            strResponse = adxAdminHost.AdxSadfsqCli.GetFile(pathSource, pathDestination);
             if (strResponse != Comm.Client.AdxServer.CST_RESPONSE_OK)
             {
-                iadxCnxn.Close();
-                ExitWithMessage((int)CST_LAUNCHER_STATUS.SERVER_ERROR, "Could not get solution from host ! - " + adxSolKey.Server, strResponse);
+                adxAdminHost.Close();
+                ExitWithMessage((int)CST_LAUNCHER_STATUS.SERVER_ERROR, "Could not get solution from host ! - " + solution.Server, strResponse);
                 return null;
             }
 
@@ -346,7 +346,7 @@ namespace BeldeLix.Console.Documentation
             }
             catch (System.Exception ex)
             {
-                iadxCnxn.Close();
+                adxAdminHost.Close();
                 ExitWithMessage((int)CST_LAUNCHER_STATUS.SERVER_ERROR, "Could not load solution file !", ex.Message);
                 return null;
             }
@@ -359,15 +359,15 @@ namespace BeldeLix.Console.Documentation
 
             // FromXml returns the object to keep, so the comment, label and server set earlier are
             // applied again afterwards.
-            adxSolKey = adxSolKey.FromXml(doc);
+            solution = solution.FromXml(doc);
 
-            adxSolKey.Comment = dsXml.Comment;
+            solution.Comment = solutionHost.Comment;
 
-            adxSolKey.Label = dsXml.Label;
+            solution.Label = solutionHost.Label;
 
-            adxSolKey.Server = dsXml.Server;
+            solution.Server = solutionHost.Server;
 
-            return adxSolKey;
+            return solution;
         }
 
         /// <summary>

@@ -646,11 +646,11 @@ namespace BeldeLix.Console.Report
                 ExitWithMessage(69, "Solution name not provided !");
                 return null;
             }
-            IAdxSolution solutionEbe = null;
+            IAdxSolution solution = null;
             if (_moduleSolution.CAdxSolutionList.Contains(SolutionName))
             {
                 WriteInfoMessage("Solution already exist in console. ");
-                solutionEbe = (IAdxSolution)_moduleSolution.CAdxSolutionList[SolutionName];
+                solution = (IAdxSolution)_moduleSolution.CAdxSolutionList[SolutionName];
             }
             else
             {
@@ -659,45 +659,45 @@ namespace BeldeLix.Console.Report
             }
 
             // load solution on target Host
-            WriteInfoMessage("Loading solution list on target host ! - " + solutionEbe?.Server);
+            WriteInfoMessage("Loading solution list on target host ! - " + solution?.Server);
             string response;
             IAdxAdmin adxAdminHost;
-            CheckConnect(out response, solutionEbe, out adxAdminHost);
+            CheckConnect(out response, solution, out adxAdminHost);
             CAdxSolutionList solutionListHost;
             response = adxAdminHost.GetListSolutions(out solutionListHost);
-            if (response != AdxServer.CST_RESPONSE_OK || solutionEbe == null)
+            if (response != AdxServer.CST_RESPONSE_OK || solution == null)
             {
                 adxAdminHost.Close();
-                ExitWithMessage(26, "Could not get solution list from host ! - " + solutionEbe?.Server, response);
+                ExitWithMessage(26, "Could not get solution list from host ! - " + solution?.Server, response);
             }
-            if (solutionEbe != null)
+            if (solution != null)
             {
-                if (!solutionListHost.Contains(solutionEbe?.Name))
+                if (!solutionListHost.Contains(solution?.Name))
                 {
                     adxAdminHost.Close();
                     ExitWithMessage(21,
-                        "Solution does not exist host ! - " + solutionEbe.Server + " : " + solutionEbe?.Name);
+                        "Solution does not exist host ! - " + solution.Server + " : " + solution?.Name);
                     return null;
                 }
             }
-            CAdxSolution solutionHost = (CAdxSolution)solutionListHost[solutionEbe?.Name];
-            if (solutionEbe?.ConfigPath != solutionHost.ConfigPath)
+            CAdxSolution solutionHost = (CAdxSolution)solutionListHost[solution?.Name];
+            if (solution?.ConfigPath != solutionHost.ConfigPath)
             {
                 adxAdminHost.Close();
                 ExitWithMessage(70,
-                    "Solution path mismatch ! (" + solutionEbe?.ConfigPath + " <> " +
+                    "Solution path mismatch ! (" + solution?.ConfigPath + " <> " +
                     solutionHost.ConfigPath + ") ");
                 return null;
             }
             // The host entry's comment, label and type are copied locally, and the local server is
             // copied to the host entry, so both objects agree before the file is read.
-            solutionEbe.Comment = solutionHost.Comment;
-            solutionEbe.Label = solutionHost.Label;
-            solutionEbe.Type = solutionHost.Type;
-            solutionHost.Server = solutionEbe.Server;
+            solution.Comment = solutionHost.Comment;
+            solution.Label = solutionHost.Label;
+            solution.Type = solutionHost.Type;
+            solutionHost.Server = solution.Server;
 
-            WriteInfoMessage("Loading solution on target host ! - " + solutionEbe.Server);
-            string pathToAdxConfig = solutionEbe.ConfigPath + adxAdminHost.PfSeparator + "solution.xml";
+            WriteInfoMessage("Loading solution on target host ! - " + solution.Server);
+            string pathToAdxConfig = solution.ConfigPath + adxAdminHost.PfSeparator + "solution.xml";
             // A random number is used as the temporary file name, so parallel runs are unlikely to
             // collide.
             string tempLocalAdxConfigFile = ResourceHelper.GetTempDirectory(_cfgConfig) + Config.LocalPlatformSep +
@@ -706,7 +706,7 @@ namespace BeldeLix.Console.Report
             if (response != AdxServer.CST_RESPONSE_OK)
             {
                 adxAdminHost.Close();
-                ExitWithMessage(26, "Could not get solution from host ! - " + solutionEbe.Server, response);
+                ExitWithMessage(26, "Could not get solution from host ! - " + solution.Server, response);
             }
             var xmlConfig = new XmlDocument();
             try
@@ -731,12 +731,12 @@ namespace BeldeLix.Console.Report
             }
             // FromXml rebuilds the solution from solution.xml, which does not carry comment, label
             // or server, so these are set again from the host entry.
-            solutionEbe = solutionEbe.FromXml(xmlConfig);
-            solutionEbe.Comment = solutionHost.Comment;
-            solutionEbe.Label = solutionHost.Label;
-            solutionEbe.Server = solutionHost.Server;
+            solution = solution.FromXml(xmlConfig);
+            solution.Comment = solutionHost.Comment;
+            solution.Label = solutionHost.Label;
+            solution.Server = solutionHost.Server;
 
-            return solutionEbe;
+            return solution;
         }
 
         /// <summary>

@@ -488,11 +488,11 @@ namespace BeldeLix.Console.Webserver
                 return null;
             }
 
-            IAdxSolution af = null;
+            IAdxSolution solution = null;
             if (_moduleSolution.CAdxSolutionList.Contains(this.SolutionName) == true)
             {
                 WriteInfoMessage("Solution '" + this.SolutionName + "' already exists in Console. ");
-                af = _moduleSolution.CAdxSolutionList[this.SolutionName] as IAdxSolution;
+                solution = _moduleSolution.CAdxSolutionList[this.SolutionName] as IAdxSolution;
             }
             else
             {
@@ -500,64 +500,64 @@ namespace BeldeLix.Console.Webserver
                 return null;
             }
 
-            WriteInfoMessage("Loading solution list on target host ! - " + af?.Server);
+            WriteInfoMessage("Loading solution list on target host ! - " + solution?.Server);
 
             // Connect to server
-            CheckConnect(out var strRetVal, af, out var aa);
+            CheckConnect(out var strRetVal, solution, out var adxAdminHost);
 
             // GetListSolutions
-            strRetVal = aa.GetListSolutions(out var afSolutionList);
+            strRetVal = adxAdminHost.GetListSolutions(out var solutionListHost);
 
-            if (af == null || strRetVal != AdxServer.CST_RESPONSE_OK)
+            if (solution == null || strRetVal != AdxServer.CST_RESPONSE_OK)
             {
-                aa.Close();
-                ExitWithMessage(26, "Could not get solution list from host ! - " + af?.Server, strRetVal);
+                adxAdminHost.Close();
+                ExitWithMessage(26, "Could not get solution list from host ! - " + solution?.Server, strRetVal);
                 return null;
             }
 
-            if (!afSolutionList.Contains(af?.Name))
+            if (!solutionListHost.Contains(solution?.Name))
             {
-                aa.Close();
-                ExitWithMessage(21, "Solution does not exist host ! - " + af?.Server + " : " + af?.Name);
+                adxAdminHost.Close();
+                ExitWithMessage(21, "Solution does not exist host ! - " + solution?.Server + " : " + solution?.Name);
                 return null;
             }
 
-            CAdxSolution _srv = (CAdxSolution)afSolutionList[af?.Name];
-            if (af?.ConfigPath != _srv.ConfigPath)
+            CAdxSolution solutionHost = (CAdxSolution)solutionListHost[solution?.Name];
+            if (solution?.ConfigPath != solutionHost.ConfigPath)
             {
-                aa.Close();
+                adxAdminHost.Close();
                 ExitWithMessage(70, "Solution path mismatch !");
                 return null;
             }
 
-            af.Comment = _srv.Comment;
-            af.Label = _srv.Label;
-            af.Type = _srv.Type;
-            _srv.Server = af.Server;
+            solution.Comment = solutionHost.Comment;
+            solution.Label = solutionHost.Label;
+            solution.Type = solutionHost.Type;
+            solutionHost.Server = solution.Server;
 
-            WriteInfoMessage("Loading solution on target host ! - " + af.Server);
+            WriteInfoMessage("Loading solution on target host ! - " + solution.Server);
             //Retrieve solution.xml file
 
-            string pszFileSource = af.ConfigPath + aa.PfSeparator + "solution.xml";
+            string pszFileSource = solution.ConfigPath + adxAdminHost.PfSeparator + "solution.xml";
             string pszFileTarget = ResourceHelper.GetTempDirectory(_cfgConfig)
                                    + Config.LocalPlatformSep + System.Convert.ToString(Config.RANDOM_GENERATOR.Next()) +
                                    ".xml";
-            strRetVal = aa.AdxSadfsqCli.GetFile(pszFileSource, pszFileTarget);
+            strRetVal = adxAdminHost.AdxSadfsqCli.GetFile(pszFileSource, pszFileTarget);
             if (strRetVal != AdxServer.CST_RESPONSE_OK)
             {
-                aa.Close();
-                ExitWithMessage(26, "Could not get solution from host ! - " + af.Server, strRetVal);
+                adxAdminHost.Close();
+                ExitWithMessage(26, "Could not get solution from host ! - " + solution.Server, strRetVal);
                 return null;
             }
 
-            XmlDocument pxmlSolutionOrName = new XmlDocument();
+            XmlDocument xmlConfig = new XmlDocument();
             try
             {
-                pxmlSolutionOrName.Load(pszFileTarget);
+                xmlConfig.Load(pszFileTarget);
             }
             catch (Exception ex)
             {
-                aa.Close();
+                adxAdminHost.Close();
                 ExitWithMessage(26, "Could not load solution file !", ex);
                 return null;
             }
@@ -571,11 +571,11 @@ namespace BeldeLix.Console.Webserver
                 _cfgConfig.MODULETRACE.Error(ex);
             }
             
-            af = af.FromXml(pxmlSolutionOrName);
-            af.Comment = _srv.Comment;
-            af.Label = _srv.Label;
-            af.Server = _srv.Server;
-            return af;
+            solution = solution.FromXml(xmlConfig);
+            solution.Comment = solutionHost.Comment;
+            solution.Label = solutionHost.Label;
+            solution.Server = solutionHost.Server;
+            return solution;
         }
 
         protected virtual void LoadTargetWeb()
