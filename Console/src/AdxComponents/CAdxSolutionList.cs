@@ -138,8 +138,7 @@ namespace BeldeLix.Console.AdxComponents
         {
             get
             {
-                List<IAdxSolution> list = _tblSolutions.Values.Cast<IAdxSolution>().ToList();
-                return list;
+                return _tblSolutions.Values.Cast<IAdxSolution>().ToList();
             }
         }
 

@@ -236,8 +236,7 @@ namespace BeldeLix.Console.AdxScreens
 			
 			CToolBarButton btnRefresh = new CToolBarButton( (Icon)ResourceHelper.GetResource( ResourceTypes.ICON, "refresh16.ico", _cfgConfig ), new EventHandler(ClickMnuRefresh));
 			
-			IToolBarButton[] btnList = new IToolBarButton[]{ btnImport, btnExport, btnSep, btnSave, btnSep, btnRefresh };
-			return btnList;
+			return new IToolBarButton[]{ btnImport, btnExport, btnSep, btnSave, btnSep, btnRefresh };
 		}
 	
 		public void ClickMnuImport( object sender, EventArgs e )

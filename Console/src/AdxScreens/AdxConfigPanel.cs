@@ -162,8 +162,7 @@ namespace BeldeLix.Console.AdxScreens
 				GetResource(ResourceTypes.ICON,
 				"refresh16.ico", _cfgConfig), new EventHandler(ClickMnuRefresh));
 
-			IMenuEntry[] ColMnu = new IMenuEntry[] {mnuSav,mnuExit,mnuRefresh};
-			return ColMnu;
+			return new IMenuEntry[] {mnuSav,mnuExit,mnuRefresh};
 		}
 		#endregion
 
@@ -189,8 +188,7 @@ namespace BeldeLix.Console.AdxScreens
 				"refresh16.ico", _cfgConfig), new EventHandler(ClickMnuRefresh));
 			btnRefresh.ToolTipText = _txtHelper.GetText("tipRefresh");
 
-			IToolBarButton[] ColBtn = new IToolBarButton[] {btnSav, btnClose, btnSep, btnRefresh};
-			return ColBtn;
+			return new IToolBarButton[] {btnSav, btnClose, btnSep, btnRefresh};
 		}
 		#endregion
 

@@ -76,8 +76,7 @@ namespace BeldeLix.Console.Comm
         {
             // Converts the XML to JSON first and then binds it to the typed model. Passing null
             // means no element names are given to XmlToJSON.
-            var jsonReader = JsonConvert.DeserializeObject<XRepositoryXml.RootObject>(JSonHelper.XmlToJSON(xmlContent, null));
-            return jsonReader;
+            return JsonConvert.DeserializeObject<XRepositoryXml.RootObject>(JSonHelper.XmlToJSON(xmlContent, null));
         }
 
         /// <summary>
@@ -157,8 +156,7 @@ namespace BeldeLix.Console.Comm
 
         private static XRepositoryDatatypesXml.RootObject ReadXRepositoryDatatypes(string xmlContent)
         {
-            var jsonReader = JsonConvert.DeserializeObject<XRepositoryDatatypesXml.RootObject>(JSonHelper.XmlToJSON(xmlContent, null));
-            return jsonReader;
+            return JsonConvert.DeserializeObject<XRepositoryDatatypesXml.RootObject>(JSonHelper.XmlToJSON(xmlContent, null));
         }
 
         /// <summary>
@@ -316,8 +314,7 @@ namespace BeldeLix.Console.Comm
         {
             // The names "profile", "sol" and "app" are passed to XmlToJSON along with the content,
             // so the elements listed there are handled as that helper defines for named elements.
-            var jsonReader = JsonConvert.DeserializeObject<AdxEditionServerSolutionsXml.RootObject>(JSonHelper.XmlToJSON(xmlContent, new List<string> { "profile", "sol", "app" }));
-            return jsonReader;
+            return JsonConvert.DeserializeObject<AdxEditionServerSolutionsXml.RootObject>(JSonHelper.XmlToJSON(xmlContent, new List<string> { "profile", "sol", "app" }));
         }
 
         /// <summary>
@@ -382,8 +379,7 @@ namespace BeldeLix.Console.Comm
 
         private static AdxEditionServerConfigXml.RootObject ReadAdxEditionServerConfig(string xmlContent)
         {
-            var jsonReader = JsonConvert.DeserializeObject<AdxEditionServerConfigXml.RootObject>(JSonHelper.XmlToJSON(xmlContent, new List<string> { "config" }));
-            return jsonReader;
+            return JsonConvert.DeserializeObject<AdxEditionServerConfigXml.RootObject>(JSonHelper.XmlToJSON(xmlContent, new List<string> { "config" }));
         }
 
         /// <summary>

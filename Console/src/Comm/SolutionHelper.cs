@@ -326,8 +326,7 @@ namespace BeldeLix.Console.Comm
             {
                 strCurrentVer = folder.SelectSingleNode("./VERSION")?.InnerText;
             }
-            Version currentVer = ParseHelper.ExtractVersion(strCurrentVer);
-            return currentVer;
+            return ParseHelper.ExtractVersion(strCurrentVer);
         }
 
         public string GetSqlInstanceString(string dbServerName, string sqlInstanceName, bool forceUseServerFullName)
@@ -1954,8 +1953,7 @@ namespace BeldeLix.Console.Comm
         public static string DecodePassword(SecureString securedPassword)
         {
             var credential = new NetworkCredential(string.Empty, securedPassword);
-            string insecurePasword = credential.Password;
-            return insecurePasword;
+            return credential.Password;
         }
 
         #endregion

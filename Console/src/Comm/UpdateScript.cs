@@ -50,8 +50,7 @@ namespace BeldeLix.Console.Comm
 
         public ScriptArgument GetParameter(string paramName)
         {
-            ScriptArgument param = script_arguments.Find(item => item.argument_name == paramName);
-            return param;
+            return script_arguments.Find(item => item.argument_name == paramName);
         }
 
         /// <summary>
