@@ -67,13 +67,13 @@ namespace BeldeLix.Console.Comm
             // Every character other than digits, dots and commas is removed; e.g. "V12.3" becomes
             // "12.3" and "7" becomes "7.0", because Version needs at least two parts. Strings it
             // cannot parse give null.
-            string vs = Regex.Replace(versionString, @"[^0-9.,]+", string.Empty);
-            vs += !string.IsNullOrEmpty(vs) && !vs.Contains(".") ? ".0" : string.Empty;
+            string versionText = Regex.Replace(versionString, @"[^0-9.,]+", string.Empty);
+            versionText += !string.IsNullOrEmpty(versionText) && !versionText.Contains(".") ? ".0" : string.Empty;
             
             Version version = null;
             try
             {
-                version = new Version(vs);
+                version = new Version(versionText);
             }
             catch (Exception)
             {
@@ -85,36 +85,36 @@ namespace BeldeLix.Console.Comm
 
         public static Version GetVersionFromString(string strOut, Traces.ITrace traceHelper = null)
         {
-            string vs = string.Empty;
-            foreach (string s in strOut.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries))
+            string versionText = string.Empty;
+            foreach (string word in strOut.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 // Matches one to five dot-separated numeric parts, where the last may be "*"; the
                 // first matching word wins.
                 string versionMatch = @"^(?:(\d+)\.)?(?:(\d+)\.)?(?:(\d+)\.)?(?:(\d+)\.)?(\*|\d+)$";
-                if (Regex.Matches(s, versionMatch).Count > 0)
+                if (Regex.Matches(word, versionMatch).Count > 0)
                 {
-                    vs = s;
+                    versionText = word;
                     break;
                 }
             }
-            if (!string.IsNullOrEmpty(vs))
+            if (!string.IsNullOrEmpty(versionText))
             {
-                if (!vs.Contains("."))
+                if (!versionText.Contains("."))
                 {
-                    vs += ".0";
+                    versionText += ".0";
                 }
-                else if (vs.Split('.').Length - 1 > 3)
+                else if (versionText.Split('.').Length - 1 > 3)
                 {
-                    vs = vs.Substring(0, vs.LastIndexOf('.'));
+                    versionText = versionText.Substring(0, versionText.LastIndexOf('.'));
                 }
             }
 
             Version version = null;
             try
             {
-                if (!string.IsNullOrEmpty(vs))
+                if (!string.IsNullOrEmpty(versionText))
                 {
-                    version = new Version(vs);
+                    version = new Version(versionText);
                 }
             }
             catch (Exception e)

@@ -1362,7 +1362,7 @@ namespace BeldeLix.Console.CommonControls
                         }
 
                         //Affichage avec un editeur.
-                        var ft = new System.Diagnostics.ProcessStartInfo();
+                        var startInfo = new System.Diagnostics.ProcessStartInfo();
                         var strExecutable = "";
                         // A configured editor takes priority. Otherwise the default editor depends
                         // on the platform.
@@ -1382,14 +1382,14 @@ namespace BeldeLix.Console.CommonControls
                             }
                         }
 
-                        ft.ErrorDialog = false;
-                        ft.FileName = strExecutable;
+                        startInfo.ErrorDialog = false;
+                        startInfo.FileName = strExecutable;
                         // Quotes inside the path are removed so the whole local path reaches the
                         // editor as a single argument.
-                        ft.Arguments = "\"" + localfile.Replace("\"", "") + "\"";
-                        ft.UseShellExecute = true;
-                        ft.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
-                        System.Diagnostics.Process.Start(ft);
+                        startInfo.Arguments = "\"" + localfile.Replace("\"", "") + "\"";
+                        startInfo.UseShellExecute = true;
+                        startInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
+                        System.Diagnostics.Process.Start(startInfo);
                     }
                     else
                     {

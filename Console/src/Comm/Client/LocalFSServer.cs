@@ -25,10 +25,10 @@ namespace BeldeLix.Console.Comm.Client
 
         private void Init()
         {
-            var id = (int)Environment.OSVersion.Platform;
+            var platformId = (int)Environment.OSVersion.Platform;
 
             // Values Unix or 128 are treated as Unix; everything else is Windows.
-            if (id == (int)PlatformID.Unix || id == 128)
+            if (platformId == (int)PlatformID.Unix || platformId == 128)
             {
                 Platform = ConfigCST.CST_UNIX;
                 PfSeparator = ConfigCST.CST_UNIX_SEP;

@@ -341,10 +341,10 @@ namespace BeldeLix.Console.Comm.Client {
                 StreamReader srTest = new StreamReader(new FileStream(tmpTransferFileName,
                                             FileMode.Open, FileAccess.Read));
 
-                string str = srTest.ReadToEnd();
+                string buffer = srTest.ReadToEnd();
                 srTest.Close();
                 if (Config.GDEBUG) {
-                    ConfigContext.MODULETRACE.Debug("Buffer: \n" + str);
+                    ConfigContext.MODULETRACE.Debug("Buffer: \n" + buffer);
                 }
             }
 
