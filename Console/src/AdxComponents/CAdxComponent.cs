@@ -45,10 +45,10 @@ namespace BeldeLix.Console.AdxComponents
 
 			// The keys come from a SortedList, so child elements are written in sorted key order.
 			// Each key must be a valid XML element name, or CreateElement throws.
-			foreach(string _str in this.Keys())
+			foreach(string _key in this.Keys())
 			{
-				XmlNode _xmlNode=_xmlReturn.CreateElement(_str) ;
-				_xmlNode.InnerText=this.GetStringValue(_str) ;
+				XmlNode _xmlNode=_xmlReturn.CreateElement(_key) ;
+				_xmlNode.InnerText=this.GetStringValue(_key) ;
 				_xmlReturn.DocumentElement.AppendChild(_xmlNode) ;
 			}
 

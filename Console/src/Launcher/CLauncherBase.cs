@@ -751,14 +751,14 @@ namespace BeldeLix.Console.Launcher
 
             // These flags are matched by prefix before the config is loaded, so "-localfoo" also
             // turns local mode on.
-            string bool_local = args.FirstOrDefault(p => p.StartsWith("-local", StringComparison.CurrentCultureIgnoreCase) || p.StartsWith("/local", StringComparison.CurrentCultureIgnoreCase));
-            if (!string.IsNullOrEmpty(bool_local))
+            string localSwitch = args.FirstOrDefault(p => p.StartsWith("-local", StringComparison.CurrentCultureIgnoreCase) || p.StartsWith("/local", StringComparison.CurrentCultureIgnoreCase));
+            if (!string.IsNullOrEmpty(localSwitch))
             {
                 BeldeLix.Console.Resources.Configuration.Config.LocalMode = true;
             }
 
-            string bool_restricted = args.FirstOrDefault(p => p.StartsWith("-restricted", StringComparison.CurrentCultureIgnoreCase) || p.StartsWith("/restricted", StringComparison.CurrentCultureIgnoreCase));
-            if (!string.IsNullOrEmpty(bool_restricted))
+            string restrictedSwitch = args.FirstOrDefault(p => p.StartsWith("-restricted", StringComparison.CurrentCultureIgnoreCase) || p.StartsWith("/restricted", StringComparison.CurrentCultureIgnoreCase));
+            if (!string.IsNullOrEmpty(restrictedSwitch))
             {
                 BeldeLix.Console.Resources.Configuration.Config.RestrictedMode = true;
             }
