@@ -201,7 +201,7 @@ namespace BeldeLix.Console.Documentation
                 {
                     // The same virtual console is passed to both modules so they share one output
                     // target.
-                    IConsole csl = new CVirtualConsole();
+                    IConsole virtualConsole = new CVirtualConsole();
 
                     // The solution module is loaded and initialised before the documentation
                     // module; each step runs only if the previous one returned true.
@@ -209,14 +209,14 @@ namespace BeldeLix.Console.Documentation
                     bModuleInitDone = (_moduleSolution as CModule).ModuleLoad();
                     if (bModuleInitDone)
                     {
-                        bModuleInitDone = (_moduleSolution as CModule).ModuleInit(csl);
+                        bModuleInitDone = (_moduleSolution as CModule).ModuleInit(virtualConsole);
                         if (bModuleInitDone)
                         {
                             _moduleDoc = new ModuleDocumentation();
                             bModuleInitDone = (_moduleDoc as CModule).ModuleLoad();
                             if (bModuleInitDone)
                             {
-                                bModuleInitDone = (_moduleDoc as CModule).ModuleInit(csl);
+                                bModuleInitDone = (_moduleDoc as CModule).ModuleInit(virtualConsole);
                                 // The controller is taken even when ModuleInit returned false, so
                                 // it may be set while the init flag stays false.
                                 _docCtrl = _moduleDoc.DocumentationCtrl;
@@ -748,9 +748,9 @@ namespace BeldeLix.Console.Documentation
                     adxDoc[strKey] = AdxTargetDoc.GetStringValue(strKey);
                 }
             }
-            DocConfigurator hmc = new DocConfigurator(adxDoc.ToXml(), "config", null, _docCtrl, _cfgConfig);
+            DocConfigurator configurator = new DocConfigurator(adxDoc.ToXml(), "config", null, _docCtrl, _cfgConfig);
             // A result of 2 from the monitor is the only one taken as success.
-            if (MonitorConfigurator(hmc) != 2)
+            if (MonitorConfigurator(configurator) != 2)
             {
                 ExitWithMessage((int)CST_LAUNCHER_STATUS.SERVER_ERROR, "Error during component configuration !");
             }
@@ -782,8 +782,8 @@ namespace BeldeLix.Console.Documentation
             IAdxSolution sol = LoadSolutionFromHost();
 
             WriteInfoMessage("Creating Documentation configurator.");
-            DocConfigurator hmc = new DocConfigurator(docCmp.ToXml(), pstrCommand, sol, _docCtrl, _cfgConfig);
-            if (MonitorConfigurator(hmc) != 2)
+            DocConfigurator configurator = new DocConfigurator(docCmp.ToXml(), pstrCommand, sol, _docCtrl, _cfgConfig);
+            if (MonitorConfigurator(configurator) != 2)
             {
                 ExitWithMessage((int)CST_LAUNCHER_STATUS.SERVER_ERROR, "Error during component configuration !");
                 return;
@@ -808,8 +808,8 @@ namespace BeldeLix.Console.Documentation
 
             WriteInfoMessage("Creating Documentation configurator.");
             // Compression needs no solution, so null is passed in its place.
-            DocConfigurator hmc = new DocConfigurator(docCmp.ToXml(), pstrCommand, null, _docCtrl, _cfgConfig);
-            if (MonitorConfigurator(hmc) != 2)
+            DocConfigurator configurator = new DocConfigurator(docCmp.ToXml(), pstrCommand, null, _docCtrl, _cfgConfig);
+            if (MonitorConfigurator(configurator) != 2)
             {
                 ExitWithMessage((int)CST_LAUNCHER_STATUS.SERVER_ERROR, "Error during component configuration !");
                 return;
@@ -843,9 +843,9 @@ namespace BeldeLix.Console.Documentation
 
                 System.Threading.Thread.GetDomain().AssemblyResolve += new ResolveEventHandler(MyResolveEventHandler);
 
-                Launcher gp = new Launcher();
+                Launcher launcher = new Launcher();
 
-                return gp.LauncherMain(args);
+                return launcher.LauncherMain(args);
             }
             catch (Exception e)
             {

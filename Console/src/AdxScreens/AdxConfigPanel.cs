@@ -404,8 +404,8 @@ namespace BeldeLix.Console.AdxScreens
 		bool IModuleResultPane.Load()
 		{
 			// initialisation des objets pour le datagrid
-			ArrayList tb = new ArrayList(Config.GetConfigKeys());
-			foreach (var name in tb)
+			ArrayList configNames = new ArrayList(Config.GetConfigKeys());
+			foreach (var name in configNames)
 			{
 				TabPage myTabPage = new TabPage();
 				myTabPage.Location = new System.Drawing.Point(4, 22);
@@ -571,10 +571,10 @@ namespace BeldeLix.Console.AdxScreens
 			if (_hasModif)
 			{
                 BeldeLix.Console.Resources.Texts.IText txtHelper= ResourceHelper.GetText(_cfgConfig);
-				var theRes = MessageBox.Show(txtHelper.GetText("msgCancelAsk"),
+				var answer = MessageBox.Show(txtHelper.GetText("msgCancelAsk"),
 					txtHelper.GetText("lblWarning"),
 					MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
-				if (theRes == DialogResult.No)
+				if (answer == DialogResult.No)
 				{
 					bRep = false;
 				}

@@ -1023,9 +1023,9 @@ namespace BeldeLix.Console.Comm
 
         public string CreateAdxFile(string folderName, string pstrPwd, IMonitoredTrace traceHelper)
         {
-            IText rm = ResourceHelper.GetText(cfgConfig);
+            IText txtHelper = ResourceHelper.GetText(cfgConfig);
 
-            traceHelper.Info(rm.GetText("msgBeginPwdAdx"));
+            traceHelper.Info(txtHelper.GetText("msgBeginPwdAdx"));
 
             string dir = SelectedRuntime.Path;
 
@@ -1075,10 +1075,10 @@ namespace BeldeLix.Console.Comm
 
             if (result != Client.AdxServer.CST_RESPONSE_OK || stderr != "")
             {
-                traceHelper.Error(rm.GetText("errExecSQL") + Config.LocalPlatformBr + result + Config.LocalPlatformBr + stdout + Config.LocalPlatformBr + stderr);
+                traceHelper.Error(txtHelper.GetText("errExecSQL") + Config.LocalPlatformBr + result + Config.LocalPlatformBr + stdout + Config.LocalPlatformBr + stderr);
                 return "ko";
             }
-            traceHelper.Info(rm.GetText("msgEndPwdAdx"));
+            traceHelper.Info(txtHelper.GetText("msgEndPwdAdx"));
             return "ok";
         }
 
@@ -1342,16 +1342,16 @@ namespace BeldeLix.Console.Comm
 
         private string BuildWarningMessage(string message, string currentPwshVersionStr, string pwshRequiredVersion, Version pwshSqlModuleRequiredVersion, string pwshSqlModuleCurrentVersionStr)
         {
-            IText rm = ResourceHelper.GetText(cfgConfig);
+            IText txtHelper = ResourceHelper.GetText(cfgConfig);
             switch (AdxSolution.ComponentDatabase.Type?.ToUpper())
             {
                 case "ORACLE":
-                    message = string.Format(rm.GetText("wngPowerShellRequirementsOracle"),
+                    message = string.Format(txtHelper.GetText("wngPowerShellRequirementsOracle"),
                             SelectedRuntime.ServerName, currentPwshVersionStr, pwshRequiredVersion, "runtime.powershell.path=" + GetParameterValue("runtime.powershell.path", SelectedRuntime)).Trim();
                     break;
                 case "AZUREPOOL":
                 case "SQLSERVER":
-                    message = string.Format(rm.GetText("wngPowerShellRequirements"),
+                    message = string.Format(txtHelper.GetText("wngPowerShellRequirements"),
                     SelectedRuntime.ServerName, currentPwshVersionStr, pwshRequiredVersion, "runtime.powershell.path=" + GetParameterValue("runtime.powershell.path", SelectedRuntime),
                     string.Format(" -RequiredVersion {0}", pwshSqlModuleRequiredVersion), pwshSqlModuleCurrentVersionStr).Trim();
                     break;
@@ -1396,9 +1396,9 @@ namespace BeldeLix.Console.Comm
             string strRequiredVersion = requirement.OracleVersion?.ToString();
             string strDatabaseLocalVar = GetDataBaseServerVersion()?.ToString();
 
-            IText rm = ResourceHelper.GetText(cfgConfig);
-            messageTitle = rm.GetText("wngRuntimeOracleVersionMonoTiersTitle")?.Trim();
-            message = rm.GetText("wngRuntimeOracleVersionMonoTiers")?.Trim();
+            IText txtHelper = ResourceHelper.GetText(cfgConfig);
+            messageTitle = txtHelper.GetText("wngRuntimeOracleVersionMonoTiersTitle")?.Trim();
+            message = txtHelper.GetText("wngRuntimeOracleVersionMonoTiers")?.Trim();
 
             message = string.Format(message, GetRuntimeVersion(), strRequiredVersion, strDatabaseLocalVar);
             return true;
@@ -1439,8 +1439,8 @@ namespace BeldeLix.Console.Comm
             string strRequiredVersion = requirement.OracleVersion?.ToString();
             string strDatabaseLocalVar = GetDataBaseServerVersion()?.ToString();
 
-            IText rm = ResourceHelper.GetText(cfgConfig);
-            message = rm.GetText("wngRuntimeOracleVersionRemoteDb")?.Trim();
+            IText txtHelper = ResourceHelper.GetText(cfgConfig);
+            message = txtHelper.GetText("wngRuntimeOracleVersionRemoteDb")?.Trim();
             message = string.Format(message, GetRuntimeVersion(), strRequiredVersion, strDatabaseLocalVar);
 
             Client.ISadFsq sadfsqCli = GetSadfsqClient();
