@@ -738,7 +738,7 @@ namespace BeldeLix.Console.Documentation
             CAdxComponent adxDoc = new CAdxComponent(_cfgConfig);
             // Builds a copy of the host component so the target values can be overlaid without
             // changing the loaded one.
-            adxDoc = (CAdxComponent)((CAdxComponent)adxDoc).FromXml(((IAdxComponent)docCmp).ToXml());
+            adxDoc = (CAdxComponent)adxDoc.FromXml(docCmp.ToXml());
             foreach (string strKey in AdxTargetDoc.Keys())
             {
                 // Keys under component.doc come from the host install data and are kept; only the

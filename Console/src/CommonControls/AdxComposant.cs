@@ -1035,7 +1035,7 @@ namespace BeldeLix.Console.CommonControls
                 SolutionHelper sHelper = new SolutionHelper(AdxSolution, null, _cfgConfig);
                 if (sHelper.IsDisconnectedDatabase())
                 {
-                    pxmlNodeCurrent.SelectSingleNode(@"./servername").InnerText = ((IAdxSolution)AdxSolution).Server;
+                    pxmlNodeCurrent.SelectSingleNode(@"./servername").InnerText = AdxSolution.Server;
                 }
             }
 
