@@ -700,7 +700,7 @@ namespace BeldeLix.Console
             {
             bool result = true;
             string strDefaultGlobalLogFile = Config.DEFAULTGLOBALTRACEFILE;
-            ProcessStartInfo startInfoN = new ProcessStartInfo
+            ProcessStartInfo startInfo = new ProcessStartInfo
                 {
                 ErrorDialog = false,
                 FileName = strEditor,
@@ -711,7 +711,7 @@ namespace BeldeLix.Console
 
             try
                 {
-                Process.Start(startInfoN);
+                Process.Start(startInfo);
                 }
             catch (Exception exc)
                 {

@@ -361,7 +361,7 @@ namespace BeldeLix.Console.Comm.Client
                         break;
                 }
 
-                Process p = new Process()
+                Process process = new Process()
                 {
                     StartInfo = new ProcessStartInfo()
                     {
@@ -373,10 +373,10 @@ namespace BeldeLix.Console.Comm.Client
                         CreateNoWindow = true
                     }
                 };
-                p.Start();
-                StreamWriter stin = p.StandardInput;
-                StreamReader stout = p.StandardOutput;
-                StreamReader sterr = p.StandardError;
+                process.Start();
+                StreamWriter stin = process.StandardInput;
+                StreamReader stout = process.StandardOutput;
+                StreamReader sterr = process.StandardError;
                 stin.AutoFlush = true;
                 if (temporaryBatFile == null)
                 {
@@ -414,8 +414,8 @@ namespace BeldeLix.Console.Comm.Client
                 // while this is waiting can block both sides.
                 innerstrCmd = stout.ReadToEnd();
                 innerstrErr = sterr.ReadToEnd();
-                while (p.HasExited == false) { Thread.Sleep(500); }
-                innerExitCode = p.ExitCode;
+                while (process.HasExited == false) { Thread.Sleep(500); }
+                innerExitCode = process.ExitCode;
             }
             catch (Exception ex)
             {
