@@ -292,22 +292,22 @@ namespace BeldeLix.Console.CommonControls
 
 			// Completion runs on every other key, Enter and Tab included, and the first item in
 			// list order wins, which is why the list is sorted on load.
-			string s = ComboServerNames.Text;
-			int i = ComboServerNames.FindString(s);
-			if (i >= 0)
+			string name = ComboServerNames.Text;
+			int foundIndex = ComboServerNames.FindString(name);
+			if (foundIndex >= 0)
 			{
-				string rs = ComboServerNames.Items[i].ToString();
-				// FindString matches a prefix, case-insensitively, so Items[i] is at least as long
-				// as s and the cut is in range. With s "ser" and item "server01", ms is "ver01".
-				String ms = rs.Substring(s.Length);
+				string foundName = ComboServerNames.Items[foundIndex].ToString();
+				// FindString matches a prefix, case-insensitively, so Items[foundIndex] is at least as long
+				// as name and the cut is in range. With name "ser" and item "server01", selected is "ver01".
+				String selected = foundName.Substring(name.Length);
 				// Setting Text moves the caret, so the selection is set afterwards: the typed
 				// prefix stays put and the completed tail is selected, so the next key typed
 				// replaces it.
 				_completing = true;
-				ComboServerNames.Text = rs;
+				ComboServerNames.Text = foundName;
 				_completing = false;
-				ComboServerNames.SelectionStart = s.Length;
-				ComboServerNames.SelectionLength = ms.Length;
+				ComboServerNames.SelectionStart = name.Length;
+				ComboServerNames.SelectionLength = selected.Length;
 			}
 		}
 
