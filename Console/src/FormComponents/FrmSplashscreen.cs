@@ -32,11 +32,11 @@ namespace BeldeLix.Console.FormComponents
       // missing file throws from this constructor.
       pictureBox1.Image = new Bitmap("resources" + Config.LocalPlatformSep + "images" + Config.LocalPlatformSep + "splashscreen.png");
 
-      BeldeLix.Console.Resources.Texts.IText text = Config.GLOBALTEXTHELPER;
-      label1.Text = text.GetText("frmConsole");
-      labelConsoleVersion.Text = text.GetText("lblVersion") + " - " + Config.GetConfig().GetConsoleVersion();
-      label3.Text = text.GetText("lblCopyright");
-      label4.Text = text.GetText("lblCopyright2");
+      BeldeLix.Console.Resources.Texts.IText txtHelper = Config.GLOBALTEXTHELPER;
+      label1.Text = txtHelper.GetText("frmConsole");
+      labelConsoleVersion.Text = txtHelper.GetText("lblVersion") + " - " + Config.GetConfig().GetConsoleVersion();
+      label3.Text = txtHelper.GetText("lblCopyright");
+      label4.Text = txtHelper.GetText("lblCopyright2");
       StartPosition = FormStartPosition.CenterScreen;
       FormBorderStyle = FormBorderStyle.FixedToolWindow;
       ControlBox = false;

@@ -13,10 +13,10 @@ namespace BeldeLix.Console.FormComponents
   {
     public Frm_about(Config pConfig)
     {
-      IText text = ResourceHelper.GetText(pConfig);
+      IText txtHelper = ResourceHelper.GetText(pConfig);
 
       SuspendLayout();
-      Text = text.GetText("mnuAbout");
+      Text = txtHelper.GetText("mnuAbout");
       FormBorderStyle = FormBorderStyle.FixedDialog;
       MaximizeBox = false;
       MinimizeBox = false;
@@ -28,16 +28,16 @@ namespace BeldeLix.Console.FormComponents
       {
         Dock = DockStyle.Fill,
         TextAlign = ContentAlignment.MiddleCenter,
-        Text = text.GetText("frmConsole") + Config.LocalPlatformBr
-             + text.GetText("lblVersion") + " - " + pConfig.GetConsoleVersion() + Config.LocalPlatformBr
+        Text = txtHelper.GetText("frmConsole") + Config.LocalPlatformBr
+             + txtHelper.GetText("lblVersion") + " - " + pConfig.GetConsoleVersion() + Config.LocalPlatformBr
              + Config.LocalPlatformBr
-             + text.GetText("lblCopyright") + Config.LocalPlatformBr
-             + text.GetText("lblCopyright2")
+             + txtHelper.GetText("lblCopyright") + Config.LocalPlatformBr
+             + txtHelper.GetText("lblCopyright2")
       };
 
       Button btOk = new Button
       {
-        Text = text.GetText("btnOk"),
+        Text = txtHelper.GetText("btnOk"),
         DialogResult = DialogResult.OK,
         Dock = DockStyle.Bottom
       };
