@@ -233,19 +233,19 @@ namespace BeldeLix.Console.Report
                 // The accepted answers are the server names from reports.xml plus every menu
                 // number; text that is not a number and is not quit or exit is treated as a server
                 // name to connect to.
-                var lstPrintServer = new List<string>();
+                var options = new List<string>();
                 foreach (DictionaryEntry entry in GetReportServerList())
                 {
                     string sKey = entry.Key as string;
-                    lstPrintServer.Add(sKey);
+                    options.Add(sKey);
                 }
                 foreach (var enumMenu in Enum.GetValues(typeof (Menu)))
                 {
-                    lstPrintServer.Add(((int) enumMenu).ToString());
+                    options.Add(((int) enumMenu).ToString());
                 }
-                var answer = PromptHelper.EnterValue("", null, PromptHelper.EnterValueOption.Default, lstPrintServer);
+                var answer = PromptHelper.EnterValue("", null, PromptHelper.EnterValueOption.Default, options);
                 int choice = -1;
-                string dbname = null;
+                string printName = null;
                 if (!int.TryParse(answer, out choice))
                 {
                     if (answer.Equals("Quit", StringComparison.InvariantCultureIgnoreCase) ||
@@ -256,7 +256,7 @@ namespace BeldeLix.Console.Report
                     else
                     {
                         choice = (int) Menu.ConnectToAdxSolution;
-                        dbname = answer;
+                        printName = answer;
                     }
                 }
 
@@ -273,7 +273,7 @@ namespace BeldeLix.Console.Report
                             break;
 
                         case (int) Menu.ConnectToAdxSolution:
-                            ConnectSolution(dbname);
+                            ConnectSolution(printName);
                             break;
 
                         case (int) Menu.SolutionConfiguration:

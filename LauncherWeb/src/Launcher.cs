@@ -325,7 +325,7 @@ namespace BeldeLix.Console.Webserver
 
                 Int32 iInput = -1;
                 bool blnCodeNumeric = Int32.TryParse(strInput, out iInput);
-                string strString = null;
+                string webServerName = null;
 
                 if (!blnCodeNumeric)
                 {
@@ -337,7 +337,7 @@ namespace BeldeLix.Console.Webserver
                     else
                     {
                         iInput = (int)Menu.ConnectToAdxSolution;
-                        strString = strInput;
+                        webServerName = strInput;
                     }
                 }
 
@@ -354,7 +354,7 @@ namespace BeldeLix.Console.Webserver
                             break;
                         // Connect to AdxSolution
                         case (int)Menu.ConnectToAdxSolution:
-                            this.ConnectSolution(strString);
+                            this.ConnectSolution(webServerName);
                             break;
                         case (int)Menu.ExitProgram:
                             return;
@@ -393,14 +393,14 @@ namespace BeldeLix.Console.Webserver
 
         }
 
-        private void ConnectSolution(string printName)
+        private void ConnectSolution(string webServerName)
         {
             PromptHelper.ShowPromptInfo(Config.LocalPlatformBr ?? "");
-            PromptHelper.ShowPromptInfo(@"Connecting to " + printName + ""+@" ... ");
+            PromptHelper.ShowPromptInfo(@"Connecting to " + webServerName + ""+@" ... ");
 
-            XmlDocument xmlPrintDoc = this.GetJavaWebServerList()[printName] as XmlDocument; 
-            this.WebName = xmlPrintDoc.DocumentElement.SelectSingleNode("/webserver").Attributes["name"].InnerText;
-            this.ConfigPath = xmlPrintDoc.DocumentElement.SelectSingleNode("/webserver/configpath")?.InnerText;
+            XmlDocument xmlWebServerDoc = this.GetJavaWebServerList()[webServerName] as XmlDocument; 
+            this.WebName = xmlWebServerDoc.DocumentElement.SelectSingleNode("/webserver").Attributes["name"].InnerText;
+            this.ConfigPath = xmlWebServerDoc.DocumentElement.SelectSingleNode("/webserver/configpath")?.InnerText;
 
             LoadTargetWeb();
 
