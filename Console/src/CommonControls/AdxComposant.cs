@@ -25,7 +25,7 @@ namespace BeldeLix.Console.CommonControls
         #region "Member variables"
 
         private Config _cfgConfig;
-        private IText _txthelper;
+        private IText _txtHelper;
         private XmlDocument _xmlComponent;
         private bool _bexpertmode;
         private bool _blockedmode = true;
@@ -146,7 +146,7 @@ namespace BeldeLix.Console.CommonControls
         {
             _getDatatypeDelegateMethod = pDelegateMethod;
             _cfgConfig = pConfig;
-            _txthelper = ResourceHelper.GetText(_cfgConfig);
+            _txtHelper = ResourceHelper.GetText(_cfgConfig);
             SuspendLayout();
             btStatus.Visible = false;
             panInfo.Visible = false;
@@ -161,11 +161,11 @@ namespace BeldeLix.Console.CommonControls
             adxToolTip.Left = 0;
             adxToolTip.BringToFront();
 
-            this.columnHeader1.Text = _txthelper.GetText(@"hdrParam");
-            this.columnHeader2.Text = _txthelper.GetText(@"hdrValue");
-            editToolStripMenuItem.Text = _txthelper.GetText(@"genericEdit");
-            copyToolStripMenuItem.Text = _txthelper.GetText(@"genericCopy");
-            showInfoToolStripMenuItem.Text = _txthelper.GetText(@"genericShowHelp");
+            this.columnHeader1.Text = _txtHelper.GetText(@"hdrParam");
+            this.columnHeader2.Text = _txtHelper.GetText(@"hdrValue");
+            editToolStripMenuItem.Text = _txtHelper.GetText(@"genericEdit");
+            copyToolStripMenuItem.Text = _txtHelper.GetText(@"genericCopy");
+            showInfoToolStripMenuItem.Text = _txtHelper.GetText(@"genericShowHelp");
 
             icoInfo32.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "info32.ico", _cfgConfig)).ToBitmap();
             icoClose8.Image = ((Icon) ResourceHelper.GetResource(ResourceTypes.ICON, "close12.ico", _cfgConfig)).ToBitmap();
@@ -185,28 +185,28 @@ namespace BeldeLix.Console.CommonControls
             if (Config.GDEBUG)
             {
                 btStatus.DropDownMenu = new ContextMenu();
-                btStatus.DropDownMenu.MenuItems.Add(new MenuItem(_txthelper.GetText(@"lblActive")));
-                btStatus.DropDownMenu.MenuItems.Add(new RichMenuItem(_txthelper.GetText(@"lblIdle")));
-                btStatus.DropDownMenu.MenuItems.Add(new RichMenuItem(_txthelper.GetText(@"lblUpdate")));
-                btStatus.DropDownMenu.MenuItems.Add(new RichMenuItem(_txthelper.GetText(@"lblUnknow")));
+                btStatus.DropDownMenu.MenuItems.Add(new MenuItem(_txtHelper.GetText(@"lblActive")));
+                btStatus.DropDownMenu.MenuItems.Add(new RichMenuItem(_txtHelper.GetText(@"lblIdle")));
+                btStatus.DropDownMenu.MenuItems.Add(new RichMenuItem(_txtHelper.GetText(@"lblUpdate")));
+                btStatus.DropDownMenu.MenuItems.Add(new RichMenuItem(_txtHelper.GetText(@"lblUnknow")));
                 // Image indexes follow the order of the Add calls above: 0 showtip, 1 info, 2
                 // lock, 3 categories, 4 unknown, 5 active, 6 update, 7 idle.
                 btStatus.ImageIndex = 4;
-                btStatus.Text = _txthelper.GetText(@"lblUnknow");
+                btStatus.Text = _txtHelper.GetText(@"lblUnknow");
             }
             else
             {
                 btStatus.ImageIndex = 4;
-                btStatus.Text = _txthelper.GetText(@"lblUnknow");
+                btStatus.Text = _txtHelper.GetText(@"lblUnknow");
                 toolBar.DropDownArrows = false;
                 btStatus.Style = ToolBarButtonStyle.PushButton;
             }
 
             int nMaxWidth = 0;
-            nMaxWidth = Math.Max(nMaxWidth, Calculate_text(_txthelper.GetText(@"lblIdle")));
-            nMaxWidth = Math.Max(nMaxWidth, Calculate_text(_txthelper.GetText(@"lblUpdate")));
-            nMaxWidth = Math.Max(nMaxWidth, Calculate_text(_txthelper.GetText(@"lblActive")));
-            nMaxWidth = Math.Max(nMaxWidth, Calculate_text(_txthelper.GetText(@"lblUnknow")));
+            nMaxWidth = Math.Max(nMaxWidth, Calculate_text(_txtHelper.GetText(@"lblIdle")));
+            nMaxWidth = Math.Max(nMaxWidth, Calculate_text(_txtHelper.GetText(@"lblUpdate")));
+            nMaxWidth = Math.Max(nMaxWidth, Calculate_text(_txtHelper.GetText(@"lblActive")));
+            nMaxWidth = Math.Max(nMaxWidth, Calculate_text(_txtHelper.GetText(@"lblUnknow")));
 
             // The toolbar is anchored to the right, so it grows leftwards by the widest status
             // label. The flag keeps repeated Init calls from widening it again.
@@ -223,7 +223,7 @@ namespace BeldeLix.Console.CommonControls
             btLocks.Pushed = _blockedmode;
             btCats.ImageIndex = 3;
             btCats.Pushed = _bexpertmode;
-            btCats.Text = _txthelper.GetText(@"lblExpertTabWSSPool");
+            btCats.Text = _txtHelper.GetText(@"lblExpertTabWSSPool");
             btInfos.Pushed = false;
             toolBar.TextAlign = ToolBarTextAlign.Right;
 
@@ -324,15 +324,15 @@ namespace BeldeLix.Console.CommonControls
                 case "IDLE":
                     _componentstatus = CAdxComponentStatus.IDLE;
                     btStatus.ImageIndex = 7;
-                    btStatus.Text = _txthelper.GetText(@"lblIdle");
+                    btStatus.Text = _txtHelper.GetText(@"lblIdle");
                     break;
                 case "UPDATE":
                     _componentstatus = CAdxComponentStatus.UPDATE;
                     btStatus.ImageIndex = 6;
-                    btStatus.Text = _txthelper.GetText(@"lblUpdate");
+                    btStatus.Text = _txtHelper.GetText(@"lblUpdate");
                     this.BackColor = ConfigCST.UpdateColor;
-                    this.lblParamText.Text = _txthelper.GetText(@"msgUpdateDetect");
-                    this.lblParamTitle.Text = _txthelper.GetText(@"lblUpdateDetect");
+                    this.lblParamText.Text = _txtHelper.GetText(@"msgUpdateDetect");
+                    this.lblParamTitle.Text = _txtHelper.GetText(@"lblUpdateDetect");
                     this.lblParamId.Text = "";
                     // ShowInfo toggles, so it is called only when the panel is closed; calling it
                     // when open would hide the update message.
@@ -344,14 +344,14 @@ namespace BeldeLix.Console.CommonControls
                 case "ACTIVE":
                     btStatus.ImageIndex = 5;
                     _componentstatus = CAdxComponentStatus.ACTIVE;
-                    btStatus.Text = _txthelper.GetText(@"lblActive");
+                    btStatus.Text = _txtHelper.GetText(@"lblActive");
                     break;
                 default:
                     btStatus.ImageIndex = 4;
                     _componentstatus = CAdxComponentStatus.UNKNOW;
                     this.BackColor = Color.Red;
                     lbTitle.ForeColor = Color.White;
-                    btStatus.Text = _txthelper.GetText(@"lblUnknow");
+                    btStatus.Text = _txtHelper.GetText(@"lblUnknow");
 
                     toolBar.ForeColor = Color.White;
 
@@ -1345,7 +1345,7 @@ namespace BeldeLix.Console.CommonControls
                 var colinit = new ColumnHeader();
                 try
                 {
-                    colinit.Text = _txthelper.GetText(@"hdrValueInit");
+                    colinit.Text = _txtHelper.GetText(@"hdrValueInit");
                     colinit.Width = 200;
                     lvParams.Columns.Add(colinit);
                     lvParams.Columns[1].Width = 200;
