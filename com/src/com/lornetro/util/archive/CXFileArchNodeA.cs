@@ -4,10 +4,6 @@ using System.Runtime.Serialization;
 using com.lornetro.util;
 using IKVM.Attributes;
 using IKVM.Runtime;
-using j = global::java;
-using lk = global::java.lang;
-using lj = global::java.io;
-using lut = global::java.util;
 using org.apache.commons.compress.archivers.zip;
 
 namespace com.lornetro.util.archive
@@ -66,7 +62,7 @@ namespace com.lornetro.util.archive
         public virtual string getDataEntryInString(string aEntrySubPath, string aDefaultEncoding)
         {
             byte[] array = getDataEntryInBytes(aEntrySubPath);
-            return lk.String.newhelper(array, CXFileText.readEncoding(array, aDefaultEncoding));
+            return java.lang.String.newhelper(array, CXFileText.readEncoding(array, aDefaultEncoding));
         }
 
         [LineNumberTable(32)]
@@ -102,7 +98,7 @@ namespace com.lornetro.util.archive
                 159, 130, 98, 103, 115, 106, 110, 109})]
         public override string getArchCompositePath()
         {
-            lk.StringBuffer stringBuffer = new lk.StringBuffer();
+            java.lang.StringBuffer stringBuffer = new java.lang.StringBuffer();
             stringBuffer.append(getParentArch().getArchCompositePath());
             stringBuffer.append("/");
             stringBuffer.append(getSubPath());
@@ -137,7 +133,7 @@ namespace com.lornetro.util.archive
         // Returns a stream positioned on the named entry of this archive.
         [ThrowsAttribute(new string[] {
             "java.lang.Exception"})]
-        public abstract j.io.InputStream getInputStreamEntry(string str);
+        public abstract java.io.InputStream getInputStreamEntry(string str);
 
         [HideFromJava]
         public abstract void decompressAll(CXFileDir p0);

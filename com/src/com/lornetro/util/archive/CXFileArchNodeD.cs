@@ -4,10 +4,6 @@ using System.Runtime.Serialization;
 using com.lornetro.util;
 using IKVM.Attributes;
 using IKVM.Runtime;
-using j = global::java;
-using lk = global::java.lang;
-using lj = global::java.io;
-using lut = global::java.util;
 using org.apache.commons.compress.archivers.zip;
 
 namespace com.lornetro.util.archive
@@ -73,14 +69,14 @@ namespace com.lornetro.util.archive
         public override string getParent()
         {
             string subPath = getSubPath();
-            if (lk.String.instancehelper_charAt(subPath, lk.String.instancehelper_length(subPath) - 1) == CXFileArchNode.ARCHFILE_SEP)
+            if (java.lang.String.instancehelper_charAt(subPath, java.lang.String.instancehelper_length(subPath) - 1) == CXFileArchNode.ARCHFILE_SEP)
             {
-                subPath = lk.String.instancehelper_substring(subPath, 0, lk.String.instancehelper_length(subPath) - 1);
+                subPath = java.lang.String.instancehelper_substring(subPath, 0, java.lang.String.instancehelper_length(subPath) - 1);
             }
 
             // The separator is kept in the result, so "a/b" gives "a/".
-            int num = lk.String.instancehelper_lastIndexOf(subPath, (int)CXFileArchNode.ARCHFILE_SEP);
-            return (num != -1) ? lk.String.instancehelper_substring(subPath, 0, num + 1) : "";
+            int num = java.lang.String.instancehelper_lastIndexOf(subPath, (int)CXFileArchNode.ARCHFILE_SEP);
+            return (num != -1) ? java.lang.String.instancehelper_substring(subPath, 0, num + 1) : "";
         }
 
         [LineNumberTable(56)]
@@ -96,7 +92,7 @@ namespace com.lornetro.util.archive
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual bool isMetaInf()
         {
-            return lk.String.instancehelper_equals(getName(), CXFileArchNodeD.META_INF);
+            return java.lang.String.instancehelper_equals(getName(), CXFileArchNodeD.META_INF);
         }
 
         [HideFromJava]

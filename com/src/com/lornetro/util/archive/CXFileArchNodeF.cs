@@ -4,10 +4,6 @@ using System.Runtime.Serialization;
 using com.lornetro.util;
 using IKVM.Attributes;
 using IKVM.Runtime;
-using j = global::java;
-using lk = global::java.lang;
-using lj = global::java.io;
-using lut = global::java.util;
 using org.apache.commons.compress.archivers.zip;
 
 namespace com.lornetro.util.archive
@@ -64,7 +60,7 @@ namespace com.lornetro.util.archive
         [LineNumberTable(40)]
         public virtual bool isManifest()
         {
-            return lk.String.instancehelper_equals(getName(), CXFileArchNodeF.MANIFEST_MF);
+            return java.lang.String.instancehelper_equals(getName(), CXFileArchNodeF.MANIFEST_MF);
         }
 
         [HideFromJava]

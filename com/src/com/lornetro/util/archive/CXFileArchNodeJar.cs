@@ -4,10 +4,6 @@ using System.Runtime.Serialization;
 using com.lornetro.util;
 using IKVM.Attributes;
 using IKVM.Runtime;
-using j = global::java;
-using lk = global::java.lang;
-using lj = global::java.io;
-using lut = global::java.util;
 using org.apache.commons.compress.archivers.zip;
 
 namespace com.lornetro.util.archive

@@ -4,10 +4,6 @@ using System.Runtime.Serialization;
 using com.lornetro.util;
 using IKVM.Attributes;
 using IKVM.Runtime;
-using j = global::java;
-using lk = global::java.lang;
-using lj = global::java.io;
-using lut = global::java.util;
 using org.apache.commons.compress.archivers.tar;
 
 namespace com.lornetro.util.archive
@@ -60,7 +56,7 @@ namespace com.lornetro.util.archive
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void decompress(CXFileDir aDir, string entrySubPath)
         {
-            throw new lk.Exception("not implemented");
+            throw new java.lang.Exception("not implemented");
         }
 
         [LineNumberTable(35)]
@@ -69,7 +65,7 @@ namespace com.lornetro.util.archive
             "java.lang.Exception"})]
         public override void decompressAll(CXFileDir aDir)
         {
-            throw new lk.Exception("not implemented");
+            throw new java.lang.Exception("not implemented");
         }
 
         [LineNumberTable(45)]
@@ -93,13 +89,13 @@ namespace com.lornetro.util.archive
             TarArchiveEntry nextTarEntry;
             for (nextTarEntry = tarInputStream.getNextTarEntry(); nextTarEntry != null; nextTarEntry = tarInputStream.getNextTarEntry())
             {
-                if (lk.String.instancehelper_equals(nextTarEntry.getName(), aEntrySubPath))
+                if (java.lang.String.instancehelper_equals(nextTarEntry.getName(), aEntrySubPath))
                 {
                     break;
                 }
             }
 
-            return CXFileArch.readOneFile(tarInputStream, j.lang.Long.valueOf(nextTarEntry.getSize()));
+            return CXFileArch.readOneFile(tarInputStream, java.lang.Long.valueOf(nextTarEntry.getSize()));
         }
 
         // Returns the tar stream itself, left at the matched entry, so reads only cover that
@@ -111,12 +107,12 @@ namespace com.lornetro.util.archive
         [MethodImpl(MethodImplOptions.NoInlining)]
         [Throws(new string[] {
             "java.lang.Exception"})]
-        public override lj.InputStream getInputStreamEntry(string aEntrySubPath)
+        public override java.io.InputStream getInputStreamEntry(string aEntrySubPath)
         {
             TarArchiveInputStream tarInputStream = getTarInputStream();
             for (TarArchiveEntry nextTarEntry = tarInputStream.getNextTarEntry(); nextTarEntry != null; nextTarEntry = tarInputStream.getNextTarEntry())
             {
-                if (lk.String.instancehelper_equals(nextTarEntry.getName(), aEntrySubPath))
+                if (java.lang.String.instancehelper_equals(nextTarEntry.getName(), aEntrySubPath))
                 {
                     break;
                 }
@@ -139,7 +135,7 @@ namespace com.lornetro.util.archive
         [Throws(new string[] {
             "java.lang.Exception"})]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected internal virtual j.io.InputStream getInternalIS()
+        protected internal virtual java.io.InputStream getInternalIS()
         {
             return getFileArch().getInputStreamEntry(getSubPath());
         }

@@ -4,10 +4,6 @@ using System.Runtime.Serialization;
 using com.lornetro.util;
 using IKVM.Attributes;
 using IKVM.Runtime;
-using j = global::java;
-using lk = global::java.lang;
-using lj = global::java.io;
-using lut = global::java.util;
 using org.apache.commons.compress.archivers.tar;
 using org.apache.commons.compress.archivers.zip;
 
@@ -69,7 +65,7 @@ namespace com.lornetro.util.archive
             "java.lang.Exception"})]
         protected internal override TarArchiveInputStream getTarInputStream()
         {
-            j.util.zip.GZIPInputStream s = new j.util.zip.GZIPInputStream(getFileArch().getInputStreamEntry(getSubPath()));
+            java.util.zip.GZIPInputStream s = new java.util.zip.GZIPInputStream(getFileArch().getInputStreamEntry(getSubPath()));
             return new TarArchiveInputStream(s);
         }
 

@@ -4,10 +4,6 @@ using System.Runtime.Serialization;
 using com.lornetro.util;
 using IKVM.Attributes;
 using IKVM.Runtime;
-using j = global::java;
-using lk = global::java.lang;
-using lj = global::java.io;
-using lut = global::java.util;
 using org.apache.commons.compress.archivers.zip;
 
 namespace com.lornetro.util.archive
@@ -60,7 +56,7 @@ namespace com.lornetro.util.archive
         [MethodImpl(MethodImplOptions.NoInlining)]
         private char calcFilenamePart2()
         {
-            int intValue = j.lang.Double.valueOf(j.lang.Math.random() * 26.0).intValue();
+            int intValue = java.lang.Double.valueOf(java.lang.Math.random() * 26.0).intValue();
             return (char)(64 + intValue);
         }
 
@@ -68,7 +64,7 @@ namespace com.lornetro.util.archive
         [MethodImpl(MethodImplOptions.NoInlining)]
         private string calcFilenamePart3()
         {
-            return lk.String.valueOf(lk.System.currentTimeMillis());
+            return java.lang.String.valueOf(java.lang.System.currentTimeMillis());
         }
 
         // Temporary name, e.g. "lib_K1700000000000" plus the zip extension, from the base name, a
@@ -80,7 +76,7 @@ namespace com.lornetro.util.archive
         [MethodImpl(MethodImplOptions.NoInlining)]
         private string calcFileName()
         {
-            lk.StringBuilder stringBuilder = new lk.StringBuilder();
+            java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder();
             stringBuilder.append(getNameWithoutExt());
             stringBuilder.append('_');
             stringBuilder.append(calcFilenamePart2());
@@ -119,8 +115,8 @@ namespace com.lornetro.util.archive
             CXFile cXFile = expandInTemp();
             ZipFile zipFile = new ZipFile(cXFile);
             ZipArchiveEntry entry = zipFile.getEntry(aEntrySubPath);
-            j.io.InputStream inputStream = zipFile.getInputStream(entry);
-            j.lang.Long value = j.lang.Long.valueOf(entry.getSize());
+            java.io.InputStream inputStream = zipFile.getInputStream(entry);
+            java.lang.Long value = java.lang.Long.valueOf(entry.getSize());
             byte[] result = CXFileArch.readOneFile(inputStream, value);
             zipFile.close();
             cXFile.delete();
@@ -135,12 +131,12 @@ namespace com.lornetro.util.archive
                 138})]
         [Throws(new string[] {
             "java.lang.Exception"})]
-        public override lj.InputStream getInputStreamEntry(string aEntrySubPath)
+        public override java.io.InputStream getInputStreamEntry(string aEntrySubPath)
         {
             ZipArchiveInputStream zipInputStream = getZipInputStream();
             for (ZipArchiveEntry nextZipEntry = zipInputStream.getNextZipEntry(); nextZipEntry != null; nextZipEntry = zipInputStream.getNextZipEntry())
             {
-                if (lk.String.instancehelper_equals(nextZipEntry.getName(), aEntrySubPath))
+                if (java.lang.String.instancehelper_equals(nextZipEntry.getName(), aEntrySubPath))
                 {
                     break;
                 }
@@ -155,7 +151,7 @@ namespace com.lornetro.util.archive
             "java.lang.Exception"})]
         public override void decompress(CXFileDir aDir, string entrySubPath)
         {
-            throw new lk.Exception("not implemented");
+            throw new java.lang.Exception("not implemented");
         }
 
         [Throws(new string[] {
@@ -164,7 +160,7 @@ namespace com.lornetro.util.archive
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void decompressAll(CXFileDir aDir)
         {
-            throw new lk.Exception("not implemented");
+            throw new java.lang.Exception("not implemented");
         }
 
         [LineNumberTable(90)]
@@ -187,9 +183,9 @@ namespace com.lornetro.util.archive
         [Throws(new string[] {
             "java.lang.Exception"})]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected internal virtual j.io.InputStream getInternalIS()
+        protected internal virtual java.io.InputStream getInternalIS()
         {
-            return new j.io.ByteArrayInputStream(getFileArch().getDataEntryInBytes(getSubPath()));
+            return new java.io.ByteArrayInputStream(getFileArch().getDataEntryInBytes(getSubPath()));
         }
 
         [LineNumberTable(169)]
