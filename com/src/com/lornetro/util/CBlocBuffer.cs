@@ -123,8 +123,7 @@ namespace com.lornetro.util
 			long num = aOffset + aLen;
 			long num2 = this.pLength - num;
 			long num3;
-			bool flag = num2 > 0L;
-			if (flag)
+			if (num2 > 0L)
 			{
 				// The tail is moved over the deleted range; e.g. length 10, delete offset 2 len 3
 				// moves bytes 5..9 to 2..6 and leaves length 7.

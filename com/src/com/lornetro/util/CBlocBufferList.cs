@@ -33,11 +33,9 @@ namespace com.lornetro.util
 		{
 			// Blocks are only reset while no data is held, so existing content is never discarded
 			// here.
-			bool flag = this.getLength() == 0L;
-			if (flag)
+			if (this.getLength() == 0L)
 			{
-				bool flag2 = this.size() > 0;
-				if (flag2)
+				if (this.size() > 0)
 				{
 					this.clear();
 				}
@@ -55,16 +53,14 @@ namespace com.lornetro.util
 			// Appends always go to the last block; a new block is added when it lacks room, so no
 			// write ever spans two blocks.
 			CBlocBuffer cBlocBuffer;
-			bool flag = this.size() == 0;
-			if (flag)
+			if (this.size() == 0)
 			{
 				cBlocBuffer = this.addBloc((long)aLen);
 			}
 			else
 			{
 				cBlocBuffer = (CBlocBuffer)this.get(this.size() - 1);
-				bool flag2 = !cBlocBuffer.isLargeEnougth(aLen);
-				if (flag2)
+				if (!cBlocBuffer.isLargeEnougth(aLen))
 				{
 					cBlocBuffer = this.addBloc((long)aLen);
 				}
@@ -98,8 +94,7 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void traceDelete(int aBlocIdx, long aBlocOffset, long aOffsetToDelete, long aLenToDelete, long aDeleted, long aNewBlocLength)
 		{
-			bool flag = this.pTracer.isTraceDebugOn();
-			if (flag)
+			if (this.pTracer.isTraceDebugOn())
 			{
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("delete");
@@ -131,8 +126,7 @@ namespace com.lornetro.util
 			{
 				CBlocBuffer cBlocBuffer = (CBlocBuffer)this.get(num4);
 				num = cBlocBuffer.getLength();
-				bool flag = num == 0L;
-				if (flag)
+				if (num == 0L)
 				{
 					this.remove(num4);
 					num3++;
@@ -157,8 +151,7 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void traceRemoveEmptyBloc(int aNbRemoved)
 		{
-			bool flag = this.pTracer.isTraceDebugOn();
-			if (flag)
+			if (this.pTracer.isTraceDebugOn())
 			{
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("removeEmptyBloc");
@@ -185,8 +178,7 @@ namespace com.lornetro.util
 			// The default block size is at least 8192 bytes.
 			this.pDefaultBlocSize = java.lang.Math.max(aDefaultBlocSize, BLOCSIZE_8KO);
 			// A non-positive requested size falls back to the default block size.
-			bool flag = aBufferSize < 1L;
-			if (flag)
+			if (aBufferSize < 1L)
 			{
 				aBufferSize = (long)this.pDefaultBlocSize;
 			}
@@ -245,15 +237,13 @@ namespace com.lornetro.util
 				num2 = cBlocBuffer.getLength();
 				// num is the global offset where this block starts; a block qualifies once its end
 				// reaches the start of the range.
-				bool flag = num + num2 >= aOffset;
-				if (flag)
+				if (num + num2 >= aOffset)
 				{
 					long num4 = cBlocBuffer.delete(aOffset - num, aLen);
 					traceDelete(num3, num, aOffset, aLen, num4, cBlocBuffer.getLength());
 					// A block that deleted fewer bytes than requested ran out at its end, so the
 					// remainder continues in the following blocks.
-					bool flag2 = num4 >= aLen;
-					if (flag2)
+					if (num4 >= aLen)
 					{
 						break;
 					}
@@ -282,8 +272,7 @@ namespace com.lornetro.util
 		{
 			// A Java array cannot exceed Integer.MAX_VALUE elements, so larger content cannot be
 			// flattened.
-			bool flag = this.pLength > 2147483647L;
-			if (flag)
+			if (this.pLength > 2147483647L)
 			{
 				string text = String.format("buffer too large to be converted in a byte array ( [%d] bytes > Integer.MAX_VALUE) ", new object[]
 				{
@@ -294,8 +283,7 @@ namespace com.lornetro.util
 			}
 			// A single completely full default-size block is returned as is, without copying;
 			// callers then share its backing array.
-			bool flag2 = this.size() == 1 && this.getLength() == (long)this.pDefaultBlocSize && (long)((CBlocBuffer)this.get(0)).getBuffer().Length == this.getLength();
-			if (flag2)
+			if (this.size() == 1 && this.getLength() == (long)this.pDefaultBlocSize && (long)((CBlocBuffer)this.get(0)).getBuffer().Length == this.getLength())
 			{
 				return ((CBlocBuffer)this.get(0)).getBuffer();
 			}

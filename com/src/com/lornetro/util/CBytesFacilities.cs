@@ -137,8 +137,7 @@ namespace com.lornetro.util
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.Throws(new string[] { "java.lang.ArrayIndexOutOfBoundsException" }), global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 70, 130, 108, 177, 140 })]
 		public static int appendByteInBuffer(byte[] aBuffer, int aPos, int aValue)
 		{
-			bool flag = aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_BYTE;
-			if (flag)
+			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_BYTE)
 			{
 				string text = "Byte array should contain at least 2 bytes";
 				throw new global::java.lang.IllegalArgumentException(text);
@@ -284,8 +283,7 @@ namespace com.lornetro.util
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.Throws(new string[] { "java.lang.IllegalArgumentException" }), global::IKVM.Attributes.LineNumberTable(new byte[] { 158, 235, 162, 108, 145, 99, 139, 25, 199 })]
 		public static int bytesToInt(byte[] aBuffer, int aPos)
 		{
-			bool flag = aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_INT;
-			if (flag)
+			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_INT)
 			{
 				string text = "Byte array should contain at least 4 bytes";
 				throw new global::java.lang.IllegalArgumentException(text);
@@ -319,8 +317,7 @@ namespace com.lornetro.util
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.Throws(new string[] { "java.lang.IllegalArgumentException" }), global::IKVM.Attributes.LineNumberTable(new byte[] { 158, 227, 130, 108, 145, 100, 139, 23, 199 })]
 		public static long bytesToLong(byte[] aBuffer, int aPos)
 		{
-			bool flag = aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_LONG;
-			if (flag)
+			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_LONG)
 			{
 				string text = "Byte array should contain at least 8 bytes";
 				throw new global::java.lang.IllegalArgumentException(text);
@@ -368,13 +365,11 @@ namespace com.lornetro.util
 					{
 						num = array[num - 1];
 					}
-					bool flag2 = pattern[num] == data[i];
-					if (flag2)
+					if (pattern[num] == data[i])
 					{
 						num++;
 					}
-					bool flag3 = num == pattern.Length;
-					if (flag3)
+					if (num == pattern.Length)
 					{
 						// i is the index of the last matched byte, so the match began
 						// pattern.Length - 1 bytes earlier. Example: pattern of 3 completing at i
@@ -403,8 +398,7 @@ namespace com.lornetro.util
 			int i;
 			for (i = 0; i < num; i++)
 			{
-				bool flag = aBuffer[i] != aBomRef[i];
-				if (flag)
+				if (aBuffer[i] != aBomRef[i])
 				{
 					break;
 				}
@@ -496,8 +490,7 @@ namespace com.lornetro.util
 				{
 					i = array[i - 1];
 				}
-				bool flag = pattern[i] == pattern[j];
-				if (flag)
+				if (pattern[i] == pattern[j])
 				{
 					i++;
 				}
@@ -514,8 +507,7 @@ namespace com.lornetro.util
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.Throws(new string[] { "java.lang.IllegalArgumentException" }), global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 45, 66, 108, 187, 135, 17, 199 })]
 		public static int appendIntInBuffer(byte[] aBuffer, int aPos, int aValue)
 		{
-			bool flag = aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_INT;
-			if (flag)
+			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_INT)
 			{
 				string text = global::com.lornetro.util.CBytesFacilities.builNotEnoughLargeMess(global::com.lornetro.util.CBytesFacilities.LEN_OF_INT, "int");
 				throw new global::java.lang.IllegalArgumentException(text);
@@ -536,8 +528,7 @@ namespace com.lornetro.util
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.Throws(new string[] { "java.lang.IllegalArgumentException" }), global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 40, 130, 108, 187, 135, 18, 199 })]
 		public static int appendLongInBuffer(byte[] aBuffer, int aPos, long aValue)
 		{
-			bool flag = aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_LONG;
-			if (flag)
+			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_LONG)
 			{
 				string text = global::com.lornetro.util.CBytesFacilities.builNotEnoughLargeMess(global::com.lornetro.util.CBytesFacilities.LEN_OF_LONG, "long");
 				throw new global::java.lang.IllegalArgumentException(text);
@@ -618,8 +609,7 @@ namespace com.lornetro.util
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.Throws(new string[] { "java.lang.ArrayIndexOutOfBoundsException" }), global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 28, 98, 108, 177, 110, 142 })]
 		public static int appendShortInBuffer(byte[] aBuffer, int aPos, int aValue)
 		{
-			bool flag = aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT;
-			if (flag)
+			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT)
 			{
 				string text = "Byte array should contain at least 2 bytes";
 				throw new global::java.lang.IllegalArgumentException(text);
@@ -644,8 +634,7 @@ namespace com.lornetro.util
 			{
 				// Each group ends at the next '.', or at the end of the string for the last group.
 				int num3 = aHexaBuffer.IndexOf('.', num2 + 1);
-				bool flag = num3 == -1;
-				if (flag)
+				if (num3 == -1)
 				{
 					num3 = aHexaBuffer.Length;
 				}
@@ -684,8 +673,7 @@ namespace com.lornetro.util
 				int num = aPrefix.Length;
 				for (int i = 0; i < num; i++)
 				{
-					bool flag2 = aBuffer[i] != aPrefix[i];
-					if (flag2)
+					if (aBuffer[i] != aPrefix[i])
 					{
 						result = false;
 						return result;
@@ -704,8 +692,7 @@ namespace com.lornetro.util
 		private static void throwBadHexaBufferBytes(string aMess)
 		{
 			string text = "Hexa string length should be at least a multiple of 4 characters like \".xFF.x0A\";";
-			bool flag = aMess != null && aMess.Length > 0;
-			if (flag)
+			if (aMess != null && aMess.Length > 0)
 			{
 				text += aMess;
 			}
@@ -725,8 +712,7 @@ namespace com.lornetro.util
 			for (int i = 0; i < num; i++)
 			{
 				int num2 = aHexaBuffer[i];
-				bool flag2 = global::com.lornetro.util.CBytesFacilities.HEXA_BUFFER_DIGITS.IndexOf((char)num2) < 0;
-				if (flag2)
+				if (global::com.lornetro.util.CBytesFacilities.HEXA_BUFFER_DIGITS.IndexOf((char)num2) < 0)
 				{
 					if (flag)
 					{
@@ -779,8 +765,7 @@ namespace com.lornetro.util
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.Throws(new string[] { "java.lang.IllegalArgumentException" }), global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 61, 130, 108, 191, 21, 140 })]
 		public static int appendBytetInBuffer(byte[] aBuffer, int aPos, int aValue)
 		{
-			bool flag = aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_BYTE;
-			if (flag)
+			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_BYTE)
 			{
 				string text = new global::java.lang.StringBuilder().append("Byte array should contain at least ").append(global::com.lornetro.util.CBytesFacilities.LEN_OF_BYTE).append(" bytes").toString();
 				throw new global::java.lang.IllegalArgumentException(text);
@@ -804,8 +789,7 @@ namespace com.lornetro.util
 		public static int appendNBytesInBuffer(byte[] aBuffer, int aPos, byte aValue, int aNb)
 		{
 			int num = (sbyte)aValue;
-			bool flag = aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_LONG;
-			if (flag)
+			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_LONG)
 			{
 				string text = "Byte array should contain at least 8 bytes";
 				throw new global::java.lang.IllegalArgumentException(text);
@@ -929,8 +913,7 @@ namespace com.lornetro.util
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.Throws(new string[] { "java.lang.IllegalArgumentException" }), global::IKVM.Attributes.LineNumberTable(new byte[] { 158, 222, 130, 108, 177, 99, 139, 26, 199 })]
 		public static short bytesToShort(byte[] aBuffer, int aPos)
 		{
-			bool flag = aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT;
-			if (flag)
+			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT)
 			{
 				string text = "Byte array should contain at least 2 bytes";
 				throw new global::java.lang.IllegalArgumentException(text);
@@ -951,8 +934,7 @@ namespace com.lornetro.util
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.Throws(new string[] { "java.lang.IllegalArgumentException" }), global::IKVM.Attributes.LineNumberTable(new byte[] { 158, 217, 98, 108, 177, 99, 139, 25, 199 })]
 		public static int bytesToUnsignedShort(byte[] aBuffer, int aPos)
 		{
-			bool flag = aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT;
-			if (flag)
+			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT)
 			{
 				string text = "Byte array should contain at least 2 bytes";
 				throw new global::java.lang.IllegalArgumentException(text);
@@ -991,8 +973,7 @@ namespace com.lornetro.util
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.Throws(new string[] { "java.lang.IllegalArgumentException" }), global::IKVM.Attributes.LineNumberTable(new byte[] { 158, 190, 130, 108, 145, 100, 139, 23, 199 })]
 		public static long fourBytesToLong(byte[] aBuffer, int aPos)
 		{
-			bool flag = aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_LONG;
-			if (flag)
+			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_LONG)
 			{
 				string text = "Byte array should contain at least 8 bytes";
 				throw new global::java.lang.IllegalArgumentException(text);
@@ -1158,8 +1139,7 @@ namespace com.lornetro.util
 		public static byte[] removeBom(byte[] aBuffer)
 		{
 			int bomLength = global::com.lornetro.util.CBytesFacilities.getBomLength(aBuffer);
-			bool flag = bomLength > 0;
-			if (flag)
+			if (bomLength > 0)
 			{
 				int num = aBuffer.Length - bomLength;
 				byte[] array = new byte[num];

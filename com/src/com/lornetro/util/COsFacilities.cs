@@ -21,8 +21,7 @@ namespace com.lornetro.util
 			// unchanged.
 			string tempPathWithouSeparatorChar = COsFacilities.getTempPathWithouSeparatorChar();
 			// Throws if the path is empty, since it reads the character at index length - 1.
-			bool flag = global::java.lang.String.instancehelper_charAt(tempPathWithouSeparatorChar, global::java.lang.String.instancehelper_length(tempPathWithouSeparatorChar) - 1) != File.separatorChar;
-			if (flag)
+			if (global::java.lang.String.instancehelper_charAt(tempPathWithouSeparatorChar, global::java.lang.String.instancehelper_length(tempPathWithouSeparatorChar) - 1) != File.separatorChar)
 			{
 				tempPathWithouSeparatorChar = new StringBuilder().append(tempPathWithouSeparatorChar).append(File.separator).toString();
 			}
@@ -76,13 +75,11 @@ namespace com.lornetro.util
 			// Renders each character as a hex code joined by commas, so "\r\n" becomes "0xd,0xa";
 			// null or empty input gives an empty string.
 			StringBuilder stringBuilder = new StringBuilder();
-			bool flag = aValue != null && global::java.lang.String.instancehelper_length(aValue) > 0;
-			if (flag)
+			if (aValue != null && global::java.lang.String.instancehelper_length(aValue) > 0)
 			{
 				for (int i = 0; i < global::java.lang.String.instancehelper_length(aValue); i++)
 				{
-					bool flag2 = i > 0;
-					if (flag2)
+					if (i > 0)
 					{
 						stringBuilder.append(',');
 					}
@@ -103,12 +100,10 @@ namespace com.lornetro.util
 			// Falls back in order: java.io.tmpdir, then the parent folder of a created temporary
 			// file, then user.dir. The result may still be null if all three fail.
 			string text = global::java.lang.System.getProperty("java.io.tmpdir");
-			bool flag = text == null || global::java.lang.String.instancehelper_length(text) == 0;
-			if (flag)
+			if (text == null || global::java.lang.String.instancehelper_length(text) == 0)
 			{
 				text = COsFacilities.getTempAbsolutePath();
-				bool flag2 = text == null || global::java.lang.String.instancehelper_length(text) == 0;
-				if (flag2)
+				if (text == null || global::java.lang.String.instancehelper_length(text) == 0)
 				{
 					text = global::java.lang.System.getProperty("user.dir");
 				}
@@ -137,8 +132,7 @@ namespace com.lornetro.util
 			catch (global::System.Exception e)
 			{
 				global::java.lang.Exception ex = ByteCodeHelper.MapException<global::java.lang.Exception>(e, ByteCodeHelper.MapFlags.NoRemapping);
-				bool flag = ex == null;
-				if (flag)
+				if (ex == null)
 				{
 					throw;
 				}
@@ -163,8 +157,7 @@ namespace com.lornetro.util
 			// is not checked.
 			string tempPathWithouSeparatorChar = COsFacilities.getTempPathWithouSeparatorChar();
 			File file = new File(tempPathWithouSeparatorChar);
-			bool flag = !file.exists();
-			if (flag)
+			if (!file.exists())
 			{
 				file.mkdirs();
 			}
@@ -320,8 +313,7 @@ namespace com.lornetro.util
 			StringBuilder stringBuilder = new StringBuilder(128);
 			stringBuilder.append(COsFacilities.getTempPath());
 			stringBuilder.append(aSubPath);
-			bool flag = stringBuilder.charAt(stringBuilder.length() - 1) != File.separatorChar;
-			if (flag)
+			if (stringBuilder.charAt(stringBuilder.length() - 1) != File.separatorChar)
 			{
 				stringBuilder.append(File.separatorChar);
 			}
@@ -420,8 +412,7 @@ namespace com.lornetro.util
 			catch (global::System.Exception e)
 			{
 				global::java.lang.Exception ex = ByteCodeHelper.MapException<global::java.lang.Exception>(e, ByteCodeHelper.MapFlags.NoRemapping);
-				bool flag = ex == null;
-				if (flag)
+				if (ex == null)
 				{
 					throw;
 				}

@@ -36,8 +36,7 @@ namespace com.lornetro.util
 			}
 			else
 			{
-				bool flag2 = compareElem(obj, search) == 0;
-				if (flag2)
+				if (compareElem(obj, search) == 0)
 				{
 					result = obj;
 				}
@@ -45,22 +44,19 @@ namespace com.lornetro.util
 				{
 					// Checked only after the equality test, so a one-element range still gets
 					// compared once.
-					bool flag3 = begin >= end;
-					if (flag3)
+					if (begin >= end)
 					{
 						result = null;
 					}
 					else
 					{
-						bool flag4 = compareElem(obj, search) > 0;
-						if (flag4)
+						if (compareElem(obj, search) > 0)
 						{
 							result = searchDich(aTable, begin, i - 1, search);
 						}
 						else
 						{
-							bool flag5 = compareElem(obj, search) < 0;
-							if (flag5)
+							if (compareElem(obj, search) < 0)
 							{
 								result = searchDich(aTable, i + 1, end, search);
 							}

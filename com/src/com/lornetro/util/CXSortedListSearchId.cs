@@ -61,29 +61,25 @@ namespace com.lornetro.util
 			else
 			{
 				// Compares the element's identifier with the search value, not the element itself.
-				bool flag2 = compareElem(ixidentifiable.getDefId(), search) == 0;
-				if (flag2)
+				if (compareElem(ixidentifiable.getDefId(), search) == 0)
 				{
 					result = ixidentifiable;
 				}
 				else
 				{
-					bool flag3 = begin >= end;
-					if (flag3)
+					if (begin >= end)
 					{
 						result = null;
 					}
 					else
 					{
-						bool flag4 = compareElem(ixidentifiable.getDefId(), search) > 0;
-						if (flag4)
+						if (compareElem(ixidentifiable.getDefId(), search) > 0)
 						{
 							result = (IXIdentifiable)searchDich(aTable, begin, num - 1, search);
 						}
 						else
 						{
-							bool flag5 = compareElem(ixidentifiable.getDefId(), search) < 0;
-							if (flag5)
+							if (compareElem(ixidentifiable.getDefId(), search) < 0)
 							{
 								result = (IXIdentifiable)searchDich(aTable, num + 1, end, search);
 							}

@@ -32,8 +32,7 @@ namespace com.lornetro.util
 		{
 			// When full, the oldest entry (the bottom) is dropped to make room. Example: max 5
 			// holding A..E; push F leaves B..F.
-			bool flag = pMaxSize > 0 && pStack.size() == pMaxSize;
-			if (flag)
+			if (pMaxSize > 0 && pStack.size() == pMaxSize)
 			{
 				pStack.removeFirst();
 			}
@@ -56,8 +55,7 @@ namespace com.lornetro.util
 		{
 			// A null array is ignored. Elements are pushed in array order, so the last one ends on
 			// top.
-			bool flag = aArray != null;
-			if (flag)
+			if (aArray != null)
 			{
 				object[] array = aArray;
 				int num = array.Length;
@@ -82,21 +80,18 @@ namespace com.lornetro.util
 			int aTitle2 = aTitle ? 1 : 0;
 			int aObjects2 = aObjects ? 1 : 0;
 			StringBuilder stringBuilder = new StringBuilder();
-			bool flag = aTitle2 != 0;
-			if (flag)
+			if (aTitle2 != 0)
 			{
 				stringBuilder.append("Stack - Class[").append(java.lang.Object.instancehelper_getClass(this).getSimpleName()).append(" - Size[")
 					.append(size())
 					.append("]");
-				bool flag2 = pMaxSize > 0;
-				if (flag2)
+				if (pMaxSize > 0)
 				{
 					stringBuilder.append(" - MaxSize[").append(pMaxSize).append("]");
 				}
 				stringBuilder.append("\n");
 			}
-			bool flag3 = aObjects2 != 0;
-			if (flag3)
+			if (aObjects2 != 0)
 			{
 				int num = 0;
 				Iterator iterator = pStack.iterator();
@@ -107,8 +102,7 @@ namespace com.lornetro.util
 					num++;
 					// Separates entries with newlines and adds none after the last one. Entries
 					// are listed bottom to top.
-					bool flag4 = num2 > 0;
-					if (flag4)
+					if (num2 > 0)
 					{
 						stringBuilder.append("\n");
 					}
@@ -199,8 +193,7 @@ namespace com.lornetro.util
 			object result;
 			// Index 0 is the top. Out-of-range indexes give null. Example: stack A,B,C with C on
 			// top; getIdx(2) returns A.
-			bool flag = aIdx >= 0 && aIdx < size();
-			if (flag)
+			if (aIdx >= 0 && aIdx < size())
 			{
 				result = pStack.get(size() - 1 - aIdx);
 			}

@@ -91,8 +91,7 @@ namespace com.lornetro.util
 		private void traceConf(string aMethodName, bool aConf, IComparable aE)
 		{
 			int num = aConf ? 1 : 0;
-			bool flag = this.pTracer.isTraceDebugOn();
-			if (flag)
+			if (this.pTracer.isTraceDebugOn())
 			{
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(aMethodName);
@@ -107,8 +106,7 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void traceNext(string aMethodName, IComparable aE)
 		{
-			bool flag = this.pTracer.isTraceDebugOn();
-			if (flag)
+			if (this.pTracer.isTraceDebugOn())
 			{
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(aMethodName);
@@ -122,8 +120,7 @@ namespace com.lornetro.util
 		private void traceRead(string aMethodName, bool aEof)
 		{
 			int num = aEof ? 1 : 0;
-			bool flag = this.pTracer.isTraceDebugOn();
-			if (flag)
+			if (this.pTracer.isTraceDebugOn())
 			{
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(aMethodName);
@@ -207,8 +204,7 @@ namespace com.lornetro.util
 			}
 			else
 			{
-				bool flag2 = this.pCurrentItemB == null;
-				if (flag2)
+				if (this.pCurrentItemB == null)
 				{
 					this.pConfA = true;
 				}
@@ -231,8 +227,7 @@ namespace com.lornetro.util
 			}
 			else
 			{
-				bool flag2 = this.pCurrentItemA == null;
-				if (flag2)
+				if (this.pCurrentItemA == null)
 				{
 					this.pConfB = true;
 				}
@@ -307,8 +302,7 @@ namespace com.lornetro.util
 				// the last end-of-list check is still classified in the same pass.
 				i = ((!this.pEofA || !this.pEofB) ? 1 : 0);
 			}
-			bool flag2 = this.pTracer.isTraceCallsOn();
-			if (flag2)
+			if (this.pTracer.isTraceCallsOn())
 			{
 				this.trace("exec", "Finished=[%b]", new object[]
 				{
@@ -321,8 +315,7 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void trace(string aMethodName, string aFormat, params object[] aArgs)
 		{
-			bool flag = this.pTracer.isTraceDebugOn();
-			if (flag)
+			if (this.pTracer.isTraceDebugOn())
 			{
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(aMethodName);
@@ -336,8 +329,7 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void appendInTB(CTraceBuffer wTB, IComparable aE)
 		{
-			bool flag = aE != null;
-			if (flag)
+			if (aE != null)
 			{
 				// The item is labelled with its runtime simple class name and its toString text.
 				wTB.appendDescr(java.lang.Object.instancehelper_getClass(aE).getSimpleName(), new string[]
@@ -358,8 +350,7 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void traceIn(string aMethodName, IComparable aEA, IComparable aEB)
 		{
-			bool flag = this.pTracer.isTraceParametersOn();
-			if (flag)
+			if (this.pTracer.isTraceParametersOn())
 			{
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(aMethodName);

@@ -121,8 +121,7 @@ namespace com.lornetro.util
 			this.pHeapStop = 0L;
 			this.pDescr = aDescr;
 			this.reset(aTimeRefNano);
-			bool flag = aStart;
-			if (flag)
+			if (aStart)
 			{
 				this.start();
 			}

@@ -176,13 +176,11 @@ namespace com.lornetro.util.http
 		{
 			java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder(256);
 			stringBuilder.append(this.toMiniStringDescr());
-			bool flag = pContentType != null;
-			if (flag)
+			if (pContentType != null)
 			{
 				CStringFacilities.addInStringDescr(stringBuilder, "Content-type", pContentType);
 			}
-			bool flag2 = pContentEncoding != null;
-			if (flag2)
+			if (pContentEncoding != null)
 			{
 				CStringFacilities.addInStringDescr(stringBuilder, "ContentEncoding", pContentEncoding);
 			}

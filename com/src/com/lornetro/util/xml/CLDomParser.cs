@@ -347,8 +347,7 @@ namespace com.lornetro.util.xml
         {
             // When character data blocks are found, plain text is not read here at all. Text that
             // follows a block is left for readTag, which then rejects it.
-            bool flag = this.readCDatas(aLDomDocument, aParent);
-            if (!flag)
+            if (!this.readCDatas(aLDomDocument, aParent))
             {
                 StringBuilder stringBuilder = new StringBuilder();
                 while (true)

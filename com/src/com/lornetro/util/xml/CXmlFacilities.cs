@@ -174,36 +174,31 @@ namespace com.lornetro.util.xml
 			}
 			else
 			{
-				bool flag = java.lang.String.instancehelper_equals(aEntity, "&lt;");
-				if (flag)
+				if (java.lang.String.instancehelper_equals(aEntity, "&lt;"))
 				{
 					result = '<';
 				}
 				else
 				{
-					bool flag2 = java.lang.String.instancehelper_equals(aEntity, "&gt;");
-					if (flag2)
+					if (java.lang.String.instancehelper_equals(aEntity, "&gt;"))
 					{
 						result = '>';
 					}
 					else
 					{
-						bool flag3 = java.lang.String.instancehelper_equals(aEntity, "&amp;");
-						if (flag3)
+						if (java.lang.String.instancehelper_equals(aEntity, "&amp;"))
 						{
 							result = '&';
 						}
 						else
 						{
-							bool flag4 = java.lang.String.instancehelper_equals(aEntity, "&apos;");
-							if (flag4)
+							if (java.lang.String.instancehelper_equals(aEntity, "&apos;"))
 							{
 								result = '\'';
 							}
 							else
 							{
-								bool flag5 = java.lang.String.instancehelper_equals(aEntity, "&quot;");
-								if (flag5)
+								if (java.lang.String.instancehelper_equals(aEntity, "&quot;"))
 								{
 									result = '"';
 								}
@@ -269,8 +264,7 @@ namespace com.lornetro.util.xml
 			}
 			else
 			{
-				bool flag = java.lang.String.instancehelper_indexOf(aValue, 38) == -1;
-				if (flag)
+				if (java.lang.String.instancehelper_indexOf(aValue, 38) == -1)
 				{
 					result = aValue;
 				}
@@ -284,8 +278,7 @@ namespace com.lornetro.util.xml
 					while (i < length)
 					{
 						int num = java.lang.String.instancehelper_charAt(aValue, i);
-						bool flag2 = num == 38;
-						if (flag2)
+						if (num == 38)
 						{
 							i++;
 							// Collects "&...;" and hands it to entity2Char. A '&' with no later
@@ -295,8 +288,7 @@ namespace com.lornetro.util.xml
 							while (i < length)
 							{
 								num = java.lang.String.instancehelper_charAt(aValue, i);
-								bool flag3 = num != 59;
-								if (flag3)
+								if (num != 59)
 								{
 									stringBuilder2.append((char)num);
 								}
@@ -350,16 +342,14 @@ namespace com.lornetro.util.xml
 			string text2 = CXmlFacilities.buildTagStart(aTagRacineName, aNameSpace);
 			string text3 = CXmlFacilities.buildTagEnd(aTagRacineName);
 			int aCapacity = java.lang.String.instancehelper_length(text) + java.lang.String.instancehelper_length(text2) + java.lang.String.instancehelper_length(text3);
-			bool flag = aContent != null;
-			if (flag)
+			if (aContent != null)
 			{
 				aCapacity += java.lang.String.instancehelper_length(aContent);
 			}
 			StringBuilder stringBuilder = new StringBuilder(aCapacity);
 			stringBuilder.append(text);
 			stringBuilder.append(text2);
-			bool flag2 = aContent != null;
-			if (flag2)
+			if (aContent != null)
 			{
 				stringBuilder.append(aContent);
 			}
@@ -393,8 +383,7 @@ namespace com.lornetro.util.xml
 			stringBuilder.append("<?xml ");
 			stringBuilder.append("version=\"1.0\" ");
 			stringBuilder.append("encoding=\"").append("UTF-8").append('"').append(' ');
-			bool flag = aStandAlone;
-			if (flag)
+			if (aStandAlone)
 			{
 				stringBuilder.append("standalone=\"").append(CXmlFacilities.genXmlStandAlone(aStandAlone)).append('"').append(' ');
 			}
@@ -424,8 +413,7 @@ namespace com.lornetro.util.xml
 		public static string buildTagEnd(string aTagName)
 		{
 			string result;
-			bool flag = aTagName == null;
-			if (flag)
+			if (aTagName == null)
 			{
 				result = "";
 			}
@@ -553,20 +541,17 @@ namespace com.lornetro.util.xml
 			else
 			{
 				int aCapacity = java.lang.String.instancehelper_length(aTagName) + 2;
-				bool flag = hasAttributs;
-				if (flag)
+				if (hasAttributs)
 				{
 					aCapacity += java.lang.String.instancehelper_length(aListAttributs) + 1;
 				}
 				StringBuilder stringBuilder = new StringBuilder(aCapacity);
 				stringBuilder.append(CXmlFacilities.buildTagStartBegin(aTagName));
-				bool flag2 = hasAttributs;
-				if (flag2)
+				if (hasAttributs)
 				{
 					stringBuilder.append(' ').append(aListAttributs);
 				}
-				bool flag3 = aEmpty;
-				if (flag3)
+				if (aEmpty)
 				{
 					stringBuilder.append('/');
 				}
@@ -598,20 +583,17 @@ namespace com.lornetro.util.xml
 			// aAttribName is appended even when it is null, where a StringBuilder writes "null".
 			// The leading space lets results be concatenated straight into an attribute list.
 			int num = 4;
-			bool flag = aAttribName != null;
-			if (flag)
+			if (aAttribName != null)
 			{
 				num = java.lang.String.instancehelper_length(aAttribName);
 			}
-			bool flag2 = aValue != null;
-			if (flag2)
+			if (aValue != null)
 			{
 				num += java.lang.String.instancehelper_length(aValue);
 			}
 			StringBuilder stringBuilder = new StringBuilder(num);
 			stringBuilder.append(' ').append(aAttribName).append('=').append('"');
-			bool flag3 = aValue != null;
-			if (flag3)
+			if (aValue != null)
 			{
 				stringBuilder.append(aValue);
 			}
@@ -675,11 +657,9 @@ namespace com.lornetro.util.xml
 					int num2 = java.lang.String.instancehelper_charAt(aValue, i);
 					// Characters below 32 and above 126 are handled before the switch. The
 					// named-entity cases below therefore only ever see printable ASCII.
-					bool flag = num2 < 32 || num2 > 126;
-					if (flag)
+					if (num2 < 32 || num2 > 126)
 					{
-						bool flag2 = aSevenBits;
-						if (flag2)
+						if (aSevenBits)
 						{
 							stringBuilder.append('&').append('#').append(num2).append(';');
 						}
@@ -775,8 +755,7 @@ namespace com.lornetro.util.xml
 			// absent, or when no end tag follows. Nested tags of the same name are not counted, so
 			// the first end tag found wins.
 			string text = null;
-			bool flag = aXmlFlow != null && aTagName != null;
-			if (flag)
+			if (aXmlFlow != null && aTagName != null)
 			{
 				bool flag2 = false;
 				int num = 0;
@@ -787,8 +766,7 @@ namespace com.lornetro.util.xml
 					// kept only when the character after the name is a space or '>'. Otherwise the
 					// search resumes past that hit.
 					num = java.lang.String.instancehelper_indexOf(aXmlFlow, CXmlFacilities.buildTagStartBegin(aTagName), num);
-					bool flag3 = num == -1;
-					if (flag3)
+					if (num == -1)
 					{
 						break;
 					}
@@ -805,20 +783,17 @@ namespace com.lornetro.util.xml
 						// When the name was followed by a space, attributes come next, so the
 						// search skips to the '>' that closes the start tag. That '>' is found
 						// without regard to quotes.
-						bool flag4 = num2 != 62;
-						if (flag4)
+						if (num2 != 62)
 						{
 							num = java.lang.String.instancehelper_indexOf(aXmlFlow, ">", num);
 						}
-						bool flag5 = num > -1;
-						if (flag5)
+						if (num > -1)
 						{
 							// The data starts right after the '>'. For "<a>x</a>" this gives "x",
 							// and for "<a></a>" it gives "".
 							num++;
 							int num3 = java.lang.String.instancehelper_indexOf(aXmlFlow, CXmlFacilities.buildTagEnd(aTagName), num);
-							bool flag6 = num3 > -1;
-							if (flag6)
+							if (num3 > -1)
 							{
 								text = java.lang.String.instancehelper_substring(aXmlFlow, num, num3);
 							}
@@ -827,8 +802,7 @@ namespace com.lornetro.util.xml
 					catch (global::System.Exception ex)
 					{
 						Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-						bool flag7 = ex2 == null;
-						if (flag7)
+						if (ex2 == null)
 						{
 							throw;
 						}
@@ -853,8 +827,7 @@ namespace com.lornetro.util.xml
 		public static string buildTagStartBegin(string aTagName)
 		{
 			string result;
-			bool flag = aTagName == null;
-			if (flag)
+			if (aTagName == null)
 			{
 				result = "";
 			}
@@ -900,12 +873,10 @@ namespace com.lornetro.util.xml
 			// not found at or after aPosStart, or when it is never closed. Unlike
 			// extractXmlTagData, a longer name with the same prefix also matches here.
 			string text = null;
-			bool flag = aXmlFlow != null && aTagName != null;
-			if (flag)
+			if (aXmlFlow != null && aTagName != null)
 			{
 				int num = java.lang.String.instancehelper_indexOf(aXmlFlow, CXmlFacilities.buildTagStartBegin(aTagName), aPosStart);
-				bool flag2 = num > -1;
-				if (flag2)
+				if (num > -1)
 				{
 					int num2 = num + java.lang.String.instancehelper_length(aTagName);
 					bool flag3 = false;
@@ -913,8 +884,7 @@ namespace com.lornetro.util.xml
 					while (!flag4)
 					{
 						num2++;
-						bool flag5 = num2 == java.lang.String.instancehelper_length(aXmlFlow);
-						if (flag5)
+						if (num2 == java.lang.String.instancehelper_length(aXmlFlow))
 						{
 							break;
 						}
@@ -922,11 +892,9 @@ namespace com.lornetro.util.xml
 						// Each double quote toggles the in-quotes state. A '>' inside an attribute
 						// value therefore does not end the tag. Single-quoted values are not
 						// tracked.
-						bool flag6 = num3 == 34;
-						if (flag6)
+						if (num3 == 34)
 						{
-							bool flag7 = !flag3;
-							if (flag7)
+							if (!flag3)
 							{
 								flag3 = true;
 							}
@@ -937,15 +905,13 @@ namespace com.lornetro.util.xml
 						}
 						else
 						{
-							bool flag8 = !flag3;
-							if (flag8)
+							if (!flag3)
 							{
 								flag4 = (num3 == 62);
 							}
 						}
 					}
-					bool flag9 = flag4;
-					if (flag9)
+					if (flag4)
 					{
 						text = java.lang.String.instancehelper_substring(aXmlFlow, num, num2);
 					}
@@ -1026,12 +992,10 @@ namespace com.lornetro.util.xml
 			// index 1, so the flow lands after the first '>' in the document.
 			string result = aXmlDoc;
 			int num = java.lang.String.instancehelper_indexOf(aXmlDoc, "?>") + 2;
-			bool flag = num > -1;
-			if (flag)
+			if (num > -1)
 			{
 				num = java.lang.String.instancehelper_indexOf(aXmlDoc, ">", num) + 1;
-				bool flag2 = num > -1;
-				if (flag2)
+				if (num > -1)
 				{
 					result = new StringBuilder(java.lang.String.instancehelper_substring(aXmlDoc, 0, num)).append(aXmlFlow).append(java.lang.String.instancehelper_substring(aXmlDoc, num)).toString();
 				}
@@ -1059,8 +1023,7 @@ namespace com.lornetro.util.xml
 			// aXmlDoc is returned unchanged.
 			string result = aXmlDoc;
 			int num = java.lang.String.instancehelper_lastIndexOf(aXmlDoc, "</");
-			bool flag = num > -1;
-			if (flag)
+			if (num > -1)
 			{
 				result = new StringBuilder(java.lang.String.instancehelper_substring(aXmlDoc, 0, num)).append(aXmlFlow).append(java.lang.String.instancehelper_substring(aXmlDoc, num)).toString();
 			}
@@ -1092,8 +1055,7 @@ namespace com.lornetro.util.xml
 			StringBuilder stringBuilder = new StringBuilder(500);
 			stringBuilder.append(CXmlFacilities.genXmlOneTagFlow(CXmlFacilities.TAG_CLASS, Object.instancehelper_getClass(e).getName()));
 			string text = "Unknown 'Why'";
-			bool flag = e is CException;
-			if (flag)
+			if (e is CException)
 			{
 				text = ((CException)e).getWhyString();
 			}
@@ -1230,8 +1192,7 @@ namespace com.lornetro.util.xml
 			// Returns the first character after unescaping, or '\0' when the tag is missing or
 			// empty.
 			string text = CXmlFacilities.xmlValueToString(CXmlFacilities.extractXmlTagData(aXmlFlow, aTagName));
-			bool flag = text != null && java.lang.String.instancehelper_length(text) > 0;
-			if (flag)
+			if (text != null && java.lang.String.instancehelper_length(text) > 0)
 			{
 				return java.lang.String.instancehelper_charAt(text, 0);
 			}
@@ -1261,8 +1222,7 @@ namespace com.lornetro.util.xml
 			catch (global::System.Exception ex)
 			{
 				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-				bool flag = ex2 == null;
-				if (flag)
+				if (ex2 == null)
 				{
 					throw;
 				}
@@ -1292,8 +1252,7 @@ namespace com.lornetro.util.xml
 			catch (global::System.Exception ex)
 			{
 				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-				bool flag = ex2 == null;
-				if (flag)
+				if (ex2 == null)
 				{
 					throw;
 				}
@@ -1343,12 +1302,10 @@ namespace com.lornetro.util.xml
 			// or inside a value. For " id=\"42\"" with "id" this gives "42". An empty value ("")
 			// gives null, as does a missing attribute or a missing closing quote.
 			string text = null;
-			bool flag = aXmlTagFlow != null && aAttributeName != null;
-			if (flag)
+			if (aXmlTagFlow != null && aAttributeName != null)
 			{
 				int num = java.lang.String.instancehelper_indexOf(aXmlTagFlow, aAttributeName);
-				bool flag2 = num > -1;
-				if (flag2)
+				if (num > -1)
 				{
 					int num2 = num + java.lang.String.instancehelper_length(aAttributeName);
 					bool flag3 = false;
@@ -1356,17 +1313,14 @@ namespace com.lornetro.util.xml
 					while (!flag4)
 					{
 						num2++;
-						bool flag5 = num2 == java.lang.String.instancehelper_length(aXmlTagFlow);
-						if (flag5)
+						if (num2 == java.lang.String.instancehelper_length(aXmlTagFlow))
 						{
 							break;
 						}
 						int num3 = java.lang.String.instancehelper_charAt(aXmlTagFlow, num2);
-						bool flag6 = num3 == 34;
-						if (flag6)
+						if (num3 == 34)
 						{
-							bool flag7 = flag3;
-							if (flag7)
+							if (flag3)
 							{
 								flag4 = true;
 							}
@@ -1378,8 +1332,7 @@ namespace com.lornetro.util.xml
 							}
 						}
 					}
-					bool flag8 = flag4 && num2 > num;
-					if (flag8)
+					if (flag4 && num2 > num)
 					{
 						text = java.lang.String.instancehelper_substring(aXmlTagFlow, num, num2);
 					}
