@@ -71,8 +71,7 @@ namespace com.lornetro.util
 				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
 				if (ex2 == null)
 					throw;
-				Exception ex4 = ex2;
-				pTracer.trace(this, ".addlParamsFromXmlFile", ex4);
+				pTracer.trace(this, ".addlParamsFromXmlFile", ex2);
 			}
 		}
 
@@ -136,10 +135,9 @@ namespace com.lornetro.util
 				catch (System.Exception ex)
 				{
 					System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-					System.Exception ex4 = ex2;
 					// The flags passed are whether key or value is null. formatExceptionMessage
 					// then shows the class name of a null, which fails on a null argument.
-					pTracer.trace(this, 0, String.instancehelper_concat(".clone\t", formatExceptionMessage(ex4, entry, text2, text == null, text2 == null)));
+					pTracer.trace(this, 0, String.instancehelper_concat(".clone\t", formatExceptionMessage(ex2, entry, text2, text == null, text2 == null)));
 				}
 			}
 			return aConfig;
@@ -226,9 +224,8 @@ namespace com.lornetro.util
 					catch (System.Exception ex)
 					{
 						System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-						System.Exception ex5 = ex2;
-						pTracer.trace(this, 0, String.instancehelper_concat(".cloneASubSet\t", formatExceptionMessage(ex5, text, text2, text == null, text2 == null)));
-						string text3 = new StringBuilder().append("Can't clone a part of this CConfig. ").append(Throwable.instancehelper_getMessage(ex5))
+						pTracer.trace(this, 0, String.instancehelper_concat(".cloneASubSet\t", formatExceptionMessage(ex2, text, text2, text == null, text2 == null)));
+						string text3 = new StringBuilder().append("Can't clone a part of this CConfig. ").append(Throwable.instancehelper_getMessage(ex2))
 							.toString();
 						throw new Exception(text3);
 					}
@@ -298,9 +295,8 @@ namespace com.lornetro.util
 				catch (System.Exception ex)
 				{
 					System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-					System.Exception ex4 = ex2;
 					// A failed entry is traced and left out; the string is still returned.
-					pTracer.trace(this, 0, String.instancehelper_concat(".toParamsString\t", formatExceptionMessage(ex4, entry, text == null, value == null)));
+					pTracer.trace(this, 0, String.instancehelper_concat(".toParamsString\t", formatExceptionMessage(ex2, entry, text == null, value == null)));
 				}
 			}
 			return stringBuilder.toString();
@@ -469,8 +465,7 @@ namespace com.lornetro.util
 			catch (System.Exception ex)
 			{
 				System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				System.Exception ex4 = ex2;
-				pTracer.trace(this, ".addParamsFromXmlFlow", ex4);
+				pTracer.trace(this, ".addParamsFromXmlFlow", ex2);
 			}
 		}
 
@@ -699,8 +694,7 @@ namespace com.lornetro.util
 					catch (System.Exception ex)
 					{
 						System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-						System.Exception ex5 = ex2;
-						pTracer.trace(this, "toXml", ex5);
+						pTracer.trace(this, "toXml", ex2);
 					}
 					continue;
 				}
@@ -784,9 +778,8 @@ namespace com.lornetro.util
 				catch (System.Exception ex)
 				{
 					System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-					System.Exception ex4 = ex2;
 					// A failing entry is traced and skipped; the others are still applied.
-					pTracer.trace(this, 0, String.instancehelper_concat(".update\t", formatExceptionMessage(ex4, entry, text == null, text2 == null)));
+					pTracer.trace(this, 0, String.instancehelper_concat(".update\t", formatExceptionMessage(ex2, entry, text == null, text2 == null)));
 				}
 			}
 			return num;

@@ -67,8 +67,7 @@ namespace com.lornetro.util
 				{
 					throw;
 				}
-				java.lang.Exception ex3 = ex2;
-				throw new CFacilitiesException(103, new java.lang.StringBuilder().append("can't read [").append(aFilePath).append("]\t").append(CException.eMiniInString(ex3)).toString());
+				throw new CFacilitiesException(103, new java.lang.StringBuilder().append("can't read [").append(aFilePath).append("]\t").append(CException.eMiniInString(ex2)).toString());
 			}
 		}
 
@@ -105,8 +104,7 @@ namespace com.lornetro.util
 				{
 					throw;
 				}
-				java.lang.Exception ex3 = ex2;
-				throw new CFacilitiesException(104, new java.lang.StringBuilder().append("can't save [").append(aFilePath).append("]\t").append(CException.eMiniInString(ex3)).toString());
+				throw new CFacilitiesException(104, new java.lang.StringBuilder().append("can't save [").append(aFilePath).append("]\t").append(CException.eMiniInString(ex2)).toString());
 			}
 		}
 

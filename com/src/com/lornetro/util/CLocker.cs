@@ -219,14 +219,13 @@ namespace com.lornetro.util
 				{
 					throw;
 				}
-				java.lang.InterruptedException ex3 = ex2;
 				if (this.pTracer != null && this.pTracer.isTraceCallsOn())
 				{
 					com.lornetro.tracecli.CTraceBuffer ctraceBuffer2 = this.pTracer.popTraceBuffer();
 					ctraceBuffer2.appendMethodName("killThreadAfterWait");
 					ctraceBuffer2.appendDescr("Thread killed ! InterruptedException", new string[]
 					{
-						java.lang.Throwable.instancehelper_getMessage(ex3)
+						java.lang.Throwable.instancehelper_getMessage(ex2)
 					});
 					this.pTracer.trace(this, 1, ctraceBuffer2);
 					this.pTracer.pushTraceBuffer(ctraceBuffer2);

@@ -416,9 +416,8 @@ namespace com.lornetro.util
 				{
 					throw;
 				}
-				global::java.lang.Exception ex2 = ex;
 				global::java.lang.System.@out.println("couldn't write to System.out.");
-				global::java.lang.System.@out.println(ex2);
+				global::java.lang.System.@out.println(ex);
 			}
 		}
 

@@ -551,12 +551,10 @@ namespace com.lornetro.util {
                 pResource = new PropertyResourceBundle(buildInputStream(pFile));
             } catch (System.Exception ex) {
                 Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-                var ex3 = ex2;
-                if (ex3 == null) {
+                if (ex2 == null) {
                     throw;
                 }
-                var ex4 = ex3;
-                pWhy = Throwable.instancehelper_getLocalizedMessage(ex4);
+                pWhy = Throwable.instancehelper_getLocalizedMessage(ex2);
                 pResource = null;
             }
             // Second try with the default locale. Only a success moves the current locale; the
@@ -570,10 +568,8 @@ namespace com.lornetro.util {
                     setCurrentLocale(locale);
                 } catch (System.Exception ex5) {
                     Exception ex6 = ByteCodeHelper.MapException<Exception>(ex5, ByteCodeHelper.MapFlags.None);
-                    var ex7 = ex6;
-                    if (ex7 != null) {
-                        var ex8 = ex7;
-                        pWhy = Throwable.instancehelper_getLocalizedMessage(ex8);
+                    if (ex6 != null) {
+                        pWhy = Throwable.instancehelper_getLocalizedMessage(ex6);
                         pResource = null;
                     } else {
                         throw;
@@ -596,8 +592,7 @@ namespace com.lornetro.util {
                 result = pResource.getString(aKey);
             } catch (System.Exception ex) {
                 Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-                var ex3 = ex2;
-                if (ex3 == null) {
+                if (ex2 == null) {
                     throw;
                 }
                 // A missing key is looked up in the linked resources, which can chain further.
@@ -699,8 +694,7 @@ namespace com.lornetro.util {
                 result = pResource.getString(aKey);
             } catch (System.Exception ex) {
                 Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-                var ex3 = ex2;
-                if (ex3 == null) {
+                if (ex2 == null) {
                     throw;
                 }
                 if (pLinkedResources != null) {
@@ -1149,29 +1143,27 @@ namespace com.lornetro.util {
                 setCurrentLocale(pResource.getLocale());
             } catch (System.Exception ex) {
                 Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-                var ex3 = ex2;
-                if (ex3 != null) {
-                    var ex4 = ex3;
+                if (ex2 != null) {
                     var stringBuilder = new StringBuilder();
                     // Reasons pile up one per line, oldest first; getShortWhy later keeps text
                     // only up to the first comma.
                     if (hasWhy()) {
                         stringBuilder.append(getWhy()).append('\n');
                     }
-                    stringBuilder.append(Throwable.instancehelper_getLocalizedMessage(ex4));
+                    stringBuilder.append(Throwable.instancehelper_getLocalizedMessage(ex2));
                     // The locale and class name are added only for a missing bundle, each after a
                     // comma, so getShortWhy drops them.
-                    if (ex4 is MissingResourceException) {
+                    if (ex2 is MissingResourceException) {
                         stringBuilder.append(',').append(" Locale:").append(String.valueOf(aLocale));
                         stringBuilder.append(',').append(" ClassName:")
-                                     .append(((MissingResourceException) ex4).getClassName());
+                                     .append(((MissingResourceException) ex2).getClassName());
                     }
                     setWhy(stringBuilder.toString());
                     pResource = null;
                     if (pLoadExceptions == null) {
                         pLoadExceptions = new ArrayList();
                     }
-                    pLoadExceptions.add(ex4);
+                    pLoadExceptions.add(ex2);
                 } else {
                     throw;
                 }

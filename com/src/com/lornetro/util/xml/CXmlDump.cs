@@ -35,9 +35,8 @@ namespace com.lornetro.util.xml
 				global::java.lang.Exception ex2 = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
 				if (ex2 != null)
 				{
-					global::java.lang.Exception ex3 = ex2;
-					ex3.printStackTrace();
-					throw new global::java.lang.RuntimeException((global::System.Exception)ex3);
+					ex2.printStackTrace();
+					throw new global::java.lang.RuntimeException((global::System.Exception)ex2);
 				}
 				throw;
 			}
