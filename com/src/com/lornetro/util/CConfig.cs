@@ -68,10 +68,10 @@ namespace com.lornetro.util
 			}
 			catch (System.Exception ex)
 			{
-				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				Exception mappedEx = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (mappedEx == null)
 					throw;
-				pTracer.trace(this, ".addlParamsFromXmlFile", ex2);
+				pTracer.trace(this, ".addlParamsFromXmlFile", mappedEx);
 			}
 		}
 
@@ -134,10 +134,10 @@ namespace com.lornetro.util
 				}
 				catch (System.Exception ex)
 				{
-					System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+					System.Exception mappedEx = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 					// The flags passed are whether key or value is null. formatExceptionMessage
 					// then shows the class name of a null, which fails on a null argument.
-					pTracer.trace(this, 0, String.instancehelper_concat(".clone\t", formatExceptionMessage(ex2, entry, text2, text == null, text2 == null)));
+					pTracer.trace(this, 0, String.instancehelper_concat(".clone\t", formatExceptionMessage(mappedEx, entry, text2, text == null, text2 == null)));
 				}
 			}
 			return aConfig;
@@ -223,9 +223,9 @@ namespace com.lornetro.util
 					}
 					catch (System.Exception ex)
 					{
-						System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-						pTracer.trace(this, 0, String.instancehelper_concat(".cloneASubSet\t", formatExceptionMessage(ex2, text, text2, text == null, text2 == null)));
-						string text3 = new StringBuilder().append("Can't clone a part of this CConfig. ").append(Throwable.instancehelper_getMessage(ex2))
+						System.Exception mappedEx = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+						pTracer.trace(this, 0, String.instancehelper_concat(".cloneASubSet\t", formatExceptionMessage(mappedEx, text, text2, text == null, text2 == null)));
+						string text3 = new StringBuilder().append("Can't clone a part of this CConfig. ").append(Throwable.instancehelper_getMessage(mappedEx))
 							.toString();
 						throw new Exception(text3);
 					}
@@ -294,9 +294,9 @@ namespace com.lornetro.util
 				}
 				catch (System.Exception ex)
 				{
-					System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+					System.Exception mappedEx = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 					// A failed entry is traced and left out; the string is still returned.
-					pTracer.trace(this, 0, String.instancehelper_concat(".toParamsString\t", formatExceptionMessage(ex2, entry, text == null, value == null)));
+					pTracer.trace(this, 0, String.instancehelper_concat(".toParamsString\t", formatExceptionMessage(mappedEx, entry, text == null, value == null)));
 				}
 			}
 			return stringBuilder.toString();
@@ -464,8 +464,8 @@ namespace com.lornetro.util
 			}
 			catch (System.Exception ex)
 			{
-				System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				pTracer.trace(this, ".addParamsFromXmlFlow", ex2);
+				System.Exception mappedEx = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				pTracer.trace(this, ".addParamsFromXmlFlow", mappedEx);
 			}
 		}
 
@@ -693,8 +693,8 @@ namespace com.lornetro.util
 					}
 					catch (System.Exception ex)
 					{
-						System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-						pTracer.trace(this, "toXml", ex2);
+						System.Exception mappedEx = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+						pTracer.trace(this, "toXml", mappedEx);
 					}
 					continue;
 				}
@@ -777,9 +777,9 @@ namespace com.lornetro.util
 				}
 				catch (System.Exception ex)
 				{
-					System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+					System.Exception mappedEx = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 					// A failing entry is traced and skipped; the others are still applied.
-					pTracer.trace(this, 0, String.instancehelper_concat(".update\t", formatExceptionMessage(ex2, entry, text == null, text2 == null)));
+					pTracer.trace(this, 0, String.instancehelper_concat(".update\t", formatExceptionMessage(mappedEx, entry, text == null, text2 == null)));
 				}
 			}
 			return num;

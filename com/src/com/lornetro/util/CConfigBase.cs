@@ -248,8 +248,8 @@ namespace com.lornetro.util
 				// MapException returns null only for exceptions that must not be treated as Java
 				// exceptions; those are rethrown unchanged, and every other failure falls back to
 				// the default.
-				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				Exception mappedEx = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (mappedEx == null)
 				{
 					throw;
 				}
@@ -305,14 +305,14 @@ namespace com.lornetro.util
             }
             catch (global::System.Exception ex)
             {
-                Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-                if (ex2 == null)
+                Exception mappedEx = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+                if (mappedEx == null)
                 {
                     throw;
                 }
                 // The parse message is kept so the trace can say why the value was rejected; it
                 // stays null when the key was missing or empty.
-                text = ex2.getMessage();
+                text = mappedEx.getMessage();
             }
             if (pTracer.isTraceDebugOn())
             {
@@ -357,8 +357,8 @@ namespace com.lornetro.util
 			}
 			catch (global::System.Exception ex)
 			{
-				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				Exception mappedEx = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (mappedEx == null)
 				{
 					throw;
 				}
@@ -548,15 +548,15 @@ namespace com.lornetro.util
 			}
 			catch (global::System.Exception ex)
 			{
-				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				Exception mappedEx = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (mappedEx == null)
 				{
 					throw;
 				}
 				// On failure the exception message is stored under the key in place of the value,
 				// so the key is always written.
-				pTracer.trace(this, ".setCryptedParam", ex2);
-				setProperty(aKey, ex2.getMessage());
+				pTracer.trace(this, ".setCryptedParam", mappedEx);
+				setProperty(aKey, mappedEx.getMessage());
 			}
 		}
 
@@ -896,15 +896,15 @@ namespace com.lornetro.util
 			}
 			catch (global::System.Exception ex)
 			{
-				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				Exception mappedEx = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (mappedEx == null)
 				{
 					throw;
 				}
-				pTracer.trace(this, ".getCryptedParam", ex2);
+				pTracer.trace(this, ".getCryptedParam", mappedEx);
 				// On failure the exception message is returned in place of a value, so callers
 				// can't tell an error from a real value by type.
-				return ex2.getMessage();
+				return mappedEx.getMessage();
 			}
 		}
 
@@ -952,13 +952,13 @@ namespace com.lornetro.util
 			}
 			catch (global::System.Exception ex)
 			{
-				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				Exception mappedEx = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (mappedEx == null)
 				{
 					throw;
 				}
-				pTracer.trace(this, ".getDeCryptedParam", ex2);
-				return ex2.getMessage();
+				pTracer.trace(this, ".getDeCryptedParam", mappedEx);
+				return mappedEx.getMessage();
 			}
 		}
 
@@ -1022,12 +1022,12 @@ namespace com.lornetro.util
 			}
 			catch (com.lornetro.util.json.JSONException ex)
 			{
-				com.lornetro.util.json.JSONException ex2 = ByteCodeHelper.MapException<com.lornetro.util.json.JSONException>(ex, ByteCodeHelper.MapFlags.NoRemapping);
+				com.lornetro.util.json.JSONException mappedEx = ByteCodeHelper.MapException<com.lornetro.util.json.JSONException>(ex, ByteCodeHelper.MapFlags.NoRemapping);
 				int codeId2 = -1;
 				string msg2 = "param id null value";
 				object[] args = new object[]
 				{
-					ex2
+					mappedEx
 				};
 				throw new CException(codeId2, msg2, args);
 			}

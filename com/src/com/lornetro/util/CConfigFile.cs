@@ -62,12 +62,12 @@ namespace com.lornetro.util
 			}
 			catch (Exception ex)
 			{
-				java.lang.Exception ex2 = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception mappedEx = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (mappedEx == null)
 				{
 					throw;
 				}
-				throw new CFacilitiesException(103, new java.lang.StringBuilder().append("can't read [").append(aFilePath).append("]\t").append(CException.eMiniInString(ex2)).toString());
+				throw new CFacilitiesException(103, new java.lang.StringBuilder().append("can't read [").append(aFilePath).append("]\t").append(CException.eMiniInString(mappedEx)).toString());
 			}
 		}
 
@@ -99,12 +99,12 @@ namespace com.lornetro.util
 			}
 			catch (Exception ex)
 			{
-				java.lang.Exception ex2 = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception mappedEx = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (mappedEx == null)
 				{
 					throw;
 				}
-				throw new CFacilitiesException(104, new java.lang.StringBuilder().append("can't save [").append(aFilePath).append("]\t").append(CException.eMiniInString(ex2)).toString());
+				throw new CFacilitiesException(104, new java.lang.StringBuilder().append("can't save [").append(aFilePath).append("]\t").append(CException.eMiniInString(mappedEx)).toString());
 			}
 		}
 

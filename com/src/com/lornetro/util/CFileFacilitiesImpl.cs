@@ -291,14 +291,14 @@ namespace com.lornetro.util
 			{
 				// MapException returns null for exceptions that are not Java exceptions; those are
 				// rethrown unchanged.
-				java.lang.Exception ex2 = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception mappedEx = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (mappedEx == null)
 				{
 					throw;
 				}
-				java.lang.System.@out.println(com.lornetro.util.CException.eInString(ex2));
+				java.lang.System.@out.println(com.lornetro.util.CException.eInString(mappedEx));
 				int num = 202;
-				string message = java.lang.Throwable.instancehelper_getMessage(ex2);
+				string message = java.lang.Throwable.instancehelper_getMessage(mappedEx);
 				throw new com.lornetro.util.CFacilitiesException(num, message);
 			}
 		}
@@ -399,8 +399,8 @@ namespace com.lornetro.util
 				}
 				catch (global::System.Exception ex)
 				{
-					java.lang.Exception ex2 = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-					if (ex2 == null)
+					java.lang.Exception mappedEx = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+					if (mappedEx == null)
 					{
 						throw;
 					}

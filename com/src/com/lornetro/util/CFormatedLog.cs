@@ -312,12 +312,12 @@ namespace com.lornetro.util
                 // unchanged. A handled failure replaces the XML with a single history element that
                 // holds the exception text. The readable text then stays null, so getText returns
                 // an empty string.
-                java.lang.Exception ex1 = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-                if (ex1 == null)
+                java.lang.Exception mappedEx = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+                if (mappedEx == null)
                     throw;
                 else
                 {
-                    java.lang.Exception exception = ex1;
+                    java.lang.Exception exception = mappedEx;
                     // The history text is still unset at this point, and hasHistoryXml now reports
                     // true with the size of this error XML.
                     this.pHistoryXml = new StringBuilder().append("<history>").append(CException.eInString((System.Exception)exception)).append("</history>").toString();

@@ -139,10 +139,10 @@ namespace com.lornetro.util
 			}
 			catch (Exception ex)
 			{
-				java.lang.Exception ex2 = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				java.lang.Exception mappedEx = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
 				// Exceptions that do not map to java.lang.Exception are rethrown, not turned into
 				// the default.
-				if (ex2 == null)
+				if (mappedEx == null)
 				{
 					throw;
 				}

@@ -214,8 +214,8 @@ namespace com.lornetro.util
 			}
 			catch (Exception ex)
 			{
-				java.lang.InterruptedException ex2 = ByteCodeHelper.MapException<java.lang.InterruptedException>(ex, ByteCodeHelper.MapFlags.NoRemapping);
-				if (ex2 == null)
+				java.lang.InterruptedException mappedEx = ByteCodeHelper.MapException<java.lang.InterruptedException>(ex, ByteCodeHelper.MapFlags.NoRemapping);
+				if (mappedEx == null)
 				{
 					throw;
 				}
@@ -225,7 +225,7 @@ namespace com.lornetro.util
 					ctraceBuffer2.appendMethodName("killThreadAfterWait");
 					ctraceBuffer2.appendDescr("Thread killed ! InterruptedException", new string[]
 					{
-						java.lang.Throwable.instancehelper_getMessage(ex2)
+						java.lang.Throwable.instancehelper_getMessage(mappedEx)
 					});
 					this.pTracer.trace(this, 1, ctraceBuffer2);
 					this.pTracer.pushTraceBuffer(ctraceBuffer2);

@@ -550,11 +550,11 @@ namespace com.lornetro.util {
                 pFile = validResourcesFile(aFile, aLocale);
                 pResource = new PropertyResourceBundle(buildInputStream(pFile));
             } catch (System.Exception ex) {
-                Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-                if (ex2 == null) {
+                Exception mappedEx = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+                if (mappedEx == null) {
                     throw;
                 }
-                pWhy = Throwable.instancehelper_getLocalizedMessage(ex2);
+                pWhy = Throwable.instancehelper_getLocalizedMessage(mappedEx);
                 pResource = null;
             }
             // Second try with the default locale. Only a success moves the current locale; the
@@ -566,10 +566,10 @@ namespace com.lornetro.util {
                     pFile = validResourcesFile(aFile, locale);
                     pResource = new PropertyResourceBundle(buildInputStream(pFile));
                     setCurrentLocale(locale);
-                } catch (System.Exception ex5) {
-                    Exception ex6 = ByteCodeHelper.MapException<Exception>(ex5, ByteCodeHelper.MapFlags.None);
-                    if (ex6 != null) {
-                        pWhy = Throwable.instancehelper_getLocalizedMessage(ex6);
+                } catch (System.Exception ex) {
+                    Exception mappedEx = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+                    if (mappedEx != null) {
+                        pWhy = Throwable.instancehelper_getLocalizedMessage(mappedEx);
                         pResource = null;
                     } else {
                         throw;
@@ -591,8 +591,8 @@ namespace com.lornetro.util {
             try {
                 result = pResource.getString(aKey);
             } catch (System.Exception ex) {
-                Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-                if (ex2 == null) {
+                Exception mappedEx = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+                if (mappedEx == null) {
                     throw;
                 }
                 // A missing key is looked up in the linked resources, which can chain further.
@@ -693,8 +693,8 @@ namespace com.lornetro.util {
             try {
                 result = pResource.getString(aKey);
             } catch (System.Exception ex) {
-                Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-                if (ex2 == null) {
+                Exception mappedEx = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+                if (mappedEx == null) {
                     throw;
                 }
                 if (pLinkedResources != null) {
@@ -1115,9 +1115,9 @@ namespace com.lornetro.util {
                 }
                 return caller.getClassLoader();
             } catch (System.Exception ex) {
-                System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+                System.Exception mappedEx = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
                 var text = format("Can't get caller of package [%s]. \nException:\n%s",
-                                  aResourceId, CException.eInString(ex2));
+                                  aResourceId, CException.eInString(mappedEx));
                 java.lang.System.@out.println(text);
                 return null;
             }
@@ -1142,28 +1142,28 @@ namespace com.lornetro.util {
                 pResource = loadResourceGetBundle(aId, aLocale, aClassLoader);
                 setCurrentLocale(pResource.getLocale());
             } catch (System.Exception ex) {
-                Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-                if (ex2 != null) {
+                Exception mappedEx = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+                if (mappedEx != null) {
                     var stringBuilder = new StringBuilder();
                     // Reasons pile up one per line, oldest first; getShortWhy later keeps text
                     // only up to the first comma.
                     if (hasWhy()) {
                         stringBuilder.append(getWhy()).append('\n');
                     }
-                    stringBuilder.append(Throwable.instancehelper_getLocalizedMessage(ex2));
+                    stringBuilder.append(Throwable.instancehelper_getLocalizedMessage(mappedEx));
                     // The locale and class name are added only for a missing bundle, each after a
                     // comma, so getShortWhy drops them.
-                    if (ex2 is MissingResourceException) {
+                    if (mappedEx is MissingResourceException) {
                         stringBuilder.append(',').append(" Locale:").append(String.valueOf(aLocale));
                         stringBuilder.append(',').append(" ClassName:")
-                                     .append(((MissingResourceException) ex2).getClassName());
+                                     .append(((MissingResourceException) mappedEx).getClassName());
                     }
                     setWhy(stringBuilder.toString());
                     pResource = null;
                     if (pLoadExceptions == null) {
                         pLoadExceptions = new ArrayList();
                     }
-                    pLoadExceptions.add(ex2);
+                    pLoadExceptions.add(mappedEx);
                 } else {
                     throw;
                 }

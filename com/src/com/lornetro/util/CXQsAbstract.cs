@@ -174,8 +174,8 @@ namespace com.lornetro.util
 					}
 					catch (global::System.Exception ex)
 					{
-						StringIndexOutOfBoundsException ex2 = ByteCodeHelper.MapException<StringIndexOutOfBoundsException>(ex, ByteCodeHelper.MapFlags.None);
-						if (ex2 == null)
+						StringIndexOutOfBoundsException mappedEx = ByteCodeHelper.MapException<StringIndexOutOfBoundsException>(ex, ByteCodeHelper.MapFlags.None);
+						if (mappedEx == null)
 						{
 							throw;
 						}

@@ -194,8 +194,8 @@ namespace com.lornetro.util.rsrc
             }
             catch (System.Exception ex)
             {
-                java.lang.Exception ex2 = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-                if (ex2 == null)
+                java.lang.Exception mappedEx = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+                if (mappedEx == null)
                 {
                     throw;
                 }

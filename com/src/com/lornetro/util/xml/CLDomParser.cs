@@ -241,10 +241,10 @@ namespace com.lornetro.util.xml
             }
             catch (System.Exception ex)
             {
-                global::java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-                if (ex2 != null)
+                global::java.lang.Exception mappedEx = global::IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+                if (mappedEx != null)
                 {
-                    global::java.lang.Exception exception = ex2;
+                    global::java.lang.Exception exception = mappedEx;
                     int returnCode = 101;
                     string text = new StringBuilder().append("CLDomParser:").append(global::java.lang.Throwable.instancehelper_getMessage(exception)).toString();
                     throw new CDomException(returnCode, exception, text);

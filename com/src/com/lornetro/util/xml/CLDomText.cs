@@ -96,9 +96,9 @@ namespace com.lornetro.util.xml
                 // Any failure from the writer, including I/O errors, is mapped and wrapped so
                 // callers see a single CDomException type with code 106 and the original cause
                 // attached.
-                global::System.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<global::System.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+                global::System.Exception mappedEx = global::IKVM.Runtime.ByteCodeHelper.MapException<global::System.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
                 int num = 106;
-                throw new global::com.lornetro.util.xml.CDomException(num, ex2);
+                throw new global::com.lornetro.util.xml.CDomException(num, mappedEx);
             }
         }
 

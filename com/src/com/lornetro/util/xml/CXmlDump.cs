@@ -32,11 +32,11 @@ namespace com.lornetro.util.xml
 			}
 			catch (global::System.Exception ex)
 			{
-				global::java.lang.Exception ex2 = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 != null)
+				global::java.lang.Exception mappedEx = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (mappedEx != null)
 				{
-					ex2.printStackTrace();
-					throw new global::java.lang.RuntimeException((global::System.Exception)ex2);
+					mappedEx.printStackTrace();
+					throw new global::java.lang.RuntimeException((global::System.Exception)mappedEx);
 				}
 				throw;
 			}

@@ -164,8 +164,8 @@ namespace com.lornetro.util.xml
 				}
 				catch (global::System.Exception ex)
 				{
-					Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-					if (ex2 == null)
+					Exception mappedEx = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+					if (mappedEx == null)
 					{
 						throw;
 					}
@@ -801,12 +801,12 @@ namespace com.lornetro.util.xml
 					}
 					catch (global::System.Exception ex)
 					{
-						Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-						if (ex2 == null)
+						Exception mappedEx = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+						if (mappedEx == null)
 						{
 							throw;
 						}
-						return Throwable.instancehelper_toString(ex2);
+						return Throwable.instancehelper_toString(mappedEx);
 					}
 				}
 			}
@@ -1221,8 +1221,8 @@ namespace com.lornetro.util.xml
 			}
 			catch (global::System.Exception ex)
 			{
-				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				Exception mappedEx = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (mappedEx == null)
 				{
 					throw;
 				}
@@ -1251,8 +1251,8 @@ namespace com.lornetro.util.xml
 			}
 			catch (global::System.Exception ex)
 			{
-				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				Exception mappedEx = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (mappedEx == null)
 				{
 					throw;
 				}

@@ -296,15 +296,15 @@ namespace com.lornetro.util.logging.jul
 				}
 				catch (System.Exception ex)
 				{
-					Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+					Exception mappedEx = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
 					// Exceptions that do not map to java.lang.Exception are rethrown unchanged.
-					if ((object)ex2 == null)
+					if ((object)mappedEx == null)
 					{
 						throw;
 					}
 					return java.lang.String.format("ERROR: %s", new object[]
 					{
-						CException.eCauseMessagesInString(ex2)
+						CException.eCauseMessagesInString(mappedEx)
 					});
 				}
 			}
@@ -415,8 +415,8 @@ namespace com.lornetro.util.logging.jul
 					}
 					catch (System.Exception ex)
 					{
-						Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-						if ((object)ex2 == null)
+						Exception mappedEx = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+						if ((object)mappedEx == null)
 						{
 							throw;
 						}
@@ -425,7 +425,7 @@ namespace com.lornetro.util.logging.jul
 						Exception t = new Exception(java.lang.String.format("Unable to set the formater of the main logger [%s]", new object[]
 						{
 							rootLogger.getName()
-						}), ex2);
+						}), mappedEx);
 						stringBuilder.append(java.lang.String.format("\nERROR: %s", new object[]
 						{
 							CException.eInString(t)
