@@ -124,20 +124,20 @@ namespace com.lornetro.util
 			while (iterator.hasNext())
 			{
 				Map.Entry entry = (Map.Entry)iterator.next();
-				string text = null;
-				string text2 = null;
+				string key = null;
+				string value = null;
 				try
 				{
-					text = (string)entry.getKey();
-					text2 = (string)entry.getValue();
-					aConfig.put(String.newhelper(text), String.newhelper(text2));
+					key = (string)entry.getKey();
+					value = (string)entry.getValue();
+					aConfig.put(String.newhelper(key), String.newhelper(value));
 				}
 				catch (System.Exception ex)
 				{
 					System.Exception mappedEx = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 					// The flags passed are whether key or value is null. formatExceptionMessage
 					// then shows the class name of a null, which fails on a null argument.
-					pTracer.trace(this, 0, String.instancehelper_concat(".clone\t", formatExceptionMessage(mappedEx, entry, text2, text == null, text2 == null)));
+					pTracer.trace(this, 0, String.instancehelper_concat(".clone\t", formatExceptionMessage(mappedEx, entry, value, key == null, value == null)));
 				}
 			}
 			return aConfig;
@@ -151,10 +151,8 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string formatExceptionMessage(System.Exception e, object aKey, object aValue, bool noKey, bool noValue)
 		{
-			int num = (noKey ? 1 : 0);
-			int num2 = (noValue ? 1 : 0);
 			StringBuilder stringBuilder = new StringBuilder(256).append("toParamsString\t");
-			if (num != 0)
+			if (noKey)
 			{
 				CStringFacilities.addInStringDescr(stringBuilder, "Class of key", Object.instancehelper_getClass(aKey).getName());
 			}
@@ -162,7 +160,7 @@ namespace com.lornetro.util
 			{
 				CStringFacilities.addInStringDescr(stringBuilder, "Key", Object.instancehelper_toString(aKey));
 			}
-			if (num2 != 0)
+			if (noValue)
 			{
 				CStringFacilities.addInStringDescr(stringBuilder, "Class of value", Object.instancehelper_getClass(aValue).getName());
 			}
@@ -193,30 +191,30 @@ namespace com.lornetro.util
 		{
 			aConfig.pHasX3WebFileXml = pHasX3WebFileXml;
 			aConfig.pXmlFile = pXmlFile;
-			int num = aKeySubSet.Length;
-			string text = null;
-			string text2 = null;
-			int num2 = 0;
+			int keyCount = aKeySubSet.Length;
+			string key = null;
+			string value = null;
+			int i = 0;
 			while (true)
 			{
-				if (num2 < num)
+				if (i < keyCount)
 				{
-					text = aKeySubSet[num2];
+					key = aKeySubSet[i];
 					CTraceBuffer cTraceBuffer;
 					try
 					{
 						// A key that is missing gives a null value. String.newhelper then throws,
 						// and the whole subset fails with an exception.
-						text2 = (string)get(text);
-						aConfig.put(String.newhelper(text), String.newhelper(text2));
+						value = (string)get(key);
+						aConfig.put(String.newhelper(key), String.newhelper(value));
 						if (pTracer.traceLevelFilter(9))
 						{
 							cTraceBuffer = pTracer.popTraceBuffer();
 							cTraceBuffer.appendMethodName("cloneASubSet");
-							cTraceBuffer.appendDescr("Key", new string[] { text });
+							cTraceBuffer.appendDescr("Key", new string[] { key });
 							// Password values are masked in the trace only; the copy holds the
 							// real value.
-							cTraceBuffer.appendDescr("Value", new string[] { isPassword(text) ? PASSWORD_XXX : text2 });
+							cTraceBuffer.appendDescr("Value", new string[] { isPassword(key) ? PASSWORD_XXX : value });
 							pTracer.trace(this, 9, cTraceBuffer);
 							pTracer.pushTraceBuffer(cTraceBuffer);
 						}
@@ -224,12 +222,12 @@ namespace com.lornetro.util
 					catch (System.Exception ex)
 					{
 						System.Exception mappedEx = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-						pTracer.trace(this, 0, String.instancehelper_concat(".cloneASubSet\t", formatExceptionMessage(mappedEx, text, text2, text == null, text2 == null)));
-						string text3 = new StringBuilder().append("Can't clone a part of this CConfig. ").append(Throwable.instancehelper_getMessage(mappedEx))
+						pTracer.trace(this, 0, String.instancehelper_concat(".cloneASubSet\t", formatExceptionMessage(mappedEx, key, value, key == null, value == null)));
+						string message = new StringBuilder().append("Can't clone a part of this CConfig. ").append(Throwable.instancehelper_getMessage(mappedEx))
 							.toString();
-						throw new Exception(text3);
+						throw new Exception(message);
 					}
-					num2++;
+					i++;
 					continue;
 				}
 				return aConfig;
@@ -245,21 +243,21 @@ namespace com.lornetro.util
 		private int getKeyNbLevel(string aKey)
 		{
 			// A key with n dots has n+1 levels; the empty string counts as one level.
-			int num = 1;
-			int num2 = String.instancehelper_length(aKey);
-			int num3 = 0;
+			int levels = 1;
+			int length = String.instancehelper_length(aKey);
+			int i = 0;
 			while (true)
 			{
-				if (num3 < num2)
+				if (i < length)
 				{
-					if (String.instancehelper_charAt(aKey, num3) == '.')
+					if (String.instancehelper_charAt(aKey, i) == '.')
 					{
-						num++;
+						levels++;
 					}
-					num3++;
+					i++;
 					continue;
 				}
-				return num;
+				return levels;
 			}
 		}
 
@@ -310,9 +308,7 @@ namespace com.lornetro.util
 		[Signature("(Ljava/lang/Throwable;Ljava/util/Map$Entry<Ljava/lang/Object;Ljava/lang/Object;>;ZZ)Ljava/lang/String;")]
 		private string formatExceptionMessage(System.Exception e, Map.Entry aEntry, bool noKey, bool noValue)
 		{
-			int num = (noKey ? 1 : 0);
-			int num2 = (noValue ? 1 : 0);
-			return formatExceptionMessage(e, aEntry.getKey(), aEntry.getValue(), num != 0, num2 != 0);
+			return formatExceptionMessage(e, aEntry.getKey(), aEntry.getValue(), noKey, noValue);
 		}
 
 		[LineNumberTable(new byte[]
@@ -325,22 +321,22 @@ namespace com.lornetro.util
 		{
 			int keyNbLevel = getKeyNbLevel(aKey);
 			string[] array = new string[keyNbLevel];
-			int num = 0;
-			int num2 = 0;
-			int num3 = 0;
+			int partStart = 0;
+			int part = 0;
+			int pos = 0;
 			while (true)
 			{
-				if (num2 < keyNbLevel)
+				if (part < keyNbLevel)
 				{
 					// The index past the end also closes a part, so the last part, after the final
 					// dot, is kept. "a.b" gives ["a","b"] and "a..b" gives ["a","","b"].
-					if (num3 == String.instancehelper_length(aKey) || String.instancehelper_charAt(aKey, num3) == '.')
+					if (pos == String.instancehelper_length(aKey) || String.instancehelper_charAt(aKey, pos) == '.')
 					{
-						array[num2] = String.instancehelper_substring(aKey, num, num3);
-						num = num3 + 1;
-						num2++;
+						array[part] = String.instancehelper_substring(aKey, partStart, pos);
+						partStart = pos + 1;
+						part++;
 					}
-					num3++;
+					pos++;
 					continue;
 				}
 				return array;
@@ -356,24 +352,24 @@ namespace com.lornetro.util
 		private int getLastEqualLevel(string[] aLastKey, string[] aCurrentKey)
 		{
 			// A null array counts as length 0, so the shared level is 0.
-			int num = ((aLastKey == null) ? 0 : aLastKey.Length);
-			int num2 = ((aCurrentKey == null) ? 0 : aCurrentKey.Length);
-			int num3 = Math.min(num, num2);
-			int num4 = 0;
+			int lastLength = ((aLastKey == null) ? 0 : aLastKey.Length);
+			int currentLength = ((aCurrentKey == null) ? 0 : aCurrentKey.Length);
+			int commonLength = Math.min(lastLength, currentLength);
+			int level = 0;
 			while (true)
 			{
-				if (num4 < num3)
+				if (level < commonLength)
 				{
-					if (!String.instancehelper_equals(aLastKey[num4], aCurrentKey[num4]))
+					if (!String.instancehelper_equals(aLastKey[level], aCurrentKey[level]))
 					{
 						break;
 					}
-					num4++;
+					level++;
 					continue;
 				}
-				return num4;
+				return level;
 			}
-			return num4;
+			return level;
 		}
 
 		[LineNumberTable(570)]
@@ -621,59 +617,59 @@ namespace com.lornetro.util
 			StringBuilder stringBuilder = new StringBuilder(1024);
 			stringBuilder.append('<').append("x3web").append('>');
 			Iterator iterator = entrySet().iterator();
-			string[] array = new string[0];
-			string[] array2 = new string[0];
-			int num = 0;
+			string[] previousKey = new string[0];
+			string[] currentKey = new string[0];
+			int sharedLevel = 0;
 			while (true)
 			{
 				if (iterator.hasNext())
 				{
 					Map.Entry entry = (Map.Entry)iterator.next();
-					string text = null;
-					string text2 = null;
+					string key = null;
+					string value = null;
 					try
 					{
-						// The previous key's parts move to array before array2 takes the current
+						// The previous key's parts move to previousKey before currentKey takes the current
 						// key, so the close and open loops compare the two. At the start both are
 						// empty, so the shared level is 0.
-						array = array2;
-						text = (string)entry.getKey();
-						text2 = (string)entry.getValue();
-						array2 = splitKey(text);
-						num = getLastEqualLevel(array, array2);
+						previousKey = currentKey;
+						key = (string)entry.getKey();
+						value = (string)entry.getValue();
+						currentKey = splitKey(key);
+						sharedLevel = getLastEqualLevel(previousKey, currentKey);
 						if (pTracer.traceLevelFilter(9))
 						{
 							CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
 							cTraceBuffer.appendMethodName("toXml");
-							cTraceBuffer.appendDescr("wKey", new string[] { text });
-							cTraceBuffer.appendDescr("wKeyLevel", array2.Length);
-							cTraceBuffer.appendDescr("wDeltaLevel", num);
-							cTraceBuffer.appendDescr("wValue", new string[] { isPassword(text) ? PASSWORD_XXX : text2 });
+							cTraceBuffer.appendDescr("wKey", new string[] { key });
+							cTraceBuffer.appendDescr("wKeyLevel", currentKey.Length);
+							cTraceBuffer.appendDescr("wDeltaLevel", sharedLevel);
+							cTraceBuffer.appendDescr("wValue", new string[] { isPassword(key) ? PASSWORD_XXX : value });
 							pTracer.trace(this, 9, cTraceBuffer);
 							pTracer.pushTraceBuffer(cTraceBuffer);
 						}
-						// For the empty array the level is -1, so on the first entry nothing is
+						// For the empty previousKey the level is -1, so on the first entry nothing is
 						// closed.
-						int keyLevel = getKeyLevel(array);
+						int keyLevel = getKeyLevel(previousKey);
 						while (true)
 						{
-							if (keyLevel > num)
+							if (keyLevel > sharedLevel)
 							{
 								// Closes the previous key's parent tags from the deepest down to
 								// the shared level; its leaf tag was already closed when that key
 								// was written.
 								keyLevel--;
 								stringBuilder.append('<').append('/')
-									.append(getLevelSubKey(array, keyLevel))
+									.append(getLevelSubKey(previousKey, keyLevel))
 									.append('>');
 								continue;
 							}
-							keyLevel = num;
+							keyLevel = sharedLevel;
 							while (true)
 							{
-								if (keyLevel < getKeyLevel(array2))
+								if (keyLevel < getKeyLevel(currentKey))
 								{
-									stringBuilder.append('<').append(getLevelSubKey(array2, keyLevel))
+									stringBuilder.append('<').append(getLevelSubKey(currentKey, keyLevel))
 										.append('>');
 									keyLevel++;
 									continue;
@@ -682,11 +678,11 @@ namespace com.lornetro.util
 							}
 							// The leaf value is appended with its markup characters escaped, so it
 							// parses back into the same settings.
-							stringBuilder.append('<').append(getlastSubKey(array2))
+							stringBuilder.append('<').append(getlastSubKey(currentKey))
 								.append('>');
-							stringBuilder.append((text2 == null) ? null : CXmlFacilities.stringToXmlValue(text2, false));
+							stringBuilder.append((value == null) ? null : CXmlFacilities.stringToXmlValue(value, false));
 							stringBuilder.append('<').append('/')
-								.append(getlastSubKey(array2))
+								.append(getlastSubKey(currentKey))
 								.append('>');
 							break;
 						}
@@ -699,15 +695,15 @@ namespace com.lornetro.util
 					continue;
 				}
 				// Closes every open parent tag of the last key written; when there were no
-				// entries, array2 is empty, the level is -1 and only the root tag is closed.
-				int keyLevel2 = getKeyLevel(array2);
+				// entries, currentKey is empty, the level is -1 and only the root tag is closed.
+				int keyLevel2 = getKeyLevel(currentKey);
 				while (true)
 				{
 					if (keyLevel2 > 0)
 					{
 						keyLevel2--;
 						stringBuilder.append('<').append('/')
-							.append(getLevelSubKey(array2, keyLevel2))
+							.append(getLevelSubKey(currentKey, keyLevel2))
 							.append('>');
 						continue;
 					}
@@ -730,46 +726,46 @@ namespace com.lornetro.util
 		public virtual int update(Properties aConfig)
 		{
 			Iterator iterator = aConfig.entrySet().iterator();
-			int num = 0;
+			int updatedCount = 0;
 			while (iterator.hasNext())
 			{
 				Map.Entry entry = (Map.Entry)iterator.next();
-				string text = null;
-				string text2 = null;
-				string text3 = null;
+				string key = null;
+				string value = null;
+				string storedValue = null;
 				try
 				{
-					text = (string)entry.getKey();
-					text2 = (string)entry.getValue();
+					key = (string)entry.getKey();
+					value = (string)entry.getValue();
 					// Only keys already present are updated; new keys in aConfig are ignored.
-					if (containsKey(text))
+					if (containsKey(key))
 					{
-						text3 = getProperty(text);
+						storedValue = getProperty(key);
 						// When the stored value carries the encryption prefix, the new plain value
 						// is encrypted before comparison, so the stored value keeps its form. The
 						// count returned covers only values that changed.
-						if (CCrypton.isCryptedPrefixedString(text3))
+						if (CCrypton.isCryptedPrefixedString(storedValue))
 						{
-							text2 = CCrypton.X3CryptPrefixedString(text2);
+							value = CCrypton.X3CryptPrefixedString(value);
 						}
-						if (!String.instancehelper_equals(text2, text3))
+						if (!String.instancehelper_equals(value, storedValue))
 						{
 							if (pTracer.traceLevelFilter(9))
 							{
 								CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
 								cTraceBuffer.appendMethodName("update");
-								cTraceBuffer.append(CStringFacilities.sprintf("paramètre [%s] contenant [%s] mis à jour avec [%s]", text, isPassword(text) ? PASSWORD_XXX : text3, isPassword(text) ? PASSWORD_XXX : text2));
+								cTraceBuffer.append(CStringFacilities.sprintf("paramètre [%s] contenant [%s] mis à jour avec [%s]", key, isPassword(key) ? PASSWORD_XXX : storedValue, isPassword(key) ? PASSWORD_XXX : value));
 								pTracer.trace(this, 9, cTraceBuffer);
 								pTracer.pushTraceBuffer(cTraceBuffer);
 							}
-							put(text, text2);
-							num++;
+							put(key, value);
+							updatedCount++;
 						}
 						else if (pTracer.traceLevelFilter(9))
 						{
 							CTraceBuffer cTraceBuffer2 = pTracer.popTraceBuffer();
 							cTraceBuffer2.appendMethodName("update");
-							cTraceBuffer2.append(CStringFacilities.sprintf("paramètre [%s] contenant [%s] ne change pas", text, isPassword(text) ? PASSWORD_XXX : text3));
+							cTraceBuffer2.append(CStringFacilities.sprintf("paramètre [%s] contenant [%s] ne change pas", key, isPassword(key) ? PASSWORD_XXX : storedValue));
 							pTracer.trace(this, 9, cTraceBuffer2);
 							pTracer.pushTraceBuffer(cTraceBuffer2);
 						}
@@ -779,10 +775,10 @@ namespace com.lornetro.util
 				{
 					System.Exception mappedEx = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 					// A failing entry is traced and skipped; the others are still applied.
-					pTracer.trace(this, 0, String.instancehelper_concat(".update\t", formatExceptionMessage(mappedEx, entry, text == null, text2 == null)));
+					pTracer.trace(this, 0, String.instancehelper_concat(".update\t", formatExceptionMessage(mappedEx, entry, key == null, value == null)));
 				}
 			}
-			return num;
+			return updatedCount;
 		}
 
 		[LineNumberTable(new byte[]
@@ -864,24 +860,24 @@ namespace com.lornetro.util
 				// Reset first so that content with no letter, digit, punctuation, sign or space
 				// character is stored as an empty value.
 				pValue = "";
-				int num = 0;
-				int num2 = String.instancehelper_length(aContent);
-				int num3 = 0;
+				int hasValidChar = 0;
+				int length = String.instancehelper_length(aContent);
+				int i = 0;
 				while (true)
 				{
-					if (num3 < num2)
+					if (i < length)
 					{
-						num = (isValidValueCharacter(String.instancehelper_charAt(aContent, num3)) ? 1 : 0);
-						if (num != 0)
+						hasValidChar = (isValidValueCharacter(String.instancehelper_charAt(aContent, i)) ? 1 : 0);
+						if (hasValidChar != 0)
 						{
 							break;
 						}
-						num3++;
+						i++;
 						continue;
 					}
 					break;
 				}
-				if (num == 0)
+				if (hasValidChar == 0)
 				{
 					return;
 				}
@@ -1064,18 +1060,18 @@ namespace com.lornetro.util
 				// Joins the element names from the outermost to the current one with dots, for
 				// example ["server","port"] gives "server.port".
 				StringBuilder stringBuilder = new StringBuilder(64);
-				int num = size();
-				int num2 = 0;
+				int count = size();
+				int i = 0;
 				while (true)
 				{
-					if (num2 < num)
+					if (i < count)
 					{
-						if (num2 > 0)
+						if (i > 0)
 						{
 							stringBuilder.append('.');
 						}
-						stringBuilder.append(get(num2));
-						num2++;
+						stringBuilder.append(get(i));
+						i++;
 						continue;
 					}
 					return stringBuilder.toString();

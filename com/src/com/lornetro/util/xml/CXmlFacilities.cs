@@ -272,30 +272,30 @@ namespace com.lornetro.util.xml
 				{
 					int aCapacity = java.lang.String.instancehelper_length(aValue);
 					StringBuilder stringBuilder = new StringBuilder(aCapacity);
-					StringBuilder stringBuilder2 = null;
+					StringBuilder entityRef = null;
 					int i = 0;
 					int length = java.lang.String.instancehelper_length(aValue);
 					while (i < length)
 					{
-						int num = java.lang.String.instancehelper_charAt(aValue, i);
-						if (num == 38)
+						int ch = java.lang.String.instancehelper_charAt(aValue, i);
+						if (ch == 38)
 						{
 							i++;
 							// Collects "&...;" and hands it to entity2Char. A '&' with no later
 							// ';' is dropped together with the rest of the input.
-							stringBuilder2 = new StringBuilder(10);
-							stringBuilder2.append('&');
+							entityRef = new StringBuilder(10);
+							entityRef.append('&');
 							while (i < length)
 							{
-								num = java.lang.String.instancehelper_charAt(aValue, i);
-								if (num != 59)
+								ch = java.lang.String.instancehelper_charAt(aValue, i);
+								if (ch != 59)
 								{
-									stringBuilder2.append((char)num);
+									entityRef.append((char)ch);
 								}
 								else
 								{
-									stringBuilder2.append(';');
-									stringBuilder.append(CXmlFacilities.entity2Char(stringBuilder2.toString()));
+									entityRef.append(';');
+									stringBuilder.append(CXmlFacilities.entity2Char(entityRef.toString()));
 									break;
 								}
 								i++;
@@ -303,7 +303,7 @@ namespace com.lornetro.util.xml
 						}
 						else
 						{
-							stringBuilder.append((char)num);
+							stringBuilder.append((char)ch);
 						}
 						i++;
 					}
@@ -338,22 +338,22 @@ namespace com.lornetro.util.xml
 			// With a null root name, buildTagStart and buildTagEnd return "". The content then
 			// follows the declaration directly. A null aContent yields an empty root element
 			// written as a start and end pair.
-			string text = CXmlFacilities.genXmlDeclaration(aStandAlone);
-			string text2 = CXmlFacilities.buildTagStart(aTagRacineName, aNameSpace);
-			string text3 = CXmlFacilities.buildTagEnd(aTagRacineName);
-			int aCapacity = java.lang.String.instancehelper_length(text) + java.lang.String.instancehelper_length(text2) + java.lang.String.instancehelper_length(text3);
+			string declaration = CXmlFacilities.genXmlDeclaration(aStandAlone);
+			string tagStart = CXmlFacilities.buildTagStart(aTagRacineName, aNameSpace);
+			string tagEnd = CXmlFacilities.buildTagEnd(aTagRacineName);
+			int aCapacity = java.lang.String.instancehelper_length(declaration) + java.lang.String.instancehelper_length(tagStart) + java.lang.String.instancehelper_length(tagEnd);
 			if (aContent != null)
 			{
 				aCapacity += java.lang.String.instancehelper_length(aContent);
 			}
 			StringBuilder stringBuilder = new StringBuilder(aCapacity);
-			stringBuilder.append(text);
-			stringBuilder.append(text2);
+			stringBuilder.append(declaration);
+			stringBuilder.append(tagStart);
 			if (aContent != null)
 			{
 				stringBuilder.append(aContent);
 			}
-			stringBuilder.append(text3);
+			stringBuilder.append(tagEnd);
 			return stringBuilder.toString();
 		}
 
@@ -479,11 +479,11 @@ namespace com.lornetro.util.xml
 			// nblevel attribute. StringTokenizer skips empty lines, so blank lines are neither
 			// wrapped nor counted.
 			StringTokenizer stringTokenizer = new StringTokenizer(aStack, "\n");
-			int num = stringTokenizer.countTokens();
+			int lineCount = stringTokenizer.countTokens();
 			// Room per line for the two level tags: the "<>" and "</>" pieces plus the newline.
 			// With "exc:level" that is 9 * 2 + 5 = 23 characters.
-			int num2 = java.lang.String.instancehelper_length(CXmlFacilities.TAG_LEVEL) * 2 + 5;
-			StringBuilder stringBuilder = new StringBuilder(java.lang.String.instancehelper_length(aStack) + num * num2);
+			int lineOverhead = java.lang.String.instancehelper_length(CXmlFacilities.TAG_LEVEL) * 2 + 5;
+			StringBuilder stringBuilder = new StringBuilder(java.lang.String.instancehelper_length(aStack) + lineCount * lineOverhead);
 			while (stringTokenizer.hasMoreTokens())
 			{
 				string text = stringTokenizer.nextToken();
@@ -491,11 +491,11 @@ namespace com.lornetro.util.xml
 				// one-character line becomes an empty level tag.
 				stringBuilder.append(CXmlFacilities.genXmlOneTagFlow(CXmlFacilities.TAG_LEVEL, java.lang.String.instancehelper_substring(text, 0, java.lang.String.instancehelper_length(text) - 1))).append('\n');
 			}
-			StringBuilder stringBuilder2 = new StringBuilder();
-			stringBuilder2.append(CXmlFacilities.TAG_STACK_NBLEVEL).append("=\"").append(num).append('"');
+			StringBuilder attributes = new StringBuilder();
+			attributes.append(CXmlFacilities.TAG_STACK_NBLEVEL).append("=\"").append(lineCount).append('"');
 			// Uses genXmlOneTag rather than the escaping variant, because the level tags are
 			// already markup and must not be escaped again.
-			return CXmlFacilities.genXmlOneTag(CXmlFacilities.TAG_STACK, stringBuilder2.toString(), stringBuilder.toString());
+			return CXmlFacilities.genXmlOneTag(CXmlFacilities.TAG_STACK, attributes.toString(), stringBuilder.toString());
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -649,46 +649,46 @@ namespace com.lornetro.util.xml
 			}
 			else
 			{
-				int num = java.lang.String.instancehelper_length(aValue);
+				int length = java.lang.String.instancehelper_length(aValue);
 				// About 5% extra room for entity expansion. A 100-character value starts with 105.
-				StringBuilder stringBuilder = new StringBuilder(num + num / 20);
-				for (int i = 0; i < num; i++)
+				StringBuilder stringBuilder = new StringBuilder(length + length / 20);
+				for (int i = 0; i < length; i++)
 				{
-					int num2 = java.lang.String.instancehelper_charAt(aValue, i);
+					int ch = java.lang.String.instancehelper_charAt(aValue, i);
 					// Characters below 32 and above 126 are handled before the switch. The
 					// named-entity cases below therefore only ever see printable ASCII.
-					if (num2 < 32 || num2 > 126)
+					if (ch < 32 || ch > 126)
 					{
 						if (aSevenBits)
 						{
-							stringBuilder.append('&').append('#').append(num2).append(';');
+							stringBuilder.append('&').append('#').append(ch).append(';');
 						}
 						else
 						{
-							stringBuilder.append((char)num2);
+							stringBuilder.append((char)ch);
 						}
 					}
 					else
 					{
-						switch (num2)
+						switch (ch)
 						{
 						case 34:
 							stringBuilder.append("&quot;");
 							break;
 						default:
-							if (num2 == 38)
+							if (ch == 38)
 							{
 								stringBuilder.append("&amp;");
 							}
-							else if (num2 != 39)
+							else if (ch != 39)
 							{
-								if (num2 == 60)
+								if (ch == 60)
 								{
 									stringBuilder.append("&lt;");
 								}
-								else if (num2 != 62)
+								else if (ch != 62)
 								{
-									stringBuilder.append((char)num2);
+									stringBuilder.append((char)ch);
 								}
 								else
 								{
@@ -757,45 +757,45 @@ namespace com.lornetro.util.xml
 			string text = null;
 			if (aXmlFlow != null && aTagName != null)
 			{
-				bool flag2 = false;
-				int num = 0;
-				int num2 = 32;
-				while (!flag2)
+				bool nameEnded = false;
+				int pos = 0;
+				int charAfterName = 32;
+				while (!nameEnded)
 				{
 					// A plain indexOf on "<name" would also match "<nameX". Each hit is therefore
 					// kept only when the character after the name is a space or '>'. Otherwise the
 					// search resumes past that hit.
-					num = java.lang.String.instancehelper_indexOf(aXmlFlow, CXmlFacilities.buildTagStartBegin(aTagName), num);
-					if (num == -1)
+					pos = java.lang.String.instancehelper_indexOf(aXmlFlow, CXmlFacilities.buildTagStartBegin(aTagName), pos);
+					if (pos == -1)
 					{
 						break;
 					}
 					// The index now points one past "<name". For "<a b='1'>x</a>" with tag "a" it
 					// lands on the space at index 2.
-					num += java.lang.String.instancehelper_length(aTagName) + 1;
-					num2 = java.lang.String.instancehelper_charAt(aXmlFlow, num);
-					flag2 = (num2 == 32 || num2 == 62);
+					pos += java.lang.String.instancehelper_length(aTagName) + 1;
+					charAfterName = java.lang.String.instancehelper_charAt(aXmlFlow, pos);
+					nameEnded = (charAfterName == 32 || charAfterName == 62);
 				}
-				if (num > -1)
+				if (pos > -1)
 				{
 					try
 					{
 						// When the name was followed by a space, attributes come next, so the
 						// search skips to the '>' that closes the start tag. That '>' is found
 						// without regard to quotes.
-						if (num2 != 62)
+						if (charAfterName != 62)
 						{
-							num = java.lang.String.instancehelper_indexOf(aXmlFlow, ">", num);
+							pos = java.lang.String.instancehelper_indexOf(aXmlFlow, ">", pos);
 						}
-						if (num > -1)
+						if (pos > -1)
 						{
 							// The data starts right after the '>'. For "<a>x</a>" this gives "x",
 							// and for "<a></a>" it gives "".
-							num++;
-							int num3 = java.lang.String.instancehelper_indexOf(aXmlFlow, CXmlFacilities.buildTagEnd(aTagName), num);
-							if (num3 > -1)
+							pos++;
+							int endTagPos = java.lang.String.instancehelper_indexOf(aXmlFlow, CXmlFacilities.buildTagEnd(aTagName), pos);
+							if (endTagPos > -1)
 							{
-								text = java.lang.String.instancehelper_substring(aXmlFlow, num, num3);
+								text = java.lang.String.instancehelper_substring(aXmlFlow, pos, endTagPos);
 							}
 						}
 					}
@@ -875,45 +875,45 @@ namespace com.lornetro.util.xml
 			string text = null;
 			if (aXmlFlow != null && aTagName != null)
 			{
-				int num = java.lang.String.instancehelper_indexOf(aXmlFlow, CXmlFacilities.buildTagStartBegin(aTagName), aPosStart);
-				if (num > -1)
+				int tagStart = java.lang.String.instancehelper_indexOf(aXmlFlow, CXmlFacilities.buildTagStartBegin(aTagName), aPosStart);
+				if (tagStart > -1)
 				{
-					int num2 = num + java.lang.String.instancehelper_length(aTagName);
-					bool flag3 = false;
-					bool flag4 = false;
-					while (!flag4)
+					int pos = tagStart + java.lang.String.instancehelper_length(aTagName);
+					bool inQuotes = false;
+					bool closed = false;
+					while (!closed)
 					{
-						num2++;
-						if (num2 == java.lang.String.instancehelper_length(aXmlFlow))
+						pos++;
+						if (pos == java.lang.String.instancehelper_length(aXmlFlow))
 						{
 							break;
 						}
-						int num3 = java.lang.String.instancehelper_charAt(aXmlFlow, num2);
+						int ch = java.lang.String.instancehelper_charAt(aXmlFlow, pos);
 						// Each double quote toggles the in-quotes state. A '>' inside an attribute
 						// value therefore does not end the tag. Single-quoted values are not
 						// tracked.
-						if (num3 == 34)
+						if (ch == 34)
 						{
-							if (!flag3)
+							if (!inQuotes)
 							{
-								flag3 = true;
+								inQuotes = true;
 							}
 							else
 							{
-								flag3 = false;
+								inQuotes = false;
 							}
 						}
 						else
 						{
-							if (!flag3)
+							if (!inQuotes)
 							{
-								flag4 = (num3 == 62);
+								closed = (ch == 62);
 							}
 						}
 					}
-					if (flag4)
+					if (closed)
 					{
-						text = java.lang.String.instancehelper_substring(aXmlFlow, num, num2);
+						text = java.lang.String.instancehelper_substring(aXmlFlow, tagStart, pos);
 					}
 				}
 			}
@@ -1304,37 +1304,37 @@ namespace com.lornetro.util.xml
 			string text = null;
 			if (aXmlTagFlow != null && aAttributeName != null)
 			{
-				int num = java.lang.String.instancehelper_indexOf(aXmlTagFlow, aAttributeName);
-				if (num > -1)
+				int start = java.lang.String.instancehelper_indexOf(aXmlTagFlow, aAttributeName);
+				if (start > -1)
 				{
-					int num2 = num + java.lang.String.instancehelper_length(aAttributeName);
-					bool flag3 = false;
-					bool flag4 = false;
-					while (!flag4)
+					int pos = start + java.lang.String.instancehelper_length(aAttributeName);
+					bool inQuotes = false;
+					bool closed = false;
+					while (!closed)
 					{
-						num2++;
-						if (num2 == java.lang.String.instancehelper_length(aXmlTagFlow))
+						pos++;
+						if (pos == java.lang.String.instancehelper_length(aXmlTagFlow))
 						{
 							break;
 						}
-						int num3 = java.lang.String.instancehelper_charAt(aXmlTagFlow, num2);
-						if (num3 == 34)
+						int ch = java.lang.String.instancehelper_charAt(aXmlTagFlow, pos);
+						if (ch == 34)
 						{
-							if (flag3)
+							if (inQuotes)
 							{
-								flag4 = true;
+								closed = true;
 							}
 							else
 							{
 								// Opening quote: the value starts on the next character.
-								num = num2 + 1;
-								flag3 = true;
+								start = pos + 1;
+								inQuotes = true;
 							}
 						}
 					}
-					if (flag4 && num2 > num)
+					if (closed && pos > start)
 					{
-						text = java.lang.String.instancehelper_substring(aXmlTagFlow, num, num2);
+						text = java.lang.String.instancehelper_substring(aXmlTagFlow, start, pos);
 					}
 				}
 			}
