@@ -433,10 +433,9 @@ namespace com.lornetro.util
 })]
 		private static bool testHexaBufferBytes(string aHexaBuffer, bool aThrowingException)
 		{
-			bool flag = aThrowingException;
 			if (aHexaBuffer == null)
 			{
-				if (flag)
+				if (aThrowingException)
 				{
 					// throwBadHexaBufferBytes always throws, so in throwing mode no later check
 					// runs after a failure.
@@ -451,7 +450,7 @@ namespace com.lornetro.util
 			int num3 = num % 4;
 			if (num3 != 0)
 			{
-				if (flag)
+				if (aThrowingException)
 				{
 					global::com.lornetro.util.CBytesFacilities.throwBadHexaBufferBytes("The buffer length is [" + aHexaBuffer.Length + "]");
 				}
@@ -462,7 +461,7 @@ namespace com.lornetro.util
 			}
 			if (!aHexaBuffer.StartsWith(global::com.lornetro.util.CBytesFacilities.HEXA_PREFIX, global::System.StringComparison.Ordinal))
 			{
-				if (flag)
+				if (aThrowingException)
 				{
 					global::com.lornetro.util.CBytesFacilities.throwBadHexaBufferBytes("The buffer des not start with [.x].");
 				}
@@ -471,7 +470,7 @@ namespace com.lornetro.util
 					return false;
 				}
 			}
-			return global::com.lornetro.util.CBytesFacilities.testCharsOfHexaBufferBytes(aHexaBuffer, flag);
+			return global::com.lornetro.util.CBytesFacilities.testCharsOfHexaBufferBytes(aHexaBuffer, aThrowingException);
 		}
 
 		/// <summary>
@@ -707,14 +706,13 @@ namespace com.lornetro.util
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.Throws(new string[] { "java.lang.IllegalArgumentException" }), global::IKVM.Attributes.LineNumberTable(new byte[] { 158, 106, 129, 67, 136, 99, 136, 105, 143, 100, 159, 49, 163, 138 })]
 		private static bool testCharsOfHexaBufferBytes(string aHexaBuffer, bool aThrowingException)
 		{
-			bool flag = aThrowingException;
 			int num = aHexaBuffer.Length;
 			for (int i = 0; i < num; i++)
 			{
 				int num2 = aHexaBuffer[i];
 				if (global::com.lornetro.util.CBytesFacilities.HEXA_BUFFER_DIGITS.IndexOf((char)num2) < 0)
 				{
-					if (flag)
+					if (aThrowingException)
 					{
 						global::com.lornetro.util.CBytesFacilities.throwBadHexaBufferBytes(new global::java.lang.StringBuilder().append("At the offset [").append(i).append("], the buffer contains the char [").append((char)num2).append("]  which is not a valid character (").append(global::com.lornetro.util.CBytesFacilities.HEXA_PREFIX).append(").").toString());
 					}

@@ -844,8 +844,7 @@ namespace com.lornetro.util
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private bool isValidValueCharacter(char aChar)
 			{
-				int num = aChar;
-				return Character.isLetterOrDigit((char)num) || CStringFacilities.isCharPonctuation((char)num) || CStringFacilities.isCharSigne((char)num) || Character.isSpaceChar((char)num);
+				return Character.isLetterOrDigit(aChar) || CStringFacilities.isCharPonctuation(aChar) || CStringFacilities.isCharSigne(aChar) || Character.isSpaceChar(aChar);
 			}
 
 			[LineNumberTable(new byte[]

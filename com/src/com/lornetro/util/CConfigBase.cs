@@ -407,7 +407,6 @@ namespace com.lornetro.util
 		})]
 		private string putParam(string aKey, string aValue, bool aOverWrite)
 		{
-			bool flag = aOverWrite;
 			if (aKey.Equals("all.installtoolspath"))
 			{
 				setInstalltoolspath(aValue);
@@ -423,7 +422,7 @@ namespace com.lornetro.util
 				cTraceBuffer.appendDescr(LIB_ALREADY_EXISTS, flag2);
 				if (flag2)
 				{
-					cTraceBuffer.appendDescr(LIB_OVERWRITE, flag);
+					cTraceBuffer.appendDescr(LIB_OVERWRITE, aOverWrite);
 				}
 				cTraceBuffer.appendDescr(aKey, aValue);
 				pTracer.trace(this, 9, cTraceBuffer);
@@ -434,7 +433,7 @@ namespace com.lornetro.util
 			// first and put returns null.
 			if (flag2)
 			{
-				if (!flag)
+				if (!aOverWrite)
 				{
 					return property;
 				}
@@ -477,8 +476,7 @@ namespace com.lornetro.util
 		})]
 		public virtual string setBooleanParam(string aKey, bool aValue)
 		{
-			bool flag = aValue;
-			return putParam(aKey, (!flag) ? OFF : ON);
+			return putParam(aKey, (!aValue) ? OFF : ON);
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1137,8 +1135,7 @@ namespace com.lornetro.util
 		})]
 		public virtual string setParam(string aKey, bool aValue)
 		{
-			bool flag = aValue;
-            if (flag)
+            if (aValue)
 			{
 				return putParam(aKey, String.valueOf(ON));
 			}

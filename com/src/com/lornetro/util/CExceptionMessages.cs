@@ -135,7 +135,6 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal virtual StringBuilder addMessagesInSB(StringBuilder aSB, EExceptionMessageTyp aTyp, char aSeparator)
 		{
-			int sep = aSeparator;
 			int nb = size();
             for (int i = 0; i < nb; i++)
 			{
@@ -144,7 +143,7 @@ namespace com.lornetro.util
 				{
 					if (aSB.length() > 0)
 					{
-						aSB.append((char) sep);
+						aSB.append(aSeparator);
 					}
 					aSB.append(msg.getMessage());
 				}
@@ -183,8 +182,7 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal virtual System.String getMessages(EExceptionMessageTyp aTyp, char aSeparator)
 		{
-			int sep = aSeparator;
-			return addMessagesInSB(new StringBuilder(256 * size()), aTyp, (char) sep).ToString();
+			return addMessagesInSB(new StringBuilder(256 * size()), aTyp, aSeparator).ToString();
 		}
 		
 

@@ -487,11 +487,9 @@ namespace com.lornetro.util
 		})]
 		public CFindRule(com.lornetro.util.CObjectBase aFather, string aWord, bool aMandatory, bool aNoCase) : base(aFather, "RULE")
 		{
-			int mandatory = aMandatory ? 1 : 0;
-			int nocase = aNoCase ? 1 : 0;
 			this.pWord = aWord;
-			this.pMandatory = (mandatory != 0);
-			this.pNoCase = (nocase != 0);
+			this.pMandatory = aMandatory;
+			this.pNoCase = aNoCase;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -577,9 +575,8 @@ namespace com.lornetro.util
 		})]
 		public CFindRules(com.lornetro.tracecli.ITracer aTracer, com.lornetro.util.IFormatedLog aLogger, string aWords, bool aNoCase) : base(aTracer, aLogger, "RULES")
 		{
-			int nocase = aNoCase ? 1 : 0;
 			this.pWords = aWords;
-			this.pRules = new com.lornetro.util.CRules(this, aWords, nocase != 0);
+			this.pRules = new com.lornetro.util.CRules(this, aWords, aNoCase);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -175,8 +175,7 @@ namespace com.lornetro.util
 		})]
 		public static string getTempDirPath(bool aCreate)
 		{
-			int aCreate2 = (aCreate ? 1 : 0);
-			return COsFacilities.getTempDir(aCreate2 != 0).getAbsolutePath();
+			return COsFacilities.getTempDir(aCreate).getAbsolutePath();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -185,12 +185,11 @@ namespace com.lornetro.util {
                     239, 60, 231, 70
                 })]
         public static string getLangsIdsInString(char aSeparator) {
-            int num = aSeparator;
             var num2 = LANGS.Length;
             var stringBuilder = new StringBuilder(num2 + 8);
             for (var i = 0; i < num2; i++) {
                 if (i > 0) {
-                    stringBuilder.append((char) num);
+                    stringBuilder.append(aSeparator);
                 }
                 stringBuilder.append(LANGS[i]);
             }
@@ -202,11 +201,10 @@ namespace com.lornetro.util {
                     159, 2, 65, 67, 104, 104, 135, 12, 199
                 })]
         public static string[] getLangsLibs(Locale aLocale, bool aWithCodeLangPrefix) {
-            var num = aWithCodeLangPrefix ? 1 : 0;
             var num2 = LANGS.Length;
             var array = new string[num2];
             for (var i = 0; i < num2; i++) {
-                array[i] = buildLangsLibs(i, aLocale, num != 0);
+                array[i] = buildLangsLibs(i, aLocale, aWithCodeLangPrefix);
             }
             return array;
         }
@@ -216,9 +214,8 @@ namespace com.lornetro.util {
                     159, 59, 161, 67, 105, 132, 150, 118
                 })]
         private static string buildLangsLibs(int aIdx, Locale aLocale, bool aWithCodeLangPrefix) {
-            var flag = aWithCodeLangPrefix;
             var stringBuilder = new StringBuilder(32);
-            if (flag) {
+            if (aWithCodeLangPrefix) {
                 stringBuilder.append(LANGS[aIdx]).append(' ');
             }
             // aIdx is an array position, so the matching language index is aIdx + 1.
@@ -231,8 +228,7 @@ namespace com.lornetro.util {
                     158, 250, 97, 67
                 })]
         public static string[] getLangsLibs(string aLangId, bool aWithCodeLangPrefix) {
-            int num = aWithCodeLangPrefix ? 1 : 0;
-            return getLangsLibs(getLocaleFromLangId(aLangId), num != 0);
+            return getLangsLibs(getLocaleFromLangId(aLangId), aWithCodeLangPrefix);
         }
 
         [LineNumberTable(new byte[]
@@ -241,14 +237,13 @@ namespace com.lornetro.util {
                     246, 60, 231, 70
                 })]
         public static string getLangsLibsInString(Locale aLocale, char aSeparator) {
-            int num = aSeparator;
             var num2 = LANGS.Length;
             // Starting capacity assumes about sixteen characters per name; the builder grows when
             // names are longer.
             var stringBuilder = new StringBuilder(num2 * LANG_CAN_N);
             for (var i = 0; i < num2; i++) {
                 if (i > 0) {
-                    stringBuilder.append((char) num);
+                    stringBuilder.append(aSeparator);
                 }
                 stringBuilder.append(getLocaleFromLangIdx(i + 1).getDisplayLanguage(aLocale));
             }
@@ -382,14 +377,13 @@ namespace com.lornetro.util {
                     243, 60, 231, 70
                 })]
         public static string getLocalesInString(char aSeparator) {
-            int num = aSeparator;
             var num2 = LANGS.Length;
             var stringBuilder = new StringBuilder(num2 * 8);
             // Indexes run from 1 because they are language indexes, not array positions; the
             // separator goes only between items.
             for (var i = 1; i <= num2; i++) {
                 if (i > 1) {
-                    stringBuilder.append((char) num);
+                    stringBuilder.append(aSeparator);
                 }
                 stringBuilder.append(getLocaleFromLangIdx(i).toString());
             }

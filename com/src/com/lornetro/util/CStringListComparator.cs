@@ -20,13 +20,11 @@ namespace com.lornetro.util
         })]
         public CStringListComparator(bool aAcceptDoublons, bool aCaseSensitive)
         {
-            int num = (aAcceptDoublons ? 1 : 0);
-            int aCaseSensitive2 = (aCaseSensitive ? 1 : 0);
             // The true value is overwritten on the next line, so the argument alone decides the
             // flag.
             pAcceptDoublons = true;
-            pAcceptDoublons = ((num != 0) ? true : false);
-            pCaseSensitive = ((aCaseSensitive2 != 0) ? true : false);
+            pAcceptDoublons = aAcceptDoublons;
+            pCaseSensitive = aCaseSensitive;
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -118,8 +118,7 @@ namespace com.lornetro.util
 
 		public virtual void traceFileOn(bool aTraceFileOn)
 		{
-			int num = (aTraceFileOn ? 1 : 0);
-			pTraceFileOn = num != 0;
+			pTraceFileOn = aTraceFileOn;
 		}
 
 		/// <summary>
@@ -547,14 +546,12 @@ namespace com.lornetro.util
 
 		public virtual void traceHtmlOn(bool aTraceHtml)
 		{
-			int num = (aTraceHtml ? 1 : 0);
-			pTraceHtml = num != 0;
+			pTraceHtml = aTraceHtml;
 		}
 
 		public virtual void traceSysOutOn(bool aTraceSysOutOn)
 		{
-			int num = (aTraceSysOutOn ? 1 : 0);
-			pTraceSysOutOn = num != 0;
+			pTraceSysOutOn = aTraceSysOutOn;
 		}
 
 		private void writeThrowableInFile(global::System.Exception aThrowable)

@@ -31,8 +31,7 @@ namespace com.lornetro.util
         {
             // The char is widened to int and narrowed back only to pass through String.valueOf;
             // the separator is unchanged.
-            int num = aSep;
-            return time2StrAAMMJJ(aTime, java.lang.String.valueOf((char)num));
+            return time2StrAAMMJJ(aTime, java.lang.String.valueOf(aSep));
         }
 
         [LineNumberTable(39)]
@@ -48,8 +47,6 @@ namespace com.lornetro.util
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string time2StrDate(long aTime, string aSep, bool aUs, bool aCentury)
         {
-            int num = (aCentury ? 1 : 0);
-            int num2 = (aUs ? 1 : 0);
             Calendar instance = Calendar.getInstance();
             // A negative time is clamped to 0, so it formats as the epoch date in the default time
             // zone instead of a date before 1970.
@@ -57,7 +54,7 @@ namespace com.lornetro.util
             // Calendar field 1 is the year, padded or cut to 2 digits unless aCentury asks for 4;
             // field 2 is the zero-based month, hence the +1 so January prints as 01; field 5 is
             // the day of the month.
-            string t1 = CXStringUtils.strAdjustRight(instance.get(1), (num == 0) ? 2 : 4);
+            string t1 = CXStringUtils.strAdjustRight(instance.get(1), (!aCentury) ? 2 : 4);
             string t2 = CXStringUtils.strAdjustRight((long)(instance.get(2) + 1), 2);
             string t3 = CXStringUtils.strAdjustRight((long)instance.get(5), 2);
             // A null separator becomes empty, so the parts are written back to back, e.g. "240305"
@@ -65,7 +62,7 @@ namespace com.lornetro.util
             string str = aSep ?? "";
             // aUs selects year-month-day order; otherwise the same fields are written
             // day-month-year.
-            if (num2 != 0)
+            if (aUs)
                 return new StringBuilder().append(t1).append(str).append(t2).append(str).append(t3)
                                              .toString();
             return new StringBuilder().append(t3).append(str).append(t2).append(str).append(t1)
@@ -83,8 +80,7 @@ namespace com.lornetro.util
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string time2StrAAAAMMJJ(long aTime, char aSep)
         {
-            int num = aSep;
-            return time2StrAAAAMMJJ(aTime, java.lang.String.valueOf((char)num));
+            return time2StrAAAAMMJJ(aTime, java.lang.String.valueOf(aSep));
         }
 
         [LineNumberTable(66)]
@@ -106,8 +102,7 @@ namespace com.lornetro.util
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string time2StrJJMMAA(long aTime, char aSep)
         {
-            int num = aSep;
-            return time2StrJJMMAA(aTime, java.lang.String.valueOf((char)num));
+            return time2StrJJMMAA(aTime, java.lang.String.valueOf(aSep));
         }
 
         [LineNumberTable(93)]
@@ -129,8 +124,7 @@ namespace com.lornetro.util
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string time2StrJJMMAAAA(long aTime, char aSep)
         {
-            int num = aSep;
-            return time2StrJJMMAAAA(aTime, java.lang.String.valueOf((char)num));
+            return time2StrJJMMAAAA(aTime, java.lang.String.valueOf(aSep));
         }
 
         [LineNumberTable(120)]
@@ -152,8 +146,7 @@ namespace com.lornetro.util
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string time2StrHHMMSS(long aTime, char aSep)
         {
-            int num = aSep;
-            return time2StrHHMMSS(aTime, java.lang.String.valueOf((char)num));
+            return time2StrHHMMSS(aTime, java.lang.String.valueOf(aSep));
         }
 
         [LineNumberTable(new byte[]
@@ -248,8 +241,7 @@ namespace com.lornetro.util
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string time2StrAAMMJJ(char aSep)
         {
-            int num = aSep;
-            return time2StrAAMMJJ(java.lang.System.currentTimeMillis(), (char)num);
+            return time2StrAAMMJJ(java.lang.System.currentTimeMillis(), aSep);
         }
 
         [LineNumberTable(46)]
@@ -263,8 +255,7 @@ namespace com.lornetro.util
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string time2StrAAAAMMJJ(char aSep)
         {
-            int num = aSep;
-            return time2StrAAAAMMJJ(java.lang.System.currentTimeMillis(), (char)num);
+            return time2StrAAAAMMJJ(java.lang.System.currentTimeMillis(), aSep);
         }
 
         [LineNumberTable(73)]
@@ -278,8 +269,7 @@ namespace com.lornetro.util
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string time2StrJJMMAA(char aSep)
         {
-            int num = aSep;
-            return time2StrJJMMAA(java.lang.System.currentTimeMillis(), (char)num);
+            return time2StrJJMMAA(java.lang.System.currentTimeMillis(), aSep);
         }
 
         [LineNumberTable(100)]
@@ -293,8 +283,7 @@ namespace com.lornetro.util
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string time2StrJJMMAAAA(char aSep)
         {
-            int num = aSep;
-            return time2StrJJMMAAAA(java.lang.System.currentTimeMillis(), (char)num);
+            return time2StrJJMMAAAA(java.lang.System.currentTimeMillis(), aSep);
         }
 
         [LineNumberTable(143)]
@@ -308,8 +297,7 @@ namespace com.lornetro.util
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string time2StrHHMMSS(char aSep)
         {
-            int num = aSep;
-            return time2StrHHMMSS(java.lang.System.currentTimeMillis(), (char)num);
+            return time2StrHHMMSS(java.lang.System.currentTimeMillis(), aSep);
         }
 
         [LineNumberTable(182)]
@@ -325,8 +313,7 @@ namespace com.lornetro.util
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string time2StrAAAAMMJJHHMMSS(long aTime, char aSep)
         {
-            int num = aSep;
-            return time2StrAAAAMMJJHHMMSS(aTime, java.lang.String.valueOf((char)num));
+            return time2StrAAAAMMJJHHMMSS(aTime, java.lang.String.valueOf(aSep));
         }
 
         [LineNumberTable(210)]

@@ -195,9 +195,8 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static StringBuilder descrAddLine(StringBuilder aBuff, string aLib, bool aValue)
 		{
-			int num = aValue ? 1 : 0;
 			// String.valueOf on a boolean gives "true" or "false".
-			return descrAddLine(aBuff, aLib, global::java.lang.String.valueOf((num != 0) ? true : false));
+			return descrAddLine(aBuff, aLib, global::java.lang.String.valueOf(aValue));
 		}
 
 		[LineNumberTable(104)]
@@ -295,8 +294,7 @@ namespace com.lornetro.util
 		})]
 		public static StringBuilder descrAddProp(StringBuilder aBuff, string aLib, char aValue)
 		{
-			int num = aValue;
-			return descrAddProp(aBuff, aLib, global::java.lang.String.valueOf((char)num));
+			return descrAddProp(aBuff, aLib, global::java.lang.String.valueOf(aValue));
 		}
 
 		[LineNumberTable(new byte[]
@@ -309,8 +307,7 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static StringBuilder descrAddProp(StringBuilder aBuff, string aLib, bool aValue)
 		{
-			int num = aValue ? 1 : 0;
-			return descrAddProp(aBuff, aLib, global::java.lang.String.valueOf((num != 0) ? true : false));
+			return descrAddProp(aBuff, aLib, global::java.lang.String.valueOf(aValue));
 		}
 
 		[LineNumberTable(143)]

@@ -111,9 +111,8 @@ namespace com.lornetro.util
         internal CXFileFilter(FileFilter aSubFileFilter, bool aInclude)
         {
             // The sub-filter may be null, and hasSubFileFilter guards every use of it.
-            bool flag = aInclude;
             this.pSubFileFilter = aSubFileFilter;
-            this.pInclude = flag;
+            this.pInclude = aInclude;
         }
 
         [LineNumberTable(0xbd), MethodImpl(MethodImplOptions.NoInlining)]

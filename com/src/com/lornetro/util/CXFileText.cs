@@ -182,7 +182,6 @@ namespace com.lornetro.util
 		{
 			// Detects the encoding from the leading bytes of a file and leaves the stream
 			// positioned just after any byte-order mark.
-			bool flag = aFail;
 			global::java.io.PushbackInputStream pushbackInputStream = aUnreadStream;
 			string text = (aDefaultEncoding == null) ? global::com.lornetro.util.CXOSUtils.getDefaultFileEncoding() : aDefaultEncoding;
 			string text2 = null;
@@ -254,7 +253,7 @@ namespace com.lornetro.util
 			{
 				// With aFail false any read error falls back to the default encoding instead of
 				// propagating.
-				if (flag)
+				if (aFail)
 				{
 					throw;
 				}
@@ -569,10 +568,8 @@ namespace com.lornetro.util
 		})]
 		public virtual void openWrite(bool aAppend)
 		{
-			bool flag = aAppend;
-			int append = flag ? 1 : 0;
 			string encoding = null;
-			this.openWrite(append != 0, encoding);
+			this.openWrite(aAppend, encoding);
 		}
 
 		[global::IKVM.Attributes.LineNumberTable(new byte[]
@@ -662,9 +659,7 @@ namespace com.lornetro.util
 		})]
 		public virtual void setKeepExistingBOM(bool aValue)
 		{
-			bool flag = aValue;
-			int num = flag ? 1 : 0;
-			this.pKeepExistingBOM = (num != 0);
+			this.pKeepExistingBOM = aValue;
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -831,9 +826,7 @@ namespace com.lornetro.util
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public virtual void openWrite(bool aAppend, string aEncoding)
 		{
-			bool flag = aAppend;
-			int num = flag ? 1 : 0;
-			this.openWrite(num != 0, aEncoding, false);
+			this.openWrite(aAppend, aEncoding, false);
 		}
 
 		[global::IKVM.Attributes.LineNumberTable(new byte[]
@@ -847,9 +840,7 @@ namespace com.lornetro.util
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public virtual void openWriteNoBOM(bool aAppend, string aEncoding)
 		{
-			bool flag = aAppend;
-			int num = flag ? 1 : 0;
-			this.openWrite(num != 0, aEncoding, true);
+			this.openWrite(aAppend, aEncoding, true);
 		}
 
 		[Throws(new string[]
@@ -864,17 +855,13 @@ namespace com.lornetro.util
 		})]
 		public virtual void openWrite(bool aAppend, string aEncoding, bool forceNoBOMUtf8)
 		{
-			bool flag = aAppend;
-			int num = flag ? 1 : 0;
-			bool flag2 = forceNoBOMUtf8;
-			int num2 = flag2 ? 1 : 0;
 			// Closes first so a previous reader or writer is never left open.
 			this.close();
 			if (aEncoding != null)
 			{
 				this.pEncoding = aEncoding;
 			}
-			else if (this.exists() && (num != 0 || this.pKeepExistingBOM))
+			else if (this.exists() && (aAppend || this.pKeepExistingBOM))
 			{
 				this.pEncoding = global::com.lornetro.util.CXFileText.readEncoding((global::java.io.File)this, null, this.getDefaultEncoding(), false);
 			}
@@ -884,14 +871,14 @@ namespace com.lornetro.util
 			}
 			// Overwriting truncates the file and writes a fresh mark; appending to an existing
 			// file writes no mark so none lands mid-file.
-			if (this.exists() && num == 0)
+			if (this.exists() && !aAppend)
 			{
-				this.writeEncoding(num2 != 0);
+				this.writeEncoding(forceNoBOMUtf8);
 			}
-			else if (!this.exists() || num == 0)
+			else if (!this.exists() || !aAppend)
 			{
 				this.createNewFile();
-				this.writeEncoding(num2 != 0);
+				this.writeEncoding(forceNoBOMUtf8);
 			}
 			// Opened in append mode so text follows the mark just written.
 			this.pFileWriter = new global::java.io.OutputStreamWriter((global::java.io.OutputStream)this.getOutputStream(true), this.pEncoding);
@@ -911,8 +898,7 @@ namespace com.lornetro.util
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void writeEncoding(bool forceNoBOMUtf8)
 		{
-			bool flag = forceNoBOMUtf8;
-			int num = flag ? 1 : 0;
+			int num = forceNoBOMUtf8 ? 1 : 0;
 			byte[] array = null;
 			// ISO-8859-1 and null get no mark; any other unknown encoding also ends with no mark.
 			if (this.pEncoding == null || this.pEncoding.Equals("ISO-8859-1"))
@@ -1103,10 +1089,8 @@ namespace com.lornetro.util
 		})]
 		protected internal static string readEncoding(global::java.io.File aFile, global::java.io.PushbackInputStream aUnreadStream, bool aFail)
 		{
-			bool flag = aFail;
-			int aFail2 = flag ? 1 : 0;
 			string aDefaultEncoding = null;
-			return global::com.lornetro.util.CXFileText.readEncoding(aFile, aUnreadStream, aDefaultEncoding, aFail2 != 0);
+			return global::com.lornetro.util.CXFileText.readEncoding(aFile, aUnreadStream, aDefaultEncoding, aFail);
 		}
 
 		[LineNumberTable(436)]

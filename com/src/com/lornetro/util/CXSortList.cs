@@ -183,10 +183,9 @@ namespace com.lornetro.util
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 131, 129, 67, 233, 48, 136, 232, 79, 111 })]
 		public CXSortList(bool aSortAsc)
 		{
-			bool sa = aSortAsc;
 			pTreeSet = null;
 			pComparator = null;
-			setComparator(getDefaultComparator(sa));
+			setComparator(getDefaultComparator(aSortAsc));
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

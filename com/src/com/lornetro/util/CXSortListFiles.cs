@@ -84,9 +84,8 @@ namespace com.lornetro.util
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 124, 129, 67 })]
 		protected internal override global::com.lornetro.util.CXAbstractListComparator getDefaultComparator(bool aSortAsc)
 		{
-			bool sa = aSortAsc;
 			// aSortAsc is passed straight to the path comparer to choose its direction.
-			return new global::com.lornetro.util.CAdminFilePathComparator(sa);
+			return new global::com.lornetro.util.CAdminFilePathComparator(aSortAsc);
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -23,11 +23,9 @@ namespace com.lornetro.util
 		})]
 		public CXSortListProperties(Properties aData, bool aSortAsc, bool aSortByKey)
 		{
-			int aSortAsc2 = aSortAsc ? 1 : 0;
-			int aSortByKey2 = aSortByKey ? 1 : 0;
 			// The comparator must be built before entries are added, so each entry is placed in
 			// its final order as it arrives.
-			init(aData.entrySet().iterator(), new CPropertiesComparator(aSortAsc2 != 0, aSortByKey2 != 0));
+			init(aData.entrySet().iterator(), new CPropertiesComparator(aSortAsc, aSortByKey));
 		}
 
 		[global::IKVM.Attributes.Signature("(Ljava/util/Iterator<Ljava/util/Map$Entry<Ljava/lang/Object;Ljava/lang/Object;>;>;Lcom/lornetro/util/CPropertiesComparator<Ljava/util/Map$Entry<Ljava/lang/Object;Ljava/lang/Object;>;>;)V")]

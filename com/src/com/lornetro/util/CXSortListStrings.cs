@@ -35,8 +35,7 @@ namespace com.lornetro.util
 		[global::IKVM.Attributes.Signature("(Z)Lcom/lornetro/util/CXAbstractListComparator<Ljava/lang/String;>;")]
 		protected internal override CXAbstractListComparator getDefaultComparator(bool aSortAsc)
 		{
-			int aSortAsc2 = aSortAsc ? 1 : 0;
-			return new CStringListComparator(false, aSortAsc2 != 0);
+			return new CStringListComparator(false, aSortAsc);
 		}
 
 		[LineNumberTable(42)]

@@ -77,10 +77,8 @@ namespace com.lornetro.util
 		})]
 		public virtual string descrToString(bool aTitle, bool aObjects)
 		{
-			int aTitle2 = aTitle ? 1 : 0;
-			int aObjects2 = aObjects ? 1 : 0;
 			StringBuilder stringBuilder = new StringBuilder();
-			if (aTitle2 != 0)
+			if (aTitle)
 			{
 				stringBuilder.append("Stack - Class[").append(java.lang.Object.instancehelper_getClass(this).getSimpleName()).append(" - Size[")
 					.append(size())
@@ -91,7 +89,7 @@ namespace com.lornetro.util
 				}
 				stringBuilder.append("\n");
 			}
-			if (aObjects2 != 0)
+			if (aObjects)
 			{
 				int num = 0;
 				Iterator iterator = pStack.iterator();

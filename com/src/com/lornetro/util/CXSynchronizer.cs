@@ -90,12 +90,11 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void traceConf(string aMethodName, bool aConf, IComparable aE)
 		{
-			int num = aConf ? 1 : 0;
 			if (this.pTracer.isTraceDebugOn())
 			{
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(aMethodName);
-				cTraceBuffer.appendDescr("Conf", num != 0);
+				cTraceBuffer.appendDescr("Conf", aConf);
 				this.appendInTB(cTraceBuffer, aE);
 				this.pTracer.trace(this, 9, cTraceBuffer);
 				this.pTracer.pushTraceBuffer(cTraceBuffer);
@@ -119,12 +118,11 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void traceRead(string aMethodName, bool aEof)
 		{
-			int num = aEof ? 1 : 0;
 			if (this.pTracer.isTraceDebugOn())
 			{
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(aMethodName);
-				cTraceBuffer.appendDescr("Eof", num != 0);
+				cTraceBuffer.appendDescr("Eof", aEof);
 				this.pTracer.trace(this, 9, cTraceBuffer);
 				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}

@@ -74,8 +74,6 @@ namespace com.lornetro.util.archive
         public virtual ArrayList getMyFiles(FileFilter aFilter, bool aWithDirs, bool aInstanciateTxtFiles)
         {
             FileFilter a = aFilter;
-            int num = aWithDirs ? 1 : 0;
-            int num2 = aInstanciateTxtFiles ? 1 : 0;
             ArrayList b = new ArrayList();
             // With no caller filter, the depth limit alone decides which entries are kept.
             if ((FileFilter)a == null)
@@ -86,7 +84,7 @@ namespace com.lornetro.util.archive
             {
                 a = (FileFilter)new CXFileArchFilterSubLevel(1, (FileFilter)a);
             }
-            ArrayList arrayList = (ArrayList)(object)this.getFiles((List)b, (FileFilter)(CXFileArchFilterSubLevel)a, true, num != 0, num2 != 0);
+            ArrayList arrayList = (ArrayList)(object)this.getFiles((List)b, (FileFilter)(CXFileArchFilterSubLevel)a, true, aWithDirs, aInstanciateTxtFiles);
             return arrayList;
         }
 
@@ -116,8 +114,7 @@ namespace com.lornetro.util.archive
         // node type, and any other name gets a CXFileArchNodeF.
         protected internal virtual CXFileBase newFileArchNode(string aFilePath, bool aInstanciateTxtFiles)
         {
-            int num = aInstanciateTxtFiles ? 1 : 0;
-            if (num != 0)
+            if (aInstanciateTxtFiles)
             {
                 return (CXFileBase)new CXFileText(this.getArchCompositePath(), aFilePath);
             }
@@ -150,7 +147,6 @@ namespace com.lornetro.util.archive
         [ThrowsAttribute("java.lang.Exception")]
         public virtual CXSortListFiles scanAll(CXSortListFiles aList, FileFilter aFilter, bool aSubDirs, bool aInstanciateTxtFiles)
         {
-            int num = aInstanciateTxtFiles ? 1 : 0;
             if (aList == null)
             {
                 aList = new CXSortListFiles();
@@ -159,14 +155,13 @@ namespace com.lornetro.util.archive
             {
                 aFilter = new CXFileArchFilterSubLevel(1, aFilter);
             }
-            Iterator iterator = this.getFiles((List)aList, aFilter, true, true, num != 0).iterator();
+            Iterator iterator = this.getFiles((List)aList, aFilter, true, true, aInstanciateTxtFiles).iterator();
             return aList;
         }
 
         [ThrowsAttribute("java.lang.Exception")]
         public virtual CXSortListFiles scanAllDirs(CXSortListFiles aList, FileFilter aFilter, bool aSubDirs, bool aInstanciateTxtFiles)
         {
-            int num = aInstanciateTxtFiles ? 1 : 0;
             if (aList == null)
             {
                 aList = new CXSortListFiles();
@@ -175,14 +170,13 @@ namespace com.lornetro.util.archive
             {
                 aFilter = new CXFileArchFilterSubLevel(1, aFilter);
             }
-            Iterator iterator = this.getFiles((List)aList, aFilter, false, true, num != 0).iterator();
+            Iterator iterator = this.getFiles((List)aList, aFilter, false, true, aInstanciateTxtFiles).iterator();
             return aList;
         }
 
         [ThrowsAttribute("java.lang.Exception")]
         public virtual CXSortListFiles scanAllFiles(CXSortListFiles aList, FileFilter aFilter, bool aSubDirs, bool aInstanciateTxtFiles)
         {
-            int num = aInstanciateTxtFiles ? 1 : 0;
             if (aList == null)
             {
                 aList = new CXSortListFiles();
@@ -191,7 +185,7 @@ namespace com.lornetro.util.archive
             {
                 aFilter = new CXFileArchFilterSubLevel(1, aFilter);
             }
-            Iterator iterator = this.getFiles((List)aList, aFilter, true, false, num != 0).iterator();
+            Iterator iterator = this.getFiles((List)aList, aFilter, true, false, aInstanciateTxtFiles).iterator();
             return aList;
         }
 

@@ -130,9 +130,6 @@ namespace com.lornetro.util.archive
         public override global::java.util.List getFiles(global::java.util.List wList, global::java.io.FileFilter aFilter, bool aWithFiles, bool aWithDirs, bool aInstanciateTxtFiles)
         {
             // Flags are kept as ints only to mirror the boolean parameters; nonzero means true.
-            int withFiles = aWithFiles ? 1 : 0;
-            int withTxtFiles = aInstanciateTxtFiles ? 1 : 0;
-            int withDirs = aWithDirs ? 1 : 0;
             global::org.apache.commons.compress.archivers.tar.TarArchiveInputStream archInStream = getTarInputStream();
             global::org.apache.commons.compress.archivers.tar.TarArchiveEntry entry = archInStream.getNextTarEntry();
             while (entry != null)
@@ -143,16 +140,16 @@ namespace com.lornetro.util.archive
                 {
                     if (!entry.isDirectory())
                     {
-                        if (withFiles != 0)
+                        if (aWithFiles)
                         {
                             // The last argument decides whether the node is built as a text-file
                             // node.
-                            wList.add(newFileArchNode(entry.getName(), withTxtFiles != 0));
+                            wList.add(newFileArchNode(entry.getName(), aInstanciateTxtFiles));
                         }
                     }
                     else
                     {
-                        if (withDirs != 0)
+                        if (aWithDirs)
                         {
                             global::java.util.List dirList;
                             dirList = wList;

@@ -52,11 +52,10 @@ namespace com.lornetro.util.logging
             /// </summary>
             public CActivityConfig(ITracer tracer, String name, String filePattern, bool on, int fileSize, int fileCount, Level level)
             {
-                bool v = on;
 
                 setName(name);
                 setFilePattern(filePattern);
-                setOn(v);
+                setOn(on);
                 setFileSize(fileSize);
                 setFileCount(fileCount);
                 setLevel(level);

@@ -359,19 +359,14 @@ public class CActivityRequesterStd : CObject, IActivityRequester, IDescriber, co
         112, 112, 113, 112 })]
     protected internal virtual void traceFilterRecord(bool aTimeOk, bool aMethodOk, bool aLevelOk, bool aOutOfTime, int aNbRec, bool aContinue)
     {
-        int timeOk = aTimeOk ? 1 : 0;
-        int methodOk = aMethodOk ? 1 : 0;
-        int levelOk = aLevelOk ? 1 : 0;
-        int outOfTime = aOutOfTime ? 1 : 0;
-        int bContinue = aContinue ? 1 : 0;
         CTraceBuffer tb = pTracer.popTraceBuffer();
         tb.appendMethodName("traceFilterRecord");
-        tb.appendDescr("TimeOk", timeOk != 0);
-        tb.appendDescr("MethodOk", methodOk != 0);
-        tb.appendDescr("LevelOk", levelOk != 0);
-        tb.appendDescr("OutOfTime", outOfTime != 0);
+        tb.appendDescr("TimeOk", aTimeOk);
+        tb.appendDescr("MethodOk", aMethodOk);
+        tb.appendDescr("LevelOk", aLevelOk);
+        tb.appendDescr("OutOfTime", aOutOfTime);
         tb.appendDescr("NbRec", aNbRec);
-        tb.appendDescr("Continue", bContinue != 0);
+        tb.appendDescr("Continue", aContinue);
         pTracer.trace(this, 9, tb);
         pTracer.pushTraceBuffer(tb);
     }

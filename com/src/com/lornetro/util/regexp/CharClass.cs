@@ -171,11 +171,10 @@ namespace com.lornetro.util.regexp
         {
             // With invert, the complement of other's bits is added, so \D adds every code from 0
             // to 255 except 48 to 57. other.@in is not consulted.
-            int num = invert ? 1 : 0;
             for (int i = 0; i < this.bits.Length; i++)
             {
                 int num2 = other.bits[i];
-                if (num != 0)
+                if (invert)
                 {
                     num2 ^= -1;
                 }

@@ -36,8 +36,7 @@ namespace com.lornetro.util.rsrc
         public CXRsrcProviderHttp(string aHostName, int aPort, bool aSecured, java.nio.charset.Charset aDefCharset)
             : this((com.lornetro.util.rsrc.CXRsrcUrlAddress)null, (com.lornetro.util.rsrc.CXHttpProxy)null, (com.lornetro.util.rsrc.CXHttpAuthentication)null, aDefCharset)
         {
-            int num = (aSecured ? 1 : 0);
-            int num2 = ((num != 0 && aPort != 80 || aPort == 443) ? 1 : 0);
+            int num2 = ((aSecured && aPort != 80 || aPort == 443) ? 1 : 0);
             // A non-positive port takes the default for the chosen scheme: 443 for secured, 80 for
             // plain.
             int num3 = ((aPort > 0) ? aPort : ((num2 != 0) ? 443 : 80));

@@ -580,8 +580,7 @@ namespace com.lornetro.util.rsrc
         public virtual void setSilentClose(bool aBool)
         {
             // A true value here turns off the "&lornetro.noclose" flag in the generated address.
-            int num = (aBool ? 1 : 0);
-            silentClose = num != 0;
+            silentClose = aBool;
         }
 
         [LineNumberTable(new byte[]

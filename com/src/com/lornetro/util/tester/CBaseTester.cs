@@ -133,9 +133,8 @@ namespace com.lornetro.util.tester
 		public virtual void addOneArgsParam([In] StringBuilder aSB, [In] string aName, [In] bool aValue)
 		{
 			// Booleans are written as "yes" or "no", not "true" or "false".
-			int num = (aValue ? 1 : 0);
 			string aValue2;
-			if (num != 0)
+			if (aValue)
 			{
 				aValue2 = "yes";
 			}

@@ -531,8 +531,7 @@ namespace com.lornetro.util.tester
 		public static StringBuilder addDescrInSB(StringBuilder aSB, string aId, bool aValue)
 		{
 			// The bool is turned into 1/0 and back, so the output is "true" or "false".
-			int val = (aValue ? 1 : 0);
-			return addDescrInSB(aSB, aId, String.valueOf(val != 0));
+			return addDescrInSB(aSB, aId, String.valueOf(aValue));
 		}
 
 		public static StringBuilder addDescrInSB(StringBuilder aSB, string aId, int aValue)

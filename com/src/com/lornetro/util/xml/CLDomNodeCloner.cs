@@ -21,7 +21,6 @@ namespace com.lornetro.util.xml
         [LineNumberTable(new byte[] { 158, 43, 161, 67, 233, 43, 136, 200, 236, 69, 232, 75, 104, 104 })]
         internal CLDomNodeCloner(ITracer aTracer, bool aDeep)
         {
-            int num = aDeep ? 1 : 0;
             // Level -1 means no clone is open yet; it is set back to -1 when the stack empties.
             pCurrentLevel = -1;
             pCurrentNode = null;
@@ -29,7 +28,7 @@ namespace com.lornetro.util.xml
             pRootNode = null;
             pTracer = aTracer;
             // The deep flag is stored but not read by the traversal shown here.
-            pDeep = num != 0;
+            pDeep = aDeep;
         }
 
         [LineNumberTable(1503)]

@@ -106,10 +106,8 @@ namespace com.lornetro.util.xml
         {
             // Only the declaration and line-break flags change; every other field keeps its
             // default from the chained constructor.
-            int num = aOmitXMLDeclaration ? 1 : 0;
-            int num2 = aWithCr ? 1 : 0;
-            pOmitXMLDeclaration = num != 0;
-            pWithCr = num2 != 0;
+            pOmitXMLDeclaration = aOmitXMLDeclaration;
+            pWithCr = aWithCr;
         }
 
         [LineNumberTable(124)]

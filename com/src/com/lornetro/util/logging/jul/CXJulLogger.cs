@@ -39,7 +39,6 @@ namespace com.lornetro.util.logging.jul
         public static void logBanner(Level aLevel, Object aWho, String aWhat, char aChar, bool aInterline, String aFormat, params Object[] aArgs)
         {
             char v_char = aChar;
-            bool v_interline = aInterline;
 
             String v_logThatBanner = null;
             List v_row = null;
@@ -49,7 +48,7 @@ namespace com.lornetro.util.logging.jul
 
             // The banner is built even when the level is disabled. The level wrappers below check
             // isLoggable before calling here.
-            v_row = buildBanner(v_char, v_interline, aFormat, aArgs);
+            v_row = buildBanner(v_char, aInterline, aFormat, aArgs);
             v_iterator = v_row.iterator();
 
             while (v_iterator.hasNext())
@@ -67,7 +66,6 @@ namespace com.lornetro.util.logging.jul
         public static List buildBanner(char aChar, bool aInterline, String aFormat, params Object[] aArgs)
         {
             char v_char = aChar;
-            bool v_interline = aInterline;
 
             String v_df = (aFormat == null) ? null : java.lang.String.format(aFormat, aArgs);
 
@@ -94,7 +92,7 @@ namespace com.lornetro.util.logging.jul
                 // set, a framed empty row goes between messages but never before the first.
                 foreach (String msg in java.lang.String.instancehelper_split(v_df, "\n"))
                 {
-                    if (v_interline && a > 0) v_banner.add(v_empty);
+                    if (aInterline && a > 0) v_banner.add(v_empty);
 
                     v_banner.add(java.lang.String.format(v_format, msg));
 

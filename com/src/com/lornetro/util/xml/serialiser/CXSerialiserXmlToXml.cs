@@ -53,11 +53,10 @@ namespace com.lornetro.util.xml.serialiser
         })]
         public override void flushElement(Element elt, Writer stream, bool indent)
         {
-            int num1 = indent ? 1 : 0;
             try
             {
                 Writer writer1 = stream;
-                int num3 = num1 == 0 ? 0 : 2;
+                int num3 = !indent ? 0 : 2;
                 string str = CXDomUtils.toXml((Node) elt, num3);
                 writer1.write(str);
             }
