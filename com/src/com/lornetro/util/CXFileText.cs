@@ -183,8 +183,8 @@ namespace com.lornetro.util
 			// Detects the encoding from the leading bytes of a file and leaves the stream
 			// positioned just after any byte-order mark.
 			global::java.io.PushbackInputStream pushbackInputStream = aUnreadStream;
-			string text = (aDefaultEncoding == null) ? global::com.lornetro.util.CXOSUtils.getDefaultFileEncoding() : aDefaultEncoding;
-			string text2 = null;
+			string defaultEncoding = (aDefaultEncoding == null) ? global::com.lornetro.util.CXOSUtils.getDefaultFileEncoding() : aDefaultEncoding;
+			string encoding = null;
 			try
 			{
 				if (pushbackInputStream == null)
@@ -193,60 +193,54 @@ namespace com.lornetro.util
 				}
 				byte[] array = new byte[global::com.lornetro.util.CXFileText.BOM_SIZE];
 				// Reads up to BOM_SIZE (4) bytes, so short files may fill only part of the array
-				// and the rest stays zero; num may also be -1 on an empty file.
-				int num = pushbackInputStream.read(array, 0, array.Length);
-				int num3;
+				// and the rest stays zero; readCount may also be -1 on an empty file.
+				int readCount = pushbackInputStream.read(array, 0, array.Length);
+				int unreadCount;
 				// UTF-8 is tested first because its three-byte mark shares no prefix with the
 				// others; UTF-16LE is tested before UTF-32LE, but a full UTF-32LE mark is not
 				// taken as UTF-16LE.
 				if (global::com.lornetro.util.CXFileText.checkBOM(array, global::com.lornetro.util.CXFileText.BOM_UTF_8))
 				{
-					text2 = "UTF-8";
+					encoding = "UTF-8";
 					// Bytes past the mark are pushed back. Example: 4 bytes read, UTF-8 mark of 3,
 					// so 1 byte is unread starting at offset 1.
-					int num2 = num - 3;
-					num3 = num2;
+					unreadCount = readCount - 3;
 				}
 				else if (global::com.lornetro.util.CXFileText.checkBOM(array, global::com.lornetro.util.CXFileText.BOM_UTF_16BE))
 				{
-					text2 = "UTF-16BE";
-					int num2 = num - 2;
-					num3 = num2;
+					encoding = "UTF-16BE";
+					unreadCount = readCount - 2;
 				}
-				else if (global::com.lornetro.util.CXFileText.checkBOM(array, global::com.lornetro.util.CXFileText.BOM_UTF_16LE) && (num < 4 || !global::com.lornetro.util.CXFileText.checkBOM(array, global::com.lornetro.util.CXFileText.BOM_UTF_32LE)))
+				else if (global::com.lornetro.util.CXFileText.checkBOM(array, global::com.lornetro.util.CXFileText.BOM_UTF_16LE) && (readCount < 4 || !global::com.lornetro.util.CXFileText.checkBOM(array, global::com.lornetro.util.CXFileText.BOM_UTF_32LE)))
 				{
-					text2 = "UTF-16LE";
-					int num2 = num - 2;
-					num3 = num2;
+					encoding = "UTF-16LE";
+					unreadCount = readCount - 2;
 				}
 				else if (global::com.lornetro.util.CXFileText.checkBOM(array, global::com.lornetro.util.CXFileText.BOM_UTF_32BE))
 				{
-					text2 = "UTF-32BE";
-					int num2 = num - 4;
-					num3 = num2;
+					encoding = "UTF-32BE";
+					unreadCount = readCount - 4;
 				}
 				else if (global::com.lornetro.util.CXFileText.checkBOM(array, global::com.lornetro.util.CXFileText.BOM_UTF_32LE))
 				{
-					text2 = "UTF-32LE";
-					int num2 = num - 4;
-					num3 = num2;
+					encoding = "UTF-32LE";
+					unreadCount = readCount - 4;
 				}
 				else
 				{
-					int num2 = num;
-					num3 = num2;
+					unreadCount = readCount;
 				}
-				if (text2 == null)
+				if (encoding == null)
 				{
-					text2 = text;
+					encoding = defaultEncoding;
 				}
 				// Only the bytes after the mark go back onto the stream, so readers never see the
 				// mark itself; with no mark all bytes read are returned.
-				if (0 < num3)
+				if (0 < unreadCount)
 				{
 					// The pushback buffer was sized BOM_SIZE, so at most 4 bytes can be unread
 					// here.
-					pushbackInputStream.unread(array, num - num3, num3);
+					pushbackInputStream.unread(array, readCount - unreadCount, unreadCount);
 				}
 			}
 			catch (global::System.Exception)
@@ -257,7 +251,7 @@ namespace com.lornetro.util
 				{
 					throw;
 				}
-				text2 = text;
+				encoding = defaultEncoding;
 			}
 			finally
 			{
@@ -268,7 +262,7 @@ namespace com.lornetro.util
 					pushbackInputStream.close();
 				}
 			}
-			return text2;
+			return encoding;
 		}
 
 		[LineNumberTable(new byte[]
@@ -374,10 +368,7 @@ namespace com.lornetro.util
 			if (!this.canRead())
 			{
 				global::java.lang.StringBuilder stringBuilder = new global::java.lang.StringBuilder();
-				string str = "Can't read file '";
-				string str2 = this.getAbsolutePath();
-				string str3 = "'";
-				throw new global::java.io.IOException(stringBuilder.append(str).append(str2).append(str3).toString());
+				throw new global::java.io.IOException(stringBuilder.append("Can't read file '").append(this.getAbsolutePath()).append("'").toString());
 			}
 			// Pushback capacity of BOM_SIZE lets readEncoding return non-mark bytes to the stream.
 			this.pUnreadStream = new global::java.io.PushbackInputStream((global::java.io.InputStream)this.getInputStream(), global::com.lornetro.util.CXFileText.BOM_SIZE);
@@ -418,91 +409,70 @@ namespace com.lornetro.util
 			if (!this.canRead())
 			{
 				global::java.lang.StringBuilder stringBuilder = new global::java.lang.StringBuilder();
-				string str = "Can't read file '";
-				string str2 = this.getAbsolutePath();
-				string str3 = "'";
-				throw new global::java.io.IOException(stringBuilder.append(str).append(str2).append(str3).toString());
+				throw new global::java.io.IOException(stringBuilder.append("Can't read file '").append(this.getAbsolutePath()).append("'").toString());
 			}
 			this.pUnreadStream = new global::java.io.PushbackInputStream((global::java.io.InputStream)this.getInputStream(), global::com.lornetro.util.CXFileText.BOM_SIZE);
-			string text = null;
+			string encoding = null;
 			byte[] array = new byte[global::com.lornetro.util.CXFileText.BOM_SIZE];
-			int num = this.pUnreadStream.read(array, 0, array.Length);
-			int num3;
+			int readCount = this.pUnreadStream.read(array, 0, array.Length);
+			int unreadCount;
 			// Bytes are compared as signed values; for example -17, -69, -65 are the UTF-8 mark
 			// bytes 0xEF, 0xBB, 0xBF.
 			if ((sbyte)array[0] == -17 && (sbyte)array[1] == -69 && (sbyte)array[2] == -65)
 			{
-				text = "UTF-8";
-				int num2 = num - 3;
-				num3 = num2;
+				encoding = "UTF-8";
+				unreadCount = readCount - 3;
 			}
 			else if ((sbyte)array[0] == -2 && (sbyte)array[1] == -1)
 			{
-				text = "UTF-16BE";
-				int num2 = num - 2;
-				num3 = num2;
+				encoding = "UTF-16BE";
+				unreadCount = readCount - 2;
 			}
 			else if ((sbyte)array[0] == -1 && (sbyte)array[1] == -2)
 			{
-				text = "UTF-16LE";
-				int num2 = num - 2;
-				num3 = num2;
+				encoding = "UTF-16LE";
+				unreadCount = readCount - 2;
 			}
 			else if ((sbyte)array[0] == 0 && (sbyte)array[1] == 0 && (sbyte)array[2] == -2 && (sbyte)array[3] == -1)
 			{
-				text = "UTF-32BE";
-				int num2 = num - 4;
-				num3 = num2;
+				encoding = "UTF-32BE";
+				unreadCount = readCount - 4;
 			}
 			else if ((sbyte)array[0] == -1 && (sbyte)array[1] == -2 && (sbyte)array[2] == 0 && (sbyte)array[3] == 0)
 			{
-				text = "UTF-32LE";
-				int num2 = num - 4;
-				num3 = num2;
+				encoding = "UTF-32LE";
+				unreadCount = readCount - 4;
 			}
 			else
 			{
-				int num2 = num;
-				num3 = num2;
+				unreadCount = readCount;
 			}
-			if (text != null)
+			if (encoding != null)
 			{
 				global::java.io.PrintStream printStream = global::java.lang.System.@out;
-				global::java.lang.StringBuilder stringBuilder2 = new global::java.lang.StringBuilder();
-				string str4 = "Found BOM ";
-				string str5 = text;
-				string str6 = ", read=";
-				int i = num;
-				string str7 = ", unread=";
-				int i2 = num3;
-				printStream.println(stringBuilder2.append(str4).append(str5).append(str6).append(i).append(str7).append(i2).toString());
+				global::java.lang.StringBuilder foundMessage = new global::java.lang.StringBuilder();
+				printStream.println(foundMessage.append("Found BOM ").append(encoding).append(", read=").append(readCount).append(", unread=").append(unreadCount).toString());
 			}
 			else
 			{
 				// With no mark found the OS default encoding is used, not this instance's default
 				// encoding.
-				text = global::com.lornetro.util.CXOSUtils.getDefaultFileEncoding();
+				encoding = global::com.lornetro.util.CXOSUtils.getDefaultFileEncoding();
 				global::java.io.PrintStream printStream2 = global::java.lang.System.@out;
-				global::java.lang.StringBuilder stringBuilder3 = new global::java.lang.StringBuilder();
-				string str8 = "No BOM found - encoding=";
-				string str9 = text;
-				string str10 = ", read=";
-				int i = num;
-				string str11 = ", unread=";
-				int i2 = num3;
-				printStream2.println(stringBuilder3.append(str8).append(str9).append(str10).append(i).append(str11).append(i2).toString());
+				global::java.lang.StringBuilder notFoundMessage = new global::java.lang.StringBuilder();
+				printStream2.println(notFoundMessage.append("No BOM found - encoding=").append(encoding).append(", read=").append(readCount).append(", unread=").append(unreadCount).toString());
 			}
-			if (0 < num3)
+			if (0 < unreadCount)
 			{
-				this.pUnreadStream.unread(array, num - num3, num3);
+				this.pUnreadStream.unread(array, readCount - unreadCount, unreadCount);
 			}
-			if (text == null)
+			if (encoding == null)
 			{
 				this.pFileReader = new global::java.io.InputStreamReader((global::java.io.InputStream)this.pUnreadStream);
 			}
 			else
 			{
-				this.pFileReader = new global::java.io.InputStreamReader((global::java.io.InputStream)this.pUnreadStream, text);
+				this.pFileReader = new global::java.io.InputStreamReader((global::java.io.InputStream)this.pUnreadStream, encoding);
 			}
 			this.pBufReader = new global::java.io.BufferedReader((global::java.io.Reader)this.pFileReader);
 		}
@@ -606,10 +576,7 @@ namespace com.lornetro.util
 				return this.pBufReader.readLine();
 			}
 			global::java.lang.StringBuilder stringBuilder = new global::java.lang.StringBuilder();
-			string str = "File not opened - Can't read line in file '";
-			string str2 = this.getAbsolutePath();
-			string str3 = "'";
-			throw new global::java.io.IOException(stringBuilder.append(str).append(str2).append(str3).toString());
+			throw new global::java.io.IOException(stringBuilder.append("File not opened - Can't read line in file '").append(this.getAbsolutePath()).append("'").toString());
 		}
 
 		[global::IKVM.Attributes.LineNumberTable(new byte[]
@@ -967,10 +934,7 @@ namespace com.lornetro.util
 			if (!this.canWrite())
 			{
 				global::java.lang.StringBuilder stringBuilder = new global::java.lang.StringBuilder();
-				string str = "File not opened - Can't write into file '";
-				string str2 = this.getAbsolutePath();
-				string str3 = "'";
-				throw new global::java.io.IOException(stringBuilder.append(str).append(str2).append(str3).toString());
+				throw new global::java.io.IOException(stringBuilder.append("File not opened - Can't write into file '").append(this.getAbsolutePath()).append("'").toString());
 			}
 		}
 

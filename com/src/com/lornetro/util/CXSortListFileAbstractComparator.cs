@@ -37,9 +37,7 @@ namespace com.lornetro.util
 		{
 			// Two files count as equal when their path strings match exactly, so different
 			// spellings of one file stay distinct.
-			string str1 = ((global::java.io.File)a).getPath();
-			string str2 = ((global::java.io.File)b).getPath();
-			return global::java.lang.String.instancehelper_equals(str1, str2);
+			return global::java.lang.String.instancehelper_equals(((global::java.io.File)a).getPath(), ((global::java.io.File)b).getPath());
 		}
 	}
 }

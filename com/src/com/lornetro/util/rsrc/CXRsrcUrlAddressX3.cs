@@ -238,8 +238,7 @@ namespace com.lornetro.util.rsrc
             if (server != null)
                 return server;
 
-            string str = "'Server host' can not be null !";
-            var ex = new Exception(str);
+            var ex = new Exception("'Server host' can not be null !");
             throw ex;
         }
 
@@ -255,8 +254,7 @@ namespace com.lornetro.util.rsrc
             if (port != 0)
                 return port;
 
-            string str = "'Server port' can not be 0 !";
-            var ex = new Exception(str);
+            var ex = new Exception("'Server port' can not be 0 !");
             throw ex;
         }
 
@@ -285,8 +283,7 @@ namespace com.lornetro.util.rsrc
                 return lang;
 
             // The message says "0", but the check is for a null language.
-            string str = "lang can not be 0 !";
-            var ex = new Exception(str);
+            var ex = new Exception("lang can not be 0 !");
             throw ex;
         }
 
@@ -301,8 +298,7 @@ namespace com.lornetro.util.rsrc
             if (trtSrvHost != null)
                 return trtSrvHost;
 
-            string str = "trtSrvHost can not be 0 !";
-            var ex = new Exception(str);
+            var ex = new Exception("trtSrvHost can not be 0 !");
             throw ex;
         }
 
@@ -317,8 +313,7 @@ namespace com.lornetro.util.rsrc
             if (trtSrvPort != 0)
                 return trtSrvPort;
 
-            string str = "trtSrvPort can not be 0 !";
-            var ex = new Exception(str);
+            var ex = new Exception("trtSrvPort can not be 0 !");
             throw ex;
         }
 
@@ -333,8 +328,7 @@ namespace com.lornetro.util.rsrc
             if (folder != null)
                 return folder;
 
-            string str = "folder can not be null !";
-            var ex = new Exception(str);
+            var ex = new Exception("folder can not be null !");
             throw ex;
         }
 
@@ -349,8 +343,7 @@ namespace com.lornetro.util.rsrc
             if (supVers != null)
                 return supVers;
 
-            string str = "supervisor version can not be null !";
-            var ex = new Exception(str);
+            var ex = new Exception("supervisor version can not be null !");
             throw ex;
         }
 
@@ -365,8 +358,7 @@ namespace com.lornetro.util.rsrc
             if (solution != null)
                 return solution;
 
-            string str = "'solution' can not be null !";
-            var ex = new Exception(str);
+            var ex = new Exception("'solution' can not be null !");
             throw ex;
         }
 
@@ -381,8 +373,7 @@ namespace com.lornetro.util.rsrc
             if (fonction != null)
                 return fonction;
 
-            string str = "lornetro.wkf 'fonction' param can not be null !";
-            var ex = new Exception(str);
+            var ex = new Exception("lornetro.wkf 'fonction' param can not be null !");
             throw ex;
         }
 
@@ -406,8 +397,7 @@ namespace com.lornetro.util.rsrc
             {
                 if (retour != 1 && retour != 2)
                 {
-                    string str = "lornetro.wkf 'retour' param can take only values 1 or 2";
-                    var ex = new Exception(str);
+                    var ex = new Exception("lornetro.wkf 'retour' param can take only values 1 or 2");
                     throw ex;
                 }
 
@@ -440,8 +430,7 @@ namespace com.lornetro.util.rsrc
                 // time, not interned, may still be rejected.
                 if (operation != "A" && operation != "M")
                 {
-                    string str = "lornetro.wkf 'operation' param can take only values 'A' or 'M'";
-                    var ex = new Exception(str);
+                    var ex = new Exception("lornetro.wkf 'operation' param can take only values 'A' or 'M'");
                     throw ex;
                 }
 

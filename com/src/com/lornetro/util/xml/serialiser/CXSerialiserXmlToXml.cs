@@ -57,8 +57,7 @@ namespace com.lornetro.util.xml.serialiser
             {
                 Writer writer1 = stream;
                 int num3 = !indent ? 0 : 2;
-                string str = CXDomUtils.toXml((Node) elt, num3);
-                writer1.write(str);
+                writer1.write(CXDomUtils.toXml((Node) elt, num3));
             }
             catch (System.Exception ex)
             {
