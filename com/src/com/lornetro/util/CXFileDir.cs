@@ -92,8 +92,7 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual CXSortListFiles scanAllFiles(java.io.FileFilter aFilter, Boolean aSubDirs)
 		{
-			int num = aSubDirs ? 1 : 0;
-			return scanAllFiles(null, aFilter, num != 0, false);
+			return scanAllFiles(null, aFilter, aSubDirs, false);
 		}
 
 		// getExcluderName(Ljava.lang.String;)Ljava.io.FileFilter;
@@ -117,8 +116,7 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual ArrayList getMyFiles(java.io.FileFilter aFilter, Boolean aWithDirs)
 		{
-			int num = aWithDirs ? 1 : 0;
-			return getMyFiles(aFilter, num != 0, false);
+			return getMyFiles(aFilter, aWithDirs, false);
 		}
 
 		// getFilterName(Ljava.lang.String;)Ljava.io.FileFilter;
@@ -141,8 +139,7 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual CXSortListFiles scanAllDirs(CXSortListFiles aList, Boolean aSubDirs)
 		{
-			int num = aSubDirs ? 1 : 0;
-			return scanAllDirs(aList, null, num != 0, true);
+			return scanAllDirs(aList, null, aSubDirs, true);
 		}
 
 		// scanAll(Ljava.io.FileFilter;Z)Lcom.lornetro.util.CXSortListFiles;
@@ -150,8 +147,7 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual CXSortListFiles scanAll(java.io.FileFilter aFilter, Boolean aSubDirs)
 		{
-			int num = aSubDirs ? 1 : 0;
-			return scanAll(null, aFilter, num != 0, false);
+			return scanAll(null, aFilter, aSubDirs, false);
 		}
 
 		// createHierarchy()Z
@@ -215,9 +211,8 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal virtual CXFile newFile(String aPath, Boolean aInstanciateTxtFiles)
 		{
-			int num = aInstanciateTxtFiles ? 1 : 0;
 			CXFile result;
-			if (num != 0)
+			if (aInstanciateTxtFiles)
 			{
 				result = new CXFileText(aPath);
 
@@ -263,8 +258,6 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual ArrayList getMyFiles(java.io.FileFilter aFilter, Boolean aWithDirs, Boolean aInstanciateTxtFiles)
 		{
-			int num = aInstanciateTxtFiles ? 1 : 0;
-			int num2 = aWithDirs ? 1 : 0;
 			failIfNotExist();
 			File[] array;
 			if (aFilter == null)
@@ -277,17 +270,17 @@ namespace com.lornetro.util
 				array = listFiles(aFilter);
 			}
 			ArrayList result = new ArrayList(array.Length);
-			int num3 = 0;
+			int i = 0;
 			while (true)
 			{
-				if (num3 >= array.Length)
+				if (i >= array.Length)
 				{
 					break;
 				}
-				File file = array[num3];
+				File file = array[i];
 				if (file.isFile())
 				{
-					CXFile newfile = newFile(file.getAbsolutePath(), num != 0);
+					CXFile newfile = newFile(file.getAbsolutePath(), aInstanciateTxtFiles);
 					if (hasScanListener())
 					{
 						// The index passed to the listener is the position the entry is about to
@@ -298,7 +291,7 @@ namespace com.lornetro.util
 				}
 				else
 				{
-					if (num2 != 0)
+					if (aWithDirs)
 					{
 						if (file.isDirectory())
 						{
@@ -312,7 +305,7 @@ namespace com.lornetro.util
 						}
 					}
 				}
-				num3++;
+				i++;
 			}
 			return result;
 		}
@@ -321,8 +314,6 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual ArrayList getMySortedFiles(java.io.FileFilter aFilter, Boolean aWithDirs, Boolean aInstanciateTxtFiles)
 		{
-			int num = aInstanciateTxtFiles ? 1 : 0;
-			int num2 = aWithDirs ? 1 : 0;
 			failIfNotExist();
 			File[] array;
 			if (aFilter == null)
@@ -338,17 +329,17 @@ namespace com.lornetro.util
 			// sorted order.
 			Arrays.sort(array);
 			ArrayList result = new ArrayList(array.Length);
-			int num3 = 0;
+			int i = 0;
 			while (true)
 			{
-				if (num3 >= array.Length)
+				if (i >= array.Length)
 				{
 					break;
 				}
-				File file = array[num3];
+				File file = array[i];
 				if (file.isFile())
 				{
-					CXFile newfile = newFile(file.getAbsolutePath(), num != 0);
+					CXFile newfile = newFile(file.getAbsolutePath(), aInstanciateTxtFiles);
 					if (hasScanListener())
 					{
 						getScanListener().listenOneFile(getScanLevel(), result.size(), newfile);
@@ -357,7 +348,7 @@ namespace com.lornetro.util
 				}
 				else
 				{
-					if (num2 != 0)
+					if (aWithDirs)
 					{
 						if (file.isDirectory())
 						{
@@ -370,7 +361,7 @@ namespace com.lornetro.util
 						}
 					}
 				}
-				num3++;
+				i++;
 			}
 			return result;
 		}
@@ -418,15 +409,13 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual CXSortListFiles scanAllFiles(CXSortListFiles aList, java.io.FileFilter aFilter, Boolean aSubDirs, Boolean aInstanciateTxtFiles)
 		{
-			int num = aInstanciateTxtFiles ? 1 : 0;
-			int num2 = aSubDirs ? 1 : 0;
 			if (aList == null)
 			{
 				aList = new CXSortListFiles();
 			}
 			// Directories are always listed here, because the recursion needs them. They are not
 			// added to aList. The filter also decides which subdirectories get visited.
-			java.util.Iterator iterator = getMyFiles(aFilter, true, num != 0).iterator();
+			java.util.Iterator iterator = getMyFiles(aFilter, true, aInstanciateTxtFiles).iterator();
 			while (true)
 			{
 				if (!iterator.hasNext())
@@ -442,14 +431,14 @@ namespace com.lornetro.util
 				{
 					if (file.isDirectory())
 					{
-						if (num2 != 0)
+						if (aSubDirs)
 						{
 							if (hasScanListener())
 							{
 								((CXFileDir)file).setScanListner(getScanListener());
 							}
 							((CXFileDir)file).setScanLevel(getScanLevel() + 1);
-							((CXFileDir)file).scanAllFiles(aList, aFilter, num2 != 0, num != 0);
+							((CXFileDir)file).scanAllFiles(aList, aFilter, aSubDirs, aInstanciateTxtFiles);
 						}
 					}
 				}
@@ -466,8 +455,7 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual CXSortListFiles scanAllTextFiles(java.io.FileFilter aFilter, Boolean aSubDirs)
 		{
-			int num = aSubDirs ? 1 : 0;
-			return scanAllFiles(null, aFilter, num != 0, true);
+			return scanAllFiles(null, aFilter, aSubDirs, true);
 		}
 
 		// setScanLevel(I)V
@@ -490,7 +478,6 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal virtual Boolean processAllFiles(IXFileProcessor aXFileProcessor, Boolean aWithSubDirs, java.io.FileFilter aFilter)
 		{
-			int num = aWithSubDirs ? 1 : 0;
 			bool flag = true;
 			java.util.Iterator iterator = getMyFiles(aFilter, true, false).iterator();
 			while (true)
@@ -501,10 +488,10 @@ namespace com.lornetro.util
 				}
 				File file = (File)iterator.next();
 				flag = aXFileProcessor.processFile(file);
-				if (file.isDirectory() && num != 0)
+				if (file.isDirectory() && aWithSubDirs)
 				{
 
-					flag = ((CXFileDir)file).processAllFiles(aXFileProcessor, num != 0, aFilter) && flag;
+					flag = ((CXFileDir)file).processAllFiles(aXFileProcessor, aWithSubDirs, aFilter) && flag;
 				}
 			}
 			return flag;
@@ -515,13 +502,11 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual CXSortListFiles scanAllDirs(CXSortListFiles aList, java.io.FileFilter aFilter, Boolean aSubDirs, Boolean aInstanciateTxtFiles)
 		{
-			int num = aInstanciateTxtFiles ? 1 : 0;
-			int num2 = aSubDirs ? 1 : 0;
 			if (aList == null)
 			{
 				aList = new CXSortListFiles();
 			}
-			java.util.Iterator iterator = getMyFiles(aFilter, true, num != 0).iterator();
+			java.util.Iterator iterator = getMyFiles(aFilter, true, aInstanciateTxtFiles).iterator();
 			while (true)
 			{
 				if (!iterator.hasNext())
@@ -532,10 +517,10 @@ namespace com.lornetro.util
 				if (file.isDirectory())
 				{
 					aList.add(file);
-					if (num2 != 0)
+					if (aSubDirs)
 					{
 
-						((CXFileDir)file).scanAllDirs(aList, aFilter, num2 != 0, num != 0);
+						((CXFileDir)file).scanAllDirs(aList, aFilter, aSubDirs, aInstanciateTxtFiles);
 
 					}
 				}
@@ -548,13 +533,11 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual CXSortListFiles scanAll(CXSortListFiles aList, java.io.FileFilter aFilter, Boolean aSubDirs, Boolean aInstanciateTxtFiles)
 		{
-			int num = aInstanciateTxtFiles ? 1 : 0;
-			int num2 = aSubDirs ? 1 : 0;
 			if (aList == null)
 			{
 				aList = new CXSortListFiles();
 			}
-			java.util.Iterator iterator = getMyFiles(aFilter, true, num != 0).iterator();
+			java.util.Iterator iterator = getMyFiles(aFilter, true, aInstanciateTxtFiles).iterator();
 			while (true)
 			{
 				if (!iterator.hasNext())
@@ -565,10 +548,10 @@ namespace com.lornetro.util
 				aList.add(file);
 				if (file.isDirectory())
 				{
-					if (num2 != 0)
+					if (aSubDirs)
 					{
 
-						((CXFileDir)file).scanAll(aList, aFilter, num2 != 0, num != 0);
+						((CXFileDir)file).scanAll(aList, aFilter, aSubDirs, aInstanciateTxtFiles);
 					}
 				}
 			}
@@ -588,8 +571,6 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual Integer copyTo(CXFileDir aDstDir, java.io.FileFilter aFilter, Boolean aDeleteExinstingFiles, Boolean aCreateEmptyDir)
 		{
-			int num = aDeleteExinstingFiles ? 1 : 0;
-			int num2 = aCreateEmptyDir ? 1 : 0;
 			int result;
 			if (!exists())
 			{
@@ -602,7 +583,7 @@ namespace com.lornetro.util
 				{
 					aDstDir.mkdirs();
 				}
-				int num3 = 0;
+				int count = 0;
 				java.util.Iterator iterator = getMyFiles(aFilter, true).iterator();
 				while (true)
 				{
@@ -614,29 +595,29 @@ namespace com.lornetro.util
 					if (file.isFile())
 					{
 
-						((CXFile)file).copyTo(aDstDir, file.getName(), num != 0);
-						num3++;
+						((CXFile)file).copyTo(aDstDir, file.getName(), aDeleteExinstingFiles);
+						count++;
 					}
 					else
 					{
 						if (file.isDirectory())
 						{
-							num3 += ((CXFileDir)file).copyTo(
+							count += ((CXFileDir)file).copyTo(
 								new CXFileDir(aDstDir.getAbsolutePath(),
-									file.getName()), aFilter, num != 0, num2 != 0);
+									file.getName()), aFilter, aDeleteExinstingFiles, aCreateEmptyDir);
 						}
 					}
 				}
 				// When nothing was copied and empty directories are not wanted, the newly created
 				// destination is removed again. delete only succeeds on an empty directory, so
 				// existing content stays.
-				if (num3 == 0 && num2 == 0)
+				if (count == 0 && !aCreateEmptyDir)
 				{
 
 					aDstDir.delete();
 
 				}
-				result = num3;
+				result = count;
 			}
 			return result;
 		}
@@ -657,8 +638,6 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual Integer moveTo(CXFileDir aDstDir, java.io.FileFilter aFilter, Boolean aDeleteExinstingFiles, Boolean aCreateEmptyDir)
 		{
-			int num = aDeleteExinstingFiles ? 1 : 0;
-			int num2 = aCreateEmptyDir ? 1 : 0;
 			int result;
 			if (!exists())
 			{
@@ -671,7 +650,7 @@ namespace com.lornetro.util
 				{
 					aDstDir.mkdirs();
 				}
-				int num3 = 0;
+				int count = 0;
 				ArrayList myFiles = getMyFiles(aFilter, true);
 				java.util.Iterator iterator = myFiles.iterator();
 				while (true)
@@ -684,20 +663,20 @@ namespace com.lornetro.util
 					if (file.isFile())
 					{
 
-						((CXFile)file).moveTo(aDstDir, file.getName(), num != 0);
-						num3++;
+						((CXFile)file).moveTo(aDstDir, file.getName(), aDeleteExinstingFiles);
+						count++;
 					}
 					else
 					{
 						if (file.isDirectory())
 						{
-							num3 += ((CXFileDir)file).moveTo(
+							count += ((CXFileDir)file).moveTo(
 								new CXFileDir(aDstDir.getAbsolutePath(),
-									file.getName()), aFilter, num != 0, num2 != 0);
+									file.getName()), aFilter, aDeleteExinstingFiles, aCreateEmptyDir);
 						}
 					}
 				}
-				if (num3 == 0 && num2 == 0)
+				if (count == 0 && !aCreateEmptyDir)
 				{
 
 					aDstDir.delete();
@@ -706,7 +685,7 @@ namespace com.lornetro.util
 				{
 					delete();
 				}
-				result = num3;
+				result = count;
 			}
 			return result;
 		}
@@ -733,8 +712,7 @@ namespace com.lornetro.util
 		private Integer remove(Boolean aRemoveMe, java.io.FileFilter aFileFilter)
 		{
         
-			int num = aRemoveMe ? 1 : 0;
-			int num2 = 0;
+			int count = 0;
         
 			
 			if (exists())
@@ -756,18 +734,18 @@ namespace com.lornetro.util
 						{
 
 							((CXFile)file).delete();
-							num2++;
+							count++;
 						}
 					}
 
 					else if (file.isDirectory())
 					{
 
-						num2 += ((CXFileDir)file).remove(true, aFileFilter);
+						count += ((CXFileDir)file).remove(true, aFileFilter);
 					}
 
 				}
-				if (num != 0)
+				if (aRemoveMe)
 				{
 					// A directory that cannot be deleted, for example one still holding files the
 					// filter left out, raises CException with code -2. The exception reports
@@ -788,13 +766,13 @@ namespace com.lornetro.util
 
 						throw new CException(-2, format, array);
 					}
-					num2++;
+					count++;
 
 				}
 
 			}
         
-			return num2;
+			return count;
         
 		}
 
@@ -865,15 +843,15 @@ namespace com.lornetro.util
 				if (aArgs.Length != 0)
 				{
 					Object[] array = aArgs;
-					int num = array.Length;
-					int num2 = 0;
+					int argCount = array.Length;
+					int i = 0;
 					while (true)
 					{
-						if (num2 >= num)
+						if (i >= argCount)
 						{
 							break;
 						}
-						Object arg = array[num2];
+						Object arg = array[i];
 						String text = CXStringUtils.strFullTrim((arg == null) ? null : arg.ToString());
 						if (text != null && text.Length != 0)
 						{
@@ -890,7 +868,7 @@ namespace com.lornetro.util
 							stringBuilder.append(text);
 
 						}
-						num2++;
+						i++;
 
 					}
 				}
@@ -916,9 +894,8 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static Long dirToUtf8(CXFileDir dir, java.io.FileFilter filter, java.nio.charset.Charset aDefCharset, Boolean verbose)
 		{
-			int num = verbose ? 1 : 0;
-			long num2 = 0L;
-			if (num != 0)
+			long count = 0L;
+			if (verbose)
 			{
 				java.lang.System.@out.println(new java.lang.StringBuilder().append("Convert directory [").append(dir.getAbsolutePath()).append("]").toString());
 			}
@@ -939,7 +916,7 @@ namespace com.lornetro.util
 
 					if (resourceToRead.isAscii())
 					{
-						if (num != 0)
+						if (verbose)
 						{
 							java.lang.System.@out.println(new java.lang.StringBuilder().append("--> Skip ascii file [").append(file.getName()).append("]").toString());
 						}
@@ -948,7 +925,7 @@ namespace com.lornetro.util
 					{
 						if (!resourceToRead.isUtf8())
 						{
-							if (num != 0)
+							if (verbose)
 							{
 								java.lang.System.@out.println(new java.lang.StringBuilder().append("--> Convert file [").append(file.getName()).append("]").toString());
 							}
@@ -974,11 +951,11 @@ namespace com.lornetro.util
 								utf8File.writeAllNoBOM(resourceToRead.getContent());
 							}
 
-							num2 += 1L;
+							count += 1L;
 						}
 						else
 						{
-							if (num != 0)
+							if (verbose)
 							{
 								java.lang.System.@out.println(new java.lang.StringBuilder().append("--> Skip utf-8 file [").append(file.getName()).append("]").toString());
 							}
@@ -989,10 +966,10 @@ namespace com.lornetro.util
 				}
 				if (file.isDirectory())
 				{
-					num2 += dirToUtf8(new CXFileDir(file.getAbsolutePath()), filter, aDefCharset, num != 0);
+					count += dirToUtf8(new CXFileDir(file.getAbsolutePath()), filter, aDefCharset, verbose);
 				}
 			}
-			return num2;
+			return count;
 		}
 
 		// getTempAbsolutePath()Ljava.lang.String;
@@ -1019,25 +996,25 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static CXFileDir createDir(String aFilePath)
 		{
-			String text = null;
-			String text2 = aFilePath;
+			String root = null;
+			String relativePath = aFilePath;
 			String[] path;
 			if (aFilePath.Contains(":\\"))
 			{
 				path = java.lang.String.instancehelper_split(aFilePath, ":\\\\");
-				text = new java.lang.StringBuilder().append(path[0]).append(":").toString();
-				text2 = path[1];
+				root = new java.lang.StringBuilder().append(path[0]).append(":").toString();
+				relativePath = path[1];
 
-				text2 = java.lang.String.instancehelper_replaceAll(text2, "/", "\\\\");
-				path = java.lang.String.instancehelper_split(text2, "\\\\");
+				relativePath = java.lang.String.instancehelper_replaceAll(relativePath, "/", "\\\\");
+				path = java.lang.String.instancehelper_split(relativePath, "\\\\");
 			}
 			else
 			{
-				text = "/";
-				text2 = text2.Substring(1);
+				root = "/";
+				relativePath = relativePath.Substring(1);
 				path = java.lang.String.instancehelper_split(aFilePath, java.lang.Character.toString(File.separatorChar));
 			}
-			String currentPath = text;
+			String currentPath = root;
 			CXFileDir dir = null;
 			int index = 0;
 			while (true)
@@ -1066,12 +1043,11 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual String getPath(Boolean aEndWithSep)
 		{
-			int num = aEndWithSep ? 1 : 0;
 			String getAbsolutePathResult = getAbsolutePath();
 			String result;
 			if (getAbsolutePathResult.EndsWith(File.separator, StringComparison.Ordinal))
 			{
-				if (num != 0)
+				if (aEndWithSep)
 				{
 					result = getAbsolutePathResult;
 
@@ -1083,7 +1059,7 @@ namespace com.lornetro.util
 			}
 			else
 			{
-				if (num != 0)
+				if (aEndWithSep)
 				{
 					result = new java.lang.StringBuilder().append(getAbsolutePathResult).append(
 							File.separatorChar).toString();
@@ -1109,8 +1085,7 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual ArrayList getMySortedFiles(java.io.FileFilter aFilter, Boolean aWithDirs)
 		{
-			int num = aWithDirs ? 1 : 0;
-			return getMySortedFiles(aFilter, num != 0, false);
+			return getMySortedFiles(aFilter, aWithDirs, false);
 		}
 
 		// scanAllTextFiles()Lcom.lornetro.util.CXSortListFiles;
@@ -1126,16 +1101,15 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual CXSortListFiles scanAllTextFiles(String aListeExtensions, Boolean aSubDirs)
 		{
-			int num = aSubDirs ? 1 : 0;
 			CXSortListFiles result;
 			if (aListeExtensions != null)
 			{
-				result = scanAllTextFiles(getFilterExtension(aListeExtensions), num != 0);
+				result = scanAllTextFiles(getFilterExtension(aListeExtensions), aSubDirs);
 
 			}
 			else
 			{
-				result = scanAllTextFiles(default(java.io.FileFilter), num != 0);
+				result = scanAllTextFiles(default(java.io.FileFilter), aSubDirs);
 			}
 			return result;
 		}
@@ -1153,8 +1127,7 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual CXSortListFiles scanAllFiles(Boolean aWithSubDirs)
 		{
-			int num = aWithSubDirs ? 1 : 0;
-			return scanAllFiles(null, null, num != 0, false);
+			return scanAllFiles(null, null, aWithSubDirs, false);
 
 		}
 
@@ -1163,16 +1136,15 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual CXSortListFiles scanAllFiles(String aListeExtensions, Boolean aSubDirs)
 		{
-			int num = aSubDirs ? 1 : 0;
 			CXSortListFiles result;
 
 			if (aListeExtensions != null)
 			{
-				result = scanAllFiles(getFilterExtension(aListeExtensions), num != 0);
+				result = scanAllFiles(getFilterExtension(aListeExtensions), aSubDirs);
 			}
 			else
 			{
-				result = scanAllFiles(default(java.io.FileFilter), num != 0);
+				result = scanAllFiles(default(java.io.FileFilter), aSubDirs);
 
 			}
 			return result;
@@ -1207,8 +1179,7 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual CXSortListFiles scanAllDirs(Boolean aSubDirs)
 		{
-			int num = aSubDirs ? 1 : 0;
-			return scanAllDirs(null, null, num != 0, true);
+			return scanAllDirs(null, null, aSubDirs, true);
 		}
 
 		// scanAllDirs(Ljava.io.FileFilter;Z)Lcom.lornetro.util.CXSortListFiles;
@@ -1216,8 +1187,7 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual CXSortListFiles scanAllDirs(java.io.FileFilter aFilter, Boolean aSubDirs)
 		{
-			int num = aSubDirs ? 1 : 0;
-			return scanAllDirs(null, aFilter, num != 0, true);
+			return scanAllDirs(null, aFilter, aSubDirs, true);
 		}
 
 		// scanAll()Lcom.lornetro.util.CXSortListFiles;
@@ -1251,8 +1221,7 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual Integer copyTo(CXFileDir aDstDir, Boolean aDeleteExinstingContent)
 		{
-			int num = aDeleteExinstingContent ? 1 : 0;
-			if (num != 0)
+			if (aDeleteExinstingContent)
 			{
 				aDstDir.remove();
 
@@ -1356,7 +1325,6 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static Long dirToUtf8ByExt(CXFileDir srcDir, String extList, String aDefCharset, Boolean verbose)
 		{
-			int num = verbose ? 1 : 0;
 			if (srcDir == null || !srcDir.exists())
 			{
 				String srcPath;
@@ -1406,13 +1374,13 @@ namespace com.lornetro.util
 				// charset name makes Charset.forName throw.
 				charset = Charset.forName("ISO-8859-1");
 			}
-			Long num2 = CXFileDir.dirToUtf8(srcDir, cXFileFilterExtension, charset, num != 0);
-			if (num != 0)
+			Long count = CXFileDir.dirToUtf8(srcDir, cXFileFilterExtension, charset, verbose);
+			if (verbose)
 			{
-				java.lang.System.@out.println(new java.lang.StringBuilder().append("dirToUtf8 : ").append(num2).append(" files have been converted to utf-8").toString());
+				java.lang.System.@out.println(new java.lang.StringBuilder().append("dirToUtf8 : ").append(count).append(" files have been converted to utf-8").toString());
 			}
 
-			return num2;
+			return count;
 		}
 	}
 }
