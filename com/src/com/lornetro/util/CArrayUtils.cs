@@ -39,16 +39,16 @@ namespace com.lornetro.util
 			{
 				return null;
 			}
-			bool[] array2 = new bool[array.Length];
-			int num = 0;
+			bool[] result = new bool[array.Length];
+			int i = 0;
 			// Every element is unboxed directly, so a null element throws; use the overload taking
 			// valueForNull when gaps are possible.
-			while (num < array.Length)
+			while (i < array.Length)
 			{
-				array2[num] = array[num].booleanValue();
-				num++;
+				result[i] = array[i].booleanValue();
+				i++;
 			}
-			return array2;
+			return result;
 		}
 
 		[LineNumberTable(new byte[]
@@ -66,14 +66,14 @@ namespace com.lornetro.util
 			{
 				return null;
 			}
-			byte[] array2 = new byte[array.Length];
-			int num = 0;
-			while (num < array.Length)
+			byte[] result = new byte[array.Length];
+			int i = 0;
+			while (i < array.Length)
 			{
-				array2[num] = array[num].byteValue();
-				num++;
+				result[i] = array[i].byteValue();
+				i++;
 			}
-			return array2;
+			return result;
 		}
 
 		[LineNumberTable(new byte[]
@@ -83,7 +83,6 @@ namespace com.lornetro.util
 		})]
 		public static byte[] toPrimitive(Byte[] array, byte valueForNull)
 		{
-			byte b = valueForNull;
 			if (array == null)
 			{
 				return null;
@@ -92,17 +91,17 @@ namespace com.lornetro.util
 			{
 				return null;
 			}
-			byte[] array2 = new byte[array.Length];
-			int num = 0;
-			while (num < array.Length)
+			byte[] result = new byte[array.Length];
+			int i = 0;
+			while (i < array.Length)
 			{
-				Byte @byte = array[num];
+				Byte @byte = array[i];
 				// Null elements take valueForNull; e.g. {1, null, 3} with valueForNull 0 gives {1,
 				// 0, 3}.
-				array2[num] = ((@byte != null) ? @byte.byteValue() : b);
-				num++;
+				result[i] = ((@byte != null) ? @byte.byteValue() : valueForNull);
+				i++;
 			}
-			return array2;
+			return result;
 		}
 
 		[LineNumberTable(new byte[]
@@ -120,14 +119,14 @@ namespace com.lornetro.util
 			{
 				return null;
 			}
-			char[] array2 = new char[array.Length];
-			int num = 0;
-			while (num < array.Length)
+			char[] result = new char[array.Length];
+			int i = 0;
+			while (i < array.Length)
 			{
-				array2[num] = array[num].charValue();
-				num++;
+				result[i] = array[i].charValue();
+				i++;
 			}
-			return array2;
+			return result;
 		}
 
 		[LineNumberTable(new byte[]
@@ -137,7 +136,6 @@ namespace com.lornetro.util
 		})]
 		public static char[] toPrimitive(Character[] array, char valueForNull)
 		{
-			char c = valueForNull;
 			if (array == null)
 			{
 				return null;
@@ -146,15 +144,15 @@ namespace com.lornetro.util
 			{
 				return null;
 			}
-			char[] array2 = new char[array.Length];
-			int num = 0;
-			while (num < array.Length)
+			char[] result = new char[array.Length];
+			int i = 0;
+			while (i < array.Length)
 			{
-				Character character = array[num];
-				array2[num] = ((character != null) ? character.charValue() : c);
-				num++;
+				Character character = array[i];
+				result[i] = ((character != null) ? character.charValue() : valueForNull);
+				i++;
 			}
-			return array2;
+			return result;
 		}
 
 		[LineNumberTable(new byte[]
@@ -172,14 +170,14 @@ namespace com.lornetro.util
 			{
 				return null;
 			}
-			double[] array2 = new double[array.Length];
-			int num = 0;
-			while (num < array.Length)
+			double[] result = new double[array.Length];
+			int i = 0;
+			while (i < array.Length)
 			{
-				array2[num] = array[num].doubleValue();
-				num++;
+				result[i] = array[i].doubleValue();
+				i++;
 			}
-			return array2;
+			return result;
 		}
 
 		[LineNumberTable(new byte[]
@@ -197,15 +195,15 @@ namespace com.lornetro.util
 			{
 				return null;
 			}
-			double[] array2 = new double[array.Length];
-			int num = 0;
-			while (num < array.Length)
+			double[] result = new double[array.Length];
+			int i = 0;
+			while (i < array.Length)
 			{
-				Double @double = array[num];
-				array2[num] = ((@double != null) ? @double.doubleValue() : valueForNull);
-				num++;
+				Double @double = array[i];
+				result[i] = ((@double != null) ? @double.doubleValue() : valueForNull);
+				i++;
 			}
-			return array2;
+			return result;
 		}
 
 		[LineNumberTable(new byte[]
@@ -223,14 +221,14 @@ namespace com.lornetro.util
 			{
 				return null;
 			}
-			float[] array2 = new float[array.Length];
-			int num = 0;
-			while (num < array.Length)
+			float[] result = new float[array.Length];
+			int i = 0;
+			while (i < array.Length)
 			{
-				array2[num] = array[num].floatValue();
-				num++;
+				result[i] = array[i].floatValue();
+				i++;
 			}
-			return array2;
+			return result;
 		}
 
 		[LineNumberTable(new byte[]
@@ -248,15 +246,15 @@ namespace com.lornetro.util
 			{
 				return null;
 			}
-			float[] array2 = new float[array.Length];
-			int num = 0;
-			while (num < array.Length)
+			float[] result = new float[array.Length];
+			int i = 0;
+			while (i < array.Length)
 			{
-				Float @float = array[num];
-				array2[num] = ((@float != null) ? @float.floatValue() : valueForNull);
-				num++;
+				Float @float = array[i];
+				result[i] = ((@float != null) ? @float.floatValue() : valueForNull);
+				i++;
 			}
-			return array2;
+			return result;
 		}
 
 		[LineNumberTable(new byte[]
@@ -274,14 +272,14 @@ namespace com.lornetro.util
 			{
 				return null;
 			}
-			int[] array2 = new int[array.Length];
-			int num = 0;
-			while (num < array.Length)
+			int[] result = new int[array.Length];
+			int i = 0;
+			while (i < array.Length)
 			{
-				array2[num] = array[num].intValue();
-				num++;
+				result[i] = array[i].intValue();
+				i++;
 			}
-			return array2;
+			return result;
 		}
 
 		[LineNumberTable(new byte[]
@@ -299,15 +297,15 @@ namespace com.lornetro.util
 			{
 				return null;
 			}
-			int[] array2 = new int[array.Length];
-			int num = 0;
-			while (num < array.Length)
+			int[] result = new int[array.Length];
+			int i = 0;
+			while (i < array.Length)
 			{
-				Integer integer = array[num];
-				array2[num] = ((integer != null) ? integer.intValue() : valueForNull);
-				num++;
+				Integer integer = array[i];
+				result[i] = ((integer != null) ? integer.intValue() : valueForNull);
+				i++;
 			}
-			return array2;
+			return result;
 		}
 
 		[LineNumberTable(new byte[]
@@ -325,14 +323,14 @@ namespace com.lornetro.util
 			{
 				return null;
 			}
-			long[] array2 = new long[array.Length];
-			int num = 0;
-			while (num < array.Length)
+			long[] result = new long[array.Length];
+			int i = 0;
+			while (i < array.Length)
 			{
-				array2[num] = array[num].longValue();
-				num++;
+				result[i] = array[i].longValue();
+				i++;
 			}
-			return array2;
+			return result;
 		}
 
 		[LineNumberTable(new byte[]
@@ -350,15 +348,15 @@ namespace com.lornetro.util
 			{
 				return null;
 			}
-			long[] array2 = new long[array.Length];
-			int num = 0;
-			while (num < array.Length)
+			long[] result = new long[array.Length];
+			int i = 0;
+			while (i < array.Length)
 			{
-				Long @long = array[num];
-				array2[num] = ((@long != null) ? @long.longValue() : valueForNull);
-				num++;
+				Long @long = array[i];
+				result[i] = ((@long != null) ? @long.longValue() : valueForNull);
+				i++;
 			}
-			return array2;
+			return result;
 		}
 
 		[LineNumberTable(new byte[]
@@ -376,14 +374,14 @@ namespace com.lornetro.util
 			{
 				return null;
 			}
-			short[] array2 = new short[array.Length];
-			int num = 0;
-			while (num < array.Length)
+			short[] result = new short[array.Length];
+			int i = 0;
+			while (i < array.Length)
 			{
-				array2[num] = array[num].shortValue();
-				num++;
+				result[i] = array[i].shortValue();
+				i++;
 			}
-			return array2;
+			return result;
 		}
 
 		[LineNumberTable(new byte[]
@@ -395,7 +393,7 @@ namespace com.lornetro.util
 		{
 			// The default is widened to int for the conditional and narrowed back on store, so the
 			// round trip keeps the original short value.
-			int num = (int)valueForNull;
+			int nullValue = (int)valueForNull;
 			if (array == null)
 			{
 				return null;
@@ -404,16 +402,16 @@ namespace com.lornetro.util
 			{
 				return null;
 			}
-			short[] array2 = new short[array.Length];
-			int num2 = 0;
-			while (num2 < array.Length)
+			short[] result = new short[array.Length];
+			int i = 0;
+			while (i < array.Length)
 			{
-				Short @short = array[num2];
+				Short @short = array[i];
 				// Both branches are short values, so the narrowing cast cannot lose data.
-				array2[num2] = (short)((@short != null) ? @short.shortValue() : num);
-				num2++;
+				result[i] = (short)((@short != null) ? @short.shortValue() : nullValue);
+				i++;
 			}
-			return array2;
+			return result;
 		}
 	}
 }
