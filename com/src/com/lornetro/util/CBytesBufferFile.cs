@@ -167,8 +167,7 @@ namespace com.lornetro.util
 			if (aBufferSize > freeSpace)
 			{
 				string msg = String.format("Can't allocate [%d] bytes. There are only [%d] free bytes in the partition.", new object[]{Long.valueOf(aBufferSize), Long.valueOf(freeSpace)});
-				string text = msg;
-				throw new Exception(text);
+				throw new Exception(msg);
 			}
 		}
 
@@ -224,8 +223,7 @@ namespace com.lornetro.util
 				if (aOffset + aLen > num)
 				{
 					string msg = String.format("Unable to delete [%d] bytes from the offset [%d] because the file is too small : [%d] bytes.", new object[]{Long.valueOf(aLen), Long.valueOf(aOffset), Long.valueOf(num)});
-					string text = msg;
-					throw new Exception(text);
+					throw new Exception(msg);
 				}
 				fileChannel.transferTo(0L, aOffset, fileChannel2);
 				// The second copy takes everything after the cut. Example: a 100-byte file with
@@ -256,8 +254,7 @@ namespace com.lornetro.util
 					file.getAbsolutePath(),
 					pFile.getName()
 				});
-				string text = text3;
-				throw new Exception(text);
+				throw new Exception(text3);
 			}
 			// A fresh File object is built from the same absolute path, so later calls refer to
 			// the renamed file.

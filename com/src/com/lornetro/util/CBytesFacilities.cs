@@ -139,8 +139,7 @@ namespace com.lornetro.util
 		{
 			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_BYTE)
 			{
-				string text = "Byte array should contain at least 2 bytes";
-				throw new global::java.lang.IllegalArgumentException(text);
+				throw new global::java.lang.IllegalArgumentException("Byte array should contain at least 2 bytes");
 			}
 			aBuffer[aPos] = (byte)(aValue & 255);
 			return aPos + global::com.lornetro.util.CBytesFacilities.LEN_OF_BYTE;
@@ -285,8 +284,7 @@ namespace com.lornetro.util
 		{
 			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_INT)
 			{
-				string text = "Byte array should contain at least 4 bytes";
-				throw new global::java.lang.IllegalArgumentException(text);
+				throw new global::java.lang.IllegalArgumentException("Byte array should contain at least 4 bytes");
 			}
 			int num = 0;
 			for (int i = 0; i < global::com.lornetro.util.CBytesFacilities.LEN_OF_INT; i++)
@@ -319,8 +317,7 @@ namespace com.lornetro.util
 		{
 			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_LONG)
 			{
-				string text = "Byte array should contain at least 8 bytes";
-				throw new global::java.lang.IllegalArgumentException(text);
+				throw new global::java.lang.IllegalArgumentException("Byte array should contain at least 8 bytes");
 			}
 			long num = 0L;
 			for (int i = 0; i < global::com.lornetro.util.CBytesFacilities.LEN_OF_LONG; i++)
@@ -508,8 +505,7 @@ namespace com.lornetro.util
 		{
 			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_INT)
 			{
-				string text = global::com.lornetro.util.CBytesFacilities.builNotEnoughLargeMess(global::com.lornetro.util.CBytesFacilities.LEN_OF_INT, "int");
-				throw new global::java.lang.IllegalArgumentException(text);
+				throw new global::java.lang.IllegalArgumentException(global::com.lornetro.util.CBytesFacilities.builNotEnoughLargeMess(global::com.lornetro.util.CBytesFacilities.LEN_OF_INT, "int"));
 			}
 			for (int i = 3; i >= 0; i--)
 			{
@@ -529,8 +525,7 @@ namespace com.lornetro.util
 		{
 			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_LONG)
 			{
-				string text = global::com.lornetro.util.CBytesFacilities.builNotEnoughLargeMess(global::com.lornetro.util.CBytesFacilities.LEN_OF_LONG, "long");
-				throw new global::java.lang.IllegalArgumentException(text);
+				throw new global::java.lang.IllegalArgumentException(global::com.lornetro.util.CBytesFacilities.builNotEnoughLargeMess(global::com.lornetro.util.CBytesFacilities.LEN_OF_LONG, "long"));
 			}
 			for (int i = 7; i >= 0; i--)
 			{
@@ -610,8 +605,7 @@ namespace com.lornetro.util
 		{
 			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT)
 			{
-				string text = "Byte array should contain at least 2 bytes";
-				throw new global::java.lang.IllegalArgumentException(text);
+				throw new global::java.lang.IllegalArgumentException("Byte array should contain at least 2 bytes");
 			}
 			aBuffer[aPos] = (byte)((uint)aValue >> 8 & 255u);
 			aBuffer[aPos + 1] = (byte)(aValue & 255);
@@ -646,8 +640,7 @@ namespace com.lornetro.util
 				}
 				catch (global::System.Exception)
 				{
-					string text2 = "Can't parse hexa value [" + text + "] localized at offset [" + (num2 + 2) + "] in hexaBuffer [" + aHexaBuffer + "]";
-					throw new global::java.lang.IllegalArgumentException(text2);
+					throw new global::java.lang.IllegalArgumentException("Can't parse hexa value [" + text + "] localized at offset [" + (num2 + 2) + "] in hexaBuffer [" + aHexaBuffer + "]");
 				}
 				num2 = num3;
 			}
@@ -695,8 +688,7 @@ namespace com.lornetro.util
 			{
 				text += aMess;
 			}
-			string text2 = text;
-			throw new global::java.lang.IllegalArgumentException(text2);
+			throw new global::java.lang.IllegalArgumentException(text);
 		}
 
 		/// <summary>
@@ -765,8 +757,7 @@ namespace com.lornetro.util
 		{
 			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_BYTE)
 			{
-				string text = new global::java.lang.StringBuilder().append("Byte array should contain at least ").append(global::com.lornetro.util.CBytesFacilities.LEN_OF_BYTE).append(" bytes").toString();
-				throw new global::java.lang.IllegalArgumentException(text);
+				throw new global::java.lang.IllegalArgumentException(new global::java.lang.StringBuilder().append("Byte array should contain at least ").append(global::com.lornetro.util.CBytesFacilities.LEN_OF_BYTE).append(" bytes").toString());
 			}
 			aBuffer[aPos] = (byte)(aValue & 255);
 			return aPos + global::com.lornetro.util.CBytesFacilities.LEN_OF_BYTE;
@@ -789,8 +780,7 @@ namespace com.lornetro.util
 			int num = (sbyte)aValue;
 			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_LONG)
 			{
-				string text = "Byte array should contain at least 8 bytes";
-				throw new global::java.lang.IllegalArgumentException(text);
+				throw new global::java.lang.IllegalArgumentException("Byte array should contain at least 8 bytes");
 			}
 			for (int i = 0; i < aNb; i++)
 			{
@@ -913,8 +903,7 @@ namespace com.lornetro.util
 		{
 			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT)
 			{
-				string text = "Byte array should contain at least 2 bytes";
-				throw new global::java.lang.IllegalArgumentException(text);
+				throw new global::java.lang.IllegalArgumentException("Byte array should contain at least 2 bytes");
 			}
 			int num = 0;
 			for (int i = 0; i < global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT; i++)
@@ -934,8 +923,7 @@ namespace com.lornetro.util
 		{
 			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT)
 			{
-				string text = "Byte array should contain at least 2 bytes";
-				throw new global::java.lang.IllegalArgumentException(text);
+				throw new global::java.lang.IllegalArgumentException("Byte array should contain at least 2 bytes");
 			}
 			int num = 0;
 			for (int i = 0; i < global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT; i++)
@@ -973,8 +961,7 @@ namespace com.lornetro.util
 		{
 			if (aBuffer.Length - aPos < global::com.lornetro.util.CBytesFacilities.LEN_OF_LONG)
 			{
-				string text = "Byte array should contain at least 8 bytes";
-				throw new global::java.lang.IllegalArgumentException(text);
+				throw new global::java.lang.IllegalArgumentException("Byte array should contain at least 8 bytes");
 			}
 			long num = 0L;
 			for (int i = 0; i < global::com.lornetro.util.CBytesFacilities.LEN_OF_FOUR_LONG; i++)

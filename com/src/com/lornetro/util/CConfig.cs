@@ -90,8 +90,7 @@ namespace com.lornetro.util
 			// single exception. A fatal error is thrown from the handler itself.
 			if (cConfigSaxHandler.hasError())
 			{
-				string text = cConfigSaxHandler.errorsToString();
-				throw new Exception(text);
+				throw new Exception(cConfigSaxHandler.errorsToString());
 			}
 		}
 

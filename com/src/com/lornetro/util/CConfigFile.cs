@@ -54,9 +54,7 @@ namespace com.lornetro.util
 					int num = java.lang.String.instancehelper_indexOf(text, 61);
 					if (num > 0)
 					{
-						string text2 = java.lang.String.instancehelper_substring(text, 0, num);
-						string text3 = ((num >= java.lang.String.instancehelper_length(text) - 1) ? "" : java.lang.String.instancehelper_substring(text, num + 1));
-						put(text2, text3);
+						put(java.lang.String.instancehelper_substring(text, 0, num), ((num >= java.lang.String.instancehelper_length(text) - 1) ? "" : java.lang.String.instancehelper_substring(text, num + 1)));
 					}
 				}
 			}

@@ -39,24 +39,24 @@ namespace com.lornetro.util
 			array[1] = 'x';
 			// The top nibble is masked again after the shift because >> on a negative int
 			// sign-extends; without & 15 the index would be negative for values like -1.
-			int num = ((-268435456 & aValue) >> 28) & 15;
-			array[2] = CIntFacilities.HEXA_DIGITS[num];
+			int nibble7 = ((-268435456 & aValue) >> 28) & 15;
+			array[2] = CIntFacilities.HEXA_DIGITS[nibble7];
 			// The lower nibbles need no extra mask: the mask clears bit 31 before the shift, so
 			// the result is already in 0..15.
-			int num2 = (251658240 & aValue) >> 24;
-			array[3] = CIntFacilities.HEXA_DIGITS[num2];
-			int num3 = (15728640 & aValue) >> 20;
-			array[4] = CIntFacilities.HEXA_DIGITS[num3];
-			int num4 = (983040 & aValue) >> 16;
-			array[5] = CIntFacilities.HEXA_DIGITS[num4];
-			int num5 = (61440 & aValue) >> 12;
-			array[6] = CIntFacilities.HEXA_DIGITS[num5];
-			int num6 = (3840 & aValue) >> 8;
-			array[7] = CIntFacilities.HEXA_DIGITS[num6];
-			int num7 = (240 & aValue) >> 4;
-			array[8] = CIntFacilities.HEXA_DIGITS[num7];
-			int num8 = 15 & aValue;
-			array[9] = CIntFacilities.HEXA_DIGITS[num8];
+			int nibble6 = (251658240 & aValue) >> 24;
+			array[3] = CIntFacilities.HEXA_DIGITS[nibble6];
+			int nibble5 = (15728640 & aValue) >> 20;
+			array[4] = CIntFacilities.HEXA_DIGITS[nibble5];
+			int nibble4 = (983040 & aValue) >> 16;
+			array[5] = CIntFacilities.HEXA_DIGITS[nibble4];
+			int nibble3 = (61440 & aValue) >> 12;
+			array[6] = CIntFacilities.HEXA_DIGITS[nibble3];
+			int nibble2 = (3840 & aValue) >> 8;
+			array[7] = CIntFacilities.HEXA_DIGITS[nibble2];
+			int nibble1 = (240 & aValue) >> 4;
+			array[8] = CIntFacilities.HEXA_DIGITS[nibble1];
+			int nibble0 = 15 & aValue;
+			array[9] = CIntFacilities.HEXA_DIGITS[nibble0];
 			return array;
 		}
 
@@ -97,22 +97,22 @@ namespace com.lornetro.util
 			aSB.append('x');
 			// Masked after the shift so a negative value does not sign-extend into a negative
 			// index.
-			int num = ((-268435456 & aValue) >> 28) & 15;
-			aSB.append(CIntFacilities.HEXA_DIGITS[num]);
-			int num2 = (251658240 & aValue) >> 24;
-			aSB.append(CIntFacilities.HEXA_DIGITS[num2]);
-			int num3 = (15728640 & aValue) >> 20;
-			aSB.append(CIntFacilities.HEXA_DIGITS[num3]);
-			int num4 = (983040 & aValue) >> 16;
-			aSB.append(CIntFacilities.HEXA_DIGITS[num4]);
-			int num5 = (61440 & aValue) >> 12;
-			aSB.append(CIntFacilities.HEXA_DIGITS[num5]);
-			int num6 = (3840 & aValue) >> 8;
-			aSB.append(CIntFacilities.HEXA_DIGITS[num6]);
-			int num7 = (240 & aValue) >> 4;
-			aSB.append(CIntFacilities.HEXA_DIGITS[num7]);
-			int num8 = 15 & aValue;
-			aSB.append(CIntFacilities.HEXA_DIGITS[num8]);
+			int nibble7 = ((-268435456 & aValue) >> 28) & 15;
+			aSB.append(CIntFacilities.HEXA_DIGITS[nibble7]);
+			int nibble6 = (251658240 & aValue) >> 24;
+			aSB.append(CIntFacilities.HEXA_DIGITS[nibble6]);
+			int nibble5 = (15728640 & aValue) >> 20;
+			aSB.append(CIntFacilities.HEXA_DIGITS[nibble5]);
+			int nibble4 = (983040 & aValue) >> 16;
+			aSB.append(CIntFacilities.HEXA_DIGITS[nibble4]);
+			int nibble3 = (61440 & aValue) >> 12;
+			aSB.append(CIntFacilities.HEXA_DIGITS[nibble3]);
+			int nibble2 = (3840 & aValue) >> 8;
+			aSB.append(CIntFacilities.HEXA_DIGITS[nibble2]);
+			int nibble1 = (240 & aValue) >> 4;
+			aSB.append(CIntFacilities.HEXA_DIGITS[nibble1]);
+			int nibble0 = 15 & aValue;
+			aSB.append(CIntFacilities.HEXA_DIGITS[nibble0]);
 			return aSB;
 		}
 
@@ -179,19 +179,19 @@ namespace com.lornetro.util
 			int result = aDefaultVal;
 			if (aStr != null)
 			{
-				int num = aStr.Length;
+				int length = aStr.Length;
 				// An empty string keeps aDefaultVal. A string with no digits parses "" and also
 				// falls back to aDefaultVal.
-				if (num > 0)
+				if (length > 0)
 				{
-					java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder(num);
-					for (int i = 0; i < num; i++)
+					java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder(length);
+					for (int i = 0; i < length; i++)
 					{
-						int num2 = (int)aStr[i];
+						int ch = (int)aStr[i];
 						// isDigit also accepts non-ASCII digits.
-						if (java.lang.Character.isDigit((char)num2))
+						if (java.lang.Character.isDigit((char)ch))
 						{
-							stringBuilder.append((char)num2);
+							stringBuilder.append((char)ch);
 						}
 					}
 					result = CIntFacilities.secureParseInt(stringBuilder.toString(), aDefaultVal);

@@ -238,8 +238,7 @@ namespace com.lornetro.util.archive
                 int num = aSize.intValue();
                 if (num < 0)
                 {
-                    string text = "Unable to read less than 0 byte !";
-                    java.lang.Exception ex = new java.lang.Exception(text);
+                    java.lang.Exception ex = new java.lang.Exception("Unable to read less than 0 byte !");
                     throw ex;
                 }
                 byte[] array = new byte[num];

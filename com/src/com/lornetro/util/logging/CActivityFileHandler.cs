@@ -233,8 +233,7 @@ namespace com.lornetro.util.logging
 		{
 			// Each generation number yields its own file, so "app%g.log" with a count of 3 gives
 			// app0.log, app1.log and app2.log.
-			string text = this.replacePatternVariables(this.getPattern(), aGenerationNum);
-			CXFileText cXFileText = new CXFileText(text);
+			CXFileText cXFileText = new CXFileText(this.replacePatternVariables(this.getPattern(), aGenerationNum));
 			// The parent folder must already exist; it is never created here, and a missing one
 			// fails the whole setup.
 			if (!cXFileText.getParentFile().exists())

@@ -666,8 +666,7 @@ namespace com.lornetro.util.rtf
 			{
 				AttributeSet attributes = elem.getAttributes();
 				// A run with no font family is not a bullet.
-				string text2 = (string)attributes.getAttribute(StyleConstants.FontFamily);
-				if ("Symbol".Equals(text2))
+				if ("Symbol".Equals((string)attributes.getAttribute(StyleConstants.FontFamily)))
 				{
 					return true;
 				}

@@ -64,13 +64,11 @@ namespace com.lornetro.util.xml
                     string text2 = java.lang.String.instancehelper_substring(text, 2, java.lang.String.instancehelper_length(text) - 1);
                     if (this.pCurrentElement == null)
                     {
-                        string text3 = new StringBuilder().append("Got close tag '").append(text2).append("' without open tag.").toString();
-                        throw new IOException(text3);
+                        throw new IOException(new StringBuilder().append("Got close tag '").append(text2).append("' without open tag.").toString());
                     }
                     if (!java.lang.String.instancehelper_equals(text2, (object) this.pCurrentElement.getNodeName()))
                     {
-                        string text4 = new StringBuilder().append("Expected close tag for '").append(this.pCurrentElement.getNodeName()).append("' but got '").append(text2).append("'.").toString();
-                        throw new IOException(text4);
+                        throw new IOException(new StringBuilder().append("Expected close tag for '").append(this.pCurrentElement.getNodeName()).append("' but got '").append(text2).append("'.").toString());
                     }
                     // An empty stack on a matching close tag means the root has just been closed;
                     // parsing stops there and anything after it is never read.
@@ -138,8 +136,7 @@ namespace com.lornetro.util.xml
                             num = java.lang.String.instancehelper_indexOf(text, '=');
                             if (num < 0)
                             {
-                                string text6 = new StringBuilder().append("Invalid attribute for tag '").append(text5).append("'.").toString();
-                                throw new IOException(text6);
+                                throw new IOException(new StringBuilder().append("Invalid attribute for tag '").append(text5).append("'.").toString());
                             }
                             string aName = java.lang.String.instancehelper_substring(text, 0, num);
                             text = java.lang.String.instancehelper_substring(text, num + 1);
@@ -173,8 +170,7 @@ namespace com.lornetro.util.xml
                             }
                             if (num < 0)
                             {
-                                string text7 = new StringBuilder().append("Invalid attribute for tag '").append(text5).append("'.").toString();
-                                throw new IOException(text7);
+                                throw new IOException(new StringBuilder().append("Invalid attribute for tag '").append(text5).append("'.").toString());
                             }
                             string aValue;
                             if (flag)
@@ -246,8 +242,7 @@ namespace com.lornetro.util.xml
                 {
                     global::java.lang.Exception exception = mappedEx;
                     int returnCode = 101;
-                    string text = new StringBuilder().append("CLDomParser:").append(global::java.lang.Throwable.instancehelper_getMessage(exception)).toString();
-                    throw new CDomException(returnCode, exception, text);
+                    throw new CDomException(returnCode, exception, new StringBuilder().append("CLDomParser:").append(global::java.lang.Throwable.instancehelper_getMessage(exception)).toString());
                 }
                 // Rethrows whatever MapException does not map to a java.lang.Exception.
                 throw;
@@ -280,8 +275,7 @@ namespace com.lornetro.util.xml
                 this.peek(array);
                 if (array[0] != 60)
                 {
-                    string text = new StringBuilder().append("Expected [<] but got [").append((char) array[0]).append("]. nbReadChar [").append(this.getNbReadChar()).append("]").toString();
-                    throw new IOException(text);
+                    throw new IOException(new StringBuilder().append("Expected [<] but got [").append((char) array[0]).append("]. nbReadChar [").append(this.getNbReadChar()).append("]").toString());
                 }
                 if (array[1] != 63 && array[1] != 33)
                 {
@@ -302,8 +296,7 @@ namespace com.lornetro.util.xml
             int num = this.peek();
             if (num != 60)
             {
-                string text = new StringBuilder().append("Expected < but got ").append((char) num).toString();
-                throw new IOException(text);
+                throw new IOException(new StringBuilder().append("Expected < but got ").append((char) num).toString());
             }
             stringBuilder.append((char) this.readChar());
             while (true)

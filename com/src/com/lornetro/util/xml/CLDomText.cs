@@ -75,8 +75,7 @@ namespace com.lornetro.util.xml
             // Code 9 is passed as the DOMException code for an unsupported operation; this node
             // keeps no link to its neighbouring text nodes to replace.
             short num = 9;
-            string text = "not supported in CLDom";
-            throw new global::org.w3c.dom.DOMException(num, text);
+            throw new global::org.w3c.dom.DOMException(num, "not supported in CLDom");
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -110,8 +109,7 @@ namespace com.lornetro.util.xml
             // Splitting would need a new sibling inserted into the parent, which this node does
             // not support; every call throws with code 9, whatever the offset.
             short num = 9;
-            string text = "not supported in CLDom";
-            throw new global::org.w3c.dom.DOMException(num, text);
+            throw new global::org.w3c.dom.DOMException(num, "not supported in CLDom");
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -38,16 +38,14 @@ namespace com.lornetro.util.xml
 		[LineNumberTable(264)]
 		public static string genXmlOneTagFlow(string aTagName, string aValue)
 		{
-			string text = null;
-			return CXmlFacilities.genXmlOneTagFlow(aTagName, text, aValue);
+			return CXmlFacilities.genXmlOneTagFlow(aTagName, null, aValue);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(94)]
 		public static string genXmlStandAloneDocument(string aTagRacineName, string aContent)
 		{
-			string text = null;
-			return CXmlFacilities.buildXmlDocument(true, aTagRacineName, text, aContent);
+			return CXmlFacilities.buildXmlDocument(true, aTagRacineName, null, aContent);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -712,8 +710,7 @@ namespace com.lornetro.util.xml
 		[LineNumberTable(589)]
 		public static string extractXmlTagData(string aXmlFlow, string aTagName)
 		{
-			string text = null;
-			return CXmlFacilities.extractXmlTagData(aXmlFlow, aTagName, text);
+			return CXmlFacilities.extractXmlTagData(aXmlFlow, aTagName, null);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -1101,8 +1098,7 @@ namespace com.lornetro.util.xml
 		[LineNumberTable(333)]
 		public static string genXmlOneTag(string aTagName, string aValue)
 		{
-			string text = null;
-			return CXmlFacilities.genXmlOneTag(aTagName, text, aValue);
+			return CXmlFacilities.genXmlOneTag(aTagName, null, aValue);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -329,8 +329,7 @@ namespace com.lornetro.util.logging.jul
 			    // Removal must go through the iterator; removing from the list while iterating
 			    // would throw ConcurrentModificationException.
 			    for (Iterator iterator = loggerNames.iterator(); iterator.hasNext(); ) {
-					string text = (string)iterator.next();
-					if (!filterLogger(text, aLoggerNameFilter))
+					if (!filterLogger((string)iterator.next(), aLoggerNameFilter))
 					{
 						iterator.remove();
 					}
