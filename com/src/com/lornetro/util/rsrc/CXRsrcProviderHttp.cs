@@ -36,11 +36,11 @@ namespace com.lornetro.util.rsrc
         public CXRsrcProviderHttp(string aHostName, int aPort, bool aSecured, java.nio.charset.Charset aDefCharset)
             : this((com.lornetro.util.rsrc.CXRsrcUrlAddress)null, (com.lornetro.util.rsrc.CXHttpProxy)null, (com.lornetro.util.rsrc.CXHttpAuthentication)null, aDefCharset)
         {
-            int num2 = ((aSecured && aPort != 80 || aPort == 443) ? 1 : 0);
+            int secured = ((aSecured && aPort != 80 || aPort == 443) ? 1 : 0);
             // A non-positive port takes the default for the chosen scheme: 443 for secured, 80 for
             // plain.
-            int num3 = ((aPort > 0) ? aPort : ((num2 != 0) ? 443 : 80));
-            com.lornetro.util.rsrc.CXRsrcUrlAddress cXRsrcUrlAddress = ((num2 == 0) ? new com.lornetro.util.rsrc.CXHttpAddress(aHostName, num3) : new com.lornetro.util.rsrc.CXHttpsAddress(aHostName, num3));
+            int port = ((aPort > 0) ? aPort : ((secured != 0) ? 443 : 80));
+            com.lornetro.util.rsrc.CXRsrcUrlAddress cXRsrcUrlAddress = ((secured == 0) ? new com.lornetro.util.rsrc.CXHttpAddress(aHostName, port) : new com.lornetro.util.rsrc.CXHttpsAddress(aHostName, port));
             setAddress(cXRsrcUrlAddress);
         }
 
@@ -329,38 +329,38 @@ namespace com.lornetro.util.rsrc
             com.lornetro.util.rsrc.CXRsrcProviderHttp cXRsrcProviderHttp = null;
             if ((object)aFullAddress != null)
             {
-                string text = null;
-                int num = 0;
-                string text2 = null;
-                int num2 = 0;
+                string hostName = null;
+                int port = 0;
+                string hostAndPath = null;
+                int secured = 0;
                 if (java.lang.String.instancehelper_startsWith(aFullAddress, "http://"))
                 {
-                    num2 = 0;
-                    text2 = java.lang.String.instancehelper_substring(aFullAddress, com.lornetro.util.rsrc.CXHttpAddress.og);
+                    secured = 0;
+                    hostAndPath = java.lang.String.instancehelper_substring(aFullAddress, com.lornetro.util.rsrc.CXHttpAddress.og);
                 }
                 else if (java.lang.String.instancehelper_startsWith(aFullAddress, "https://"))
                 {
-                    num2 = 1;
-                    text2 = java.lang.String.instancehelper_substring(aFullAddress, com.lornetro.util.rsrc.CXHttpsAddress.oo);
+                    secured = 1;
+                    hostAndPath = java.lang.String.instancehelper_substring(aFullAddress, com.lornetro.util.rsrc.CXHttpsAddress.oo);
                 }
-                if ((object)text2 != null && java.lang.String.instancehelper_length(text2) != 0)
+                if ((object)hostAndPath != null && java.lang.String.instancehelper_length(hostAndPath) != 0)
                 {
-                    int num3 = java.lang.String.instancehelper_indexOf(text2, ":");
-                    if (num3 != -1)
+                    int colonPos = java.lang.String.instancehelper_indexOf(hostAndPath, ":");
+                    if (colonPos != -1)
                     {
-                        text = java.lang.String.instancehelper_substring(text2, 0, num3);
-                        num3++;
+                        hostName = java.lang.String.instancehelper_substring(hostAndPath, 0, colonPos);
+                        colonPos++;
                         // A trailing ":" with no digits leaves the port at 0, so the scheme's
                         // default is used.
-                        if (num3 < java.lang.String.instancehelper_length(text2))
+                        if (colonPos < java.lang.String.instancehelper_length(hostAndPath))
                         {
-                            int num4 = java.lang.String.instancehelper_indexOf(text2, 47);
+                            int slashPos = java.lang.String.instancehelper_indexOf(hostAndPath, 47);
                             // The port ends at the first '/', or at the end of the string when
                             // there is no path.
-                            string text3 = ((num4 != -1) ? java.lang.String.instancehelper_substring(text2, num3, num4) : java.lang.String.instancehelper_substring(text2, num3));
+                            string portText = ((slashPos != -1) ? java.lang.String.instancehelper_substring(hostAndPath, colonPos, slashPos) : java.lang.String.instancehelper_substring(hostAndPath, colonPos));
                             try
                             {
-                                num = java.lang.Integer.parseInt(text3);
+                                port = java.lang.Integer.parseInt(portText);
                             }
                             catch (System.Exception ex)
                             {
@@ -371,10 +371,10 @@ namespace com.lornetro.util.rsrc
                                 {
                                     throw;
                                 }
-                                string text4 = new java.lang.StringBuilder().append("Bad tcp port number [").append(aFullAddress).append("]")
+                                string message = new java.lang.StringBuilder().append("Bad tcp port number [").append(aFullAddress).append("]")
                                     .toString();
                                 java.lang.Throwable.__n350b49d78442d68bfb57f494();
-                                throw new java.lang.Exception(text4);
+                                throw new java.lang.Exception(message);
                             }
                         }
                     }
@@ -382,21 +382,21 @@ namespace com.lornetro.util.rsrc
                     {
                         // No port given, so the host runs up to the first '/'. The port stays 0
                         // and takes the scheme default.
-                        int num5 = java.lang.String.instancehelper_indexOf(text2, 47);
-                        text = ((num5 != -1) ? java.lang.String.instancehelper_substring(text2, 0, num5) : text2);
+                        int slashPos = java.lang.String.instancehelper_indexOf(hostAndPath, 47);
+                        hostName = ((slashPos != -1) ? java.lang.String.instancehelper_substring(hostAndPath, 0, slashPos) : hostAndPath);
                     }
                 }
-                if ((object)text != null)
+                if ((object)hostName != null)
                 {
-                    cXRsrcProviderHttp = new com.lornetro.util.rsrc.CXRsrcProviderHttp(text, num, num2 != 0, aDefCharset);
+                    cXRsrcProviderHttp = new com.lornetro.util.rsrc.CXRsrcProviderHttp(hostName, port, secured != 0, aDefCharset);
                 }
             }
             if ((object)cXRsrcProviderHttp == null || !cXRsrcProviderHttp.isValid())
             {
-                string text5 = new java.lang.StringBuilder().append("Bad server address [").append(aFullAddress).append("]")
+                string message = new java.lang.StringBuilder().append("Bad server address [").append(aFullAddress).append("]")
                     .toString();
                 java.lang.Throwable.__n350b49d78442d68bfb57f494();
-                throw new java.lang.Exception(text5);
+                throw new java.lang.Exception(message);
             }
             return cXRsrcProviderHttp;
         }

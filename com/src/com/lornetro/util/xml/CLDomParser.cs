@@ -61,14 +61,14 @@ namespace com.lornetro.util.xml
                 if (java.lang.String.instancehelper_startsWith(text, "</"))
                 {
                     // Strips the leading "</" and trailing ">": "</item>" yields "item".
-                    string text2 = java.lang.String.instancehelper_substring(text, 2, java.lang.String.instancehelper_length(text) - 1);
+                    string closeTagName = java.lang.String.instancehelper_substring(text, 2, java.lang.String.instancehelper_length(text) - 1);
                     if (this.pCurrentElement == null)
                     {
-                        throw new IOException(new StringBuilder().append("Got close tag '").append(text2).append("' without open tag.").toString());
+                        throw new IOException(new StringBuilder().append("Got close tag '").append(closeTagName).append("' without open tag.").toString());
                     }
-                    if (!java.lang.String.instancehelper_equals(text2, (object) this.pCurrentElement.getNodeName()))
+                    if (!java.lang.String.instancehelper_equals(closeTagName, (object) this.pCurrentElement.getNodeName()))
                     {
-                        throw new IOException(new StringBuilder().append("Expected close tag for '").append(this.pCurrentElement.getNodeName()).append("' but got '").append(text2).append("'.").toString());
+                        throw new IOException(new StringBuilder().append("Expected close tag for '").append(this.pCurrentElement.getNodeName()).append("' but got '").append(closeTagName).append("'.").toString());
                     }
                     // An empty stack on a matching close tag means the root has just been closed;
                     // parsing stops there and anything after it is never read.
@@ -82,31 +82,31 @@ namespace com.lornetro.util.xml
                 {
                     // The first space, tab or newline splits the tag name from its attributes; for
                     // "<a x='1'>" or "<a\nx='1'>" the name is "a" and the remainder is "x='1'>".
-                    int num = text.IndexOfAny(new char[] { ' ', '\t', '\r', '\n' });
-                    string text5;
-                    if (num < 0)
+                    int pos = text.IndexOfAny(new char[] { ' ', '\t', '\r', '\n' });
+                    string tagName;
+                    if (pos < 0)
                     {
                         // A tag without a space keeps its terminator in the remainder, so the
                         // attribute loop below sees exactly "/>" or "" and creates no attributes.
                         if (java.lang.String.instancehelper_endsWith(text, "/>"))
                         {
-                            text5 = java.lang.String.instancehelper_substring(text, 1, java.lang.String.instancehelper_length(text) - 2);
+                            tagName = java.lang.String.instancehelper_substring(text, 1, java.lang.String.instancehelper_length(text) - 2);
                             text = "/>";
                         }
                         else
                         {
-                            text5 = java.lang.String.instancehelper_substring(text, 1, java.lang.String.instancehelper_length(text) - 1);
+                            tagName = java.lang.String.instancehelper_substring(text, 1, java.lang.String.instancehelper_length(text) - 1);
                             text = "";
                         }
                     }
                     else
                     {
-                        text5 = java.lang.String.instancehelper_substring(text, 1, num);
-                        text = java.lang.String.instancehelper_substring(text, num + 1);
+                        tagName = java.lang.String.instancehelper_substring(text, 1, pos);
+                        text = java.lang.String.instancehelper_substring(text, pos + 1);
                     }
                     // A comment is recognised only when "!--" is followed by a space, tab or newline;
                     // "<!--x-->" is read as an element named "!--x--".
-                    if (java.lang.String.instancehelper_equals(text5, (object) "!--"))
+                    if (java.lang.String.instancehelper_equals(tagName, (object) "!--"))
                     {
                         CLDomComment cLDomComment = new CLDomComment(aLDomDocument, this.extractComment(text));
                         // A comment before the root has no current element to attach to and fails
@@ -115,16 +115,16 @@ namespace com.lornetro.util.xml
                     }
                     else
                     {
-                        // num3 becomes 1 when the tag is self-closing; such an element gets no
+                        // selfClosing becomes 1 when the tag is self-closing; such an element gets no
                         // text and is never pushed.
-                        CLDomElement cLDomElement = new CLDomElement(aLDomDocument, text5);
-                        int num3 = 0;
+                        CLDomElement cLDomElement = new CLDomElement(aLDomDocument, tagName);
+                        int selfClosing = 0;
                         while (java.lang.String.instancehelper_length(text) > 0)
                         {
                             text = java.lang.String.instancehelper_trim(text);
                             if (java.lang.String.instancehelper_equals(text, (object) "/>"))
                             {
-                                num3 = 1;
+                                selfClosing = 1;
                                 break;
                             }
                             if (java.lang.String.instancehelper_equals(text, (object) ">"))
@@ -133,60 +133,60 @@ namespace com.lornetro.util.xml
                             }
                             // Each pass consumes one name=value pair, splitting the name at the
                             // first '='.
-                            num = java.lang.String.instancehelper_indexOf(text, '=');
-                            if (num < 0)
+                            pos = java.lang.String.instancehelper_indexOf(text, '=');
+                            if (pos < 0)
                             {
-                                throw new IOException(new StringBuilder().append("Invalid attribute for tag '").append(text5).append("'.").toString());
+                                throw new IOException(new StringBuilder().append("Invalid attribute for tag '").append(tagName).append("'.").toString());
                             }
-                            string aName = java.lang.String.instancehelper_substring(text, 0, num);
-                            text = java.lang.String.instancehelper_substring(text, num + 1);
-                            bool flag = false;
+                            string aName = java.lang.String.instancehelper_substring(text, 0, pos);
+                            text = java.lang.String.instancehelper_substring(text, pos + 1);
+                            bool quoted = false;
                             if (java.lang.String.instancehelper_startsWith(text, "\""))
                             {
-                                // For a quoted value, num points at the closing quote, and the
+                                // For a quoted value, pos points at the closing quote, and the
                                 // value excludes both quotes.
-                                num = java.lang.String.instancehelper_indexOf(text, '"', 1);
-                                flag = true;
+                                pos = java.lang.String.instancehelper_indexOf(text, '"', 1);
+                                quoted = true;
                             }
                             else if (java.lang.String.instancehelper_startsWith(text, "'"))
                             {
-                                num = java.lang.String.instancehelper_indexOf(text, '\'', 1);
-                                flag = true;
+                                pos = java.lang.String.instancehelper_indexOf(text, '\'', 1);
+                                quoted = true;
                             }
                             else
                             {
-                                flag = false;
+                                quoted = false;
                                 // An unquoted value ends at the next space, else at '>', else at
                                 // '/'.
-                                num = java.lang.String.instancehelper_indexOf(text, 32);
-                                if (num < 0)
+                                pos = java.lang.String.instancehelper_indexOf(text, 32);
+                                if (pos < 0)
                                 {
-                                    num = java.lang.String.instancehelper_indexOf(text, '>');
-                                    if (num < 0)
+                                    pos = java.lang.String.instancehelper_indexOf(text, '>');
+                                    if (pos < 0)
                                     {
-                                        num = java.lang.String.instancehelper_indexOf(text, '/');
+                                        pos = java.lang.String.instancehelper_indexOf(text, '/');
                                     }
                                 }
                             }
-                            if (num < 0)
+                            if (pos < 0)
                             {
-                                throw new IOException(new StringBuilder().append("Invalid attribute for tag '").append(text5).append("'.").toString());
+                                throw new IOException(new StringBuilder().append("Invalid attribute for tag '").append(tagName).append("'.").toString());
                             }
                             string aValue;
-                            if (flag)
+                            if (quoted)
                             {
-                                aValue = java.lang.String.instancehelper_substring(text, 1, num);
+                                aValue = java.lang.String.instancehelper_substring(text, 1, pos);
                             }
                             else
                             {
-                                aValue = java.lang.String.instancehelper_substring(text, 0, num);
+                                aValue = java.lang.String.instancehelper_substring(text, 0, pos);
                             }
                             cLDomElement.setAttribute(aName, aValue);
                             // Drops the value and its terminator; what is left, such as " y='2'>",
                             // is trimmed at the top of the loop.
-                            text = java.lang.String.instancehelper_substring(text, num + 1);
+                            text = java.lang.String.instancehelper_substring(text, pos + 1);
                         }
-                        if (num3 == 0)
+                        if (selfClosing == 0)
                         {
                             // Reads the content that follows the open tag, up to the next '<':
                             // either character data blocks or a single text node, which may be
@@ -200,7 +200,7 @@ namespace com.lornetro.util.xml
                         // A self-closing element is complete, and only a self-closing root ends
                         // the parse here. A self-closing child stays attached to its parent
                         // without becoming current.
-                        if (num3 != 0)
+                        if (selfClosing != 0)
                         {
                             if (this.pCurrentElement == null)
                             {
@@ -466,30 +466,30 @@ namespace com.lornetro.util.xml
         private CLDomNode readCData(CLDomDocument aLDomDocument)
         {
             bool flag = true;
-            int[] array = new int[CDATA_START_LENGTH];
-            this.peek(array);
+            int[] startChars = new int[CDATA_START_LENGTH];
+            this.peek(startChars);
             // The next nine characters must exactly equal "<![CDATA["; otherwise nothing is
             // consumed and null is returned.
-            if (this.compareIntArrays(array, CLDomParser.CDATA_START) != flag)
+            if (this.compareIntArrays(startChars, CLDomParser.CDATA_START) != flag)
             {
                 return null;
             }
             StringBuilder stringBuilder = new StringBuilder();
             // Skips the already-peeked opener. pReader.skip is called directly, so pNbReadChar is
             // not advanced for these characters.
-            this.pReader.skip((long) array.Length);
-            int[] array2 = new int[CDATA_END_LENGTH];
+            this.pReader.skip((long) startChars.Length);
+            int[] endChars = new int[CDATA_END_LENGTH];
             while (true)
             {
-                this.peek(array2);
-                if (this.compareIntArrays(array2, CLDomParser.CDATA_END) == flag)
+                this.peek(endChars);
+                if (this.compareIntArrays(endChars, CLDomParser.CDATA_END) == flag)
                 {
-                    this.pReader.skip((long) array2.Length);
+                    this.pReader.skip((long) endChars.Length);
                     break;
                 }
                 // End of input shows up as -1 in the first lookahead slot. A partial "]]" at the
                 // very end also reaches this check and throws.
-                if (array2[0] < 0)
+                if (endChars[0] < 0)
                 {
                     throw new IOException("Unexpected end of input in character data.");
                 }
