@@ -118,29 +118,29 @@ namespace com.lornetro.util
 		private long removeEmptyBloc()
 		{
 			// Walks backward so removing an index does not shift the blocks still to be visited.
-			long num = 0L;
-			long num2 = 0L;
-			int num3 = 0;
-			int num4 = this.size() - 1;
-			while (num4 > -1)
+			long blocLength = 0L;
+			long totalLength = 0L;
+			int removedCount = 0;
+			int i = this.size() - 1;
+			while (i > -1)
 			{
-				CBlocBuffer cBlocBuffer = (CBlocBuffer)this.get(num4);
-				num = cBlocBuffer.getLength();
-				if (num == 0L)
+				CBlocBuffer cBlocBuffer = (CBlocBuffer)this.get(i);
+				blocLength = cBlocBuffer.getLength();
+				if (blocLength == 0L)
 				{
-					this.remove(num4);
-					num3++;
+					this.remove(i);
+					removedCount++;
 				}
 				else
 				{
-					num2 += num;
+					totalLength += blocLength;
 				}
-				num4 += -1;
+				i += -1;
 			}
-			this.traceRemoveEmptyBloc(num3);
+			this.traceRemoveEmptyBloc(removedCount);
 			// Returns the sum of the remaining block lengths, used to resync the total length
 			// after deletions.
-			return num2;
+			return totalLength;
 		}
 
 		[LineNumberTable(new byte[]
@@ -228,30 +228,30 @@ namespace com.lornetro.util
 		internal virtual long delete(long aOffset, long aLen)
 		{
 			Iterator iterator = this.iterator();
-			long num = 0L;
-			long num2 = 0L;
-			int num3 = 0;
+			long blocStart = 0L;
+			long blocLength = 0L;
+			int blocIndex = 0;
 			while (iterator.hasNext())
 			{
 				CBlocBuffer cBlocBuffer = (CBlocBuffer)iterator.next();
-				num2 = cBlocBuffer.getLength();
-				// num is the global offset where this block starts; a block qualifies once its end
+				blocLength = cBlocBuffer.getLength();
+				// blocStart is the global offset where this block starts; a block qualifies once its end
 				// reaches the start of the range.
-				if (num + num2 >= aOffset)
+				if (blocStart + blocLength >= aOffset)
 				{
-					long num4 = cBlocBuffer.delete(aOffset - num, aLen);
-					traceDelete(num3, num, aOffset, aLen, num4, cBlocBuffer.getLength());
+					long deleted = cBlocBuffer.delete(aOffset - blocStart, aLen);
+					traceDelete(blocIndex, blocStart, aOffset, aLen, deleted, cBlocBuffer.getLength());
 					// A block that deleted fewer bytes than requested ran out at its end, so the
 					// remainder continues in the following blocks.
-					if (num4 >= aLen)
+					if (deleted >= aLen)
 					{
 						break;
 					}
-					aLen -= num4;
-					aOffset += num4;
+					aLen -= deleted;
+					aOffset += deleted;
 				}
-				num += num2;
-				num3++;
+				blocStart += blocLength;
+				blocIndex++;
 			}
 			// Emptied blocks are dropped and the total length is recomputed from what remains.
 			this.pLength = this.removeEmptyBloc();

@@ -414,13 +414,13 @@ namespace com.lornetro.util
 			// The lookup goes through base.getProperty, not the overridden getProperty, so probing
 			// for an existing key never emits the unknown-param warning from getParam.
 			string property = base.getProperty(aKey);
-			bool flag2 = property != null;
+			bool alreadyExists = property != null;
 			if (pTracer.traceLevelFilter(9))
 			{
 				com.lornetro.tracecli.CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(LIB_METHOD_PUTPARAM);
-				cTraceBuffer.appendDescr(LIB_ALREADY_EXISTS, flag2);
-				if (flag2)
+				cTraceBuffer.appendDescr(LIB_ALREADY_EXISTS, alreadyExists);
+				if (alreadyExists)
 				{
 					cTraceBuffer.appendDescr(LIB_OVERWRITE, aOverWrite);
 				}
@@ -431,7 +431,7 @@ namespace com.lornetro.util
 			// With aOverWrite false, an existing value is left in place and returned, so the
 			// caller gets the old value back rather than null; with it true, the key is removed
 			// first and put returns null.
-			if (flag2)
+			if (alreadyExists)
 			{
 				if (!aOverWrite)
 				{
@@ -796,17 +796,17 @@ namespace com.lornetro.util
 					break;
 				}
 				java.util.Map.Entry entry = (java.util.Map.Entry)iterator.next();
-				string text = (string)entry.getKey();
-				string text2;
+				string key = (string)entry.getKey();
+				string value;
 				// A key judged a password is shown as PASSWORD_XXX instead of its stored value.
 				// isPassword currently answers false for every key, so no value is masked.
-				if (isPassword(text))
+				if (isPassword(key))
 				{
-					text2 = PASSWORD_XXX;
+					value = PASSWORD_XXX;
 				}
 				else
 				{
-					text2 = (string)entry.getValue();
+					value = (string)entry.getValue();
 				}
 				// A null separator puts entries straight after one another; the no-argument
 				// toStringDescrFull passes null.
@@ -814,7 +814,7 @@ namespace com.lornetro.util
 				{
 					stringBuilder.append(aSeparator);
 				}
-				CStringFacilities.addInStringDescr(stringBuilder, text, text2);
+				CStringFacilities.addInStringDescr(stringBuilder, key, value);
 			}
 			return stringBuilder.toString();
 		}
