@@ -234,15 +234,15 @@ namespace com.lornetro.util
 			else
 			{
 				// Each byte takes exactly 4 characters, so aLong * 4 is the final length.
-				global::java.lang.StringBuilder stringBuilder2 = new global::java.lang.StringBuilder(aLong * 4);
-				int num = aOffset;
-				int num2 = aOffset + aLong;
+				global::java.lang.StringBuilder hexaBuilder = new global::java.lang.StringBuilder(aLong * 4);
+				int pos = aOffset;
+				int end = aOffset + aLong;
 				try
 				{
-					while (num < num2)
+					while (pos < end)
 					{
-						global::com.lornetro.util.CBytesFacilities.addByte2HexaInSB(stringBuilder2, aBuffer[num]);
-						num++;
+						global::com.lornetro.util.CBytesFacilities.addByte2HexaInSB(hexaBuilder, aBuffer[pos]);
+						pos++;
 					}
 				}
 				catch (global::System.Exception exception)
@@ -252,9 +252,9 @@ namespace com.lornetro.util
 					{
 						throw;
 					}
-					stringBuilder2.append(new global::java.lang.StringBuilder().append(" ArrayIndexOutOfBoundsException").append(e.getLocalizedMessage()).toString());
+					hexaBuilder.append(new global::java.lang.StringBuilder().append(" ArrayIndexOutOfBoundsException").append(e.getLocalizedMessage()).toString());
 				}
-				result = stringBuilder2.toString();
+				result = hexaBuilder.toString();
 			}
 			return result;
 		}
@@ -353,8 +353,8 @@ namespace com.lornetro.util
 				// backwards, so each data byte is visited once.
 				int[] array = global::com.lornetro.util.CBytesFacilities.computeFailure(pattern);
 				int num = 0;
-				int num2 = aOffset + aLen;
-				for (int i = aOffset; i < num2; i++)
+				int end = aOffset + aLen;
+				for (int i = aOffset; i < end; i++)
 				{
 					// On a mismatch, fall back to the longest proper prefix of the pattern that is
 					// also a suffix of what matched so far.
@@ -443,9 +443,9 @@ namespace com.lornetro.util
 					return false;
 				}
 			}
-			int num = aHexaBuffer.Length;
-			int num3 = num % 4;
-			if (num3 != 0)
+			int length = aHexaBuffer.Length;
+			int remainder = length % 4;
+			if (remainder != 0)
 			{
 				if (aThrowingException)
 				{
@@ -620,29 +620,29 @@ namespace com.lornetro.util
 		public static byte[] hexaBufferToBytes(string aHexaBuffer)
 		{
 			global::com.lornetro.util.CBytesFacilities.testHexaBufferBytes(aHexaBuffer, true);
-			int num = aHexaBuffer.Length / 4;
-			byte[] array = new byte[num];
-			int num2 = 0;
-			for (int i = 0; i < num; i++)
+			int byteCount = aHexaBuffer.Length / 4;
+			byte[] array = new byte[byteCount];
+			int groupStart = 0;
+			for (int i = 0; i < byteCount; i++)
 			{
 				// Each group ends at the next '.', or at the end of the string for the last group.
-				int num3 = aHexaBuffer.IndexOf('.', num2 + 1);
-				if (num3 == -1)
+				int groupEnd = aHexaBuffer.IndexOf('.', groupStart + 1);
+				if (groupEnd == -1)
 				{
-					num3 = aHexaBuffer.Length;
+					groupEnd = aHexaBuffer.Length;
 				}
 				// The 2 prefix characters are skipped. Only the low 8 bits are kept, so "FF"
 				// stores -1 as sbyte.
-				string text = aHexaBuffer.Substring(num2 + 2, num3 - (num2 + 2)).ToLowerInvariant();
+				string text = aHexaBuffer.Substring(groupStart + 2, groupEnd - (groupStart + 2)).ToLowerInvariant();
 				try
 				{
 					array[i] = (byte)(global::java.lang.Integer.parseInt(text, 16) & 255);
 				}
 				catch (global::System.Exception)
 				{
-					throw new global::java.lang.IllegalArgumentException("Can't parse hexa value [" + text + "] localized at offset [" + (num2 + 2) + "] in hexaBuffer [" + aHexaBuffer + "]");
+					throw new global::java.lang.IllegalArgumentException("Can't parse hexa value [" + text + "] localized at offset [" + (groupStart + 2) + "] in hexaBuffer [" + aHexaBuffer + "]");
 				}
-				num2 = num3;
+				groupStart = groupEnd;
 			}
 			return array;
 		}
@@ -698,15 +698,15 @@ namespace com.lornetro.util
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.Throws(new string[] { "java.lang.IllegalArgumentException" }), global::IKVM.Attributes.LineNumberTable(new byte[] { 158, 106, 129, 67, 136, 99, 136, 105, 143, 100, 159, 49, 163, 138 })]
 		private static bool testCharsOfHexaBufferBytes(string aHexaBuffer, bool aThrowingException)
 		{
-			int num = aHexaBuffer.Length;
-			for (int i = 0; i < num; i++)
+			int length = aHexaBuffer.Length;
+			for (int i = 0; i < length; i++)
 			{
-				int num2 = aHexaBuffer[i];
-				if (global::com.lornetro.util.CBytesFacilities.HEXA_BUFFER_DIGITS.IndexOf((char)num2) < 0)
+				int ch = aHexaBuffer[i];
+				if (global::com.lornetro.util.CBytesFacilities.HEXA_BUFFER_DIGITS.IndexOf((char)ch) < 0)
 				{
 					if (aThrowingException)
 					{
-						global::com.lornetro.util.CBytesFacilities.throwBadHexaBufferBytes(new global::java.lang.StringBuilder().append("At the offset [").append(i).append("], the buffer contains the char [").append((char)num2).append("]  which is not a valid character (").append(global::com.lornetro.util.CBytesFacilities.HEXA_PREFIX).append(").").toString());
+						global::com.lornetro.util.CBytesFacilities.throwBadHexaBufferBytes(new global::java.lang.StringBuilder().append("At the offset [").append(i).append("], the buffer contains the char [").append((char)ch).append("]  which is not a valid character (").append(global::com.lornetro.util.CBytesFacilities.HEXA_PREFIX).append(").").toString());
 					}
 					else
 					{
@@ -870,15 +870,15 @@ namespace com.lornetro.util
 			}
 			else
 			{
-				global::java.lang.StringBuilder stringBuilder2 = new global::java.lang.StringBuilder(aLong * 4);
-				int num = aOffset;
-				int num2 = aOffset + aLong;
+				global::java.lang.StringBuilder decimalBuilder = new global::java.lang.StringBuilder(aLong * 4);
+				int pos = aOffset;
+				int end = aOffset + aLong;
 				try
 				{
-					while (num < num2)
+					while (pos < end)
 					{
-						global::com.lornetro.util.CBytesFacilities.addByte2DecimalInSB(stringBuilder2, aBuffer[num]);
-						num++;
+						global::com.lornetro.util.CBytesFacilities.addByte2DecimalInSB(decimalBuilder, aBuffer[pos]);
+						pos++;
 					}
 				}
 				catch (global::System.Exception exception)
@@ -888,9 +888,9 @@ namespace com.lornetro.util
 					{
 						throw;
 					}
-					stringBuilder2.append(new global::java.lang.StringBuilder().append(" ArrayIndexOutOfBoundsException").append(e.getLocalizedMessage()).toString());
+					decimalBuilder.append(new global::java.lang.StringBuilder().append(" ArrayIndexOutOfBoundsException").append(e.getLocalizedMessage()).toString());
 				}
-				result = stringBuilder2.toString();
+				result = decimalBuilder.toString();
 			}
 			return result;
 		}
