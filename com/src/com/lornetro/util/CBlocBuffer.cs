@@ -67,9 +67,8 @@ namespace com.lornetro.util
 		internal virtual int addBytes(byte[] aBuffer, int aOffset, int aLen)
 		{
 			// A null source appends nothing and reports 0 bytes added.
-			bool flag = aBuffer == null;
 			int result;
-			if (flag)
+			if (aBuffer == null)
 			{
 				result = 0;
 			}

@@ -76,9 +76,8 @@ namespace com.lornetro.util
 		[global::IKVM.Attributes.Throws(new string[] { "java.lang.ArrayIndexOutOfBoundsException" }), global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 52, 130, 137, 108, 195, 107, 107, 108 })]
 		public static byte[] appendInExpendableBuffer(byte[] aDestBuffer, int aDestPos, byte[] aAddedBuffer, int aAddedOffset, int aAddedLen)
 		{
-			bool flag = aDestBuffer.Length - aDestPos >= aAddedLen;
 			byte[] result;
-			if (flag)
+			if (aDestBuffer.Length - aDestPos >= aAddedLen)
 			{
 				global::IKVM.Runtime.ByteCodeHelper.arraycopy_primitive_1(aAddedBuffer, aAddedOffset, aDestBuffer, aDestPos, aAddedLen);
 				result = aDestBuffer;
@@ -220,9 +219,8 @@ namespace com.lornetro.util
 })]
 		public static string byteBufferBin2Hexa(byte[] aBuffer, int aOffset, int aLong)
 		{
-			bool flag = (long)aLong > aBuffer.Length - aOffset;
 			string result;
-			if (flag)
+			if ((long)aLong > aBuffer.Length - aOffset)
 			{
 				global::java.lang.StringBuilder stringBuilder = new global::java.lang.StringBuilder(256);
 				stringBuilder.append("byteBufferBin2Hexa : aLong < aBuffer.length - aOffset !");
@@ -341,9 +339,8 @@ namespace com.lornetro.util
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.LineNumberTable(new byte[] { 158, 145, 98, 137, 131, 104, 99, 101, 135, 141, 137, 137, 133, 134, 232, 52, 231, 79 })]
 		public static int indexOf(byte[] data, int aOffset, int aLen, byte[] pattern)
 		{
-			bool flag = aLen < 1 || aOffset < 0;
 			int result;
-			if (flag)
+			if (aLen < 1 || aOffset < 0)
 			{
 				result = -1;
 			}
@@ -654,9 +651,8 @@ namespace com.lornetro.util
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 158, 116, 162, 141, 163, 100, 99, 133, 137, 131, 167 })]
 		public static bool startWith(byte[] aBuffer, byte[] aPrefix)
 		{
-			bool flag = aBuffer == null || aPrefix == null || aBuffer.Length < aPrefix.Length;
 			bool result;
-			if (flag)
+			if (aBuffer == null || aPrefix == null || aBuffer.Length < aPrefix.Length)
 			{
 				result = false;
 			}
@@ -857,9 +853,8 @@ namespace com.lornetro.util
 })]
 		public static string byteBufferBin2Decimal(byte[] aBuffer, int aOffset, int aLong)
 		{
-			bool flag = (long)aLong > aBuffer.Length - aOffset;
 			string result;
-			if (flag)
+			if ((long)aLong > aBuffer.Length - aOffset)
 			{
 				global::java.lang.StringBuilder stringBuilder = new global::java.lang.StringBuilder(256);
 				stringBuilder.append("byteBufferBin2Hexa : aLong < aBuffer.length - aOffset !");

@@ -28,9 +28,8 @@ namespace com.lornetro.util
 			int i = 0;
 			i = (begin + end) / 2;
 			object obj = (i < aTable.Length) ? aTable[i] : null;
-			bool flag = i >= aTable.Length || aTable[i] == null;
 			object result;
-			if (flag)
+			if (i >= aTable.Length || aTable[i] == null)
 			{
 				result = null;
 			}
@@ -118,9 +117,8 @@ namespace com.lornetro.util
 		})]
 		protected internal virtual bool isFistElem(object[] aTreeSet, object aId)
 		{
-			bool flag = compareElem(aTreeSet[0], aId) == 0;
 			bool result;
-			if (flag)
+			if (compareElem(aTreeSet[0], aId) == 0)
 			{
 				result = true;
 			}

@@ -52,9 +52,8 @@ namespace com.lornetro.util
 			// set contents. The snapshot is rebuilt on each recursive step.
 			object[] array = getTreeSet().toArray();
 			IXIdentifiable ixidentifiable = (num < array.Length) ? (IXIdentifiable)array[num] : null;
-			bool flag = array.Length <= num || array[num] == null;
 			IXIdentifiable result;
-			if (flag)
+			if (array.Length <= num || array[num] == null)
 			{
 				result = null;
 			}
@@ -111,9 +110,8 @@ namespace com.lornetro.util
 		protected internal override bool isFistElem(object[] aTreeSet, object aId)
 		{
 			// Throws if the array is empty or its first element is not IXIdentifiable.
-			bool flag = compareElem(((IXIdentifiable)aTreeSet[0]).getDefId(), aId) == 0;
 			bool result;
-			if (flag)
+			if (compareElem(((IXIdentifiable)aTreeSet[0]).getDefId(), aId) == 0)
 			{
 				result = true;
 			}

@@ -158,9 +158,8 @@ namespace com.lornetro.util
 		public virtual long getDurationNs()
 		{
 			// A start time of 0 means the timer never started, and the duration is 0.
-			bool flag = this.pStartNano == 0L;
 			long result;
-			if (flag)
+			if (this.pStartNano == 0L)
 			{
 				result = 0L;
 			}

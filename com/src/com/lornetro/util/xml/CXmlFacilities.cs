@@ -72,9 +72,8 @@ namespace com.lornetro.util.xml
 		{
 			// A null or empty value gives a self-closing tag such as "<name/>" instead of an empty
 			// pair. A non-empty value is escaped before it is wrapped.
-			bool flag = aValue != null && java.lang.String.instancehelper_length(aValue) > 0;
 			string result;
-			if (flag)
+			if (aValue != null && java.lang.String.instancehelper_length(aValue) > 0)
 			{
 				StringBuilder stringBuilder = new StringBuilder();
 				stringBuilder.append(CXmlFacilities.buildTagStart(aTagName, aListAttributs));
@@ -106,9 +105,8 @@ namespace com.lornetro.util.xml
 		{
 			// Same as genXmlOneTagFlow, except that the value is inserted as-is. Use it when the
 			// value is already XML.
-			bool flag = aValue != null && java.lang.String.instancehelper_length(aValue) > 0;
 			string result;
-			if (flag)
+			if (aValue != null && java.lang.String.instancehelper_length(aValue) > 0)
 			{
 				StringBuilder stringBuilder = new StringBuilder();
 				stringBuilder.append(CXmlFacilities.buildTagStart(aTagName, aListAttributs));
