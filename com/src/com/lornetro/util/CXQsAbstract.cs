@@ -72,26 +72,26 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal virtual CXQsAbstract parse(string s, char aKeyCase, char aValCase)
 		{
-			char c = aKeyCase;
-			char c2 = aValCase;
+			char keyCase = aKeyCase;
+			char valueCase = aValCase;
 			if (s != null)
 			{
 				// Only ' ' (keep), '+' (upper) and '-' (lower) are recognised; any other case flag
 				// falls back to keeping the text unchanged.
-				switch (c)
+				switch (keyCase)
 				{
 				default:
-					c = ' ';
+					keyCase = ' ';
 					break;
 				case ' ':
 				case '+':
 				case '-':
 					break;
 				}
-				switch (c2)
+				switch (valueCase)
 				{
 				default:
-					c2 = ' ';
+					valueCase = ' ';
 					break;
 				case ' ':
 				case '+':
@@ -106,31 +106,31 @@ namespace com.lornetro.util
 				StringTokenizer stringTokenizer = new StringTokenizer(s, "&");
 				while (stringTokenizer.hasMoreTokens())
 				{
-					string text = stringTokenizer.nextToken();
+					string pair = stringTokenizer.nextToken();
 					// Only the first '=' splits key from value, so "a=b=c" gives key "a" and value
 					// "b=c"; a token with no '=' gets an empty value.
-					int num = String.instancehelper_indexOf(text, 61);
-					string text2;
-					string text3;
-					if (num == -1)
+					int eqPos = String.instancehelper_indexOf(pair, 61);
+					string key;
+					string value;
+					if (eqPos == -1)
 					{
-						text2 = parseName(text);
-						text3 = "";
+						key = parseName(pair);
+						value = "";
 					}
 					else
 					{
-						text2 = parseName(String.instancehelper_substring(text, 0, num));
-						text3 = parseName(String.instancehelper_substring(text, num + 1, String.instancehelper_length(text)));
+						key = parseName(String.instancehelper_substring(pair, 0, eqPos));
+						value = parseName(String.instancehelper_substring(pair, eqPos + 1, String.instancehelper_length(pair)));
 					}
 					// Only the key is trimmed; the value keeps its surrounding spaces.
-					text2 = String.instancehelper_trim(text2);
-					text2 = ((c == ' ') ? text2 : ((c != '+') ? String.instancehelper_toLowerCase(text2) : String.instancehelper_toUpperCase(text2)));
-					text3 = ((c2 == ' ') ? text3 : ((c2 != '+') ? String.instancehelper_toLowerCase(text3) : String.instancehelper_toUpperCase(text3)));
+					key = String.instancehelper_trim(key);
+					key = ((keyCase == ' ') ? key : ((keyCase != '+') ? String.instancehelper_toLowerCase(key) : String.instancehelper_toUpperCase(key)));
+					value = ((valueCase == ' ') ? value : ((valueCase != '+') ? String.instancehelper_toLowerCase(value) : String.instancehelper_toUpperCase(value)));
 					// Pairs whose key is empty after decoding and trimming are dropped, e.g. "=x"
 					// or "&&".
-					if (!String.instancehelper_isEmpty(text2))
+					if (!String.instancehelper_isEmpty(key))
 					{
-						parseAdd(text2, text3);
+						parseAdd(key, value);
 					}
 				}
 			}
@@ -151,19 +151,18 @@ namespace com.lornetro.util
 		public static string parseName(string s)
 		{
 			StringBuilder stringBuilder = new StringBuilder(String.instancehelper_length(s));
-			int num;
-			for (num = 0; num < String.instancehelper_length(s); num++)
+			int i;
+			for (i = 0; i < String.instancehelper_length(s); i++)
 			{
-				int num2 = String.instancehelper_charAt(s, num);
-				int num3 = num2;
-				if (num3 == 37)
+				int ch = String.instancehelper_charAt(s, i);
+				if (ch == 37)
 				{
 					try
 					{
 						try
 						{
-							stringBuilder.append((char)Integer.parseInt(String.instancehelper_substring(s, num + 1, num + 3), 16));
-							num += 2;
+							stringBuilder.append((char)Integer.parseInt(String.instancehelper_substring(s, i + 1, i + 3), 16));
+							i += 2;
 						}
 						catch (NumberFormatException)
 						{
@@ -181,21 +180,21 @@ namespace com.lornetro.util
 						}
 						// A '%' with fewer than two chars after it ends the input; the rest, "%"
 						// or "%X", is copied as is.
-						string text = String.instancehelper_substring(s, num);
+						string text = String.instancehelper_substring(s, i);
 						stringBuilder.append(text);
 						if (String.instancehelper_length(text) == 2)
 						{
-							num++;
+							i++;
 						}
 					}
 				}
-				else if (num3 == 43)
+				else if (ch == 43)
 				{
 					stringBuilder.append(' ');
 				}
 				else
 				{
-					stringBuilder.append((char)num2);
+					stringBuilder.append((char)ch);
 				}
 			}
 			return stringBuilder.toString();

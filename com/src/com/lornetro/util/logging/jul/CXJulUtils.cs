@@ -168,10 +168,10 @@ namespace com.lornetro.util.logging.jul
 					}));
 					if ((object)aLogger.getParent() != null)
 					{
-						string text2 = aLogger.getParent().getName();
+						string parentName = aLogger.getParent().getName();
 						aSB.append(java.lang.String.format(" Parent:[%s]", new object[]
 						{
-							java.lang.String.instancehelper_isEmpty(text2) ? "root" : text2
+							java.lang.String.instancehelper_isEmpty(parentName) ? "root" : parentName
 						}));
 					}
 					Handler[] handlers = aLogger.getHandlers();
@@ -186,18 +186,18 @@ namespace com.lornetro.util.logging.jul
 						}
 						else
 						{
-							string text3 = "?";
+							string formatterName = "?";
 							Formatter formatter = handler.getFormatter();
 							if ((object)formatter != null)
 							{
-								text3 = java.lang.Object.instancehelper_getClass(formatter).getSimpleName();
+								formatterName = java.lang.Object.instancehelper_getClass(formatter).getSimpleName();
 							}
 							// %25s right-aligns the handler class name in 25 columns. The
 							// formatter shows as "?" when the handler has none.
 							aSB.append(java.lang.String.format("\n\t- Handler=[%25s] Formatter=[%s_]", new object[]
 							{
 								java.lang.Object.instancehelper_getClass(handler).getSimpleName(),
-								text3
+								formatterName
 							}));
 						}
 					}
@@ -261,8 +261,8 @@ namespace com.lornetro.util.logging.jul
 				if (handlers != null && handlers.Length > 0)
 				{
 					Handler[] array = handlers;
-					int num2 = array.Length;
-					for (int i = 0; i < num2; i++)
+					int length = array.Length;
+					for (int i = 0; i < length; i++)
 					{
 						Handler handler = array[i];
 						if ((object)handler is ConsoleHandler)
@@ -353,44 +353,44 @@ namespace com.lornetro.util.logging.jul
 			{
 				StringBuilder stringBuilder = new StringBuilder();
 				java.util.logging.Level level = null;
-				int num = 0;
+				int visitedCount = 0;
 				// Starts empty so the summary line still works without a root logger; it then
 				// reads [0/0].
 				Handler[] array = new Handler[0];
 				Logger rootLogger = getRootLogger();
-				int num2 = ((object)rootLogger == null) ? 0 : 1;
+				int hasRootLogger = ((object)rootLogger == null) ? 0 : 1;
 				stringBuilder.append(java.lang.String.format("\nhasMainLogger=[%b]", new object[]
 				{
-					java.lang.Boolean.valueOf(num2 != 0)
+					java.lang.Boolean.valueOf(hasRootLogger != 0)
 				}));
-				if (num2 != 0)
+				if (hasRootLogger != 0)
 				{
 					level = rootLogger.getLevel();
 					stringBuilder.append(java.lang.String.format("\nMainLoggerLevel=[%s]", new object[]
 					{
 						level
 					}));
-				    Handler[] array2;
-				    int num3;
-				    int num4;
+				    Handler[] rootHandlers;
+				    int handlerCount;
+				    int i;
 				    Handler handler;
 				    try
 					{
 						array = rootLogger.getHandlers();
 						if (array != null && array.Length > 0)
 						{
-							array2 = array;
-							num3 = array2.Length;
-							num4 = 0;
-							while (num4 < num3)
+							rootHandlers = array;
+							handlerCount = rootHandlers.Length;
+							i = 0;
+							while (i < handlerCount)
 							{
-								handler = array2[num4];
+								handler = rootHandlers[i];
 								if ((object)handler is ConsoleHandler)
 								{
 									handler.setFormatter(CXJulUtils.sSimpleFormatter);
 									stringBuilder.append(java.lang.String.format("\n(%3d) [%s] setSimpleFormatter=[%b]", new object[]
 									{
-										java.lang.Integer.valueOf(num),
+										java.lang.Integer.valueOf(visitedCount),
 										"ConsoleHandler",
 										java.lang.Boolean.valueOf(true)
 									}));
@@ -400,15 +400,15 @@ namespace com.lornetro.util.logging.jul
 									handler.setFormatter(CXJulUtils.sSimpleFormatter);
 									stringBuilder.append(java.lang.String.format("\n(%3d) [%s] setSimpleFormatter=[%b]", new object[]
 									{
-										java.lang.Integer.valueOf(num),
+										java.lang.Integer.valueOf(visitedCount),
 										"FileHandler",
 										java.lang.Boolean.valueOf(true)
 									}));
 								}
-								// num counts every handler visited, not only the ones given the
+								// visitedCount counts every handler visited, not only the ones given the
 								// formatter.
-								num++;
-								num4++;
+								visitedCount++;
+								i++;
 							}
 						}
 					}
@@ -434,8 +434,8 @@ namespace com.lornetro.util.logging.jul
 				// The two counts differ only when the loop stopped early on an exception.
 				stringBuilder.append(java.lang.String.format("\nAll handlers configured=[%b] [%d/%d]", new object[]
 				{
-					java.lang.Boolean.valueOf(array.Length == num),
-					java.lang.Integer.valueOf(num),
+					java.lang.Boolean.valueOf(array.Length == visitedCount),
+					java.lang.Integer.valueOf(visitedCount),
 					java.lang.Integer.valueOf(array.Length)
 				}));
 				return stringBuilder.toString();
