@@ -34,25 +34,25 @@ namespace com.lornetro.util
 		{
 			// Only the first '<' is used; the date runs up to the next space or to the end.
 			// Example: "*.txt <20240101 x" gives date "20240101" and leaves "*.txt x".
-			int num = java.lang.String.instancehelper_indexOf(aFilter, '<');
+			int markPos = java.lang.String.instancehelper_indexOf(aFilter, '<');
 			string result;
-			if (num == -1)
+			if (markPos == -1)
 			{
 				result = aFilter;
 			}
 			else
 			{
-				int num2 = java.lang.String.instancehelper_indexOf(aFilter, ' ', num);
+				int spacePos = java.lang.String.instancehelper_indexOf(aFilter, ' ', markPos);
 				string aDate;
-				if (num2 == -1)
+				if (spacePos == -1)
 				{
-					aDate = aFilter.Substring(num + 1);
-					aFilter = aFilter.Substring(0, num);
+					aDate = aFilter.Substring(markPos + 1);
+					aFilter = aFilter.Substring(0, markPos);
 				}
 				else
 				{
-					aDate = aFilter.Substring(num + 1, num2 - (num + 1));
-					aFilter = java.lang.String.instancehelper_concat(aFilter.Substring(0, num), aFilter.Substring(num2 + 1));
+					aDate = aFilter.Substring(markPos + 1, spacePos - (markPos + 1));
+					aFilter = java.lang.String.instancehelper_concat(aFilter.Substring(0, markPos), aFilter.Substring(spacePos + 1));
 				}
 				// extractDate throws on an unknown length, and the constructor turns that into a
 				// CFacilitiesException with code 202.
@@ -73,25 +73,25 @@ namespace com.lornetro.util
 		{
 			// Same parsing as setFilterFileDateLess, but for '>'. It runs on the string already
 			// stripped of the '<' clause.
-			int num = java.lang.String.instancehelper_indexOf(aFilter, '>');
+			int markPos = java.lang.String.instancehelper_indexOf(aFilter, '>');
 			string result;
-			if (num == -1)
+			if (markPos == -1)
 			{
 				result = aFilter;
 			}
 			else
 			{
-				int num2 = java.lang.String.instancehelper_indexOf(aFilter, ' ', num);
+				int spacePos = java.lang.String.instancehelper_indexOf(aFilter, ' ', markPos);
 				string aDate;
-				if (num2 == -1)
+				if (spacePos == -1)
 				{
-					aDate = aFilter.Substring(num + 1);
-					aFilter = aFilter.Substring(0, num);
+					aDate = aFilter.Substring(markPos + 1);
+					aFilter = aFilter.Substring(0, markPos);
 				}
 				else
 				{
-					aDate = aFilter.Substring(num + 1, num2 - (num + 1));
-					aFilter = java.lang.String.instancehelper_concat(aFilter.Substring(0, num), aFilter.Substring(num2 + 1));
+					aDate = aFilter.Substring(markPos + 1, spacePos - (markPos + 1));
+					aFilter = java.lang.String.instancehelper_concat(aFilter.Substring(0, markPos), aFilter.Substring(spacePos + 1));
 				}
 				this.pMatchDateGreater = this.extractDate(aDate);
 				this.pMatchDateGreaterKindTest = 6;
@@ -316,7 +316,7 @@ namespace com.lornetro.util
 		{
 			// Directories are never tested or counted in pNbFiles, but they are always accepted
 			// and still counted in pNbAcceptedFiles.
-			bool flag = true;
+			bool accepted = true;
 			if (!aFile.isDirectory())
 			{
 				this.pNbFiles++;
@@ -326,27 +326,27 @@ namespace com.lornetro.util
 					// rejected.
 					if (this.pMatchDateLessKindTest == 5)
 					{
-						flag = (aFile.lastModified() < this.pMatchDateLess);
+						accepted = (aFile.lastModified() < this.pMatchDateLess);
 					}
-					if (flag)
+					if (accepted)
 					{
 						if (this.pMatchDateGreaterKindTest == 6)
 						{
-							flag = (aFile.lastModified() > this.pMatchDateGreater);
+							accepted = (aFile.lastModified() > this.pMatchDateGreater);
 						}
-						if (flag)
+						if (accepted)
 						{
 							string name = aFile.getName();
 							// 46 is '.'. The last dot splits the file name the same way the
 							// pattern was split.
-							int num = java.lang.String.instancehelper_lastIndexOf(name, 46);
-							bool flag2 = num > -1;
+							int dotPos = java.lang.String.instancehelper_lastIndexOf(name, 46);
+							bool hasDot = dotPos > -1;
 							// NOT on the extension accepts only names that have no dot.
 							if (this.pMatchExtKindTest == 4)
 							{
-								if (flag2)
+								if (hasDot)
 								{
-									flag = false;
+									accepted = false;
 								}
 							}
 							else
@@ -355,42 +355,42 @@ namespace com.lornetro.util
 								{
 									// With an active extension test, a file without a dot is
 									// rejected.
-									if (!flag2)
+									if (!hasDot)
 									{
-										flag = false;
+										accepted = false;
 									}
 									else
 									{
-										string aText = name.Substring(num + 1);
-										flag = this.doTest(aText, this.pMatchExt, this.pMatchExtKindTest);
+										string extension = name.Substring(dotPos + 1);
+										accepted = this.doTest(extension, this.pMatchExt, this.pMatchExtKindTest);
 									}
 								}
 							}
-							if (flag)
+							if (accepted)
 							{
-								string aText2;
-								if (!flag2)
+								string baseName;
+								if (!hasDot)
 								{
-									aText2 = name;
+									baseName = name;
 								}
 								else
 								{
-									aText2 = name.Substring(0, num);
+									baseName = name.Substring(0, dotPos);
 								}
 								// NOT on the name accepts only names with an empty base, such as
 								// ".profile".
 								if (this.pMatchNameKindTest == 4)
 								{
-									if (java.lang.String.instancehelper_length(aText2) > 0)
+									if (java.lang.String.instancehelper_length(baseName) > 0)
 									{
-										flag = false;
+										accepted = false;
 									}
 								}
 								else
 								{
 									if (this.pMatchNameKindTest != 0)
 									{
-										flag = this.doTest(aText2, this.pMatchName, this.pMatchNameKindTest);
+										accepted = this.doTest(baseName, this.pMatchName, this.pMatchNameKindTest);
 									}
 								}
 							}
@@ -406,10 +406,10 @@ namespace com.lornetro.util
 					}
 					// Any Java exception raised while testing, such as from lastModified, rejects
 					// the file instead of propagating.
-					flag = false;
+					accepted = false;
 				}
 			}
-			if (flag)
+			if (accepted)
 			{
 				this.pNbAcceptedFiles++;
 			}
@@ -417,9 +417,9 @@ namespace com.lornetro.util
 			// after this file.
 			if (this.pDisplay != null)
 			{
-				this.pDisplay.displayTestedFile(aFile, flag, this.pNbFiles, this.pNbAcceptedFiles);
+				this.pDisplay.displayTestedFile(aFile, accepted, this.pNbFiles, this.pNbAcceptedFiles);
 			}
-			return flag;
+			return accepted;
 		}
 		/// <summary>
 		/// These values are stored in the *KindTest fields. 0 means the part is not tested.
