@@ -23,8 +23,8 @@ namespace com.lornetro.util
 		private static int countUnicodeChar(string aText)
 		{
 			int num = 0;
-			int num2 = java.lang.String.instancehelper_length(aText);
-			for (int i = 0; i < num2; i++)
+			int length = java.lang.String.instancehelper_length(aText);
+			for (int i = 0; i < length; i++)
 			{
 				// Counts only characters that cannot be stored as one byte in the ISO-8859-1
 				// encoding set by myInit.
@@ -45,13 +45,13 @@ namespace com.lornetro.util
 		private static int countUnicodeEscapes(string aText)
 		{
 			int num = 0;
-			int num2 = java.lang.String.instancehelper_length(aText);
-			for (int i = 0; i < num2; i++)
+			int length = java.lang.String.instancehelper_length(aText);
+			for (int i = 0; i < length; i++)
 			{
 				// An escape needs a backslash, a 'u' and four digits, so at least five characters
 				// must follow the backslash.
 				if (java.lang.String.instancehelper_charAt(aText, i) == '\\'
-					&& i + 5 < num2
+					&& i + 5 < length
 					&& java.lang.String.instancehelper_charAt(aText, i + 1) == 'u'
 					&& nextFourCharAreDigits(aText, i + 1))
 				{
@@ -72,17 +72,17 @@ namespace com.lornetro.util
 		})]
 		private static bool nextFourCharAreDigits(string aText, int aOffset)
 		{
-			int num = aOffset + 1;
-			int num2 = num + 4;
+			int pos = aOffset + 1;
+			int end = pos + 4;
 			// If fewer than four characters follow the offset, the result is false without reading
 			// past the end.
-			int num3 = ((num2 > java.lang.String.instancehelper_length(aText)) ? 0 : 1);
-			while (num < num2 && num3 != 0)
+			int allDigits = ((end > java.lang.String.instancehelper_length(aText)) ? 0 : 1);
+			while (pos < end && allDigits != 0)
 			{
-				num3 &= (java.lang.Character.isDigit(java.lang.String.instancehelper_charAt(aText, num)) ? 1 : 0);
-				num++;
+				allDigits &= (java.lang.Character.isDigit(java.lang.String.instancehelper_charAt(aText, pos)) ? 1 : 0);
+				pos++;
 			}
-			return num3 != 0;
+			return allDigits != 0;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -122,20 +122,20 @@ namespace com.lornetro.util
 				return aText;
 			}
 			java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder();
-			int num = java.lang.String.instancehelper_length(aText);
-			for (int i = 0; i < num; i++)
+			int length = java.lang.String.instancehelper_length(aText);
+			for (int i = 0; i < length; i++)
 			{
-				int num2 = java.lang.String.instancehelper_charAt(aText, i);
+				int ch = java.lang.String.instancehelper_charAt(aText, i);
 				// Same test as in countUnicodeEscapes; a backslash that is not followed by a full
 				// escape is copied unchanged.
-				if (num2 == 92 && i + 5 < num && java.lang.String.instancehelper_charAt(aText, i + 1) == 'u' && nextFourCharAreDigits(aText, i + 1))
+				if (ch == 92 && i + 5 < length && java.lang.String.instancehelper_charAt(aText, i + 1) == 'u' && nextFourCharAreDigits(aText, i + 1))
 				{
 					stringBuilder.append((char)java.lang.Integer.parseInt(java.lang.String.instancehelper_substring(aText, i + 2, i + 6)));
 					i += 5;
 				}
 				else
 				{
-					stringBuilder.append((char)num2);
+					stringBuilder.append((char)ch);
 				}
 			}
 			return stringBuilder.toString();
@@ -155,20 +155,20 @@ namespace com.lornetro.util
 				return aText;
 			}
 			java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder();
-			int num = java.lang.String.instancehelper_length(aText);
-			for (int i = 0; i < num; i++)
+			int length = java.lang.String.instancehelper_length(aText);
+			for (int i = 0; i < length; i++)
 			{
-				int num2 = java.lang.String.instancehelper_charAt(aText, i);
-				if (num2 > 255)
+				int ch = java.lang.String.instancehelper_charAt(aText, i);
+				if (ch > 255)
 				{
 					stringBuilder.append("\\u");
 					// The code is passed as a decimal number, so the reading side parses it back
 					// as decimal.
-					stringBuilder.append(CXStringUtils.strAdjustRight(num2, 4));
+					stringBuilder.append(CXStringUtils.strAdjustRight(ch, 4));
 				}
 				else
 				{
-					stringBuilder.append((char)num2);
+					stringBuilder.append((char)ch);
 				}
 			}
 			return stringBuilder.toString();

@@ -62,26 +62,26 @@ namespace com.lornetro.util.reply
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal virtual java.lang.StringBuilder addMessagesInSB(java.lang.StringBuilder aSB, char aSeparator)
 		{
-			int num = (int)aSeparator;
-			int num2 = this.size();
-			CStringFacilities.addInStringDescr(aSB, "NbMess", num2);
-			if (num2 > 0)
+			int separator = (int)aSeparator;
+			int count = this.size();
+			CStringFacilities.addInStringDescr(aSB, "NbMess", count);
+			if (count > 0)
 			{
 				// When the list is empty, only the count is written and the separator is left out
 				// too.
-				if (num != 0)
+				if (separator != 0)
 				{
-					aSB.append((char)num);
+					aSB.append((char)separator);
 				}
-				int num3 = 0;
+				int index = 0;
 				Enumeration enumeration = this.elements();
 				while (enumeration.hasMoreElements())
 				{
-					aSB.append(((CReplyMessage)enumeration.nextElement()).toStringDescr(num3));
-					num3++;
-					if (num != 0 && num3 < num2)
+					aSB.append(((CReplyMessage)enumeration.nextElement()).toStringDescr(index));
+					index++;
+					if (separator != 0 && index < count)
 					{
-						aSB.append((char)num);
+						aSB.append((char)separator);
 					}
 				}
 			}
@@ -97,24 +97,24 @@ namespace com.lornetro.util.reply
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal virtual com.lornetro.tracecli.CTraceBuffer addMessagesInTB(com.lornetro.tracecli.CTraceBuffer aTB, char aSeparator)
 		{
-			int num = (int)aSeparator;
-			int num2 = this.size();
-			aTB.appendDescr("NbMess", num2);
-			if (num2 > 0)
+			int separator = (int)aSeparator;
+			int count = this.size();
+			aTB.appendDescr("NbMess", count);
+			if (count > 0)
 			{
-				if (num != 0)
+				if (separator != 0)
 				{
-					aTB.append((char)num);
+					aTB.append((char)separator);
 				}
-				int num3 = 0;
+				int index = 0;
 				Enumeration enumeration = this.elements();
 				while (enumeration.hasMoreElements())
 				{
-					aTB.append(((CReplyMessage)enumeration.nextElement()).toStringDescr(num3));
-					num3++;
-					if (num != 0 && num3 < num2)
+					aTB.append(((CReplyMessage)enumeration.nextElement()).toStringDescr(index));
+					index++;
+					if (separator != 0 && index < count)
 					{
-						aTB.append((char)num);
+						aTB.append((char)separator);
 					}
 				}
 			}
@@ -265,12 +265,12 @@ namespace com.lornetro.util.reply
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void addMessages(int aType, List aMessages)
 		{
-			int num = 0;
-			int num2 = aMessages.size();
-			while (num < num2)
+			int i = 0;
+			int count = aMessages.size();
+			while (i < count)
 			{
-				this.addMessage(aType, java.lang.String.instancehelper_toString((string)aMessages.get(num)));
-				num++;
+				this.addMessage(aType, java.lang.String.instancehelper_toString((string)aMessages.get(i)));
+				i++;
 			}
 		}
 

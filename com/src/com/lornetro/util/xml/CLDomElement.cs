@@ -161,28 +161,27 @@ namespace com.lornetro.util.xml
 		[Throws(new string[] { "com.lornetro.util.CException" })]
 		public override bool traverseNode(CTraverser aTraverser, int aLevel)
 		{
-			bool flag;
-			bool flag1 = aTraverser.doWhenTraverse(this, aLevel, ITraverser.When.jy);
+			bool done = aTraverser.doWhenTraverse(this, aLevel, ITraverser.When.jy);
 			if (aTraverser.hasException())
 			{
 				aTraverser.throwException();
 			}
-			if (!flag1)
+			if (!done)
 			{
-				flag1 = this.traverseAttributes(aTraverser, aLevel);
-				if (!flag1)
+				done = this.traverseAttributes(aTraverser, aLevel);
+				if (!done)
 				{
-					flag1 = aTraverser.doWhenTraverse(this, aLevel, ITraverser.When.ka);
+					done = aTraverser.doWhenTraverse(this, aLevel, ITraverser.When.ka);
 					if (aTraverser.hasException())
 					{
 						aTraverser.throwException();
 					}
-					if (!flag1)
+					if (!done)
 					{
-						flag1 = this.traverseChildNodes(aTraverser, aLevel);
-						if (!flag1)
+						done = this.traverseChildNodes(aTraverser, aLevel);
+						if (!done)
 						{
-							flag1 = aTraverser.doWhenTraverse(this, aLevel, ITraverser.When.jz);
+							done = aTraverser.doWhenTraverse(this, aLevel, ITraverser.When.jz);
 							if (aTraverser.hasException())
 							{
 								aTraverser.throwException();
@@ -190,16 +189,15 @@ namespace com.lornetro.util.xml
 							// Siblings are walked only below the starting level. A search started
 							// at level 0 on this element therefore stays inside its subtree and
 							// does not move on to the following siblings.
-							if (!flag1 && aLevel > 0)
+							if (!done && aLevel > 0)
 							{
-								flag1 = this.traverseSiblingNodes(aTraverser, aLevel);
+								done = this.traverseSiblingNodes(aTraverser, aLevel);
 							}
 						}
 					}
 				}
 			}
-			flag = flag1;
-			return flag;
+			return done;
 		}
 
 		public virtual string getTagName()
@@ -616,16 +614,16 @@ namespace com.lornetro.util.xml
 			/// </summary>
 			private int findAttributInList(string aAttributName)
 			{
-				int num = this.pList.size();
-				int num1 = 0;
-				while (num1 < num)
+				int count = this.pList.size();
+				int i = 0;
+				while (i < count)
 				{
-					string nodeName = ((CLDomAttribut)this.pList.get(num1)).getNodeName();
+					string nodeName = ((CLDomAttribut)this.pList.get(i)).getNodeName();
 					if (aAttributName.Equals(nodeName))
 					{
-						return num1;
+						return i;
 					}
-					num1++;
+					i++;
 				}
 				return -1;
 			}
