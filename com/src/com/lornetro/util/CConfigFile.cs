@@ -173,8 +173,8 @@ namespace com.lornetro.util
 		}
 
 		[HideFromJava]
-		protected CConfigFile(SerializationInfo A_0, StreamingContext A_1)
-			: base(A_0, A_1)
+		protected CConfigFile(SerializationInfo info, StreamingContext context)
+			: base(info, context)
 		{
 		}
 	}

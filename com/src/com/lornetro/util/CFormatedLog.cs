@@ -246,11 +246,11 @@ namespace com.lornetro.util
         [Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic)]
         [LineNumberTable(14)]
         [EditorBrowsable(EditorBrowsableState.Never)]
-        public virtual int compare(object obj1, object obj2)
+        public virtual int compare(object aFirst, object aSecond)
         {
             // This untyped overload only casts and delegates. Passing anything that is not a
             // Map.Entry fails at the cast.
-            return this.compare((Map.Entry)obj1, (Map.Entry)obj2);
+            return this.compare((Map.Entry)aFirst, (Map.Entry)aSecond);
         }
 
     }

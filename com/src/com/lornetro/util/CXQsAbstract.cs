@@ -49,7 +49,7 @@ namespace com.lornetro.util
 
 		protected internal abstract void parseInit();
 
-		protected internal abstract void parseAdd(string str1, string str2);
+		protected internal abstract void parseAdd(string aKey, string aValue);
 
 		[Signature("()[Ljava/util/Map$Entry<**>;")]
 		public abstract Map.Entry[] getEntries();

@@ -79,15 +79,15 @@ namespace com.lornetro.util
 					return false;
 				}
 				Map.Entry entry = (Map.Entry)o;
-				object obj = getKey();
-				object key = entry.getKey();
-				if (obj != key && (obj == null || !Object.instancehelper_equals(obj, key)))
+				object ownKey = getKey();
+				object otherKey = entry.getKey();
+				if (ownKey != otherKey && (ownKey == null || !Object.instancehelper_equals(ownKey, otherKey)))
 				{
 					return false;
 				}
-				object obj2 = getValue();
-				object value = entry.getValue();
-				if (obj2 != value && (obj2 == null || !Object.instancehelper_equals(obj2, value)))
+				object ownValue = getValue();
+				object otherValue = entry.getValue();
+				if (ownValue != otherValue && (ownValue == null || !Object.instancehelper_equals(ownValue, otherValue)))
 				{
 					return false;
 				}

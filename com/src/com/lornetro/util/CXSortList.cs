@@ -358,8 +358,8 @@ namespace com.lornetro.util
 		}
 
 		[global::IKVM.Attributes.HideFromJava]
-		protected CXSortList(global::System.Runtime.Serialization.SerializationInfo A_0, global::System.Runtime.Serialization.StreamingContext A_1)
-			: base(A_0, A_1)
+		protected CXSortList(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
 		{
 		}
 	}

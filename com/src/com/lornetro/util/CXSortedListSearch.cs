@@ -129,7 +129,7 @@ namespace com.lornetro.util
 			return result;
 		}
 
-		protected internal abstract int compareElem(object obj1, object obj2);
+		protected internal abstract int compareElem(object aFirst, object aSecond);
 
 		[HideFromJava]
 		protected CXSortedListSearch(SerializationInfo info, StreamingContext context) : base(info, context)

@@ -372,15 +372,15 @@ namespace com.lornetro.util
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[Modifiers(Modifiers.Public | Modifiers.Synthetic | Modifiers.Bridge)]
 			[LineNumberTable(149)]
-			public virtual int compare(object obj1, object obj2)
+			public virtual int compare(object aFirst, object aSecond)
 			{
-				return this.compare((CXTimer)obj1, (CXTimer)obj2);
+				return this.compare((CXTimer)aFirst, (CXTimer)aSecond);
 			}
 
 			[HideFromJava]
-			public virtual global::java.util.Comparator thenComparing(global::java.util.Comparator A_1)
+			public virtual global::java.util.Comparator thenComparing(global::java.util.Comparator other)
 			{
-				return global::java.util.Comparator.__n992a14a2cb15bee3f22bad92(this, A_1);
+				return global::java.util.Comparator.__n992a14a2cb15bee3f22bad92(this, other);
 			}
 
 			[HideFromJava]
@@ -390,33 +390,33 @@ namespace com.lornetro.util
 			}
 
 			[HideFromJava]
-			public virtual global::java.util.Comparator thenComparing(global::java.util.function.Function A_1, global::java.util.Comparator A_2)
+			public virtual global::java.util.Comparator thenComparing(global::java.util.function.Function keyExtractor, global::java.util.Comparator keyComparator)
 			{
-				return global::java.util.Comparator.__n992a14a2cb15bee3f22bad92(this, A_1, A_2);
+				return global::java.util.Comparator.__n992a14a2cb15bee3f22bad92(this, keyExtractor, keyComparator);
 			}
 
 			[HideFromJava]
-			public virtual global::java.util.Comparator thenComparing(global::java.util.function.Function A_1)
+			public virtual global::java.util.Comparator thenComparing(global::java.util.function.Function keyExtractor)
 			{
-				return global::java.util.Comparator.__n992a14a2cb15bee3f22bad92(this, A_1);
+				return global::java.util.Comparator.__n992a14a2cb15bee3f22bad92(this, keyExtractor);
 			}
 
 			[HideFromJava]
-			public virtual global::java.util.Comparator thenComparingInt(global::java.util.function.ToIntFunction A_1)
+			public virtual global::java.util.Comparator thenComparingInt(global::java.util.function.ToIntFunction keyExtractor)
 			{
-				return global::java.util.Comparator.__nb04b953c84fde04b7646fdaf(this, A_1);
+				return global::java.util.Comparator.__nb04b953c84fde04b7646fdaf(this, keyExtractor);
 			}
 
 			[HideFromJava]
-			public virtual global::java.util.Comparator thenComparingLong(global::java.util.function.ToLongFunction A_1)
+			public virtual global::java.util.Comparator thenComparingLong(global::java.util.function.ToLongFunction keyExtractor)
 			{
-				return global::java.util.Comparator.__na9863834c1fecd6e3862a9ac(this, A_1);
+				return global::java.util.Comparator.__na9863834c1fecd6e3862a9ac(this, keyExtractor);
 			}
 
 			[HideFromJava]
-			public virtual global::java.util.Comparator thenComparingDouble(global::java.util.function.ToDoubleFunction A_1)
+			public virtual global::java.util.Comparator thenComparingDouble(global::java.util.function.ToDoubleFunction keyExtractor)
 			{
-				return global::java.util.Comparator.__nf585929e0bbd59de4c59f838(this, A_1);
+				return global::java.util.Comparator.__nf585929e0bbd59de4c59f838(this, keyExtractor);
 			}
 
 			bool global::java.util.Comparator.equals(object obj)

@@ -281,7 +281,7 @@ namespace com.lornetro.util.archive
 		internal static EArchKind archKind;
 		private const long serialVersionUID = 7968691218803793772L;
 		
-		protected CXFileArchZip(SerializationInfo A_0, StreamingContext A_1) : base(A_0, A_1)
+		protected CXFileArchZip(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
 		}
 	}

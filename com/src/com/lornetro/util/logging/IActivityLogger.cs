@@ -70,16 +70,16 @@ namespace com.lornetro.util.logging
 		// out.
 		void close();
 
-		void logInfo(object obj, string str1, string str2);
+		void logInfo(object aLogger, string aMethod, string aLine);
 
-		void logWarn(object obj, string str1, string str2);
+		void logWarn(object aLogger, string aMethod, string aLine);
 
-		void logError(object obj, string str1, string str2, System.Exception t);
+		void logError(object aLogger, string aMethod, string aLine, System.Exception e);
 
 		IActivityRequester getRequester();
 
 		// Controls whether log(..., Level, ...) will emit anything at the given level.
-		bool isLoggable(Level l);
+		bool isLoggable(Level aLevel);
 
 		bool isErrorLoggable();
 
@@ -87,8 +87,8 @@ namespace com.lornetro.util.logging
 
 		bool isWarnLoggable();
 
-		void log(object obj, string str1, Level l, string str2);
+		void log(object aLogger, string aMethod, Level aLevel, string aLine);
 
-		void logError(object obj, string str1, string str2);
+		void logError(object aLogger, string aMethod, string aLine);
 	}
 }

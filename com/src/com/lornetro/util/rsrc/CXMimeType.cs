@@ -395,8 +395,8 @@ namespace com.lornetro.util.rsrc {
       [global::IKVM.Attributes.LineNumberTableAttribute(181)]
       [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
       [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-      public virtual int compare(object obj1, object obj2) {
-        return this.compare(((global::com.lornetro.util.rsrc.CXMimeType)(com.lornetro.util.rsrc.CXMimeType)obj1), ((global::com.lornetro.util.rsrc.CXMimeType)(com.lornetro.util.rsrc.CXMimeType)obj2));
+      public virtual int compare(object aFirst, object aSecond) {
+        return this.compare(((global::com.lornetro.util.rsrc.CXMimeType)(com.lornetro.util.rsrc.CXMimeType)aFirst), ((global::com.lornetro.util.rsrc.CXMimeType)(com.lornetro.util.rsrc.CXMimeType)aSecond));
       }
       [global::IKVM.Attributes.HideFromJavaAttribute(global::IKVM.Attributes.HideFromJavaFlags.Reflection | global::IKVM.Attributes.HideFromJavaFlags.StackWalk | global::IKVM.Attributes.HideFromJavaFlags.StackTrace)]
       public virtual global::java.util.Comparator thenComparing(global::java.util.Comparator other) => global::java.util.Comparator.__n992a14a2cb15bee3f22bad92((java.util.Comparator)this, other);

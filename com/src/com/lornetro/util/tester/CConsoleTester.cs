@@ -33,7 +33,7 @@ namespace com.lornetro.util.tester
 		private CTraceCli pTraceCli;
 		protected ITracer pTracer;
 
-		public abstract bool monitorCommand(string str, string str2, StringTokenizer st);
+		public abstract bool monitorCommand(string aCommand, string aLine, StringTokenizer aST);
 
 		public static StringBuilder addDescrInSB(StringBuilder aSB, string aId, string aValue)
 		{

@@ -19,7 +19,7 @@ namespace com.lornetro.util.xml {
 		#region ABSTRACTS API ....
 
 		//CXmlSaxHandler
-		public abstract void startElement(String str1, CXmlAttributs cxa, String str2);
+		public abstract void startElement(String aTagName, CXmlAttributs cxa, String aContent);
 
 		#endregion
 

@@ -10,7 +10,7 @@ namespace com.lornetro.util.xml
     {
         #region Methodes
         void startDocument();
-        void startElement(String str1, CXmlAttributs attributes, String str2);
+        void startElement(String aTagName, CXmlAttributs attributes, String aContent);
         void elementData(String str);
         void elementComment(String str);
         void endElement(String str);

@@ -75,9 +75,9 @@ namespace com.lornetro.util.xml.serialiser
         })]
         [EditorBrowsable(EditorBrowsableState.Never)]
         [LineNumberTable(22)]
-        public override object unSerialize(object obj1, object obj2)
+        public override object unSerialize(object aReadElt, object aResultObj)
         {
-            return this.unSerialize((Element) obj1, obj2);
+            return this.unSerialize((Element) aReadElt, aResultObj);
         }
     }
 
