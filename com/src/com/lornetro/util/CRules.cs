@@ -89,20 +89,20 @@ namespace com.lornetro.util
         }), MethodImpl(MethodImplOptions.NoInlining)]
         internal virtual bool match(string aText)
         {
-            int num = 0;
-            int num2 = this.size();
-            for (int i = 0; i < num2; i++)
+            int matchTotal = 0;
+            int ruleCount = this.size();
+            for (int i = 0; i < ruleCount; i++)
             {
                 CFindRule cFindRule = (CFindRule)this.get(i);
-                int num3 = cFindRule.match(aText);
-                CTracer.trace(this.pTracer, this, "match", "RuleNum", i, "Matching", Convert.ToString(num3));
-                if (num3 < 0)
+                int matching = cFindRule.match(aText);
+                CTracer.trace(this.pTracer, this, "match", "RuleNum", i, "Matching", Convert.ToString(matching));
+                if (matching < 0)
                 {
                     return false;
                 }
-                num += num3;
+                matchTotal += matching;
             }
-            return num > 0;
+            return matchTotal > 0;
         }
         [LineNumberTable(new byte[]
         {
@@ -117,35 +117,35 @@ namespace com.lornetro.util
         {
             CArgsTokenizer cArgsTokenizer = new CArgsTokenizer(this.pTracer);
             CArgsList cArgsList = cArgsTokenizer.tokenize(aWords);
-            int num = cArgsList.size();
-            CTracer.trace(this.pTracer, this, "load", "NbWords", num);
-            int num2 = 0;
-            int num3 = 0;
-            for (int i = 0; i < num; i++)
+            int wordCount = cArgsList.size();
+            CTracer.trace(this.pTracer, this, "load", "NbWords", wordCount);
+            int andWithPrevious = 0;
+            int noCase = 0;
+            for (int i = 0; i < wordCount; i++)
             {
-                string text = (string)cArgsList.get(i);
-                if ("and".Equals(text, StringComparison.OrdinalIgnoreCase))
+                string word = (string)cArgsList.get(i);
+                if ("and".Equals(word, StringComparison.OrdinalIgnoreCase))
                 {
-                    num2 = 1;
+                    andWithPrevious = 1;
                 }
                 else
                 {
-                    if ("or".Equals(text, StringComparison.OrdinalIgnoreCase))
+                    if ("or".Equals(word, StringComparison.OrdinalIgnoreCase))
                     {
-                        num2 = 0;
+                        andWithPrevious = 0;
                     }
                     else
                     {
-                        if ("nocase".Equals(text, StringComparison.OrdinalIgnoreCase))
+                        if ("nocase".Equals(word, StringComparison.OrdinalIgnoreCase))
                         {
-                            num3 = 1;
+                            noCase = 1;
                         }
                         else
                         {
                             CFindRule.ho();
-                            this.add(new CFindRule(this.pFindRules, text, num2 != 0, aNoCase || num3 != 0));
-                            num2 = 0;
-                            num3 = 0;
+                            this.add(new CFindRule(this.pFindRules, word, andWithPrevious != 0, aNoCase || noCase != 0));
+                            andWithPrevious = 0;
+                            noCase = 0;
                         }
                     }
                 }

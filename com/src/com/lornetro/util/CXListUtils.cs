@@ -94,32 +94,32 @@ namespace com.lornetro.util
         {
             Properties properties = new Properties();
             aFile.openReadLine();
-            for (string text = aFile.readLine(); text != null; text = aFile.readLine())
+            for (string line = aFile.readLine(); line != null; line = aFile.readLine())
             {
-                text = CXStringUtils.strFullTrim(text);
-                if (String.instancehelper_length(text) != 0 && !String.instancehelper_startsWith(text, "#"))
+                line = CXStringUtils.strFullTrim(line);
+                if (String.instancehelper_length(line) != 0 && !String.instancehelper_startsWith(line, "#"))
                 {
-                    string text2 = CXStringUtils.strLeft(text, "=");
+                    string key = CXStringUtils.strLeft(line, "=");
                     switch (aOptionKey)
                     {
-                        case 1:
-                            text2 = String.instancehelper_toUpperCase(text2);
+                        case PROP_UPPERCASE:
+                            key = String.instancehelper_toUpperCase(key);
                             break;
-                        case 2:
-                            text2 = String.instancehelper_toLowerCase(text2);
+                        case PROP_LOWERCASE:
+                            key = String.instancehelper_toLowerCase(key);
                             break;
                         default:
                             //does nothing
                             break;
                     }
-                    string text3 = CXStringUtils.strRight(text, "=");
+                    string value = CXStringUtils.strRight(line, "=");
                     switch (aOptionValue)
                     {
-                        case 1:
-                            text3 = String.instancehelper_toUpperCase(text3);
+                        case PROP_UPPERCASE:
+                            value = String.instancehelper_toUpperCase(value);
                             break;
-                        case 2:
-                            text3 = String.instancehelper_toLowerCase(text3);
+                        case PROP_LOWERCASE:
+                            value = String.instancehelper_toLowerCase(value);
                             break;
                         default:
                             //does nothing
@@ -127,7 +127,7 @@ namespace com.lornetro.util
                     }
                     // The case options are applied before storing, so with case folding keys
                     // differing only in case collapse into one entry.
-                    properties.put(text2, text3);
+                    properties.put(key, value);
                 }
             }
             // Only reached when reading succeeds; an exception from readLine leaves the file open.
@@ -227,22 +227,22 @@ namespace com.lornetro.util
                 while (iterator.hasNext())
                 {
                     Map.Entry entry = (Map.Entry)iterator.next();
-                    string text = (string)entry.getKey();
-                    string text2 = (string)entry.getValue();
-                    string text3;
+                    string key = (string)entry.getKey();
+                    string value = (string)entry.getValue();
+                    string valueInA;
                     if (aPropA != null)
                     {
                         // getProperty also searches aPropA's defaults, so a key present only as a
                         // default counts as present.
-                        text3 = aPropA.getProperty(text);
+                        valueInA = aPropA.getProperty(key);
                     }
                     else
                     {
-                        text3 = null;
+                        valueInA = null;
                     }
-                    if (text3 == null || !String.instancehelper_equals(text3, text2))
+                    if (valueInA == null || !String.instancehelper_equals(valueInA, value))
                     {
-                        properties.put(text, text2);
+                        properties.put(key, value);
                     }
                 }
             }

@@ -115,37 +115,37 @@ public class CXMainArgs : java.util.Properties {
 	[Throws(new string[] {"java.lang.Exception"})]
 	[LineNumberTable(new byte[] {159, 50, 66, 101, 139, 101, 138, 105, 100, 109, 106, 133, 138, 164, 105, 105, 133, 105, 232, 43, 234, 87, 100, 111})]
 	protected internal virtual void initArgList(string[] args) {
-		string text = null;
-		string text2 = null;
+		string token = null;
+		string pendingKey = null;
 		for (int i = 0; i < args.Length; i++) {
-			text = args[i];
+			token = args[i];
 			// A token is a key only when it starts with '-' and has at least one more character,
 			// so a lone "-" is taken as a value.
-			if (isKey(text)) {
-				text = keyValue(text);
+			if (isKey(token)) {
+				token = keyValue(token);
 				// A key followed straight by another key is stored with an empty value, so flags
 				// such as "-debug" still show up through getProperty.
-				if (text2 != null) {
-					putKey(text2, "");
+				if (pendingKey != null) {
+					putKey(pendingKey, "");
 				}
 				// Info keys are dropped here, and the token after one is then read as a stray
 				// value.
-				if (isKeyInfo(text)) {
-					text2 = null;
+				if (isKeyInfo(token)) {
+					pendingKey = null;
 				} else {
-					text2 = java.lang.String.instancehelper_toLowerCase(text);
+					pendingKey = java.lang.String.instancehelper_toLowerCase(token);
 				}
-			} else if (text2 != null) {
-				text = valueOfValue(text);
-				putKey(text2, text);
-				text2 = null;
-			} else if (java.lang.String.instancehelper_length(text) != 0) {
-				noArgException(text);
+			} else if (pendingKey != null) {
+				token = valueOfValue(token);
+				putKey(pendingKey, token);
+				pendingKey = null;
+			} else if (java.lang.String.instancehelper_length(token) != 0) {
+				noArgException(token);
 			}
 		}
 		// A key given as the last token still gets an empty value.
-		if (text2 != null) {
-			putKey(text2, "");
+		if (pendingKey != null) {
+			putKey(pendingKey, "");
 		}
 	}
 
@@ -288,21 +288,21 @@ public class CXMainArgs : java.util.Properties {
 		java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder();
 		if (hasInputArgs()) {
 			// The margin is used only when aMarginEx > 0.
-			string text = CXStringUtils.strFromChar(' ', aMarginEx);
+			string margin = CXStringUtils.strFromChar(' ', aMarginEx);
 			for (int i = 0; i < pInputArgs.Length; i++) {
-				string text2 = pInputArgs[i];
+				string arg = pInputArgs[i];
 				// The first token and every token starting with '-' begin a new line, and values
 				// follow on the same line after a space. For {"-a","x","-b"} the output is "\n-a
 				// x\n-b".
-				if (i == 0 || (java.lang.String.instancehelper_length(text2) > 0 && java.lang.String.instancehelper_charAt(text2, 0) == '-')) {
+				if (i == 0 || (java.lang.String.instancehelper_length(arg) > 0 && java.lang.String.instancehelper_charAt(arg, 0) == '-')) {
 					stringBuilder.append('\n');
 					if (aMarginEx > 0) {
-						stringBuilder.append(text);
+						stringBuilder.append(margin);
 					}
 				} else {
 					stringBuilder.append(' ');
 				}
-				stringBuilder.append(text2);
+				stringBuilder.append(arg);
 			}
 		}
 		return stringBuilder.toString();
