@@ -128,24 +128,24 @@ namespace com.lornetro.util {
             // Rebuilds a file name for a locale, keeping the extension. "texts_fr.properties" with
             // Locale.GERMANY gives "texts_de.properties", and "texts.properties" with Locale.UK
             // gives "texts_en_GB.properties".
-            var text = "";
-            var num = String.instancehelper_indexOf(aName, 46);
-            if (num > -1) {
-                text = String.instancehelper_substring(aName, num);
-                aName = String.instancehelper_substring(aName, 0, num);
+            var extension = "";
+            var dotPos = String.instancehelper_indexOf(aName, 46);
+            if (dotPos > -1) {
+                extension = String.instancehelper_substring(aName, dotPos);
+                aName = String.instancehelper_substring(aName, 0, dotPos);
             }
             // Everything from the first underscore on is taken as the old locale suffix and
             // dropped, so a base name that itself holds an underscore loses its tail too.
-            var num2 = String.instancehelper_indexOf(aName, 95);
-            if (num2 > -1) {
-                aName = String.instancehelper_substring(aName, 0, num2);
+            var underscorePos = String.instancehelper_indexOf(aName, 95);
+            if (underscorePos > -1) {
+                aName = String.instancehelper_substring(aName, 0, underscorePos);
             }
             var stringBuilder = new StringBuilder(64);
             stringBuilder.append(aName);
             stringBuilder.append('_');
             stringBuilder.append(localeToSimplifiedLocale(aLocale));
-            if (num > -1) {
-                stringBuilder.append(text);
+            if (dotPos > -1) {
+                stringBuilder.append(extension);
             }
             return stringBuilder.toString();
         }
@@ -185,9 +185,9 @@ namespace com.lornetro.util {
                     239, 60, 231, 70
                 })]
         public static string getLangsIdsInString(char aSeparator) {
-            var num2 = LANGS.Length;
-            var stringBuilder = new StringBuilder(num2 + 8);
-            for (var i = 0; i < num2; i++) {
+            var langCount = LANGS.Length;
+            var stringBuilder = new StringBuilder(langCount + 8);
+            for (var i = 0; i < langCount; i++) {
                 if (i > 0) {
                     stringBuilder.append(aSeparator);
                 }
@@ -201,9 +201,9 @@ namespace com.lornetro.util {
                     159, 2, 65, 67, 104, 104, 135, 12, 199
                 })]
         public static string[] getLangsLibs(Locale aLocale, bool aWithCodeLangPrefix) {
-            var num2 = LANGS.Length;
-            var array = new string[num2];
-            for (var i = 0; i < num2; i++) {
+            var langCount = LANGS.Length;
+            var array = new string[langCount];
+            for (var i = 0; i < langCount; i++) {
                 array[i] = buildLangsLibs(i, aLocale, aWithCodeLangPrefix);
             }
             return array;
@@ -237,11 +237,11 @@ namespace com.lornetro.util {
                     246, 60, 231, 70
                 })]
         public static string getLangsLibsInString(Locale aLocale, char aSeparator) {
-            var num2 = LANGS.Length;
+            var langCount = LANGS.Length;
             // Starting capacity assumes about sixteen characters per name; the builder grows when
             // names are longer.
-            var stringBuilder = new StringBuilder(num2 * LANG_CAN_N);
-            for (var i = 0; i < num2; i++) {
+            var stringBuilder = new StringBuilder(langCount * LANG_CAN_N);
+            for (var i = 0; i < langCount; i++) {
                 if (i > 0) {
                     stringBuilder.append(aSeparator);
                 }
@@ -377,11 +377,11 @@ namespace com.lornetro.util {
                     243, 60, 231, 70
                 })]
         public static string getLocalesInString(char aSeparator) {
-            var num2 = LANGS.Length;
-            var stringBuilder = new StringBuilder(num2 * 8);
+            var langCount = LANGS.Length;
+            var stringBuilder = new StringBuilder(langCount * 8);
             // Indexes run from 1 because they are language indexes, not array positions; the
             // separator goes only between items.
-            for (var i = 1; i <= num2; i++) {
+            for (var i = 1; i <= langCount; i++) {
                 if (i > 1) {
                     stringBuilder.append(aSeparator);
                 }
@@ -399,20 +399,20 @@ namespace com.lornetro.util {
             // Returns null when the name has no underscore before the first dot. Otherwise the
             // parts after the first underscore become language, country and variant, empty when
             // absent, so "texts_en_GB.properties" gives en_GB.
-            var num = String.instancehelper_indexOf(aName, 46);
-            if (num > -1) {
-                aName = String.instancehelper_substring(aName, 0, num);
+            var dotPos = String.instancehelper_indexOf(aName, 46);
+            if (dotPos > -1) {
+                aName = String.instancehelper_substring(aName, 0, dotPos);
             }
-            var num2 = String.instancehelper_indexOf(aName, 95);
-            if (num2 <= -1) {
+            var underscorePos = String.instancehelper_indexOf(aName, 95);
+            if (underscorePos <= -1) {
                 return null;
             }
             var stringTokenizer =
-                    new StringTokenizer(String.instancehelper_substring(aName, num2), "_");
-            var text = !stringTokenizer.hasMoreTokens() ? "" : stringTokenizer.nextToken();
-            var text2 = !stringTokenizer.hasMoreTokens() ? "" : stringTokenizer.nextToken();
-            var text3 = !stringTokenizer.hasMoreTokens() ? "" : stringTokenizer.nextToken();
-            return new Locale(text, text2, text3);
+                    new StringTokenizer(String.instancehelper_substring(aName, underscorePos), "_");
+            var language = !stringTokenizer.hasMoreTokens() ? "" : stringTokenizer.nextToken();
+            var country = !stringTokenizer.hasMoreTokens() ? "" : stringTokenizer.nextToken();
+            var variant = !stringTokenizer.hasMoreTokens() ? "" : stringTokenizer.nextToken();
+            return new Locale(language, country, variant);
         }
 
         [LineNumberTable(new byte[]
@@ -1369,50 +1369,50 @@ namespace com.lornetro.util {
             // Position i must hold the language whose _N constant is i + 1; getLocales,
             // localeToLangId and buildLangsLibs rely on that, and a reordering would pair codes
             // with the wrong locales.
-            var array = new string[19];
-            array[0] = "FRA";
-            array[1] = LANG_ENG;
-            array[2] = "ITA";
-            array[3] = LANG_SPA;
-            array[4] = LANG_POR;
-            array[5] = LANG_GER;
-            array[6] = LANG_DUT;
-            array[7] = LANG_BRI;
-            array[8] = LANG_TUR;
-            array[9] = LANG_POL;
-            array[10] = LANG_ARA;
-            array[11] = LANG_CHI;
-            array[12] = LANG_HEB;
-            array[13] = LANG_RUM;
-            array[14] = LANG_CHT;
-            array[15] = LANG_CAN;
-            array[16] = LANG_HUN;
-            array[17] = LANG_CZE;
-            array[18] = LANG_RUS;
-            LANGS = array;
+            var langs = new string[19];
+            langs[0] = "FRA";
+            langs[1] = LANG_ENG;
+            langs[2] = "ITA";
+            langs[3] = LANG_SPA;
+            langs[4] = LANG_POR;
+            langs[5] = LANG_GER;
+            langs[6] = LANG_DUT;
+            langs[7] = LANG_BRI;
+            langs[8] = LANG_TUR;
+            langs[9] = LANG_POL;
+            langs[10] = LANG_ARA;
+            langs[11] = LANG_CHI;
+            langs[12] = LANG_HEB;
+            langs[13] = LANG_RUM;
+            langs[14] = LANG_CHT;
+            langs[15] = LANG_CAN;
+            langs[16] = LANG_HUN;
+            langs[17] = LANG_CZE;
+            langs[18] = LANG_RUS;
+            LANGS = langs;
             // Built in the same order as LANGS, so the same position gives the country code of the
             // same language.
-            var array2 = new string[19];
-            array2[0] = "FRA";
-            array2[1] = LANG_ENG_P;
-            array2[2] = "ITA";
-            array2[3] = LANG_SPA_P;
-            array2[4] = LANG_POR_P;
-            array2[5] = LANG_GER_P;
-            array2[6] = LANG_DUT_P;
-            array2[7] = LANG_BRI_P;
-            array2[8] = LANG_TUR_P;
-            array2[9] = LANG_POL_P;
-            array2[10] = LANG_ARA_P;
-            array2[11] = LANG_CHI_P;
-            array2[12] = LANG_HEB_P;
-            array2[13] = LANG_RUM_P;
-            array2[14] = LANG_CHT_P;
-            array2[15] = LANG_CAN_P;
-            array2[16] = LANG_HUN_P;
-            array2[17] = LANG_CZE_P;
-            array2[18] = LANG_RUS_P;
-            LANGS_P = array2;
+            var langsP = new string[19];
+            langsP[0] = "FRA";
+            langsP[1] = LANG_ENG_P;
+            langsP[2] = "ITA";
+            langsP[3] = LANG_SPA_P;
+            langsP[4] = LANG_POR_P;
+            langsP[5] = LANG_GER_P;
+            langsP[6] = LANG_DUT_P;
+            langsP[7] = LANG_BRI_P;
+            langsP[8] = LANG_TUR_P;
+            langsP[9] = LANG_POL_P;
+            langsP[10] = LANG_ARA_P;
+            langsP[11] = LANG_CHI_P;
+            langsP[12] = LANG_HEB_P;
+            langsP[13] = LANG_RUM_P;
+            langsP[14] = LANG_CHT_P;
+            langsP[15] = LANG_CAN_P;
+            langsP[16] = LANG_HUN_P;
+            langsP[17] = LANG_CZE_P;
+            langsP[18] = LANG_RUS_P;
+            LANGS_P = langsP;
         }
     }
 }
