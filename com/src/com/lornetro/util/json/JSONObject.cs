@@ -226,21 +226,21 @@ namespace com.lornetro.util.json
 			}
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(aString.Length + 2);
 			stringBuilder.Append('"');
-			char c = '\0';
-			foreach (char c2 in aString)
+			char previous = '\0';
+			foreach (char ch in aString)
 			{
-				switch (c2)
+				switch (ch)
 				{
 				case '"':
 				case '\\':
-					stringBuilder.Append('\\').Append(c2);
+					stringBuilder.Append('\\').Append(ch);
 					break;
 				case '/':
-					if (c == '<')
+					if (previous == '<')
 					{
 						stringBuilder.Append('\\');
 					}
-					stringBuilder.Append(c2);
+					stringBuilder.Append(ch);
 					break;
 				case '\b':
 					stringBuilder.Append("\\b");
@@ -258,17 +258,17 @@ namespace com.lornetro.util.json
 					stringBuilder.Append("\\r");
 					break;
 				default:
-					if (c2 < ' ' || (c2 >= '\u0080' && c2 < '\u00a0') || (c2 >= '\u2000' && c2 < '\u2100'))
+					if (ch < ' ' || (ch >= '\u0080' && ch < '\u00a0') || (ch >= '\u2000' && ch < '\u2100'))
 					{
-						stringBuilder.Append("\\u").Append(((int)c2).ToString("x4"));
+						stringBuilder.Append("\\u").Append(((int)ch).ToString("x4"));
 					}
 					else
 					{
-						stringBuilder.Append(c2);
+						stringBuilder.Append(ch);
 					}
 					break;
 				}
-				c = c2;
+				previous = ch;
 			}
 			stringBuilder.Append('"');
 			return stringBuilder.ToString();
@@ -353,12 +353,12 @@ namespace com.lornetro.util.json
 			}
 			else if (aValue is double || aValue is float)
 			{
-				double num2 = Convert.ToDouble(aValue, CultureInfo.InvariantCulture);
-				if (double.IsNaN(num2) || double.IsInfinity(num2))
+				double number = Convert.ToDouble(aValue, CultureInfo.InvariantCulture);
+				if (double.IsNaN(number) || double.IsInfinity(number))
 				{
 					throw new JSONException("JSON does not allow non-finite numbers.");
 				}
-				aSB.Append(num2.ToString("R", CultureInfo.InvariantCulture));
+				aSB.Append(number.ToString("R", CultureInfo.InvariantCulture));
 			}
 			else if (aValue is JSONString)
 			{
@@ -540,19 +540,19 @@ namespace com.lornetro.util.json
 					{
 						return NULL;
 					}
-					long num2;
-					if (long.TryParse(text, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out num2))
+					long longValue;
+					if (long.TryParse(text, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out longValue))
 					{
-						if (num2 >= int.MinValue && num2 <= int.MaxValue)
+						if (longValue >= int.MinValue && longValue <= int.MaxValue)
 						{
-							return (int)num2;
+							return (int)longValue;
 						}
-						return num2;
+						return longValue;
 					}
-					double num3;
-					if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out num3))
+					double doubleValue;
+					if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out doubleValue))
 					{
-						return num3;
+						return doubleValue;
 					}
 					pPos = num;
 					throw error(new java.lang.StringBuilder().append("Bad value [").append(text).append("]").toString());
@@ -584,8 +584,8 @@ namespace com.lornetro.util.json
 					{
 						throw error("Unterminated string");
 					}
-					char c2 = pText[pPos++];
-					switch (c2)
+					char escaped = pText[pPos++];
+					switch (escaped)
 					{
 					case 'b':
 						stringBuilder.Append('\b');
@@ -604,12 +604,12 @@ namespace com.lornetro.util.json
 						break;
 					case 'u':
 					{
-						int num;
-						if (pPos + 4 > pText.Length || !int.TryParse(pText.Substring(pPos, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out num))
+						int codePoint;
+						if (pPos + 4 > pText.Length || !int.TryParse(pText.Substring(pPos, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out codePoint))
 						{
 							throw error("Illegal escape");
 						}
-						stringBuilder.Append((char)num);
+						stringBuilder.Append((char)codePoint);
 						pPos += 4;
 						break;
 					}
@@ -617,7 +617,7 @@ namespace com.lornetro.util.json
 					case '\'':
 					case '/':
 					case '\\':
-						stringBuilder.Append(c2);
+						stringBuilder.Append(escaped);
 						break;
 					default:
 						throw error("Illegal escape");

@@ -83,25 +83,25 @@ namespace com.lornetro.util.regexp
 		})]
         internal virtual void process(string spec)
         {
-            // spec includes its brackets: i starts past "[" and num stops before "]". A "^" right
+            // spec includes its brackets: i starts past "[" and end stops before "]". A "^" right
             // after "[" negates the class.
             int i = 1;
-            int num = java.lang.String.instancehelper_length(spec) - 1;
+            int end = java.lang.String.instancehelper_length(spec) - 1;
             if (java.lang.String.instancehelper_charAt(spec, i) == '^')
             {
                 i++;
                 this.@in = false;
             }
-            while (i < num)
+            while (i < end)
             {
                 char c = java.lang.String.instancehelper_charAt(spec, i++);
-                int num2 = (int)c;
+                int code = (int)c;
                 if (c == '-')
                 {
                     // A "-" with a character after it forms a range from the character before it,
                     // which was already added, to the one after. A "-" just before "]" is added
                     // literally.
-                    if (i < num)
+                    if (i < end)
                     {
                         char lo = java.lang.String.instancehelper_charAt(spec, i - 2);
                         this.addChars(lo, java.lang.String.instancehelper_charAt(spec, i++));
@@ -110,43 +110,43 @@ namespace com.lornetro.util.regexp
                 }
                 else if (c == '\\')
                 {
-                    char c2 = java.lang.String.instancehelper_charAt(spec, i++);
-                    num2 = (int)c2;
+                    char escaped = java.lang.String.instancehelper_charAt(spec, i++);
+                    code = (int)escaped;
                     // \d, \s and \w add their sets, and the uppercase forms add the complement.
                     // \b, \f, \n, \r and \t become backspace, form feed, newline, carriage return
                     // and tab. Any other escaped character stands for itself.
-                    switch (c2)
+                    switch (escaped)
                     {
                         case 'd':
                         case 'D':
-                            this.merge(CharClass.dClass, c2 == 'D');
+                            this.merge(CharClass.dClass, escaped == 'D');
                             continue;
                         case 's':
                         case 'S':
-                            this.merge(CharClass.sClass, c2 == 'S');
+                            this.merge(CharClass.sClass, escaped == 'S');
                             continue;
                         case 'w':
                         case 'W':
-                            this.merge(CharClass.wClass, c2 == 'W');
+                            this.merge(CharClass.wClass, escaped == 'W');
                             continue;
                         case 'b':
-                            num2 = 8;
+                            code = 8;
                             break;
                         case 'f':
-                            num2 = 12;
+                            code = 12;
                             break;
                         case 'n':
-                            num2 = 10;
+                            code = 10;
                             break;
                         case 'r':
-                            num2 = 13;
+                            code = 13;
                             break;
                         case 't':
-                            num2 = 9;
+                            code = 9;
                             break;
                     }
                 }
-                this.addChar(num2);
+                this.addChar(code);
             }
         }
 
@@ -173,12 +173,12 @@ namespace com.lornetro.util.regexp
             // to 255 except 48 to 57. other.@in is not consulted.
             for (int i = 0; i < this.bits.Length; i++)
             {
-                int num2 = other.bits[i];
+                int word = other.bits[i];
                 if (invert)
                 {
-                    num2 ^= -1;
+                    word ^= -1;
                 }
-                this.bits[i] |= num2;
+                this.bits[i] |= word;
             }
         }
 
@@ -192,15 +192,15 @@ namespace com.lornetro.util.regexp
             // included.
             if (c0 > c1)
             {
-                int num = c0;
+                int swap = c0;
                 c0 = c1;
-                c1 = num;
+                c1 = swap;
             }
             while (c0 <= c1)
             {
-                int num2 = c0;
+                int code = c0;
                 c0++;
-                this.addChar(num2);
+                this.addChar(code);
             }
         }
 
@@ -272,23 +272,23 @@ namespace com.lornetro.util.regexp
             {
                 if (this.charInClass(i))
                 {
-                    int num = i + 1;
-                    while (num < 255 && this.charInClass(num))
+                    int runEnd = i + 1;
+                    while (runEnd < 255 && this.charInClass(runEnd))
                     {
-                        num++;
+                        runEnd++;
                     }
-                    int num2 = num - i;
+                    int runLength = runEnd - i;
                     stringBuilder.append(this.ppChar(i));
-                    if (num2 > 2)
+                    if (runLength > 2)
                     {
                         stringBuilder.append('-');
                     }
-                    if (num2 > 1)
+                    if (runLength > 1)
                     {
-                        stringBuilder.append(this.ppChar(num - 1));
+                        stringBuilder.append(this.ppChar(runEnd - 1));
                     }
-                    // Resumes after the run, since the loop's increment moves i to num.
-                    i = num - 1;
+                    // Resumes after the run, since the loop's increment moves i to runEnd.
+                    i = runEnd - 1;
                 }
             }
             stringBuilder.append(']');
