@@ -97,21 +97,21 @@ namespace com.lornetro.util
 		public static string[] getCallersNames(int wLimit)
 		{
 			
-			Class[] array = getCallers();
-			int num = array.Length;
+			Class[] callers = getCallers();
+			int count = callers.Length;
 			// A negative limit means no limit; a limit of 0 returns an empty array.
-			if (wLimit > -1 && num > wLimit)
+			if (wLimit > -1 && count > wLimit)
 			{
-				num = wLimit;
+				count = wLimit;
 			}
-			string[] array2 = new string[num];
-			int num2 = 0;
-			while (num2 < num)
+			string[] names = new string[count];
+			int i = 0;
+			while (i < count)
 			{
-				array2[num2] = array[num2].getName();
-				num2++;
+				names[i] = callers[i].getName();
+				i++;
 			}
-			return array2;
+			return names;
 		}
 
 		[Signature("()Ljava/lang/Class<*>;")]
@@ -194,14 +194,14 @@ namespace com.lornetro.util
 			{
 				num = wLimit;
 			}
-			Class[] array2 = new Class[num];
-			int num2 = 0;
-			while (num2 < num)
+			Class[] result = new Class[num];
+			int i = 0;
+			while (i < num)
 			{
-				array2[num2] = array[num2];
-				num2++;
+				result[i] = array[i];
+				i++;
 			}
-			return array2;
+			return result;
 		}
 
 		[LineNumberTable(115)]

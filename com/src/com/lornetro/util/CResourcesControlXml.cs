@@ -42,59 +42,59 @@ namespace com.lornetro.util
             StringBuilder stringBuilder = new StringBuilder((aStr != null) ? aStr.Length : 0);
             if (aStr != null && aStr.Length != 0)
             {
-                int num = 0;
+                int backslashCount = 0;
                 int length = aStr.Length;
-                int num2 = 0;
+                int i = 0;
                 while (true)
                 {
-                    while (num2 < length)
+                    while (i < length)
                     {
-                        int num3 = aStr[num2];
-                        if (num3 == 92)
+                        int ch = aStr[i];
+                        if (ch == 92)
                         {
-                            num++;
-                            if (num == 2)
+                            backslashCount++;
+                            if (backslashCount == 2)
                             {
                                 stringBuilder.append('\\');
-                                num = 0;
+                                backslashCount = 0;
                             }
                         }
                         else
                         {
-                            if (num == 0)
+                            if (backslashCount == 0)
                             {
-                                stringBuilder.append((char)num3);
+                                stringBuilder.append((char)ch);
                             }
                             else
                             {
-                                if (num3 == 114)
+                                if (ch == 114)
                                 {
                                     stringBuilder.append(System.Convert.ToChar(13));
                                 }
                                 else
                                 {
-                                    if (num3 == 116)
+                                    if (ch == 116)
                                     {
                                         stringBuilder.append('\t');
                                     }
                                     else
                                     {
-                                        if (num3 == 110)
+                                        if (ch == 110)
                                         {
                                             stringBuilder.append('\n');
                                         }
                                         else
                                         {
-                                            stringBuilder.append('\\').append((char)num3);
+                                            stringBuilder.append('\\').append((char)ch);
                                         }
                                     }
                                 }
-                                num = 0;
+                                backslashCount = 0;
                             }
                         }
-                        num2++;
+                        i++;
                     }
-                    if (num == 1)
+                    if (backslashCount == 1)
                     {
                         stringBuilder.append('\\');
                     }

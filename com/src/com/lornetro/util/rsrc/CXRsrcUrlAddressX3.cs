@@ -202,28 +202,28 @@ namespace com.lornetro.util.rsrc
             text = new StringBuilder().append(text).append("&SUP=").append(getSupVers()).toString();
             // This inner client address is passed as the value of URL; it is percent-encoded
             // further down so its own ":", "&", "=" and "?" do not break the outer query.
-            string text2 = new StringBuilder().append("http://").append(getServer()).append(":")
+            string clientUrl = new StringBuilder().append("http://").append(getServer()).append(":")
                 .append(getPort()).toString();
-            text2 = new StringBuilder().append(text2)
+            clientUrl = new StringBuilder().append(clientUrl)
                 .append("/adxweb/X3_CLIENT/WEBF/_INT/HTML/X3.htm?K=adxweb&P=adxwebdata/").append(getSolution())
                 .append("&L=HTML&X=FENW").toString();
             // The workflow suffix is added after the encoded inner address, not inside it, so the
             // client reads these flags as separate top-level parameters.
-            string text3 = "";
+            string workflowSuffix = "";
             if (!silentClose)
-                text3 = "&lornetro.noclose";
+                workflowSuffix = "&lornetro.noclose";
 
             // The variante is joined to the function with "~", giving for example "GESOAUS~V1";
             // with no variante it is just "GESOAUS".
-            text3 = new StringBuilder().append(text3).append("&lornetro.wkf=").append(getFonction())
+            workflowSuffix = new StringBuilder().append(workflowSuffix).append("&lornetro.wkf=").append(getFonction())
                 .append(getVariante()).toString();
             // The workflow parameter is slash-separated in a fixed order: function, return mode,
             // event, operation, keys. For example "GESOAUS/1/%20/A/K1~K2".
-            text3 = new StringBuilder().append(text3).append("/").append(getRetour()).toString();
-            text3 = new StringBuilder().append(text3).append("/").append(getEvent()).toString();
-            text3 = new StringBuilder().append(text3).append("/").append(getOperation()).toString();
-            text3 = new StringBuilder().append(text3).append("/").append(getKeys()).toString();
-            return new StringBuilder().append(text).append("&URL=").append(encode(text2)).append(text3)
+            workflowSuffix = new StringBuilder().append(workflowSuffix).append("/").append(getRetour()).toString();
+            workflowSuffix = new StringBuilder().append(workflowSuffix).append("/").append(getEvent()).toString();
+            workflowSuffix = new StringBuilder().append(workflowSuffix).append("/").append(getOperation()).toString();
+            workflowSuffix = new StringBuilder().append(workflowSuffix).append("/").append(getKeys()).toString();
+            return new StringBuilder().append(text).append("&URL=").append(encode(clientUrl)).append(workflowSuffix)
                 .toString();
         }
 

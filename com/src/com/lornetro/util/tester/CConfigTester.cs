@@ -37,16 +37,16 @@ namespace com.lornetro.util.tester
 			// Null arrays and null or empty entries give an empty config rather than an error.
 			if (aArgs != null)
 			{
-				int num = aArgs.Length;
-				int num2 = 0;
+				int count = aArgs.Length;
+				int i = 0;
 				while (true)
 				{
-					if (num2 >= num)
+					if (i >= count)
 					{
 						break;
 					}
-					this.initProperties(aArgs[num2]);
-					num2++;
+					this.initProperties(aArgs[i]);
+					i++;
 				}
 			}
 		}
@@ -64,26 +64,25 @@ namespace com.lornetro.util.tester
 				StringTokenizer stringTokenizer = new StringTokenizer(aArgs, "&");
 				while (stringTokenizer.hasMoreTokens())
 				{
-					string text = stringTokenizer.nextToken();
+					string pair = stringTokenizer.nextToken();
 					// 61 is '='. Only the first '=' splits, so "k=a=b" stores "a=b". Tokens with
 					// no '=' or starting with '=' are dropped.
-					int num = java.lang.String.instancehelper_indexOf(text, 61);
-					if (num > 0)
+					int eqPos = java.lang.String.instancehelper_indexOf(pair, 61);
+					if (eqPos > 0)
 					{
-						string text2 = java.lang.String.instancehelper_substring(text, 0, num);
-						string text3;
+						string key = java.lang.String.instancehelper_substring(pair, 0, eqPos);
+						string value;
 						// "k=" stores an empty string; substring past the end would return the
 						// same, so this branch only spells it out.
-						if (num < java.lang.String.instancehelper_length(text) - 1)
+						if (eqPos < java.lang.String.instancehelper_length(pair) - 1)
 						{
-							text3 = java.lang.String.instancehelper_substring(text, num + 1);
+							value = java.lang.String.instancehelper_substring(pair, eqPos + 1);
 						}
 						else
 						{
-							string text4 = "";
-							text3 = text4;
+							value = "";
 						}
-						this.put(text2, text3);
+						this.put(key, value);
 					}
 				}
 			}
