@@ -117,26 +117,26 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal virtual long delete(long aOffset, long aLen)
 		{
-			// num is the end of the range to delete; num2 is how many bytes follow it and must be
+			// rangeEnd is the end of the range to delete; tailLength is how many bytes follow it and must be
 			// shifted down.
-			long num = aOffset + aLen;
-			long num2 = this.pLength - num;
-			long num3;
-			if (num2 > 0L)
+			long rangeEnd = aOffset + aLen;
+			long tailLength = this.pLength - rangeEnd;
+			long deleted;
+			if (tailLength > 0L)
 			{
 				// The tail is moved over the deleted range; e.g. length 10, delete offset 2 len 3
 				// moves bytes 5..9 to 2..6 and leaves length 7.
-				ByteCodeHelper.arraycopy_primitive_1(this.pBuffer, CBlocBuffer.toInt(num), this.pBuffer, CBlocBuffer.toInt(aOffset), CBlocBuffer.toInt(num2));
-				num3 = aLen;
+				ByteCodeHelper.arraycopy_primitive_1(this.pBuffer, CBlocBuffer.toInt(rangeEnd), this.pBuffer, CBlocBuffer.toInt(aOffset), CBlocBuffer.toInt(tailLength));
+				deleted = aLen;
 			}
 			else
 			{
 				// When the range reaches or passes the end, only the bytes from aOffset to the end
 				// are removed, so the count can be less than aLen.
-				num3 = this.pLength - aOffset;
+				deleted = this.pLength - aOffset;
 			}
-			this.pLength -= num3;
-			return num3;
+			this.pLength -= deleted;
+			return deleted;
 		}
 
 		[LineNumberTable(104)]

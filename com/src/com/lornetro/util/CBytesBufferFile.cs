@@ -84,15 +84,14 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private long flush(bool aKeepOpen)
 		{
-			int num = aKeepOpen?1:0;
-			long num2 = 0L;
+			long result = 0L;
 			if (hasMemoryBuff() && !pMemoryBuff.isEmpty())
 			{
 				traceFlush(pMemoryBuff.getLength());
-				store(num != 0, pMemoryBuff.getBuffer(), 0, CBlocBuffer.toInt(pMemoryBuff.getLength()));
+				store(aKeepOpen, pMemoryBuff.getBuffer(), 0, CBlocBuffer.toInt(pMemoryBuff.getLength()));
 				pMemoryBuff.delete();
 			}
-			return num2;
+			return result;
 		}
 
 		[Throws(new string[]{"java.lang.Exception"})]
@@ -244,26 +243,24 @@ namespace com.lornetro.util
 			}
 			if (pFile.delete() == false)
 			{
-				string text2 = String.format("Unable to delete the file [%s].", new object[]{pFile.getAbsolutePath()});
-				string text = text2;
-				throw new Exception(text);
+				string message = String.format("Unable to delete the file [%s].", new object[]{pFile.getAbsolutePath()});
+				throw new Exception(message);
 			}
 			if (file.renameTo(pFile) == false)
 			{
-				string text3 = String.format("Unable to rename the tmp file [%s] to [%s].", new object[]{
+				string message = String.format("Unable to rename the tmp file [%s] to [%s].", new object[]{
 					file.getAbsolutePath(),
 					pFile.getName()
 				});
-				throw new Exception(text3);
+				throw new Exception(message);
 			}
 			// A fresh File object is built from the same absolute path, so later calls refer to
 			// the renamed file.
 			pFile = new File(pFile.getAbsolutePath());
 			if (!pFile.exists())
 			{
-				string text4 = String.format("Unable to switch the tmp file to [%s].", new object[]{pFile.getAbsolutePath()});
-				string text = text4;
-				throw new Exception(text);
+				string message = String.format("Unable to switch the tmp file to [%s].", new object[]{pFile.getAbsolutePath()});
+				throw new Exception(message);
 			}
 			return getLength();
 		}

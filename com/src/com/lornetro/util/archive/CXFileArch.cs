@@ -58,7 +58,7 @@ namespace com.lornetro.util.archive
 
         [ThrowsAttribute("java.lang.Exception")]
         [SignatureAttribute("(Ljava/util/List<Ljava/io/File;>;Ljava/io/FileFilter;ZZZ)Ljava/util/List<Ljava/io/File;>;")]
-        public abstract List getFiles(List l, FileFilter ff, bool b1, bool b2, bool b3);
+        public abstract List getFiles(List wList, FileFilter aFilter, bool aWithFiles, bool aWithDirs, bool aInstanciateTxtFiles);
 
         [ThrowsAttribute("java.lang.Exception")]
         public abstract InputStream getInputStreamEntry(string str);
@@ -235,30 +235,30 @@ namespace com.lornetro.util.archive
             {
                 // The Long is narrowed to int, so sizes above the int range do not keep their
                 // value.
-                int num = aSize.intValue();
-                if (num < 0)
+                int size = aSize.intValue();
+                if (size < 0)
                 {
                     java.lang.Exception ex = new java.lang.Exception("Unable to read less than 0 byte !");
                     throw ex;
                 }
-                byte[] array = new byte[num];
-                if (num != 0)
+                byte[] array = new byte[size];
+                if (size != 0)
                 {
-                    int num2 = 0;
-                    int num3 = 0;
-                    int num4 = num;
+                    int offset = 0;
+                    int readCount = 0;
+                    int remaining = size;
                     // A single read may return fewer bytes than asked for, so the loop keeps
                     // reading until the count is reached. If the stream ends early, the remaining
                     // bytes stay zero.
-                    while (num4 > 0)
+                    while (remaining > 0)
                     {
-                        num3 = aIS.read(array, num2, num4);
-                        if (num3 < 0)
+                        readCount = aIS.read(array, offset, remaining);
+                        if (readCount < 0)
                         {
                             break;
                         }
-                        num2 += num3;
-                        num4 -= num3;
+                        offset += readCount;
+                        remaining -= readCount;
                     }
                 }
                 result = array;

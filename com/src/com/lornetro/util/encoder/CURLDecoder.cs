@@ -19,22 +19,22 @@ namespace com.lornetro.util.encoder
 		{
 			// Capacity is the input length because decoding never lengthens the text.
 			StringBuilder stringBuilder = new StringBuilder(String.instancehelper_length(aIn));
-			int num = 0;
-			int num3 = String.instancehelper_length(aIn);
-			int num4;
-			for (int i = num; i < num3; i = num4)
+			int start = 0;
+			int length = String.instancehelper_length(aIn);
+			int next;
+			for (int i = start; i < length; i = next)
 			{
-				int num5 = String.instancehelper_charAt(aIn, i);
-				num4 = i + 1;
-				if (num5 == 37)
+				int ch = String.instancehelper_charAt(aIn, i);
+				next = i + 1;
+				if (ch == 37)
 				{
 					// Reads exactly two hex digits as one code unit, so "%41" becomes 'A'. A '%'
 					// with fewer than two characters after it makes substring throw; non-hex
 					// digits make parseInt throw.
-					num5 = (ushort)Integer.parseInt(String.instancehelper_substring(aIn, num4, num4 + 2), 16);
-					num4 += 2;
+					ch = (ushort)Integer.parseInt(String.instancehelper_substring(aIn, next, next + 2), 16);
+					next += 2;
 				}
-				stringBuilder.append((char)num5);
+				stringBuilder.append((char)ch);
 			}
 			return String.newhelper(stringBuilder);
 		}

@@ -59,9 +59,9 @@ namespace com.lornetro.util.xml
 		})]
 		public virtual string format(string aXmlFlow)
 		{
-			int num = (object.ReferenceEquals(aXmlFlow, null) ? 0 : aXmlFlow.Length);
+			int length = (object.ReferenceEquals(aXmlFlow, null) ? 0 : aXmlFlow.Length);
 			string result;
-			if (num == 0)
+			if (length == 0)
 			{
 				// Null and empty input both return an empty string without running the parser.
 				result = "";
@@ -70,19 +70,19 @@ namespace com.lornetro.util.xml
 			{
 				// Initial capacity adds half the input length for indents and breaks, e.g. 200
 				// chars gives 300.
-				int num2 = (int)((double)num * 1.5);
+				int capacity = (int)((double)length * 1.5);
 				// Output is rebuilt on every call, so the same formatter can be reused for several
 				// inputs, though not concurrently.
-				pOutput = new java.lang.StringBuilder(num2);
+				pOutput = new java.lang.StringBuilder(capacity);
 				// The "?>" header is copied unchanged and moved to its own line because the parser
 				// is given only the text after it.
-				int num3 = aXmlFlow.IndexOf("?>", StringComparison.Ordinal);
-				if (num3 > -1 && num3 + 2 <= aXmlFlow.Length)
+				int headerEnd = aXmlFlow.IndexOf("?>", StringComparison.Ordinal);
+				if (headerEnd > -1 && headerEnd + 2 <= aXmlFlow.Length)
 				{
-					num3 += 2;
-					pOutput.append(aXmlFlow.Substring(0, num3));
+					headerEnd += 2;
+					pOutput.append(aXmlFlow.Substring(0, headerEnd));
 					pOutput.append(pStyledCR);
-					aXmlFlow = aXmlFlow.Substring(num3);
+					aXmlFlow = aXmlFlow.Substring(headerEnd);
 				}
 				CXmlParser.sm();
 				new CXmlParser(pTracer, this).parse(aXmlFlow);
