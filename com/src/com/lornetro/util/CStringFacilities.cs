@@ -520,18 +520,18 @@ namespace com.lornetro.util
 		/// </summary>
 		public static string time2StringJJJHHMMSSmmm(long aDuration)
 		{
-			string text = "";
+			string sign = "";
 			if (aDuration < 0L)
 			{
-				text = "-";
+				sign = "-";
 				aDuration = -aDuration;
 			}
-			long num = aDuration / 86400000L;
-			long num2 = aDuration / 3600000L % 24L;
-			long num3 = aDuration / 60000L % 60L;
-			long num4 = aDuration / 1000L % 60L;
-			long num5 = aDuration % 1000L;
-			return text + padNumString(num, 3) + ' ' + padNumString(num2, 2) + ':' + padNumString(num3, 2) + ':' + padNumString(num4, 2) + '.' + padNumString(num5, 3);
+			long days = aDuration / 86400000L;
+			long hours = aDuration / 3600000L % 24L;
+			long minutes = aDuration / 60000L % 60L;
+			long seconds = aDuration / 1000L % 60L;
+			long millis = aDuration % 1000L;
+			return sign + padNumString(days, 3) + ' ' + padNumString(hours, 2) + ':' + padNumString(minutes, 2) + ':' + padNumString(seconds, 2) + '.' + padNumString(millis, 3);
 		}
 
 		public static string getTimeStringMMSSmmm()

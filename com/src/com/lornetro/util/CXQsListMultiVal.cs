@@ -84,23 +84,23 @@ namespace com.lornetro.util
 			while (iterator.hasNext())
 			{
 				CXQsList.CXQsListEntry cXQsListEntry = (CXQsList.CXQsListEntry)iterator.next();
-				string aStr = encodeQs((string)cXQsListEntry.getKey());
-				string[] array = (string[])cXQsListEntry.getValue();
+				string key = encodeQs((string)cXQsListEntry.getKey());
+				string[] values = (string[])cXQsListEntry.getValue();
 				// Each value is written as its own key=value pair, so the output re-parses to the
 				// same arrays.
-				int num = array.Length;
-				int num2 = 0;
+				int count = values.Length;
+				int i = 0;
 				while (true)
 				{
-					if (num2 < num)
+					if (i < count)
 					{
-						string aStr2 = array[num2];
+						string value = values[i];
 						if (aSB.length() != 0)
 						{
 							aSB.append('&');
 						}
-						aSB.append(aStr).append('=').append(encodeQs(aStr2));
-						num2++;
+						aSB.append(key).append('=').append(encodeQs(value));
+						i++;
 						continue;
 					}
 					break;

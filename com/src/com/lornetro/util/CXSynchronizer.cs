@@ -352,13 +352,11 @@ namespace com.lornetro.util
 			{
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(aMethodName);
-				bool flag2 = aEA != null;
-				if (flag2)
+				if (aEA != null)
 				{
 					this.appendInTB(cTraceBuffer, aEA);
 				}
-				flag2 = (aEB != null);
-				if (flag2)
+				if (aEB != null)
 				{
 					this.appendInTB(cTraceBuffer, aEB);
 				}

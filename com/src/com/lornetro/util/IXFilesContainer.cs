@@ -43,19 +43,19 @@ namespace com.lornetro.util
 		/// </summary>
 		[Throws(new string[] { "java.lang.Exception" })]
 		[Signature("(Ljava/io/FileFilter;ZZ)Ljava/util/ArrayList<Ljava/io/File;>;")]
-		ArrayList getMyFiles(FileFilter ff, bool b1, bool b2);
+		ArrayList getMyFiles(FileFilter aFilter, bool aWithDirs, bool aInstanciateTxtFiles);
 
 		/// <summary>
 		/// Each scan takes an existing list and returns one, so results can be built up across
 		/// several calls.
 		/// </summary>
 		[Throws(new string[] { "java.lang.Exception" })]
-		CXSortListFiles scanAll(CXSortListFiles cxslf, FileFilter ff, bool b1, bool b2);
+		CXSortListFiles scanAll(CXSortListFiles aList, FileFilter aFilter, bool aSubDirs, bool aInstanciateTxtFiles);
 
 		[Throws(new string[] { "java.lang.Exception" })]
-		CXSortListFiles scanAllFiles(CXSortListFiles cxslf, FileFilter ff, bool b1, bool b2);
+		CXSortListFiles scanAllFiles(CXSortListFiles aList, FileFilter aFilter, bool aSubDirs, bool aInstanciateTxtFiles);
 
 		[Throws(new string[] { "java.lang.Exception" })]
-		CXSortListFiles scanAllDirs(CXSortListFiles cxslf, FileFilter ff, bool b1, bool b2);
+		CXSortListFiles scanAllDirs(CXSortListFiles aList, FileFilter aFilter, bool aSubDirs, bool aInstanciateTxtFiles);
 	}
 }

@@ -24,24 +24,24 @@ namespace com.lornetro.util.archive
 
         public override bool accept(java.io.File aFile)
         {
-            string text = aFile.getAbsolutePath();
-            int num = text.IndexOf(CXFileArchNode.ARCHPATH_SEP);
-            if (num > -1)
+            string path = aFile.getAbsolutePath();
+            int sepPos = path.IndexOf(CXFileArchNode.ARCHPATH_SEP);
+            if (sepPos > -1)
             {
-                text = text.Substring(num + 2);
+                path = path.Substring(sepPos + 2);
             }
-            int num2 = CXStringUtils.countChar(text, java.io.File.separatorChar);
+            int level = CXStringUtils.countChar(path, java.io.File.separatorChar);
             // With a maximum of 1, the entries "x" and "d/" are accepted (separator counts 0 and
             // 1, the second ending in a separator), while "d/x" is rejected.
-            int num3 = (num2 < this.getMaxSubLevel() || (num2 == this.getMaxSubLevel() && text[text.Length - 1] == java.io.File.separatorChar)) ? 1 : 0;
-            if (num3 != 0
+            int accepted = (level < this.getMaxSubLevel() || (level == this.getMaxSubLevel() && path[path.Length - 1] == java.io.File.separatorChar)) ? 1 : 0;
+            if (accepted != 0
                 && this.hasSubFileFilter())
             {
                 // The sub-filter runs only on entries that already pass the depth test, so it can
                 // narrow the result but never widen it.
-                num3 = this.getSubFileFilter().accept(aFile) ? 1 : 0;
+                accepted = this.getSubFileFilter().accept(aFile) ? 1 : 0;
             }
-            return num3 != 0;
+            return accepted != 0;
         }
     }
 }

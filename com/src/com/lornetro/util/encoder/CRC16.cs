@@ -24,19 +24,19 @@ namespace com.lornetro.util.encoder
         })]
         public virtual void update(byte aByte)
         {
-            int num = (int)((sbyte)aByte);
-            int num2 = num;
+            int byteValue = (int)((sbyte)aByte);
+            int bits = byteValue;
             for (int i = 7; i >= 0; i--)
             {
-                num2 <<= 1;
-                int num3 = (num2 >> 8) & 1;
+                bits <<= 1;
+                int bit = (bits >> 8) & 1;
                 if ((int)(value & 32768) != 0)
                 {
-                    value = ((int)(value << 1) + num3 ^ 4129);
+                    value = ((int)(value << 1) + bit ^ 4129);
                 }
                 else
                 {
-                    value = (int)(value << 1) + num3;
+                    value = (int)(value << 1) + bit;
                 }
             }
             value &= 65535;

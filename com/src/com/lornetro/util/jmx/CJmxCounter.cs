@@ -50,12 +50,12 @@ namespace com.lornetro.util.jmx
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void addObject()
 		{
-			int num = Calendar.getInstance().get(Calendar.HOUR_OF_DAY);
-			int num2 = this.pNbHour;
+			int hour = Calendar.getInstance().get(Calendar.HOUR_OF_DAY);
+			int nbHour = this.pNbHour;
 			// The hour 0–23 is folded into slots: with aNbHour 24 each hour is its own slot, and
 			// with 6 hour 14 goes to slot 2. With -1 every event goes to slot 0; a value of 0
 			// throws a division error.
-			int key = (num2 == -1) ? 0 : (num % num2);
+			int key = (nbHour == -1) ? 0 : (hour % nbHour);
 			if (this.pListCounter.get(Integer.valueOf(key)) != null)
 			{
 				this.pListCounter.put(Integer.valueOf(key), Integer.valueOf(((Integer)this.pListCounter.get(Integer.valueOf(key))).intValue() + 1));
@@ -116,14 +116,14 @@ namespace com.lornetro.util.jmx
 		public virtual int getNbElem()
 		{
 			// Sums every stored slot, including those getCounter leaves out.
-			int num = 0;
+			int total = 0;
 			Iterator iterator = this.pListCounter.keySet().iterator();
 			while (iterator.hasNext())
 			{
-				int num2 = ((Integer)iterator.next()).intValue();
-				num += ((Integer)this.pListCounter.get(Integer.valueOf(num2))).intValue();
+				int key = ((Integer)iterator.next()).intValue();
+				total += ((Integer)this.pListCounter.get(Integer.valueOf(key))).intValue();
 			}
-			return num;
+			return total;
 		}
 
 		[Signature("Ljava/util/Map<Ljava/lang/Integer;Ljava/lang/Integer;>;")]

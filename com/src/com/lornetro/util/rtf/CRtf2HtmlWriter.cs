@@ -762,8 +762,8 @@ namespace com.lornetro.util.rtf
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal virtual void writeNonHTMLAttributes(AttributeSet attr)
 		{
-			string text = "";
-			string text2 = "; ";
+			string style = "";
+			string separator = "; ";
 			// When the run has the same attributes as the open span, the span is reused and
 			// nothing is written.
 			if (this.inFontTag() && this.fontAttributes.isEqual(attr))
@@ -774,7 +774,7 @@ namespace com.lornetro.util.rtf
 			java.awt.Color color = (java.awt.Color)attr.getAttribute(StyleConstants.Foreground);
 			if (color != null)
 			{
-				text = new StringBuilder().append(text).append("color: ").append(CRtf2HtmlWriter.css.my_styleConstantsValueToCSSValue((StyleConstants)StyleConstants.Foreground, color)).toString();
+				style = new StringBuilder().append(style).append("color: ").append(CRtf2HtmlWriter.css.my_styleConstantsValueToCSSValue((StyleConstants)StyleConstants.Foreground, color)).toString();
 				first = false;
 			}
 			java.lang.Integer integer = (java.lang.Integer)attr.getAttribute(StyleConstants.FontSize);
@@ -782,25 +782,25 @@ namespace com.lornetro.util.rtf
 			{
 				if (!first)
 				{
-					text = new StringBuilder().append(text).append(text2).toString();
+					style = new StringBuilder().append(style).append(separator).toString();
 				}
 				// The size is written in points.
-				text = new StringBuilder().append(text).append("font-size: ").append(integer.intValue()).append("pt").toString();
+				style = new StringBuilder().append(style).append("font-size: ").append(integer.intValue()).append("pt").toString();
 				first = false;
 			}
-			string text3 = (string)attr.getAttribute(StyleConstants.FontFamily);
-			if (text3 != null)
+			string fontFamily = (string)attr.getAttribute(StyleConstants.FontFamily);
+			if (fontFamily != null)
 			{
 				if (!first)
 				{
-					text = new StringBuilder().append(text).append(text2).toString();
+					style = new StringBuilder().append(style).append(separator).toString();
 				}
 				// The font family is escaped because it is written inside a double-quoted style
 				// attribute.
-				text = new StringBuilder().append(text).append("font-family: ").append(CRtf2HtmlWriter.encodeAttributeValue(text3)).toString();
+				style = new StringBuilder().append(style).append("font-family: ").append(CRtf2HtmlWriter.encodeAttributeValue(fontFamily)).toString();
 				first = false;
 			}
-			if (text.Length > 0)
+			if (style.Length > 0)
 			{
 				// Open b, i and u tags are closed before the span changes, because they were
 				// opened inside the old span and must end before it does.
@@ -809,7 +809,7 @@ namespace com.lornetro.util.rtf
 					this.writeEndMask(this.fontMask);
 					this.fontMask = 0;
 				}
-				this.startSpanTag(text);
+				this.startSpanTag(style);
 				this.fontAttributes = attr;
 				return;
 			}
