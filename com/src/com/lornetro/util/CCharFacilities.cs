@@ -45,15 +45,14 @@ namespace com.lornetro.util
 		})]
 		public static int char2CodeASCII(char aChar)
 		{
-			int num = (int)aChar;
-			int num2 = num;
+			int code = (int)aChar;
 			// Codes 0 to 255 map to themselves and anything above gives -1, so the mask below
 			// never changes the value.
-			if (num2 > 255)
+			if (code > 255)
 			{
 				return -1;
 			}
-			return 255 & num2;
+			return 255 & code;
 		}
 
 		[LineNumberTable(35)]

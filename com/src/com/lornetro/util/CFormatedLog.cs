@@ -285,21 +285,21 @@ namespace com.lornetro.util
             {
                 // The resource is resolved relative to the class of aApplication, so the caller's
                 // class decides which bundled history file is found.
-                BufferedReader bufferedReader1 = new BufferedReader((Reader)new InputStreamReader(java.lang.Object.instancehelper_getClass(aApplication).getResourceAsStream(aHistoryName)));
-                StringBuilder stringBuilder1 = new StringBuilder(16384);
+                BufferedReader reader = new BufferedReader((Reader)new InputStreamReader(java.lang.Object.instancehelper_getClass(aApplication).getResourceAsStream(aHistoryName)));
+                StringBuilder historyXml = new StringBuilder(16384);
                 // Reading stops as soon as the reader reports no more ready input, or when
                 // readLine returns null. Each line has trailing white and control characters
                 // stripped and is appended with no separator, so the whole resource becomes a
                 // single line of XML.
-                while (bufferedReader1.ready())
+                while (reader.ready())
                 {
-                    string str = bufferedReader1.readLine();
+                    string str = reader.readLine();
                     if (str != null)
-                        stringBuilder1.append(CStringFacilities.stripRightWhiteAndControl(str));
+                        historyXml.append(CStringFacilities.stripRightWhiteAndControl(str));
                     else
                         break;
                 }
-                this.pHistoryXml = stringBuilder1.toString();
+                this.pHistoryXml = historyXml.toString();
                 // The builder capacity is twice the raw XML length, since the readable text adds
                 // prefixes and newlines around each entry. For example, 3000 characters of XML
                 // give a capacity of 6000. The handler raises anything below 512 to 512.

@@ -54,12 +54,10 @@ namespace com.lornetro.util
 			java.util.Iterator iterator = pListSubPath.iterator();
 			while (iterator.hasNext())
 			{
-				string text = (string)iterator.next();
-				string text2 = absolutePath;
-				object obj = text;
+				string subPath = (string)iterator.next();
 				// A plain substring test on the absolute path, so a sub-path matches anywhere in
 				// it, not just at a path-segment boundary.
-				if (java.lang.String.instancehelper_contains(text2, java.lang.CharSequence.Cast(obj)))
+				if (java.lang.String.instancehelper_contains(absolutePath, java.lang.CharSequence.Cast(subPath)))
 				{
 					// The first match decides the outcome, so the order of the set does not matter
 					// and the loop stops.

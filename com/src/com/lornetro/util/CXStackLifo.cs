@@ -91,16 +91,16 @@ namespace com.lornetro.util
 			}
 			if (aObjects)
 			{
-				int num = 0;
+				int count = 0;
 				Iterator iterator = pStack.iterator();
 				while (iterator.hasNext())
 				{
 					object obj = iterator.next();
-					int num2 = num;
-					num++;
+					int index = count;
+					count++;
 					// Separates entries with newlines and adds none after the last one. Entries
 					// are listed bottom to top.
-					if (num2 > 0)
+					if (index > 0)
 					{
 						stringBuilder.append("\n");
 					}

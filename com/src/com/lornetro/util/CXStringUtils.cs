@@ -537,16 +537,16 @@ namespace com.lornetro.util
             {
                 return null;
             }
-            int num = global::java.lang.String.instancehelper_length(aText);
-            if (num == 0)
+            int length = global::java.lang.String.instancehelper_length(aText);
+            if (length == 0)
             {
                 return aText;
             }
             char[] array = global::java.lang.String.instancehelper_toCharArray(aText);
             bool inWord = false;
-            for (int num2 = 0; num2 < num; num2++)
+            for (int i = 0; i < length; i++)
             {
-                char ch = array[num2];
+                char ch = array[i];
                 // A word starts at the first non-separator char after a separator, or at the
                 // beginning of the text. Only that char is uppercased, and the rest keep their
                 // case: "jean-paul o'neil" becomes "Jean-Paul O'Neil".
@@ -559,7 +559,7 @@ namespace com.lornetro.util
                 }
                 else if (!inWord)
                 {
-                    array[num2] = global::java.lang.Character.toUpperCase(ch);
+                    array[i] = global::java.lang.Character.toUpperCase(ch);
                     inWord = true;
                 }
             }

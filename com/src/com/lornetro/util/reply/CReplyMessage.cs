@@ -59,12 +59,12 @@ namespace com.lornetro.util.reply
 			pMess = aTypedMessage;
 			if (aTypedMessage != null)
 			{
-				int num = aTypedMessage.IndexOf(TYPED_SEPARATOR);
-				int num2;
-				if (num > 0 && int.TryParse(aTypedMessage.Substring(0, num).Trim(), out num2))
+				int sepPos = aTypedMessage.IndexOf(TYPED_SEPARATOR);
+				int typ;
+				if (sepPos > 0 && int.TryParse(aTypedMessage.Substring(0, sepPos).Trim(), out typ))
 				{
-					pTyp = num2;
-					pMess = aTypedMessage.Substring(num + 1);
+					pTyp = typ;
+					pMess = aTypedMessage.Substring(sepPos + 1);
 				}
 			}
 		}

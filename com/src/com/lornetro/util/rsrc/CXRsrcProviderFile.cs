@@ -28,10 +28,10 @@ namespace com.lornetro.util.rsrc
             string text = null;
             // Only the trimmed copy is checked and opened. Messages still show the caller's
             // original text.
-            string text2 = ((object)aDefaultPath != null) ? java.lang.String.instancehelper_trim(aDefaultPath) : null;
-            if ((object)text2 != null && java.lang.String.instancehelper_length(text2) != 0)
+            string trimmedPath = ((object)aDefaultPath != null) ? java.lang.String.instancehelper_trim(aDefaultPath) : null;
+            if ((object)trimmedPath != null && java.lang.String.instancehelper_length(trimmedPath) != 0)
             {
-                java.io.File file = new java.io.File(text2);
+                java.io.File file = new java.io.File(trimmedPath);
                 if (!file.isDirectory())
                 {
                     throwExcepBadDir(aDefaultPath);

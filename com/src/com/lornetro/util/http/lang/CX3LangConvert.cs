@@ -129,11 +129,11 @@ namespace com.lornetro.util.http.lang
 			Iterator iterator = alocalelang.iterator();
 			while (iterator.hasNext())
 			{
-				string text = (string)iterator.next();
-				string text2 = this.findX3Lang(text);
-				if (text2 != null)
+				string localeLang = (string)iterator.next();
+				string x3Lang = this.findX3Lang(localeLang);
+				if (x3Lang != null)
 				{
-					list.add(text2);
+					list.add(x3Lang);
 				}
 			}
 			return list;

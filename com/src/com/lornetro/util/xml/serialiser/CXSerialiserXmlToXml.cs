@@ -55,9 +55,8 @@ namespace com.lornetro.util.xml.serialiser
         {
             try
             {
-                Writer writer1 = stream;
-                int num3 = !indent ? 0 : 2;
-                writer1.write(CXDomUtils.toXml((Node) elt, num3));
+                int indentSize = !indent ? 0 : 2;
+                stream.write(CXDomUtils.toXml((Node) elt, indentSize));
             }
             catch (System.Exception ex)
             {
