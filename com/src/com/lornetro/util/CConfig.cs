@@ -762,11 +762,11 @@ namespace com.lornetro.util
 						}
 						else if (pTracer.traceLevelFilter(9))
 						{
-							CTraceBuffer cTraceBuffer2 = pTracer.popTraceBuffer();
-							cTraceBuffer2.appendMethodName("update");
-							cTraceBuffer2.append(CStringFacilities.sprintf("paramètre [%s] contenant [%s] ne change pas", key, isPassword(key) ? PASSWORD_XXX : storedValue));
-							pTracer.trace(this, 9, cTraceBuffer2);
-							pTracer.pushTraceBuffer(cTraceBuffer2);
+							CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
+							cTraceBuffer.appendMethodName("update");
+							cTraceBuffer.append(CStringFacilities.sprintf("paramètre [%s] contenant [%s] ne change pas", key, isPassword(key) ? PASSWORD_XXX : storedValue));
+							pTracer.trace(this, 9, cTraceBuffer);
+							pTracer.pushTraceBuffer(cTraceBuffer);
 						}
 					}
 				}

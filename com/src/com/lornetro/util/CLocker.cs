@@ -221,14 +221,14 @@ namespace com.lornetro.util
 				}
 				if (this.pTracer != null && this.pTracer.isTraceCallsOn())
 				{
-					com.lornetro.tracecli.CTraceBuffer ctraceBuffer2 = this.pTracer.popTraceBuffer();
-					ctraceBuffer2.appendMethodName("killThreadAfterWait");
-					ctraceBuffer2.appendDescr("Thread killed ! InterruptedException", new string[]
+					com.lornetro.tracecli.CTraceBuffer ctraceBuffer = this.pTracer.popTraceBuffer();
+					ctraceBuffer.appendMethodName("killThreadAfterWait");
+					ctraceBuffer.appendDescr("Thread killed ! InterruptedException", new string[]
 					{
 						java.lang.Throwable.instancehelper_getMessage(mappedEx)
 					});
-					this.pTracer.trace(this, 1, ctraceBuffer2);
-					this.pTracer.pushTraceBuffer(ctraceBuffer2);
+					this.pTracer.trace(this, 1, ctraceBuffer);
+					this.pTracer.pushTraceBuffer(ctraceBuffer);
 				}
 			}
 		}

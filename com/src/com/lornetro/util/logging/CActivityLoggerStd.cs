@@ -295,8 +295,7 @@ namespace com.lornetro.util.logging
                 StringBuilder stringBuilder = new StringBuilder();
                 return stringBuilder.append(((Class)aWho).getName()).append("_0000").toString();
             }
-            StringBuilder stringBuilder1 = new StringBuilder();
-            return stringBuilder1.append(Object.instancehelper_getClass(aWho).getName()).append('_').append(CXStringUtils.strAdjustRight((long)Object.instancehelper_hashCode(aWho), 4)).toString();
+            return new StringBuilder().append(Object.instancehelper_getClass(aWho).getName()).append('_').append(CXStringUtils.strAdjustRight((long)Object.instancehelper_hashCode(aWho), 4)).toString();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
