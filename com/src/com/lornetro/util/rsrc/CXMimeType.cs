@@ -396,23 +396,23 @@ namespace com.lornetro.util.rsrc {
       [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
       [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public virtual int compare(object aFirst, object aSecond) {
-        return this.compare(((global::com.lornetro.util.rsrc.CXMimeType)(com.lornetro.util.rsrc.CXMimeType)aFirst), ((global::com.lornetro.util.rsrc.CXMimeType)(com.lornetro.util.rsrc.CXMimeType)aSecond));
+        return this.compare((global::com.lornetro.util.rsrc.CXMimeType)aFirst, (global::com.lornetro.util.rsrc.CXMimeType)aSecond);
       }
       [global::IKVM.Attributes.HideFromJavaAttribute(global::IKVM.Attributes.HideFromJavaFlags.Reflection | global::IKVM.Attributes.HideFromJavaFlags.StackWalk | global::IKVM.Attributes.HideFromJavaFlags.StackTrace)]
       public virtual global::java.util.Comparator thenComparing(global::java.util.Comparator other) => global::java.util.Comparator.__n992a14a2cb15bee3f22bad92((java.util.Comparator)this, other);
       [global::IKVM.Attributes.HideFromJavaAttribute(global::IKVM.Attributes.HideFromJavaFlags.Reflection | global::IKVM.Attributes.HideFromJavaFlags.StackWalk | global::IKVM.Attributes.HideFromJavaFlags.StackTrace)]
       public virtual global::java.util.Comparator reversed() => global::java.util.Comparator.__n0fc25931f46fc65a052dbe47((java.util.Comparator)this);
       [global::IKVM.Attributes.HideFromJavaAttribute(global::IKVM.Attributes.HideFromJavaFlags.Reflection | global::IKVM.Attributes.HideFromJavaFlags.StackWalk | global::IKVM.Attributes.HideFromJavaFlags.StackTrace)]
-      public virtual global::java.util.Comparator thenComparing(global::java.util.function.Function arg0, global::java.util.Comparator arg1) => global::java.util.Comparator.__n992a14a2cb15bee3f22bad92((java.util.Comparator)this, arg0, arg1);
+      public virtual global::java.util.Comparator thenComparing(global::java.util.function.Function keyExtractor, global::java.util.Comparator keyComparator) => global::java.util.Comparator.__n992a14a2cb15bee3f22bad92((java.util.Comparator)this, keyExtractor, keyComparator);
       [global::IKVM.Attributes.HideFromJavaAttribute(global::IKVM.Attributes.HideFromJavaFlags.Reflection | global::IKVM.Attributes.HideFromJavaFlags.StackWalk | global::IKVM.Attributes.HideFromJavaFlags.StackTrace)]
-      public virtual global::java.util.Comparator thenComparing(global::java.util.function.Function arg0) => global::java.util.Comparator.__n992a14a2cb15bee3f22bad92((java.util.Comparator)this, arg0);
+      public virtual global::java.util.Comparator thenComparing(global::java.util.function.Function keyExtractor) => global::java.util.Comparator.__n992a14a2cb15bee3f22bad92((java.util.Comparator)this, keyExtractor);
       [global::IKVM.Attributes.HideFromJavaAttribute(global::IKVM.Attributes.HideFromJavaFlags.Reflection | global::IKVM.Attributes.HideFromJavaFlags.StackWalk | global::IKVM.Attributes.HideFromJavaFlags.StackTrace)]
-      public virtual global::java.util.Comparator thenComparingInt(global::java.util.function.ToIntFunction arg0) => global::java.util.Comparator.__nb04b953c84fde04b7646fdaf((java.util.Comparator)this, arg0);
+      public virtual global::java.util.Comparator thenComparingInt(global::java.util.function.ToIntFunction keyExtractor) => global::java.util.Comparator.__nb04b953c84fde04b7646fdaf((java.util.Comparator)this, keyExtractor);
       [global::IKVM.Attributes.HideFromJavaAttribute(global::IKVM.Attributes.HideFromJavaFlags.Reflection | global::IKVM.Attributes.HideFromJavaFlags.StackWalk | global::IKVM.Attributes.HideFromJavaFlags.StackTrace)]
-      public virtual global::java.util.Comparator thenComparingLong(global::java.util.function.ToLongFunction arg0) => global::java.util.Comparator.__na9863834c1fecd6e3862a9ac((java.util.Comparator)this, arg0);
+      public virtual global::java.util.Comparator thenComparingLong(global::java.util.function.ToLongFunction keyExtractor) => global::java.util.Comparator.__na9863834c1fecd6e3862a9ac((java.util.Comparator)this, keyExtractor);
       [global::IKVM.Attributes.HideFromJavaAttribute(global::IKVM.Attributes.HideFromJavaFlags.Reflection | global::IKVM.Attributes.HideFromJavaFlags.StackWalk | global::IKVM.Attributes.HideFromJavaFlags.StackTrace)]
-      public virtual global::java.util.Comparator thenComparingDouble(global::java.util.function.ToDoubleFunction arg0) => global::java.util.Comparator.__nf585929e0bbd59de4c59f838((java.util.Comparator)this, arg0);
-      bool global::java.util.Comparator.equals(object arg0) => base.equals(arg0);
+      public virtual global::java.util.Comparator thenComparingDouble(global::java.util.function.ToDoubleFunction keyExtractor) => global::java.util.Comparator.__nf585929e0bbd59de4c59f838((java.util.Comparator)this, keyExtractor);
+      bool global::java.util.Comparator.equals(object obj) => base.equals(obj);
     }
     
     [global::System.Serializable()]
