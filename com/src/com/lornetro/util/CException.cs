@@ -438,10 +438,10 @@ namespace com.lornetro.util
 		/// </summary>
 		public static global::java.lang.StringBuilder addEClassAndMessInSB(global::java.lang.StringBuilder wSB, global::System.Exception aThrowable)
 		{
-			string text = global::java.lang.Throwable.instancehelper_getMessage(aThrowable);
-			if (text != null && global::java.lang.String.instancehelper_length(text) > 0)
+			string message = global::java.lang.Throwable.instancehelper_getMessage(aThrowable);
+			if (message != null && global::java.lang.String.instancehelper_length(message) > 0)
 			{
-				wSB.append(text).append(" ; ");
+				wSB.append(message).append(" ; ");
 			}
 			CStringFacilities.addClasseNameInSB(wSB, global::java.lang.Object.instancehelper_getClass(aThrowable));
 			return wSB;
@@ -491,14 +491,14 @@ namespace com.lornetro.util
 				wSB.append(rank);
 				wSB.append(')');
 				wSB.append(' ');
-				string text = global::java.lang.Throwable.instancehelper_getLocalizedMessage(aThrowable);
-				if (text != null && global::java.lang.String.instancehelper_length(text) > 0)
+				string message = global::java.lang.Throwable.instancehelper_getLocalizedMessage(aThrowable);
+				if (message != null && global::java.lang.String.instancehelper_length(message) > 0)
 				{
 					if (rank > 1)
 					{
 						wSB.append(global::java.lang.Object.instancehelper_getClass(aThrowable).getSimpleName()).append(':');
 					}
-					wSB.append(text);
+					wSB.append(message);
 				}
 				else
 				{
@@ -579,20 +579,20 @@ namespace com.lornetro.util
 		/// </summary>
 		private static string getCleanedStackOfThrowable(global::System.Exception aThrowable, char aSeparator)
 		{
-			string text = "";
+			string stack = "";
 			try
 			{
-				text = getStackOfThrowable(aThrowable);
-				if (global::java.lang.String.instancehelper_length(text) > 0 && aSeparator != '\n')
+				stack = getStackOfThrowable(aThrowable);
+				if (global::java.lang.String.instancehelper_length(stack) > 0 && aSeparator != '\n')
 				{
-					text = global::java.lang.String.instancehelper_replace(text, '\n', aSeparator);
+					stack = global::java.lang.String.instancehelper_replace(stack, '\n', aSeparator);
 				}
 			}
 			catch (global::System.Exception ex)
 			{
 				global::java.lang.System.@out.println(buildStackExceptionMessage(MESS_CANT_CLEAN, ex, MESS_WHITH_STACK));
 			}
-			return text;
+			return stack;
 		}
 
 		private static string getStackOfThrowable(global::System.Exception aThrowable)
@@ -684,14 +684,14 @@ namespace com.lornetro.util
 		/// </summary>
 		private static string extractFirstLornetroLineOfStack(string aStack)
 		{
-			int num = global::java.lang.String.instancehelper_indexOf(aStack, "com.lornetro.");
-			if (num > -1)
+			int pos = global::java.lang.String.instancehelper_indexOf(aStack, "com.lornetro.");
+			if (pos > -1)
 			{
-				aStack = global::java.lang.String.instancehelper_substring(aStack, num);
-				num = global::java.lang.String.instancehelper_indexOf(aStack, 44);
-				if (num > -1)
+				aStack = global::java.lang.String.instancehelper_substring(aStack, pos);
+				pos = global::java.lang.String.instancehelper_indexOf(aStack, 44);
+				if (pos > -1)
 				{
-					aStack = global::java.lang.String.instancehelper_substring(aStack, 0, num);
+					aStack = global::java.lang.String.instancehelper_substring(aStack, 0, pos);
 				}
 			}
 			return aStack;
@@ -703,16 +703,16 @@ namespace com.lornetro.util
 		/// </summary>
 		private static bool isFisrtLineIsLornetroLine(string aStack)
 		{
-			int num = global::java.lang.String.instancehelper_indexOf(aStack, "com.lornetro.");
-			return num > -1 && num < 5;
+			int pos = global::java.lang.String.instancehelper_indexOf(aStack, "com.lornetro.");
+			return pos > -1 && pos < 5;
 		}
 
 		private static string extractFirstLineOfStack(string aStack, char aSeparator)
 		{
-			int num = global::java.lang.String.instancehelper_indexOf(aStack, aSeparator);
-			if (num > -1)
+			int pos = global::java.lang.String.instancehelper_indexOf(aStack, aSeparator);
+			if (pos > -1)
 			{
-				aStack = global::java.lang.String.instancehelper_substring(aStack, 0, num);
+				aStack = global::java.lang.String.instancehelper_substring(aStack, 0, pos);
 			}
 			return aStack;
 		}
@@ -723,15 +723,15 @@ namespace com.lornetro.util
 		/// </summary>
 		private static global::java.lang.StackTraceElement getFirstLornetroLineOfStack(global::System.Exception aThrowable)
 		{
-			global::java.lang.StackTraceElement[] array = global::java.lang.Throwable.instancehelper_getStackTrace(aThrowable);
+			global::java.lang.StackTraceElement[] stackTrace = global::java.lang.Throwable.instancehelper_getStackTrace(aThrowable);
 			global::java.lang.StackTraceElement result = null;
-			int num = array.Length;
-			if (num != 0)
+			int depth = stackTrace.Length;
+			if (depth != 0)
 			{
 				int i = 0;
-				while (i < num)
+				while (i < depth)
 				{
-					result = array[i];
+					result = stackTrace[i];
 					if (result.getClassName().Contains(LORNETRO_CLASSES_PREFIX))
 					{
 						break;
@@ -767,40 +767,40 @@ namespace com.lornetro.util
 		/// </summary>
 		public static string firstLineAndFirstLornetroOfStackInString(global::System.Exception e)
 		{
-			string text = getCleanedStackOfThrowable(e, ',');
-			if (global::java.lang.String.instancehelper_length(text) == 0)
+			string stack = getCleanedStackOfThrowable(e, ',');
+			if (global::java.lang.String.instancehelper_length(stack) == 0)
 			{
-				return text;
+				return stack;
 			}
-			if (isFisrtLineIsLornetroLine(text))
+			if (isFisrtLineIsLornetroLine(stack))
 			{
-				return extractFirstLineOfStack(text, ',');
+				return extractFirstLineOfStack(stack, ',');
 			}
 			global::java.lang.StringBuilder stringBuilder = new global::java.lang.StringBuilder(256);
-			stringBuilder.append(extractFirstLineOfStack(text, ','));
+			stringBuilder.append(extractFirstLineOfStack(stack, ','));
 			stringBuilder.append('/');
-			stringBuilder.append(extractFirstLornetroLineOfStack(text));
+			stringBuilder.append(extractFirstLornetroLineOfStack(stack));
 			return stringBuilder.toString();
 		}
 
 		public static string firstLornetroLineOfStackInString(global::System.Exception e)
 		{
-			string text = getCleanedStackOfThrowable(e, ',');
-			if (global::java.lang.String.instancehelper_length(text) == 0)
+			string stack = getCleanedStackOfThrowable(e, ',');
+			if (global::java.lang.String.instancehelper_length(stack) == 0)
 			{
-				return text;
+				return stack;
 			}
-			return extractFirstLornetroLineOfStack(text);
+			return extractFirstLornetroLineOfStack(stack);
 		}
 
 		public static string firstLineOfStackInString(global::System.Exception e)
 		{
-			string text = getCleanedStackOfThrowable(e, ',');
-			if (global::java.lang.String.instancehelper_length(text) == 0)
+			string stack = getCleanedStackOfThrowable(e, ',');
+			if (global::java.lang.String.instancehelper_length(stack) == 0)
 			{
-				return text;
+				return stack;
 			}
-			return extractFirstLineOfStack(text, ',');
+			return extractFirstLineOfStack(stack, ',');
 		}
 
 		public virtual CExceptionMessages getExceptionMessages()
