@@ -1035,36 +1035,31 @@ namespace com.lornetro.util
 		public static string getEncoding(byte[] aBuffer)
 		{
 			string encoding = global::java.lang.System.getProperty("file.encoding");
-			bool flag = global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_8);
-			if (flag)
+			if (global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_8))
 			{
 				encoding = "UTF-8";
 			}
 			else
 			{
-				flag = global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_16BE);
-				if (flag)
+				if (global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_16BE))
 				{
 					encoding = "UTF-16BE";
 				}
 				else
 				{
-					flag = global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_16LE) && !global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_32LE);
-					if (flag)
+					if (global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_16LE) && !global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_32LE))
 					{
 						encoding = "UTF-16LE";
 					}
 					else
 					{
-						flag = global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_32BE);
-						if (flag)
+						if (global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_32BE))
 						{
 							encoding = "UTF-32BE";
 						}
 						else
 						{
-							flag = global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_32LE);
-							if (flag)
+							if (global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_32LE))
 							{
 								encoding = "UTF-32LE";
 							}

@@ -132,10 +132,8 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private IComparable readA()
 		{
-			bool flag = !this.pIteratorA.hasNext();
-			this.pEofA = flag;
-			flag = this.pTracer.isTraceCallsOn();
-			if (flag)
+			this.pEofA = !this.pIteratorA.hasNext();
+			if (this.pTracer.isTraceCallsOn())
 			{
 				this.traceRead("readA", this.pEofA);
 			}
@@ -148,10 +146,8 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private IComparable readB()
 		{
-			bool flag = !this.pIteratorB.hasNext();
-			this.pEofB = flag;
-			flag = this.pTracer.isTraceCallsOn();
-			if (flag)
+			this.pEofB = !this.pIteratorB.hasNext();
+			if (this.pTracer.isTraceCallsOn())
 			{
 				this.traceRead("readB", this.pEofB);
 			}
@@ -195,8 +191,7 @@ namespace com.lornetro.util
 		{
 			// A null current item means A is exhausted or has yielded nothing, so A must not
 			// advance. If only B is null, A alone drains.
-			bool flag = this.pCurrentItemA == null;
-			if (flag)
+			if (this.pCurrentItemA == null)
 			{
 				this.pConfA = false;
 			}
@@ -213,13 +208,11 @@ namespace com.lornetro.util
 					this.pConfA = (java.lang.Comparable.__Helper.compareTo(this.pCurrentItemA, this.pCurrentItemB) < 1);
 				}
 			}
-			flag = this.pTracer.isTraceCallsOn();
-			if (flag)
+			if (this.pTracer.isTraceCallsOn())
 			{
 				this.traceConf("calcConfA", this.pConfA, this.pCurrentItemA);
 			}
-			flag = (this.pCurrentItemB == null);
-			if (flag)
+			if (this.pCurrentItemB == null)
 			{
 				this.pConfB = false;
 			}
@@ -234,8 +227,7 @@ namespace com.lornetro.util
 					this.pConfB = (java.lang.Comparable.__Helper.compareTo(this.pCurrentItemB, this.pCurrentItemA) < 1);
 				}
 			}
-			flag = this.pTracer.isTraceCallsOn();
-			if (flag)
+			if (this.pTracer.isTraceCallsOn())
 			{
 				this.traceConf("calcConfB", this.pConfB, this.pCurrentItemB);
 			}
@@ -256,20 +248,17 @@ namespace com.lornetro.util
 			{
 				// Each list advances only while not at end and while its Conf flag allows it, as
 				// set by the previous pass.
-				bool flag = !this.pEofA && this.pConfA;
-				if (flag)
+				if (!this.pEofA && this.pConfA)
 				{
 					this.nextA();
 				}
-				flag = (!this.pEofB && this.pConfB);
-				if (flag)
+				if (!this.pEofB && this.pConfB)
 				{
 					this.nextB();
 				}
 				// When A has run out, pCurrentItemA is null and this test is false. When B has run
 				// out, a remaining A item is reported as only in A without calling compareTo.
-				flag = (this.pCurrentItemA != null && (this.pCurrentItemB == null || java.lang.Comparable.__Helper.compareTo(this.pCurrentItemA, this.pCurrentItemB) < 0));
-				if (flag)
+				if (this.pCurrentItemA != null && (this.pCurrentItemB == null || java.lang.Comparable.__Helper.compareTo(this.pCurrentItemA, this.pCurrentItemB) < 0))
 				{
 					this.inAnotInB(this.pCurrentItemA);
 				}
@@ -277,8 +266,7 @@ namespace com.lornetro.util
 				{
 					// Only reached when A is not less than B, so a B item less than A's is
 					// reported as only in B.
-					flag = (this.pCurrentItemB != null && (this.pCurrentItemA == null || java.lang.Comparable.__Helper.compareTo(this.pCurrentItemB, this.pCurrentItemA) < 0));
-					if (flag)
+					if (this.pCurrentItemB != null && (this.pCurrentItemA == null || java.lang.Comparable.__Helper.compareTo(this.pCurrentItemB, this.pCurrentItemA) < 0))
 					{
 						this.inBnotInA(this.pCurrentItemB);
 					}
@@ -286,8 +274,7 @@ namespace com.lornetro.util
 					{
 						// Both items must be present. Two nulls after both lists end must not be
 						// reported as a match.
-						flag = (this.pCurrentItemA != null && this.pCurrentItemB != null && java.lang.Comparable.__Helper.compareTo(this.pCurrentItemA, this.pCurrentItemB) == 0);
-						if (flag)
+						if (this.pCurrentItemA != null && this.pCurrentItemB != null && java.lang.Comparable.__Helper.compareTo(this.pCurrentItemA, this.pCurrentItemB) == 0)
 						{
 							this.inAandInB(this.pCurrentItemA, this.pCurrentItemB);
 						}
