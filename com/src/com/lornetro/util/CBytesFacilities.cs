@@ -548,37 +548,32 @@ namespace com.lornetro.util
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.LineNumberTable(new byte[] { 158, 185, 98, 110, 104, 110, 104, 110, 104, 110, 104, 110, 168 })]
 		public static int getBomLength(byte[] aBuffer)
 		{
-			bool flag = global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_8);
 			int result;
-			if (flag)
+			if (global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_8))
 			{
 				result = global::com.lornetro.util.CBytesFacilities.BOM_UTF_8.Length;
 			}
 			else
 			{
-				flag = global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_16BE);
-				if (flag)
+				if (global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_16BE))
 				{
 					result = global::com.lornetro.util.CBytesFacilities.BOM_UTF_16BE.Length;
 				}
 				else
 				{
-					flag = global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_16LE) && !global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_32LE);
-					if (flag)
+					if (global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_16LE) && !global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_32LE))
 					{
 						result = global::com.lornetro.util.CBytesFacilities.BOM_UTF_16LE.Length;
 					}
 					else
 					{
-						flag = global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_32BE);
-						if (flag)
+						if (global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_32BE))
 						{
 							result = global::com.lornetro.util.CBytesFacilities.BOM_UTF_32BE.Length;
 						}
 						else
 						{
-							flag = global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_32LE);
-							if (flag)
+							if (global::com.lornetro.util.CBytesFacilities.checkBOM(aBuffer, global::com.lornetro.util.CBytesFacilities.BOM_UTF_32LE))
 							{
 								result = global::com.lornetro.util.CBytesFacilities.BOM_UTF_32LE.Length;
 							}
@@ -974,44 +969,38 @@ namespace com.lornetro.util
 		public static int getBomLength(string aEncoding)
 		{
 			string property = global::java.lang.System.getProperty("file.encoding");
-			bool flag = property != null && property.Length > 0 && property.Equals(aEncoding);
 			int result;
-			if (flag)
+			if (property != null && property.Length > 0 && property.Equals(aEncoding))
 			{
 				result = 0;
 			}
 			else
 			{
-				flag = "UTF-8".Equals(aEncoding);
-				if (flag)
+				if ("UTF-8".Equals(aEncoding))
 				{
 					result = global::com.lornetro.util.CBytesFacilities.BOM_UTF_8.Length;
 				}
 				else
 				{
-					flag = "UTF-16BE".Equals(aEncoding);
-					if (flag)
+					if ("UTF-16BE".Equals(aEncoding))
 					{
 						result = global::com.lornetro.util.CBytesFacilities.BOM_UTF_16BE.Length;
 					}
 					else
 					{
-						flag = "UTF-16LE".Equals(aEncoding);
-						if (flag)
+						if ("UTF-16LE".Equals(aEncoding))
 						{
 							result = global::com.lornetro.util.CBytesFacilities.BOM_UTF_16LE.Length;
 						}
 						else
 						{
-							flag = "UTF-32BE".Equals(aEncoding);
-							if (flag)
+							if ("UTF-32BE".Equals(aEncoding))
 							{
 								result = global::com.lornetro.util.CBytesFacilities.BOM_UTF_32BE.Length;
 							}
 							else
 							{
-								flag = "UTF-32LE".Equals(aEncoding);
-								if (flag)
+								if ("UTF-32LE".Equals(aEncoding))
 								{
 									result = global::com.lornetro.util.CBytesFacilities.BOM_UTF_32LE.Length;
 								}

@@ -29,9 +29,8 @@ namespace com.lornetro.util
 		public virtual string descrToString()
 		{
 			java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder();
-			bool flag = !this.isStarted();
 			string result;
-			if (flag)
+			if (!this.isStarted())
 			{
 				result = stringBuilder.append(this.pDescr).append("[Not started]").toString();
 			}
@@ -40,8 +39,7 @@ namespace com.lornetro.util
 				// The elapsed part uses getDurationNs, so a timer that has not been stopped shows
 				// time up to now.
 				stringBuilder.append('[').append(this.getStartAtMsStr()).append(']').append((this.pDescr != null) ? this.pDescr : "").append("[").append(this.getDurationStrMs()).append("ms]");
-				flag = this.isStopped();
-				if (flag)
+				if (this.isStopped())
 				{
 					stringBuilder.append("[").append(this.getStopAtMsStr()).append("ms]");
 				}
