@@ -436,9 +436,7 @@ namespace com.lornetro.util.xml
 				// Writer failures are wrapped in a CDomException with code 106. Each of the three
 				// serialize steps does the same.
 				System.Exception exception = IKVM.Runtime.ByteCodeHelper.MapException<System.Exception>(exception3, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				int num = 106;
-				System.Exception cause = exception;
-				throw new CDomException(num, cause);
+				throw new CDomException(106, exception);
 			}
 		}
 
@@ -463,9 +461,7 @@ namespace com.lornetro.util.xml
 			catch (System.Exception exception3)
 			{
 				System.Exception exception = IKVM.Runtime.ByteCodeHelper.MapException<System.Exception>(exception3, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				int num = 106;
-				System.Exception cause = exception;
-				throw new CDomException(num, cause);
+				throw new CDomException(106, exception);
 			}
 		}
 
@@ -484,9 +480,7 @@ namespace com.lornetro.util.xml
 			catch (System.Exception exception3)
 			{
 				System.Exception exception = IKVM.Runtime.ByteCodeHelper.MapException<System.Exception>(exception3, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				int num = 106;
-				System.Exception cause = exception;
-				throw new CDomException(num, cause);
+				throw new CDomException(106, exception);
 			}
 		}
 
@@ -704,9 +698,8 @@ namespace com.lornetro.util.xml
 				// remove() itself returns null silently for an unknown name.
 				if (!this.pMap.containsKey(name))
 				{
-					int num = 8;
-					string stringBuilder = new java.lang.StringBuilder().append("the attribut [").append(name).append("] does'nt exist").toString();
-					throw new org.w3c.dom.DOMException((short)num, stringBuilder);
+					string message = new java.lang.StringBuilder().append("the attribut [").append(name).append("] does'nt exist").toString();
+					throw new org.w3c.dom.DOMException(org.w3c.dom.DOMException.NOT_FOUND_ERR, message);
 				}
 				CLDomAttribut cLDomAttribut = this.remove(name);
 				return cLDomAttribut;
@@ -725,8 +718,7 @@ namespace com.lornetro.util.xml
 				// type can be stored, because put needs its node name and parent handling.
 				if (!(arg is CLDomAttribut))
 				{
-					int num = 17;
-					throw new org.w3c.dom.DOMException((short)num, "arg is not a CLDomAttribut instance");
+					throw new org.w3c.dom.DOMException(org.w3c.dom.DOMException.TYPE_MISMATCH_ERR, "arg is not a CLDomAttribut instance");
 				}
 				org.w3c.dom.Node cLDomAttribut = this.put((CLDomAttribut)arg);
 				return cLDomAttribut;

@@ -96,8 +96,7 @@ namespace com.lornetro.util.xml
                 // callers see a single CDomException type with code 106 and the original cause
                 // attached.
                 global::System.Exception mappedEx = global::IKVM.Runtime.ByteCodeHelper.MapException<global::System.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-                int num = 106;
-                throw new global::com.lornetro.util.xml.CDomException(num, mappedEx);
+                throw new global::com.lornetro.util.xml.CDomException(106, mappedEx);
             }
         }
 
