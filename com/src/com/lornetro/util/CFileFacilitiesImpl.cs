@@ -297,9 +297,8 @@ namespace com.lornetro.util
 					throw;
 				}
 				java.lang.System.@out.println(com.lornetro.util.CException.eInString(mappedEx));
-				int num = 202;
 				string message = java.lang.Throwable.instancehelper_getMessage(mappedEx);
-				throw new com.lornetro.util.CFacilitiesException(num, message);
+				throw new com.lornetro.util.CFacilitiesException(202, message);
 			}
 		}
 

@@ -578,16 +578,16 @@ namespace com.lornetro.util.xml
 		{
 			// aAttribName is appended even when it is null, where a StringBuilder writes "null".
 			// The leading space lets results be concatenated straight into an attribute list.
-			int num = 4;
+			int capacity = 4;
 			if (aAttribName != null)
 			{
-				num = java.lang.String.instancehelper_length(aAttribName);
+				capacity = java.lang.String.instancehelper_length(aAttribName);
 			}
 			if (aValue != null)
 			{
-				num += java.lang.String.instancehelper_length(aValue);
+				capacity += java.lang.String.instancehelper_length(aValue);
 			}
-			StringBuilder stringBuilder = new StringBuilder(num);
+			StringBuilder stringBuilder = new StringBuilder(capacity);
 			stringBuilder.append(' ').append(aAttribName).append('=').append('"');
 			if (aValue != null)
 			{
