@@ -110,32 +110,32 @@ namespace com.lornetro.util
 		{
 			// Matches the start of aBuffer against each known byte-order mark; falls back to
 			// aDefaultEncoding, or the OS default when that is null.
-			string text = null;
+			string encoding = null;
 			if (global::com.lornetro.util.CXFileText.checkBOM(aBuffer, global::com.lornetro.util.CXFileText.BOM_UTF_8))
 			{
-				text = "UTF-8";
+				encoding = "UTF-8";
 			}
 			else if (global::com.lornetro.util.CXFileText.checkBOM(aBuffer, global::com.lornetro.util.CXFileText.BOM_UTF_16BE))
 			{
-				text = "UTF-16BE";
+				encoding = "UTF-16BE";
 			}
 			else if (global::com.lornetro.util.CXFileText.checkBOM(aBuffer, global::com.lornetro.util.CXFileText.BOM_UTF_16LE) && (aBuffer.Length < 4 || !global::com.lornetro.util.CXFileText.checkBOM(aBuffer, global::com.lornetro.util.CXFileText.BOM_UTF_32LE)))
 			{
-				text = "UTF-16LE";
+				encoding = "UTF-16LE";
 			}
 			else if (global::com.lornetro.util.CXFileText.checkBOM(aBuffer, global::com.lornetro.util.CXFileText.BOM_UTF_32BE))
 			{
-				text = "UTF-32BE";
+				encoding = "UTF-32BE";
 			}
 			else if (global::com.lornetro.util.CXFileText.checkBOM(aBuffer, global::com.lornetro.util.CXFileText.BOM_UTF_32LE))
 			{
-				text = "UTF-32LE";
+				encoding = "UTF-32LE";
 			}
-			if (text == null)
+			if (encoding == null)
 			{
-				text = ((aDefaultEncoding == null) ? global::com.lornetro.util.CXOSUtils.getDefaultFileEncoding() : aDefaultEncoding);
+				encoding = ((aDefaultEncoding == null) ? global::com.lornetro.util.CXOSUtils.getDefaultFileEncoding() : aDefaultEncoding);
 			}
-			return text;
+			return encoding;
 		}
 
 		[LineNumberTable(new byte[]
@@ -149,19 +149,19 @@ namespace com.lornetro.util
 			{
 				return default(bool);
 			}
-			int num = 0;
+			int i = 0;
 			for (;;)
 			{
 				// The buffer must be at least as long as the reference mark, or indexing aBom will
 				// throw.
-				if (num >= aBomRef.Length || (int)aBom[num] != (int)aBomRef[num])
+				if (i >= aBomRef.Length || (int)aBom[i] != (int)aBomRef[i])
 				{
 					break;
 				}
-				num++;
+				i++;
 			}
 			// True only when every byte of the reference mark matched.
-			return num == aBomRef.Length;
+			return i == aBomRef.Length;
 		}
 
 		[global::IKVM.Attributes.LineNumberTable(new byte[]
@@ -594,16 +594,16 @@ namespace com.lornetro.util
 		{
 			this.openReadLine();
 			global::java.util.ArrayList arrayList = new global::java.util.ArrayList();
-			int num = 0;
+			int eof = 0;
 			// Stops at the first null from readLine, that is end of file; lines come back without
 			// terminators.
-			while (this.isOpenReadLine() && base.canRead() && 0 == (long)num)
+			while (this.isOpenReadLine() && base.canRead() && 0 == (long)eof)
 			{
-				string text = this.pBufReader.readLine();
-				num = ((text == null) ? 1 : 0);
-				if (0 == (long)num)
+				string line = this.pBufReader.readLine();
+				eof = ((line == null) ? 1 : 0);
+				if (0 == (long)eof)
 				{
-					arrayList.add(text);
+					arrayList.add(line);
 				}
 			}
 			// The file is always closed afterwards, so a following readLine call will throw.
@@ -865,41 +865,41 @@ namespace com.lornetro.util
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void writeEncoding(bool forceNoBOMUtf8)
 		{
-			int num = forceNoBOMUtf8 ? 1 : 0;
-			byte[] array = null;
+			int skipMark = forceNoBOMUtf8 ? 1 : 0;
+			byte[] bom = null;
 			// ISO-8859-1 and null get no mark; any other unknown encoding also ends with no mark.
 			if (this.pEncoding == null || this.pEncoding.Equals("ISO-8859-1"))
 			{
-				array = null;
+				bom = null;
 			}
 			else if (this.pEncoding.Equals("UTF-8"))
 			{
-				array = global::com.lornetro.util.CXFileText.BOM_UTF_8;
+				bom = global::com.lornetro.util.CXFileText.BOM_UTF_8;
 			}
 			if (this.pEncoding.Equals("UTF-16BE"))
 			{
-				array = global::com.lornetro.util.CXFileText.BOM_UTF_16BE;
+				bom = global::com.lornetro.util.CXFileText.BOM_UTF_16BE;
 			}
 			else if (this.pEncoding.Equals("UTF-16LE"))
 			{
-				array = global::com.lornetro.util.CXFileText.BOM_UTF_16LE;
+				bom = global::com.lornetro.util.CXFileText.BOM_UTF_16LE;
 			}
 			else if (this.pEncoding.Equals("UTF-32BE"))
 			{
-				array = global::com.lornetro.util.CXFileText.BOM_UTF_32BE;
+				bom = global::com.lornetro.util.CXFileText.BOM_UTF_32BE;
 			}
 			else if (this.pEncoding.Equals("UTF-32LE"))
 			{
-				array = global::com.lornetro.util.CXFileText.BOM_UTF_32LE;
+				bom = global::com.lornetro.util.CXFileText.BOM_UTF_32LE;
 			}
 			// forceNoBOMUtf8 suppresses only the UTF-8 mark; UTF-16 and UTF-32 marks are still
 			// written.
-			num = ((0 != (long)num && array == global::com.lornetro.util.CXFileText.BOM_UTF_8) ? 1 : 0);
+			skipMark = ((0 != (long)skipMark && bom == global::com.lornetro.util.CXFileText.BOM_UTF_8) ? 1 : 0);
 			// Opened without append, so this truncates the file before writing the mark.
 			global::java.io.FileOutputStream outputStream = this.getOutputStream(false);
-			if (0 == (long)num && array != null)
+			if (0 == (long)skipMark && bom != null)
 			{
-				outputStream.write(array);
+				outputStream.write(bom);
 			}
 			outputStream.flush();
 			outputStream.close();

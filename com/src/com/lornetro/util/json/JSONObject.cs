@@ -106,18 +106,18 @@ namespace com.lornetro.util.json
 		/// </summary>
 		public virtual JSONObject accumulate(string aKey, object aValue)
 		{
-			object obj = opt(aKey);
-			if (obj == null)
+			object current = opt(aKey);
+			if (current == null)
 			{
 				return put(aKey, aValue);
 			}
-			if (obj is java.util.List)
+			if (current is java.util.List)
 			{
-				((java.util.List)obj).add(aValue ?? NULL);
+				((java.util.List)current).add(aValue ?? NULL);
 				return this;
 			}
 			java.util.ArrayList arrayList = new java.util.ArrayList();
-			arrayList.add(obj);
+			arrayList.add(current);
 			arrayList.add(aValue ?? NULL);
 			return put(aKey, arrayList);
 		}
@@ -129,18 +129,18 @@ namespace com.lornetro.util.json
 
 		public virtual object get(string aKey)
 		{
-			object obj = opt(aKey);
-			if (obj == null)
+			object value = opt(aKey);
+			if (value == null)
 			{
 				throw new JSONException(new java.lang.StringBuilder().append("JSONObject[").append(quote(aKey)).append("] not found.").toString());
 			}
-			return obj;
+			return value;
 		}
 
 		public virtual bool isNull(string aKey)
 		{
-			object obj = opt(aKey);
-			return obj == null || obj == NULL;
+			object value = opt(aKey);
+			return value == null || value == NULL;
 		}
 
 		/// <summary>
@@ -148,10 +148,10 @@ namespace com.lornetro.util.json
 		/// </summary>
 		public virtual string getString(string aKey)
 		{
-			object obj = get(aKey);
-			if (obj is string)
+			object value = get(aKey);
+			if (value is string)
 			{
-				return (string)obj;
+				return (string)value;
 			}
 			throw new JSONException(new java.lang.StringBuilder().append("JSONObject[").append(quote(aKey)).append("] not a string.").toString());
 		}
@@ -163,12 +163,12 @@ namespace com.lornetro.util.json
 
 		public virtual string optString(string aKey, string aDefault)
 		{
-			object obj = opt(aKey);
-			if (obj == null || obj == NULL)
+			object value = opt(aKey);
+			if (value == null || value == NULL)
 			{
 				return aDefault;
 			}
-			return (obj is string) ? ((string)obj) : valueToString(obj, 0, 0);
+			return (value is string) ? ((string)value) : valueToString(value, 0, 0);
 		}
 
 		/// <summary>
@@ -176,16 +176,16 @@ namespace com.lornetro.util.json
 		/// </summary>
 		public virtual int getInt(string aKey)
 		{
-			object obj = get(aKey);
+			object value = get(aKey);
 			try
 			{
-				if (obj is string)
+				if (value is string)
 				{
-					return (int)double.Parse((string)obj, CultureInfo.InvariantCulture);
+					return (int)double.Parse((string)value, CultureInfo.InvariantCulture);
 				}
-				if (obj is int || obj is long || obj is double)
+				if (value is int || value is long || value is double)
 				{
-					return Convert.ToInt32(obj, CultureInfo.InvariantCulture);
+					return Convert.ToInt32(value, CultureInfo.InvariantCulture);
 				}
 			}
 			catch (FormatException)
@@ -300,24 +300,24 @@ namespace com.lornetro.util.json
 				JSONObject jSONObject = (JSONObject)aValue;
 				aSB.Append('{');
 				java.util.Iterator iterator = jSONObject.keySet().iterator();
-				bool flag = true;
+				bool first = true;
 				while (iterator.hasNext())
 				{
-					string text = (string)iterator.next();
-					if (!flag)
+					string key = (string)iterator.next();
+					if (!first)
 					{
 						aSB.Append(',');
 					}
-					flag = false;
+					first = false;
 					newLine(aSB, aIndent, aLevel + 1);
-					aSB.Append(quote(text)).Append(':');
+					aSB.Append(quote(key)).Append(':');
 					if (aIndent > 0)
 					{
 						aSB.Append(' ');
 					}
-					writeValue(aSB, jSONObject.opt(text), aIndent, aLevel + 1);
+					writeValue(aSB, jSONObject.opt(key), aIndent, aLevel + 1);
 				}
-				if (!flag)
+				if (!first)
 				{
 					newLine(aSB, aIndent, aLevel);
 				}
@@ -327,8 +327,8 @@ namespace com.lornetro.util.json
 			{
 				java.util.List list = (java.util.List)aValue;
 				aSB.Append('[');
-				int num = list.size();
-				for (int i = 0; i < num; i++)
+				int size = list.size();
+				for (int i = 0; i < size; i++)
 				{
 					if (i > 0)
 					{
@@ -337,7 +337,7 @@ namespace com.lornetro.util.json
 					newLine(aSB, aIndent, aLevel + 1);
 					writeValue(aSB, list.get(i), aIndent, aLevel + 1);
 				}
-				if (num > 0)
+				if (size > 0)
 				{
 					newLine(aSB, aIndent, aLevel);
 				}
@@ -451,12 +451,12 @@ namespace com.lornetro.util.json
 					}
 					string aKey = readString();
 					expect(':');
-					object obj = readValue();
+					object value = readValue();
 					if (aObject.has(aKey))
 					{
 						throw error(new java.lang.StringBuilder().append("Duplicate key ").append(quote(aKey)).toString());
 					}
-					aObject.put(aKey, obj);
+					aObject.put(aKey, value);
 					skipSpaces();
 					char c = peek();
 					pPos++;
@@ -518,30 +518,30 @@ namespace com.lornetro.util.json
 					return readArray();
 				default:
 				{
-					int num = pPos;
+					int start = pPos;
 					while (!atEnd() && ",:]}/\\\"[{;=#".IndexOf(pText[pPos]) < 0 && !char.IsWhiteSpace(pText[pPos]))
 					{
 						pPos++;
 					}
-					string text = pText.Substring(num, pPos - num);
-					if (text.Length == 0)
+					string token = pText.Substring(start, pPos - start);
+					if (token.Length == 0)
 					{
 						throw error("Missing value");
 					}
-					if (text == "true")
+					if (token == "true")
 					{
 						return true;
 					}
-					if (text == "false")
+					if (token == "false")
 					{
 						return false;
 					}
-					if (text == "null")
+					if (token == "null")
 					{
 						return NULL;
 					}
 					long longValue;
-					if (long.TryParse(text, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out longValue))
+					if (long.TryParse(token, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out longValue))
 					{
 						if (longValue >= int.MinValue && longValue <= int.MaxValue)
 						{
@@ -550,12 +550,12 @@ namespace com.lornetro.util.json
 						return longValue;
 					}
 					double doubleValue;
-					if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out doubleValue))
+					if (double.TryParse(token, NumberStyles.Float, CultureInfo.InvariantCulture, out doubleValue))
 					{
 						return doubleValue;
 					}
-					pPos = num;
-					throw error(new java.lang.StringBuilder().append("Bad value [").append(text).append("]").toString());
+					pPos = start;
+					throw error(new java.lang.StringBuilder().append("Bad value [").append(token).append("]").toString());
 				}
 				}
 			}
