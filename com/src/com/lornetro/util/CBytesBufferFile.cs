@@ -65,12 +65,11 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal virtual long store(bool aKeepOpen, byte[] aBuffer, int aOffset, int aLen)
 		{
-			int num = aKeepOpen?1:0;
 			FileOutputStream fileOutputStream = openFile();
-			traceStore(num != 0, aLen);
+			traceStore(aKeepOpen, aLen);
 			fileOutputStream.write(aBuffer, aOffset, aLen);
 			pFileLength += aLen;
-			if (num == 0)
+			if (!aKeepOpen)
 			{
 				closeFile();
 			}
@@ -417,13 +416,12 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal virtual void traceStore(bool aKeepOpen, int aLen)
 		{
-			int num = aKeepOpen?1:0;
 			if (pTracer.isTraceDebugOn())
 			{
 				CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("store");
 				cTraceBuffer.appendDescr("stored.len", aLen);
-				cTraceBuffer.appendDescr("KeepOpen", num != 0);
+				cTraceBuffer.appendDescr("KeepOpen", aKeepOpen);
 				pTracer.trace(this, 9, cTraceBuffer);
 				pTracer.pushTraceBuffer(cTraceBuffer);
 			}

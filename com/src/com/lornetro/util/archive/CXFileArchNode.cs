@@ -60,19 +60,19 @@ namespace com.lornetro.util.archive
 
         private string extractName(string aSubPath)
         {
-            string text = aSubPath;
+            string name = aSubPath;
             // Directory sub-paths end in '/', which is dropped before the name is taken, so "a/b/"
             // gives "b".
             if (this.isDirectory())
             {
-                text = text.Substring(0, text.Length - 1);
+                name = name.Substring(0, name.Length - 1);
             }
-            int num = text.LastIndexOf(CXFileArchNode.ARCHFILE_SEP);
-            if (num > -1 && num < text.Length - 1)
+            int sepPos = name.LastIndexOf(CXFileArchNode.ARCHFILE_SEP);
+            if (sepPos > -1 && sepPos < name.Length - 1)
             {
-                text = text.Substring(num + 1);
+                name = name.Substring(sepPos + 1);
             }
-            return text;
+            return name;
         }
 
         public override bool isDirectory()
@@ -109,13 +109,13 @@ namespace com.lornetro.util.archive
         /// </summary>
         public virtual string getExtension()
         {
-            string text = "";
-            int num = pName.IndexOf('.');
-            if (num != -1 && num < pName.Length - 1)
+            string extension = "";
+            int dotPos = pName.IndexOf('.');
+            if (dotPos != -1 && dotPos < pName.Length - 1)
             {
-                text = pName.Substring(num + 1);
+                extension = pName.Substring(dotPos + 1);
             }
-            return text;
+            return extension;
         }
 
         public virtual IXArchive getFileArch()
@@ -145,13 +145,13 @@ namespace com.lornetro.util.archive
         /// </summary>
         public virtual string getNameWithoutExt()
         {
-            string text = "";
-            int num = pName.LastIndexOf('.');
-            if (num != -1)
+            string nameWithoutExt = "";
+            int dotPos = pName.LastIndexOf('.');
+            if (dotPos != -1)
             {
-                text = pName.Substring(0, num);
+                nameWithoutExt = pName.Substring(0, dotPos);
             }
-            return text;
+            return nameWithoutExt;
         }
 
         public virtual string getNodeKindName()
@@ -164,8 +164,8 @@ namespace com.lornetro.util.archive
         /// </summary>
         public override string getParent()
         {
-            int num = this.getSubPath().LastIndexOf(CXFileArchNode.ARCHFILE_SEP);
-            return num == -1 ? "" : this.getSubPath().Substring(0, num + 1);
+            int sepPos = this.getSubPath().LastIndexOf(CXFileArchNode.ARCHFILE_SEP);
+            return sepPos == -1 ? "" : this.getSubPath().Substring(0, sepPos + 1);
         }
 
         [ThrowsAttribute("java.lang.Exception")]

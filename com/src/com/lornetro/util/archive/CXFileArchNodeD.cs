@@ -75,8 +75,8 @@ namespace com.lornetro.util.archive
             }
 
             // The separator is kept in the result, so "a/b" gives "a/".
-            int num = java.lang.String.instancehelper_lastIndexOf(subPath, (int)CXFileArchNode.ARCHFILE_SEP);
-            return (num != -1) ? java.lang.String.instancehelper_substring(subPath, 0, num + 1) : "";
+            int sepPos = java.lang.String.instancehelper_lastIndexOf(subPath, (int)CXFileArchNode.ARCHFILE_SEP);
+            return (sepPos != -1) ? java.lang.String.instancehelper_substring(subPath, 0, sepPos + 1) : "";
         }
 
         [LineNumberTable(56)]

@@ -80,10 +80,10 @@ namespace com.lornetro.util.rsrc
         [IKVM.Attributes.LineNumberTableAttribute(123)]
         protected internal virtual void throwExcepBadDir(string aPath)
         {
-            string text = new java.lang.StringBuilder().append("Bad directory path [").append(aPath).append("]")
+            string message = new java.lang.StringBuilder().append("Bad directory path [").append(aPath).append("]")
                 .toString();
             java.lang.Throwable.__n350b49d78442d68bfb57f494();
-            throw new java.lang.Exception(text);
+            throw new java.lang.Exception(message);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -91,10 +91,10 @@ namespace com.lornetro.util.rsrc
         [IKVM.Attributes.LineNumberTableAttribute(113)]
         protected internal virtual void throwExcepDirNotFound(string aPath)
         {
-            string text = new java.lang.StringBuilder().append("Directory not found [").append(aPath).append("]")
+            string message = new java.lang.StringBuilder().append("Directory not found [").append(aPath).append("]")
                 .toString();
             java.lang.Throwable.__n350b49d78442d68bfb57f494();
-            throw new java.lang.Exception(text);
+            throw new java.lang.Exception(message);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -102,9 +102,9 @@ namespace com.lornetro.util.rsrc
         [IKVM.Attributes.LineNumberTableAttribute(118)]
         protected internal virtual void throwExcepDirEmpty()
         {
-            string text = "Empty directory path";
+            string message = "Empty directory path";
             java.lang.Throwable.__n350b49d78442d68bfb57f494();
-            throw new java.lang.Exception(text);
+            throw new java.lang.Exception(message);
         }
 
         /// <summary>

@@ -147,25 +147,25 @@ namespace com.lornetro.util.rsrc
 			pMimeType = null;
 			if (aPath != null)
 			{
-				string text = aPath.Trim();
-				if (text.IndexOf('\\') != -1)
+				string path = aPath.Trim();
+				if (path.IndexOf('\\') != -1)
 				{
-					text = text.Replace('\\', '/');
+					path = path.Replace('\\', '/');
 				}
-				int num = text.LastIndexOf('/');
-				if (num == -1)
+				int sepPos = path.LastIndexOf('/');
+				if (sepPos == -1)
 				{
-					pName = text;
+					pName = path;
 					pParent = new CXRsrcUriDir();
 				}
 				else
 				{
-					num++;
-					if (num < text.Length)
+					sepPos++;
+					if (sepPos < path.Length)
 					{
-						pName = text.Substring(num);
+						pName = path.Substring(sepPos);
 					}
-					pParent = new CXRsrcUriDir(text.Substring(0, num));
+					pParent = new CXRsrcUriDir(path.Substring(0, sepPos));
 				}
 				pFullPath = pParent.getUrlPath(pName);
 			}
@@ -218,15 +218,15 @@ namespace com.lornetro.util.rsrc
 		{
 			if (pName != null)
 			{
-				int num = pName.LastIndexOf('.');
-				if (num != -1)
+				int dotPos = pName.LastIndexOf('.');
+				if (dotPos != -1)
 				{
-					pExt = pName.Substring(num + 1);
+					pExt = pName.Substring(dotPos + 1);
 					if (pExt.Length == 0)
 					{
 						pExt = null;
 					}
-					pNameNoExt = pName.Substring(0, num);
+					pNameNoExt = pName.Substring(0, dotPos);
 				}
 				else
 				{
