@@ -52,17 +52,17 @@ namespace com.lornetro.util
 		public static Class getCaller(string aPackageId)
 		{
 			
-			Class[] array = getCallers();
+			Class[] callers = getCallers();
 			int i = 0;
-			int num = array.Length;
-			while (i < num)
+			int count = callers.Length;
+			while (i < count)
 			{
 				// Matching is an ordinal prefix test on the full class name, so a package id
 				// without a trailing dot also matches sibling packages sharing the prefix. Returns
 				// the first, innermost match, or null if none.
-				if (array[i].getName().StartsWith(aPackageId, StringComparison.Ordinal))
+				if (callers[i].getName().StartsWith(aPackageId, StringComparison.Ordinal))
 				{
-					return array[i];
+					return callers[i];
 				}
 				i++;
 			}
@@ -127,12 +127,12 @@ namespace com.lornetro.util
 		public static Class getCaller()
 		{
 			
-			Class[] array = getCallers();
-			int num = array.Length;
+			Class[] callers = getCallers();
+			int count = callers.Length;
 			// Index 0 of the context is this class itself, so this returns the frame two positions
 			// below the bottom of the array, not the immediate caller. With fewer than two frames
 			// the index is negative and the array access throws.
-			return array[num - 1 - 1];
+			return callers[count - 1 - 1];
 		}
 
 		[Signature("(I)Ljava/lang/Class<*>;")]
@@ -150,15 +150,15 @@ namespace com.lornetro.util
 		public static Class getCaller(int wDeep)
 		{
 			
-			Class[] array = getCallers();
-			int num = array.Length;
+			Class[] callers = getCallers();
+			int count = callers.Length;
 			// Depths past the end clamp to the outermost frame; a negative depth is not clamped
 			// and throws.
-			if (wDeep >= num)
+			if (wDeep >= count)
 			{
-				wDeep = num - 1;
+				wDeep = count - 1;
 			}
-			return array[wDeep];
+			return callers[wDeep];
 		}
 
 		[LineNumberTable(new byte[]
@@ -183,22 +183,22 @@ namespace com.lornetro.util
 		public static Class[] getCallers(int wLimit)
 		{
 			
-			Class[] array = getCallers();
-			int num = array.Length;
+			Class[] callers = getCallers();
+			int count = callers.Length;
 			// Any negative limit is treated as no limit, so the whole context is copied.
 			if (wLimit < 0)
 			{
-				wLimit = num;
+				wLimit = count;
 			}
-			if (num > wLimit)
+			if (count > wLimit)
 			{
-				num = wLimit;
+				count = wLimit;
 			}
-			Class[] result = new Class[num];
+			Class[] result = new Class[count];
 			int i = 0;
-			while (i < num)
+			while (i < count)
 			{
-				result[i] = array[i];
+				result[i] = callers[i];
 				i++;
 			}
 			return result;
