@@ -39,11 +39,11 @@ namespace com.lornetro.util
 		{
 			// Pads the title to column 20, then the quoted value to column 50, then prints the
 			// value again in lower case. With title "os.name" (7 chars) and value "Linux" (5), 13
-			// spaces follow the title; num then reaches 26 after adding the value length, so 24
+			// spaces follow the title; column then reaches 26 after adding the value length, so 24
 			// spaces follow. A title of 20 or more characters gets no padding.
-			int num = global::java.lang.String.instancehelper_length(title);
+			int column = global::java.lang.String.instancehelper_length(title);
 			aPrintStream.print(title);
-			while (num++ < 20)
+			while (column++ < 20)
 			{
 				aPrintStream.print(' ');
 			}
@@ -51,10 +51,10 @@ namespace com.lornetro.util
 			// A null val prints as "null"; the toLowerCase call below would then throw.
 			aPrintStream.print(val);
 			aPrintStream.print('"');
-			// num is one past the title padding here because the post-increment runs once more on
+			// column is one past the title padding here because the post-increment runs once more on
 			// the failing test, and the quote characters are not counted.
-			num += global::java.lang.String.instancehelper_length(val);
-			while (num++ < 50)
+			column += global::java.lang.String.instancehelper_length(val);
+			while (column++ < 50)
 			{
 				aPrintStream.print(' ');
 			}
@@ -99,16 +99,16 @@ namespace com.lornetro.util
 		{
 			// Falls back in order: java.io.tmpdir, then the parent folder of a created temporary
 			// file, then user.dir. The result may still be null if all three fail.
-			string text = global::java.lang.System.getProperty("java.io.tmpdir");
-			if (text == null || global::java.lang.String.instancehelper_length(text) == 0)
+			string tempDir = global::java.lang.System.getProperty("java.io.tmpdir");
+			if (tempDir == null || global::java.lang.String.instancehelper_length(tempDir) == 0)
 			{
-				text = COsFacilities.getTempAbsolutePath();
-				if (text == null || global::java.lang.String.instancehelper_length(text) == 0)
+				tempDir = COsFacilities.getTempAbsolutePath();
+				if (tempDir == null || global::java.lang.String.instancehelper_length(tempDir) == 0)
 				{
-					text = global::java.lang.System.getProperty("user.dir");
+					tempDir = global::java.lang.System.getProperty("user.dir");
 				}
 			}
-			return text;
+			return tempDir;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -1200,9 +1200,9 @@ namespace com.lornetro.util {
             // A class name ending in "Resources" loses that suffix, cut at the first occurrence,
             // so "a.b.TextResources" gives "a.b.Text".
             if (String.instancehelper_endsWith(name, RES_SUFFIX)) {
-                int num = String.instancehelper_indexOf(name, "Resources");
-                if (num > -1) {
-                    name = String.instancehelper_substring(name, 0, num);
+                int suffixPos = String.instancehelper_indexOf(name, "Resources");
+                if (suffixPos > -1) {
+                    name = String.instancehelper_substring(name, 0, suffixPos);
                 }
             }
             return name;
@@ -1319,8 +1319,8 @@ namespace com.lornetro.util {
                     Exception ex = (Exception) iterator.next();
                     // Each recorded load exception is listed on its own line; the list is empty
                     // when loading never failed.
-                    var text = ex == null ? "Exception null !" : CException.eMiniInString(ex);
-                    stringBuilder.append(text).append('\n');
+                    var description = ex == null ? "Exception null !" : CException.eMiniInString(ex);
+                    stringBuilder.append(description).append('\n');
                 }
             }
             return stringBuilder.toString();

@@ -65,18 +65,18 @@ namespace com.lornetro.util
 		/// </summary>
 		internal static string stripNumString(int aValue, int aLong)
 		{
-			string text = global::java.lang.String.valueOf(aValue);
-			int length = global::java.lang.String.instancehelper_length(text);
+			string digits = global::java.lang.String.valueOf(aValue);
+			int length = global::java.lang.String.instancehelper_length(digits);
 			if (length < aLong)
 			{
-				text = global::java.lang.String.instancehelper_concat(new global::java.lang.StringBuilder().append("0000000000").toString(), text);
-				length = global::java.lang.String.instancehelper_length(text);
+				digits = global::java.lang.String.instancehelper_concat(new global::java.lang.StringBuilder().append("0000000000").toString(), digits);
+				length = global::java.lang.String.instancehelper_length(digits);
 			}
 			if (length > aLong)
 			{
-				text = text.Substring(length - aLong);
+				digits = digits.Substring(length - aLong);
 			}
-			return text;
+			return digits;
 		}
 
 		/// <summary>
@@ -278,16 +278,16 @@ namespace com.lornetro.util
 
 		private string formatNum(int aValue, int aLong)
 		{
-			string text = global::java.lang.String.valueOf(aValue);
-			if (global::java.lang.String.instancehelper_length(text) < aLong)
+			string digits = global::java.lang.String.valueOf(aValue);
+			if (global::java.lang.String.instancehelper_length(digits) < aLong)
 			{
-				text = new global::java.lang.StringBuilder(20).append("0000000000").append(text).toString();
+				digits = new global::java.lang.StringBuilder(20).append("0000000000").append(digits).toString();
 			}
-			if (global::java.lang.String.instancehelper_length(text) > aLong)
+			if (global::java.lang.String.instancehelper_length(digits) > aLong)
 			{
-				text = text.Substring(global::java.lang.String.instancehelper_length(text) - aLong);
+				digits = digits.Substring(global::java.lang.String.instancehelper_length(digits) - aLong);
 			}
-			return text;
+			return digits;
 		}
 
 		private string getRootPath()
@@ -368,14 +368,14 @@ namespace com.lornetro.util
 			}
 			if (aObject != null)
 			{
-				string text = global::java.lang.Object.instancehelper_getClass(aObject).getName();
-				int dotPos = global::java.lang.String.instancehelper_lastIndexOf(text, '.');
+				string className = global::java.lang.Object.instancehelper_getClass(aObject).getName();
+				int dotPos = global::java.lang.String.instancehelper_lastIndexOf(className, '.');
 				if (dotPos > -1)
 				{
 					// The substring keeps the dot, so the caller appears as ".Name_hash".
-					text = text.Substring(dotPos);
+					className = className.Substring(dotPos);
 				}
-				stringBuilder.append(text).append('_').append(global::java.lang.Object.instancehelper_hashCode(aObject));
+				stringBuilder.append(className).append('_').append(global::java.lang.Object.instancehelper_hashCode(aObject));
 			}
 			if (!pTraceHtml)
 			{
