@@ -90,10 +90,10 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal virtual int copyInBytes(byte[] aBuffer, int aOffset)
 		{
-			int num = CBlocBuffer.toInt(this.pLength);
+			int length = CBlocBuffer.toInt(this.pLength);
 			// aBuffer must have room for pLength bytes starting at aOffset.
-			ByteCodeHelper.arraycopy_primitive_1(this.pBuffer, 0, aBuffer, aOffset, num);
-			return num;
+			ByteCodeHelper.arraycopy_primitive_1(this.pBuffer, 0, aBuffer, aOffset, length);
+			return length;
 		}
 
 		[LineNumberTable(new byte[]

@@ -272,13 +272,13 @@ namespace com.lornetro.util
 		{
 			// A Java array cannot exceed Integer.MAX_VALUE elements, so larger content cannot be
 			// flattened.
-			if (this.pLength > 2147483647L)
+			if (this.pLength > int.MaxValue)
 			{
-				string text = String.format("buffer too large to be converted in a byte array ( [%d] bytes > Integer.MAX_VALUE) ", new object[]
+				string message = String.format("buffer too large to be converted in a byte array ( [%d] bytes > Integer.MAX_VALUE) ", new object[]
 				{
 					Long.valueOf(this.pLength)
 				});
-				Exception ex = new Exception(text);
+				Exception ex = new Exception(message);
 				throw ex;
 			}
 			// A single completely full default-size block is returned as is, without copying;
@@ -287,16 +287,16 @@ namespace com.lornetro.util
 			{
 				return ((CBlocBuffer)this.get(0)).getBuffer();
 			}
-			byte[] array = new byte[new Long(this.pLength).intValue()];
-			int num = 0;
+			byte[] bytes = new byte[new Long(this.pLength).intValue()];
+			int offset = 0;
 			Iterator iterator = this.iterator();
 			while (iterator.hasNext())
 			{
 				// Each block copies its bytes right after the previous one, giving the content in
 				// list order.
-				num += ((CBlocBuffer)iterator.next()).copyInBytes(array, num);
+				offset += ((CBlocBuffer)iterator.next()).copyInBytes(bytes, offset);
 			}
-			return array;
+			return bytes;
 		}
 
 		[LineNumberTable(288)]

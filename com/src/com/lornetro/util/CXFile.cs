@@ -346,7 +346,7 @@ namespace com.lornetro.util
 		public virtual byte[] readAllBytes()
 		{
 			// Int32.MaxValue acts as "no limit", so the size comes from available() alone.
-			return readAllBytes(2147483647);
+			return readAllBytes(int.MaxValue);
 		}
 
 		[LineNumberTable(new byte[]
@@ -420,10 +420,10 @@ namespace com.lornetro.util
 			if (canRead())
 			{
 				java.io.FileInputStream inputStream = getInputStream();
-				int num = inputStream.available();
+				int available = inputStream.available();
 				// The buffer is the smaller of aCount and available(), so a request for 100 bytes
 				// from a 40-byte file yields 40 bytes.
-				byte[] bytes = new byte[(aCount > num) ? num : aCount];
+				byte[] bytes = new byte[(aCount > available) ? available : aCount];
 				// A single read() fills the buffer; the returned count is not checked.
 				inputStream.read(bytes);
 				inputStream.close();

@@ -123,10 +123,10 @@ namespace com.lornetro.util
 		{
 			// Walks the sibling chain from the first child. Three linked children give 3, and no
 			// children give 0.
-			int num = 0;
+			int count = 0;
 			if (hasChildNodes())
 			{
-				num++;
+				count++;
 				IXNode iXNode = pFirstChild;
 				while (true)
 				{
@@ -134,11 +134,11 @@ namespace com.lornetro.util
 					{
 						break;
 					}
-					num++;
+					count++;
 					iXNode = (IXNode)iXNode.getNextSibling();
 				}
 			}
-			return num;
+			return count;
 		}
 
 		[LineNumberTable((ushort)128)]
@@ -314,18 +314,18 @@ namespace com.lornetro.util
 			IXNode[] array = (IXNode[])instance;
 			if (hasChildNodes())
 			{
-				int num = 0;
+				int i = 0;
 				IXNode iXNode = pFirstChild;
-				array[num] = iXNode;
+				array[i] = iXNode;
 				while (true)
 				{
 					if (iXNode.getNextSibling() == null)
 					{
 						break;
 					}
-					num++;
+					i++;
 					iXNode = (IXNode)iXNode.getNextSibling();
-					array[num] = iXNode;
+					array[i] = iXNode;
 				}
 			}
 			return array;

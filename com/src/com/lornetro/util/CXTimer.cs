@@ -165,8 +165,8 @@ namespace com.lornetro.util
 			{
 				// A stop time of 0 or less means the timer is still running, so the current time
 				// is used.
-				long num = (this.pStopNano <= 0L) ? java.lang.System.nanoTime() : this.pStopNano;
-				result = num - this.pStartNano;
+				long stopNano = (this.pStopNano <= 0L) ? java.lang.System.nanoTime() : this.pStopNano;
+				result = stopNano - this.pStartNano;
 			}
 			return result;
 		}
