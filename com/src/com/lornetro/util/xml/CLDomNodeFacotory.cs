@@ -24,18 +24,17 @@ namespace com.lornetro.util.xml
       })]
         internal static CLDomNode newNode(CLDomDocument aLDomDocument, short aNodeType, string aNodeName, string aValue)
         {
-            int num = aNodeType;
-            switch (num)
+            switch (aNodeType)
             {
-                case 1:
+                case org.w3c.dom.Node.ELEMENT_NODE:
                     return new CLDomElement(aLDomDocument, aNodeName);
-                case 2:
+                case org.w3c.dom.Node.ATTRIBUTE_NODE:
                     return new CLDomAttribut(aLDomDocument, aNodeName, aValue);
-                case 3:
+                case org.w3c.dom.Node.TEXT_NODE:
                     return new CLDomText(aLDomDocument, aValue);
-                case 8:
+                case org.w3c.dom.Node.COMMENT_NODE:
                     return new CLDomComment(aLDomDocument, aValue);
-                case 9:
+                case org.w3c.dom.Node.DOCUMENT_NODE:
                     CLDomDocument.rk();
                     return new CLDomDocument(aLDomDocument.pTracer);
                 // Node types other than element, attribute, text, comment and document give null.
