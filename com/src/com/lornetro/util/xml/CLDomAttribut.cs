@@ -64,7 +64,7 @@ namespace com.lornetro.util.xml
 			175
 		})]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal CLDomAttribut(CLDomDocument aLDomDocument, string aName, string aValue) : base(aLDomDocument, 2, aName)
+		internal CLDomAttribut(CLDomDocument aLDomDocument, string aName, string aValue) : base(aLDomDocument, org.w3c.dom.Node.ATTRIBUTE_NODE, aName)
 		{
 			this.pValue = aValue;
 			// The trace buffer is built only when level 10 passes the filter. The buffer is taken

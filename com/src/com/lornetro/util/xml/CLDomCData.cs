@@ -46,7 +46,7 @@ namespace com.lornetro.util.xml
 			104, 105, 112, 175
 		})]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public CLDomCData(CLDomDocument aLDomDocument, string aText) : base(aLDomDocument, 4, aText)
+		public CLDomCData(CLDomDocument aLDomDocument, string aText) : base(aLDomDocument, org.w3c.dom.Node.CDATA_SECTION_NODE, aText)
 		{
 			if (pTracer.traceLevelFilter(10))
 			{

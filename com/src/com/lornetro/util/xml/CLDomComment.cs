@@ -32,7 +32,7 @@ namespace com.lornetro.util.xml {
     [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 136, 162, 140, 144, 109, 104, 105, 112, 
     143 })]
     public CLDomComment(global::com.lornetro.util.xml.CLDomDocument aLDomDocument, global::System.String aText) : 
-            base(aLDomDocument, (short)8, aText) {
+            base(aLDomDocument, global::org.w3c.dom.Node.COMMENT_NODE, aText) {
       // Tracing only happens when the tracer's filter accepts level 10; otherwise construction
       // does no extra work beyond the base constructor.
       if (pTracer.traceLevelFilter((short)10)) {

@@ -103,7 +103,7 @@ namespace com.lornetro.util.xml
         /// used for every error report below.
         /// </summary>
         public CLDomDocument(global::com.lornetro.tracecli.ITracer aTracer)
-            : base(aTracer, (short)9)
+            : base(aTracer, global::org.w3c.dom.Node.DOCUMENT_NODE)
         {
         }
 
@@ -353,7 +353,7 @@ namespace com.lornetro.util.xml
             }
             catch (global::System.InvalidCastException exception)
             {
-                throw new global::org.w3c.dom.DOMException((short)17, exception.Message);
+                throw new global::org.w3c.dom.DOMException(global::org.w3c.dom.DOMException.TYPE_MISMATCH_ERR, exception.Message);
             }
         }
 

@@ -15,7 +15,7 @@ namespace com.lornetro.util.xml
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.LineNumberTable(41)]
-		public CLDomDocumentFragment(com.lornetro.tracecli.ITracer aTracer) : base(aTracer, (short) 11)
+		public CLDomDocumentFragment(com.lornetro.tracecli.ITracer aTracer) : base(aTracer, org.w3c.dom.Node.DOCUMENT_FRAGMENT_NODE)
 		{
 		}
 		

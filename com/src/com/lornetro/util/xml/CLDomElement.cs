@@ -115,7 +115,7 @@ namespace com.lornetro.util.xml
 		/// The attribute store must exist before tracing, because the trace description may read
 		/// the attributes.
 		/// </summary>
-		public CLDomElement(CLDomDocument aLDomDocument, string aName) : base(aLDomDocument, 1, aName)
+		public CLDomElement(CLDomDocument aLDomDocument, string aName) : base(aLDomDocument, org.w3c.dom.Node.ELEMENT_NODE, aName)
 		{
 			this.pAttributes = new CLDomElement.CLDomAttributes(this);
 			if (this.pTracer.traceLevelFilter(10))

@@ -740,7 +740,7 @@ namespace com.lornetro.util.xml {
             }
             catch (global::System.Exception e)
             {
-                throw new global::org.w3c.dom.DOMException((short)17, global::java.lang.Throwable.instancehelper_getMessage(e));
+                throw new global::org.w3c.dom.DOMException(global::org.w3c.dom.DOMException.TYPE_MISMATCH_ERR, global::java.lang.Throwable.instancehelper_getMessage(e));
             }
         }
 
