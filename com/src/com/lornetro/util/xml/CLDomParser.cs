@@ -293,10 +293,10 @@ namespace com.lornetro.util.xml
             // Leading whitespace is skipped, and then the next character must be '<'.
             this.skipWhitespace();
             StringBuilder stringBuilder = new StringBuilder();
-            int num = this.peek();
-            if (num != 60)
+            int ch = this.peek();
+            if (ch != 60)
             {
-                throw new IOException(new StringBuilder().append("Expected < but got ").append((char) num).toString());
+                throw new IOException(new StringBuilder().append("Expected < but got ").append((char) ch).toString());
             }
             stringBuilder.append((char) this.readChar());
             while (true)
@@ -325,10 +325,10 @@ namespace com.lornetro.util.xml
         {
             // Cuts the comment text at "-->". If it is missing, the whole remainder is kept,
             // including the tag's final '>'.
-            int num = java.lang.String.instancehelper_indexOf(aTag, "-->");
-            if (num != -1)
+            int endPos = java.lang.String.instancehelper_indexOf(aTag, "-->");
+            if (endPos != -1)
             {
-                return java.lang.String.instancehelper_substring(aTag, 0, num);
+                return java.lang.String.instancehelper_substring(aTag, 0, endPos);
             }
             return aTag;
         }
@@ -433,7 +433,7 @@ namespace com.lornetro.util.xml
         {
             // Reads consecutive character data blocks, appending each one to the parent. It
             // returns true if at least one was found.
-            int num = 0;
+            int found = 0;
             while (true)
             {
                 CLDomNode aChild = this.readCData(aLDomDocument);
@@ -442,9 +442,9 @@ namespace com.lornetro.util.xml
                     break;
                 }
                 aParent.appendChild(aChild);
-                num = 1;
+                found = 1;
             }
-            return num != 0;
+            return found != 0;
         }
 
         [LineNumberTable(new byte[] {159, 44, 66, 104, 134, 202})]
@@ -452,12 +452,12 @@ namespace com.lornetro.util.xml
         [MethodImpl(MethodImplOptions.NoInlining)]
         private int readTextChar()
         {
-            int num = this.readChar();
-            if (num == 38)
+            int ch = this.readChar();
+            if (ch == 38)
             {
                 return this.readXmlEntity();
             }
-            return num;
+            return ch;
         }
 
         [LineNumberTable(new byte[] {159, 4, 66, 108, 104, 112, 131, 103, 144, 172, 136, 144, 112, 195, 177})]
@@ -554,19 +554,19 @@ namespace com.lornetro.util.xml
             this.pReader.skip(2L);
             while (true)
             {
-                int num = this.peek();
-                if (num == 62)
+                int ch = this.peek();
+                if (ch == 62)
                 {
                     this.readChar();
                     break;
                 }
-                if (num < 0)
+                if (ch < 0)
                 {
                     throw new IOException("Unexpected end of input in prolog.");
                 }
                 // Recurses on a nested '<', so for "<!DOCTYPE x [<!ENTITY ...>]>" the inner '>'
                 // does not end the outer construct.
-                if (num == 60)
+                if (ch == 60)
                 {
                     this.skipProlog();
                 }

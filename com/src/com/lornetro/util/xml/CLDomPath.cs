@@ -54,21 +54,20 @@ namespace com.lornetro.util.xml
             // Any step that finds nothing throws CDomException with return code 8, so a non-null
             // start never produces a null result. An empty path returns the start node unchanged.
             int size = this.pSubPaths.size();
-            int num = 0;
+            int level = 0;
             CLDomNode cLDomNode = aStartNode;
-            while (num < size && cLDomNode != null)
+            while (level < size && cLDomNode != null)
             {
-                CCLDomSubPath cCLDomSubPath = (CCLDomSubPath)this.pSubPaths.@get(num);
+                CCLDomSubPath cCLDomSubPath = (CCLDomSubPath)this.pSubPaths.@get(level);
                 cLDomNode = cCLDomSubPath.findFrom(cLDomNode);
                 if (cLDomNode == null)
                 {
                     // The level in the message is one-based.
-                    string text = new global::java.lang.StringBuilder().append("can't find subpath [").append(cCLDomSubPath.pSubPath).append("] (level ").append(num + 1).append(") of the path [").append(this.pPath).append("]").toString();
+                    string message = new global::java.lang.StringBuilder().append("can't find subpath [").append(cCLDomSubPath.pSubPath).append("] (level ").append(level + 1).append(") of the path [").append(this.pPath).append("]").toString();
                     int returnCode = 8;
-                    string message = text;
                     throw new CDomException(returnCode, message);
                 }
-                num++;
+                level++;
             }
             return cLDomNode;
         }
@@ -90,8 +89,8 @@ namespace com.lornetro.util.xml
             this.pPath = aPath;
             // A leading "//" sets the everywhere flag, which only the first step receives. The
             // flag is reset after that first token.
-            int num = global::java.lang.String.instancehelper_startsWith(aPath, "//") ? 1 : 0;
-            if (num != 0)
+            int everywhere = global::java.lang.String.instancehelper_startsWith(aPath, "//") ? 1 : 0;
+            if (everywhere != 0)
             {
                 aPath = global::java.lang.String.instancehelper_substring(aPath, global::java.lang.String.instancehelper_length(CLDomPath.EVERYWHERE));
             }
@@ -104,8 +103,8 @@ namespace com.lornetro.util.xml
                 {
                     break;
                 }
-                this.pSubPaths.@add(new CCLDomSubPath(this.pTracer, stringTokenizer.nextToken(), num != 0));
-                num = 0;
+                this.pSubPaths.@add(new CCLDomSubPath(this.pTracer, stringTokenizer.nextToken(), everywhere != 0));
+                everywhere = 0;
             }
         }
 

@@ -29,7 +29,7 @@ namespace com.lornetro.util.xml
             // Builds //tag[@attr="value"]. The value is placed between double quotes unescaped, so
             // a value containing a double quote makes the expression invalid, and that error is
             // swallowed below. Example: tag item, attribute id, value 7 give //item[@id="7"].
-            string text = new global::java.lang.StringBuilder().append("//").append(aTagName).append("[@").append(aAttribId).append("=\"")
+            string expression = new global::java.lang.StringBuilder().append("//").append(aTagName).append("[@").append(aAttribId).append("=\"")
                .append(aAttribValue)
                .append("\"]")
                .toString();
@@ -37,7 +37,7 @@ namespace com.lornetro.util.xml
             {
                 global::javax.xml.xpath.XPathFactory xPathFactory = global::javax.xml.xpath.XPathFactory.newInstance();
                 global::javax.xml.xpath.XPath xPath = xPathFactory.newXPath();
-                return (global::org.w3c.dom.NodeList)xPath.evaluate(text, (object)aDoc, global::javax.xml.xpath.XPathConstants.NODESET);
+                return (global::org.w3c.dom.NodeList)xPath.evaluate(expression, (object)aDoc, global::javax.xml.xpath.XPathConstants.NODESET);
             }
             catch (global::System.Exception ex)
             {
@@ -69,13 +69,13 @@ namespace com.lornetro.util.xml
         {
             // Same expression and quoting rule as getNodeListByTagNameAndOneAtt, but only the
             // first match is returned.
-            string text = new global::java.lang.StringBuilder().append("//").append(aTagName).append("[@").append(aAttribId).append("=\"")
+            string expression = new global::java.lang.StringBuilder().append("//").append(aTagName).append("[@").append(aAttribId).append("=\"")
                .append(aAttribValue)
                .append("\"]")
                .toString();
             try
             {
-                return getNodeByXPATH(aDoc, text);
+                return getNodeByXPATH(aDoc, expression);
             }
             catch (global::System.Exception ex)
             {

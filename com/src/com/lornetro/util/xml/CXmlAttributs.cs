@@ -121,13 +121,13 @@ namespace com.lornetro.util.xml
 		})]
 		private int findListedEntry(object key)
 		{
-			int num = pList.size();
-			for (int i = 0; i < num; i++)
+			int count = pList.size();
+			for (int i = 0; i < count; i++)
 			{
 				object[] array = (object[])pList.get(i);
-				object obj = array[0];
+				object entryKey = array[0];
 				// Compares with key's equals, so a null key throws here.
-				if (global::java.lang.Object.instancehelper_equals(key, obj))
+				if (global::java.lang.Object.instancehelper_equals(key, entryKey))
 				{
 					return i;
 				}

@@ -195,8 +195,7 @@ namespace com.lornetro.util.xml
 		})]
 		public virtual void setCleanNodeTexts(bool aCleanNodeTexts)
 		{
-			int num = Convert.ToInt32(aCleanNodeTexts);
-			pCleanNodeTexts = num != 0;
+			pCleanNodeTexts = aCleanNodeTexts;
 		}
 
 		[LineNumberTable(new byte[]
