@@ -310,17 +310,17 @@ namespace com.lornetro.util
 			global::java.lang.StringBuilder stringBuilder = new global::java.lang.StringBuilder(64);
 			stringBuilder.append(aFileID);
 			stringBuilder.append('_');
-			stringBuilder.append(formatNum(calendar.get(1), 4));
+			stringBuilder.append(formatNum(calendar.get(global::java.util.Calendar.YEAR), 4));
 			stringBuilder.append('_');
-			stringBuilder.append(formatNum(calendar.get(2) + 1, 2));
+			stringBuilder.append(formatNum(calendar.get(global::java.util.Calendar.MONTH) + 1, 2));
 			stringBuilder.append('_');
-			stringBuilder.append(formatNum(calendar.get(5), 2));
+			stringBuilder.append(formatNum(calendar.get(global::java.util.Calendar.DAY_OF_MONTH), 2));
 			stringBuilder.append('_');
-			stringBuilder.append(formatNum(calendar.get(11), 2));
+			stringBuilder.append(formatNum(calendar.get(global::java.util.Calendar.HOUR_OF_DAY), 2));
 			stringBuilder.append('-');
-			stringBuilder.append(formatNum(calendar.get(12), 2));
+			stringBuilder.append(formatNum(calendar.get(global::java.util.Calendar.MINUTE), 2));
 			stringBuilder.append('-');
-			stringBuilder.append(formatNum(calendar.get(13), 2));
+			stringBuilder.append(formatNum(calendar.get(global::java.util.Calendar.SECOND), 2));
 			return stringBuilder.toString();
 		}
 
@@ -425,19 +425,19 @@ namespace com.lornetro.util
 		{
 			global::java.util.Calendar calendar = global::java.util.Calendar.getInstance();
 			global::java.lang.StringBuilder stringBuilder = new global::java.lang.StringBuilder(32);
-			stringBuilder.append(stripNumString(calendar.get(1), 4));
+			stringBuilder.append(stripNumString(calendar.get(global::java.util.Calendar.YEAR), 4));
 			stringBuilder.append('/');
-			stringBuilder.append(stripNumString(calendar.get(2) + 1, 2));
+			stringBuilder.append(stripNumString(calendar.get(global::java.util.Calendar.MONTH) + 1, 2));
 			stringBuilder.append('/');
-			stringBuilder.append(stripNumString(calendar.get(5), 2));
+			stringBuilder.append(stripNumString(calendar.get(global::java.util.Calendar.DAY_OF_MONTH), 2));
 			stringBuilder.append('_');
-			stringBuilder.append(stripNumString(calendar.get(11), 2));
+			stringBuilder.append(stripNumString(calendar.get(global::java.util.Calendar.HOUR_OF_DAY), 2));
 			stringBuilder.append(':');
-			stringBuilder.append(stripNumString(calendar.get(12), 2));
+			stringBuilder.append(stripNumString(calendar.get(global::java.util.Calendar.MINUTE), 2));
 			stringBuilder.append(':');
-			stringBuilder.append(stripNumString(calendar.get(13), 2));
+			stringBuilder.append(stripNumString(calendar.get(global::java.util.Calendar.SECOND), 2));
 			stringBuilder.append('~');
-			stringBuilder.append(stripNumString(calendar.get(14), 3));
+			stringBuilder.append(stripNumString(calendar.get(global::java.util.Calendar.MILLISECOND), 3));
 			return stringBuilder.toString();
 		}
 

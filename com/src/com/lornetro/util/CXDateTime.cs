@@ -54,9 +54,9 @@ namespace com.lornetro.util
             // Calendar field 1 is the year, padded or cut to 2 digits unless aCentury asks for 4;
             // field 2 is the zero-based month, hence the +1 so January prints as 01; field 5 is
             // the day of the month.
-            string t1 = CXStringUtils.strAdjustRight(instance.get(1), (!aCentury) ? 2 : 4);
-            string t2 = CXStringUtils.strAdjustRight((long)(instance.get(2) + 1), 2);
-            string t3 = CXStringUtils.strAdjustRight((long)instance.get(5), 2);
+            string t1 = CXStringUtils.strAdjustRight(instance.get(Calendar.YEAR), (!aCentury) ? 2 : 4);
+            string t2 = CXStringUtils.strAdjustRight((long)(instance.get(Calendar.MONTH) + 1), 2);
+            string t3 = CXStringUtils.strAdjustRight((long)instance.get(Calendar.DAY_OF_MONTH), 2);
             // A null separator becomes empty, so the parts are written back to back, e.g. "240305"
             // for the 5th of March 2024 with a two-digit year.
             string str = aSep ?? "";
@@ -167,7 +167,7 @@ namespace com.lornetro.util
                 // digits wide.
                 text = new StringBuilder().append(text)
                                              .append(CXStringUtils.strAdjustRight(
-                                                  (long)instance.get(11),
+                                                  (long)instance.get(Calendar.HOUR_OF_DAY),
                                                   2))
                                              .toString();
                 // Only null skips the separator; an empty string gives the same result, so "" and
@@ -176,14 +176,14 @@ namespace com.lornetro.util
                     text = new StringBuilder().append(text).append(aSep).toString();
                 text = new StringBuilder().append(text)
                                              .append(CXStringUtils.strAdjustRight(
-                                                  (long)instance.get(12),
+                                                  (long)instance.get(Calendar.MINUTE),
                                                   2))
                                              .toString();
                 if (aSep != null)
                     text = new StringBuilder().append(text).append(aSep).toString();
                 text = new StringBuilder().append(text)
                                              .append(CXStringUtils.strAdjustRight(
-                                                  (long)instance.get(13),
+                                                  (long)instance.get(Calendar.SECOND),
                                                   2))
                                              .toString();
             }
