@@ -39,8 +39,8 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static long getNbDaysBetween(GregorianCalendar aEarlierDate, GregorianCalendar aLaterDate)
 		{
-			long num = ((Calendar)aLaterDate).getTime().getTime() - ((Calendar)aEarlierDate).getTime().getTime();
-			return (num + 3600000) / 86400000;
+			long elapsedMillis = ((Calendar)aLaterDate).getTime().getTime() - ((Calendar)aEarlierDate).getTime().getTime();
+			return (elapsedMillis + 3600000) / 86400000;
 		}
 
 		[LineNumberTable(new byte[]

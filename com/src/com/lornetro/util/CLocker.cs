@@ -53,19 +53,19 @@ namespace com.lornetro.util
 		public virtual void stopWaiting()
 		{
 			// Read before tracing so the trace and the decision below use the same snapshot.
-			int num = this.isThreadWaiting() ? 1 : 0;
+			int threadWaiting = this.isThreadWaiting() ? 1 : 0;
 			if (this.pTracer != null && this.pTracer.isTraceDebugOn())
 			{
 				com.lornetro.tracecli.CTraceBuffer ctraceBuffer = this.pTracer.popTraceBuffer();
 				ctraceBuffer.appendMethodName("stopWaiting");
 				ctraceBuffer.appendDescr("MustWait", this.pMustWait);
-				ctraceBuffer.appendDescr("ThreadWaiting", num != 0, this.getThreadState());
+				ctraceBuffer.appendDescr("ThreadWaiting", threadWaiting != 0, this.getThreadState());
 				this.pTracer.trace(this, 9, ctraceBuffer);
 				this.pTracer.pushTraceBuffer(ctraceBuffer);
 			}
 			// The flag is cleared only when the thread is not blocked yet; a thread already
 			// waiting is left until it times out or is notified.
-			if (num == 0)
+			if (threadWaiting == 0)
 			{
 				this.pMustWait = false;
 				Thread.MemoryBarrier();
@@ -147,13 +147,13 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
 		public virtual void breakWaitingReply()
 		{
-			bool flag = this.isThreadWaiting();
+			bool threadWaiting = this.isThreadWaiting();
 			if (this.pTracer != null && this.pTracer.isTraceDebugOn())
 			{
 				com.lornetro.tracecli.CTraceBuffer ctraceBuffer = this.pTracer.popTraceBuffer();
 				ctraceBuffer.appendMethodName("breakWaitingReply");
 				ctraceBuffer.appendDescr("Waiting started", this.pMustWait);
-				ctraceBuffer.appendDescr("ThreadWaiting", flag, this.getThreadState());
+				ctraceBuffer.appendDescr("ThreadWaiting", threadWaiting, this.getThreadState());
 				this.pTracer.trace(this, 9, ctraceBuffer);
 				this.pTracer.pushTraceBuffer(ctraceBuffer);
 			}

@@ -158,14 +158,14 @@ namespace com.lornetro.util
             // Unlike the date formatter, a time of 0 or below is not clamped: the result is an
             // empty string, so combined date-time strings then end with only the date part and any
             // separator.
-            string text = "";
+            string time = "";
             if (aTime > 0)
             {
                 Calendar instance = Calendar.getInstance();
                 instance.setTime(new Date(aTime));
                 // Fields 11, 12 and 13 are the 24-hour hour, the minute and the second, each two
                 // digits wide.
-                text = new StringBuilder().append(text)
+                time = new StringBuilder().append(time)
                                              .append(CXStringUtils.strAdjustRight(
                                                   (long)instance.get(Calendar.HOUR_OF_DAY),
                                                   2))
@@ -173,22 +173,22 @@ namespace com.lornetro.util
                 // Only null skips the separator; an empty string gives the same result, so "" and
                 // null both yield e.g. "140709".
                 if (aSep != null)
-                    text = new StringBuilder().append(text).append(aSep).toString();
-                text = new StringBuilder().append(text)
+                    time = new StringBuilder().append(time).append(aSep).toString();
+                time = new StringBuilder().append(time)
                                              .append(CXStringUtils.strAdjustRight(
                                                   (long)instance.get(Calendar.MINUTE),
                                                   2))
                                              .toString();
                 if (aSep != null)
-                    text = new StringBuilder().append(text).append(aSep).toString();
-                text = new StringBuilder().append(text)
+                    time = new StringBuilder().append(time).append(aSep).toString();
+                time = new StringBuilder().append(time)
                                              .append(CXStringUtils.strAdjustRight(
                                                   (long)instance.get(Calendar.SECOND),
                                                   2))
                                              .toString();
             }
 
-            return text;
+            return time;
         }
 
         [LineNumberTable(187)]

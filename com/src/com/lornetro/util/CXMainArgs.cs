@@ -397,11 +397,11 @@ public class CXMainArgs : java.util.Properties {
 	[Throws(new string[] {"java.lang.Exception"})]
 	[LineNumberTable(new byte[] {159, 62, 130, 105, 100, 104})]
 	public virtual string getPropertyFail(string aKey) {
-		string text = getProperty(aKey);
-		if (text == null) {
+		string value = getProperty(aKey);
+		if (value == null) {
 			getpropertyException(aKey);
 		}
-		return text;
+		return value;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]

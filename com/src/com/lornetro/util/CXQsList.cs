@@ -176,10 +176,10 @@ namespace com.lornetro.util
 			// "a=1&b=2&a=3" gives [b=2, a=3] when keys are unique, and all three pairs otherwise.
 			if (pUnicKey)
 			{
-				int num = indexOf(aKey);
-				if (num != -1)
+				int index = indexOf(aKey);
+				if (index != -1)
 				{
-					pList.remove(num);
+					pList.remove(index);
 				}
 			}
 			pList.add(new CXQsList.CXQsListEntry(aKey, aValue));
