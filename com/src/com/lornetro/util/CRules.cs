@@ -51,8 +51,8 @@ namespace com.lornetro.util
         public virtual StringBuilder addDescrInSB(StringBuilder aSB)
         {
             CStringFacilities.addInStringDescr(aSB, "nbRules", size());
-            int num = this.size();
-            for (int i = 0; i < num; i++)
+            int count = this.size();
+            for (int i = 0; i < count; i++)
             {
                 CFindRule cFindRule = (CFindRule)this.get(i);
                 aSB.append('\n');

@@ -60,8 +60,8 @@ namespace com.lornetro.util
 		// " id=[" : the space only when the buffer holds text that does not end a line.
 		private static StringBuilder addDescrBegin(StringBuilder aSB, string aId)
 		{
-			int num = aSB.length();
-			if (num > 0 && aSB.charAt(num - 1) != '\n')
+			int length = aSB.length();
+			if (length > 0 && aSB.charAt(length - 1) != '\n')
 			{
 				aSB.append(DESCR_SPACE);
 			}
@@ -337,18 +337,18 @@ namespace com.lornetro.util
 
 		public static int countChar(char aChar, string aString)
 		{
-			int num = 0;
+			int count = 0;
 			if (aString != null)
 			{
-				foreach (char c in aString)
+				foreach (char ch in aString)
 				{
-					if (c == aChar)
+					if (ch == aChar)
 					{
-						num++;
+						count++;
 					}
 				}
 			}
-			return num;
+			return count;
 		}
 
 		public static bool isCharPonctuation(char aChar)
@@ -370,12 +370,12 @@ namespace com.lornetro.util
 			{
 				return null;
 			}
-			int num = aString.Length;
-			while (num > 0 && (char.IsWhiteSpace(aString[num - 1]) || char.IsControl(aString[num - 1])))
+			int end = aString.Length;
+			while (end > 0 && (char.IsWhiteSpace(aString[end - 1]) || char.IsControl(aString[end - 1])))
 			{
-				num--;
+				end--;
 			}
-			return aString.Substring(0, num);
+			return aString.Substring(0, end);
 		}
 
 		/// <summary>
@@ -401,14 +401,14 @@ namespace com.lornetro.util
 
 		public static string[] tabulizeStringVector(java.util.Vector aVector)
 		{
-			int num = aVector.size();
-			string[] array = new string[num];
-			for (int i = 0; i < num; i++)
+			int count = aVector.size();
+			string[] result = new string[count];
+			for (int i = 0; i < count; i++)
 			{
-				object obj = aVector.elementAt(i);
-				array[i] = (obj != null) ? valueOf(obj) : null;
+				object element = aVector.elementAt(i);
+				result[i] = (element != null) ? valueOf(element) : null;
 			}
-			return array;
+			return result;
 		}
 
 		public static string byteBufferBin2Hexa(byte[] aBuffer, int aOffset, int aLen)

@@ -47,13 +47,13 @@ namespace com.lornetro.util
 		protected internal override object searchDich(object[] aTable, int begin, int end, object search)
 		{
 			// Example: begin 0, end 9 gives index 4.
-			int num = (begin + end) / 2;
+			int middle = (begin + end) / 2;
 			// Probes a fresh tree-set snapshot, not aTable, so the indexes refer to the current
 			// set contents. The snapshot is rebuilt on each recursive step.
 			object[] array = getTreeSet().toArray();
-			IXIdentifiable ixidentifiable = (num < array.Length) ? (IXIdentifiable)array[num] : null;
+			IXIdentifiable ixidentifiable = (middle < array.Length) ? (IXIdentifiable)array[middle] : null;
 			IXIdentifiable result;
-			if (array.Length <= num || array[num] == null)
+			if (array.Length <= middle || array[middle] == null)
 			{
 				result = null;
 			}
@@ -74,13 +74,13 @@ namespace com.lornetro.util
 					{
 						if (compareElem(ixidentifiable.getDefId(), search) > 0)
 						{
-							result = (IXIdentifiable)searchDich(aTable, begin, num - 1, search);
+							result = (IXIdentifiable)searchDich(aTable, begin, middle - 1, search);
 						}
 						else
 						{
 							if (compareElem(ixidentifiable.getDefId(), search) < 0)
 							{
-								result = (IXIdentifiable)searchDich(aTable, num + 1, end, search);
+								result = (IXIdentifiable)searchDich(aTable, middle + 1, end, search);
 							}
 							else
 							{

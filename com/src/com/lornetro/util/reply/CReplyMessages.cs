@@ -304,9 +304,9 @@ namespace com.lornetro.util.reply
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string buildXmlContent()
 		{
-			int num = this.size();
-			java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder(48 * num);
-			for (int i = 0; i < num; i++)
+			int count = this.size();
+			java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder(48 * count);
+			for (int i = 0; i < count; i++)
 			{
 				stringBuilder.append(((CReplyMessage)this.elementAt(i)).buildXml(i));
 			}
@@ -323,13 +323,13 @@ namespace com.lornetro.util.reply
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual string getAllMessLess(int aMessTypeMax)
 		{
-			int num = this.size();
-			if (num == 0)
+			int count = this.size();
+			if (count == 0)
 			{
 				return "";
 			}
-			java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder(num * 64);
-			for (int i = 0; i < num; i++)
+			java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder(count * 64);
+			for (int i = 0; i < count; i++)
 			{
 				if (i > 0)
 				{
@@ -357,8 +357,8 @@ namespace com.lornetro.util.reply
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual CReplyMessage getFirstMessageOfTtyp(int aTyp)
 		{
-			int num = this.size();
-			for (int i = 0; i < num; i++)
+			int count = this.size();
+			for (int i = 0; i < count; i++)
 			{
 				CReplyMessage result = (CReplyMessage)this.get(i);
 				if (result.isTyp(aTyp))
@@ -468,13 +468,13 @@ namespace com.lornetro.util.reply
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual string getTypedMessages()
 		{
-			int num = this.size();
-			if (num == 0)
+			int count = this.size();
+			if (count == 0)
 			{
 				return "";
 			}
-			java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder(48 * num);
-			for (int i = 0; i < num; i++)
+			java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder(48 * count);
+			for (int i = 0; i < count; i++)
 			{
 				if (i > 0)
 				{
@@ -544,14 +544,14 @@ namespace com.lornetro.util.reply
 		{
 			bool flag = true;
 			Enumeration enumeration = this.elements();
-			int num = 0;
+			int index = 0;
 			while (enumeration.hasMoreElements())
 			{
-				if (aTraverser.doWhenTraverse(enumeration.nextElement(), num) == flag)
+				if (aTraverser.doWhenTraverse(enumeration.nextElement(), index) == flag)
 				{
 					return true;
 				}
-				num++;
+				index++;
 			}
 			return false;
 		}
