@@ -79,15 +79,15 @@ namespace com.lornetro.util.logging
 		{
 			// Fills pFiles with one file per generation from 0 to pCount - 1, so pFiles must
 			// already hold at least pCount slots.
-			int num = 0;
+			int generation = 0;
 			while (true)
 			{
-				if (num >= this.pCount)
+				if (generation >= this.pCount)
 				{
 					break;
 				}
-				this.pFiles[num] = this.generate(num);
-				num++;
+				this.pFiles[generation] = this.generate(generation);
+				generation++;
 			}
 		}
 
@@ -158,27 +158,27 @@ namespace com.lornetro.util.logging
 		{
 			// Every '%' must be followed by a variable letter; each pass replaces all occurrences
 			// of that variable, so the loop ends only when no '%' remains.
-			int num = aPattern.IndexOf('%');
+			int percentPos = aPattern.IndexOf('%');
 			while (true)
 			{
-				if (num <= -1)
+				if (percentPos <= -1)
 				{
 					break;
 				}
 				// A '%' in the last position has no identifier after it, so it is reported with
 				// its index and the pattern length.
-				if (num + 1 > aPattern.Length - 1)
+				if (percentPos + 1 > aPattern.Length - 1)
 				{
 					string message = java.lang.String.format(this.MESS_UNABLE_FIND_VARID, new object[]
 					{
-						java.lang.Integer.valueOf(num + 1),
+						java.lang.Integer.valueOf(percentPos + 1),
 						java.lang.Integer.valueOf(aPattern.Length)
 					});
 					throw new java.lang.Exception(message);
 				}
-				string aPatternVariableId = new java.lang.StringBuilder().append("%").append(aPattern[num + 1]).toString();
+				string aPatternVariableId = new java.lang.StringBuilder().append("%").append(aPattern[percentPos + 1]).toString();
 				aPattern = this.replacePatternVariable(aPattern, aGenerationNum, aPatternVariableId);
-				num = aPattern.IndexOf('%');
+				percentPos = aPattern.IndexOf('%');
 			}
 			return aPattern;
 		}
@@ -264,22 +264,22 @@ namespace com.lornetro.util.logging
 		public virtual java.util.List getExistingFiles()
 		{
 			java.util.ArrayList arrayList = new java.util.ArrayList();
-			int num = 0;
+			int generation = 0;
 			while (true)
 			{
-				if (num >= this.pCount)
+				if (generation >= this.pCount)
 				{
 					break;
 				}
 				// Only files already on disk are listed, in generation order, so the result can be
 				// shorter than the count.
-				if (this.pFiles[num].exists())
+				if (this.pFiles[generation].exists())
 				{
 					// Wrapping the file records its modification time at this moment, for a later
 					// isSameWhenFound check.
-					arrayList.add(new CActivityFileText(this.pFiles[num]));
+					arrayList.add(new CActivityFileText(this.pFiles[generation]));
 				}
-				num++;
+				generation++;
 			}
 			return arrayList;
 		}
@@ -332,28 +332,28 @@ namespace com.lornetro.util.logging
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string replacePatternVariable(string aPattern, int aGenerationNum, string aPatternVariableId)
 		{
-			string text = null;
+			string replacement = null;
 			if (string.Equals("%t", aPatternVariableId))
 			{
 				// "%t" uses the temp folder and falls back to the home folder when that property
 				// is absent.
-				text = java.lang.System.getProperty("java.io.tmpdir");
-				if (text is null)
+				replacement = java.lang.System.getProperty("java.io.tmpdir");
+				if (replacement is null)
 				{
-					text = java.lang.System.getProperty("user.home");
+					replacement = java.lang.System.getProperty("user.home");
 				}
 			}
 			else
 			{
 				if (string.Equals("%h", aPatternVariableId))
 				{
-					text = java.lang.System.getProperty("user.home");
+					replacement = java.lang.System.getProperty("user.home");
 				}
 				else
 				{
 					if (string.Equals("%g", aPatternVariableId))
 					{
-						text = java.lang.String.valueOf(aGenerationNum);
+						replacement = java.lang.String.valueOf(aGenerationNum);
 					}
 					else
 					{
@@ -369,7 +369,7 @@ namespace com.lornetro.util.logging
 			}
 			// Replace swaps every occurrence at once, so "%g/%g.log" with generation 2 becomes
 			// "2/2.log" in a single pass.
-			return aPattern.Replace(aPatternVariableId, text);
+			return aPattern.Replace(aPatternVariableId, replacement);
 		}
 
 		// Uses the standard size limit of 5000000 passed to the three-argument constructor.

@@ -92,31 +92,31 @@ namespace com.lornetro.util.logging.jul
 			public static StringBuilder addDumpCurrentLoggersInSB(StringBuilder wSB, string aLoggerNameFilter)
 			{
 				List loggerNames = getLoggerNames();
-				// num counts every listed name, skipped ones included, so the printed index is the
+				// position counts every listed name, skipped ones included, so the printed index is the
 				// position in the sorted list.
-				int num = 0;
+				int position = 0;
 				Iterator iterator = loggerNames.iterator();
 				while (iterator.hasNext())
 				{
-					string text = (string)iterator.next();
-					if ((object)text == null)
+					string loggerName = (string)iterator.next();
+					if ((object)loggerName == null)
 					{
 						wSB.append(java.lang.String.format("\n(%3d) LoggerName is null.", new object[]
 						{
-							java.lang.Integer.valueOf(num)
+							java.lang.Integer.valueOf(position)
 						}));
 					}
-					else if ((object)aLoggerNameFilter == null || java.lang.String.instancehelper_isEmpty(aLoggerNameFilter) || java.lang.String.instancehelper_isEmpty(text) || filterLogger(text, aLoggerNameFilter))
+					else if ((object)aLoggerNameFilter == null || java.lang.String.instancehelper_isEmpty(aLoggerNameFilter) || java.lang.String.instancehelper_isEmpty(loggerName) || filterLogger(loggerName, aLoggerNameFilter))
 					{
 						// The root logger (empty name) is always listed, whatever the filter.
 						wSB.append(java.lang.String.format("\n(%3d) ", new object[]
 						{
-							java.lang.Integer.valueOf(num)
+							java.lang.Integer.valueOf(position)
 						}));
-						Logger logger = getLogManager().getLogger(text);
-						addDescriptionInSB(wSB, text, logger);
+						Logger logger = getLogManager().getLogger(loggerName);
+						addDescriptionInSB(wSB, loggerName, logger);
 					}
-					num++;
+					position++;
 				}
 				return wSB;
 			}
