@@ -97,11 +97,11 @@ namespace com.lornetro.util
 				{
 					break;
 				}
-				object obj = enumeration.nextElement();
+				object key = enumeration.nextElement();
 				// Keys and values are copied as they are, with no string conversion, and without
 				// going through putParam, so no overwrite tracing or install-tools-path hook
 				// applies.
-				put(obj, aParamTable.get(obj));
+				put(key, aParamTable.get(key));
 			}
 		}
 
@@ -191,9 +191,9 @@ namespace com.lornetro.util
 		})]
 		public virtual string getParam(string aKey)
 		{
-			object obj = base.get((object)aKey);
+			object value = base.get((object)aKey);
 			// The warning is traced only in debug mode; a missing key still returns null.
-			if (obj == null && pTracer.isTraceDebugOn())
+			if (value == null && pTracer.isTraceDebugOn())
 			{
 				com.lornetro.tracecli.CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(LIB_METHOD_GETPARAM);
@@ -202,7 +202,7 @@ namespace com.lornetro.util
 				pTracer.trace(this, 9, cTraceBuffer);
 				cTraceBuffer = pTracer.popTraceBuffer();
 			}
-			return (string)obj;
+			return (string)value;
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -292,7 +292,7 @@ namespace com.lornetro.util
 		})]
 		public virtual int getIntParam(string aParamName, int aDefaultValue)
 		{
-            string text = null;
+            string parseError = null;
             try
             {
                 string value = getParam(aParamName);
@@ -312,16 +312,16 @@ namespace com.lornetro.util
                 }
                 // The parse message is kept so the trace can say why the value was rejected; it
                 // stays null when the key was missing or empty.
-                text = mappedEx.getMessage();
+                parseError = mappedEx.getMessage();
             }
             if (pTracer.isTraceDebugOn())
             {
                 com.lornetro.tracecli.CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
                 cTraceBuffer.appendMethodName(LIB_METHOD_GETINTPARAM);
                 cTraceBuffer.append(LIB_WARNING);
-                if (text != null)
+                if (parseError != null)
                 {
-                    cTraceBuffer.appendDescr(text);
+                    cTraceBuffer.appendDescr(parseError);
                 }
                 cTraceBuffer.appendDescr(LIB_NOT_INT_PARAM, aParamName);
                 pTracer.trace(this, 9, cTraceBuffer);

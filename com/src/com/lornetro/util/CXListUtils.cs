@@ -40,14 +40,14 @@ namespace com.lornetro.util
                 {
                     stringBuilder.append(aSepLines);
                 }
-                object obj = iterator.next();
-                if (obj == null)
+                object element = iterator.next();
+                if (element == null)
                 {
                     stringBuilder.append("null");
                 }
                 else
                 {
-                    stringBuilder.append(Object.instancehelper_toString(obj));
+                    stringBuilder.append(Object.instancehelper_toString(element));
                 }
             }
             return stringBuilder.toString();
@@ -147,7 +147,7 @@ namespace com.lornetro.util
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string Syst_Properties()
         {
-            string text = "";
+            string lines = "";
             Set set = java.lang.System.getProperties().entrySet();
             Iterator iterator = set.iterator();
             while (iterator.hasNext())
@@ -155,9 +155,9 @@ namespace com.lornetro.util
                 Map.Entry entry = (Map.Entry)iterator.next();
                 // Builds the string by repeated concatenation, one "key=value" line each, in the
                 // hash table's iteration order.
-                text = text + Object.instancehelper_toString(entry.getKey()) + "=" + Object.instancehelper_toString(entry.getValue()) + "\n";
+                lines = lines + Object.instancehelper_toString(entry.getKey()) + "=" + Object.instancehelper_toString(entry.getValue()) + "\n";
             }
-            return text;
+            return lines;
         }
         
         [LineNumberTable(40)]
@@ -199,10 +199,10 @@ namespace com.lornetro.util
                 while (iterator.hasNext())
                 {
                     Map.Entry entry = (Map.Entry)iterator.next();
-                    string text = (string)entry.getKey();
-                    if (text != null && String.instancehelper_length(text) != 0)
+                    string key = (string)entry.getKey();
+                    if (key != null && String.instancehelper_length(key) != 0)
                     {
-                        CXDomUtils.appendTextChildElmt(aRoot, text, (string)entry.getValue());
+                        CXDomUtils.appendTextChildElmt(aRoot, key, (string)entry.getValue());
                     }
                 }
             }
