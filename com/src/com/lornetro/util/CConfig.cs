@@ -274,11 +274,11 @@ namespace com.lornetro.util
 			while (iterator.hasNext())
 			{
 				Map.Entry entry = (Map.Entry)iterator.next();
-				string text = null;
+				string key = null;
 				string value = null;
 				try
 				{
-					text = (string)entry.getKey();
+					key = (string)entry.getKey();
 					value = (string)entry.getValue();
 					if (stringBuilder.length() > 0)
 					{
@@ -286,14 +286,14 @@ namespace com.lornetro.util
 					}
 					// Keys are written as they stand and only values are URL-encoded as UTF-8.
 					// Entries are joined with '&' in hash-table order, so the order is not fixed.
-					stringBuilder.append(text).append('=')
+					stringBuilder.append(key).append('=')
 						.append(URLEncoder.encode(value, "UTF-8"));
 				}
 				catch (System.Exception ex)
 				{
 					System.Exception mappedEx = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 					// A failed entry is traced and left out; the string is still returned.
-					pTracer.trace(this, 0, String.instancehelper_concat(".toParamsString\t", formatExceptionMessage(mappedEx, entry, text == null, value == null)));
+					pTracer.trace(this, 0, String.instancehelper_concat(".toParamsString\t", formatExceptionMessage(mappedEx, entry, key == null, value == null)));
 				}
 			}
 			return stringBuilder.toString();
@@ -542,10 +542,10 @@ namespace com.lornetro.util
 			Enumeration enumeration = keys();
 			while (enumeration.hasMoreElements())
 			{
-				string text = (string)enumeration.nextElement();
-				if (!((Hashtable)cQueryString).containsKey(text))
+				string key = (string)enumeration.nextElement();
+				if (!((Hashtable)cQueryString).containsKey(key))
 				{
-					((Hashtable)cQueryString).put(text, get(text));
+					((Hashtable)cQueryString).put(key, get(key));
 				}
 			}
 			return toParamsString(cQueryString);

@@ -50,11 +50,11 @@ namespace com.lornetro.util
 				java.util.StringTokenizer stringTokenizer = new java.util.StringTokenizer(fileDataString, "\n");
 				while (stringTokenizer.hasMoreTokens())
 				{
-					string text = stringTokenizer.nextToken();
-					int num = java.lang.String.instancehelper_indexOf(text, 61);
-					if (num > 0)
+					string line = stringTokenizer.nextToken();
+					int eqPos = java.lang.String.instancehelper_indexOf(line, 61);
+					if (eqPos > 0)
 					{
-						put(java.lang.String.instancehelper_substring(text, 0, num), ((num >= java.lang.String.instancehelper_length(text) - 1) ? "" : java.lang.String.instancehelper_substring(text, num + 1)));
+						put(java.lang.String.instancehelper_substring(line, 0, eqPos), ((eqPos >= java.lang.String.instancehelper_length(line) - 1) ? "" : java.lang.String.instancehelper_substring(line, eqPos + 1)));
 					}
 				}
 			}

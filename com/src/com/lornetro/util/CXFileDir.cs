@@ -198,10 +198,10 @@ namespace com.lornetro.util
 				return aPath;
 			}
 			aPath = CXFileBase.checkSeparator(aPath);
-			int num = aPath.Length - 1;
-			if (aPath[num] == File.separatorChar)
+			int lastIndex = aPath.Length - 1;
+			if (aPath[lastIndex] == File.separatorChar)
 			{
-				aPath = aPath.Substring(0, num);
+				aPath = aPath.Substring(0, lastIndex);
 			}
 			return aPath;
 		}
@@ -478,23 +478,23 @@ namespace com.lornetro.util
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal virtual Boolean processAllFiles(IXFileProcessor aXFileProcessor, Boolean aWithSubDirs, java.io.FileFilter aFilter)
 		{
-			bool flag = true;
+			bool goOn = true;
 			java.util.Iterator iterator = getMyFiles(aFilter, true, false).iterator();
 			while (true)
 			{
-				if (!flag || !iterator.hasNext())
+				if (!goOn || !iterator.hasNext())
 				{
 					break;
 				}
 				File file = (File)iterator.next();
-				flag = aXFileProcessor.processFile(file);
+				goOn = aXFileProcessor.processFile(file);
 				if (file.isDirectory() && aWithSubDirs)
 				{
 
-					flag = ((CXFileDir)file).processAllFiles(aXFileProcessor, aWithSubDirs, aFilter) && flag;
+					goOn = ((CXFileDir)file).processAllFiles(aXFileProcessor, aWithSubDirs, aFilter) && goOn;
 				}
 			}
-			return flag;
+			return goOn;
 		}
 
 		// scanAllDirs(Lcom.lornetro.util.CXSortListFiles;Ljava.io.FileFilter;ZZ)Lcom.lornetro.util.CXSortListFiles;

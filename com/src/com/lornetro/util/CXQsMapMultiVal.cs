@@ -78,12 +78,12 @@ namespace com.lornetro.util
 			while (iter.hasNext())
 			{
 				global::java.util.Map.Entry entry = (global::java.util.Map.Entry)iter.next();
-				string str = CXQsAbstract.encodeQs((string)entry.getKey());
-				string[] stringAry = (string[])entry.getValue();
-				int num = stringAry.Length;
-				for (int i = 0; i < num; i++)
+				string key = CXQsAbstract.encodeQs((string)entry.getKey());
+				string[] values = (string[])entry.getValue();
+				int count = values.Length;
+				for (int i = 0; i < count; i++)
 				{
-					string aData = stringAry[i];
+					string value = values[i];
 					// The separator is skipped only while the builder is empty, so text already in
 					// aSB is joined with '&' too.
 					if (aSB.length() != 0)
@@ -92,7 +92,7 @@ namespace com.lornetro.util
 					}
 					// Each value is written as its own pair: {"1","2"} under "a" becomes
 					// "a=1&a=2".
-					aSB.append(str).append('=').append(CXQsAbstract.encodeQs(aData));
+					aSB.append(key).append('=').append(CXQsAbstract.encodeQs(value));
 				}
 			}
 			return aSB;

@@ -95,7 +95,7 @@ namespace com.lornetro.util
 				Iterator iterator = pStack.iterator();
 				while (iterator.hasNext())
 				{
-					object obj = iterator.next();
+					object element = iterator.next();
 					int index = count;
 					count++;
 					// Separates entries with newlines and adds none after the last one. Entries
@@ -104,7 +104,7 @@ namespace com.lornetro.util
 					{
 						stringBuilder.append("\n");
 					}
-					stringBuilder.append("  ").append((obj != null) ? obj.ToString() : "null");
+					stringBuilder.append("  ").append((element != null) ? element.ToString() : "null");
 				}
 			}
 			return stringBuilder.ToString();
