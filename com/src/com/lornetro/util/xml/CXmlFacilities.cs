@@ -482,10 +482,10 @@ namespace com.lornetro.util.xml
 			StringBuilder stringBuilder = new StringBuilder(java.lang.String.instancehelper_length(aStack) + lineCount * lineOverhead);
 			while (stringTokenizer.hasMoreTokens())
 			{
-				string text = stringTokenizer.nextToken();
+				string line = stringTokenizer.nextToken();
 				// The last character of every line is dropped before the line is escaped. A
 				// one-character line becomes an empty level tag.
-				stringBuilder.append(CXmlFacilities.genXmlOneTagFlow(CXmlFacilities.TAG_LEVEL, java.lang.String.instancehelper_substring(text, 0, java.lang.String.instancehelper_length(text) - 1))).append('\n');
+				stringBuilder.append(CXmlFacilities.genXmlOneTagFlow(CXmlFacilities.TAG_LEVEL, java.lang.String.instancehelper_substring(line, 0, java.lang.String.instancehelper_length(line) - 1))).append('\n');
 			}
 			StringBuilder attributes = new StringBuilder();
 			attributes.append(CXmlFacilities.TAG_STACK_NBLEVEL).append("=\"").append(lineCount).append('"');
@@ -749,7 +749,7 @@ namespace com.lornetro.util.xml
 			// tag, still escaped. It returns null when either argument is null, when the tag is
 			// absent, or when no end tag follows. Nested tags of the same name are not counted, so
 			// the first end tag found wins.
-			string text = null;
+			string tagData = null;
 			if (aXmlFlow != null && aTagName != null)
 			{
 				bool nameEnded = false;
@@ -790,7 +790,7 @@ namespace com.lornetro.util.xml
 							int endTagPos = java.lang.String.instancehelper_indexOf(aXmlFlow, CXmlFacilities.buildTagEnd(aTagName), pos);
 							if (endTagPos > -1)
 							{
-								text = java.lang.String.instancehelper_substring(aXmlFlow, pos, endTagPos);
+								tagData = java.lang.String.instancehelper_substring(aXmlFlow, pos, endTagPos);
 							}
 						}
 					}
@@ -805,7 +805,7 @@ namespace com.lornetro.util.xml
 					}
 				}
 			}
-			return text;
+			return tagData;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -867,7 +867,7 @@ namespace com.lornetro.util.xml
 			// example "<a b=\"x>y\"" for the input <a b="x>y">. It returns null when the tag is
 			// not found at or after aPosStart, or when it is never closed. Unlike
 			// extractXmlTagData, a longer name with the same prefix also matches here.
-			string text = null;
+			string tag = null;
 			if (aXmlFlow != null && aTagName != null)
 			{
 				int tagStart = java.lang.String.instancehelper_indexOf(aXmlFlow, CXmlFacilities.buildTagStartBegin(aTagName), aPosStart);
@@ -908,11 +908,11 @@ namespace com.lornetro.util.xml
 					}
 					if (closed)
 					{
-						text = java.lang.String.instancehelper_substring(aXmlFlow, tagStart, pos);
+						tag = java.lang.String.instancehelper_substring(aXmlFlow, tagStart, pos);
 					}
 				}
 			}
-			return text;
+			return tag;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -926,26 +926,26 @@ namespace com.lornetro.util.xml
 		public static string genXmlDocument(string aContent)
 		{
 			string aTagRacineName = null;
-			bool flag = false;
+			bool aStandAlone = false;
 			string aNameSpace = null;
-			return CXmlFacilities.buildXmlDocument(flag, aTagRacineName, aNameSpace, aContent);
+			return CXmlFacilities.buildXmlDocument(aStandAlone, aTagRacineName, aNameSpace, aContent);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(58)]
 		public static string genXmlDocument(string aTagRacineName, string aContent)
 		{
-			bool flag = false;
+			bool aStandAlone = false;
 			string aNameSpace = null;
-			return CXmlFacilities.buildXmlDocument(flag, aTagRacineName, aNameSpace, aContent);
+			return CXmlFacilities.buildXmlDocument(aStandAlone, aTagRacineName, aNameSpace, aContent);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(71)]
 		public static string genXmlDocument(string aTagRacineName, string aNameSpace, string aContent)
 		{
-			bool flag = false;
-			return CXmlFacilities.buildXmlDocument(flag, aTagRacineName, aNameSpace, aContent);
+			bool aStandAlone = false;
+			return CXmlFacilities.buildXmlDocument(aStandAlone, aTagRacineName, aNameSpace, aContent);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -986,13 +986,13 @@ namespace com.lornetro.util.xml
 			// first child. With no "?>" the index becomes -1 + 2 = 1 and the search starts at
 			// index 1, so the flow lands after the first '>' in the document.
 			string result = aXmlDoc;
-			int num = java.lang.String.instancehelper_indexOf(aXmlDoc, "?>") + 2;
-			if (num > -1)
+			int insertPos = java.lang.String.instancehelper_indexOf(aXmlDoc, "?>") + 2;
+			if (insertPos > -1)
 			{
-				num = java.lang.String.instancehelper_indexOf(aXmlDoc, ">", num) + 1;
-				if (num > -1)
+				insertPos = java.lang.String.instancehelper_indexOf(aXmlDoc, ">", insertPos) + 1;
+				if (insertPos > -1)
 				{
-					result = new StringBuilder(java.lang.String.instancehelper_substring(aXmlDoc, 0, num)).append(aXmlFlow).append(java.lang.String.instancehelper_substring(aXmlDoc, num)).toString();
+					result = new StringBuilder(java.lang.String.instancehelper_substring(aXmlDoc, 0, insertPos)).append(aXmlFlow).append(java.lang.String.instancehelper_substring(aXmlDoc, insertPos)).toString();
 				}
 			}
 			return result;
@@ -1017,10 +1017,10 @@ namespace com.lornetro.util.xml
 			// end tag, so the flow becomes the root's last child. If there is no "</" at all,
 			// aXmlDoc is returned unchanged.
 			string result = aXmlDoc;
-			int num = java.lang.String.instancehelper_lastIndexOf(aXmlDoc, "</");
-			if (num > -1)
+			int closeTagPos = java.lang.String.instancehelper_lastIndexOf(aXmlDoc, "</");
+			if (closeTagPos > -1)
 			{
-				result = new StringBuilder(java.lang.String.instancehelper_substring(aXmlDoc, 0, num)).append(aXmlFlow).append(java.lang.String.instancehelper_substring(aXmlDoc, num)).toString();
+				result = new StringBuilder(java.lang.String.instancehelper_substring(aXmlDoc, 0, closeTagPos)).append(aXmlFlow).append(java.lang.String.instancehelper_substring(aXmlDoc, closeTagPos)).toString();
 			}
 			return result;
 		}
@@ -1049,12 +1049,12 @@ namespace com.lornetro.util.xml
 			// in that order, and xmlExceptionFlowToString reads them back.
 			StringBuilder stringBuilder = new StringBuilder(500);
 			stringBuilder.append(CXmlFacilities.genXmlOneTagFlow(CXmlFacilities.TAG_CLASS, Object.instancehelper_getClass(e).getName()));
-			string text = "Unknown 'Why'";
+			string why = "Unknown 'Why'";
 			if (e is CException)
 			{
-				text = ((CException)e).getWhyString();
+				why = ((CException)e).getWhyString();
 			}
-			stringBuilder.append(CXmlFacilities.genXmlOneTagFlow(CXmlFacilities.TAG_WHY, text));
+			stringBuilder.append(CXmlFacilities.genXmlOneTagFlow(CXmlFacilities.TAG_WHY, why));
 			stringBuilder.append(CXmlFacilities.genXmlOneTagFlow(CXmlFacilities.TAG_MESSAGE, Throwable.instancehelper_getMessage(e)));
 			stringBuilder.append(CXmlFacilities.genXmlStackFlow(CException.eStackInString(e)));
 			return CXmlFacilities.genXmlOneTag(CXmlFacilities.TAG_EXCEPTION, CXmlFacilities.NAME_SPACE_EX, stringBuilder.toString());
@@ -1185,10 +1185,10 @@ namespace com.lornetro.util.xml
 		{
 			// Returns the first character after unescaping, or '\0' when the tag is missing or
 			// empty.
-			string text = CXmlFacilities.xmlValueToString(CXmlFacilities.extractXmlTagData(aXmlFlow, aTagName));
-			if (text != null && java.lang.String.instancehelper_length(text) > 0)
+			string value = CXmlFacilities.xmlValueToString(CXmlFacilities.extractXmlTagData(aXmlFlow, aTagName));
+			if (value != null && java.lang.String.instancehelper_length(value) > 0)
 			{
-				return java.lang.String.instancehelper_charAt(text, 0);
+				return java.lang.String.instancehelper_charAt(value, 0);
 			}
 			return '\0';
 		}
@@ -1295,7 +1295,7 @@ namespace com.lornetro.util.xml
 			// aAttributeName anywhere in aXmlTagFlow. That occurrence can fall inside another name
 			// or inside a value. For " id=\"42\"" with "id" this gives "42". An empty value ("")
 			// gives null, as does a missing attribute or a missing closing quote.
-			string text = null;
+			string attributeValue = null;
 			if (aXmlTagFlow != null && aAttributeName != null)
 			{
 				int start = java.lang.String.instancehelper_indexOf(aXmlTagFlow, aAttributeName);
@@ -1328,11 +1328,11 @@ namespace com.lornetro.util.xml
 					}
 					if (closed && pos > start)
 					{
-						text = java.lang.String.instancehelper_substring(aXmlTagFlow, start, pos);
+						attributeValue = java.lang.String.instancehelper_substring(aXmlTagFlow, start, pos);
 					}
 				}
 			}
-			return text;
+			return attributeValue;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -1382,17 +1382,17 @@ namespace com.lornetro.util.xml
 			// processors may ignore it.
 			transformer.setOutputProperty("{http://xml.apache.org/xslt}indent-amount", indentAmount.toString());
 			// The buffer is decoded as UTF-8, matching the encoding written by genXmlDeclaration.
-			string text = @out.toString("UTF-8");
-			bool flag = hasComment.booleanValue();
+			string xml = @out.toString("UTF-8");
+			bool unescape = hasComment.booleanValue();
 			// When hasComment is set, every "&lt;" and "&gt;" in the text is turned back into '<'
 			// and '>' before parsing. Escaped markup therefore becomes real nodes, and a literal
 			// "<" in text data will no longer parse.
-			if (flag)
+			if (unescape)
 			{
-				text = java.lang.String.instancehelper_replaceAll(text, "&lt;", "<");
-				text = java.lang.String.instancehelper_replaceAll(text, "&gt;", ">");
+				xml = java.lang.String.instancehelper_replaceAll(xml, "&lt;", "<");
+				xml = java.lang.String.instancehelper_replaceAll(xml, "&gt;", ">");
 			}
-			StreamSource streamSource = new StreamSource(new StringReader(text));
+			StreamSource streamSource = new StreamSource(new StringReader(xml));
 			ByteArrayOutputStream byteArrayOutputStream = new ByteArrayOutputStream();
 			StreamResult streamResult = new StreamResult(byteArrayOutputStream);
 			transformer.transform(streamSource, streamResult);
