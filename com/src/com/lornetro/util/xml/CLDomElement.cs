@@ -92,12 +92,12 @@ namespace com.lornetro.util.xml
 				CLDomAttribut attributeNode = this.getAttributeNode(aAttribName);
 				value = (attributeNode == null ? "" : attributeNode.getValue());
 			}
-			catch (System.Exception exception4)
+			catch (System.Exception ex)
 			{
 				// Only Java-mapped exceptions are handled here. Anything else is rethrown
 				// unchanged.
-				java.lang.Exception exception = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(exception4, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (exception == null)
+				java.lang.Exception mappedEx = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (mappedEx == null)
 				{
 					throw;
 				}
@@ -146,10 +146,10 @@ namespace com.lornetro.util.xml
 			{
 				cLDomAttribut = this.pAttributes.get(aAttribName);
 			}
-			catch (System.Exception exception4)
+			catch (System.Exception ex)
 			{
-				java.lang.Exception exception = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(exception4, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (exception == null)
+				java.lang.Exception mappedEx = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (mappedEx == null)
 				{
 					throw;
 				}
@@ -218,17 +218,17 @@ namespace com.lornetro.util.xml
 		[Throws(new string[] { "com.lornetro.util.CException" })]
 		private bool traverseAttributes(CTraverser aTraverser, int aLevel)
 		{
-			bool flag = false;
+			bool done = false;
 			if (this.hasAttributes())
 			{
 				java.util.Iterator mPAttributes = this.pAttributes.iterator();
-				while (mPAttributes.hasNext() && !flag)
+				while (mPAttributes.hasNext() && !done)
 				{
 					CLDomAttribut cLDomAttribut = (CLDomAttribut)mPAttributes.next();
-					flag = cLDomAttribut.traverseNode(aTraverser, aLevel);
+					done = cLDomAttribut.traverseNode(aTraverser, aLevel);
 				}
 			}
-			return flag;
+			return done;
 		}
 
 		/// <summary>
@@ -277,21 +277,21 @@ namespace com.lornetro.util.xml
 		/// </summary>
 		public virtual int getAttributValueInt(string aAttribName)
 		{
-			int num;
+			int value;
 			try
 			{
-				num = java.lang.Integer.parseInt(this.getAttribute(aAttribName));
+				value = java.lang.Integer.parseInt(this.getAttribute(aAttribName));
 			}
-			catch (System.Exception exception3)
+			catch (System.Exception ex)
 			{
-				java.lang.Exception exception = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(exception3, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (exception == null)
+				java.lang.Exception mappedEx = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (mappedEx == null)
 				{
 					throw;
 				}
 				return -1;
 			}
-			return num;
+			return value;
 		}
 
 		/// <summary>
@@ -299,21 +299,21 @@ namespace com.lornetro.util.xml
 		/// </summary>
 		public virtual long getAttributValueLong(string aAttribName)
 		{
-			long num;
+			long value;
 			try
 			{
-				num = java.lang.Long.parseLong(this.getAttribute(aAttribName));
+				value = java.lang.Long.parseLong(this.getAttribute(aAttribName));
 			}
-			catch (System.Exception exception3)
+			catch (System.Exception ex)
 			{
-				java.lang.Exception exception = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(exception3, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (exception == null)
+				java.lang.Exception mappedEx = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (mappedEx == null)
 				{
 					throw;
 				}
 				return -1L;
 			}
-			return num;
+			return value;
 		}
 
 		[Throws(new string[] { "org.w3c.dom.DOMException" })]
@@ -333,48 +333,48 @@ namespace com.lornetro.util.xml
 		/// </summary>
 		public virtual bool hasAttribute(string aAttribName)
 		{
-			bool flag;
+			bool found;
 			if (aAttribName == null)
 			{
 				return false;
 			}
 			try
 			{
-				flag = this.getAttributeNode(aAttribName) != null;
+				found = this.getAttributeNode(aAttribName) != null;
 			}
-			catch (System.Exception exception3)
+			catch (System.Exception ex)
 			{
-				java.lang.Exception exception = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(exception3, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (exception == null)
+				java.lang.Exception mappedEx = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (mappedEx == null)
 				{
 					throw;
 				}
 				return false;
 			}
-			return flag;
+			return found;
 		}
 
 		public virtual bool hasAttributeNode(string aAttribName)
 		{
-			bool flag;
+			bool found;
 			if (aAttribName == null)
 			{
 				return false;
 			}
 			try
 			{
-				flag = this.getAttributeNode(aAttribName) != null;
+				found = this.getAttributeNode(aAttribName) != null;
 			}
-			catch (System.Exception exception3)
+			catch (System.Exception ex)
 			{
-				java.lang.Exception exception = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(exception3, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (exception == null)
+				java.lang.Exception mappedEx = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (mappedEx == null)
 				{
 					throw;
 				}
 				return false;
 			}
-			return flag;
+			return found;
 		}
 
 		[Throws(new string[] { "org.w3c.dom.DOMException" })]
@@ -431,12 +431,12 @@ namespace com.lornetro.util.xml
 					}
 				}
 			}
-			catch (System.Exception exception3)
+			catch (System.Exception ex)
 			{
 				// Writer failures are wrapped in a CDomException with code 106. Each of the three
 				// serialize steps does the same.
-				System.Exception exception = IKVM.Runtime.ByteCodeHelper.MapException<System.Exception>(exception3, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				throw new CDomException(106, exception);
+				System.Exception mappedEx = IKVM.Runtime.ByteCodeHelper.MapException<System.Exception>(ex, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				throw new CDomException(106, mappedEx);
 			}
 		}
 
@@ -458,10 +458,10 @@ namespace com.lornetro.util.xml
 					}
 				}
 			}
-			catch (System.Exception exception3)
+			catch (System.Exception ex)
 			{
-				System.Exception exception = IKVM.Runtime.ByteCodeHelper.MapException<System.Exception>(exception3, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				throw new CDomException(106, exception);
+				System.Exception mappedEx = IKVM.Runtime.ByteCodeHelper.MapException<System.Exception>(ex, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				throw new CDomException(106, mappedEx);
 			}
 		}
 
@@ -477,10 +477,10 @@ namespace com.lornetro.util.xml
 				aWriter.write(60);
 				aWriter.write(this.getTagName());
 			}
-			catch (System.Exception exception3)
+			catch (System.Exception ex)
 			{
-				System.Exception exception = IKVM.Runtime.ByteCodeHelper.MapException<System.Exception>(exception3, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				throw new CDomException(106, exception);
+				System.Exception mappedEx = IKVM.Runtime.ByteCodeHelper.MapException<System.Exception>(ex, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				throw new CDomException(106, mappedEx);
 			}
 		}
 
@@ -590,10 +590,10 @@ namespace com.lornetro.util.xml
 				{
 					cLDomAttribut = (CLDomAttribut)this.pMap.get(aAttribName);
 				}
-				catch (System.Exception exception4)
+				catch (System.Exception ex)
 				{
-					java.lang.Exception exception = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(exception4, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-					if (exception == null)
+					java.lang.Exception mappedEx = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+					if (mappedEx == null)
 					{
 						throw;
 					}
