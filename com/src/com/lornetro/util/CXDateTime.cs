@@ -54,18 +54,18 @@ namespace com.lornetro.util
             // Calendar field 1 is the year, padded or cut to 2 digits unless aCentury asks for 4;
             // field 2 is the zero-based month, hence the +1 so January prints as 01; field 5 is
             // the day of the month.
-            string t1 = CXStringUtils.strAdjustRight(instance.get(Calendar.YEAR), (!aCentury) ? 2 : 4);
-            string t2 = CXStringUtils.strAdjustRight((long)(instance.get(Calendar.MONTH) + 1), 2);
-            string t3 = CXStringUtils.strAdjustRight((long)instance.get(Calendar.DAY_OF_MONTH), 2);
+            string year = CXStringUtils.strAdjustRight(instance.get(Calendar.YEAR), (!aCentury) ? 2 : 4);
+            string month = CXStringUtils.strAdjustRight((long)(instance.get(Calendar.MONTH) + 1), 2);
+            string day = CXStringUtils.strAdjustRight((long)instance.get(Calendar.DAY_OF_MONTH), 2);
             // A null separator becomes empty, so the parts are written back to back, e.g. "240305"
             // for the 5th of March 2024 with a two-digit year.
-            string str = aSep ?? "";
+            string separator = aSep ?? "";
             // aUs selects year-month-day order; otherwise the same fields are written
             // day-month-year.
             if (aUs)
-                return new StringBuilder().append(t1).append(str).append(t2).append(str).append(t3)
+                return new StringBuilder().append(year).append(separator).append(month).append(separator).append(day)
                                              .toString();
-            return new StringBuilder().append(t3).append(str).append(t2).append(str).append(t1)
+            return new StringBuilder().append(day).append(separator).append(month).append(separator).append(year)
                                          .toString();
         }
 

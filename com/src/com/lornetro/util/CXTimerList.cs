@@ -351,12 +351,12 @@ namespace com.lornetro.util
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTable(152)]
-			public virtual int compare(CXTimer t1, CXTimer t2)
+			public virtual int compare(CXTimer aFirst, CXTimer aSecond)
 			{
 				// Long.compareTo is used rather than subtraction, so very far apart start values
 				// cannot overflow the sign.
-				global::java.lang.Long @long = new global::java.lang.Long(t1.getStartAtNano());
-				return @long.compareTo(new global::java.lang.Long(t2.getStartAtNano()));
+				global::java.lang.Long @long = new global::java.lang.Long(aFirst.getStartAtNano());
+				return @long.compareTo(new global::java.lang.Long(aSecond.getStartAtNano()));
 			}
 
 			[LineNumberTable(149)]
