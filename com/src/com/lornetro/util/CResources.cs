@@ -257,9 +257,9 @@ namespace com.lornetro.util {
         public static int langToLangIdx(string aX3LangId) {
             // An unknown or null code falls back to the English index 2, so callers never get -1
             // from here; use isLangValid to tell a real match from this fallback.
-            var num = getLangIdx(aX3LangId);
-            if (num != -1) {
-                return num;
+            var langIdx = getLangIdx(aX3LangId);
+            if (langIdx != -1) {
+                return langIdx;
             }
             return LANG_ENG_N;
         }
@@ -420,12 +420,12 @@ namespace com.lornetro.util {
                     158, 188, 98, 104, 104, 135, 12, 199
                 })]
         public static Locale[] getLocales() {
-            var num = LANGS.Length;
-            var array = new Locale[num];
-            for (var i = 0; i < num; i++) {
-                array[i] = getLocaleFromLangIdx(i + 1);
+            var langCount = LANGS.Length;
+            var locales = new Locale[langCount];
+            for (var i = 0; i < langCount; i++) {
+                locales[i] = getLocaleFromLangIdx(i + 1);
             }
-            return array;
+            return locales;
         }
 
         [LineNumberTable(918)]
@@ -503,8 +503,8 @@ namespace com.lornetro.util {
                 })]
         private InputStream buildInputStream(File aFile) {
             if (!aFile.exists()) {
-                var text = new StringBuilder().append(aFile.getAbsolutePath()).append(" does not exist").toString();
-                throw new Exception(text);
+                var message = new StringBuilder().append(aFile.getAbsolutePath()).append(" does not exist").toString();
+                throw new Exception(message);
             }
             return new FileInputStream(aFile);
         }
@@ -601,15 +601,15 @@ namespace com.lornetro.util {
 
         [LineNumberTable(new byte[] { 157, 231, 162, 99, 137, 109, 137, 104, 167 })]
         public virtual int getNbKeys() {
-            var num = 0;
+            var count = 0;
             if (hasResources()) {
                 var keys = pResource.getKeys();
                 while (keys.hasMoreElements()) {
                     keys.nextElement();
-                    num++;
+                    count++;
                 }
             }
-            return num;
+            return count;
         }
 
         [LineNumberTable(1795)]
@@ -627,9 +627,9 @@ namespace com.lornetro.util {
 
         [LineNumberTable(new byte[] { 158, 53, 98, 106 })]
         private static string extractPackageId(string aResourceId) {
-            var num = String.instancehelper_lastIndexOf(aResourceId, 46);
-            if (num != -1) {
-                return String.instancehelper_substring(aResourceId, 0, num);
+            var dotPos = String.instancehelper_lastIndexOf(aResourceId, 46);
+            if (dotPos != -1) {
+                return String.instancehelper_substring(aResourceId, 0, dotPos);
             }
             return aResourceId;
         }
@@ -642,18 +642,18 @@ namespace com.lornetro.util {
                 return String.format(format, args);
             } catch (System.Exception ex) {
                 ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-                var text = "\n\nError formating resources string \n[" + format + "]";
+                var message = "\n\nError formating resources string \n[" + format + "]";
                 if (args != null) {
-                    text = text + "\nArguments[";
+                    message = message + "\nArguments[";
                     for (var i = 0; i < args.Length; i++) {
                         if (i != 0) {
-                            text += ',';
+                            message += ',';
                         }
-                        text += Object.instancehelper_toString(args[i]);
+                        message += Object.instancehelper_toString(args[i]);
                     }
-                    text += "]\n\n";
+                    message += "]\n\n";
                 }
-                return text;
+                return message;
             }
         }
 
@@ -666,9 +666,9 @@ namespace com.lornetro.util {
                 return "unknown";
             }
             // Keeps only the text before the first comma; a null reason gives "unknown".
-            var num = String.instancehelper_indexOf(pWhy, 44);
-            if (num > -1) {
-                return String.instancehelper_substring(pWhy, 0, num);
+            var commaPos = String.instancehelper_indexOf(pWhy, 44);
+            if (commaPos > -1) {
+                return String.instancehelper_substring(pWhy, 0, commaPos);
             }
             return pWhy;
         }
@@ -775,8 +775,8 @@ namespace com.lornetro.util {
             // default-language fallback, map to their codes; any other locale gives its ISO3
             // country, which can be an empty string when the locale has no country.
             var locales = getLocales();
-            var num = locales.Length;
-            for (var i = 0; i < num; i++) {
+            var count = locales.Length;
+            for (var i = 0; i < count; i++) {
                 if (locales[i].equals(aLocale)) {
                     return LANGS[i];
                 }
@@ -832,12 +832,12 @@ namespace com.lornetro.util {
                     159, 10, 98, 104, 104, 135, 7, 199
                 })]
         public static int[] getLangsIdxs() {
-            var num = LANGS.Length;
-            var array = new int[num];
-            for (var i = 0; i < num; i++) {
-                array[i] = i + 1;
+            var langCount = LANGS.Length;
+            var idxs = new int[langCount];
+            for (var i = 0; i < langCount; i++) {
+                idxs[i] = i + 1;
             }
-            return array;
+            return idxs;
         }
 
         [LineNumberTable(548)]
@@ -939,10 +939,10 @@ namespace com.lornetro.util {
                     158, 216, 130, 104, 103
                 })]
         public static Locale getLocaleFromLangId(string aX3LangId, Locale defLoc) {
-            var num = getLangIdx(aX3LangId);
+            var langIdx = getLangIdx(aX3LangId);
             // An unknown code returns defLoc here; a known one goes through langToLangIdx, which
             // yields the same index as the lookup above.
-            if (num == -1) return defLoc;
+            if (langIdx == -1) return defLoc;
             return getLocaleFromLangIdx(langToLangIdx(aX3LangId), defLoc);
         }
 
@@ -965,8 +965,8 @@ namespace com.lornetro.util {
             if (aLang == null) {
                 return false;
             }
-            var num = LANGS.Length;
-            for (var i = 0; i < num; i++) {
+            var langCount = LANGS.Length;
+            for (var i = 0; i < langCount; i++) {
                 if (String.instancehelper_equals(LANGS[i], aLang)) {
                     return true;
                 }
@@ -1085,8 +1085,8 @@ namespace com.lornetro.util {
             var keySet = java.lang.System.getProperties().keySet();
             var iterator = keySet.iterator();
             while (iterator.hasNext()) {
-                var obj = iterator.next();
-                if (obj is string && String.instancehelper_startsWith(String.instancehelper_toLowerCase((string) obj), text)) {
+                var key = iterator.next();
+                if (key is string && String.instancehelper_startsWith(String.instancehelper_toLowerCase((string) key), text)) {
                     return true;
                 }
             }
@@ -1110,9 +1110,9 @@ namespace com.lornetro.util {
                 return caller.getClassLoader();
             } catch (System.Exception ex) {
                 System.Exception mappedEx = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-                var text = format("Can't get caller of package [%s]. \nException:\n%s",
+                var message = format("Can't get caller of package [%s]. \nException:\n%s",
                                   aResourceId, CException.eInString(mappedEx));
-                java.lang.System.@out.println(text);
+                java.lang.System.@out.println(message);
                 return null;
             }
         }
