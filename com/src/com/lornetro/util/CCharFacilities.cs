@@ -71,9 +71,9 @@ namespace com.lornetro.util
 		})]
 		public static char int2Char(char aStartChar, int aInt)
 		{
-			int num = (int)aStartChar;
+			int startCode = (int)aStartChar;
 			// Offsets from the start character, so 'a' with 2 gives 'c'; the sum wraps past 65535.
-			return (char)(num + aInt);
+			return (char)(startCode + aInt);
 		}
 	}
 }

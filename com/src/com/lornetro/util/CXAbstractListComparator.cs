@@ -44,8 +44,8 @@ namespace com.lornetro.util
 			{
 				return 0;
 			}
-			int num = compareObjects(a, b);
-			return pSortAsc ? num : (-num);
+			int comparison = compareObjects(a, b);
+			return pSortAsc ? comparison : (-comparison);
 		}
 
 		public virtual bool isAsc()

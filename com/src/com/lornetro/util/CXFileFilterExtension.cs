@@ -41,12 +41,12 @@ namespace com.lornetro.util
         {
             // Default when no extension matches. An includer rejects the file, and an excluder
             // keeps it.
-            bool flag = !this.include();
+            bool accepted = !this.include();
             if (pathname.isDirectory())
             {
                 // Directories pass regardless of the extension list, but the sub-filter can still
                 // reject them.
-                flag = true;
+                accepted = true;
             }
             else
             {
@@ -56,20 +56,20 @@ namespace com.lornetro.util
                 // extension.
                 if (this.pListExt.contains(CXStringUtils.strRightBack(name, ".")))
                 {
-                    flag = this.include();
+                    accepted = this.include();
                 }
                 else if ((this.nameWithMultipleExtension(name) && this.pListExt.hasMultipleExtension()) && this.pListExt.match(name))
                 {
-                    flag = this.include();
+                    accepted = this.include();
                 }
             }
             // The sub-filter is consulted only when this filter has accepted, giving AND
             // semantics.
-            if (flag && this.hasSubFileFilter())
+            if (accepted && this.hasSubFileFilter())
             {
-                flag = this.getSubFileFilter().accept(pathname);
+                accepted = this.getSubFileFilter().accept(pathname);
             }
-            return flag;
+            return accepted;
         }
     }
 }

@@ -44,7 +44,7 @@ namespace com.lornetro.util
             {
                 return true;
             }
-            bool flag = !this.include();
+            bool accepted = !this.include();
             // Patterns are tested against the name without its extension. Pattern.matches requires
             // the whole string to match, so "rep" does not match "report".
             string nameWithoutExtension = new CXFile(pathname).getNameWithoutExtension();
@@ -56,15 +56,15 @@ namespace com.lornetro.util
                 // every match gives the same result.
                 if (java.util.regex.Pattern.matches(regex, nameWithoutExtension))
                 {
-                    flag = this.include();
+                    accepted = this.include();
                     break;
                 }
             }
-            if (flag && this.hasSubFileFilter())
+            if (accepted && this.hasSubFileFilter())
             {
-                flag = this.getSubFileFilter().accept(pathname);
+                accepted = this.getSubFileFilter().accept(pathname);
             }
-            return flag;
+            return accepted;
         }
     }
 }

@@ -31,15 +31,15 @@ namespace com.lornetro.util
             // scanned folder. For example, "/a/b/c.txt" holds 3 separators and passes only when
             // the maximum is 4 or more.
             string absolutePath = aFile.getAbsolutePath();
-            int num = CXStringUtils.countChar(absolutePath, File.separatorChar);
+            int level = CXStringUtils.countChar(absolutePath, File.separatorChar);
             // Directories are not exempt here, so a low maximum also cuts folders. include() is
             // not used, so this filter never acts as an excluder.
-            bool flag = num < this.pMaxSubLevel;
-            if (flag && this.hasSubFileFilter())
+            bool accepted = level < this.pMaxSubLevel;
+            if (accepted && this.hasSubFileFilter())
             {
-                flag = this.getSubFileFilter().accept(aFile);
+                accepted = this.getSubFileFilter().accept(aFile);
             }
-            return flag;
+            return accepted;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 132, 98, 103, 127, 16, 105, 125 })]

@@ -27,7 +27,7 @@ namespace com.lornetro.util
 		{
 			int i = 0;
 			i = (begin + end) / 2;
-			object obj = (i < aTable.Length) ? aTable[i] : null;
+			object candidate = (i < aTable.Length) ? aTable[i] : null;
 			object result;
 			if (i >= aTable.Length || aTable[i] == null)
 			{
@@ -35,9 +35,9 @@ namespace com.lornetro.util
 			}
 			else
 			{
-				if (compareElem(obj, search) == 0)
+				if (compareElem(candidate, search) == 0)
 				{
-					result = obj;
+					result = candidate;
 				}
 				else
 				{
@@ -49,13 +49,13 @@ namespace com.lornetro.util
 					}
 					else
 					{
-						if (compareElem(obj, search) > 0)
+						if (compareElem(candidate, search) > 0)
 						{
 							result = searchDich(aTable, begin, i - 1, search);
 						}
 						else
 						{
-							if (compareElem(obj, search) < 0)
+							if (compareElem(candidate, search) < 0)
 							{
 								result = searchDich(aTable, i + 1, end, search);
 							}
@@ -103,8 +103,8 @@ namespace com.lornetro.util
 			object result = null;
 			object[] array = getTreeSet().toArray();
 			int begin = 0;
-			int num = size() - 1;
-			result = searchDich(array, begin, num, aId);
+			int end = size() - 1;
+			result = searchDich(array, begin, end, aId);
 			return result;
 		}
 
