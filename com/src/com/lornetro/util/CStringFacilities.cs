@@ -285,12 +285,12 @@ namespace com.lornetro.util
 		/// </summary>
 		public static string alignStringToLeft(string aString, int aLen)
 		{
-			string text = aString ?? NULL_STR;
-			if (text.Length > aLen)
+			string value = aString ?? NULL_STR;
+			if (value.Length > aLen)
 			{
-				return text.Substring(0, System.Math.Max(aLen, 0));
+				return value.Substring(0, System.Math.Max(aLen, 0));
 			}
-			return text.PadRight(aLen);
+			return value.PadRight(aLen);
 		}
 
 		/// <summary>
@@ -299,12 +299,12 @@ namespace com.lornetro.util
 		/// </summary>
 		public static string alignStringToRight(string aString, int aLen)
 		{
-			string text = aString ?? NULL_STR;
-			if (text.Length > aLen)
+			string value = aString ?? NULL_STR;
+			if (value.Length > aLen)
 			{
-				return text.Substring(text.Length - System.Math.Max(aLen, 0));
+				return value.Substring(value.Length - System.Math.Max(aLen, 0));
 			}
-			return text.PadLeft(aLen);
+			return value.PadLeft(aLen);
 		}
 
 		public static StringBuilder addAlignStringToLeftInSB(StringBuilder aSB, string aString, int aLen)
@@ -327,12 +327,12 @@ namespace com.lornetro.util
 
 		public static string padNum2String(string aNum, int aLen)
 		{
-			string text = aNum ?? "";
-			if (text.StartsWith("-"))
+			string number = aNum ?? "";
+			if (number.StartsWith("-"))
 			{
-				return "-" + padNum2String(text.Substring(1), aLen - 1);
+				return "-" + padNum2String(number.Substring(1), aLen - 1);
 			}
-			return text.PadLeft(aLen, '0');
+			return number.PadLeft(aLen, '0');
 		}
 
 		public static int countChar(char aChar, string aString)

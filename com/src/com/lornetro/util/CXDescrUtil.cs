@@ -243,12 +243,12 @@ namespace com.lornetro.util
 			// A separator goes in only when the buffer already holds text and its last character
 			// is not a newline. Consecutive props share a line this way, for example "a=[1] -
 			// b=[2]", while a prop right after a line break starts without the separator.
-			int num = !(stringBuilder.length() == 0) ? 1 : 0;
-			if (num != 0)
+			int needSeparator = !(stringBuilder.length() == 0) ? 1 : 0;
+			if (needSeparator != 0)
 			{
-				num = ((stringBuilder.charAt(stringBuilder.length() - 1) != '\n') ? 1 : 0);
+				needSeparator = ((stringBuilder.charAt(stringBuilder.length() - 1) != '\n') ? 1 : 0);
 			}
-			if (num != 0)
+			if (needSeparator != 0)
 			{
 				stringBuilder.append(" - ");
 			}
@@ -454,7 +454,7 @@ namespace com.lornetro.util
 		{
 			// A null indent falls back to three spaces, and a null target buffer gets a new one.
 			// Callers must therefore use the returned builder.
-			string text = aIndent ?? "   ";
+			string indent = aIndent ?? "   ";
 			StringBuilder stringBuilder = aToBuff ?? new StringBuilder();
 			if (aToIndentBuff != null && global::java.lang.String.instancehelper_length(aToIndentBuff) != 0)
 			{
@@ -470,7 +470,7 @@ namespace com.lornetro.util
 					}
 					// Every kept line gets the indent in front and ends with '\n', even when the
 					// input had no final line break.
-					stringBuilder.append(text).append(stringTokenizer.nextToken())
+					stringBuilder.append(indent).append(stringTokenizer.nextToken())
 						.append('\n');
 				}
 			}

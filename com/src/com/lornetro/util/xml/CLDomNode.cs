@@ -144,14 +144,14 @@ namespace com.lornetro.util.xml {
         {
             // getAlwaysTextValue turns a missing text node into the empty string. Because of that,
             // "no text child" and "empty text" both end in the same exception here.
-            string text = getAlwaysTextValue();
-            if (text == null || text.Length == 0)
+            string textValue = getAlwaysTextValue();
+            if (textValue == null || textValue.Length == 0)
             {
                 int why = 103;
                 string message = global::com.lornetro.util.CStringFacilities.sprintf("Can't read text from node [%s], because [%s]", getNodeName(), "no sub node text");
                 throw new global::com.lornetro.util.xml.CDomException(why, message);
             }
-            return text;
+            return textValue;
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

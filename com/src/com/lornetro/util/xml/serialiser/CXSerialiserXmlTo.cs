@@ -240,11 +240,11 @@ namespace com.lornetro.util.xml.serialiser
         })]
         public virtual int getPosition(java.lang.reflect.Method wMethod)
         {
-            int num = -1;
+            int position = -1;
             IXMLPosition annotation = (IXMLPosition) wMethod.getAnnotation(ClassLiteral<IXMLPosition>.Value);
             if (annotation != null)
-                num = annotation.position();
-            return num;
+                position = annotation.position();
+            return position;
         }
 
         [Signature("(ILjava/util/Map<Ljava/lang/Integer;Ljava/lang/Object;>;Lorg/w3c/dom/Element;)Lorg/w3c/dom/Element;")]
@@ -261,13 +261,13 @@ namespace com.lornetro.util.xml.serialiser
             Iterator iterator = map.values().iterator();
             while (iterator.hasNext())
             {
-                object obj = iterator.next();
-                if (obj != null)
+                object value = iterator.next();
+                if (value != null)
                 {
-                    if (obj is Element)
-                        rootElt.appendChild((Element) obj);
-                    else if (obj is java.util.Map)
-                        this.setFinalDom(level + 1, (java.util.Map) obj, rootElt);
+                    if (value is Element)
+                        rootElt.appendChild((Element) value);
+                    else if (value is java.util.Map)
+                        this.setFinalDom(level + 1, (java.util.Map) value, rootElt);
                 }
             }
             return rootElt;
