@@ -22,7 +22,7 @@ namespace com.lornetro.util
 		})]
 		private static int countUnicodeChar(string aText)
 		{
-			int num = 0;
+			int count = 0;
 			int length = java.lang.String.instancehelper_length(aText);
 			for (int i = 0; i < length; i++)
 			{
@@ -30,10 +30,10 @@ namespace com.lornetro.util
 				// encoding set by myInit.
 				if (java.lang.String.instancehelper_charAt(aText, i) > '\u00ff')
 				{
-					num++;
+					count++;
 				}
 			}
-			return num;
+			return count;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -44,7 +44,7 @@ namespace com.lornetro.util
 		})]
 		private static int countUnicodeEscapes(string aText)
 		{
-			int num = 0;
+			int count = 0;
 			int length = java.lang.String.instancehelper_length(aText);
 			for (int i = 0; i < length; i++)
 			{
@@ -55,13 +55,13 @@ namespace com.lornetro.util
 					&& java.lang.String.instancehelper_charAt(aText, i + 1) == 'u'
 					&& nextFourCharAreDigits(aText, i + 1))
 				{
-					num++;
+					count++;
 					// Skips the 'u' and the four digits; the loop increment skips the sixth
 					// character.
 					i += 5;
 				}
 			}
-			return num;
+			return count;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

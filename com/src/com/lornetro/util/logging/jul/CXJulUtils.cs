@@ -71,8 +71,8 @@ namespace com.lornetro.util.logging.jul
 				// below it.
 				if (java.lang.String.instancehelper_endsWith(aLoggerNameFilter, "*"))
 				{
-					string b = java.lang.String.instancehelper_substring(aLoggerNameFilter, 0, java.lang.String.instancehelper_length(aLoggerNameFilter) - 2);
-					return java.lang.String.instancehelper_startsWith(aLoggerName, b);
+					string prefix = java.lang.String.instancehelper_substring(aLoggerNameFilter, 0, java.lang.String.instancehelper_length(aLoggerNameFilter) - 2);
+					return java.lang.String.instancehelper_startsWith(aLoggerName, prefix);
 				}
 				// Without a trailing "*", only the exact name matches.
 				return java.lang.String.instancehelper_equals(aLoggerName, (object)aLoggerNameFilter);
@@ -135,20 +135,20 @@ namespace com.lornetro.util.logging.jul
 			})]
 			public static StringBuilder addDescriptionInSB(StringBuilder aSB, string aLoggerName, Logger aLogger)
 			{
-				string text = aLoggerName;
+				string loggerName = aLoggerName;
 				// A null name falls back to the logger's own name. An empty name is shown as
 				// "root".
-				if ((object)text == null)
+				if ((object)loggerName == null)
 				{
-					text = ((object)aLogger == null) ? "null" : aLogger.getName();
+					loggerName = ((object)aLogger == null) ? "null" : aLogger.getName();
 				}
-				if (java.lang.String.instancehelper_isEmpty(text))
+				if (java.lang.String.instancehelper_isEmpty(loggerName))
 				{
-					text = "root";
+					loggerName = "root";
 				}
 				aSB.append(java.lang.String.format(" JULogger:[%-100s]", new object[]
 				{
-					text
+					loggerName
 				}));
 				if ((object)aLogger == null)
 				{
@@ -176,8 +176,8 @@ namespace com.lornetro.util.logging.jul
 					}
 					Handler[] handlers = aLogger.getHandlers();
 					Handler[] array = handlers;
-					int num = array.Length;
-					for (int i = 0; i < num; i++)
+					int handlerCount = array.Length;
+					for (int i = 0; i < handlerCount; i++)
 					{
 						Handler handler = array[i];
 						if ((object)handler == null)
@@ -256,7 +256,7 @@ namespace com.lornetro.util.logging.jul
 			})]
 			public static int setFormatter(Logger aLogger, Formatter aFormatter)
 			{
-				int num = 0;
+				int count = 0;
 				Handler[] handlers = aLogger.getHandlers();
 				if (handlers != null && handlers.Length > 0)
 				{
@@ -268,16 +268,16 @@ namespace com.lornetro.util.logging.jul
 						if ((object)handler is ConsoleHandler)
 						{
 							handler.setFormatter(aFormatter);
-							num++;
+							count++;
 						}
 						else if ((object)handler is FileHandler)
 						{
 							handler.setFormatter(aFormatter);
-							num++;
+							count++;
 						}
 					}
 				}
-				return num;
+				return count;
 			}
 		
 			[LineNumberTable(new byte[]
