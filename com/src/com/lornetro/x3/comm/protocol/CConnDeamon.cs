@@ -617,8 +617,7 @@ namespace com.lornetro.x3.comm.protocol
             {
                 // getContinue() is synchronized, so a flag cleared by end() on another thread is
                 // seen here.
-                bool flag = getContinue();
-                if (!flag)
+                if (!getContinue())
                 {
                     break;
                 }
@@ -627,11 +626,9 @@ namespace com.lornetro.x3.comm.protocol
                     Socket socket = this.pServerSocket.accept();
                     // The socket is accepted even when the daemon is locked, but then no handler
                     // is built, nothing is added to the connection list and the socket is closed.
-                    bool flag2 = !isLocked();
-                    if (flag2)
+                    if (!isLocked())
                     {
-                        bool flag3 = this.pTracer.traceLevelFilter(1);
-                        if (flag3)
+                        if (this.pTracer.traceLevelFilter(1))
                         {
                             CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
                             cTraceBuffer.appendMethodName("run");
@@ -650,29 +647,25 @@ namespace com.lornetro.x3.comm.protocol
                         CConnServer cConnServer;
                         // A configured factory wins over the connection mode. The mode only
                         // decides the handler class when there is no factory.
-                        bool flag4 = this.hasConnServerFactory();
-                        if (flag4)
+                        if (this.hasConnServerFactory())
                         {
                             cConnServer = this.getConnServerFactory().newConnServer(this.pTracer, socket, this);
                         }
                         else
                         {
-                            bool flag5 = this.isRealNodesConn();
-                            if (flag5)
+                            if (this.isRealNodesConn())
                             {
                                 cConnServer = new CConnServerProxyNode(this.pTracer, socket, this, this.pUsage);
                             }
                             else
                             {
-                                bool flag6 = this.isSimuNodesConn();
-                                if (flag6)
+                                if (this.isSimuNodesConn())
                                 {
                                     cConnServer = new CConnServerSimuNode(this.pTracer, socket, this, this.pUsage);
                                 }
                                 else
                                 {
-                                    bool flag7 = this.isSimuActionsConn();
-                                    if (flag7)
+                                    if (this.isSimuActionsConn())
                                     {
                                         // The simulated-actions mode is served by the proxy-flow
                                         // handler.
@@ -690,8 +683,7 @@ namespace com.lornetro.x3.comm.protocol
                         }
                         // When an accept listener is set, it gets the new handler instead of it
                         // being started here, so starting it is then up to the listener.
-                        bool flag8 = this.hasAcceptListner();
-                        if (flag8)
+                        if (this.hasAcceptListner())
                         {
                             this.pAcceptListner.listenAcceptConn(cConnServer);
                         }
@@ -714,8 +706,7 @@ namespace com.lornetro.x3.comm.protocol
                     // InterruptedIOException. That is the normal idle tick of the loop every 500
                     // ms, so it is not traced. Any other I/O failure is traced and the loop goes
                     // on.
-                    bool flag9 = !(ex is InterruptedIOException);
-                    if (flag9)
+                    if (!(ex is InterruptedIOException))
                     {
                         this.pTracer.trace(this, ".run", ex);
                     }
@@ -781,8 +772,7 @@ namespace com.lornetro.x3.comm.protocol
         })]
         public virtual void startServer(int aPort)
         {
-            bool flag = this.pTracer.traceLevelFilter(1);
-            if (flag)
+            if (this.pTracer.traceLevelFilter(1))
             {
                 CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
                 cTraceBuffer.appendMethodName("startServer");
@@ -815,8 +805,7 @@ namespace com.lornetro.x3.comm.protocol
                 this.pServerSocket = null;
                 this.pTracer.trace(this, ex);
             }
-            bool flag2 = this.pTracer.traceLevelFilter(1);
-            if (flag2)
+            if (this.pTracer.traceLevelFilter(1))
             {
                 CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
                 cTraceBuffer2.appendMethodName("startServer");

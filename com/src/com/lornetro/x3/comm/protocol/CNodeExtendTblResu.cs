@@ -88,8 +88,7 @@ namespace com.lornetro.x3.comm.protocol {
             
             int num;
             if (this.pRemoteProtocolNum >= 150069 && this.pActionId == 1077) {
-                bool flag = this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9);
-                if (flag) {
+                if (this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9)) {
                     global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
                     cTraceBuffer.appendMethodName("ContentLen69");
                     this.pTracer.trace(this, 9, cTraceBuffer);
@@ -97,10 +96,8 @@ namespace com.lornetro.x3.comm.protocol {
                 }
                 num = 4 + global::com.lornetro.util.CBytesFacilities.LEN_OF_INT + 2 * global::com.lornetro.util.CBytesFacilities.LEN_OF_INT + this.getSerializedContentLength();
             } else {
-                bool flag2 = this.pRemoteProtocolNum == 150068 && this.pActionId == 1077;
-                if (flag2) {
-                    bool flag3 = this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9);
-                    if (flag3) {
+                if (this.pRemoteProtocolNum == 150068 && this.pActionId == 1077) {
+                    if (this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9)) {
                         global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
                         cTraceBuffer2.appendMethodName("ContentLen68");
                         this.pTracer.trace(this, 9, cTraceBuffer2);
@@ -112,8 +109,7 @@ namespace com.lornetro.x3.comm.protocol {
                 }
             }
             
-            bool flag4 = this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9);
-            if (flag4) {
+            if (this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9)) {
                 global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer3 = this.pTracer.popTraceBuffer();
                 cTraceBuffer3.appendMethodName("getSerializedLength");
                 cTraceBuffer3.appendDescr("ContentLen", num);
@@ -152,8 +148,7 @@ namespace com.lornetro.x3.comm.protocol {
         /// Records changed after the first non-zero result are not reflected.
         /// </summary>
         internal override int getSerializedContentLength() {
-            bool flag = this.pSerializedContentLength == 0;
-            if (flag) {
+            if (this.pSerializedContentLength == 0) {
                 int num = 0;
                 int num2 = this.pValues.Length;
                 
@@ -164,11 +159,9 @@ namespace com.lornetro.x3.comm.protocol {
                     }
                     // Null entries add no bytes. This matches serializeContent, which also skips
                     // them.
-                    bool flag2 = this.pValues[num3] != null;
-                    if (flag2) {
+                    if (this.pValues[num3] != null) {
                         num = this.pValues[num3].getSerializedLength();
-                        bool flag3 = this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9);
-                        if (flag3) {
+                        if (this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9)) {
                             global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
                             cTraceBuffer.appendMethodName("getSerializedContentLength");
                             cTraceBuffer.appendDescr("wLen", num);
@@ -190,11 +183,9 @@ namespace com.lornetro.x3.comm.protocol {
         /// unsigned short below, which caps the count at 65535.
         /// </summary>
         internal override void loadNbElements(byte[] aStream, int aOffset) {
-            bool flag = this.pRemoteProtocolNum >= 150069;
-            if (flag) {
+            if (this.pRemoteProtocolNum >= 150069) {
                 this.setNbElement(global::com.lornetro.util.CBytesFacilities.bytesToInt(aStream, aOffset));
-                bool flag2 = this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9);
-                if (flag2) {
+                if (this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9)) {
                     global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
                     cTraceBuffer.appendMethodName("loadNbElements");
                     cTraceBuffer.appendDescr("pNbElement", this.pNbElement);
@@ -204,8 +195,7 @@ namespace com.lornetro.x3.comm.protocol {
                 }
             } else {
                 this.setNbElement(global::com.lornetro.util.CBytesFacilities.bytesToUnsignedShort(aStream, aOffset));
-                bool flag3 = this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9);
-                if (flag3) {
+                if (this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9)) {
                     global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
                     cTraceBuffer2.appendMethodName("loadNbElements");
                     cTraceBuffer2.appendDescr("pNbElement", this.pNbElement);
@@ -228,8 +218,7 @@ namespace com.lornetro.x3.comm.protocol {
                 if (num2 >= num) {
                     break;
                 }
-                bool flag = this.pValues[num2] != null;
-                if (flag) {
+                if (this.pValues[num2] != null) {
                     aOffset = this.pValues[num2].serialize(aStream, aOffset);
                 }
                 num2++;
@@ -246,12 +235,10 @@ namespace com.lornetro.x3.comm.protocol {
         /// </summary>
         private void setOneExtendValue(int aIdx, object aValue) {
             try {
-                bool flag = global::com.lornetro.x3.comm.protocol.CStructResu.isAcceptedObject(aValue);
-                if (flag) {
+                if (global::com.lornetro.x3.comm.protocol.CStructResu.isAcceptedObject(aValue)) {
                     this.pValues[aIdx] = new global::com.lornetro.x3.comm.protocol.CStructResu(this.pTracer, this.pTraceThisExtendOn, aValue);
                 } else {
-                    bool flag2 = aValue is global::com.lornetro.x3.comm.protocol.CStructResu;
-                    if (flag2) {
+                    if (aValue is global::com.lornetro.x3.comm.protocol.CStructResu) {
                         this.pValues[aIdx] = (global::com.lornetro.x3.comm.protocol.CStructResu)aValue;
                     } else {
                         string message = global::com.lornetro.util.CStringFacilities.sprintf(MESS_CLASS_NOT_VALID, global::java.lang.Object.instancehelper_getClass(aValue).getName(), global::com.lornetro.util.CStringFacilities.getClasseName(global::java.lang.Object.instancehelper_getClass(this)));
@@ -273,8 +260,7 @@ namespace com.lornetro.x3.comm.protocol {
         /// </summary>
         internal override int load(byte[] aStream, int aOffset, int aAvailable, int protocolVersion) {
             int lead = (this.pRemoteProtocolNum >= 150068 && this.pActionId == 1077) ? 2 * global::com.lornetro.util.CBytesFacilities.LEN_OF_INT : 0;
-            bool flag = aAvailable >= lead + 4;
-            if (flag) {
+            if (aAvailable >= lead + 4) {
                 int num = global::com.lornetro.util.CBytesFacilities.bytesToInt(aStream, aOffset + lead);
                 // The length field does not count its own 4 bytes. For example, a field value of
                 // 20 means 24 bytes in total.
@@ -286,18 +272,15 @@ namespace com.lornetro.x3.comm.protocol {
                     cSegmentNodeExtended = (global::com.lornetro.x3.comm.protocol.CSegmentNodeExtended)this.getParentSegmentArgs();
                     cSegmentNodeExtended.setSizeExtends(num2);
                 }
-                bool flag2 = aAvailable >= num2;
-                if (flag2) {
+                if (aAvailable >= num2) {
                     // A zero or negative length field means no count follows, so the element count
                     // is reset instead of read.
-                    bool flag3 = num > 0;
-                    if (flag3) {
+                    if (num > 0) {
                         this.loadNbElements(aStream, aOffset + lead + 4);
                     } else {
                         this.razNbElements();
                     }
-                    bool flag4 = this.isTraceDebugOn();
-                    if (flag4) {
+                    if (this.isTraceDebugOn()) {
                         global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
                         cTraceBuffer.appendMethodName("load");
                         cTraceBuffer.appendDescr(LIB_NB_PARAMS, this.pNbElement);
@@ -333,8 +316,7 @@ namespace com.lornetro.x3.comm.protocol {
                     // actually built, j, is what gets recorded as received, and it can be lower
                     // than pNbElement.
                     while (j < this.pNbElement) {
-                        bool flag5 = num4 > 0;
-                        if (!flag5) {
+                        if (!(num4 > 0)) {
                             break;
                         }
                         num5 = global::com.lornetro.x3.comm.protocol.CStructResu.getStreamSize(aStream, i, num4);
@@ -344,8 +326,7 @@ namespace com.lornetro.x3.comm.protocol {
                         num4 -= num5;
                         j++;
                     }
-                    bool flag6 = this.isTraceCallsOn();
-                    if (flag6) {
+                    if (this.isTraceCallsOn()) {
                         this.traceLoad(null, aStream, aOffset, aAvailable, num2);
                     }
                     this.setLoaded();
@@ -365,12 +346,10 @@ namespace com.lornetro.x3.comm.protocol {
                     global::java.lang.StringBuilder aSB) {
             aSB.append(' ').append(this.pNodeDefinitionExtend.getInfo()).append("=[");
             global::com.lornetro.util.CStringFacilities.addInStringAttributs(aSB, LIB_NB_RESUS, this.pNbElement);
-            bool flag = this.pNbElement > 0;
-            if (flag) {
+            if (this.pNbElement > 0) {
                 int num = 0;
                 while (num < this.pNbElement) {
-                    bool flag2 = num > 0;
-                    if (flag2) {
+                    if (num > 0) {
                         aSB.append(';');
                     }
                     this.addDescrInSB(aSB, num);
@@ -388,12 +367,10 @@ namespace com.lornetro.x3.comm.protocol {
         public override global::com.lornetro.tracecli.CTraceBuffer addDescrInTB(global::com.lornetro.tracecli.CTraceBuffer aTB) {
             aTB.append(' ').append(this.pNodeDefinitionExtend.getInfo()).append("=[");
             aTB.appendDescr(LIB_NB_RESUS, this.pNbElement);
-            bool flag = this.pNbElement > 0;
-            if (flag) {
+            if (this.pNbElement > 0) {
                 int num = 0;
                 while (num < this.pNbElement) {
-                    bool flag2 = num > 0;
-                    if (flag2) {
+                    if (num > 0) {
                         aTB.append(';');
                     }
                     this.addDescrInTB(aTB, num);
@@ -460,8 +437,7 @@ namespace com.lornetro.x3.comm.protocol {
                     if (num2 >= num) {
                         break;
                     }
-                    bool flag2 = num2 > 0;
-                    if (flag2) {
+                    if (num2 > 0) {
                         stringBuilder.append(';');
                     }
                     if (this.pValues[num2] != null) {
@@ -490,8 +466,7 @@ namespace com.lornetro.x3.comm.protocol {
         /// exactly these bytes.
         /// </summary>
         internal override int serialize(byte[] aStream, int aOffset) {
-            bool flag = this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9);
-            if (flag) {
+            if (this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9)) {
                 global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
                 cTraceBuffer.appendMethodName("serialize");
                 cTraceBuffer.appendDescr("aOffset", aOffset);
@@ -503,12 +478,10 @@ namespace com.lornetro.x3.comm.protocol {
             // The zero ints are written from protocol 150068 on, while the wider int count only
             // starts at 150069. Protocol 150068 therefore gets the zero ints together with a short
             // count.
-            bool flag2 = this.pRemoteProtocolNum >= 150068 && this.pActionId == 1077;
-            if (flag2) {
+            if (this.pRemoteProtocolNum >= 150068 && this.pActionId == 1077) {
                 aOffset = global::com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, 0);
                 aOffset = global::com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, 0);
-                bool flag3 = this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9);
-                if (flag3) {
+                if (this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9)) {
                     global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
                     cTraceBuffer2.appendMethodName("serializeNullExtends");
                     cTraceBuffer2.appendDescr("aOffset", aOffset);
@@ -517,8 +490,7 @@ namespace com.lornetro.x3.comm.protocol {
                 }
             }
             
-            bool flag4 = this.pRemoteProtocolNum >= 150069 && this.pActionId == 1077;
-            if (flag4) {
+            if (this.pRemoteProtocolNum >= 150069 && this.pActionId == 1077) {
                 // The length field covers the content and the count field, but not itself or the
                 // leading zero ints.
                 aOffset = global::com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, this.getSerializedContentLength() + global::com.lornetro.util.CBytesFacilities.LEN_OF_INT);
@@ -528,8 +500,7 @@ namespace com.lornetro.x3.comm.protocol {
                 aOffset = global::com.lornetro.util.CBytesFacilities.appendShortInBuffer(aStream, aOffset, countNonNull(this.pValues));
             }
             
-            bool flag5 = this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9);
-            if (flag5) {
+            if (this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9)) {
                 global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer3 = this.pTracer.popTraceBuffer();
                 cTraceBuffer3.appendMethodName("number of value");
                 cTraceBuffer3.appendDescr("aOffset", aOffset);
@@ -547,8 +518,7 @@ namespace com.lornetro.x3.comm.protocol {
         internal override void setExtendValue(object aValue, int protocolVersion) {
             try {
                 this.pSerializedContentLength = 0;
-                bool flag = aValue is global::com.lornetro.x3.comm.protocol.CNodeArgTblResu || aValue is global::com.lornetro.x3.comm.protocol.CNodeArgTblResuOld || aValue is global::com.lornetro.x3.comm.protocol.CNodeArgTblResuAct;
-                if (flag) {
+                if (aValue is global::com.lornetro.x3.comm.protocol.CNodeArgTblResu || aValue is global::com.lornetro.x3.comm.protocol.CNodeArgTblResuOld || aValue is global::com.lornetro.x3.comm.protocol.CNodeArgTblResuAct) {
                     // The array is shared with the source node, not copied, and pNbElement is left
                     // as it was in this branch.
                     this.pValues = ((global::com.lornetro.x3.comm.protocol.CNodeArgTblResu)aValue).pValues;

@@ -41,11 +41,9 @@ namespace com.lornetro.x3.comm.protocol
 			// 30, so a request for 50 is cut to 30. The rest stays in the caller's buffer for the
 			// next segment.
 			int num = pCompleteSize - getSize();
-			bool flag = aLenToRead > num;
-			if (flag)
+			if (aLenToRead > num)
 			{
-				bool flag2 = pTraceThisSegmentOn && pTracer.traceLevelFilter(10);
-				if (flag2)
+				if (pTraceThisSegmentOn && pTracer.traceLevelFilter(10))
 				{
 					CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
 					cTraceBuffer.appendMethodName("addStream");

@@ -118,14 +118,12 @@ namespace com.lornetro.x3.comm.util
 		{
 			// After end() the map is no longer changed; the call is only traced, so late calls
 			// from sequences do no harm.
-			bool flag = this.getContinue();
-			if (flag)
+			if (this.getContinue())
 			{
 				// Sequences are keyed by their hash code, so a sequence must keep the same hash
 				// code from instanciateSeq() to finalizeSeq() or it will not be found again.
 				CSequenceDescriptor cSequenceDescriptor = (CSequenceDescriptor)this.pDescriptors.get(Integer.valueOf(aSequence.GetHashCode()));
-				bool flag2 = cSequenceDescriptor != null;
-				if (flag2)
+				if (cSequenceDescriptor != null)
 				{
 					cSequenceDescriptor.setSeqState(aSeqState);
 					this.trace("setStateSeq", aSequence, aSeqState);
@@ -170,14 +168,12 @@ namespace com.lornetro.x3.comm.util
 		})]
 		private void removeSeq(CSequence aSequence, ESeqState aSeqState)
 		{
-			bool flag = this.getContinue();
-			if (flag)
+			if (this.getContinue())
 			{
 				// Removal is the only place where a descriptor leaves the map; the watcher never
 				// removes entries itself.
 				CSequenceDescriptor cSequenceDescriptor = (CSequenceDescriptor)this.pDescriptors.remove(Integer.valueOf(aSequence.GetHashCode()));
-				bool flag2 = cSequenceDescriptor == null;
-				if (flag2)
+				if (cSequenceDescriptor == null)
 				{
 					string aMessage = java.lang.String.format("Can't find the sequence [%s] to remove it.", new object[]
 					{
@@ -187,8 +183,7 @@ namespace com.lornetro.x3.comm.util
 				}
 				else
 				{
-					bool flag3 = this.isTraceCallsOn();
-					if (flag3)
+					if (this.isTraceCallsOn())
 					{
 						this.trace("removeSeq", aSequence, aSeqState);
 					}
@@ -238,8 +233,7 @@ namespace com.lornetro.x3.comm.util
 		})]
 		private void putNewSeq(CSequence aSequence, ESeqState aSeqState)
 		{
-			bool flag = this.getContinue();
-			if (flag)
+			if (this.getContinue())
 			{
 				CSequenceDescriptor aDescriptor = new CSequenceDescriptor(aSequence.getName(), aSeqState);
 				// put() replaces any descriptor already stored under the same hash code; the old
@@ -248,8 +242,7 @@ namespace com.lornetro.x3.comm.util
 				// The counter grows for every stored sequence and never drops, so it counts
 				// sequences created, while the map size counts those still tracked.
 				this.addOneSeq();
-				bool flag2 = dState != null;
-				if (flag2)
+				if (dState != null)
 				{
 					string aMessage = java.lang.String.format("Can't find the sequence [%s] to remove it.", new object[]
 					{
@@ -259,8 +252,7 @@ namespace com.lornetro.x3.comm.util
 				}
 				else
 				{
-					bool flag3 = this.isTraceCallsOn();
-					if (flag3)
+					if (this.isTraceCallsOn())
 					{
 						this.trace("putNewSeq", aSequence, aSeqState);
 					}
@@ -333,15 +325,13 @@ namespace com.lornetro.x3.comm.util
 		{
 			// An error goes to the tracer when call tracing is on; otherwise it is printed to
 			// standard error only after setStdErrOn(), and is dropped silently by default.
-			bool flag = this.isTraceCallsOn();
-			if (flag)
+			if (this.isTraceCallsOn())
 			{
 				this.pTracer.trace(this, e);
 			}
 			else
 			{
-				bool flag2 = this.isStdErrOn();
-				if (flag2)
+				if (this.isStdErrOn())
 				{
 					Throwable.instancehelper_printStackTrace(e);
 				}
@@ -375,8 +365,7 @@ namespace com.lornetro.x3.comm.util
 		{
 			// Each trace borrows a buffer from the tracer and hands it back after use; a buffer
 			// taken with popTraceBuffer() must always be given back with pushTraceBuffer().
-			bool flag = this.pTracer != null && this.pTracer.isTraceDebugOn();
-			if (flag)
+			if (this.pTracer != null && this.pTracer.isTraceDebugOn())
 			{
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(aMethod);
@@ -453,11 +442,9 @@ namespace com.lornetro.x3.comm.util
 				// array holds into it, so threads beyond that cannot be found by name.
 				Thread[] array = new Thread[100];
 				int num = Thread.enumerate(array);
-				bool flag = num > 100;
-				if (flag)
+				if (num > 100)
 				{
-					bool flag2 = this.isTraceCallsOn();
-					if (flag2)
+					if (this.isTraceCallsOn())
 					{
 						this.traceFormated("findThread", "Too much threads: [%b]>[%d]. Limit find !", new object[]
 						{
@@ -469,8 +456,7 @@ namespace com.lornetro.x3.comm.util
 					// copied entries.
 					num = 100;
 				}
-				bool flag3 = cTraceBuffer != null;
-				if (flag3)
+				if (cTraceBuffer != null)
 				{
 					cTraceBuffer.appendMethodName("findThread");
 					cTraceBuffer.appendDescr("NbThread", num);
@@ -484,17 +470,14 @@ namespace com.lornetro.x3.comm.util
 				while (i < num)
 				{
 					Thread thread = array[i];
-					bool flag4 = thread != null;
-					if (flag4)
+					if (thread != null)
 					{
 						string name = thread.getName();
-						bool flag5 = cTraceBuffer != null;
-						if (flag5)
+						if (cTraceBuffer != null)
 						{
 							cTraceBuffer.appendDescr("Thread", i, name);
 						}
-						bool flag6 = java.lang.String.instancehelper_equalsIgnoreCase(name, aName);
-						if (flag6)
+						if (java.lang.String.instancehelper_equalsIgnoreCase(name, aName))
 						{
 							result = thread;
 							break;
@@ -512,8 +495,7 @@ namespace com.lornetro.x3.comm.util
 				}
 				this.showError(mappedEx);
 			}
-			bool flag7 = cTraceBuffer != null;
-			if (flag7)
+			if (cTraceBuffer != null)
 			{
 				cTraceBuffer.appendDescr("Found", result != null);
 				this.pTracer.trace(this, 9, cTraceBuffer);
@@ -561,8 +543,7 @@ namespace com.lornetro.x3.comm.util
 		})]
 		private void traceFormated(string aMethod, string aFormat, params object[] aArgs)
 		{
-			bool flag = this.pTracer != null && this.pTracer.isTraceDebugOn();
-			if (flag)
+			if (this.pTracer != null && this.pTracer.isTraceDebugOn())
 			{
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(aMethod);
@@ -641,8 +622,7 @@ namespace com.lornetro.x3.comm.util
 			// The state is set to CLEANING before the thread is looked up, so it stays CLEANING
 			// when no live thread of that name exists or the thread is not a CSequence.
 			aDescriptor.setSeqState(ESeqState.CLEANING);
-			bool flag = this.isTraceCallsOn();
-			if (flag)
+			if (this.isTraceCallsOn())
 			{
 				this.trace("clean", aDescriptor.getName(), ESeqState.CLEANING);
 			}
@@ -656,8 +636,7 @@ namespace com.lornetro.x3.comm.util
 			bool flag3 = flag2 && thread is CSequence;
 			if (flag3)
 			{
-				bool flag4 = this.isTraceDebugOn();
-				if (flag4)
+				if (this.isTraceDebugOn())
 				{
 					CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 					cTraceBuffer.appendMethodName("clean");
@@ -783,15 +762,13 @@ namespace com.lornetro.x3.comm.util
 				while (iterator.hasNext())
 				{
 					CSequenceDescriptor cSequenceDescriptor = (CSequenceDescriptor)((Map.Entry)iterator.next()).getValue();
-					bool flag = cSequenceDescriptor.mustBeFinalized();
-					if (flag)
+					if (cSequenceDescriptor.mustBeFinalized())
 					{
 						// num counts only the descriptors that must be finalized, so it gives the
 						// numbering in the trace, e.g. " 1 ... ; 2 ...", and not the position in
 						// the map.
 						num++;
-						bool flag2 = num > 1;
-						if (flag2)
+						if (num > 1)
 						{
 							stringBuilder.append(' ').append(';');
 						}
@@ -800,23 +777,20 @@ namespace com.lornetro.x3.comm.util
 						cSequenceDescriptor.addDescrInSB(stringBuilder);
 						// A sequence may need finalizing without needing cleaning; it is still
 						// listed in the trace but nothing is released for it.
-						bool flag3 = cSequenceDescriptor.mustBeCleaned();
-						if (flag3)
+						if (cSequenceDescriptor.mustBeCleaned())
 						{
 							this.clean(cSequenceDescriptor);
 						}
 					}
 				}
-				bool flag4 = this.isTraceDebugOn();
-				if (flag4)
+				if (this.isTraceDebugOn())
 				{
 					CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 					cTraceBuffer.appendMethodName("lookAtSeq");
 					cTraceBuffer.appendDescr("nbSeq", this.getNbSeq());
 					cTraceBuffer.appendDescr("nbDescriptors", this.pDescriptors.size());
 					cTraceBuffer.appendDescr("nbDiedSeqs", num);
-					bool flag5 = num > 0;
-					if (flag5)
+					if (num > 0)
 					{
 						cTraceBuffer.appendDescr("DiedSeqs", new string[]
 						{
@@ -1020,8 +994,7 @@ namespace com.lornetro.x3.comm.util
 			this.setContinue(false);
 			try
 			{
-				bool flag = this.pThread.isAlive();
-				if (flag)
+				if (this.pThread.isAlive())
 				{
 					// The wait is limited to 5000 ms, slightly more than one 4000 ms pause, so a
 					// thread busy in a long pass may still be alive when end() returns.
@@ -1036,8 +1009,7 @@ namespace com.lornetro.x3.comm.util
 					throw;
 				}
 			}
-			bool flag2 = this.isTraceCallsOn();
-			if (flag2)
+			if (this.isTraceCallsOn())
 			{
 				this.traceFormated("end", "ended isAlive=[%b]", new object[]
 				{
@@ -1062,8 +1034,7 @@ namespace com.lornetro.x3.comm.util
 		})]
 		public virtual void run()
 		{
-			bool flag = this.isTraceCallsOn();
-			if (flag)
+			if (this.isTraceCallsOn())
 			{
 				this.traceFormated("run", "started isAlive=[%b]", new object[]
 				{
@@ -1074,16 +1045,14 @@ namespace com.lornetro.x3.comm.util
 			// pause of up to 4000 ms, plus the time a pass over the map takes.
 			while (true)
 			{
-				bool flag2 = !this.getContinue();
-				if (flag2)
+				if (!this.getContinue())
 				{
 					break;
 				}
 				this.sleep(4000L);
 				// An empty map skips the pass entirely, so no lock is taken and nothing is traced
 				// while no sequence is tracked.
-				bool flag3 = !this.pDescriptors.isEmpty();
-				if (flag3)
+				if (!this.pDescriptors.isEmpty())
 				{
 					this.lookAtSequences();
 				}

@@ -239,16 +239,14 @@ namespace com.lornetro.x3.comm.server.lornetro
 		{
 			// Every error, including one that is not a comm exception, is wrapped as code 62, so
 			// the cast below always holds.
-			bool flag = !(e is CCommException);
-			if (flag)
+			if (!(e is CCommException))
 			{
 				e = new CCommException(62, e);
 			}
 			this.pTracer.trace(this, e);
 			// Code 63 means the runner was stopped on purpose, so the session is kept; any other
 			// error removes the session.
-			bool flag2 = !((CCommException)e).isWhy(63);
-			if (flag2)
+			if (!((CCommException)e).isWhy(63))
 			{
 				this.getLornetroSession().removeMeWhitoutError();
 			}
@@ -317,14 +315,12 @@ namespace com.lornetro.x3.comm.server.lornetro
 		})]
 		internal virtual void traceExecAction(string aMessage, CSegmentAction aSegmentAction)
 		{
-			bool flag = this.pTracer.isTraceDebugOn();
-			if (flag)
+			if (this.pTracer.isTraceDebugOn())
 			{
 				CTraceBuffer ctraceBuffer = this.pTracer.popTraceBuffer();
 				ctraceBuffer.appendMethodName("execAction");
 				ctraceBuffer.append("### ").append(aMessage).append('_').append('(').append(Object.instancehelper_getClass(this).getSimpleName()).append(')');
-				bool flag2 = aSegmentAction != null;
-				if (flag2)
+				if (aSegmentAction != null)
 				{
 					aSegmentAction.addDescrInTB(ctraceBuffer);
 				}
@@ -389,8 +385,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 			this.pLornetroSession = aLornetroSession;
 			this.pId = aId;
 			this.pLocker = new CLocker(this.pTracer, this);
-			bool flag = this.pTracer.isTraceDebugOn();
-			if (flag)
+			if (this.pTracer.isTraceDebugOn())
 			{
 				CTraceBuffer ctraceBuffer = this.pTracer.popTraceBuffer();
 				ctraceBuffer.appendConstructorName();
@@ -419,14 +414,12 @@ namespace com.lornetro.x3.comm.server.lornetro
 		[Deprecated]
 		public virtual void execOnRunError(System.Exception e)
 		{
-			bool flag = !(e is CCommException);
-			if (flag)
+			if (!(e is CCommException))
 			{
 				e = new CCommException(62, e);
 			}
 			this.pTracer.trace(this, e);
-			bool flag2 = !((CCommException)e).isWhy(63);
-			if (flag2)
+			if (!((CCommException)e).isWhy(63))
 			{
 				this.getLornetroSession().removeMeWhitoutError();
 			}
@@ -547,8 +540,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 			this.pTracer.stopTimer();
 			this.verifyIfContinue();
 			double duration = (double)this.pTracer.getDuration();
-			bool flag = this.isTimeOut(duration);
-			if (flag)
+			if (this.isTimeOut(duration))
 			{
 				// The message reports the measured wait, the timeout and the margin in
 				// milliseconds, all cast down to whole numbers.

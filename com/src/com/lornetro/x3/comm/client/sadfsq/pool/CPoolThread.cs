@@ -114,8 +114,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			System.Threading.Thread.MemoryBarrier();
 			// The null check lets stopRunning be called before a tracer is set; the other trace
 			// methods use pTracer without this check.
-			bool flag = pTracer != null && pTracer.traceLevelFilter(9);
-			if (flag)
+			if (pTracer != null && pTracer.traceLevelFilter(9))
 			{
 				CTraceBuffer ctraceBuffer = pTracer.popTraceBuffer();
 				ctraceBuffer.appendMethodName("stopRunning");
@@ -133,8 +132,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal virtual void joinThread(long aTimeOut)
 		{
-			bool flag = pTracer.traceLevelFilter(9);
-			if (flag)
+			if (pTracer.traceLevelFilter(9))
 			{
 				CTraceBuffer ctraceBuffer = pTracer.popTraceBuffer();
 				ctraceBuffer.appendMethodName("joinThread");
@@ -161,8 +159,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal virtual void traceBeginRunning()
 		{
-			bool flag = pTracer.traceLevelFilter(9);
-			if (flag)
+			if (pTracer.traceLevelFilter(9))
 			{
 				CTraceBuffer ctraceBuffer = pTracer.popTraceBuffer();
 				ctraceBuffer.appendMethodName("run");
@@ -219,8 +216,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void traceRunning(string aLibWhen, string aComplement)
 		{
-			bool flag = pTracer.isTraceDebugOn();
-			if (flag)
+			if (pTracer.isTraceDebugOn())
 			{
 				CTraceBuffer ctraceBuffer = pTracer.popTraceBuffer();
 				ctraceBuffer.appendMethodName("run");
@@ -229,8 +225,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 				{
 					getRunningDurationJJHHMMSSmmm()
 				});
-				bool flag2 = aComplement != null;
-				if (flag2)
+				if (aComplement != null)
 				{
 					ctraceBuffer.append(aComplement);
 				}
@@ -293,8 +288,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal virtual void killPoolThread(long aTimeOut)
 		{
-			bool flag = pTracer.traceLevelFilter(9);
-			if (flag)
+			if (pTracer.traceLevelFilter(9))
 			{
 				CTraceBuffer ctraceBuffer = pTracer.popTraceBuffer();
 				ctraceBuffer.appendMethodName("killPoolThread");
@@ -304,8 +298,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			}
 			// A thread never started, or already finished, is neither flagged nor joined, so
 			// pContinue stays true in that case.
-			bool flag2 = isAlive();
-			if (flag2)
+			if (isAlive())
 			{
 				// The flag is cleared before the join so the worker can leave its loop while the
 				// caller is waiting on it.
