@@ -55,8 +55,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			catch (global::System.Exception ex)
 			{
-				global::System.Exception ex2 = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				global::System.Exception e = ex2;
+				global::System.Exception e = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 				aTracer.trace(ClassLiteral<CNodeArgString>.Value, "getStringLengthWhenUTF8", e);
 				aValue = global::java.lang.Throwable.instancehelper_getMessage(e);
 				num = java.lang.String.instancehelper_getBytes(aValue).Length;
@@ -85,8 +84,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			catch (global::System.Exception ex)
 			{
-				global::System.Exception ex2 = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				global::System.Exception e = ex2;
+				global::System.Exception e = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 				aTracer.trace(ClassLiteral<CNodeArgString>.Value, "getStringLengthWhenEnCoding", e);
 				result = java.lang.String.instancehelper_length(aValue);
 			}
@@ -114,9 +112,8 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			catch (UnsupportedEncodingException ex)
 			{
-				UnsupportedEncodingException ex2 = ByteCodeHelper.MapException<UnsupportedEncodingException>(ex, ByteCodeHelper.MapFlags.NoRemapping);
-				UnsupportedEncodingException ex3 = ex2;
-				return CException.eMiniInString(ex3);
+				UnsupportedEncodingException e = ByteCodeHelper.MapException<UnsupportedEncodingException>(ex, ByteCodeHelper.MapFlags.NoRemapping);
+				return CException.eMiniInString(e);
 			}
 		}
 
@@ -136,12 +133,12 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			catch (global::System.Exception ex)
 			{
-				global::java.lang.Exception ex2 = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				global::java.lang.Exception e = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				return CException.eMiniInString(ex2);
+				return CException.eMiniInString(e);
 			}
 		}
 
@@ -160,9 +157,9 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			catch (global::System.Exception ex)
 			{
-				global::System.Exception ex2 = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				pTracer.trace(this, LIB_METHOD_SETARGVALUE, ex2);
-				throw ex2;
+				global::System.Exception e = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				pTracer.trace(this, LIB_METHOD_SETARGVALUE, e);
+				throw e;
 			}
 		}
 
@@ -183,9 +180,8 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			catch (global::System.Exception ex)
 			{
-				global::System.Exception ex2 = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				global::System.Exception ex3 = ex2;
-				aValue = CException.eMiniInString(ex3);
+				global::System.Exception e = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				aValue = CException.eMiniInString(e);
 				array = java.lang.String.instancehelper_getBytes(aValue);
 			}
 			if (i != 0 && aTracer.traceLevelFilter(10))
@@ -216,8 +212,8 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			catch (global::System.Exception ex)
 			{
-				global::System.Exception ex2 = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				aValue = CException.eMiniInString(ex2);
+				global::System.Exception e = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				aValue = CException.eMiniInString(e);
 				array = java.lang.String.instancehelper_getBytes(aValue);
 			}
 			if (i != 0 && aTracer.traceLevelFilter(10))
@@ -302,8 +298,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			catch (global::System.Exception ex)
 			{
-				global::System.Exception ex2 = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				global::System.Exception e = ex2;
+				global::System.Exception e = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 				aTracer.trace(ClassLiteral<CNodeArgString>.Value, "getSerializedLengthUTF16", e);
 				aValue = global::java.lang.Throwable.instancehelper_getMessage(e);
 				num = java.lang.String.instancehelper_getBytes(aValue).Length;

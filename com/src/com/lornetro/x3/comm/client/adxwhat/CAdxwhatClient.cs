@@ -107,9 +107,9 @@ namespace com.lornetro.x3.comm.client.adxwhat
 			}
 			catch (System.Exception ex)
 			{
-				System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				System.Exception e = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 				CAdxwhatReply cAdxwhatReply = new CAdxwhatReply(110, "ADXWHAT_ASK");
-				cAdxwhatReply.setStatusNOTOK(ex2);
+				cAdxwhatReply.setStatusNOTOK(e);
 				cCommReply = cAdxwhatReply;
 			}
 
@@ -207,13 +207,13 @@ namespace com.lornetro.x3.comm.client.adxwhat
 			{
 				// Failures that map to a Java exception come back as the exception message in
 				// place of the encrypted text; other errors are rethrown.
-				java.lang.Exception ex2 = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
 
-				return ex2.getMessage();
+				return e.getMessage();
 			}
 		}
 
@@ -245,8 +245,8 @@ namespace com.lornetro.x3.comm.client.adxwhat
 			}
 			catch (System.Exception ex)
 			{
-				java.lang.Exception ex2 = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
@@ -254,7 +254,7 @@ namespace com.lornetro.x3.comm.client.adxwhat
 				// Open failures are reported as a CCommException with status 2 and the original
 				// message.
 				int aStatus = 2;
-				string message = ex2.getMessage();
+				string message = e.getMessage();
 				throw new CCommException(aStatus, message);
 			}
 		}

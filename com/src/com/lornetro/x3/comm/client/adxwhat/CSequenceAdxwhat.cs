@@ -351,8 +351,8 @@ namespace com.lornetro.x3.comm.client.adxwhat
 				}
 				catch (System.Exception e2)
 				{
-					NoSuchFieldError ex3 = ByteCodeHelper.MapException<NoSuchFieldError>(e2, ByteCodeHelper.MapFlags.None);
-					if (ex3 == null)
+					NoSuchFieldError e = ByteCodeHelper.MapException<NoSuchFieldError>(e2, ByteCodeHelper.MapFlags.None);
+					if (e == null)
 					{
 						throw;
 					}
@@ -363,8 +363,8 @@ namespace com.lornetro.x3.comm.client.adxwhat
 				}
 				catch (System.Exception e3)
 				{
-					NoSuchFieldError ex5 = ByteCodeHelper.MapException<NoSuchFieldError>(e3, ByteCodeHelper.MapFlags.None);
-					if (ex5 == null)
+					NoSuchFieldError e = ByteCodeHelper.MapException<NoSuchFieldError>(e3, ByteCodeHelper.MapFlags.None);
+					if (e == null)
 					{
 						throw;
 					}
@@ -375,8 +375,8 @@ namespace com.lornetro.x3.comm.client.adxwhat
 				}
 				catch (System.Exception e4)
 				{
-					NoSuchFieldError ex7 = ByteCodeHelper.MapException<NoSuchFieldError>(e4, ByteCodeHelper.MapFlags.None);
-					if (ex7 == null)
+					NoSuchFieldError e = ByteCodeHelper.MapException<NoSuchFieldError>(e4, ByteCodeHelper.MapFlags.None);
+					if (e == null)
 					{
 						throw;
 					}

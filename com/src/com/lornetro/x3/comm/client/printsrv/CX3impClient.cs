@@ -85,13 +85,12 @@ namespace com.lornetro.x3.comm.client.printsrv
 				{
 					// Only java.lang.Exception subclasses become error replies; anything that does
 					// not map, such as a java.lang.Error, is rethrown unchanged.
-					Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
-					if (ex2 == null)
+					Exception e = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
+					if (e == null)
 					{
 						throw;
 					}
-					Exception ex3 = ex2;
-					ret = new CX3ImpReply(pTracer, 100, "X3IMP_LAUNCH_SERVER", ex3);
+					ret = new CX3ImpReply(pTracer, 100, "X3IMP_LAUNCH_SERVER", e);
 				}
 			}
 			// Any failed reply, except the already-connected case, closes the link so the next
@@ -132,13 +131,12 @@ namespace com.lornetro.x3.comm.client.printsrv
 				}
 				catch (System.Exception ex)
 				{
-					Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
-					if (ex2 == null)
+					Exception e = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
+					if (e == null)
 					{
 						throw;
 					}
-					Exception ex3 = ex2;
-					ret = new CX3ImpReply(pTracer, 109, "X3IMP_STOP_SERVER", ex3);
+					ret = new CX3ImpReply(pTracer, 109, "X3IMP_STOP_SERVER", e);
 				}
 			}
 			else
@@ -169,13 +167,12 @@ namespace com.lornetro.x3.comm.client.printsrv
 			}
 			catch (System.Exception ex)
 			{
-				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
-				if (ex2 == null)
+				Exception e = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
+				if (e == null)
 				{
 					throw;
 				}
-				Exception ex3 = ex2;
-				ret = new CX3ImpReply(pTracer, 1013, "ORDER_X3IMP_GETRESULT ", ex3);
+				ret = new CX3ImpReply(pTracer, 1013, "ORDER_X3IMP_GETRESULT ", e);
 			}
 			// The buffer is closed on both success and failure of the result sequence; a close
 			// failure turns an OK reply into NOT OK.
@@ -185,12 +182,11 @@ namespace com.lornetro.x3.comm.client.printsrv
 			}
 			catch (System.Exception ex4)
 			{
-				Exception ex5 = ByteCodeHelper.MapException<Exception>(ex4, default(ByteCodeHelper.MapFlags));
-				if (ex5 == null)
+				Exception e = ByteCodeHelper.MapException<Exception>(ex4, default(ByteCodeHelper.MapFlags));
+				if (e == null)
 				{
 					throw;
 				}
-				Exception e = ex5;
 				((CCommReply)ret).setStatusNOTOK(e);
 			}
 			return ret;
@@ -210,13 +206,12 @@ namespace com.lornetro.x3.comm.client.printsrv
 			}
 			catch (System.Exception ex)
 			{
-				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
-				if (ex2 == null)
+				Exception e = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
+				if (e == null)
 				{
 					throw;
 				}
-				Exception ex3 = ex2;
-				ret = new CX3ImpReply(pTracer, 1012, "ORDER_X3IMP_GETSTATE ", ex3);
+				ret = new CX3ImpReply(pTracer, 1012, "ORDER_X3IMP_GETSTATE ", e);
 			}
 			return ret;
 		}
@@ -237,13 +232,12 @@ namespace com.lornetro.x3.comm.client.printsrv
 			}
 			catch (System.Exception ex)
 			{
-				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
-				if (ex2 == null)
+				Exception e = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
+				if (e == null)
 				{
 					throw;
 				}
-				Exception ex3 = ex2;
-				ret = new CX3ImpReply(pTracer, 1002, "ORDER_X3IMP_COMPUTERNAME", ex3);
+				ret = new CX3ImpReply(pTracer, 1002, "ORDER_X3IMP_COMPUTERNAME", e);
 			}
 			return ret;
 		}
@@ -262,13 +256,12 @@ namespace com.lornetro.x3.comm.client.printsrv
 			}
 			catch (System.Exception ex)
 			{
-				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
-				if (ex2 == null)
+				Exception e = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
+				if (e == null)
 				{
 					throw;
 				}
-				Exception ex3 = ex2;
-				ret = new CX3ImpReply(pTracer, 1000, "X3IMP_PING", ex3);
+				ret = new CX3ImpReply(pTracer, 1000, "X3IMP_PING", e);
 			}
 			return ret;
 		}
@@ -289,13 +282,12 @@ namespace com.lornetro.x3.comm.client.printsrv
 			}
 			catch (System.Exception ex)
 			{
-				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
-				if (ex2 == null)
+				Exception e = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
+				if (e == null)
 				{
 					throw;
 				}
-				Exception ex3 = ex2;
-				ret = new CX3ImpReply(pTracer, 1001, "ORDER_X3IMP_VERIF", ex3);
+				ret = new CX3ImpReply(pTracer, 1001, "ORDER_X3IMP_VERIF", e);
 			}
 			return ret;
 		}
@@ -314,13 +306,12 @@ namespace com.lornetro.x3.comm.client.printsrv
 			}
 			catch (System.Exception ex)
 			{
-				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
-				if (ex2 == null)
+				Exception e = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
+				if (e == null)
 				{
 					throw;
 				}
-				Exception ex3 = ex2;
-				ret = new CX3ImpReply(pTracer, 1003, "ORDER_X3IMP_VERS", ex3);
+				ret = new CX3ImpReply(pTracer, 1003, "ORDER_X3IMP_VERS", e);
 			}
 			return ret;
 		}
@@ -339,13 +330,12 @@ namespace com.lornetro.x3.comm.client.printsrv
 			}
 			catch (System.Exception ex)
 			{
-				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
-				if (ex2 == null)
+				Exception e = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
+				if (e == null)
 				{
 					throw;
 				}
-				Exception ex3 = ex2;
-				ret = new CX3ImpReply(pTracer, 1004, "ORDER_X3IMP_FILEVERS", ex3);
+				ret = new CX3ImpReply(pTracer, 1004, "ORDER_X3IMP_FILEVERS", e);
 			}
 			return ret;
 		}
@@ -372,13 +362,12 @@ namespace com.lornetro.x3.comm.client.printsrv
 			}
 			catch (System.Exception ex)
 			{
-				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
-				if (ex2 == null)
+				Exception e = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
+				if (e == null)
 				{
 					throw;
 				}
-				Exception ex3 = ex2;
-				ret = new CX3ImpReply(pTracer, 1011, "ORDER_X3IMP_NEWREPORT ", ex3);
+				ret = new CX3ImpReply(pTracer, 1011, "ORDER_X3IMP_NEWREPORT ", e);
 			}
 			return ret;
 		}

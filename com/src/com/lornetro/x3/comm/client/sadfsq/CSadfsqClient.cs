@@ -170,12 +170,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			catch (System.Exception ex)
 			{
-				java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				java.lang.Exception e = ex2;
 				// The failure reply carries its own status code and label, so a caller can tell a
 				// local failure apart from a reply sent by the server.
 				result = new CSadfsqReply(300, "SADFSQ_FORK");
@@ -272,12 +271,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			catch (System.Exception ex)
 			{
-				java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				java.lang.Exception e = ex2;
 				result = new CSadfsqReply(301, "SADFSQ_KILL");
 				result.setStatusNOTOK(e);
 			}
@@ -386,12 +384,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			catch (System.Exception ex)
 			{
-				java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				java.lang.Exception e = ex2;
 				// A failure here produces a plain CCommReply with the exception added, not a
 				// CSadfsqReply. Callers should not cast it.
 				result = new CCommReply(320, 0);
@@ -502,12 +499,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			catch (System.Exception ex)
 			{
-				java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				java.lang.Exception e = ex2;
 				result = new CSadfsqReply(320, "SADFSQ_SLBF");
 				result.setStatusNOTOK(e);
 			}
@@ -707,13 +703,12 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			catch (System.Exception ex)
 			{
-				java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				java.lang.Exception ex4 = ex2;
-				result = ex4.getMessage();
+				result = e.getMessage();
 			}
 			return result;
 		}
@@ -778,12 +773,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			catch (System.Exception ex)
 			{
-				java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				java.lang.Exception e = ex2;
 				// Every open failure is rethrown as CCommException with reason 2 and the original
 				// message. The caller's catch turns it into a failed reply.
 				int why = 2;
@@ -836,12 +830,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			catch (System.Exception ex)
 			{
-				java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				java.lang.Exception e = ex2;
 				result = new CCommReply(320, 0);
 				result.getMessages().addException(e);
 			}
@@ -929,12 +922,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			catch (System.Exception ex)
 			{
-				java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				java.lang.Exception e = ex2;
 				result = new CCommReply(312, 0);
 				result.getMessages().addException(e);
 			}
@@ -1028,12 +1020,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			catch (System.Exception ex)
 			{
-				java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				java.lang.Exception e = ex2;
 				result = new CSadfsqReply(330, "SADFSQ_TPRM");
 				result.setStatusNOTOK(e);
 			}
@@ -1125,12 +1116,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			catch (System.Exception ex)
 			{
-				java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				java.lang.Exception e = ex2;
 				((CCommReply)wReply).setStatusNOTOK(e);
 			}
 
@@ -1268,12 +1258,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			catch (System.Exception ex)
 			{
-				java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				java.lang.Exception e = ex2;
 				result = new CSadfsqReply(310, "SADFSQ_TOUF");
 				result.setStatusNOTOK(e);
 			}
@@ -1322,12 +1311,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			catch (System.Exception ex)
 			{
-				java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				java.lang.Exception e = ex2;
 				result = new CCommReply(310, 0);
 				result.getMessages().addException(e);
 			}
@@ -1355,12 +1343,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			catch (System.Exception ex)
 			{
-				java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				java.lang.Exception e = ex2;
 				result = new CCommReply(310, 0);
 				result.getMessages().addException(e);
 			}
@@ -1512,12 +1499,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				}
 				catch (System.Exception ex)
 				{
-					java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-					if (ex2 == null)
+					java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+					if (e == null)
 					{
 						throw;
 					}
-					java.lang.Exception e = ex2;
 					((CCommReply)wReply).setStatusNOTOK(e);
 				}
 			}
@@ -1682,12 +1668,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			catch (System.Exception ex)
 			{
-				java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				java.lang.Exception e = ex2;
 				result = new CCommReply(320, 0);
 				result.getMessages().addException(e);
 			}
@@ -1739,12 +1724,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			catch (System.Exception ex)
 			{
-				java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				java.lang.Exception e = ex2;
 				result = new CCommReply(312, 0);
 				result.getMessages().addException(e);
 			}
@@ -1773,12 +1757,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			catch (System.Exception ex)
 			{
-				java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				java.lang.Exception e = ex2;
 				result = new CCommReply(330, 0);
 				result.getMessages().addException(e);
 			}
@@ -1806,12 +1789,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			catch (System.Exception ex)
 			{
-				java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				java.lang.Exception e = ex2;
 				result = new CCommReply(330, 0);
 				result.getMessages().addException(e);
 			}

@@ -469,8 +469,8 @@ namespace com.lornetro.x3.comm.protocol.defs {
             try {
                 global::java.lang.Thread.sleep(aNbMillisecs);
             } catch (global::System.Exception ex) {
-                global::java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-                if (ex2 == null)
+                global::java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+                if (e == null)
                     throw;
             }
         }

@@ -193,17 +193,16 @@ namespace com.lornetro.x3.comm.protocol.defs2
 			{
 				// Only Java-mapped exceptions are wrapped in CCommException with code 15. Anything
 				// that does not map is rethrown unchanged.
-				global::java.lang.Exception ex2 = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				global::java.lang.Exception e = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				global::java.lang.Exception ex3 = ex2;
-				global::java.lang.Exception except = ex3;
+				global::java.lang.Exception except = e;
 				global::java.lang.Throwable.instancehelper_printStackTrace((global::System.Exception)except);
 				// The message says "defsNodes" even though this method loads the unmarshalling
 				// functions. This handler is also the only one that prints the stack trace.
-				throw new global::com.lornetro.x3.comm.util.CCommException(15, (global::System.Exception)ex3, (global::System.String)"can't load propertie file for makedefs for defsNodes");
+				throw new global::com.lornetro.x3.comm.util.CCommException(15, (global::System.Exception)e, (global::System.String)"can't load propertie file for makedefs for defsNodes");
 			}
 		}
 
@@ -242,13 +241,12 @@ namespace com.lornetro.x3.comm.protocol.defs2
 			}
 			catch (global::System.Exception ex)
 			{
-				global::java.lang.Exception ex2 = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				global::java.lang.Exception e = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				global::java.lang.Exception ex3 = ex2;
-				throw new global::com.lornetro.x3.comm.util.CCommException(15, (global::System.Exception)ex3, (global::System.String)"can't load propertie file for makedefs for defsNodes");
+				throw new global::com.lornetro.x3.comm.util.CCommException(15, (global::System.Exception)e, (global::System.String)"can't load propertie file for makedefs for defsNodes");
 			}
 		}
 
@@ -284,13 +282,12 @@ namespace com.lornetro.x3.comm.protocol.defs2
 			}
 			catch (global::System.Exception ex)
 			{
-				global::java.lang.Exception ex2 = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				global::java.lang.Exception e = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				global::java.lang.Exception ex3 = ex2;
-				throw new global::com.lornetro.x3.comm.util.CCommException(15, (global::System.Exception)ex3, (global::System.String)"can't load propertie file for makedefs for defsNodes");
+				throw new global::com.lornetro.x3.comm.util.CCommException(15, (global::System.Exception)e, (global::System.String)"can't load propertie file for makedefs for defsNodes");
 			}
 		}
 

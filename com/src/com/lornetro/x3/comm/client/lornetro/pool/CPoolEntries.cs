@@ -1602,13 +1602,12 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			}
 			catch (global::System.Exception ex)
 			{
-				global::java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				global::java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
 				// Anything that does not map to a Java exception is rethrown unchanged.
-				if (ex2 == null)
+				if (e == null)
 				{
 					throw;
 				}
-				global::java.lang.Exception e = ex2;
 				global::java.lang.System.@out.print(global::com.lornetro.util.CException.eInString(e));
 			}
 		}
@@ -1898,12 +1897,11 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			}
 			catch (global::System.Exception ex)
 			{
-				global::java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				global::java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				global::java.lang.Exception e = ex2;
 				throw new global::com.lornetro.util.CException(e);
 			}
 			return result;

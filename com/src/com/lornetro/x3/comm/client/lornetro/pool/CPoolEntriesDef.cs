@@ -360,13 +360,12 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			}
 			catch (Exception ex)
 			{
-				Exception ex2 = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.NoRemapping);
-				if (ex2 == null)
+				Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.NoRemapping);
+				if (e == null)
 				{
 					throw;
 				}
-				Exception ex3 = ex2;
-				pTracer.trace(this, "getOneDefValue", ex3);
+				pTracer.trace(this, "getOneDefValue", e);
 			}
 			return null;
 		}
@@ -417,13 +416,12 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			}
 			catch (Exception ex)
 			{
-				Exception ex2 = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.NoRemapping);
-				if (ex2 == null)
+				Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.NoRemapping);
+				if (e == null)
 				{
 					throw;
 				}
-				Exception ex3 = ex2;
-				pTracer.trace(this, "getOneDefValue", ex3);
+				pTracer.trace(this, "getOneDefValue", e);
 			}
 			return -1;
 		}

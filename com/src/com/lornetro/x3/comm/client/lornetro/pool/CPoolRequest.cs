@@ -750,12 +750,12 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			}
 			catch (System.Exception ex)
 			{
-				java.lang.Exception ex2 = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				return ex2.getMessage();
+				return e.getMessage();
 			}
 		}
 
@@ -998,8 +998,8 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			}
 			catch (System.Exception ex)
 			{
-				java.lang.Exception ex2 = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}

@@ -221,8 +221,8 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			{
 				// Any other failure is wrapped as CCommException 21 with its class name. Either
 				// way the loop ends, and it is traced, not rethrown, so the thread ends quietly.
-				System.Exception ex7 = ByteCodeHelper.MapException<System.Exception>(ex6, ByteCodeHelper.MapFlags.None);
-				ex = new CCommException(21, ex7, java.lang.Object.instancehelper_getClass(ex7).getSimpleName() + " thrown during the sequence.");
+				System.Exception e = ByteCodeHelper.MapException<System.Exception>(ex6, ByteCodeHelper.MapFlags.None);
+				ex = new CCommException(21, e, java.lang.Object.instancehelper_getClass(e).getSimpleName() + " thrown during the sequence.");
 			}
 			if (ex != null)
 			{

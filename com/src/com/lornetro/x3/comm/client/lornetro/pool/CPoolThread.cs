@@ -211,8 +211,8 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			{
 				// Java exceptions, including InterruptedException, are swallowed so an interrupted
 				// sleep simply ends early. Other .NET exceptions are rethrown.
-				java.lang.Exception ex2 = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}

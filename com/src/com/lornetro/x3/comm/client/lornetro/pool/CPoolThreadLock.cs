@@ -76,8 +76,8 @@ using System.Runtime.CompilerServices;
             }
             catch (InterruptedException ex)
             {
-                InterruptedException ex2 = ByteCodeHelper.MapException<InterruptedException>(ex, ByteCodeHelper.MapFlags.NoRemapping);
-                if (ex2 != null)
+                InterruptedException e = ByteCodeHelper.MapException<InterruptedException>(ex, ByteCodeHelper.MapFlags.NoRemapping);
+                if (e != null)
                 {
                     // Interruption is recorded, not propagated; run() then re-checks isStop(), so
                     // an interrupt alone does not end the loop.
@@ -88,15 +88,14 @@ using System.Runtime.CompilerServices;
             }
             catch (global::System.Exception ex)
             {
-                java.lang.Exception ex3 = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-                if (ex3 == null)
+                java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+                if (e == null)
                 {
                     throw;
                 }
-                java.lang.Exception ex4 = ex3;
                 // Any other Java exception is printed and the wait simply returns, leaving both
                 // flags false.
-                ex4.printStackTrace();
+                e.printStackTrace();
             }
         }
 
@@ -191,16 +190,15 @@ using System.Runtime.CompilerServices;
             }
             catch (IllegalThreadStateException ex)
             {
-                IllegalThreadStateException ex2 = ByteCodeHelper.MapException<IllegalThreadStateException>(ex, ByteCodeHelper.MapFlags.NoRemapping);
-                if (ex2 == null)
+                IllegalThreadStateException e = ByteCodeHelper.MapException<IllegalThreadStateException>(ex, ByteCodeHelper.MapFlags.NoRemapping);
+                if (e == null)
                 {
                     throw;
                 }
-                IllegalThreadStateException ex3 = ex2;
                 // A second start of the same thread throws IllegalThreadStateException; it is
                 // rethrown as a communication error with code 53 and the original as cause.
                 global::System.String message = getPoolResources().getMessage("error.pool.sequence.cant.start", getId());
-                throw new CCommException(53, ex3, message);
+                throw new CCommException(53, e, message);
             }
         }
 
@@ -273,13 +271,12 @@ using System.Runtime.CompilerServices;
             }
             catch (global::System.Exception ex)
             {
-                java.lang.Exception ex2 = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-                if (ex2 == null)
+                java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+                if (e == null)
                 {
                     throw;
                 }
-                java.lang.Exception ex3 = ex2;
-                ex3.printStackTrace();
+                e.printStackTrace();
             }
         }
 

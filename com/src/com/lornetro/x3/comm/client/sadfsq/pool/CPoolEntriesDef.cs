@@ -99,17 +99,17 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			}
 			catch (global::System.Exception ex)
 			{
-				global::java.lang.Exception ex2 = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				global::java.lang.Exception e = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					// Exceptions that do not map to a Java exception are rethrown unchanged,
 					// without trace or wrapping.
 					throw;
 				}
-				pTracer.trace(this, "getStrValue" + CStringFacilities.toStringDescr("TagName", aTagName), ex2);
+				pTracer.trace(this, "getStrValue" + CStringFacilities.toStringDescr("TagName", aTagName), e);
 				// Every read failure, including a missing tag, is traced and reported as
 				// communication error 54.
-				throw new CCommException(54, ex2);
+				throw new CCommException(54, e);
 			}
 		}
 		
@@ -127,13 +127,13 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			}
 			catch (global::System.Exception ex)
 			{
-				global::java.lang.Exception ex2 = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				global::java.lang.Exception e = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				pTracer.trace(this, "getIntValue" + CStringFacilities.toStringDescr("TagName", aTagName), ex2);
-				throw new CCommException(54, ex2);
+				pTracer.trace(this, "getIntValue" + CStringFacilities.toStringDescr("TagName", aTagName), e);
+				throw new CCommException(54, e);
 			}
 		}
 		
