@@ -26,17 +26,17 @@ namespace com.lornetro.x3.comm.protocol {
         /// The list holds the same record references, including nulls, in array order.
         /// </summary>
         public virtual global::java.util.ArrayList getResusInList() {
-            int num = this.pValues.Length;
-            global::java.util.ArrayList arrayList = new global::java.util.ArrayList(num);
+            int count = this.pValues.Length;
+            global::java.util.ArrayList arrayList = new global::java.util.ArrayList(count);
             
-            int num2 = 0;
+            int idx = 0;
             
             while (true) {
-                if (num2 >= num) {
+                if (idx >= count) {
                     break;
                 }
-                arrayList.add(this.pValues[num2]);
-                num2++;
+                arrayList.add(this.pValues[idx]);
+                idx++;
             }
             
             return arrayList;
@@ -86,7 +86,7 @@ namespace com.lornetro.x3.comm.protocol {
         /// </summary>
         internal override int getSerializedLength() {
             
-            int num;
+            int contentLen;
             if (this.pRemoteProtocolNum >= 150069 && this.pActionId == 1077) {
                 if (this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9)) {
                     global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
@@ -94,7 +94,7 @@ namespace com.lornetro.x3.comm.protocol {
                     this.pTracer.trace(this, 9, cTraceBuffer);
                     this.pTracer.pushTraceBuffer(cTraceBuffer);
                 }
-                num = 4 + global::com.lornetro.util.CBytesFacilities.LEN_OF_INT + 2 * global::com.lornetro.util.CBytesFacilities.LEN_OF_INT + this.getSerializedContentLength();
+                contentLen = 4 + global::com.lornetro.util.CBytesFacilities.LEN_OF_INT + 2 * global::com.lornetro.util.CBytesFacilities.LEN_OF_INT + this.getSerializedContentLength();
             } else {
                 if (this.pRemoteProtocolNum == 150068 && this.pActionId == 1077) {
                     if (this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9)) {
@@ -103,21 +103,21 @@ namespace com.lornetro.x3.comm.protocol {
                         this.pTracer.trace(this, 9, cTraceBuffer2);
                         this.pTracer.pushTraceBuffer(cTraceBuffer2);
                     }
-                    num = 4 + global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT + 2 * global::com.lornetro.util.CBytesFacilities.LEN_OF_INT + this.getSerializedContentLength();
+                    contentLen = 4 + global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT + 2 * global::com.lornetro.util.CBytesFacilities.LEN_OF_INT + this.getSerializedContentLength();
                 } else {
-                    num = 4 + global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT + this.getSerializedContentLength();
+                    contentLen = 4 + global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT + this.getSerializedContentLength();
                 }
             }
             
             if (this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9)) {
                 global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer3 = this.pTracer.popTraceBuffer();
                 cTraceBuffer3.appendMethodName("getSerializedLength");
-                cTraceBuffer3.appendDescr("ContentLen", num);
+                cTraceBuffer3.appendDescr("ContentLen", contentLen);
                 this.pTracer.trace(this, 9, cTraceBuffer3);
                 this.pTracer.pushTraceBuffer(cTraceBuffer3);
             }
             
-            return num;
+            return contentLen;
         }
         
         /// <summary>
@@ -149,29 +149,29 @@ namespace com.lornetro.x3.comm.protocol {
         /// </summary>
         internal override int getSerializedContentLength() {
             if (this.pSerializedContentLength == 0) {
-                int num = 0;
-                int num2 = this.pValues.Length;
+                int wLen = 0;
+                int count = this.pValues.Length;
                 
-                int num3 = 0;
+                int idx = 0;
                 while (true) {
-                    if (num3 >= num2) {
+                    if (idx >= count) {
                         break;
                     }
                     // Null entries add no bytes. This matches serializeContent, which also skips
                     // them.
-                    if (this.pValues[num3] != null) {
-                        num = this.pValues[num3].getSerializedLength();
+                    if (this.pValues[idx] != null) {
+                        wLen = this.pValues[idx].getSerializedLength();
                         if (this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9)) {
                             global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
                             cTraceBuffer.appendMethodName("getSerializedContentLength");
-                            cTraceBuffer.appendDescr("wLen", num);
-                            this.pValues[num3].addDescrInTB(cTraceBuffer);
+                            cTraceBuffer.appendDescr("wLen", wLen);
+                            this.pValues[idx].addDescrInTB(cTraceBuffer);
                             this.pTracer.trace(this, 9, cTraceBuffer);
                             this.pTracer.pushTraceBuffer(cTraceBuffer);
                         }
-                        this.pSerializedContentLength += num;
+                        this.pSerializedContentLength += wLen;
                     }
-                    num3++;
+                    idx++;
                 }
             }
             
@@ -211,17 +211,17 @@ namespace com.lornetro.x3.comm.protocol {
         /// last one.
         /// </summary>
         internal override int serializeContent(byte[] aStream, int aOffset) {
-            int num = this.pValues.Length;
+            int count = this.pValues.Length;
             
-            int num2 = 0;
+            int idx = 0;
             while (true) {
-                if (num2 >= num) {
+                if (idx >= count) {
                     break;
                 }
-                if (this.pValues[num2] != null) {
-                    aOffset = this.pValues[num2].serialize(aStream, aOffset);
+                if (this.pValues[idx] != null) {
+                    aOffset = this.pValues[idx].serialize(aStream, aOffset);
                 }
-                num2++;
+                idx++;
             }
             
             return aOffset;
@@ -261,21 +261,21 @@ namespace com.lornetro.x3.comm.protocol {
         internal override int load(byte[] aStream, int aOffset, int aAvailable, int protocolVersion) {
             int lead = (this.pRemoteProtocolNum >= 150068 && this.pActionId == 1077) ? 2 * global::com.lornetro.util.CBytesFacilities.LEN_OF_INT : 0;
             if (aAvailable >= lead + 4) {
-                int num = global::com.lornetro.util.CBytesFacilities.bytesToInt(aStream, aOffset + lead);
+                int lengthField = global::com.lornetro.util.CBytesFacilities.bytesToInt(aStream, aOffset + lead);
                 // The length field does not count its own 4 bytes. For example, a field value of
                 // 20 means 24 bytes in total.
-                int num2 = lead + num + 4;
+                int extendSize = lead + lengthField + 4;
                 global::com.lornetro.x3.comm.protocol.CSegmentNodeExtended cSegmentNodeExtended;
                 // The parent segment is given the full extend size before the availability check,
                 // so it sees the size even when this extend is too short to load.
                 if (this.getParentSegmentArgs() is global::com.lornetro.x3.comm.protocol.CSegmentNodeExtended) {
                     cSegmentNodeExtended = (global::com.lornetro.x3.comm.protocol.CSegmentNodeExtended)this.getParentSegmentArgs();
-                    cSegmentNodeExtended.setSizeExtends(num2);
+                    cSegmentNodeExtended.setSizeExtends(extendSize);
                 }
-                if (aAvailable >= num2) {
+                if (aAvailable >= extendSize) {
                     // A zero or negative length field means no count follows, so the element count
                     // is reset instead of read.
-                    if (num > 0) {
+                    if (lengthField > 0) {
                         this.loadNbElements(aStream, aOffset + lead + 4);
                     } else {
                         this.razNbElements();
@@ -285,55 +285,55 @@ namespace com.lornetro.x3.comm.protocol {
                         cTraceBuffer.appendMethodName("load");
                         cTraceBuffer.appendDescr(LIB_NB_PARAMS, this.pNbElement);
                         cTraceBuffer.appendDescr(LIB_SIZE_AVAILABLE, aAvailable);
-                        cTraceBuffer.appendDescr(LIB_SIZE_OF_EXTEND, num2);
+                        cTraceBuffer.appendDescr(LIB_SIZE_OF_EXTEND, extendSize);
                         this.pTracer.trace(this, 9, cTraceBuffer);
                         this.pTracer.pushTraceBuffer(cTraceBuffer);
                     }
                     // Header size is 4 plus the width of the count field. This must match the
                     // width loadNbElements used for the same protocol number.
-                    int num3;
+                    int headerSize;
                     if (this.pRemoteProtocolNum >= 150069) {
-                        num3 = 4 + global::com.lornetro.util.CBytesFacilities.LEN_OF_INT;
+                        headerSize = 4 + global::com.lornetro.util.CBytesFacilities.LEN_OF_INT;
                     } else {
-                        num3 = 4 + global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT;
+                        headerSize = 4 + global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT;
                     }
-                    num3 += lead;
+                    headerSize += lead;
                     // A count that is negative or larger than the bytes left after the header
                     // cannot be honoured. The count is reset and the offset is not advanced. For
                     // example, a size of 24 with an 8-byte header allows at most 16 elements.
-                    if (this.pNbElement < 0 || this.pNbElement > global::System.Math.Max(0, num2 - num3)) {
+                    if (this.pNbElement < 0 || this.pNbElement > global::System.Math.Max(0, extendSize - headerSize)) {
                         this.razNbElements();
                         return aOffset;
                     }
                     this.pValues = new global::com.lornetro.x3.comm.protocol.CStructResu[this.pNbElement];
-                    int i = aOffset + num3;
+                    int i = aOffset + headerSize;
                     // The budget is taken from aAvailable, not from the announced extend size, so
                     // a record may read into bytes beyond this extend.
-                    int num4 = aAvailable - num3;
-                    int num5 = 0;
+                    int remaining = aAvailable - headerSize;
+                    int resuSize = 0;
                     int j = 0;
                     // The loop stops early when the byte budget runs out. The number of records
                     // actually built, j, is what gets recorded as received, and it can be lower
                     // than pNbElement.
                     while (j < this.pNbElement) {
-                        if (!(num4 > 0)) {
+                        if (!(remaining > 0)) {
                             break;
                         }
-                        num5 = global::com.lornetro.x3.comm.protocol.CStructResu.getStreamSize(aStream, i, num4);
-                        this.pValues[j] = new global::com.lornetro.x3.comm.protocol.CStructResu(this.pTracer, this.pTraceThisExtendOn, aStream, i, num5);
+                        resuSize = global::com.lornetro.x3.comm.protocol.CStructResu.getStreamSize(aStream, i, remaining);
+                        this.pValues[j] = new global::com.lornetro.x3.comm.protocol.CStructResu(this.pTracer, this.pTraceThisExtendOn, aStream, i, resuSize);
                         this.pNbNullBytes += this.pValues[j].getNbNullBytes();
-                        i += num5;
-                        num4 -= num5;
+                        i += resuSize;
+                        remaining -= resuSize;
                         j++;
                     }
                     if (this.isTraceCallsOn()) {
-                        this.traceLoad(null, aStream, aOffset, aAvailable, num2);
+                        this.traceLoad(null, aStream, aOffset, aAvailable, extendSize);
                     }
                     this.setLoaded();
                     this.setNbReceivedElements(j);
                     // The advance uses the announced size, not the bytes the records consumed, so
                     // the next reader starts right after this extend.
-                    aOffset += num2;
+                    aOffset += extendSize;
                 }
             }
             return aOffset;
@@ -347,13 +347,13 @@ namespace com.lornetro.x3.comm.protocol {
             aSB.append(' ').append(this.pNodeDefinitionExtend.getInfo()).append("=[");
             global::com.lornetro.util.CStringFacilities.addInStringAttributs(aSB, LIB_NB_RESUS, this.pNbElement);
             if (this.pNbElement > 0) {
-                int num = 0;
-                while (num < this.pNbElement) {
-                    if (num > 0) {
+                int idx = 0;
+                while (idx < this.pNbElement) {
+                    if (idx > 0) {
                         aSB.append(';');
                     }
-                    this.addDescrInSB(aSB, num);
-                    num++;
+                    this.addDescrInSB(aSB, idx);
+                    idx++;
                 }
             }
             
@@ -368,13 +368,13 @@ namespace com.lornetro.x3.comm.protocol {
             aTB.append(' ').append(this.pNodeDefinitionExtend.getInfo()).append("=[");
             aTB.appendDescr(LIB_NB_RESUS, this.pNbElement);
             if (this.pNbElement > 0) {
-                int num = 0;
-                while (num < this.pNbElement) {
-                    if (num > 0) {
+                int idx = 0;
+                while (idx < this.pNbElement) {
+                    if (idx > 0) {
                         aTB.append(';');
                     }
-                    this.addDescrInTB(aTB, num);
-                    num++;
+                    this.addDescrInTB(aTB, idx);
+                    idx++;
                 }
             }
             
@@ -429,21 +429,21 @@ namespace com.lornetro.x3.comm.protocol {
             if (flag) {
                 result = null;
             } else {
-                int num = this.pValues.Length;
+                int count = this.pValues.Length;
                 global::java.lang.StringBuilder stringBuilder = new global::java.lang.StringBuilder();
                 
-                int num2 = 0;
+                int idx = 0;
                 while (true) {
-                    if (num2 >= num) {
+                    if (idx >= count) {
                         break;
                     }
-                    if (num2 > 0) {
+                    if (idx > 0) {
                         stringBuilder.append(';');
                     }
-                    if (this.pValues[num2] != null) {
-                        stringBuilder.append(this.pValues[num2].getValue());
+                    if (this.pValues[idx] != null) {
+                        stringBuilder.append(this.pValues[idx].getValue());
                     }
-                    num2++;
+                    idx++;
                 }
                 
                 result = stringBuilder.toString();
@@ -524,24 +524,24 @@ namespace com.lornetro.x3.comm.protocol {
                     this.pValues = ((global::com.lornetro.x3.comm.protocol.CNodeArgTblResu)aValue).pValues;
                 } else if (aValue is global::java.util.ArrayList) {
                     global::java.util.ArrayList arrayList = (global::java.util.ArrayList)aValue;
-                    int num2 = arrayList.size();
+                    int count = arrayList.size();
                     // pNbElement is set from the list size, so every slot counts as an element
                     // even if setOneExtendValue leaves it null.
-                    this.pNbElement = num2;
+                    this.pNbElement = count;
                     this.pValues = new global::com.lornetro.x3.comm.protocol.CStructResu[this.pNbElement];
-                    int num3 = 0;
+                    int idx = 0;
                     while (true) {
-                        if (num3 >= num2) {
+                        if (idx >= count) {
                             break;
                         }
-                        this.setOneExtendValue(num3, arrayList.get(num3));
-                        num3++;
+                        this.setOneExtendValue(idx, arrayList.get(idx));
+                        idx++;
                     }
                 } else if (aValue is byte[]) {
-                    byte[] array2 = (byte[])aValue;
+                    byte[] bytes = (byte[])aValue;
                     // A byte array is read as a whole extend starting at offset 0, with its full
                     // length available.
-                    this.load(array2, 0, array2.Length, protocolVersion);
+                    this.load(bytes, 0, bytes.Length, protocolVersion);
                 } else {
                     string message = global::com.lornetro.util.CStringFacilities.sprintf(MESS_CLASS_NOT_VALID, global::java.lang.Object.instancehelper_getClass(aValue).getName(), global::com.lornetro.util.CStringFacilities.getClasseName(global::java.lang.Object.instancehelper_getClass(this)));
                     throw new global::java.lang.ClassCastException(message);

@@ -132,7 +132,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			// Captured once, before any work. The same value decides whether this call opens the
 			// connection and whether it closes it afterwards. A connection that connect() opened
 			// is never closed by an ask method.
-			bool flag = this.isServerConnected();
+			bool alreadyConnected = this.isServerConnected();
 			CTraceBuffer cmyPoolStack;
 			if (this.pTracer.traceLevelFilter(5))
 			{
@@ -143,7 +143,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				// it that way when adding trace fields.
 				cmyPoolStack.appendDescr("Pass", "******");
 				cmyPoolStack.appendDescr("CommandLine", aCommandLine);
-				cmyPoolStack.appendDescr("AlreadyConnected", flag);
+				cmyPoolStack.appendDescr("AlreadyConnected", alreadyConnected);
 				cmyPoolStack.appendDescr("TimeOutSequence", this.getSadfsqConfig().getTimeOutSequence());
 				cmyPoolStack.appendDescr("TimeOutReply", this.getSadfsqConfig().getTimeOutReply());
 				this.pTracer.trace(this, 5, cmyPoolStack);
@@ -154,7 +154,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			{
 				// No session is open, so a connection is opened for this call only. If the open
 				// fails, the resulting CCommException is turned into a failed reply below.
-				if (!flag)
+				if (!alreadyConnected)
 				{
 					this.openClient();
 				}
@@ -182,7 +182,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			// This closes only what this call opened. It runs after both success and failure, so a
 			// per-call connection is not left open.
-			if (!flag)
+			if (!alreadyConnected)
 			{
 				this.closeClient();
 			}
@@ -242,7 +242,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		public virtual CCommReply askKillProcess(int aPid)
 		{
 			// Same per-call open and close rule as askForkProcess.
-			bool flag = this.isServerConnected();
+			bool alreadyConnected = this.isServerConnected();
 			CTraceBuffer cmyPoolStack;
 			// The request is traced at level 1 but the result at level 5. A level-1 filter
 			// therefore shows the kill request without its outcome.
@@ -253,14 +253,14 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				cmyPoolStack.appendDescr("User", this.getSadfsqConfig().getOsUser());
 				cmyPoolStack.appendDescr("Pass", "******");
 				cmyPoolStack.appendDescr("Pid", aPid);
-				cmyPoolStack.appendDescr("AlreadyConnected", flag);
+				cmyPoolStack.appendDescr("AlreadyConnected", alreadyConnected);
 				this.pTracer.trace(this, 1, cmyPoolStack);
 				this.pTracer.pushTraceBuffer(cmyPoolStack);
 			}
 			CCommReply result;
 			try
 			{
-				if (!flag)
+				if (!alreadyConnected)
 				{
 					this.openClient();
 				}
@@ -279,7 +279,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				result = new CSadfsqReply(301, "SADFSQ_KILL");
 				result.setStatusNOTOK(e);
 			}
-			if (!flag)
+			if (!alreadyConnected)
 			{
 				this.closeClient();
 			}
@@ -355,7 +355,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		public virtual CCommReply askDelFile(CSadFsqFile aSadFsqFile)
 		{
 			// Same per-call open and close rule as askForkProcess.
-			bool flag = this.isServerConnected();
+			bool alreadyConnected = this.isServerConnected();
 			CTraceBuffer cmyPoolStack;
 			if (this.pTracer.traceLevelFilter(1))
 			{
@@ -364,14 +364,14 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				cmyPoolStack.appendDescr("User", this.getSadfsqConfig().getOsUser());
 				cmyPoolStack.appendDescr("Pass", "******");
 				cmyPoolStack.appendDescr("File", aSadFsqFile.toStringDescr());
-				cmyPoolStack.appendDescr("AlreadyConnected", flag);
+				cmyPoolStack.appendDescr("AlreadyConnected", alreadyConnected);
 				this.pTracer.trace(this, 1, cmyPoolStack);
 				this.pTracer.pushTraceBuffer(cmyPoolStack);
 			}
 			CCommReply result;
 			try
 			{
-				if (!flag)
+				if (!alreadyConnected)
 				{
 					this.openClient();
 				}
@@ -394,7 +394,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				result = new CCommReply(320, 0);
 				result.getMessages().addException(e);
 			}
-			if (!flag)
+			if (!alreadyConnected)
 			{
 				this.closeClient();
 			}
@@ -461,7 +461,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		{
 			// Same per-call open and close rule. aDestFilePath may be null; the overloads without
 			// a destination pass null.
-			bool flag = this.isServerConnected();
+			bool alreadyConnected = this.isServerConnected();
 			CTraceBuffer cmyPoolStack;
 			if (this.pTracer.traceLevelFilter(1))
 			{
@@ -475,7 +475,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				{
 					cmyPoolStack.appendDescr("aDestFilePath", aDestFilePath);
 				}
-				cmyPoolStack.appendDescr("AlreadyConnected", flag);
+				cmyPoolStack.appendDescr("AlreadyConnected", alreadyConnected);
 				this.pTracer.trace(this, 1, cmyPoolStack);
 				this.pTracer.pushTraceBuffer(cmyPoolStack);
 			}
@@ -483,7 +483,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			CCommReply result;
 			try
 			{
-				if (!flag)
+				if (!alreadyConnected)
 				{
 					this.openClient();
 				}
@@ -507,7 +507,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				result = new CSadfsqReply(320, "SADFSQ_SLBF");
 				result.setStatusNOTOK(e);
 			}
-			if (!flag)
+			if (!alreadyConnected)
 			{
 				this.closeClient();
 			}
@@ -893,7 +893,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		public virtual CCommReply askGetPath(CSadFsqFile aSadFsqFile)
 		{
 			// Same per-call open and close rule as askForkProcess. Failures give reply 312.
-			bool flag = this.isServerConnected();
+			bool alreadyConnected = this.isServerConnected();
 			CTraceBuffer cmyPoolStack;
 			if (this.pTracer.traceLevelFilter(1))
 			{
@@ -902,14 +902,14 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				cmyPoolStack.appendDescr("User", this.getSadfsqConfig().getOsUser());
 				cmyPoolStack.appendDescr("Pass", "******");
 				cmyPoolStack.appendDescr("File", aSadFsqFile.toStringDescr());
-				cmyPoolStack.appendDescr("AlreadyConnected", flag);
+				cmyPoolStack.appendDescr("AlreadyConnected", alreadyConnected);
 				this.pTracer.trace(this, 1, cmyPoolStack);
 				this.pTracer.pushTraceBuffer(cmyPoolStack);
 			}
 			CCommReply result;
 			try
 			{
-				if (!flag)
+				if (!alreadyConnected)
 				{
 					this.openClient();
 				}
@@ -930,7 +930,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				result = new CCommReply(312, 0);
 				result.getMessages().addException(e);
 			}
-			if (!flag)
+			if (!alreadyConnected)
 			{
 				this.closeClient();
 			}
@@ -992,7 +992,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		{
 			// Request type 8 asks the file-info sequence for the size. The caller's reply object
 			// is passed through and filled in by the sequence.
-			bool flag = this.isServerConnected();
+			bool alreadyConnected = this.isServerConnected();
 			CTraceBuffer cmyPoolStack;
 			if (this.pTracer.traceLevelFilter(1))
 			{
@@ -1001,14 +1001,14 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				cmyPoolStack.appendDescr("User", this.getSadfsqConfig().getOsUser());
 				cmyPoolStack.appendDescr("Pass", "******");
 				cmyPoolStack.appendDescr("File", aSadFsqFile.toStringDescr());
-				cmyPoolStack.appendDescr("AlreadyConnected", flag);
+				cmyPoolStack.appendDescr("AlreadyConnected", alreadyConnected);
 				this.pTracer.trace(this, 1, cmyPoolStack);
 				this.pTracer.pushTraceBuffer(cmyPoolStack);
 			}
 			CCommReply result;
 			try
 			{
-				if (!flag)
+				if (!alreadyConnected)
 				{
 					this.openClient();
 				}
@@ -1028,7 +1028,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				result = new CSadfsqReply(330, "SADFSQ_TPRM");
 				result.setStatusNOTOK(e);
 			}
-			if (!flag)
+			if (!alreadyConnected)
 			{
 				this.closeClient();
 			}
@@ -1087,7 +1087,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		{
 			// Request type 10 on the same file-info sequence returns the timestamp instead of the
 			// size.
-			bool flag = this.isServerConnected();
+			bool alreadyConnected = this.isServerConnected();
 			CTraceBuffer cmyPoolStack;
 			if (this.pTracer.traceLevelFilter(1))
 			{
@@ -1096,14 +1096,14 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				cmyPoolStack.appendDescr("User", this.getSadfsqConfig().getOsUser());
 				cmyPoolStack.appendDescr("Pass", "******");
 				cmyPoolStack.appendDescr("File", aSadFsqFile.toStringDescr());
-				cmyPoolStack.appendDescr("AlreadyConnected", flag);
+				cmyPoolStack.appendDescr("AlreadyConnected", alreadyConnected);
 				this.pTracer.trace(this, 1, cmyPoolStack);
 				this.pTracer.pushTraceBuffer(cmyPoolStack);
 			}
 
 			try
 			{
-				if (!flag)
+				if (!alreadyConnected)
 				{
 					this.openClient();
 				}
@@ -1124,7 +1124,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				((CCommReply)wReply).setStatusNOTOK(e);
 			}
 
-			if (!flag)
+			if (!alreadyConnected)
 			{
 				this.closeClient();
 			}
@@ -1209,7 +1209,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		})]
 		private CCommReply askPutFile(CSadFsqFile aSadFsqFile, File aFileToPut, byte[] aBufferToPut)
 		{
-			bool flag = this.isServerConnected();
+			bool alreadyConnected = this.isServerConnected();
 			CTraceBuffer cmyPoolStack;
 			if (this.pTracer.isTraceCallsOn())
 			{
@@ -1228,7 +1228,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 					// A length of -1 in the trace means neither a file nor a buffer was given.
 					cmyPoolStack.appendDescr("BufferToPut.length", (aBufferToPut != null) ? aBufferToPut.Length : (-1));
 				}
-				cmyPoolStack.appendDescr("AlreadyConnected", flag);
+				cmyPoolStack.appendDescr("AlreadyConnected", alreadyConnected);
 				this.pTracer.trace(this, 1, cmyPoolStack);
 				this.pTracer.pushTraceBuffer(cmyPoolStack);
 			}
@@ -1242,7 +1242,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 					string message = java.lang.String.format("The file [%s] doesn't exist.", new object[] { aFileToPut.getAbsolutePath() });
 					throw new java.lang.Exception(message);
 				}
-				if (!flag)
+				if (!alreadyConnected)
 				{
 					this.openClient();
 				}
@@ -1266,7 +1266,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				result = new CSadfsqReply(310, "SADFSQ_TOUF");
 				result.setStatusNOTOK(e);
 			}
-			if (!flag)
+			if (!alreadyConnected)
 			{
 				this.closeClient();
 			}
@@ -1382,7 +1382,6 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		{
 			// aFromSameThread is true only when called from listenCCommException. It is passed on
 			// to the connection's end().
-			bool flag = aFromSameThread;
 			// The close exception is recorded before anything is torn down, so hasCloseException()
 			// already reflects it in the trace below.
 			this.memoCloseException(aCloseException);
@@ -1390,7 +1389,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			{
 				CTraceBuffer cmyPoolStack = this.pTracer.popTraceBuffer();
 				cmyPoolStack.appendMethodName(CCommClientBase.LIB_METHOD_CLOSE_CLI);
-				cmyPoolStack.appendDescr(CCommClientBase.LIB_FROM_SAME_THREAD, flag);
+				cmyPoolStack.appendDescr(CCommClientBase.LIB_FROM_SAME_THREAD, aFromSameThread);
 				cmyPoolStack.appendDescr("client exists", this.pConnClient != null);
 				cmyPoolStack.appendDescr("client opened", this.pConnClient != null && this.pConnClient.hasSocket());
 				cmyPoolStack.appendDescr(CCommClientBase.LIB_HAS_CLOSE_EXCEP, this.hasCloseException());
@@ -1403,7 +1402,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				// case, so the next openClient() starts fresh.
 				if (this.pConnClient.hasSocket())
 				{
-					this.pConnClient.end(flag);
+					this.pConnClient.end(aFromSameThread);
 				}
 				this.pConnClient = null;
 			}
@@ -1463,7 +1462,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		{
 			// Only one connect() session at a time. A second call returns a failed reply with
 			// reason 33 and does not touch the open connection.
-			bool flag = this.isServerConnected();
+			bool alreadyConnected = this.isServerConnected();
 			CCommConfig.SECURITY_MODE secured = this.getSadfsqConfig().getSecuredConnectionMode();
 			CTraceBuffer buf;
 			if (this.pTracer.traceLevelFilter(1))
@@ -1471,12 +1470,12 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				buf = this.pTracer.popTraceBuffer();
 				buf.appendMethodName("connect");
 				buf.appendDescr("SecureConnexion", secured.toString());
-				buf.appendDescr("AlreadyConnected", flag);
+				buf.appendDescr("AlreadyConnected", alreadyConnected);
 				this.pTracer.trace(this, 1, buf);
 				this.pTracer.pushTraceBuffer(buf);
 			}
 			CSequenceSadfsqConnect cseq = null;
-			if (flag)
+			if (alreadyConnected)
 			{
 				wReply.setStatusNOTOK();
 				wReply.getMessages().addException(new CCommException(33, "The SadFsqClient is already opened."));
@@ -1511,7 +1510,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			// the existing session open.
 			if (!wReply.isOk())
 			{
-				if (!flag)
+				if (!alreadyConnected)
 				{
 					this.closeClient();
 				}
@@ -1556,16 +1555,16 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		{
 			// Only a session opened by connect() can be closed here. Otherwise a failed reply with
 			// reason 33 is returned.
-			bool flag = this.isServerConnected();
+			bool connected = this.isServerConnected();
 			if (this.pTracer.traceLevelFilter(1))
 			{
 				CTraceBuffer cmyPoolStack = this.pTracer.popTraceBuffer();
 				cmyPoolStack.appendMethodName("deconnect");
-				cmyPoolStack.appendDescr("isConnected", flag);
+				cmyPoolStack.appendDescr("isConnected", connected);
 				this.pTracer.trace(this, 1, cmyPoolStack);
 				this.pTracer.pushTraceBuffer(cmyPoolStack);
 			}
-			if (!flag)
+			if (!connected)
 			{
 				aReply.setStatusNOTOK();
 				aReply.getMessages().addException(new CCommException(33, "The SadFsqClient must be connected."));

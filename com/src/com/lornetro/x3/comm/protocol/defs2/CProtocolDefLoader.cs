@@ -338,46 +338,46 @@ namespace com.lornetro.x3.comm.protocol.defs2
 		{
 			// Each node needs all six "<key>_..." properties; getString throws if any one of them
 			// is missing.
-			global::System.String @string = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_HexId").toString());
-			global::System.String text = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_id").toString());
-			global::System.String string2 = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_level").toString());
-			global::System.String string3 = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_kind").toString());
+			global::System.String hexId = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_HexId").toString());
+			global::System.String libId = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_id").toString());
+			global::System.String level = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_level").toString());
+			global::System.String kind = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_kind").toString());
 			// The write function is found by its id on the protocol definition, so the
 			// unmarshalling functions must already be loaded into aProtocolDef before nodes are
 			// loaded.
 			global::com.lornetro.x3.comm.protocol.defs.CDefUnMarshFunc cDefUnMarshFunc = aProtocolDef.findUnMarshFunc(aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_wFuncId").toString()));
-			global::System.String string4 = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_wFunc").toString());
-			global::com.lornetro.x3.comm.protocol.defs.CDefNode cDefNode = new global::com.lornetro.x3.comm.protocol.defs.CDefNode(@string, text, string2, string3, cDefUnMarshFunc, string4);
-			int num = 0;
-			global::System.String text2 = null;
-			global::System.String text3 = null;
-			int num2;
+			global::System.String wFunc = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_wFunc").toString());
+			global::com.lornetro.x3.comm.protocol.defs.CDefNode cDefNode = new global::com.lornetro.x3.comm.protocol.defs.CDefNode(hexId, libId, level, kind, cDefUnMarshFunc, wFunc);
+			int extendIdx = 0;
+			global::System.String extendType = null;
+			global::System.String extendInfo = null;
+			int noMoreExtend;
 			do
 			{
 				// Extended types are numbered from 0 and read until the first missing
 				// "<id>_extd_type_<n>" key, so a gap in the numbering silently drops every later
 				// entry. The key is built from the node's "_id" value, not from its list key.
-				num2 = ((!aProp.containsKey(new global::java.lang.StringBuilder().append(text).append("_extd_type").append("_").append(num)
+				noMoreExtend = ((!aProp.containsKey(new global::java.lang.StringBuilder().append(libId).append("_extd_type").append("_").append(extendIdx)
 					.toString())) ? 1 : 0);
-				if (num2 == 0)
+				if (noMoreExtend == 0)
 				{
-					text2 = aProp.getString(new global::java.lang.StringBuilder().append(text).append("_extd_type").append("_").append(num)
+					extendType = aProp.getString(new global::java.lang.StringBuilder().append(libId).append("_extd_type").append("_").append(extendIdx)
 						.toString());
 					global::java.util.ResourceBundle resourceBundle = aProp;
-					global::java.lang.StringBuilder stringBuilder = new global::java.lang.StringBuilder().append(text).append("_extd_type_desc").append("_");
-					int num3 = num;
-					num++;
-					// The index is read into num3 before it is incremented, so the type and the
+					global::java.lang.StringBuilder stringBuilder = new global::java.lang.StringBuilder().append(libId).append("_extd_type_desc").append("_");
+					int currentIdx = extendIdx;
+					extendIdx++;
+					// The index is read into currentIdx before it is incremented, so the type and the
 					// description share the same suffix n. A type without a matching
 					// "_extd_type_desc_n" key makes getString throw, which aborts the whole load.
-					text3 = resourceBundle.getString(stringBuilder.append(num3).toString());
-					if (text2 != null && text3 != null)
+					extendInfo = resourceBundle.getString(stringBuilder.append(currentIdx).toString());
+					if (extendType != null && extendInfo != null)
 					{
-						cDefNode.addDefinitionExtend(text2, text3);
+						cDefNode.addDefinitionExtend(extendType, extendInfo);
 					}
 				}
 			}
-			while (num2 == 0);
+			while (noMoreExtend == 0);
 			return cDefNode;
 		}
 
@@ -401,63 +401,63 @@ namespace com.lornetro.x3.comm.protocol.defs2
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private global::com.lornetro.x3.comm.protocol.defs.CDefUnMarshFunc loadDefsUnMarshFuncProp(global::System.String aKey, global::java.util.ResourceBundle aProp)
 		{
-			global::System.String @string = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_wFuncId").toString());
+			global::System.String funcId = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_wFuncId").toString());
 			// Both the id and the info key are required before any argument is read.
-			global::System.String text = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_funcInfo").toString());
-			int num = 0;
-			global::System.String text2 = null;
-			global::System.String text3 = null;
-			global::System.String text4 = null;
-			global::com.lornetro.x3.comm.protocol.defs.CDefUnMarshFunc cDefUnMarshFunc = new global::com.lornetro.x3.comm.protocol.defs.CDefUnMarshFunc(@string, text);
-			int num2;
+			global::System.String funcInfo = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_funcInfo").toString());
+			int argIdx = 0;
+			global::System.String argType = null;
+			global::System.String argId = null;
+			global::System.String argInfo = null;
+			global::com.lornetro.x3.comm.protocol.defs.CDefUnMarshFunc cDefUnMarshFunc = new global::com.lornetro.x3.comm.protocol.defs.CDefUnMarshFunc(funcId, funcInfo);
+			int noMoreArg;
 			do
 			{
 				// Arguments are read in index order from 0 until the first missing
 				// "<key>_arg_id_<n>", and each one must also have "_arg_type_n" and "_arg_desc_n"
 				// keys. The argument id is passed last to addDefinitionArg.
-				num2 = ((!aProp.containsKey(new global::java.lang.StringBuilder().append(aKey).append("_arg_id").append("_").append(num)
+				noMoreArg = ((!aProp.containsKey(new global::java.lang.StringBuilder().append(aKey).append("_arg_id").append("_").append(argIdx)
 					.toString())) ? 1 : 0);
-				if (num2 == 0)
+				if (noMoreArg == 0)
 				{
-					text3 = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_arg_id").append("_").append(num)
+					argId = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_arg_id").append("_").append(argIdx)
 						.toString());
-					text2 = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_arg_type").append("_").append(num)
+					argType = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_arg_type").append("_").append(argIdx)
 						.toString());
 					global::java.util.ResourceBundle resourceBundle = aProp;
 					global::java.lang.StringBuilder stringBuilder = new global::java.lang.StringBuilder().append(aKey).append("_arg_desc").append("_");
-					int num3 = num;
-					num++;
-					text4 = resourceBundle.getString(stringBuilder.append(num3).toString());
-					if (text2 != null && text4 != null)
+					int currentIdx = argIdx;
+					argIdx++;
+					argInfo = resourceBundle.getString(stringBuilder.append(currentIdx).toString());
+					if (argType != null && argInfo != null)
 					{
-						cDefUnMarshFunc.addDefinitionArg(text2, text4, text3);
+						cDefUnMarshFunc.addDefinitionArg(argType, argInfo, argId);
 					}
 				}
 			}
-			while (num2 == 0);
-			text2 = null;
-			text3 = null;
-			text4 = null;
-			num = 0;
+			while (noMoreArg == 0);
+			argType = null;
+			argId = null;
+			argInfo = null;
+			argIdx = 0;
 			// Result entries follow the same numbering and key rules: each "_result_type_n" needs
 			// a matching "_result_desc_n" or getString throws. The values read here are not
 			// attached to the returned function.
 			do
 			{
-				num2 = ((!aProp.containsKey(new global::java.lang.StringBuilder().append(aKey).append("_result_type").append("_").append(num)
+				noMoreArg = ((!aProp.containsKey(new global::java.lang.StringBuilder().append(aKey).append("_result_type").append("_").append(argIdx)
 					.toString())) ? 1 : 0);
-				if (num2 == 0)
+				if (noMoreArg == 0)
 				{
-					text3 = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_result_type").append("_").append(num)
+					argId = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_result_type").append("_").append(argIdx)
 						.toString());
 					global::java.util.ResourceBundle resourceBundle = aProp;
 					global::java.lang.StringBuilder stringBuilder = new global::java.lang.StringBuilder().append(aKey).append("_result_desc").append("_");
-					int num3 = num;
-					num++;
-					text4 = resourceBundle.getString(stringBuilder.append(num3).toString());
+					int currentIdx = argIdx;
+					argIdx++;
+					argInfo = resourceBundle.getString(stringBuilder.append(currentIdx).toString());
 				}
 			}
-			while (num2 == 0);
+			while (noMoreArg == 0);
 			return cDefUnMarshFunc;
 		}
 
@@ -475,39 +475,39 @@ namespace com.lornetro.x3.comm.protocol.defs2
 		{
 			// A missing "_id" key throws from getString, while a value that does not parse becomes
 			// -1.
-			int num = global::com.lornetro.util.CXStringUtils.strToInt(aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_id").toString()), -1);
-			global::System.String @string = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_kind").toString());
+			int actionId = global::com.lornetro.util.CXStringUtils.strToInt(aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_id").toString()), -1);
+			global::System.String kind = aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_kind").toString());
 			// Same ordering rule as for nodes: call loadDefsUnMarshFuncProp on the protocol
 			// definition before loading actions.
 			global::com.lornetro.x3.comm.protocol.defs.CDefUnMarshFunc cDefUnMarshFunc = aProtocolDef.findUnMarshFunc(aProp.getString(new global::java.lang.StringBuilder().append(aKey).append("_wFuncId").toString()));
-			global::com.lornetro.x3.comm.protocol.defs.CDefAction cDefAction = new global::com.lornetro.x3.comm.protocol.defs.CDefAction(num, @string, cDefUnMarshFunc);
-			int num2 = 0;
-			global::System.String text = null;
-			global::System.String text2 = null;
-			int num3;
+			global::com.lornetro.x3.comm.protocol.defs.CDefAction cDefAction = new global::com.lornetro.x3.comm.protocol.defs.CDefAction(actionId, kind, cDefUnMarshFunc);
+			int extendIdx = 0;
+			global::System.String extendType = null;
+			global::System.String extendInfo = null;
+			int noMoreExtend;
 			do
 			{
 				// Action extensions are keyed by the numeric action id. If "_id" could not be
 				// parsed, strToInt returned -1, and keys of the form "-1_extd_type_n" are looked
 				// up instead.
-				num3 = ((!aProp.containsKey(new global::java.lang.StringBuilder().append(num).append("_extd_type").append("_").append(num2)
+				noMoreExtend = ((!aProp.containsKey(new global::java.lang.StringBuilder().append(actionId).append("_extd_type").append("_").append(extendIdx)
 					.toString())) ? 1 : 0);
-				if (num3 == 0)
+				if (noMoreExtend == 0)
 				{
-					text = aProp.getString(new global::java.lang.StringBuilder().append(num).append("_extd_type").append("_").append(num2)
+					extendType = aProp.getString(new global::java.lang.StringBuilder().append(actionId).append("_extd_type").append("_").append(extendIdx)
 						.toString());
 					global::java.util.ResourceBundle resourceBundle = aProp;
-					global::java.lang.StringBuilder stringBuilder = new global::java.lang.StringBuilder().append(num).append("_extd_type_desc").append("_");
-					int num4 = num2;
-					num2++;
-					text2 = resourceBundle.getString(stringBuilder.append(num4).toString());
-					if (text != null && text2 != null)
+					global::java.lang.StringBuilder stringBuilder = new global::java.lang.StringBuilder().append(actionId).append("_extd_type_desc").append("_");
+					int currentIdx = extendIdx;
+					extendIdx++;
+					extendInfo = resourceBundle.getString(stringBuilder.append(currentIdx).toString());
+					if (extendType != null && extendInfo != null)
 					{
-						cDefAction.addDefinitionExtend(text, text2);
+						cDefAction.addDefinitionExtend(extendType, extendInfo);
 					}
 				}
 			}
-			while (num3 == 0);
+			while (noMoreExtend == 0);
 			return cDefAction;
 		}
 
