@@ -440,26 +440,26 @@ namespace com.lornetro.x3.comm.util
 			{
 				// At most 100 threads are examined; Thread.enumerate() copies only as many as the
 				// array holds into it, so threads beyond that cannot be found by name.
-				Thread[] array = new Thread[100];
-				int num = Thread.enumerate(array);
-				if (num > 100)
+				Thread[] threads = new Thread[100];
+				int nbThreads = Thread.enumerate(threads);
+				if (nbThreads > 100)
 				{
 					if (this.isTraceCallsOn())
 					{
 						this.traceFormated("findThread", "Too much threads: [%b]>[%d]. Limit find !", new object[]
 						{
-							Integer.valueOf(num),
+							Integer.valueOf(nbThreads),
 							Integer.valueOf(100)
 						});
 					}
-					// num is capped to the array length, so the loop below never reads past the
+					// nbThreads is capped to the array length, so the loop below never reads past the
 					// copied entries.
-					num = 100;
+					nbThreads = 100;
 				}
 				if (cTraceBuffer != null)
 				{
 					cTraceBuffer.appendMethodName("findThread");
-					cTraceBuffer.appendDescr("NbThread", num);
+					cTraceBuffer.appendDescr("NbThread", nbThreads);
 					this.pTracer.trace(this, 9, cTraceBuffer);
 					// The thread count is traced on its own, then the buffer is cleared and reused
 					// to list each thread that was inspected.
@@ -467,9 +467,9 @@ namespace com.lornetro.x3.comm.util
 					cTraceBuffer.appendMethodName("findThread");
 				}
 				int i = 0;
-				while (i < num)
+				while (i < nbThreads)
 				{
-					Thread thread = array[i];
+					Thread thread = threads[i];
 					if (thread != null)
 					{
 						string name = thread.getName();
@@ -522,9 +522,7 @@ namespace com.lornetro.x3.comm.util
 		})]
 		private void setContinue(bool aContinue)
 		{
-			bool flag = aContinue;
-			int num = flag ? 1 : 0;
-			this.pContinue = (num != 0);
+			this.pContinue = aContinue;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -630,11 +628,11 @@ namespace com.lornetro.x3.comm.util
 			// case-insensitive name match; two threads with the same name give the first one
 			// enumerated.
 			Thread thread = this.findThread(aDescriptor.getName());
-			bool flag2 = thread != null;
+			bool found = thread != null;
 			// releaseRefs() exists only on CSequence, so a thread of the same name of any other
 			// type is left alone.
-			bool flag3 = flag2 && thread is CSequence;
-			if (flag3)
+			bool isSequence = found && thread is CSequence;
+			if (isSequence)
 			{
 				if (this.isTraceDebugOn())
 				{
@@ -645,8 +643,8 @@ namespace com.lornetro.x3.comm.util
 					{
 						aDescriptor.getName()
 					});
-					cTraceBuffer.appendDescr("Found", flag2);
-					cTraceBuffer.appendDescr("isSequence", flag3);
+					cTraceBuffer.appendDescr("Found", found);
+					cTraceBuffer.appendDescr("isSequence", isSequence);
 					this.pTracer.trace(this, 9, cTraceBuffer);
 					this.pTracer.pushTraceBuffer(cTraceBuffer);
 				}
@@ -756,7 +754,7 @@ namespace com.lornetro.x3.comm.util
 			{
 				Iterator iterator = this.pDescriptors.entrySet().iterator();
 				StringBuilder stringBuilder = new StringBuilder();
-				int num = 0;
+				int nbDiedSeqs = 0;
 				// The map is a ConcurrentHashMap, so its iterator does not fail when entries are
 				// added during the pass; entries added meanwhile may or may not be seen.
 				while (iterator.hasNext())
@@ -764,16 +762,16 @@ namespace com.lornetro.x3.comm.util
 					CSequenceDescriptor cSequenceDescriptor = (CSequenceDescriptor)((Map.Entry)iterator.next()).getValue();
 					if (cSequenceDescriptor.mustBeFinalized())
 					{
-						// num counts only the descriptors that must be finalized, so it gives the
+						// nbDiedSeqs counts only the descriptors that must be finalized, so it gives the
 						// numbering in the trace, e.g. " 1 ... ; 2 ...", and not the position in
 						// the map.
-						num++;
-						if (num > 1)
+						nbDiedSeqs++;
+						if (nbDiedSeqs > 1)
 						{
 							stringBuilder.append(' ').append(';');
 						}
 						stringBuilder.append(' ');
-						stringBuilder.append(num);
+						stringBuilder.append(nbDiedSeqs);
 						cSequenceDescriptor.addDescrInSB(stringBuilder);
 						// A sequence may need finalizing without needing cleaning; it is still
 						// listed in the trace but nothing is released for it.
@@ -789,8 +787,8 @@ namespace com.lornetro.x3.comm.util
 					cTraceBuffer.appendMethodName("lookAtSeq");
 					cTraceBuffer.appendDescr("nbSeq", this.getNbSeq());
 					cTraceBuffer.appendDescr("nbDescriptors", this.pDescriptors.size());
-					cTraceBuffer.appendDescr("nbDiedSeqs", num);
-					if (num > 0)
+					cTraceBuffer.appendDescr("nbDiedSeqs", nbDiedSeqs);
+					if (nbDiedSeqs > 0)
 					{
 						cTraceBuffer.appendDescr("DiedSeqs", new string[]
 						{
@@ -867,24 +865,24 @@ namespace com.lornetro.x3.comm.util
 		{
 			try
 			{
-				Element element = aCleanerElmt.getOwnerDocument().createElement("sequences");
-				aCleanerElmt.appendChild(element);
+				Element sequencesElmt = aCleanerElmt.getOwnerDocument().createElement("sequences");
+				aCleanerElmt.appendChild(sequencesElmt);
 				// nbcreated is the total ever registered and size is the count still tracked; the
 				// difference is the number already finalized.
-				element.setAttribute("nbcreated", java.lang.String.valueOf(this.getNbSeq()));
-				element.setAttribute("size", java.lang.String.valueOf(this.pDescriptors.size()));
+				sequencesElmt.setAttribute("nbcreated", java.lang.String.valueOf(this.getNbSeq()));
+				sequencesElmt.setAttribute("size", java.lang.String.valueOf(this.pDescriptors.size()));
 				Iterator iterator = this.pDescriptors.entrySet().iterator();
-				int num = 0;
+				int idx = 0;
 				while (iterator.hasNext())
 				{
 					CSequenceDescriptor cSequenceDescriptor = (CSequenceDescriptor)((Map.Entry)iterator.next()).getValue();
-					Element element2 = aCleanerElmt.getOwnerDocument().createElement("sequence");
-					element.appendChild(element2);
+					Element sequenceElmt = aCleanerElmt.getOwnerDocument().createElement("sequence");
+					sequencesElmt.appendChild(sequenceElmt);
 					// idx is the position in the map's iteration order, starting at 0, and does
 					// not identify a sequence between two reports.
-					element2.setAttribute("idx", java.lang.String.valueOf(num));
-					cSequenceDescriptor.addXmlInfos(element2);
-					num++;
+					sequenceElmt.setAttribute("idx", java.lang.String.valueOf(idx));
+					cSequenceDescriptor.addXmlInfos(sequenceElmt);
+					idx++;
 				}
 			}
 			catch (System.Exception ex)

@@ -407,20 +407,19 @@ namespace com.lornetro.x3.comm.protocol.defs
 		public static int validExtend_1(ITracer aTracer, bool aTraceThisConnOn,
 		                                byte aLastByte_1_val)
 		{
-			int num = aTraceThisConnOn ? 1 : 0;
 			// The (sbyte) cast sign-extends, so bytes of 0x80 and above become negative and always
 			// fail the lookup.
-			int num2 = (sbyte) aLastByte_1_val;
-			int num3 = validLastByte(aTracer, num != 0, LIST_EXT_1[1], num2);
-			if (num3 > 0)
+			int lastByte1 = (sbyte) aLastByte_1_val;
+			int lookup = validLastByte(aTracer, aTraceThisConnOn, LIST_EXT_1[1], lastByte1);
+			if (lookup > 0)
 			{
 				// LASTBYTE_ND_ICL equals 16 and is used here only as a shift count. For example,
 				// 0x13 gives 0x130000 = 1245184.
-				return num2 << LASTBYTE_ND_ICL;
+				return lastByte1 << LASTBYTE_ND_ICL;
 			}
-			if (num3 < 0)
+			if (lookup < 0)
 			{
-				return num3;
+				return lookup;
 			}
 			StringBuilder stringBuilder = new StringBuilder(128);
 			stringBuilder.append("Communication protocol error. Can't decode NodeId.").append(
@@ -428,7 +427,7 @@ namespace com.lornetro.x3.comm.protocol.defs
 			stringBuilder.append("First byte does'nt match.");
 			CStringFacilities.addInStringDescr(stringBuilder, "LIST_EXT_1", 1);
 			CStringFacilities.addInStringDescr(stringBuilder, "LastByte_1_val", CBytesFacilities
-				.byte2Hexa((byte) num2));
+				.byte2Hexa((byte) lastByte1));
 			throw new CCommException(300, stringBuilder.ToString());
 		}
 
@@ -443,30 +442,29 @@ namespace com.lornetro.x3.comm.protocol.defs
 		                                byte aLastByte_1_val, int aLastByte_2_idx,
 		                                byte aLastByte_2_val)
 		{
-			int num = aTraceThisConnOn ? 1 : 0;
-			int num2 = (sbyte) aLastByte_2_val;
-			int num3 = (sbyte) aLastByte_1_val;
-			int num4 = validLastByte(aTracer, num != 0, LIST_EXT_2[aLastByte_2_idx],
-			                         num2);
-			if (num4 > 0)
+			int lastByte2 = (sbyte) aLastByte_2_val;
+			int lastByte1 = (sbyte) aLastByte_1_val;
+			int lookup = validLastByte(aTracer, aTraceThisConnOn, LIST_EXT_2[aLastByte_2_idx],
+			                         lastByte2);
+			if (lookup > 0)
 			{
 				// For example, first byte 0x0E with second byte 0x02 gives 0x0E0200 = 918016.
-				return (num3 << LASTBYTE_ND_ICL) + (num2 << 8);
+				return (lastByte1 << LASTBYTE_ND_ICL) + (lastByte2 << 8);
 			}
-			if (num4 < 0)
+			if (lookup < 0)
 			{
-				return num4;
+				return lookup;
 			}
 			StringBuilder stringBuilder = new StringBuilder(128);
 			stringBuilder.append("Communication protocol error. Can't decode NodeId.").append(
 				' ');
 			stringBuilder.append("Second byte does'nt match.");
 			CStringFacilities.addInStringDescr(stringBuilder, "LastByte_1_val", CBytesFacilities
-				.byte2Hexa((byte) num3));
+				.byte2Hexa((byte) lastByte1));
 			CStringFacilities.addInStringDescr(stringBuilder, "Extend_2_idx",
 			                                   aLastByte_2_idx);
 			CStringFacilities.addInStringDescr(stringBuilder, "LastByte_2_val", CBytesFacilities
-				.byte2Hexa((byte) num2));
+				.byte2Hexa((byte) lastByte2));
 			throw new CCommException(300, stringBuilder.ToString());
 		}
 
@@ -481,31 +479,30 @@ namespace com.lornetro.x3.comm.protocol.defs
 		                                byte aLastByte_1_val, byte aLastByte_2_val,
 		                                int aLastByte_3_idx, byte aLastByte_3_val)
 		{
-			int num = aTraceThisConnOn ? 1 : 0;
-			int num2 = (sbyte) aLastByte_3_val;
-			int num3 = (sbyte) aLastByte_1_val;
-			int num4 = (sbyte) aLastByte_2_val;
-			int num5 = validLastByte(aTracer, num != 0, LIST_EXT_3[aLastByte_3_idx], num2);
-			if (num5 > 0)
+			int lastByte3 = (sbyte) aLastByte_3_val;
+			int lastByte1 = (sbyte) aLastByte_1_val;
+			int lastByte2 = (sbyte) aLastByte_2_val;
+			int lookup = validLastByte(aTracer, aTraceThisConnOn, LIST_EXT_3[aLastByte_3_idx], lastByte3);
+			if (lookup > 0)
 			{
-				return (num3 << LASTBYTE_ND_ICL) + (num4 << 8) + num2;
+				return (lastByte1 << LASTBYTE_ND_ICL) + (lastByte2 << 8) + lastByte3;
 			}
-			if (num5 < 0)
+			if (lookup < 0)
 			{
-				return num5;
+				return lookup;
 			}
 			StringBuilder stringBuilder = new StringBuilder(128);
 			stringBuilder.append("Communication protocol error. Can't decode NodeId.").append(
 				' ');
 			stringBuilder.append("Third byte does'nt match.");
 			CStringFacilities.addInStringDescr(stringBuilder, "LastByte_1_val", CBytesFacilities
-				.byte2Hexa((byte) num3));
+				.byte2Hexa((byte) lastByte1));
 			CStringFacilities.addInStringDescr(stringBuilder, "LastByte_2_val", CBytesFacilities
-				.byte2Hexa((byte) num4));
+				.byte2Hexa((byte) lastByte2));
 			CStringFacilities.addInStringDescr(stringBuilder, "Extend_3_idx",
 			                                   aLastByte_3_idx);
 			CStringFacilities.addInStringDescr(stringBuilder, "LastByte_3_val", CBytesFacilities
-				.byte2Hexa((byte) num2));
+				.byte2Hexa((byte) lastByte3));
 			throw new CCommException(300, stringBuilder.ToString());
 		}
 
@@ -569,30 +566,30 @@ namespace com.lornetro.x3.comm.protocol.defs
 		public virtual CTraceBuffer addDescrMiniInTB(CTraceBuffer aTB)
 		{
 			aTB.appendDescr("x3func", pClientFunctionId);
-			var flag = false;
+			var hasElems = false;
 			aTB.append(" elems=[");
 			if (pDefinitionArgs != null && pDefinitionArgs.size() > 0)
 			{
 				aTB.append("hasArg").append(':').append(pDefinitionArgs.size());
-				flag = true;
+				hasElems = true;
 			}
 			if (hasDefinitionResult())
 			{
-				if (flag)
+				if (hasElems)
 				{
 					aTB.append(',');
 				}
 				aTB.append("hasResult");
-				flag = true;
+				hasElems = true;
 			}
 			if (hasDefinitionExtends())
 			{
-				if (flag)
+				if (hasElems)
 				{
 					aTB.append(',');
 				}
 				aTB.append("hasExtend");
-				flag = true;
+				hasElems = true;
 			}
 			aTB.append("]");
 			return aTB;
@@ -725,36 +722,36 @@ namespace com.lornetro.x3.comm.protocol.defs
 		internal static string decodedNodeIdInInfoString(int aNodeId)
 		{
 			var stringBuilder = new StringBuilder(48);
-			int num = 255;
+			int mask = 255;
 			// The shift by LASTBYTE_ND_ICL (16) isolates the first id byte.
-			int num2 = aNodeId >> LASTBYTE_ND_ICL & num;
-			int num3 = aNodeId >> 8 & num;
-			int num4 = aNodeId & num;
-			CBytesFacilities.addByte2HexaInSB(stringBuilder, (byte) num2);
+			int byte1 = aNodeId >> LASTBYTE_ND_ICL & mask;
+			int byte2 = aNodeId >> 8 & mask;
+			int byte3 = aNodeId & mask;
+			CBytesFacilities.addByte2HexaInSB(stringBuilder, (byte) byte1);
 			stringBuilder.append('{');
-			if (num2 < 10)
+			if (byte1 < 10)
 			{
 				stringBuilder.append('0');
 			}
-			stringBuilder.append(num2).append('}');
-			CBytesFacilities.addByte2HexaInSB(stringBuilder, (byte) num3);
+			stringBuilder.append(byte1).append('}');
+			CBytesFacilities.addByte2HexaInSB(stringBuilder, (byte) byte2);
 			stringBuilder.append('{');
-			if (num3 < 10)
+			if (byte2 < 10)
 			{
 				stringBuilder.append('0');
 			}
-			stringBuilder.append(num3).append('}');
+			stringBuilder.append(byte2).append('}');
 			// A zero third byte means a two-byte id, so it is shown as a placeholder rather than
 			// as "00{00}".
-			if (num4 > 0)
+			if (byte3 > 0)
 			{
-				CBytesFacilities.addByte2HexaInSB(stringBuilder, (byte) num4);
+				CBytesFacilities.addByte2HexaInSB(stringBuilder, (byte) byte3);
 				stringBuilder.append('{');
-				if (num4 < 10)
+				if (byte3 < 10)
 				{
 					stringBuilder.append('0');
 				}
-				stringBuilder.append(num4).append('}');
+				stringBuilder.append(byte3).append('}');
 			}
 			else
 			{
@@ -788,16 +785,16 @@ namespace com.lornetro.x3.comm.protocol.defs
 		[LineNumberTable(new byte[] { 158, 144, 66, 131, 138, 101, 138, 165 })]
 		private static int calcHeaderSize(int aNodeId)
 		{
-			var num = 4;
+			var headerSize = 4;
 			if ((aNodeId & 65280) != 0)
 			{
-				num++;
+				headerSize++;
 				if ((aNodeId & 255) != 0)
 				{
-					num++;
+					headerSize++;
 				}
 			}
-			return num;
+			return headerSize;
 		}
 
 		[LineNumberTable(new byte[]
@@ -806,17 +803,17 @@ namespace com.lornetro.x3.comm.protocol.defs
 		                 	})]
 		private static byte[] initBytesId(int aIdSize, int aId)
 		{
-			var array = new byte[aIdSize];
-			array[0] = (byte) (aId >> LASTBYTE_ND_ICL & 255);
+			var bytesId = new byte[aIdSize];
+			bytesId[0] = (byte) (aId >> LASTBYTE_ND_ICL & 255);
 			if (aIdSize > 1)
 			{
-				array[1] = (byte) (aId >> 8 & 255);
+				bytesId[1] = (byte) (aId >> 8 & 255);
 				if (aIdSize > 2)
 				{
-					array[2] = (byte) (aId & 255);
+					bytesId[2] = (byte) (aId & 255);
 				}
 			}
-			return array;
+			return bytesId;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -828,18 +825,18 @@ namespace com.lornetro.x3.comm.protocol.defs
 		internal virtual void setKind(string aKindFull)
 		{
 			var stringTokenizer = new StringTokenizer(aKindFull, ",");
-			var num = 0;
+			var nbKind = 0;
 			while (true)
 			{
 				if (!stringTokenizer.hasMoreTokens())
 				{
 					break;
 				}
-				var str = stringTokenizer.nextToken();
-				pKind[num] = java.lang.String.instancehelper_charAt(str, 0);
-				num++;
+				var kind = stringTokenizer.nextToken();
+				pKind[nbKind] = java.lang.String.instancehelper_charAt(kind, 0);
+				nbKind++;
 			}
-			pNbKind = num;
+			pNbKind = nbKind;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -978,19 +975,18 @@ namespace com.lornetro.x3.comm.protocol.defs
 		                 	})]
 		internal virtual bool isKind(char aKind)
 		{
-			var i = aKind;
-			var num = 0;
+			var idx = 0;
 			while (true)
 			{
-				if (num >= pNbKind)
+				if (idx >= pNbKind)
 				{
 					break;
 				}
-				if (pKind[num] == i)
+				if (pKind[idx] == aKind)
 				{
 					return true;
 				}
-				num++;
+				idx++;
 			}
 			return false;
 		}
@@ -1019,18 +1015,17 @@ namespace com.lornetro.x3.comm.protocol.defs
 				{
 					break;
 				}
-				var num = aListOfLastByteStruct[i];
+				var entry = aListOfLastByteStruct[i];
 				// Only the low byte of the entry is compared. The caller passes a sign-extended
 				// byte, so values above 0x7F are negative and never equal a masked entry.
-				if ((num & 255) == aLastByte)
+				if ((entry & 255) == aLastByte)
 				{
 					result = aLastByte;
-					var flag = isNodeExtended(num);
-					if (flag != false)
+					if (isNodeExtended(entry))
 					{
 						// A negative result tells the caller to read one more byte and check it
 						// against the table at that index.
-						result = extractIndex(num)*-1;
+						result = extractIndex(entry)*-1;
 					}
 					return result;
 				}

@@ -55,26 +55,26 @@ namespace com.lornetro.x3.comm.protocol.defs
 		{
 			CStringFacilities.addInStringDescr(aSB, "nb", size());
 			CStringFacilities.addInStringDescr(aSB, "len", getLengthOfExtends());
-			int num = size();
-			int num2 = 0;
+			int count = size();
+			int idx = 0;
 			CDefNodeExtend cDefNodeExtend;
 			try
 			{
 				while (true)
 				{
-					if (num2 >= num)
+					if (idx >= count)
 					{
 						break;
 					}
-					cDefNodeExtend = (CDefNodeExtend)get(num2);
-					CStringFacilities.addInStringDescr(aSB, java.lang.String.valueOf(num2), cDefNodeExtend);
-					num2++;
+					cDefNodeExtend = (CDefNodeExtend)get(idx);
+					CStringFacilities.addInStringDescr(aSB, java.lang.String.valueOf(idx), cDefNodeExtend);
+					idx++;
 				}
 			}
 			catch (System.Exception ex)
 			{
-				System.Exception i = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				CStringFacilities.addInStringDescr(aSB, java.lang.String.valueOf(num2), new StringBuilder().append(CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(i))).append(" : ").append(java.lang.Throwable.instancehelper_getMessage(i)).toString());
+				System.Exception e = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				CStringFacilities.addInStringDescr(aSB, java.lang.String.valueOf(idx), new StringBuilder().append(CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(e))).append(" : ").append(java.lang.Throwable.instancehelper_getMessage(e)).toString());
 			}
 			return aSB;
 		}
@@ -90,26 +90,26 @@ namespace com.lornetro.x3.comm.protocol.defs
 		{
 			aTB.appendDescr("nb", size());
 			aTB.appendDescr("len", getLengthOfExtends());
-			int num = size();
-			int num2 = 0;
+			int count = size();
+			int idx = 0;
 			CDefNodeExtend cDefNodeExtend;
 			try
 			{
 				while (true)
 				{
-					if (num2 >= num)
+					if (idx >= count)
 					{
 						break;
 					}
-					cDefNodeExtend = (CDefNodeExtend)get(num2);
-					aTB.appendDescr(java.lang.String.valueOf(num2), cDefNodeExtend);
-					num2++;
+					cDefNodeExtend = (CDefNodeExtend)get(idx);
+					aTB.appendDescr(java.lang.String.valueOf(idx), cDefNodeExtend);
+					idx++;
 				}
 			}
 			catch (System.Exception ex)
 			{
-				System.Exception i = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				aTB.appendDescr(java.lang.String.valueOf(num2), new string[1] { new StringBuilder().append(CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(i))).append(" : ").append(java.lang.Throwable.instancehelper_getMessage(i)).toString() });
+				System.Exception e = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				aTB.appendDescr(java.lang.String.valueOf(idx), new string[1] { new StringBuilder().append(CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(e))).append(" : ").append(java.lang.Throwable.instancehelper_getMessage(e)).toString() });
 			}
 			return aTB;
 		}
@@ -124,18 +124,18 @@ namespace com.lornetro.x3.comm.protocol.defs
 		})]
 		public virtual int getLengthOfDescr()
 		{
-			int num = 32;
-			int num2 = size();
-			int num3 = 0;
+			int len = 32;
+			int count = size();
+			int idx = 0;
 			while (true)
 			{
-				if (num3 >= num2)
+				if (idx >= count)
 				{
-					return num;
+					return len;
 				}
-				num = ((IDescriber)get(num3)).getLengthOfDescr();
+				len = ((IDescriber)get(idx)).getLengthOfDescr();
 				
-				num3++;
+				idx++;
 			}
 		}
 		
@@ -148,20 +148,20 @@ namespace com.lornetro.x3.comm.protocol.defs
 		})]
 		internal virtual int getLengthOfXml()
 		{
-			int num = 32;
-			int num2 = size();
-			int num3 = 0;
+			int len = 32;
+			int count = size();
+			int idx = 0;
 			while (true)
 			{
-				if (num3 >= num2)
+				if (idx >= count)
 				{
 					break;
 				}
-				num = ((com.lornetro.x3.comm.protocol.defs.CDefNodeExtend)get(num3)).getLengthOfXml();
+				len = ((com.lornetro.x3.comm.protocol.defs.CDefNodeExtend)get(idx)).getLengthOfXml();
 				
-				num3++;
+				idx++;
 			}
-			return num;
+			return len;
 		}
 		
 		// Sum of element lengths. With only extensions this is minus the count, for example three
@@ -174,20 +174,20 @@ namespace com.lornetro.x3.comm.protocol.defs
 		})]
 		internal virtual int getLengthOfExtends()
 		{
-			int num = 0;
-			int num2 = size();
-			int num3 = 0;
+			int len = 0;
+			int count = size();
+			int idx = 0;
 			while (true)
 			{
-				if (num3 >= num2)
+				if (idx >= count)
 				{
 					break;
 				}
-				num += ((com.lornetro.x3.comm.protocol.defs.CDefNodeExtend)get(num3)).getLength();
+				len += ((com.lornetro.x3.comm.protocol.defs.CDefNodeExtend)get(idx)).getLength();
 				
-				num3++;
+				idx++;
 			}
-			return num;
+			return len;
 		}
 		
 		// Appends each element's self-closing ext tag in list order, with no wrapper element.
@@ -198,16 +198,16 @@ namespace com.lornetro.x3.comm.protocol.defs
 		})]
 		internal virtual StringBuilder addXmlViewInBuffer(StringBuilder aSB)
 		{
-			int num = size();
-			int num2 = 0;
+			int count = size();
+			int idx = 0;
 			while (true)
 			{
-				if (num2 >= num)
+				if (idx >= count)
 				{
 					return aSB;
 				}
-				((com.lornetro.x3.comm.protocol.defs.CDefNodeExtend)get(num2)).addXmlViewInBuffer(aSB);
-				num2++;
+				((com.lornetro.x3.comm.protocol.defs.CDefNodeExtend)get(idx)).addXmlViewInBuffer(aSB);
+				idx++;
 			}
 		}
 		
@@ -220,18 +220,18 @@ namespace com.lornetro.x3.comm.protocol.defs
 		})]
 		internal virtual int[] getLengthsInIntArray()
 		{
-			int num = size();
-			int[] array = new int[num];
-			int num2 = 0;
+			int count = size();
+			int[] lengths = new int[count];
+			int idx = 0;
 			while (true)
 			{
-				if (num2 >= num)
+				if (idx >= count)
 				{
-					return array;
+					return lengths;
 				}
-				array[num2] = ((CDefNodeExtend)get(num2)).getLength();
+				lengths[idx] = ((CDefNodeExtend)get(idx)).getLength();
 				
-				num2++;
+				idx++;
 			}
 		}
 		
@@ -245,21 +245,21 @@ namespace com.lornetro.x3.comm.protocol.defs
 		public virtual string getLengthsInString()
 		{
 			StringBuilder stringBuilder = new StringBuilder();
-			int num = size();
-			int num2 = 0;
+			int count = size();
+			int idx = 0;
 			while (true)
 			{
-				if (num2 >= num)
+				if (idx >= count)
 				{
 					return stringBuilder.toString();
 				}
-				if (num2 > 0)
+				if (idx > 0)
 				{
 					stringBuilder.append(',');
 				}
-				stringBuilder.append(((CDefNodeExtend)get(num2)).getLength());
+				stringBuilder.append(((CDefNodeExtend)get(idx)).getLength());
 				
-				num2++;
+				idx++;
 			}
 		}
 		
