@@ -283,8 +283,7 @@ namespace com.lornetro.x3.comm.protocol
         })]
         private void setOpened(bool aOpened)
         {
-            int num = aOpened ? 1 : 0;
-            pOpened = (num != 0);
+            pOpened = aOpened;
             // Same barrier as in the constructor, so readers of isOpened() see the new value.
             System.Threading.Thread.MemoryBarrier();
         }

@@ -510,10 +510,9 @@ namespace com.lornetro.x3.comm.protocol
 		/// </summary>
 		public virtual void setLinger(bool aLingerOn, int aLingerTimeout)
 		{
-            int i = aLingerOn ? 1 : 0;
             if (pSocket != null)
             {
-                pSocket.setSoLinger(i != 0, aLingerTimeout);
+                pSocket.setSoLinger(aLingerOn, aLingerTimeout);
             }
         }
 
@@ -876,8 +875,7 @@ namespace com.lornetro.x3.comm.protocol
         [MethodImpl(MethodImplOptions.Synchronized)]
 		private void setContinue(bool aContinue)
 		{
-            int i = aContinue ? 1 : 0;
-            pContinue = i != 0;
+            pContinue = aContinue;
         }
 
 		private void setContinueToFalse()
@@ -1303,18 +1301,17 @@ namespace com.lornetro.x3.comm.protocol
 
         public virtual void setTraceThisConnection(bool aFlag)
         {
-            int i = aFlag ? 1 : 0;
             if (pTracer.traceLevelFilter(1))
             {
                 CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
 
                 aTraceBuffer.appendMethodName("setTraceThisConnection");
-                aTraceBuffer.appendDescr("traceOn", i != 0);
+                aTraceBuffer.appendDescr("traceOn", aFlag);
                 pTracer.trace(this, 1, aTraceBuffer);
                 pTracer.pushTraceBuffer(aTraceBuffer);
             }
-            pTraceThisConnection = (i != 0);
-            pConnectionBuffer.setTraceThisBufferOn(i != 0);
+            pTraceThisConnection = aFlag;
+            pConnectionBuffer.setTraceThisBufferOn(aFlag);
         }
 
         /// <summary>

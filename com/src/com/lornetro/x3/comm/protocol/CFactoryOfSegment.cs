@@ -156,11 +156,10 @@ namespace com.lornetro.x3.comm.protocol
 		[ThrowsAttribute(new global::System.String[] { "com.lornetro.x3.comm.util.CCommException" })]
 		private static CSegment buildSegmentNode(ITracer aTracer, bool aTraceThisConnOn, int aRemoteProtocolNum, CConnectionBuffer aConnBuffer, long aNumPreviousSegment)
 		{
-			int flag = (aTraceThisConnOn ? 1 : 0);
 			int availableBytes = aConnBuffer.getAvailableBytes();
 			if (availableBytes < SEGNODE_HEADER_BASE_SIZE)
 			{
-				if (flag != 0 && aTracer.traceLevelFilter(9))
+				if (aTraceThisConnOn && aTracer.traceLevelFilter(9))
 				{
 					// Trace buffers come from the tracer's pool and must be pushed back after use.
 					CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
@@ -182,7 +181,7 @@ namespace com.lornetro.x3.comm.protocol
 			// not present in the segment.
 			if (num4 < 5)
 			{
-				if (flag != 0 && aTracer.traceLevelFilter(9))
+				if (aTraceThisConnOn && aTracer.traceLevelFilter(9))
 				{
 					CTraceBuffer cTraceBuffer2 = aTracer.popTraceBuffer();
 					cTraceBuffer2.appendMethodName(LIB_METHOD_BUILDSEGNODE);
@@ -198,14 +197,14 @@ namespace com.lornetro.x3.comm.protocol
 			sbyte b = (sbyte)aConnBuffer.getByteAfterReadOffset(3);
 			// A negative result from validExtend_1 flags that the id continues into the next byte;
 			// its magnitude is carried into validExtend_2.
-			int num6 = com.lornetro.x3.comm.protocol.defs.CDefNode.validExtend_1(aTracer, flag != 0, (byte)b);
+			int num6 = com.lornetro.x3.comm.protocol.defs.CDefNode.validExtend_1(aTracer, aTraceThisConnOn, (byte)b);
 			int num7 = 0;
 			if (num6 < 0)
 			{
 				num7 = num6 * -1;
 			}
 			sbyte b2 = (sbyte)aConnBuffer.getByteAfterReadOffset(4);
-			num6 = com.lornetro.x3.comm.protocol.defs.CDefNode.validExtend_2(aTracer, flag != 0, (byte)b, num7, (byte)b2);
+			num6 = com.lornetro.x3.comm.protocol.defs.CDefNode.validExtend_2(aTracer, aTraceThisConnOn, (byte)b, num7, (byte)b2);
 			int num8 = 0;
 			if (num6 < 0)
 			{
@@ -223,7 +222,7 @@ namespace com.lornetro.x3.comm.protocol
 			{
 				if (num4 < 6)
 				{
-					if (flag != 0 && aTracer.traceLevelFilter(10))
+					if (aTraceThisConnOn && aTracer.traceLevelFilter(10))
 					{
 						CTraceBuffer cTraceBuffer3 = aTracer.popTraceBuffer();
 						cTraceBuffer3.appendMethodName(LIB_METHOD_BUILDSEGNODE);
@@ -237,13 +236,13 @@ namespace com.lornetro.x3.comm.protocol
 					// missing, so callers must handle a null segment.
 					return null;
 				}
-				num5 = com.lornetro.x3.comm.protocol.defs.CDefNode.validExtend_3(aTracer, flag != 0, (byte)b, (byte)b2, num8, (byte)(sbyte)aConnBuffer.getByteAfterReadOffset(5));
+				num5 = com.lornetro.x3.comm.protocol.defs.CDefNode.validExtend_3(aTracer, aTraceThisConnOn, (byte)b, (byte)b2, num8, (byte)(sbyte)aConnBuffer.getByteAfterReadOffset(5));
 				num += 3;
 			}
 			CDefNode cDefNode = com.lornetro.x3.comm.protocol.defs2.CProtocolDefs.getProtocoleDefs().getProtocolDef(aRemoteProtocolNum).findNode(aTracer, num5);
 			// A missing definition forces the trace whenever this connection's tracing is on,
 			// whatever the level, and the raw available bytes are dumped with it.
-			if (flag != 0 && (aTracer.traceLevelFilter(10) || cDefNode == null))
+			if (aTraceThisConnOn && (aTracer.traceLevelFilter(10) || cDefNode == null))
 			{
 				CTraceBuffer cTraceBuffer4 = aTracer.popTraceBuffer();
 				cTraceBuffer4.appendMethodName(LIB_METHOD_BUILDSEGNODE);
@@ -273,9 +272,9 @@ namespace com.lornetro.x3.comm.protocol
 				}
 				if (cDefNode.hasDefinitionExtends())
 				{
-					return new CSegmentNodeExtended(aTracer, flag != 0, aRemoteProtocolNum, cDefNode, num, num3);
+					return new CSegmentNodeExtended(aTracer, aTraceThisConnOn, aRemoteProtocolNum, cDefNode, num, num3);
 				}
-				return new CSegmentNode(aTracer, flag != 0, aRemoteProtocolNum, cDefNode, num, num3);
+				return new CSegmentNode(aTracer, aTraceThisConnOn, aRemoteProtocolNum, cDefNode, num, num3);
 			}
 			catch (global::System.Exception e)
 			{
@@ -302,8 +301,7 @@ namespace com.lornetro.x3.comm.protocol
 		[ThrowsAttribute(new global::System.String[] { "com.lornetro.x3.comm.util.CCommException" })]
 		private static CSegment buildSegmentAction(ITracer aTracer, bool aTraceThisConnOn, int aRemoteProtocolNum, CConnectionBuffer aConnBuffer, long aNumPreviousSegment)
 		{
-			int flag = (aTraceThisConnOn ? 1 : 0);
-			if (flag != 0 && aTracer.traceLevelFilter(10))
+			if (aTraceThisConnOn && aTracer.traceLevelFilter(10))
 			{
 				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(LIB_METHOD_BUILDSEGACT);
@@ -314,7 +312,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			// Passes the raw buffer with its read offset, so parsing starts at the first unread
 			// byte and sees at most the available bytes.
-			return buildSegmentAction(aTracer, flag != 0, aRemoteProtocolNum, aConnBuffer.getBuffer(), aConnBuffer.getReadOffset(), aConnBuffer.getAvailableBytes());
+			return buildSegmentAction(aTracer, aTraceThisConnOn, aRemoteProtocolNum, aConnBuffer.getBuffer(), aConnBuffer.getReadOffset(), aConnBuffer.getAvailableBytes());
 		}
 
 		[LineNumberTable(new byte[]
@@ -339,9 +337,8 @@ namespace com.lornetro.x3.comm.protocol
 		[ThrowsAttribute(new global::System.String[] { "com.lornetro.x3.comm.util.CCommException" })]
 		private static CSegment buildSegmentBinary(ITracer aTracer, bool aTraceThisConnOn, CConnectionBuffer aConnBuffer, long aNumPreviousSegment, int aSizeOfReadSeg)
 		{
-			int flag = (aTraceThisConnOn ? 1 : 0);
 			int availableBytes = aConnBuffer.getAvailableBytes();
-			if (flag != 0 && aTracer.traceLevelFilter(10))
+			if (aTraceThisConnOn && aTracer.traceLevelFilter(10))
 			{
 				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("buildSegmentBinary");
@@ -353,7 +350,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			// The segment size comes from the caller's aSizeOfReadSeg, not from the buffer
 			// contents.
-			return new CSegmentBinary(aTracer, flag != 0, aSizeOfReadSeg);
+			return new CSegmentBinary(aTracer, aTraceThisConnOn, aSizeOfReadSeg);
 		}
 
 		[LineNumberTable(new byte[]
@@ -376,8 +373,7 @@ namespace com.lornetro.x3.comm.protocol
 		[ThrowsAttribute(new global::System.String[] { "com.lornetro.x3.comm.util.CCommException" })]
 		private static CSegment buildSegmentLaunch(ITracer aTracer, bool aTraceThisConnOn, CConnectionBuffer aConnBuffer, long aNumPreviousSegment, int aSizeOfReadSeg)
 		{
-			int flag = (aTraceThisConnOn ? 1 : 0);
-			if (flag != 0 && aTracer.traceLevelFilter(10))
+			if (aTraceThisConnOn && aTracer.traceLevelFilter(10))
 			{
 				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("buildSegmentLaunch");
@@ -387,7 +383,7 @@ namespace com.lornetro.x3.comm.protocol
 				aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer);
 				aTracer.pushTraceBuffer(cTraceBuffer);
 			}
-			return new CSegmentLaunch(aTracer, flag != 0);
+			return new CSegmentLaunch(aTracer, aTraceThisConnOn);
 		}
 
 		[LineNumberTable(new byte[]
@@ -410,8 +406,7 @@ namespace com.lornetro.x3.comm.protocol
 		[ThrowsAttribute(new global::System.String[] { "com.lornetro.x3.comm.util.CCommException" })]
 		private static CSegment buildSegmentLine(ITracer aTracer, bool aTraceThisConnOn, CConnectionBuffer aConnBuffer, long aNumPreviousSegment, int aSizeOfReadSeg)
 		{
-			int flag = (aTraceThisConnOn ? 1 : 0);
-			if (flag != 0 && aTracer.traceLevelFilter(10))
+			if (aTraceThisConnOn && aTracer.traceLevelFilter(10))
 			{
 				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("buildSegmentLine");
@@ -421,7 +416,7 @@ namespace com.lornetro.x3.comm.protocol
 				aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer);
 				aTracer.pushTraceBuffer(cTraceBuffer);
 			}
-			return new CSegmentLine(aTracer, flag != 0);
+			return new CSegmentLine(aTracer, aTraceThisConnOn);
 		}
 
 		[LineNumberTable(new byte[]
@@ -444,9 +439,8 @@ namespace com.lornetro.x3.comm.protocol
 		[ThrowsAttribute(new global::System.String[] { "com.lornetro.x3.comm.util.CCommException" })]
 		private static CSegment buildSegmentFlow(ITracer aTracer, bool aTraceThisConnOn, CConnectionBuffer aConnBuffer, long aNumPreviousSegment)
 		{
-			int flag = (aTraceThisConnOn ? 1 : 0);
 			int availableBytes = aConnBuffer.getAvailableBytes();
-			if (flag != 0 && aTracer.traceLevelFilter(10))
+			if (aTraceThisConnOn && aTracer.traceLevelFilter(10))
 			{
 				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("buildSegmentFlow");
@@ -456,7 +450,7 @@ namespace com.lornetro.x3.comm.protocol
 				aTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			// A flow segment takes every byte currently available as its size.
-			return new CSegmentFlow(aTracer, flag != 0, availableBytes);
+			return new CSegmentFlow(aTracer, aTraceThisConnOn, availableBytes);
 		}
 
 		[LineNumberTable(new byte[]
@@ -519,8 +513,7 @@ namespace com.lornetro.x3.comm.protocol
 		[ThrowsAttribute(new global::System.String[] { "com.lornetro.x3.comm.util.CCommException" })]
 		internal static CSegmentAction buildSegmentAction(ITracer aTracer, bool aTraceThisConnOn, int aRemoteProtocolNum, byte[] aBuffer, int aOffset, int aLong)
 		{
-			int flag = (aTraceThisConnOn ? 1 : 0);
-			if (flag != 0 && aTracer.traceLevelFilter(10))
+			if (aTraceThisConnOn && aTracer.traceLevelFilter(10))
 			{
 				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(LIB_METHOD_BUILDSEGACT);
@@ -554,7 +547,7 @@ namespace com.lornetro.x3.comm.protocol
 				}
 				int actionId = CBytesFacilities.bytesToShort(aBuffer, aOffset + streamSize + SEGACT_HEADER_LONG_SIZE);
 				
-				if (flag != 0 && aTracer.traceLevelFilter(10))
+				if (aTraceThisConnOn && aTracer.traceLevelFilter(10))
 				{
 					CTraceBuffer cTraceBuffer2 = aTracer.popTraceBuffer();
 					cTraceBuffer2.appendMethodName(LIB_METHOD_BUILDSEGACT);
@@ -564,12 +557,12 @@ namespace com.lornetro.x3.comm.protocol
 					aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer2);
 					aTracer.pushTraceBuffer(cTraceBuffer2);
 				}
-				CStructIstDatas cStructIstDatas = new CStructIstDatas(aTracer, flag != 0, aRemoteProtocolNum, aBuffer, aOffset, streamSize, aRemoteProtocolNum);
+				CStructIstDatas cStructIstDatas = new CStructIstDatas(aTracer, aTraceThisConnOn, aRemoteProtocolNum, aBuffer, aOffset, streamSize, aRemoteProtocolNum);
 				// The 2-byte length after the stream counts the bytes that follow it. Example:
 				// streamSize 10 and length 6 give a complete size of 10 + 2 + 6 = 18.
 				int num2 = CBytesFacilities.bytesToShort(aBuffer, aOffset + streamSize);
 				int num3 = streamSize + SEGACT_HEADER_LONG_SIZE + num2;
-				if (flag != 0 && aTracer.traceLevelFilter(10))
+				if (aTraceThisConnOn && aTracer.traceLevelFilter(10))
 				{
 					CTraceBuffer cTraceBuffer3 = aTracer.popTraceBuffer();
 					cTraceBuffer3.appendMethodName(LIB_METHOD_BUILDSEGACT);
@@ -583,9 +576,9 @@ namespace com.lornetro.x3.comm.protocol
 				// definition, unlike nodes, which fall back to a default.
 				if (cDefAction != null && cDefAction.hasDefinitionExtends())
 				{
-					return new CSegmentActionExtended(aTracer, flag != 0, aRemoteProtocolNum, actionId, cDefAction, cStructIstDatas, num, num3);
+					return new CSegmentActionExtended(aTracer, aTraceThisConnOn, aRemoteProtocolNum, actionId, cDefAction, cStructIstDatas, num, num3);
 				}
-				return new CSegmentAction(aTracer, flag != 0, aRemoteProtocolNum, actionId, cDefAction, cStructIstDatas, num, num3);
+				return new CSegmentAction(aTracer, aTraceThisConnOn, aRemoteProtocolNum, actionId, cDefAction, cStructIstDatas, num, num3);
 			}
 			catch (global::System.Exception e)
 			{
@@ -622,11 +615,10 @@ namespace com.lornetro.x3.comm.protocol
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static CSegmentAction buildSegmentAction(ITracer aTracer, bool aTraceThisConnOn, int aRemoteProtocolNum, int aActionId, CStructIstDatas aIstDatas)
 		{
-			int flag = (aTraceThisConnOn ? 1 : 0);
 			CTraceBuffer cTraceBuffer;
 			// This overload gates its traces on isTraceDebugOn instead of traceLevelFilter(10),
 			// unlike the byte-parsing builders.
-			if (flag != 0 && aTracer.isTraceDebugOn())
+			if (aTraceThisConnOn && aTracer.isTraceDebugOn())
 			{
 				cTraceBuffer = aTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(LIB_METHOD_BUILDSEGACT);
@@ -637,7 +629,7 @@ namespace com.lornetro.x3.comm.protocol
 				aTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			CDefAction cDefAction = com.lornetro.x3.comm.protocol.defs2.CProtocolDefs.getProtocoleDefs().getProtocolDef(aRemoteProtocolNum).findAction(aTracer, aActionId);
-			if (flag != 0 && aTracer.isTraceDebugOn())
+			if (aTraceThisConnOn && aTracer.isTraceDebugOn())
 			{
 				cTraceBuffer = aTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(LIB_METHOD_BUILDSEGACT);
@@ -648,9 +640,9 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			if (cDefAction == null || !cDefAction.hasDefinitionExtends())
 			{
-				return new CSegmentAction(aTracer, flag != 0, aRemoteProtocolNum, aActionId, cDefAction, aIstDatas);
+				return new CSegmentAction(aTracer, aTraceThisConnOn, aRemoteProtocolNum, aActionId, cDefAction, aIstDatas);
 			}
-			return new CSegmentActionExtended(aTracer, flag != 0, aRemoteProtocolNum, aActionId, cDefAction, aIstDatas);
+			return new CSegmentActionExtended(aTracer, aTraceThisConnOn, aRemoteProtocolNum, aActionId, cDefAction, aIstDatas);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -686,31 +678,30 @@ namespace com.lornetro.x3.comm.protocol
 		[ThrowsAttribute(new global::System.String[] { "com.lornetro.x3.comm.util.CCommException" })]
 		internal static CSegment buildSegment(ITracer aTracer, bool aTraceThisConnOn, ESegmentKind aKindOfReadSeg, int aRemoteProtocolNum, CConnectionBuffer aConnBuffer, long aNumPreviousSegment, int aSizeOfReadSeg)
 		{
-			int num = (aTraceThisConnOn ? 1 : 0);
 			try
 			{
 				if (aKindOfReadSeg.isSegmentNode())
 				{
-					return buildSegmentNode(aTracer, num != 0, aRemoteProtocolNum, aConnBuffer, aNumPreviousSegment);
+					return buildSegmentNode(aTracer, aTraceThisConnOn, aRemoteProtocolNum, aConnBuffer, aNumPreviousSegment);
 				}
 				if (aKindOfReadSeg.isSegmentAction())
 				{
-					return buildSegmentAction(aTracer, num != 0, aRemoteProtocolNum, aConnBuffer, aNumPreviousSegment);
+					return buildSegmentAction(aTracer, aTraceThisConnOn, aRemoteProtocolNum, aConnBuffer, aNumPreviousSegment);
 				}
 				if (aKindOfReadSeg.isSegmentBinary())
 				{
-					return buildSegmentBinary(aTracer, num != 0, aConnBuffer, aNumPreviousSegment, aSizeOfReadSeg);
+					return buildSegmentBinary(aTracer, aTraceThisConnOn, aConnBuffer, aNumPreviousSegment, aSizeOfReadSeg);
 				}
 				if (aKindOfReadSeg.isSegmentLaunch())
 				{
-					return buildSegmentLaunch(aTracer, num != 0, aConnBuffer, aNumPreviousSegment, aSizeOfReadSeg);
+					return buildSegmentLaunch(aTracer, aTraceThisConnOn, aConnBuffer, aNumPreviousSegment, aSizeOfReadSeg);
 				}
 				if (aKindOfReadSeg.isSegmentLine())
 				{
-					return buildSegmentLine(aTracer, num != 0, aConnBuffer, aNumPreviousSegment, aSizeOfReadSeg);
+					return buildSegmentLine(aTracer, aTraceThisConnOn, aConnBuffer, aNumPreviousSegment, aSizeOfReadSeg);
 				}
 				// Any kind not matched above is treated as a flow segment.
-				return buildSegmentFlow(aTracer, num != 0, aConnBuffer, aNumPreviousSegment);
+				return buildSegmentFlow(aTracer, aTraceThisConnOn, aConnBuffer, aNumPreviousSegment);
 			}
 			catch (CCommException)
 			{
@@ -733,10 +724,9 @@ namespace com.lornetro.x3.comm.protocol
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static CSegmentAction buildSegmentAction(ITracer aTracer, bool aTraceThisConnOn, int aRemoteProtocolNum, int aActionId)
 		{
-			int flag = (aTraceThisConnOn ? 1 : 0);
 			// Builds the action over a new CStructIstDatas made from only the tracer and the
 			// protocol number.
-			return buildSegmentAction(aTracer, flag != 0, aRemoteProtocolNum, aActionId, new CStructIstDatas(aTracer, flag != 0, aRemoteProtocolNum));
+			return buildSegmentAction(aTracer, aTraceThisConnOn, aRemoteProtocolNum, aActionId, new CStructIstDatas(aTracer, aTraceThisConnOn, aRemoteProtocolNum));
 		}
 
 		[LineNumberTable(new byte[]

@@ -127,16 +127,15 @@ namespace com.lornetro.x3.comm.protocol
 		{
 			// The flag is stored after the trace, so the trace reports the new value while tracing
 			// still follows the old one.
-			int num = aFlag ? 1 : 0;
 			if (this.pTracer.isTraceCallsOn())
 			{
 				CTraceBuffer ctraceBuffer = this.pTracer.popTraceBuffer();
 				ctraceBuffer.appendMethodName("setTraceThisListner");
-				ctraceBuffer.appendDescr("traceOn", num != 0);
+				ctraceBuffer.appendDescr("traceOn", aFlag);
 				this.pTracer.trace(this, 1, ctraceBuffer);
 				this.pTracer.pushTraceBuffer(ctraceBuffer);
 			}
-			this.pTraceThisListner = (num != 0);
+			this.pTraceThisListner = aFlag;
 		}
 
 		private string getLibListner(int aIdx)

@@ -47,7 +47,6 @@ namespace com.lornetro.x3.comm.protocol
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 106, 97, 67, 163, byte.MaxValue, 1, 73, 227, 57, 162, 146, 105, 201, 169, 145, 105, 110, 120, 116, 111, 112, 201 })]
 		internal static int getSerializedLengthUTF8([In][Out] ITracer aTracer, bool aTraceThisArgOn, [In][Out] string aValue)
 		{
-			int i = aTraceThisArgOn ? 1 : 0;
 			int num = 0;
 			try
 			{
@@ -61,7 +60,7 @@ namespace com.lornetro.x3.comm.protocol
 				num = java.lang.String.instancehelper_getBytes(aValue).Length;
 			}
 			num += STRING_HEADER_UTF8_LENGTH;
-			if (i != 0 && aTracer.traceLevelFilter(10))
+			if (aTraceThisArgOn && aTracer.traceLevelFilter(10))
 			{
 				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("getSerializedLengthUTF8");
@@ -172,7 +171,6 @@ namespace com.lornetro.x3.comm.protocol
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 43, 65, 73, 163, byte.MaxValue, 1, 70, 227, 60, 130, 105, 201, 148, 105, 110, 121, 117, 112, 112, 111, 112, 201, 110, 113 })]
 		internal static int serializeStringUTF8([In][Out] ITracer aTracer, bool aTraceThisArgOn, [In][Out] byte[] aStream, int aOffset, [In][Out] string aValue)
 		{
-			int i = aTraceThisArgOn ? 1 : 0;
 			byte[] array = null;
 			try
 			{
@@ -184,7 +182,7 @@ namespace com.lornetro.x3.comm.protocol
 				aValue = CException.eMiniInString(e);
 				array = java.lang.String.instancehelper_getBytes(aValue);
 			}
-			if (i != 0 && aTracer.traceLevelFilter(10))
+			if (aTraceThisArgOn && aTracer.traceLevelFilter(10))
 			{
 				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("serializeStringUTF8");
@@ -204,7 +202,6 @@ namespace com.lornetro.x3.comm.protocol
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 33, 65, 73, 163, byte.MaxValue, 1, 70, 227, 60, 130, 105, 201, 148, 105, 110, 121, 117, 112, 112, 111, 112, 201, 113, 107, 139 })]
 		internal static int serializeStringUTF16BE([In][Out] ITracer aTracer, bool aTraceThisArgOn, [In][Out] byte[] aStream, int aOffset, [In][Out] string aValue)
 		{
-			int i = aTraceThisArgOn ? 1 : 0;
 			byte[] array = null;
 			try
 			{
@@ -216,7 +213,7 @@ namespace com.lornetro.x3.comm.protocol
 				aValue = CException.eMiniInString(e);
 				array = java.lang.String.instancehelper_getBytes(aValue);
 			}
-			if (i != 0 && aTracer.traceLevelFilter(10))
+			if (aTraceThisArgOn && aTracer.traceLevelFilter(10))
 			{
 				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("serializeStringUTF16");
@@ -290,7 +287,6 @@ namespace com.lornetro.x3.comm.protocol
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 118, 65, 67, 163, byte.MaxValue, 1, 73, 227, 57, 162, 146, 105, 169, 169, 145, 105, 110, 120, 116, 111, 112, 201 })]
 		internal static int getSerializedLengthUTF16BE([In][Out] ITracer aTracer, bool aTraceThisArgOn, [In][Out] string aValue)
 		{
-			int i = aTraceThisArgOn ? 1 : 0;
 			int num = 0;
 			try
 			{
@@ -304,7 +300,7 @@ namespace com.lornetro.x3.comm.protocol
 				num = java.lang.String.instancehelper_getBytes(aValue).Length;
 			}
 			num += STRING_HEADER_UTF16_LENGTH;
-			if (i != 0 && aTracer.traceLevelFilter(10))
+			if (aTraceThisArgOn && aTracer.traceLevelFilter(10))
 			{
 				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("getSerializedLengthUTF16BE");

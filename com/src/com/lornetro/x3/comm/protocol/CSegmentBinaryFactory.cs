@@ -27,12 +27,11 @@ namespace com.lornetro.x3.comm.protocol
 		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
 		public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, CConnectionBuffer aConnBuffer, int aSizeOfReadSeg, long aNumPreviousSeg)
 		{
-			int value = (aTraceThisConnOn ? 1 : 0);
-			if (value != 0)
+			if (aTraceThisConnOn)
 			{
 				traceNewSegment(aRemoteProtocolNum, aConnBuffer, aSizeOfReadSeg, aNumPreviousSeg);
 			}
-			return new CSegmentBinary(pTracer, value != 0, aSizeOfReadSeg);
+			return new CSegmentBinary(pTracer, aTraceThisConnOn, aSizeOfReadSeg);
 		}
 
 		[LineNumberTable(new byte[] { 159, 133, 97, 67, 100, 142, 127, 11, 98 })]
@@ -40,14 +39,13 @@ namespace com.lornetro.x3.comm.protocol
 		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
 		public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, InputStream aConnBuffer, int aSizeOfReadSeg)
 		{
-			int num = (aTraceThisConnOn ? 1 : 0);
 			try
 			{
-				if (num != 0)
+				if (aTraceThisConnOn)
 				{
 					traceNewSegment(aRemoteProtocolNum, checked(aConnBuffer.available()));
 				}
-				return new CSegmentBinary(pTracer, num != 0, aSizeOfReadSeg);
+				return new CSegmentBinary(pTracer, aTraceThisConnOn, aSizeOfReadSeg);
 			}
 			catch (System.Exception caught)
 			{

@@ -117,13 +117,12 @@ namespace com.lornetro.x3.comm.protocol
 		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
 		public static byte[] readByte(InputStream aStream, int aLength, bool purgebuffer)
 		{
-			int num = (purgebuffer ? 1 : 0);
 			try
 			{
 				byte[] array = new byte[aLength];
 				if (aStream is ConnectionBuffer)
 				{
-					((ConnectionBuffer)aStream).read(array, 0, aLength, num != 0);
+					((ConnectionBuffer)aStream).read(array, 0, aLength, purgebuffer);
 				}
 				else
 				{

@@ -28,12 +28,11 @@ namespace com.lornetro.x3.comm.protocol
 		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
 		public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, CConnectionBuffer aConnBuffer, int aSizeOfReadSeg, long aNumPreviousSeg)
 		{
-			int value = (aTraceThisConnOn ? 1 : 0);
-			if (value != 0)
+			if (aTraceThisConnOn)
 			{
 				traceNewSegment(aRemoteProtocolNum, aConnBuffer, aSizeOfReadSeg, aNumPreviousSeg);
 			}
-			return new CSegmentFlow(pTracer, value != 0, aConnBuffer.getAvailableBytes());
+			return new CSegmentFlow(pTracer, aTraceThisConnOn, aConnBuffer.getAvailableBytes());
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -41,14 +40,13 @@ namespace com.lornetro.x3.comm.protocol
 		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
 		public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, InputStream aConnBuffer, int aSizeOfReadSeg)
 		{
-			int num = (aTraceThisConnOn ? 1 : 0);
 			try
 			{
-				if (num != 0)
+				if (aTraceThisConnOn)
 				{
 					traceNewSegment(aRemoteProtocolNum, checked(aConnBuffer.available()));
 				}
-				return new CSegmentFlow(pTracer, num != 0, checked(aConnBuffer.available()));
+				return new CSegmentFlow(pTracer, aTraceThisConnOn, checked(aConnBuffer.available()));
 			}
 			catch (System.Exception caught)
 			{

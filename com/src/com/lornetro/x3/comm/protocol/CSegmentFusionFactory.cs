@@ -28,12 +28,11 @@ namespace com.lornetro.x3.comm.protocol
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, CConnectionBuffer aConnBuffer, int aSizeOfReadSeg, long aNumPreviousSeg)
 		{
-			int value = (aTraceThisConnOn ? 1 : 0);
-			if (value != 0)
+			if (aTraceThisConnOn)
 			{
 				traceNewSegment(aRemoteProtocolNum, aConnBuffer, aSizeOfReadSeg, aNumPreviousSeg);
 			}
-			return new CSegmentBinary(pTracer, value != 0, aSizeOfReadSeg);
+			return new CSegmentBinary(pTracer, aTraceThisConnOn, aSizeOfReadSeg);
 		}
 
 		[LineNumberTable(new byte[] { 159, 133, 65, 67, 100, 174, 105, 137, 111, 136, 127, 3, 99 })]
@@ -41,10 +40,9 @@ namespace com.lornetro.x3.comm.protocol
 		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
 		public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, InputStream aConnBuffer, int aSizeOfReadSeg)
 		{
-			int num = (aTraceThisConnOn ? 1 : 0);
 			try
 			{
-				if (num != 0)
+				if (aTraceThisConnOn)
 				{
 					traceNewSegment(aRemoteProtocolNum, checked(aConnBuffer.available()));
 				}
@@ -54,7 +52,7 @@ namespace com.lornetro.x3.comm.protocol
 				{
 					throw new IOException(new java.lang.StringBuilder().append("Invalid segment size: ").append(num2).toString());
 				}
-				CSegment cSegment = new CSegmentBinary(pTracer, num != 0, num2);
+				CSegment cSegment = new CSegmentBinary(pTracer, aTraceThisConnOn, num2);
 				cSegment.setReadyState(1);
 				return cSegment;
 			}

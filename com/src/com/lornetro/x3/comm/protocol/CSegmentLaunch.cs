@@ -130,8 +130,7 @@ namespace com.lornetro.x3.comm.protocol
 
 		private void setLaunchSecured(bool aServerSecure)
 		{
-			int secured = (aServerSecure ? 1 : 0);
-			pLaunchSecured = (secured != 0);
+			pLaunchSecured = aServerSecure;
 		}
 		
 		public override CTraceBuffer addDescrInTB(CTraceBuffer aTB)

@@ -13,9 +13,8 @@ namespace com.lornetro.x3.comm.protocol
 		
 		public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, CConnectionBuffer aConnBuffer, int aSizeOfReadSeg, long aNumPreviousSeg)
 		{
-			int traceThisConnOn = (aTraceThisConnOn ? 1 : 0);
 			
-			if (traceThisConnOn != 0)
+			if (aTraceThisConnOn)
 			{
 				traceNewSegment(aRemoteProtocolNum, aConnBuffer, aSizeOfReadSeg, aNumPreviousSeg);
 			}
@@ -30,23 +29,22 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			
 			// Tracing for the new segment follows the connection's trace flag.
-			return new CSegmentLaunch(pTracer, (traceThisConnOn != 0));
+			return new CSegmentLaunch(pTracer, aTraceThisConnOn);
 		}
 
         public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, java.io.InputStream aConnBuffer, int aSizeOfReadSeg)
 		{
-			int traceThisConnOn = (aTraceThisConnOn ? 1 : 0);
 			
 			try
 			{
-				if (traceThisConnOn != 0)
+				if (aTraceThisConnOn)
 				{
 					// available() may throw. Any failure while tracing or constructing is rethrown
 					// as a CCommException.
 					traceNewSegment(aRemoteProtocolNum, aConnBuffer.available());
 				}
 				
-				return new CSegmentLaunch(pTracer, (traceThisConnOn != 0));
+				return new CSegmentLaunch(pTracer, aTraceThisConnOn);
 			}
 			catch (Exception ex)
 			{

@@ -18,30 +18,28 @@ namespace com.lornetro.x3.comm.protocol
 		/// </summary>
 		public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, CConnectionBuffer aConnBuffer, int aSizeOfReadSeg, long aNumPreviousSeg)
 		{
-			int traceThisConnOn = (aTraceThisConnOn ? 1 : 0);
 			
-			if (traceThisConnOn != 0)
+			if (aTraceThisConnOn)
 			{
 				traceNewSegment(aRemoteProtocolNum, aConnBuffer, aSizeOfReadSeg, aNumPreviousSeg);
 			}
 
 			// Tracing for the new line follows the connection's trace flag.
-			return new CSegmentLine(pTracer, (traceThisConnOn != 0));
+			return new CSegmentLine(pTracer, aTraceThisConnOn);
 		}
 
         public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, java.io.InputStream aConnBuffer, int aSizeOfReadSeg)
 		{
-			int traceThisConnOn = (aTraceThisConnOn ? 1 : 0);
 			
 			try
 			{
-				if (traceThisConnOn != 0)
+				if (aTraceThisConnOn)
 				{
 					// available() may throw. The failure is rethrown as a CCommException.
 					traceNewSegment(aRemoteProtocolNum, aConnBuffer.available());
 				}
 
-				return new CSegmentLine(pTracer, (traceThisConnOn != 0));
+				return new CSegmentLine(pTracer, aTraceThisConnOn);
 			}
 			catch (Exception ex)
 			{

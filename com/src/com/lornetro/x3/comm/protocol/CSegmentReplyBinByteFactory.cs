@@ -26,8 +26,7 @@ namespace com.lornetro.x3.comm.protocol
 		{
 			// The flag is held as an int and tested against zero; both calls below receive the
 			// same boolean.
-			int traceOn = (aTraceThisConnOn ? 1 : 0);
-			if (traceOn != 0)
+			if (aTraceThisConnOn)
 			{
 				// Trace output is written only when tracing is on for this connection; the segment
 				// is built either way.
@@ -35,7 +34,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			// No bytes are read here, so the segment object is created empty and is filled later
 			// from the connection data.
-			return new CSegmentReplyBinByte(pTracer, traceOn != 0);
+			return new CSegmentReplyBinByte(pTracer, aTraceThisConnOn);
 		}
 
 		[HideFromJava]
@@ -54,14 +53,13 @@ namespace com.lornetro.x3.comm.protocol
 		{
 			// Same as the buffer overload, but this one reads from a stream whose available() can
 			// throw.
-			int traceOn = (aTraceThisConnOn ? 1 : 0);
 			try
 			{
-				if (traceOn != 0)
+				if (aTraceThisConnOn)
 				{
 					traceNewSegment(aRemoteProtocolNum, aConnBuffer.available());
 				}
-				return new CSegmentReplyBinByte(pTracer, traceOn != 0);
+				return new CSegmentReplyBinByte(pTracer, aTraceThisConnOn);
 			}
 			catch (java.lang.Exception ex)
 			{

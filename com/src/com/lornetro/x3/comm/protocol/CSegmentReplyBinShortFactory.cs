@@ -24,15 +24,14 @@ namespace com.lornetro.x3.comm.protocol
 		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
 		public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, CConnectionBuffer aConnBuffer, int aSizeOfReadSeg, long aNumPreviousSeg)
 		{
-			int traceOn = (aTraceThisConnOn ? 1 : 0);
-			if (traceOn != 0)
+			if (aTraceThisConnOn)
 			{
 				// Tracing is optional, and the segment returned is the same whether or not it
 				// runs.
 				traceNewSegment(aRemoteProtocolNum, aConnBuffer, aSizeOfReadSeg, aNumPreviousSeg);
 			}
 			// No payload bytes are read here; only the trace above looks at the buffer.
-			return new CSegmentReplyBinShort(pTracer, traceOn != 0);
+			return new CSegmentReplyBinShort(pTracer, aTraceThisConnOn);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -43,15 +42,14 @@ namespace com.lornetro.x3.comm.protocol
 		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
 		public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, java.io.InputStream aConnBuffer, int aSizeOfReadSeg)
 		{
-			int traceOn = (aTraceThisConnOn ? 1 : 0);
 			try
 			{
-				if (traceOn != 0)
+				if (aTraceThisConnOn)
 				{
 					// available() may throw, which is why this call is inside the try block.
 					traceNewSegment(aRemoteProtocolNum, aConnBuffer.available());
 				}
-				return new CSegmentReplyBinShort(pTracer, traceOn != 0);
+				return new CSegmentReplyBinShort(pTracer, aTraceThisConnOn);
 			}
 			catch (java.lang.Exception ex)
 			{

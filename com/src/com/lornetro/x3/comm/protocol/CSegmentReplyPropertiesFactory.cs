@@ -45,12 +45,11 @@ namespace com.lornetro.x3.comm.protocol
 		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
 		public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, java.io.InputStream aConnBuffer, int aSizeOfReadSeg)
 		{
-			int traceOn = (aTraceThisConnOn ? 1 : 0);
 			try
 			{
 				int availableBytes = aConnBuffer.available();
 				int aNbProperties = 0;
-				if (traceOn != 0)
+				if (aTraceThisConnOn)
 				{
 					traceNewSegment(aRemoteProtocolNum, aConnBuffer.available());
 				}
@@ -90,7 +89,7 @@ namespace com.lornetro.x3.comm.protocol
 				while (hasMore);
 				aConnBuffer.reset();
 				int segmentLength = segmentSize;
-				return new CSegmentReplyProperties(pTracer, traceOn != 0, segmentLength);
+				return new CSegmentReplyProperties(pTracer, aTraceThisConnOn, segmentLength);
 			}
 			catch (java.lang.Exception ex)
 			{
@@ -119,10 +118,9 @@ namespace com.lornetro.x3.comm.protocol
 		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
 		public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, CConnectionBuffer aConnBuffer, int aSizeOfReadSeg, long aNumPreviousSeg)
 		{
-			int traceOn = (aTraceThisConnOn ? 1 : 0);
 			int availableBytes = aConnBuffer.getAvailableBytes();
 			int aNbProperties = 0;
-			if (traceOn != 0)
+			if (aTraceThisConnOn)
 			{
 				traceNewSegment(aRemoteProtocolNum, aConnBuffer, aSizeOfReadSeg, aNumPreviousSeg);
 			}
@@ -156,7 +154,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			while (hasMore);
 			int segmentLength = segmentSize;
-			bool traceDetails = traceOn != 0 && pTracer.traceLevelFilter(9);
+			bool traceDetails = aTraceThisConnOn && pTracer.traceLevelFilter(9);
 			if (traceDetails)
 			{
 				CTraceBuffer ctraceBuffer = pTracer.popTraceBuffer();
@@ -167,7 +165,7 @@ namespace com.lornetro.x3.comm.protocol
 				pTracer.pushTraceBuffer(ctraceBuffer);
 			}
 			// The computed length is passed on so the segment knows how many bytes to expect.
-			return new CSegmentReplyProperties(pTracer, traceOn != 0, segmentLength);
+			return new CSegmentReplyProperties(pTracer, aTraceThisConnOn, segmentLength);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -143,8 +143,7 @@ namespace com.lornetro.x3.comm.util {
     // throws CCommException
     public virtual string toStringDescr(bool aWithContent) {
       // The flag is passed on with UTF-8 as the encoding.
-      int wWithContent = aWithContent ? 1 : 0;
-      return this.toStringDescr(wWithContent != 0, "UTF-8");
+      return this.toStringDescr(aWithContent, "UTF-8");
     }
     
     public virtual bool hasValueStr() {
@@ -276,7 +275,6 @@ namespace com.lornetro.x3.comm.util {
     
     // throws CCommException
     public virtual CTraceBuffer addDescrInTB(CTraceBuffer aTB, bool aWithContent, string aEncoding) {
-      int wWithContent = aWithContent ? 1 : 0;
       aTB = this.addDescrMiniInTB(aTB);
       if (this.hasWhy()) {
         aTB.appendDescr(LABEL_WHY, new string[]{this.getWhyString()});
@@ -294,7 +292,7 @@ namespace com.lornetro.x3.comm.util {
       aTB = base.addMessagesInTB(aTB, '\n');
       if (this.hasValue()) {
         aTB.append('\n');
-        aTB = this.addValueInfoInTB(aTB, wWithContent != 0, aEncoding);
+        aTB = this.addValueInfoInTB(aTB, aWithContent, aEncoding);
         aTB.append('\n');
       }
       return aTB;
@@ -302,7 +300,6 @@ namespace com.lornetro.x3.comm.util {
     
     // throws CCommException
     public virtual CTraceBuffer addValueInfoInTB(CTraceBuffer aTB, bool aWithContent, string aEncoding) {
-      int wWithContent = aWithContent ? 1 : 0;
       aTB.appendDescr("Value.kind", new string[]{this.kindValueToString(this.getValueKind())});
       if (this.hasValueStr()) {
         aTB.appendDescr("StrValue", new string[]{this.pStrValue});
@@ -311,7 +308,7 @@ namespace com.lornetro.x3.comm.util {
         aTB.appendDescr(LIB_LENGHT_OF_BIN_STRING, this.pBytesBuffer.getLength());
         // Content is appended only for binary values; a text value was already printed as StrValue
         // just above.
-        if (wWithContent != 0) {
+        if (aWithContent) {
           aTB.append('\n');
           this.addStrValueInTB(aTB, aEncoding);
         }
@@ -406,11 +403,10 @@ namespace com.lornetro.x3.comm.util {
     }
     
     public virtual int getLengthOfDescr(bool aWithContent) {
-      int wWithContent = aWithContent ? 1 : 0;
       // 512 chars is the starting size for the header part. With content and a 300-char value the
       // builder starts at 812, which only saves regrowth and never limits the text.
       int wLength = 512;
-      if (wWithContent != 0 && this.hasValue()) {
+      if (aWithContent && this.hasValue()) {
         wLength += this.getValueLength();
       }
       return wLength;
@@ -436,8 +432,7 @@ namespace com.lornetro.x3.comm.util {
     
     // throws CCommException
     public virtual string toStringDescr(bool aWithContent, string aEncoding) {
-      int wWithContent = aWithContent ? 1 : 0;
-      return this.addDescrInSB(new StringBuilder(this.getLengthOfDescr(wWithContent != 0)), wWithContent != 0, aEncoding).toString();
+      return this.addDescrInSB(new StringBuilder(this.getLengthOfDescr(aWithContent)), aWithContent, aEncoding).toString();
     }
     
     /// <summary>

@@ -463,7 +463,6 @@ namespace com.lornetro.x3.comm.util
 		private void execSending(bool waitReply)
 		{
 			
-			int lWithReply = waitReply ? 1 : 0;
 			
 			if (this.pTracer.isTraceDebugOn())
 			{
@@ -497,7 +496,7 @@ namespace com.lornetro.x3.comm.util
 				// memorize the action to allow relation with server's reply
 				this.pCommClient.setCurrentRequest(this);
 				
-				this.pCommClient.writeSegment(this.pSegmentToSend, lWithReply != 0);
+				this.pCommClient.writeSegment(this.pSegmentToSend, waitReply);
 			}
 		}
 		
@@ -717,10 +716,9 @@ namespace com.lornetro.x3.comm.util
 		protected internal virtual void breakWaiting(bool aCompleteReply)
 		{
 			
-			int lCompleteReply = aCompleteReply ? 1 : 0;
 			// setComplete always stores true, whatever the argument. An error-driven break
 			// therefore also counts as complete.
-			setComplete(lCompleteReply != 0);
+			setComplete(aCompleteReply);
 			if (this.pTracer.traceLevelFilter(5))
 			{
 				
@@ -756,7 +754,6 @@ namespace com.lornetro.x3.comm.util
 		private void execRequest(bool aWithSending, bool aWithReply)
 		{
 			
-			int lWithSending = aWithSending ? 1 : 0;
 			int lWithReply = aWithReply ? 1 : 0;
 			
 			int lWithAddListner = lWithReply;
@@ -792,7 +789,7 @@ namespace com.lornetro.x3.comm.util
 				// straight away.
 				razMemorizedException();
 				
-				if (lWithSending != 0)
+				if (aWithSending)
 					execSending(lWithReply != 0);
 				
 				this.pTimeBeforeWait = java.lang.System.currentTimeMillis();
@@ -1131,8 +1128,7 @@ namespace com.lornetro.x3.comm.util
 			})]
 		public virtual void sendAction(bool aWithReply)
 		{
-			int lWithReply = aWithReply ? 1 : 0;
-			execRequest(WITH_SENDING, lWithReply != 0);
+			execRequest(WITH_SENDING, aWithReply);
 		}
 		
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -1144,12 +1140,11 @@ namespace com.lornetro.x3.comm.util
 		protected internal virtual void setFlagsMessagesSynchrones(bool aServerDebuggerOn)
 		{
 			
-			int lServerDebuggerOn = aServerDebuggerOn ? 1 : 0;
 			this.pHasMessSynchrone = true;
 			// The debugger flag is sticky until the next clear. A later message without the
 			// debugger does not reset it.
 			if (!this.pHasMessSynchroneDebugger)
-				this.pHasMessSynchroneDebugger = lServerDebuggerOn != 0;
+				this.pHasMessSynchroneDebugger = aServerDebuggerOn;
 			
 			if (this.pTracer.traceLevelFilter(9))
 			{

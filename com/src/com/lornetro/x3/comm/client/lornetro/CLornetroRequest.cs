@@ -320,12 +320,11 @@ namespace com.lornetro.x3.comm.client.lornetro
 
 		private void traceLNEP(bool aTypeInAckCallDefs, int aNbShorts, int aNbResus)
 		{
-			int typeDef = aTypeInAckCallDefs ? 1 : 0;
 			CTraceBuffer buff = this.pTracer.popTraceBuffer();
 			buff.appendMethodName(LIB_METHOD_LNEP);
 			buff.appendDescr(LIB_NBS, aNbShorts);
 			buff.appendDescr(LIB_NBR, aNbResus);
-			buff.appendDescr(LIB_TID, typeDef != 0);
+			buff.appendDescr(LIB_TID, aTypeInAckCallDefs);
 			this.pTracer.trace(this, 1, buff);
 			this.pTracer.pushTraceBuffer(buff);
 		}

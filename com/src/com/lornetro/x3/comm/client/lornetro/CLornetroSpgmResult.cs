@@ -620,7 +620,6 @@ namespace com.lornetro.x3.comm.client.lornetro{
 		{
 			// Collects a structure only from CLOB parameters whose text starts with the XML
 			// declaration. Other parameters are skipped silently.
-			int num = withDescr ? 1 : 0;
 			bool flag = aForced;
 			int size = getTblParam().size();
 			ArrayList arrayList = new ArrayList();
@@ -636,7 +635,7 @@ namespace com.lornetro.x3.comm.client.lornetro{
 						try
 						{
 							Document document = CDomFacilities.getDocument(value);
-							CX3Structure structureFromXml = CX3Structure.getStructureFromXml(document.getDocumentElement(), aContext, num != 0, flag, value);
+							CX3Structure structureFromXml = CX3Structure.getStructureFromXml(document.getDocumentElement(), aContext, withDescr, flag, value);
 							arrayList.add(structureFromXml);
 						}
                         catch (System.Exception ex)
@@ -653,7 +652,7 @@ namespace com.lornetro.x3.comm.client.lornetro{
 							// true. Once forced, a failure propagates to the caller.
 							if (!flag)
 							{
-								return getStructure(aContext, num != 0, true);
+								return getStructure(aContext, withDescr, true);
 							}
 							else
 							{

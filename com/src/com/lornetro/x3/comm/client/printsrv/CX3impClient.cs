@@ -387,7 +387,6 @@ namespace com.lornetro.x3.comm.client.printsrv
 
 		protected internal override void closeClient(bool aFromSameThread, CCommException aCloseException)
 		{
-			int fromSameThread = (aFromSameThread ? 1 : 0);
 			// The close exception is stored first so hasCloseException already reflects it in the
 			// trace and for later readers.
 			memoCloseException(aCloseException);
@@ -395,7 +394,7 @@ namespace com.lornetro.x3.comm.client.printsrv
 			{
 				CTraceBuffer trBuffer = pTracer.popTraceBuffer();
 				trBuffer.appendMethodName(LIB_METHOD_CLOSE_CLI);
-				trBuffer.appendDescr(LIB_FROM_SAME_THREAD, fromSameThread != 0);
+				trBuffer.appendDescr(LIB_FROM_SAME_THREAD, aFromSameThread);
 				trBuffer.appendDescr("client exist", hasConnClient());
 				trBuffer.appendDescr("client openef", hasConnClient() && getConnClient().hasSocket());
 				trBuffer.appendDescr(LIB_HAS_CLOSE_EXCEP, hasCloseException());

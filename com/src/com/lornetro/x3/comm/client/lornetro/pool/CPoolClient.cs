@@ -70,8 +70,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		})]
 		protected internal override void closeClient(bool aFromSameThread, CCommException aCloseException)
 		{
-			int num = aFromSameThread ? 1 : 0;
-			base.closeClient(num != 0, aCloseException);
+			base.closeClient(aFromSameThread, aCloseException);
 			if (this.hasCloseException())
 			{
 				this.poolEntry.setOnError(this.getCloseException());
@@ -236,8 +235,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		})]
 		private void setWantDeconnect(bool WantDeconnect)
 		{
-			int num = WantDeconnect ? 1 : 0;
-			this.pWantDeconnect = (num != 0);
+			this.pWantDeconnect = WantDeconnect;
 		}
 
 		[LineNumberTable(117)]

@@ -1148,7 +1148,6 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		})]
 		public virtual bool stopSynchrone(bool aForce)
 		{
-			int num = aForce ? 1 : 0;
 			if (this.pTracer.isTraceDebugOn())
 			{
 				global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
@@ -1162,7 +1161,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			}
 			// stop(true) returns false when the group is already stopped. In that case no wait
 			// happens, so repeated forced stops return at once.
-			if (this.stop(num != 0))
+			if (this.stop(aForce))
 			{
 				global::com.lornetro.x3.comm.client.lornetro.pool.CStateWaiter cStateWaiter = new global::com.lornetro.x3.comm.client.lornetro.pool.CStateWaiter(this, 4, 60000L);
 				cStateWaiter.execWaiting();
@@ -2074,10 +2073,9 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		})]
 		public virtual bool stop(bool aForce)
 		{
-			int num = aForce ? 1 : 0;
 			// Only a forced stop is skipped when the group is already stopped. A non-forced stop
 			// always runs and is always counted.
-			if (num != 0)
+			if (aForce)
 			{
 				if (this.isState(4))
 				{

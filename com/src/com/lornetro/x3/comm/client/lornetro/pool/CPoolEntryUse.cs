@@ -84,10 +84,9 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		[LineNumberTable(new byte[] {159, 131, 65, 67, 106, 104, 140, 109, 123, 112, 143})]
 		public virtual void setFree(bool aInUse)
 		{
-			int num = aInUse ? 1 : 0;
-			if (this.pFree != (num != 0))
+			if (this.pFree != aInUse)
 			{
-				this.pFree = (num != 0);
+				this.pFree = aInUse;
 				this.pTime = java.lang.System.currentTimeMillis();
 				com.lornetro.tracecli.ITracer iTracer = this.pTracer;
 				com.lornetro.tracecli.CTraceBuffer cTraceBuffer = iTracer.popTraceBuffer();

@@ -384,8 +384,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 
 		internal virtual bool setFlushAdx(bool aFlushAdx)
 		{
-			int num = aFlushAdx ? 1 : 0;
-			this.pFlushAdx = (num != 0);
+			this.pFlushAdx = aFlushAdx;
 			return this.pFlushAdx;
 		}
 
@@ -421,29 +420,25 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 
 		internal virtual bool setMustChangeEmail(bool aMustChange)
 		{
-			int num = aMustChange ? 1 : 0;
-			this.pMustChangeEmail = (num != 0);
+			this.pMustChangeEmail = aMustChange;
 			return this.pMustChangeEmail;
 		}
 
 		internal virtual bool setMustChangePassword(bool aMustChange)
 		{
-			int num = aMustChange ? 1 : 0;
-			this.pMustChangePassword = (num != 0);
+			this.pMustChangePassword = aMustChange;
 			return this.pMustChangePassword;
 		}
 
 		internal virtual bool setMustChangeLanguage(bool aMustChange)
 		{
-			int num = aMustChange ? 1 : 0;
-			this.pMustChangeLanguage = (num != 0);
+			this.pMustChangeLanguage = aMustChange;
 			return this.pMustChangeLanguage;
 		}
 
 		internal virtual bool setMustChangeUserId(bool aMustChange)
 		{
-			int num = aMustChange ? 1 : 0;
-			this.pMustChangeUserId = (num != 0);
+			this.pMustChangeUserId = aMustChange;
 			return this.pMustChangeUserId;
 		}
 
@@ -455,8 +450,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 
 		internal virtual void setTypeInAckCalldefs(bool aTypeInAckCalldefs)
 		{
-			int num = aTypeInAckCalldefs ? 1 : 0;
-			this.pTypeInAckCalldefs = (num != 0);
+			this.pTypeInAckCalldefs = aTypeInAckCalldefs;
 		}
 
 		internal virtual bool isTypeInAckCalldefs()

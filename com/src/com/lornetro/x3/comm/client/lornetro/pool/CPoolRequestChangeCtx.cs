@@ -131,12 +131,11 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		{
 			// The flag is kept as a bool but sent to the server as an Integer 1 or 0 through
 			// getWsAnonymousUser.
-			int num = aWsAnonymousUser ? 1 : 0;
 			// Starts empty rather than null, since the message is sent as the second value of the
 			// call.
 			this.pMessage = "";
 			this.pWsAnonymousUser = false;
-			this.pWsAnonymousUser = (num != 0);
+			this.pWsAnonymousUser = aWsAnonymousUser;
 		}
 
 		[LineNumberTable(96)]

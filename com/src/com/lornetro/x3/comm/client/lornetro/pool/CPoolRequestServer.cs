@@ -75,8 +75,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		public virtual void setAuthorized(bool aBool)
 		{
 			// Passes through an int because of the bytecode form; the result is just aBool.
-			int num = aBool ? 1 : 0;
-			authorized = (num != 0);
+			authorized = aBool;
 		}
 
 		[LineNumberTable(37)]

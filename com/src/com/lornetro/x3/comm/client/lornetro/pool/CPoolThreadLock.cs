@@ -37,8 +37,7 @@ using System.Runtime.CompilerServices;
         [MethodImpl(MethodImplOptions.Synchronized)]
         public virtual void setStop(bool aStop)
         {
-            int num = aStop ? 1 : 0;
-            pStop = (num != 0);
+            pStop = aStop;
         }
 
         [LineNumberTable(new byte[]

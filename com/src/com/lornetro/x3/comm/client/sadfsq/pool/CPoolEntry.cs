@@ -147,8 +147,7 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 	[MethodImpl(MethodImplOptions.Synchronized)]
 	internal virtual void setAvailable(bool aAvailable)
 	{
-		int num = aAvailable ? 1 : 0;
-		pAvailable = (num != 0);
+		pAvailable = aAvailable;
 	}
 
 	[LineNumberTable(new byte[]
@@ -158,8 +157,7 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 	[MethodImpl(MethodImplOptions.Synchronized)]
 	internal virtual void setFree(bool aFree)
 	{
-		int num = aFree ? 1 : 0;
-		pFree = (num != 0);
+		pFree = aFree;
 	}
 
 	[LineNumberTable(new byte[]
