@@ -490,9 +490,8 @@ namespace com.lornetro.x3.comm.protocol
             }
             catch (Exception localException)
             {
-                int i = 5;
                 Exception localException1 = localException;
-                throw new com.lornetro.x3.comm.util.CCommException(i, localException1);
+                throw new com.lornetro.x3.comm.util.CCommException(5, localException1);
             }
         }
 
@@ -645,9 +644,8 @@ namespace com.lornetro.x3.comm.protocol
                     }
                     // Code 8 marks a failed write. The activity tracer has already seen the
                     // exception at this point.
-                    int i = 8;
                     Exception localException1 = localException;
-                    throw new com.lornetro.x3.comm.util.CCommException(i, localException1);
+                    throw new com.lornetro.x3.comm.util.CCommException(8, localException1);
                 }
             }
         }
@@ -809,9 +807,8 @@ namespace com.lornetro.x3.comm.protocol
                         {
                             pTracer.trace(this, 0, localStringBuilder);
                         }
-                        int i = 200;
                         string localString = localStringBuilder.toString();
-                        throw new com.lornetro.x3.comm.util.CCommException(i, localString);
+                        throw new com.lornetro.x3.comm.util.CCommException(200, localString);
                     }
                     // The reader must be popped before the next segment is created, or the next
                     // segment would be read with this one's kind.
@@ -1410,8 +1407,7 @@ namespace com.lornetro.x3.comm.protocol
                             pTracer.trace(this, 9, aTraceBuffer);
                             pTracer.pushTraceBuffer(aTraceBuffer);
                         }
-                        int i5 = 100;
-                        throw new com.lornetro.x3.comm.util.CCommException(i5, "readBytes (NbChar == -1)");
+                        throw new com.lornetro.x3.comm.util.CCommException(100, "readBytes (NbChar == -1)");
                     }
                     if (i3 == aLen)
                     {
@@ -1443,16 +1439,14 @@ namespace com.lornetro.x3.comm.protocol
                 {
                     if (!(getContinue()))
                     {
-                        int i4 = 101;
-                        throw new com.lornetro.x3.comm.util.CCommException(i4);
+                        throw new com.lornetro.x3.comm.util.CCommException(101);
                     }
                     // k counts every attempt, successful ones included. With a 500 ms timeout this
                     // allows roughly 30 s of stalled reads.
                     if (k > 60)
                     {
-                        int i4 = 102;
 
-                        throw new com.lornetro.x3.comm.util.CCommException(i4);
+                        throw new com.lornetro.x3.comm.util.CCommException(102);
                     }
                 }
                 catch (com.lornetro.x3.comm.util.CCommException localCCommException)
@@ -1476,9 +1470,8 @@ namespace com.lornetro.x3.comm.protocol
 
                     CStringFacilities.addInStringDescr(localStringBuilder, "Throwable.stack", CException.eStackInString(localException2));
 
-                    int i6 = 103;
                     string localString = localStringBuilder.toString();
-                    throw new com.lornetro.x3.comm.util.CCommException(i6, localString);
+                    throw new com.lornetro.x3.comm.util.CCommException(103, localString);
                 }
             }
             return i3;

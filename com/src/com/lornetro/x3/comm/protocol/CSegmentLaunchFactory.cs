@@ -23,9 +23,8 @@ namespace com.lornetro.x3.comm.protocol
 			// The caller sees error 12 rather than a partly built segment.
 			if (aConnBuffer.getAvailableBytes() < CSegmentFactory.SEGNLAUNCH_HEADER_BASE_SIZE)
 			{
-				int errorCode = 12;
 				string message = CSegmentFactory.LIB_NOTENOUGHTBYTES_HL;
-				throw new CCommException(errorCode, message);
+				throw new CCommException(12, message);
 			}
 			
 			// Tracing for the new segment follows the connection's trace flag.

@@ -253,9 +253,8 @@ namespace com.lornetro.x3.comm.client.adxwhat
 
 				// Open failures are reported as a CCommException with status 2 and the original
 				// message.
-				int aStatus = 2;
 				string message = e.getMessage();
-				throw new CCommException(aStatus, message);
+				throw new CCommException(2, message);
 			}
 		}
 

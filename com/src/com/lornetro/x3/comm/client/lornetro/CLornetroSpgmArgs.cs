@@ -298,9 +298,8 @@ namespace com.lornetro.x3.comm.client.lornetro
 				case 122:
 					return aResuVal;
 				default:
-					int lErrCode = 55;
 					string lMessage = buildErrTypMessage(System.Convert.ToString(aResuType));
-					throw new CCommException(lErrCode, lMessage);
+					throw new CCommException(55, lMessage);
 			}
 		}
 
@@ -509,16 +508,14 @@ namespace com.lornetro.x3.comm.client.lornetro
 			// same error code 55 as unknown types.
 			if ((aType == null) || (aType.Length < 2))
 			{
-				int lErrCode = 55;
 				string lMessage = buildErrTypMessage(aType);
-				throw new CCommException(lErrCode, lMessage);
+				throw new CCommException(55, lMessage);
 			}
 			int lParamTyp = CDefXmlTags.xmlAttribTypToResuTyp(aType);
 			if (lParamTyp < 0)
 			{
-				int lErrCode = 55;
 				string lMessage = buildErrTypMessage(aType);
-				throw new CCommException(lErrCode, lMessage);
+				throw new CCommException(55, lMessage);
 			}
 			return lParamTyp;
 		}

@@ -474,9 +474,8 @@ namespace com.lornetro.x3.comm.client.lornetro
 			// with communication error type 56.
 			if (!java.lang.String.instancehelper_equals("ROOT", aName))
 			{
-				int typ = 56;
 				string detailMesg = this.buildErrElementName(aName);
-				throw new com.lornetro.x3.comm.util.CCommException(typ, detailMesg);
+				throw new com.lornetro.x3.comm.util.CCommException(56, detailMesg);
 			}
 		}
 

@@ -52,10 +52,9 @@ namespace com.lornetro.x3.comm.client.printsrv
 		[IKVM.Attributes.ThrowsAttribute(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
 		public override int readReply(byte[] aBuffer)
 		{
-			int num = 5;
 			string message = new java.lang.StringBuilder().append("wrong NumReply=[").append(this.pNumReply).append("]")
 				.toString();
-			throw new com.lornetro.x3.comm.util.CCommException(num, message);
+			throw new com.lornetro.x3.comm.util.CCommException(5, message);
 		}
 	}
 }

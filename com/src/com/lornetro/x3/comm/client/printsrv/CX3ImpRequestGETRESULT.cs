@@ -27,10 +27,9 @@ namespace com.lornetro.x3.comm.client.printsrv
 			this.pLenResult = com.lornetro.util.CBytesFacilities.bytesToInt(aBuffer, 0);
 			if (this.pLenResult < 0)
 			{
-				int num = 5;
 				string message = new java.lang.StringBuilder().append("wrong LenResult=[").append(this.pLenResult).append("]")
 					.toString();
-				throw new com.lornetro.x3.comm.util.CCommException(num, message);
+				throw new com.lornetro.x3.comm.util.CCommException(5, message);
 			}
 			this.pSequenceX3Imp.getX3ImpReply().setReportLength(this.pLenResult);
 			if (this.pLenResult == 0)
@@ -79,10 +78,9 @@ namespace com.lornetro.x3.comm.client.printsrv
 			this.pLenReplyBinary = com.lornetro.util.CBytesFacilities.bytesToInt(aBuffer, this.pLenReplyBinary);
 			if (this.pLenReplyBinary < 0 || this.pLenReplyBinary > this.pLenResult || this.pLenReplyBinary > int.MaxValue - 4)
 			{
-				int num = 5;
 				string message = new java.lang.StringBuilder().append("wrong LenReplyBinary=[").append(this.pLenReplyBinary).append("]")
 					.toString();
-				throw new com.lornetro.x3.comm.util.CCommException(num, message);
+				throw new com.lornetro.x3.comm.util.CCommException(5, message);
 			}
 			if (this.pLenReplyBinary == 0)
 			{
@@ -172,10 +170,9 @@ namespace com.lornetro.x3.comm.client.printsrv
 			{
 				return this.readReplyA(aBuffer);
 			}
-			int num2 = 5;
 			string message = new java.lang.StringBuilder().append("wrong NumReply=[").append(this.pNumReply).append("]")
 				.toString();
-			throw new com.lornetro.x3.comm.util.CCommException(num2, message);
+			throw new com.lornetro.x3.comm.util.CCommException(5, message);
 		}
 
 		private int pLenResult;

@@ -166,10 +166,9 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				return readReplyA(aBuffer);
 			default:
 			{
-				int errorCode = 5;
 				string aMessage = new StringBuilder().append("wrong NumReply=[").append(pNumReply).append("]")
 					.toString();
-				throw new CCommException(errorCode, aMessage);
+				throw new CCommException(5, aMessage);
 			}
 			}
 		}

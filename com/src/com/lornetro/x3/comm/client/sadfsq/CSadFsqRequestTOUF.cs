@@ -82,10 +82,9 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			{
 				// Any failure while encoding or filling the buffer is rethrown as a communication
 				// exception with status 4.
-				int lStatus = 4;
 				System.Exception lCause = ex;
 				System.String lMessage = "Can't build buffer.";
-				throw new CCommException(lStatus, lCause, lMessage);
+				throw new CCommException(4, lCause, lMessage);
 			}
 		  }
 		

@@ -780,9 +780,8 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				}
 				// Every open failure is rethrown as CCommException with reason 2 and the original
 				// message. The caller's catch turns it into a failed reply.
-				int why = 2;
 				string message = e.getMessage();
-				throw new CCommException(why, message);
+				throw new CCommException(2, message);
 			}
 		}
 

@@ -380,9 +380,8 @@ namespace com.lornetro.x3.comm.protocol.defs
 				{
 					return 0;
 				}
-				int errorCode = 55;
 				string message = new StringBuilder().append("unknown resu typ [").append(aAttribTyp).append("]").toString();
-				throw new CCommException(errorCode, message);
+				throw new CCommException(55, message);
 			}
 			return -1;
 		}

@@ -142,17 +142,15 @@ namespace com.lornetro.x3.comm.server.lornetro
 					java.lang.Integer.valueOf(aIdx),
 					java.lang.Integer.valueOf(pDim)
 				});
-				int errorCode = 62;
 				string Msg = text;
-				throw new com.lornetro.x3.comm.util.CCommException(errorCode, Msg);
+				throw new com.lornetro.x3.comm.util.CCommException(62, Msg);
 			}
 			// For type 122, a string longer than 250 characters is refused before it is stored.
 			// The cast assumes the value is a string whenever the type is 122.
 			if (pX3Type == 122 && java.lang.String.instancehelper_length((string)aValue) > 250)
 			{
-				int errorCode2 = 62;
 				string Msg2 = "Capacity overflow for STRU type";
-				throw new com.lornetro.x3.comm.util.CCommException(errorCode2, Msg2);
+				throw new com.lornetro.x3.comm.util.CCommException(62, Msg2);
 			}
 			// The value is stored first and the parameter is flagged only afterwards, so a
 			// throwing conversion leaves pModified unchanged.

@@ -160,15 +160,13 @@ namespace com.lornetro.x3.comm.server.lornetro
 			CSegmentActionExtended cSegmentActionExtended = (CSegmentActionExtended)aSegmentAction;
 			if (cSegmentActionExtended.getNbArgs() < 2)
 			{
-				int errorNumber = 58;
 				string message = "Not enougth Args";
-				throw new CCommException(errorNumber, message);
+				throw new CCommException(58, message);
 			}
 			if (cSegmentActionExtended.getNbExtends() < 2)
 			{
-				int errorNumber2 = 58;
 				string message2 = "Not enougth Extends";
-				throw new CCommException(errorNumber2, message2);
+				throw new CCommException(58, message2);
 			}
 			return cSegmentActionExtended;
 		}
@@ -210,9 +208,8 @@ namespace com.lornetro.x3.comm.server.lornetro
 					simpleName,
 					simpleName2
 				});
-				int errorNumber = 58;
 				string message = text;
-				throw new CCommException(errorNumber, message);
+				throw new CCommException(58, message);
 			}
 			int[] shortsInArray = ((CNodeExtendTblShort)nodeExtend).getShortsInArray();
 			int num = shortsInArray.Length;
@@ -229,9 +226,8 @@ namespace com.lornetro.x3.comm.server.lornetro
 			int num4 = num3;
 			if (num4 != 0)
 			{
-				int errorNumber2 = 58;
 				string message2 = "not the right number of info per param def.";
-				throw new CCommException(errorNumber2, message2);
+				throw new CCommException(58, message2);
 			}
 			return shortsInArray;
 		}
@@ -251,9 +247,8 @@ namespace com.lornetro.x3.comm.server.lornetro
 					simpleName,
 					simpleName2
 				});
-				int errorNumber = 58;
 				string message = text;
-				throw new CCommException(errorNumber, message);
+				throw new CCommException(58, message);
 			}
 			return ((CNodeExtendTblResu)nodeExtend).getResusInArray();
 		}

@@ -187,8 +187,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 		{
 			if (!this.getContinue())
 			{
-				int aWhy = 63;
-				throw new CCommException(aWhy);
+				throw new CCommException(63);
 			}
 		}
 
@@ -550,9 +549,8 @@ namespace com.lornetro.x3.comm.server.lornetro
 					Long.valueOf(this.getStepTimeOut()),
 					Long.valueOf(this.getStepTimeOutMargin())
 				});
-				int aWhy = 1;
 				string message2 = message;
-				throw new CCommException(aWhy, message2);
+				throw new CCommException(1, message2);
 			}
 		}
 		

@@ -126,9 +126,8 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				{
 					this.getId()
 				});
-				int error = 53;
 				string extraDescription = message;
-				throw new CCommException(error, extraDescription);
+				throw new CCommException(53, extraDescription);
 			}
 		}
 		[Throws(new string[]

@@ -491,9 +491,8 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 				object[] data = new object[]{getId(), message};
 				string text = getPoolResources().getMessage("error.entry.server.close.connection", data);
 				logCloseByServer(aPoolRequest.getSadfsqPoolReply(), text);
-				int aWhy = 18;
 				string aMess = text;
-				throw new CCommException(aWhy, aMess);
+				throw new CCommException(18, aMess);
 			}
 			result = aPoolRequest.validReply();
 		}

@@ -715,9 +715,8 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 				pTracer.trace(this, 9, cTraceBuffer);
 				pTracer.pushTraceBuffer(cTraceBuffer);
 			}
-			int errno = 52;
 			string message = aMess;
-			throw new CCommException(errno, message);
+			throw new CCommException(52, message);
 		}
 
 		[LineNumberTable(686)]
