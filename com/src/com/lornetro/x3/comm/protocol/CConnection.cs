@@ -784,15 +784,15 @@ namespace com.lornetro.x3.comm.protocol
                     {
                         if (pCyleTimeStart == 0L)
                             continue;
-                        long l1 = java.lang.System.currentTimeMillis() - pCyleTimeStart;
+                        long waitedMillis = java.lang.System.currentTimeMillis() - pCyleTimeStart;
                         // A partial segment may stay incomplete for up to pReadSegDurationMax ms.
                         // Past that, code 200 ends the connection.
-                        if (l1 <= pReadSegDurationMax)
+                        if (waitedMillis <= pReadSegDurationMax)
                             continue;
                         java.lang.StringBuilder localStringBuilder = new java.lang.StringBuilder(256);
                         localStringBuilder.append("Communication protocol error. Can't complete current segment.");
                         localStringBuilder.append(" ");
-                        localStringBuilder.append(CStringFacilities.sprintf("No byte in the socket since [%s] millisecs", java.lang.String.valueOf(l1)));
+                        localStringBuilder.append(CStringFacilities.sprintf("No byte in the socket since [%s] millisecs", java.lang.String.valueOf(waitedMillis)));
                         localStringBuilder.append(" ");
                         if (pCurrentSegment != null)
                         {
@@ -1376,27 +1376,27 @@ namespace com.lornetro.x3.comm.protocol
                 pTracer.trace(this, 9, aTraceBuffer);
                 pTracer.pushTraceBuffer(aTraceBuffer);
             }
-            int i = 1;
-            int j = 0;
-            int k = 0;
-            int l = aLen;
+            int reading = 1;
+            int nbRead = 0;
+            int nbTries = 0;
+            int len = aLen;
 
-            int i1 = l;
-            int i2 = aOffset;
+            int lenToRead = len;
+            int offsetToRead = aOffset;
 
-            int i3 = 0;
-            while (i != 0)
+            int lenRead = 0;
+            while (reading != 0)
             {
                 try
                 {
-                    k++;
-                    j = pBufferedInputStream.read(aBuffer, i2, i1);
+                    nbTries++;
+                    nbRead = pBufferedInputStream.read(aBuffer, offsetToRead, lenToRead);
 
                     // This happens before the -1 check, but that path throws anyway, so the total
                     // is never returned wrong.
-                    i3 += j;
-                    traceRead(aBuffer, i2, j, i3, i1);
-                    if (j == -1)
+                    lenRead += nbRead;
+                    traceRead(aBuffer, offsetToRead, nbRead, lenRead, lenToRead);
+                    if (nbRead == -1)
                     {
                         if (isTraceDebugOn())
                         {
@@ -1409,26 +1409,26 @@ namespace com.lornetro.x3.comm.protocol
                         }
                         throw new com.lornetro.x3.comm.util.CCommException(100, "readBytes (NbChar == -1)");
                     }
-                    if (i3 == aLen)
+                    if (lenRead == aLen)
                     {
-                        i = 0;
+                        reading = 0;
 
                     }
                     else
                     {
 
-                        i2 += j;
+                        offsetToRead += nbRead;
                         // Example: aLen 100, first read 40. The next read starts 40 bytes further
                         // on and asks for the remaining 60.
-                        i1 = aLen - i3;
+                        lenToRead = aLen - lenRead;
                         if ((isTraceBufferOn()))
                         {
                             CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
 
                             aTraceBuffer.appendMethodName("readBytes");
-                            aTraceBuffer.appendDescr("LengthRead", i3);
-                            aTraceBuffer.appendDescr("OffsetToRead", i2);
-                            aTraceBuffer.appendDescr("LengthToRead", i1);
+                            aTraceBuffer.appendDescr("LengthRead", lenRead);
+                            aTraceBuffer.appendDescr("OffsetToRead", offsetToRead);
+                            aTraceBuffer.appendDescr("LengthToRead", lenToRead);
                             pTracer.trace(this, 9, aTraceBuffer);
                             pTracer.pushTraceBuffer(aTraceBuffer);
                         }
@@ -1441,9 +1441,9 @@ namespace com.lornetro.x3.comm.protocol
                     {
                         throw new com.lornetro.x3.comm.util.CCommException(101);
                     }
-                    // k counts every attempt, successful ones included. With a 500 ms timeout this
+                    // nbTries counts every attempt, successful ones included. With a 500 ms timeout this
                     // allows roughly 30 s of stalled reads.
-                    if (k > 60)
+                    if (nbTries > 60)
                     {
 
                         throw new com.lornetro.x3.comm.util.CCommException(102);
@@ -1462,8 +1462,8 @@ namespace com.lornetro.x3.comm.protocol
                     java.lang.StringBuilder localStringBuilder = new java.lang.StringBuilder(128)
                         .append('.').append("readBytes").append('\t');
                     CStringFacilities.addInStringDescr(localStringBuilder, "buffsize", aBuffer.Length);
-                    CStringFacilities.addInStringDescr(localStringBuilder, "offset", i2);
-                    CStringFacilities.addInStringDescr(localStringBuilder, "long", i1);
+                    CStringFacilities.addInStringDescr(localStringBuilder, "offset", offsetToRead);
+                    CStringFacilities.addInStringDescr(localStringBuilder, "long", lenToRead);
                     CStringFacilities.addInStringDescr(localStringBuilder,
                         "Throwable", CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(localException2)));
                     CStringFacilities.addInStringDescr(localStringBuilder, "Throwable.message", java.lang.Throwable.instancehelper_getMessage(localException2));
@@ -1474,7 +1474,7 @@ namespace com.lornetro.x3.comm.protocol
                     throw new com.lornetro.x3.comm.util.CCommException(103, localString);
                 }
             }
-            return i3;
+            return lenRead;
         }
 
         private void traceRead(byte[] aBuffer, int aOffset, int aNbChar, int aLenRed, int aLenRead)
@@ -1516,10 +1516,10 @@ namespace com.lornetro.x3.comm.protocol
         /// </summary>
         private void testSocketState()
         {
-            long l1 = java.lang.System.currentTimeMillis();
-            if (l1 - pTimeLastTestSocket <= 5000L) return;
+            long now = java.lang.System.currentTimeMillis();
+            if (now - pTimeLastTestSocket <= 5000L) return;
 
-            pTimeLastTestSocket = l1;
+            pTimeLastTestSocket = now;
 
             string localString = null;
             if (pSocket == null)

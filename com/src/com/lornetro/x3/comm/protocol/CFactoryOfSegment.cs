@@ -173,62 +173,62 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			// Node header: 3 base bytes, the 16-bit value at read offset 1 is the body length.
 			// Example: body length 40 gives a complete size of 3 + 40 = 43 bytes.
-			int num = SEGNODE_HEADER_BASE_SIZE;
-			int num2 = aConnBuffer.getShortAfterReadOffset(1);
-			int num3 = num + num2;
-			int num4 = aConnBuffer.limitLenToRead(num3);
+			int headerSize = SEGNODE_HEADER_BASE_SIZE;
+			int bodyLength = aConnBuffer.getShortAfterReadOffset(1);
+			int completeSize = headerSize + bodyLength;
+			int lenToRead = aConnBuffer.limitLenToRead(completeSize);
 			// Fewer than 5 readable bytes means the first two node-id bytes (offsets 3 and 4) are
 			// not present in the segment.
-			if (num4 < 5)
+			if (lenToRead < 5)
 			{
 				if (aTraceThisConnOn && aTracer.traceLevelFilter(9))
 				{
 					CTraceBuffer cTraceBuffer2 = aTracer.popTraceBuffer();
 					cTraceBuffer2.appendMethodName(LIB_METHOD_BUILDSEGNODE);
 					cTraceBuffer2.append(LIB_NOTENOUGHTBYTES_BH);
-					cTraceBuffer2.appendDescr(LIB_COMPLETESIZE, num3);
-					cTraceBuffer2.appendDescr(LIB_LENTOREAD, num4);
+					cTraceBuffer2.appendDescr(LIB_COMPLETESIZE, completeSize);
+					cTraceBuffer2.appendDescr(LIB_LENTOREAD, lenToRead);
 					aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer2);
 					aTracer.pushTraceBuffer(cTraceBuffer2);
 				}
 				throw new CCommException(12, LIB_NOTENOUGHTBYTES_BH);
 			}
-			int num5 = 0;
-			sbyte b = (sbyte)aConnBuffer.getByteAfterReadOffset(3);
+			int nodeId = 0;
+			sbyte idByte1 = (sbyte)aConnBuffer.getByteAfterReadOffset(3);
 			// A negative result from validExtend_1 flags that the id continues into the next byte;
 			// its magnitude is carried into validExtend_2.
-			int num6 = com.lornetro.x3.comm.protocol.defs.CDefNode.validExtend_1(aTracer, aTraceThisConnOn, (byte)b);
-			int num7 = 0;
-			if (num6 < 0)
+			int lookup = com.lornetro.x3.comm.protocol.defs.CDefNode.validExtend_1(aTracer, aTraceThisConnOn, (byte)idByte1);
+			int ext2Idx = 0;
+			if (lookup < 0)
 			{
-				num7 = num6 * -1;
+				ext2Idx = lookup * -1;
 			}
-			sbyte b2 = (sbyte)aConnBuffer.getByteAfterReadOffset(4);
-			num6 = com.lornetro.x3.comm.protocol.defs.CDefNode.validExtend_2(aTracer, aTraceThisConnOn, (byte)b, num7, (byte)b2);
-			int num8 = 0;
-			if (num6 < 0)
+			sbyte idByte2 = (sbyte)aConnBuffer.getByteAfterReadOffset(4);
+			lookup = com.lornetro.x3.comm.protocol.defs.CDefNode.validExtend_2(aTracer, aTraceThisConnOn, (byte)idByte1, ext2Idx, (byte)idByte2);
+			int ext3Idx = 0;
+			if (lookup < 0)
 			{
-				num8 = num6 * -1;
+				ext3Idx = lookup * -1;
 			}
 			// A non-negative result from validExtend_2 is the full node id and the header grows to
 			// 5 bytes. Otherwise a third id byte at offset 5 is needed and the header grows to 6
 			// bytes.
-			if (num8 == 0)
+			if (ext3Idx == 0)
 			{
-				num5 = num6;
-				num += 2;
+				nodeId = lookup;
+				headerSize += 2;
 			}
 			else
 			{
-				if (num4 < 6)
+				if (lenToRead < 6)
 				{
 					if (aTraceThisConnOn && aTracer.traceLevelFilter(10))
 					{
 						CTraceBuffer cTraceBuffer3 = aTracer.popTraceBuffer();
 						cTraceBuffer3.appendMethodName(LIB_METHOD_BUILDSEGNODE);
 						cTraceBuffer3.append(LIB_NOTENOUGHTBYTES_SE);
-						cTraceBuffer3.appendDescr(LIB_COMPLETESIZE, num3);
-						cTraceBuffer3.appendDescr(LIB_LENTOREAD, num4);
+						cTraceBuffer3.appendDescr(LIB_COMPLETESIZE, completeSize);
+						cTraceBuffer3.appendDescr(LIB_LENTOREAD, lenToRead);
 						aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer3);
 						aTracer.pushTraceBuffer(cTraceBuffer3);
 					}
@@ -236,10 +236,10 @@ namespace com.lornetro.x3.comm.protocol
 					// missing, so callers must handle a null segment.
 					return null;
 				}
-				num5 = com.lornetro.x3.comm.protocol.defs.CDefNode.validExtend_3(aTracer, aTraceThisConnOn, (byte)b, (byte)b2, num8, (byte)(sbyte)aConnBuffer.getByteAfterReadOffset(5));
-				num += 3;
+				nodeId = com.lornetro.x3.comm.protocol.defs.CDefNode.validExtend_3(aTracer, aTraceThisConnOn, (byte)idByte1, (byte)idByte2, ext3Idx, (byte)(sbyte)aConnBuffer.getByteAfterReadOffset(5));
+				headerSize += 3;
 			}
-			CDefNode cDefNode = com.lornetro.x3.comm.protocol.defs2.CProtocolDefs.getProtocoleDefs().getProtocolDef(aRemoteProtocolNum).findNode(aTracer, num5);
+			CDefNode cDefNode = com.lornetro.x3.comm.protocol.defs2.CProtocolDefs.getProtocoleDefs().getProtocolDef(aRemoteProtocolNum).findNode(aTracer, nodeId);
 			// A missing definition forces the trace whenever this connection's tracing is on,
 			// whatever the level, and the raw available bytes are dumped with it.
 			if (aTraceThisConnOn && (aTracer.traceLevelFilter(10) || cDefNode == null))
@@ -247,11 +247,11 @@ namespace com.lornetro.x3.comm.protocol
 				CTraceBuffer cTraceBuffer4 = aTracer.popTraceBuffer();
 				cTraceBuffer4.appendMethodName(LIB_METHOD_BUILDSEGNODE);
 				cTraceBuffer4.appendDescr(LIB_STREAMLEN, availableBytes);
-				cTraceBuffer4.appendDescr(LIB_FULLNODEID, new string[] { CIntFacilities.int2HexaInString(num5) });
+				cTraceBuffer4.appendDescr(LIB_FULLNODEID, new string[] { CIntFacilities.int2HexaInString(nodeId) });
 				cTraceBuffer4.appendDescr(LIB_NODEID, new string[] { cDefNode != null ? cDefNode.getIdInString() : "DefNode not avalaible ???" });
-				cTraceBuffer4.appendDescr(LIB_HEADERSIZE, num);
-				cTraceBuffer4.appendDescr(LIB_COMPLETESIZE, num3);
-				cTraceBuffer4.appendDescr(LIB_LENTOREAD, num4);
+				cTraceBuffer4.appendDescr(LIB_HEADERSIZE, headerSize);
+				cTraceBuffer4.appendDescr(LIB_COMPLETESIZE, completeSize);
+				cTraceBuffer4.appendDescr(LIB_LENTOREAD, lenToRead);
 				aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer4);
 				if (cDefNode == null)
 				{
@@ -272,9 +272,9 @@ namespace com.lornetro.x3.comm.protocol
 				}
 				if (cDefNode.hasDefinitionExtends())
 				{
-					return new CSegmentNodeExtended(aTracer, aTraceThisConnOn, aRemoteProtocolNum, cDefNode, num, num3);
+					return new CSegmentNodeExtended(aTracer, aTraceThisConnOn, aRemoteProtocolNum, cDefNode, headerSize, completeSize);
 				}
-				return new CSegmentNode(aTracer, aTraceThisConnOn, aRemoteProtocolNum, cDefNode, num, num3);
+				return new CSegmentNode(aTracer, aTraceThisConnOn, aRemoteProtocolNum, cDefNode, headerSize, completeSize);
 			}
 			catch (global::System.Exception e)
 			{
@@ -540,8 +540,8 @@ namespace com.lornetro.x3.comm.protocol
 				// Action layout: an IST-data stream of streamSize bytes, then a 2-byte length,
 				// then a 2-byte action id. Example: streamSize 10 needs at least 10 + 2 + 2 = 14
 				// bytes.
-				int num = streamSize + SEGACT_HEADER_LONG_SIZE + SEGACT_HEADER_ACTION_SIZE;
-				if (aLong < num)
+				int headerSize = streamSize + SEGACT_HEADER_LONG_SIZE + SEGACT_HEADER_ACTION_SIZE;
+				if (aLong < headerSize)
 				{
 					throw new CCommException(12, LIB_NOTENOUGHTBYTES_AH);
 				}
@@ -551,7 +551,7 @@ namespace com.lornetro.x3.comm.protocol
 				{
 					CTraceBuffer cTraceBuffer2 = aTracer.popTraceBuffer();
 					cTraceBuffer2.appendMethodName(LIB_METHOD_BUILDSEGACT);
-					cTraceBuffer2.appendDescr("HeaderSize", num);
+					cTraceBuffer2.appendDescr("HeaderSize", headerSize);
 					cTraceBuffer2.appendDescr("SizeOfResu", streamSize);
 					cTraceBuffer2.appendDescr("ActionId", actionId);
 					aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer2);
@@ -560,14 +560,14 @@ namespace com.lornetro.x3.comm.protocol
 				CStructIstDatas cStructIstDatas = new CStructIstDatas(aTracer, aTraceThisConnOn, aRemoteProtocolNum, aBuffer, aOffset, streamSize, aRemoteProtocolNum);
 				// The 2-byte length after the stream counts the bytes that follow it. Example:
 				// streamSize 10 and length 6 give a complete size of 10 + 2 + 6 = 18.
-				int num2 = CBytesFacilities.bytesToShort(aBuffer, aOffset + streamSize);
-				int num3 = streamSize + SEGACT_HEADER_LONG_SIZE + num2;
+				int actionSegDataSize = CBytesFacilities.bytesToShort(aBuffer, aOffset + streamSize);
+				int completeSize = streamSize + SEGACT_HEADER_LONG_SIZE + actionSegDataSize;
 				if (aTraceThisConnOn && aTracer.traceLevelFilter(10))
 				{
 					CTraceBuffer cTraceBuffer3 = aTracer.popTraceBuffer();
 					cTraceBuffer3.appendMethodName(LIB_METHOD_BUILDSEGACT);
-					cTraceBuffer3.appendDescr("ActionSegDataSize", num2);
-					cTraceBuffer3.appendDescr("wCompleteSize", num3);
+					cTraceBuffer3.appendDescr("ActionSegDataSize", actionSegDataSize);
+					cTraceBuffer3.appendDescr("wCompleteSize", completeSize);
 					aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer3);
 					aTracer.pushTraceBuffer(cTraceBuffer3);
 				}
@@ -576,9 +576,9 @@ namespace com.lornetro.x3.comm.protocol
 				// definition, unlike nodes, which fall back to a default.
 				if (cDefAction != null && cDefAction.hasDefinitionExtends())
 				{
-					return new CSegmentActionExtended(aTracer, aTraceThisConnOn, aRemoteProtocolNum, actionId, cDefAction, cStructIstDatas, num, num3);
+					return new CSegmentActionExtended(aTracer, aTraceThisConnOn, aRemoteProtocolNum, actionId, cDefAction, cStructIstDatas, headerSize, completeSize);
 				}
-				return new CSegmentAction(aTracer, aTraceThisConnOn, aRemoteProtocolNum, actionId, cDefAction, cStructIstDatas, num, num3);
+				return new CSegmentAction(aTracer, aTraceThisConnOn, aRemoteProtocolNum, actionId, cDefAction, cStructIstDatas, headerSize, completeSize);
 			}
 			catch (global::System.Exception e)
 			{
