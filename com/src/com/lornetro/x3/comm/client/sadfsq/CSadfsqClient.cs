@@ -59,11 +59,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			// that decides whether end() is forwarded below.
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				CTraceBuffer cmyPoolStack = this.pTracer.popTraceBuffer();
-				cmyPoolStack.appendMethodName("end");
-				cmyPoolStack.appendDescr("close conn", this.pConnClient != null);
-				this.pTracer.trace(this, 1, cmyPoolStack);
-				this.pTracer.pushTraceBuffer(cmyPoolStack);
+				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("end");
+				cTraceBuffer.appendDescr("close conn", this.pConnClient != null);
+				this.pTracer.trace(this, 1, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			// The field is cleared after end(), so a second call to end() does nothing.
 			if (this.pConnClient != null)
@@ -133,21 +133,21 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			// connection and whether it closes it afterwards. A connection that connect() opened
 			// is never closed by an ask method.
 			bool alreadyConnected = this.isServerConnected();
-			CTraceBuffer cmyPoolStack;
+			CTraceBuffer cTraceBuffer;
 			if (this.pTracer.traceLevelFilter(5))
 			{
-				cmyPoolStack = this.pTracer.popTraceBuffer();
-				cmyPoolStack.appendMethodName("askForkProcess");
-				cmyPoolStack.appendDescr("User", this.getSadfsqConfig().getOsUser());
+				cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("askForkProcess");
+				cTraceBuffer.appendDescr("User", this.getSadfsqConfig().getOsUser());
 				// The password is always traced as a fixed mask and never as its real value. Keep
 				// it that way when adding trace fields.
-				cmyPoolStack.appendDescr("Pass", "******");
-				cmyPoolStack.appendDescr("CommandLine", aCommandLine);
-				cmyPoolStack.appendDescr("AlreadyConnected", alreadyConnected);
-				cmyPoolStack.appendDescr("TimeOutSequence", this.getSadfsqConfig().getTimeOutSequence());
-				cmyPoolStack.appendDescr("TimeOutReply", this.getSadfsqConfig().getTimeOutReply());
-				this.pTracer.trace(this, 5, cmyPoolStack);
-				this.pTracer.pushTraceBuffer(cmyPoolStack);
+				cTraceBuffer.appendDescr("Pass", "******");
+				cTraceBuffer.appendDescr("CommandLine", aCommandLine);
+				cTraceBuffer.appendDescr("AlreadyConnected", alreadyConnected);
+				cTraceBuffer.appendDescr("TimeOutSequence", this.getSadfsqConfig().getTimeOutSequence());
+				cTraceBuffer.appendDescr("TimeOutReply", this.getSadfsqConfig().getTimeOutReply());
+				this.pTracer.trace(this, 5, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			CCommReply result;
 			try
@@ -188,11 +188,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			if (this.pTracer.traceLevelFilter(5))
 			{
-				CTraceBuffer cmyPoolStack2 = this.pTracer.popTraceBuffer();
-				cmyPoolStack2.appendMethodName("askForkProcess");
-				cmyPoolStack2.append(result.toStringDescr());
-				this.pTracer.trace(this, 5, cmyPoolStack2);
-				this.pTracer.pushTraceBuffer(cmyPoolStack2);
+				CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
+				cTraceBuffer2.appendMethodName("askForkProcess");
+				cTraceBuffer2.append(result.toStringDescr());
+				this.pTracer.trace(this, 5, cTraceBuffer2);
+				this.pTracer.pushTraceBuffer(cTraceBuffer2);
 			}
 			return result;
 		}
@@ -243,19 +243,19 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		{
 			// Same per-call open and close rule as askForkProcess.
 			bool alreadyConnected = this.isServerConnected();
-			CTraceBuffer cmyPoolStack;
+			CTraceBuffer cTraceBuffer;
 			// The request is traced at level 1 but the result at level 5. A level-1 filter
 			// therefore shows the kill request without its outcome.
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				cmyPoolStack = this.pTracer.popTraceBuffer();
-				cmyPoolStack.appendMethodName("askKillProcess");
-				cmyPoolStack.appendDescr("User", this.getSadfsqConfig().getOsUser());
-				cmyPoolStack.appendDescr("Pass", "******");
-				cmyPoolStack.appendDescr("Pid", aPid);
-				cmyPoolStack.appendDescr("AlreadyConnected", alreadyConnected);
-				this.pTracer.trace(this, 1, cmyPoolStack);
-				this.pTracer.pushTraceBuffer(cmyPoolStack);
+				cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("askKillProcess");
+				cTraceBuffer.appendDescr("User", this.getSadfsqConfig().getOsUser());
+				cTraceBuffer.appendDescr("Pass", "******");
+				cTraceBuffer.appendDescr("Pid", aPid);
+				cTraceBuffer.appendDescr("AlreadyConnected", alreadyConnected);
+				this.pTracer.trace(this, 1, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			CCommReply result;
 			try
@@ -285,11 +285,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			if (this.pTracer.traceLevelFilter(5))
 			{
-				CTraceBuffer cmyPoolStack2 = this.pTracer.popTraceBuffer();
-				cmyPoolStack2.appendMethodName("askKillProcess");
-				cmyPoolStack2.append(result.toStringDescr());
-				this.pTracer.trace(this, 5, cmyPoolStack2);
-				this.pTracer.pushTraceBuffer(cmyPoolStack2);
+				CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
+				cTraceBuffer2.appendMethodName("askKillProcess");
+				cTraceBuffer2.append(result.toStringDescr());
+				this.pTracer.trace(this, 5, cTraceBuffer2);
+				this.pTracer.pushTraceBuffer(cTraceBuffer2);
 			}
 			return result;
 		}
@@ -356,17 +356,17 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		{
 			// Same per-call open and close rule as askForkProcess.
 			bool alreadyConnected = this.isServerConnected();
-			CTraceBuffer cmyPoolStack;
+			CTraceBuffer cTraceBuffer;
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				cmyPoolStack = this.pTracer.popTraceBuffer();
-				cmyPoolStack.appendMethodName("askDelFile");
-				cmyPoolStack.appendDescr("User", this.getSadfsqConfig().getOsUser());
-				cmyPoolStack.appendDescr("Pass", "******");
-				cmyPoolStack.appendDescr("File", aSadFsqFile.toStringDescr());
-				cmyPoolStack.appendDescr("AlreadyConnected", alreadyConnected);
-				this.pTracer.trace(this, 1, cmyPoolStack);
-				this.pTracer.pushTraceBuffer(cmyPoolStack);
+				cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("askDelFile");
+				cTraceBuffer.appendDescr("User", this.getSadfsqConfig().getOsUser());
+				cTraceBuffer.appendDescr("Pass", "******");
+				cTraceBuffer.appendDescr("File", aSadFsqFile.toStringDescr());
+				cTraceBuffer.appendDescr("AlreadyConnected", alreadyConnected);
+				this.pTracer.trace(this, 1, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			CCommReply result;
 			try
@@ -400,11 +400,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				CTraceBuffer cmyPoolStack2 = this.pTracer.popTraceBuffer();
-				cmyPoolStack2.appendMethodName("askDelFile");
-				cmyPoolStack2.append(result.toStringDescr());
-				this.pTracer.trace(this, 1, cmyPoolStack2);
-				this.pTracer.pushTraceBuffer(cmyPoolStack2);
+				CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
+				cTraceBuffer2.appendMethodName("askDelFile");
+				cTraceBuffer2.append(result.toStringDescr());
+				this.pTracer.trace(this, 1, cTraceBuffer2);
+				this.pTracer.pushTraceBuffer(cTraceBuffer2);
 			}
 			return result;
 		}
@@ -462,22 +462,22 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			// Same per-call open and close rule. aDestFilePath may be null; the overloads without
 			// a destination pass null.
 			bool alreadyConnected = this.isServerConnected();
-			CTraceBuffer cmyPoolStack;
+			CTraceBuffer cTraceBuffer;
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				cmyPoolStack = this.pTracer.popTraceBuffer();
-				cmyPoolStack.appendMethodName("askGetFile");
-				cmyPoolStack.appendDescr("User", this.getSadfsqConfig().getOsUser());
-				cmyPoolStack.appendDescr("Pass", "******");
-				cmyPoolStack.appendDescr("File", aSadFsqFile.toStringDescr());
+				cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("askGetFile");
+				cTraceBuffer.appendDescr("User", this.getSadfsqConfig().getOsUser());
+				cTraceBuffer.appendDescr("Pass", "******");
+				cTraceBuffer.appendDescr("File", aSadFsqFile.toStringDescr());
 				// The destination is traced only when one was given.
 				if (aDestFilePath != null)
 				{
-					cmyPoolStack.appendDescr("aDestFilePath", aDestFilePath);
+					cTraceBuffer.appendDescr("aDestFilePath", aDestFilePath);
 				}
-				cmyPoolStack.appendDescr("AlreadyConnected", alreadyConnected);
-				this.pTracer.trace(this, 1, cmyPoolStack);
-				this.pTracer.pushTraceBuffer(cmyPoolStack);
+				cTraceBuffer.appendDescr("AlreadyConnected", alreadyConnected);
+				this.pTracer.trace(this, 1, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 
 			CCommReply result;
@@ -513,11 +513,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				CTraceBuffer cmyPoolStack2 = this.pTracer.popTraceBuffer();
-				cmyPoolStack2.appendMethodName("askGetFile");
-				cmyPoolStack2.append(result.toStringDescr());
-				this.pTracer.trace(this, 1, cmyPoolStack2);
-				this.pTracer.pushTraceBuffer(cmyPoolStack2);
+				CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
+				cTraceBuffer2.appendMethodName("askGetFile");
+				cTraceBuffer2.append(result.toStringDescr());
+				this.pTracer.trace(this, 1, cTraceBuffer2);
+				this.pTracer.pushTraceBuffer(cTraceBuffer2);
 			}
 			return result;
 		}
@@ -595,12 +595,12 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			this.initSadfsqResources(aSadfsqConfig.getSessionLang());
 			if (this.pTracer.isTraceCallsOn())
 			{
-				CTraceBuffer cmyPoolStack = this.pTracer.popTraceBuffer();
-				cmyPoolStack.appendConstructorName();
-				cmyPoolStack.appendDescr(CCommClientBase.LIB_PROTOCOLNUM, this.getRemoteProtocolNum());
-				cmyPoolStack.appendDescr("traceLevelBuffer", this.pTracer.traceLevelFilter(10));
-				this.pTracer.trace(this, 1, cmyPoolStack);
-				this.pTracer.pushTraceBuffer(cmyPoolStack);
+				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendConstructorName();
+				cTraceBuffer.appendDescr(CCommClientBase.LIB_PROTOCOLNUM, this.getRemoteProtocolNum());
+				cTraceBuffer.appendDescr("traceLevelBuffer", this.pTracer.traceLevelFilter(10));
+				this.pTracer.trace(this, 1, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			// Trace output stays on only if global debug tracing or this config's own trace flag
 			// is set. The last message goes out before the swap, so it is still written.
@@ -608,11 +608,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			{
 				if (this.pTracer.traceLevelFilter(1))
 				{
-					CTraceBuffer cmyPoolStack2 = this.pTracer.popTraceBuffer();
-					cmyPoolStack2.appendConstructorName();
-					cmyPoolStack2.append("module trace disabled.");
-					this.pTracer.trace(this, 1, cmyPoolStack2);
-					this.pTracer.pushTraceBuffer(cmyPoolStack2);
+					CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
+					cTraceBuffer2.appendConstructorName();
+					cTraceBuffer2.append("module trace disabled.");
+					this.pTracer.trace(this, 1, cTraceBuffer2);
+					this.pTracer.pushTraceBuffer(cTraceBuffer2);
 				}
 				// From here on, every pTracer call in this instance does nothing. The level
 				// filters in the ask methods then skip their trace blocks.
@@ -750,13 +750,13 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			// level 1.
 			if (this.pTracer.isTraceCallsOn())
 			{
-				CTraceBuffer cmyPoolStack = this.pTracer.popTraceBuffer();
-				cmyPoolStack.appendMethodName("openClient");
-				cmyPoolStack.appendDescr("Host", this.getSadfsqConfig().getHost());
-				cmyPoolStack.appendDescr("Port", this.getSadfsqConfig().getPort());
-				cmyPoolStack.appendDescr("ConfigProtocolNum", this.getSadfsqConfig().getConfigProtocolNum());
-				this.pTracer.trace(this, 1, cmyPoolStack);
-				this.pTracer.pushTraceBuffer(cmyPoolStack);
+				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("openClient");
+				cTraceBuffer.appendDescr("Host", this.getSadfsqConfig().getHost());
+				cTraceBuffer.appendDescr("Port", this.getSadfsqConfig().getPort());
+				cTraceBuffer.appendDescr("ConfigProtocolNum", this.getSadfsqConfig().getConfigProtocolNum());
+				this.pTracer.trace(this, 1, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			// Any previous connection is closed first, so one instance never holds two sockets.
 			// This also marks the server as not connected until a sequence succeeds.
@@ -893,17 +893,17 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		{
 			// Same per-call open and close rule as askForkProcess. Failures give reply 312.
 			bool alreadyConnected = this.isServerConnected();
-			CTraceBuffer cmyPoolStack;
+			CTraceBuffer cTraceBuffer;
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				cmyPoolStack = this.pTracer.popTraceBuffer();
-				cmyPoolStack.appendMethodName("askGetPath");
-				cmyPoolStack.appendDescr("User", this.getSadfsqConfig().getOsUser());
-				cmyPoolStack.appendDescr("Pass", "******");
-				cmyPoolStack.appendDescr("File", aSadFsqFile.toStringDescr());
-				cmyPoolStack.appendDescr("AlreadyConnected", alreadyConnected);
-				this.pTracer.trace(this, 1, cmyPoolStack);
-				this.pTracer.pushTraceBuffer(cmyPoolStack);
+				cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("askGetPath");
+				cTraceBuffer.appendDescr("User", this.getSadfsqConfig().getOsUser());
+				cTraceBuffer.appendDescr("Pass", "******");
+				cTraceBuffer.appendDescr("File", aSadFsqFile.toStringDescr());
+				cTraceBuffer.appendDescr("AlreadyConnected", alreadyConnected);
+				this.pTracer.trace(this, 1, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			CCommReply result;
 			try
@@ -935,11 +935,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				CTraceBuffer cmyPoolStack2 = this.pTracer.popTraceBuffer();
-				cmyPoolStack2.appendMethodName("askGetPath");
-				cmyPoolStack2.append(result.toStringDescr());
-				this.pTracer.trace(this, 1, cmyPoolStack2);
-				this.pTracer.pushTraceBuffer(cmyPoolStack2);
+				CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
+				cTraceBuffer2.appendMethodName("askGetPath");
+				cTraceBuffer2.append(result.toStringDescr());
+				this.pTracer.trace(this, 1, cTraceBuffer2);
+				this.pTracer.pushTraceBuffer(cTraceBuffer2);
 			}
 			return result;
 		}
@@ -992,17 +992,17 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			// Request type 8 asks the file-info sequence for the size. The caller's reply object
 			// is passed through and filled in by the sequence.
 			bool alreadyConnected = this.isServerConnected();
-			CTraceBuffer cmyPoolStack;
+			CTraceBuffer cTraceBuffer;
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				cmyPoolStack = this.pTracer.popTraceBuffer();
-				cmyPoolStack.appendMethodName("askGetSize");
-				cmyPoolStack.appendDescr("User", this.getSadfsqConfig().getOsUser());
-				cmyPoolStack.appendDescr("Pass", "******");
-				cmyPoolStack.appendDescr("File", aSadFsqFile.toStringDescr());
-				cmyPoolStack.appendDescr("AlreadyConnected", alreadyConnected);
-				this.pTracer.trace(this, 1, cmyPoolStack);
-				this.pTracer.pushTraceBuffer(cmyPoolStack);
+				cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("askGetSize");
+				cTraceBuffer.appendDescr("User", this.getSadfsqConfig().getOsUser());
+				cTraceBuffer.appendDescr("Pass", "******");
+				cTraceBuffer.appendDescr("File", aSadFsqFile.toStringDescr());
+				cTraceBuffer.appendDescr("AlreadyConnected", alreadyConnected);
+				this.pTracer.trace(this, 1, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			CCommReply result;
 			try
@@ -1033,11 +1033,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				CTraceBuffer cmyPoolStack2 = this.pTracer.popTraceBuffer();
-				cmyPoolStack2.appendMethodName("askGetSize");
-				cmyPoolStack2.append(result.toStringDescr());
-				this.pTracer.trace(this, 1, cmyPoolStack2);
-				this.pTracer.pushTraceBuffer(cmyPoolStack2);
+				CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
+				cTraceBuffer2.appendMethodName("askGetSize");
+				cTraceBuffer2.append(result.toStringDescr());
+				this.pTracer.trace(this, 1, cTraceBuffer2);
+				this.pTracer.pushTraceBuffer(cTraceBuffer2);
 			}
 			return result;
 		}
@@ -1087,17 +1087,17 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			// Request type 10 on the same file-info sequence returns the timestamp instead of the
 			// size.
 			bool alreadyConnected = this.isServerConnected();
-			CTraceBuffer cmyPoolStack;
+			CTraceBuffer cTraceBuffer;
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				cmyPoolStack = this.pTracer.popTraceBuffer();
-				cmyPoolStack.appendMethodName("askGetStamp");
-				cmyPoolStack.appendDescr("User", this.getSadfsqConfig().getOsUser());
-				cmyPoolStack.appendDescr("Pass", "******");
-				cmyPoolStack.appendDescr("File", aSadFsqFile.toStringDescr());
-				cmyPoolStack.appendDescr("AlreadyConnected", alreadyConnected);
-				this.pTracer.trace(this, 1, cmyPoolStack);
-				this.pTracer.pushTraceBuffer(cmyPoolStack);
+				cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("askGetStamp");
+				cTraceBuffer.appendDescr("User", this.getSadfsqConfig().getOsUser());
+				cTraceBuffer.appendDescr("Pass", "******");
+				cTraceBuffer.appendDescr("File", aSadFsqFile.toStringDescr());
+				cTraceBuffer.appendDescr("AlreadyConnected", alreadyConnected);
+				this.pTracer.trace(this, 1, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 
 			try
@@ -1129,13 +1129,13 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				CTraceBuffer cmyPoolStack2 = this.pTracer.popTraceBuffer();
-				cmyPoolStack2.appendMethodName("askGetStamp");
+				CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
+				cTraceBuffer2.appendMethodName("askGetStamp");
 				// Unlike the other methods, this adds the reply's own description to the trace
 				// buffer.
-				wReply.addDescrInTB(cmyPoolStack2);
-				this.pTracer.trace(this, 1, cmyPoolStack2);
-				this.pTracer.pushTraceBuffer(cmyPoolStack2);
+				wReply.addDescrInTB(cTraceBuffer2);
+				this.pTracer.trace(this, 1, cTraceBuffer2);
+				this.pTracer.pushTraceBuffer(cTraceBuffer2);
 			}
 			return wReply;
 		}
@@ -1209,27 +1209,27 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		private CCommReply askPutFile(CSadFsqFile aSadFsqFile, File aFileToPut, byte[] aBufferToPut)
 		{
 			bool alreadyConnected = this.isServerConnected();
-			CTraceBuffer cmyPoolStack;
+			CTraceBuffer cTraceBuffer;
 			if (this.pTracer.isTraceCallsOn())
 			{
-				cmyPoolStack = this.pTracer.popTraceBuffer();
-				cmyPoolStack.appendMethodName("askPutFile");
-				cmyPoolStack.appendDescr("User", this.getSadfsqConfig().getOsUser());
-				cmyPoolStack.appendDescr("Pass", "******");
-				cmyPoolStack.appendDescr("File", aSadFsqFile.toStringDescr());
+				cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("askPutFile");
+				cTraceBuffer.appendDescr("User", this.getSadfsqConfig().getOsUser());
+				cTraceBuffer.appendDescr("Pass", "******");
+				cTraceBuffer.appendDescr("File", aSadFsqFile.toStringDescr());
 				if (aFileToPut != null)
 				{
-					cmyPoolStack.appendDescr("FileToPut", aFileToPut.getAbsolutePath());
-					cmyPoolStack.appendDescr("FileToPut", aFileToPut.exists());
+					cTraceBuffer.appendDescr("FileToPut", aFileToPut.getAbsolutePath());
+					cTraceBuffer.appendDescr("FileToPut", aFileToPut.exists());
 				}
 				else
 				{
 					// A length of -1 in the trace means neither a file nor a buffer was given.
-					cmyPoolStack.appendDescr("BufferToPut.length", (aBufferToPut != null) ? aBufferToPut.Length : (-1));
+					cTraceBuffer.appendDescr("BufferToPut.length", (aBufferToPut != null) ? aBufferToPut.Length : (-1));
 				}
-				cmyPoolStack.appendDescr("AlreadyConnected", alreadyConnected);
-				this.pTracer.trace(this, 1, cmyPoolStack);
-				this.pTracer.pushTraceBuffer(cmyPoolStack);
+				cTraceBuffer.appendDescr("AlreadyConnected", alreadyConnected);
+				this.pTracer.trace(this, 1, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			CCommReply result;
 			try
@@ -1271,11 +1271,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				CTraceBuffer cmyPoolStack2 = this.pTracer.popTraceBuffer();
-				cmyPoolStack2.appendMethodName("askPutFile");
-				cmyPoolStack2.append(result.toStringDescr());
-				this.pTracer.trace(this, 1, cmyPoolStack2);
-				this.pTracer.pushTraceBuffer(cmyPoolStack2);
+				CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
+				cTraceBuffer2.appendMethodName("askPutFile");
+				cTraceBuffer2.append(result.toStringDescr());
+				this.pTracer.trace(this, 1, cTraceBuffer2);
+				this.pTracer.pushTraceBuffer(cTraceBuffer2);
 			}
 			return result;
 		}
@@ -1386,14 +1386,14 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			this.memoCloseException(aCloseException);
 			if (this.pTracer.traceLevelFilter(5))
 			{
-				CTraceBuffer cmyPoolStack = this.pTracer.popTraceBuffer();
-				cmyPoolStack.appendMethodName(CCommClientBase.LIB_METHOD_CLOSE_CLI);
-				cmyPoolStack.appendDescr(CCommClientBase.LIB_FROM_SAME_THREAD, aFromSameThread);
-				cmyPoolStack.appendDescr("client exists", this.pConnClient != null);
-				cmyPoolStack.appendDescr("client opened", this.pConnClient != null && this.pConnClient.hasSocket());
-				cmyPoolStack.appendDescr(CCommClientBase.LIB_HAS_CLOSE_EXCEP, this.hasCloseException());
-				this.pTracer.trace(this, 5, cmyPoolStack);
-				this.pTracer.pushTraceBuffer(cmyPoolStack);
+				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName(CCommClientBase.LIB_METHOD_CLOSE_CLI);
+				cTraceBuffer.appendDescr(CCommClientBase.LIB_FROM_SAME_THREAD, aFromSameThread);
+				cTraceBuffer.appendDescr("client exists", this.pConnClient != null);
+				cTraceBuffer.appendDescr("client opened", this.pConnClient != null && this.pConnClient.hasSocket());
+				cTraceBuffer.appendDescr(CCommClientBase.LIB_HAS_CLOSE_EXCEP, this.hasCloseException());
+				this.pTracer.trace(this, 5, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			if (this.pConnClient != null)
 			{
@@ -1522,12 +1522,12 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				CTraceBuffer cmyPoolStack = this.pTracer.popTraceBuffer();
-				cmyPoolStack.appendMethodName("connect");
-				cmyPoolStack.appendDescr("isServerConnected", this.isServerConnected());
-				cmyPoolStack.append(((CCommReply)wReply).toStringDescr());
-				this.pTracer.trace(this, 1, cmyPoolStack);
-				this.pTracer.pushTraceBuffer(cmyPoolStack);
+				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("connect");
+				cTraceBuffer.appendDescr("isServerConnected", this.isServerConnected());
+				cTraceBuffer.append(((CCommReply)wReply).toStringDescr());
+				this.pTracer.trace(this, 1, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			return wReply;
 		}
@@ -1557,11 +1557,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			bool connected = this.isServerConnected();
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				CTraceBuffer cmyPoolStack = this.pTracer.popTraceBuffer();
-				cmyPoolStack.appendMethodName("deconnect");
-				cmyPoolStack.appendDescr("isConnected", connected);
-				this.pTracer.trace(this, 1, cmyPoolStack);
-				this.pTracer.pushTraceBuffer(cmyPoolStack);
+				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("deconnect");
+				cTraceBuffer.appendDescr("isConnected", connected);
+				this.pTracer.trace(this, 1, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			if (!connected)
 			{
