@@ -806,11 +806,11 @@ namespace com.lornetro.x3.comm.protocol
             }
             if (this.pTracer.traceLevelFilter(1))
             {
-                CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
-                cTraceBuffer2.appendMethodName("startServer");
-                cTraceBuffer2.append(" EndStep");
-                this.pTracer.trace(this, 1, cTraceBuffer2);
-                this.pTracer.pushTraceBuffer(cTraceBuffer2);
+                CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+                cTraceBuffer.appendMethodName("startServer");
+                cTraceBuffer.append(" EndStep");
+                this.pTracer.trace(this, 1, cTraceBuffer);
+                this.pTracer.pushTraceBuffer(cTraceBuffer);
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]

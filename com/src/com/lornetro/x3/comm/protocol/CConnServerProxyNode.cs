@@ -93,11 +93,11 @@ namespace com.lornetro.x3.comm.protocol
           int num = CBytesFacilities.bytesToInt(aSegment.getStream());
           if (isTraceDebugOn())
           {
-            CTraceBuffer ctraceBuffer2 = pTracer.popTraceBuffer();
-            ctraceBuffer2.appendMethodName("dispatchSegment");
-            ctraceBuffer2.appendDescr("Pid", num);
-            pTracer.trace(this, 9, ctraceBuffer2);
-            pTracer.pushTraceBuffer(ctraceBuffer2);
+            CTraceBuffer ctraceBuffer = pTracer.popTraceBuffer();
+            ctraceBuffer.appendMethodName("dispatchSegment");
+            ctraceBuffer.appendDescr("Pid", num);
+            pTracer.trace(this, 9, ctraceBuffer);
+            pTracer.pushTraceBuffer(ctraceBuffer);
           }
           // A pid of -1 leaves the client's read kind unchanged; any other value switches it to
           // kind ki with length 0.
@@ -158,12 +158,12 @@ namespace com.lornetro.x3.comm.protocol
       pushSegmentListner(pClientConnNode);
       if (isTraceCallsOn())
       {
-        CTraceBuffer ctraceBuffer2 = pTracer.popTraceBuffer();
-        ctraceBuffer2.appendMethodName("startConn");
-        ctraceBuffer2.appendDescr("ServerConn", new string[] { toStringDescr() });
-        ctraceBuffer2.appendDescr("ClientConn", new string[] { (pClientConnNode == null) ? "null" : pClientConnNode.toStringDescr() });
-        pTracer.trace(this, 1, ctraceBuffer2);
-        pTracer.pushTraceBuffer(ctraceBuffer2);
+        CTraceBuffer ctraceBuffer = pTracer.popTraceBuffer();
+        ctraceBuffer.appendMethodName("startConn");
+        ctraceBuffer.appendDescr("ServerConn", new string[] { toStringDescr() });
+        ctraceBuffer.appendDescr("ClientConn", new string[] { (pClientConnNode == null) ? "null" : pClientConnNode.toStringDescr() });
+        pTracer.trace(this, 1, ctraceBuffer);
+        pTracer.pushTraceBuffer(ctraceBuffer);
       }
       base.startConn();
     }

@@ -183,13 +183,13 @@ namespace com.lornetro.x3.comm.protocol
 			{
 				if (aTraceThisConnOn && aTracer.traceLevelFilter(9))
 				{
-					CTraceBuffer cTraceBuffer2 = aTracer.popTraceBuffer();
-					cTraceBuffer2.appendMethodName(LIB_METHOD_BUILDSEGNODE);
-					cTraceBuffer2.append(LIB_NOTENOUGHTBYTES_BH);
-					cTraceBuffer2.appendDescr(LIB_COMPLETESIZE, completeSize);
-					cTraceBuffer2.appendDescr(LIB_LENTOREAD, lenToRead);
-					aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer2);
-					aTracer.pushTraceBuffer(cTraceBuffer2);
+					CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
+					cTraceBuffer.appendMethodName(LIB_METHOD_BUILDSEGNODE);
+					cTraceBuffer.append(LIB_NOTENOUGHTBYTES_BH);
+					cTraceBuffer.appendDescr(LIB_COMPLETESIZE, completeSize);
+					cTraceBuffer.appendDescr(LIB_LENTOREAD, lenToRead);
+					aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer);
+					aTracer.pushTraceBuffer(cTraceBuffer);
 				}
 				throw new CCommException(12, LIB_NOTENOUGHTBYTES_BH);
 			}
@@ -224,13 +224,13 @@ namespace com.lornetro.x3.comm.protocol
 				{
 					if (aTraceThisConnOn && aTracer.traceLevelFilter(10))
 					{
-						CTraceBuffer cTraceBuffer3 = aTracer.popTraceBuffer();
-						cTraceBuffer3.appendMethodName(LIB_METHOD_BUILDSEGNODE);
-						cTraceBuffer3.append(LIB_NOTENOUGHTBYTES_SE);
-						cTraceBuffer3.appendDescr(LIB_COMPLETESIZE, completeSize);
-						cTraceBuffer3.appendDescr(LIB_LENTOREAD, lenToRead);
-						aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer3);
-						aTracer.pushTraceBuffer(cTraceBuffer3);
+						CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
+						cTraceBuffer.appendMethodName(LIB_METHOD_BUILDSEGNODE);
+						cTraceBuffer.append(LIB_NOTENOUGHTBYTES_SE);
+						cTraceBuffer.appendDescr(LIB_COMPLETESIZE, completeSize);
+						cTraceBuffer.appendDescr(LIB_LENTOREAD, lenToRead);
+						aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer);
+						aTracer.pushTraceBuffer(cTraceBuffer);
 					}
 					// Only this path returns null instead of throwing when the third id byte is
 					// missing, so callers must handle a null segment.
@@ -244,20 +244,20 @@ namespace com.lornetro.x3.comm.protocol
 			// whatever the level, and the raw available bytes are dumped with it.
 			if (aTraceThisConnOn && (aTracer.traceLevelFilter(10) || cDefNode == null))
 			{
-				CTraceBuffer cTraceBuffer4 = aTracer.popTraceBuffer();
-				cTraceBuffer4.appendMethodName(LIB_METHOD_BUILDSEGNODE);
-				cTraceBuffer4.appendDescr(LIB_STREAMLEN, availableBytes);
-				cTraceBuffer4.appendDescr(LIB_FULLNODEID, new string[] { CIntFacilities.int2HexaInString(nodeId) });
-				cTraceBuffer4.appendDescr(LIB_NODEID, new string[] { cDefNode != null ? cDefNode.getIdInString() : "DefNode not avalaible ???" });
-				cTraceBuffer4.appendDescr(LIB_HEADERSIZE, headerSize);
-				cTraceBuffer4.appendDescr(LIB_COMPLETESIZE, completeSize);
-				cTraceBuffer4.appendDescr(LIB_LENTOREAD, lenToRead);
-				aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer4);
+				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName(LIB_METHOD_BUILDSEGNODE);
+				cTraceBuffer.appendDescr(LIB_STREAMLEN, availableBytes);
+				cTraceBuffer.appendDescr(LIB_FULLNODEID, new string[] { CIntFacilities.int2HexaInString(nodeId) });
+				cTraceBuffer.appendDescr(LIB_NODEID, new string[] { cDefNode != null ? cDefNode.getIdInString() : "DefNode not avalaible ???" });
+				cTraceBuffer.appendDescr(LIB_HEADERSIZE, headerSize);
+				cTraceBuffer.appendDescr(LIB_COMPLETESIZE, completeSize);
+				cTraceBuffer.appendDescr(LIB_LENTOREAD, lenToRead);
+				aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer);
 				if (cDefNode == null)
 				{
 					aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, aConnBuffer.dumpAvailableBytes());
 				}
-				aTracer.pushTraceBuffer(cTraceBuffer4);
+				aTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			// Any failure while building the segment, including from the constructors, is wrapped
 			// as CCommException code 5.
@@ -549,13 +549,13 @@ namespace com.lornetro.x3.comm.protocol
 				
 				if (aTraceThisConnOn && aTracer.traceLevelFilter(10))
 				{
-					CTraceBuffer cTraceBuffer2 = aTracer.popTraceBuffer();
-					cTraceBuffer2.appendMethodName(LIB_METHOD_BUILDSEGACT);
-					cTraceBuffer2.appendDescr("HeaderSize", headerSize);
-					cTraceBuffer2.appendDescr("SizeOfResu", streamSize);
-					cTraceBuffer2.appendDescr("ActionId", actionId);
-					aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer2);
-					aTracer.pushTraceBuffer(cTraceBuffer2);
+					CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
+					cTraceBuffer.appendMethodName(LIB_METHOD_BUILDSEGACT);
+					cTraceBuffer.appendDescr("HeaderSize", headerSize);
+					cTraceBuffer.appendDescr("SizeOfResu", streamSize);
+					cTraceBuffer.appendDescr("ActionId", actionId);
+					aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer);
+					aTracer.pushTraceBuffer(cTraceBuffer);
 				}
 				CStructIstDatas cStructIstDatas = new CStructIstDatas(aTracer, aTraceThisConnOn, aRemoteProtocolNum, aBuffer, aOffset, streamSize, aRemoteProtocolNum);
 				// The 2-byte length after the stream counts the bytes that follow it. Example:
@@ -564,12 +564,12 @@ namespace com.lornetro.x3.comm.protocol
 				int completeSize = streamSize + SEGACT_HEADER_LONG_SIZE + actionSegDataSize;
 				if (aTraceThisConnOn && aTracer.traceLevelFilter(10))
 				{
-					CTraceBuffer cTraceBuffer3 = aTracer.popTraceBuffer();
-					cTraceBuffer3.appendMethodName(LIB_METHOD_BUILDSEGACT);
-					cTraceBuffer3.appendDescr("ActionSegDataSize", actionSegDataSize);
-					cTraceBuffer3.appendDescr("wCompleteSize", completeSize);
-					aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer3);
-					aTracer.pushTraceBuffer(cTraceBuffer3);
+					CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
+					cTraceBuffer.appendMethodName(LIB_METHOD_BUILDSEGACT);
+					cTraceBuffer.appendDescr("ActionSegDataSize", actionSegDataSize);
+					cTraceBuffer.appendDescr("wCompleteSize", completeSize);
+					aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer);
+					aTracer.pushTraceBuffer(cTraceBuffer);
 				}
 				CDefAction cDefAction = com.lornetro.x3.comm.protocol.defs2.CProtocolDefs.getProtocoleDefs().getProtocolDef(aRemoteProtocolNum).findAction(aTracer, actionId);
 				// An action without a definition still yields a plain CSegmentAction with a null

@@ -98,10 +98,10 @@ namespace com.lornetro.x3.comm.protocol {
             } else {
                 if (this.pRemoteProtocolNum == 150068 && this.pActionId == 1077) {
                     if (this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9)) {
-                        global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
-                        cTraceBuffer2.appendMethodName("ContentLen68");
-                        this.pTracer.trace(this, 9, cTraceBuffer2);
-                        this.pTracer.pushTraceBuffer(cTraceBuffer2);
+                        global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+                        cTraceBuffer.appendMethodName("ContentLen68");
+                        this.pTracer.trace(this, 9, cTraceBuffer);
+                        this.pTracer.pushTraceBuffer(cTraceBuffer);
                     }
                     contentLen = 4 + global::com.lornetro.util.CBytesFacilities.LEN_OF_SHORT + 2 * global::com.lornetro.util.CBytesFacilities.LEN_OF_INT + this.getSerializedContentLength();
                 } else {
@@ -110,11 +110,11 @@ namespace com.lornetro.x3.comm.protocol {
             }
             
             if (this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9)) {
-                global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer3 = this.pTracer.popTraceBuffer();
-                cTraceBuffer3.appendMethodName("getSerializedLength");
-                cTraceBuffer3.appendDescr("ContentLen", contentLen);
-                this.pTracer.trace(this, 9, cTraceBuffer3);
-                this.pTracer.pushTraceBuffer(cTraceBuffer3);
+                global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+                cTraceBuffer.appendMethodName("getSerializedLength");
+                cTraceBuffer.appendDescr("ContentLen", contentLen);
+                this.pTracer.trace(this, 9, cTraceBuffer);
+                this.pTracer.pushTraceBuffer(cTraceBuffer);
             }
             
             return contentLen;
@@ -196,12 +196,12 @@ namespace com.lornetro.x3.comm.protocol {
             } else {
                 this.setNbElement(global::com.lornetro.util.CBytesFacilities.bytesToUnsignedShort(aStream, aOffset));
                 if (this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9)) {
-                    global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
-                    cTraceBuffer2.appendMethodName("loadNbElements");
-                    cTraceBuffer2.appendDescr("pNbElement", this.pNbElement);
-                    cTraceBuffer2.appendDescr("protocolVersion", this.pRemoteProtocolNum);
-                    this.pTracer.trace(this, 9, cTraceBuffer2);
-                    this.pTracer.pushTraceBuffer(cTraceBuffer2);
+                    global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+                    cTraceBuffer.appendMethodName("loadNbElements");
+                    cTraceBuffer.appendDescr("pNbElement", this.pNbElement);
+                    cTraceBuffer.appendDescr("protocolVersion", this.pRemoteProtocolNum);
+                    this.pTracer.trace(this, 9, cTraceBuffer);
+                    this.pTracer.pushTraceBuffer(cTraceBuffer);
                 }
             }
         }
@@ -482,11 +482,11 @@ namespace com.lornetro.x3.comm.protocol {
                 aOffset = global::com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, 0);
                 aOffset = global::com.lornetro.util.CBytesFacilities.appendIntInBuffer(aStream, aOffset, 0);
                 if (this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9)) {
-                    global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
-                    cTraceBuffer2.appendMethodName("serializeNullExtends");
-                    cTraceBuffer2.appendDescr("aOffset", aOffset);
-                    this.pTracer.trace(this, 9, cTraceBuffer2);
-                    this.pTracer.pushTraceBuffer(cTraceBuffer2);
+                    global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+                    cTraceBuffer.appendMethodName("serializeNullExtends");
+                    cTraceBuffer.appendDescr("aOffset", aOffset);
+                    this.pTracer.trace(this, 9, cTraceBuffer);
+                    this.pTracer.pushTraceBuffer(cTraceBuffer);
                 }
             }
             
@@ -501,11 +501,11 @@ namespace com.lornetro.x3.comm.protocol {
             }
             
             if (this.pTraceThisExtendOn && this.pTracer.traceLevelFilter(9)) {
-                global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer3 = this.pTracer.popTraceBuffer();
-                cTraceBuffer3.appendMethodName("number of value");
-                cTraceBuffer3.appendDescr("aOffset", aOffset);
-                this.pTracer.trace(this, 9, cTraceBuffer3);
-                this.pTracer.pushTraceBuffer(cTraceBuffer3);
+                global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+                cTraceBuffer.appendMethodName("number of value");
+                cTraceBuffer.appendDescr("aOffset", aOffset);
+                this.pTracer.trace(this, 9, cTraceBuffer);
+                this.pTracer.pushTraceBuffer(cTraceBuffer);
             }
             aOffset = this.serializeContent(aStream, aOffset);
             return aOffset;

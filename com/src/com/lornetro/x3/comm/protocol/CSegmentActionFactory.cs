@@ -34,12 +34,12 @@ aTracer.pushTraceBuffer(traceBuffer);
 }
 com.lornetro.x3.comm.protocol.defs.CDefAction defAction = com.lornetro.x3.comm.protocol.defs2.CProtocolDefs.getProtocoleDefs().getProtocolDef(aRemoteProtocolNum).findAction(aTracer, aActionId);
 if (traceOn && aTracer.isTraceDebugOn()) {
-com.lornetro.tracecli.CTraceBuffer traceBuffer2 = aTracer.popTraceBuffer();
-traceBuffer2.appendMethodName(com.lornetro.x3.comm.protocol.CSegmentFactory.LIB_METHOD_BUILDSEGACT);
-traceBuffer2.appendDescr(com.lornetro.x3.comm.protocol.CSegmentFactory.LIB_ACTIONID, aActionId);
-traceBuffer2.appendDescr(com.lornetro.x3.comm.protocol.CSegmentFactory.LIB_HASDEF, defAction != null);
-aTracer.trace(ikvm.@internal.ClassLiteral<com.lornetro.x3.comm.protocol.CFactoryOfSegment>.Value, 9, traceBuffer2);
-aTracer.pushTraceBuffer(traceBuffer2);
+com.lornetro.tracecli.CTraceBuffer traceBuffer = aTracer.popTraceBuffer();
+traceBuffer.appendMethodName(com.lornetro.x3.comm.protocol.CSegmentFactory.LIB_METHOD_BUILDSEGACT);
+traceBuffer.appendDescr(com.lornetro.x3.comm.protocol.CSegmentFactory.LIB_ACTIONID, aActionId);
+traceBuffer.appendDescr(com.lornetro.x3.comm.protocol.CSegmentFactory.LIB_HASDEF, defAction != null);
+aTracer.trace(ikvm.@internal.ClassLiteral<com.lornetro.x3.comm.protocol.CFactoryOfSegment>.Value, 9, traceBuffer);
+aTracer.pushTraceBuffer(traceBuffer);
 }
 // A null definition (unknown action id) still yields a plain segment rather than failing; only a
 // definition with extends gets the extended segment.
@@ -94,12 +94,12 @@ int dataSize = com.lornetro.util.CBytesFacilities.bytesToShort(aBuffer, aOffset 
 // field and dataSize 40 give 48.
 int completeSize = streamSize + com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_LONG_SIZE + dataSize;
 if (traceOn && aTracer.traceLevelFilter(10)) {
-com.lornetro.tracecli.CTraceBuffer traceBuffer2 = aTracer.popTraceBuffer();
-traceBuffer2.appendMethodName(com.lornetro.x3.comm.protocol.CSegmentActionFactory.LIB_METHOD_NEWSEG);
-traceBuffer2.appendDescr("ActionSegDataSize", dataSize);
-traceBuffer2.appendDescr("wCompleteSize", completeSize);
-aTracer.trace(ikvm.@internal.ClassLiteral<com.lornetro.x3.comm.protocol.CFactoryOfSegment>.Value, 9, traceBuffer2);
-aTracer.pushTraceBuffer(traceBuffer2);
+com.lornetro.tracecli.CTraceBuffer traceBuffer = aTracer.popTraceBuffer();
+traceBuffer.appendMethodName(com.lornetro.x3.comm.protocol.CSegmentActionFactory.LIB_METHOD_NEWSEG);
+traceBuffer.appendDescr("ActionSegDataSize", dataSize);
+traceBuffer.appendDescr("wCompleteSize", completeSize);
+aTracer.trace(ikvm.@internal.ClassLiteral<com.lornetro.x3.comm.protocol.CFactoryOfSegment>.Value, 9, traceBuffer);
+aTracer.pushTraceBuffer(traceBuffer);
 }
 com.lornetro.x3.comm.protocol.defs.CDefAction action = com.lornetro.x3.comm.protocol.defs2.CProtocolDefs.getProtocoleDefs().getProtocolDef(aRemoteProtocolNum).findAction(aTracer, actionid);
 if (action != null && action.hasDefinitionExtends()) {
@@ -147,12 +147,12 @@ com.lornetro.x3.comm.protocol.CSegmentAction result = null;
 int dataSize = com.lornetro.util.CBytesFacilities.bytesToShort(array, 0 + streamSize);
 int completeSize = streamSize + com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_LONG_SIZE + dataSize;
 if (traceOn && aTracer.traceLevelFilter(10)) {
-com.lornetro.tracecli.CTraceBuffer traceBuffer2 = aTracer.popTraceBuffer();
-traceBuffer2.appendMethodName(com.lornetro.x3.comm.protocol.CSegmentActionFactory.LIB_METHOD_NEWSEG);
-traceBuffer2.appendDescr("ActionSegDataSize", dataSize);
-traceBuffer2.appendDescr("wCompleteSize", completeSize);
-aTracer.trace(ikvm.@internal.ClassLiteral<com.lornetro.x3.comm.protocol.CFactoryOfSegment>.Value, 9, traceBuffer2);
-aTracer.pushTraceBuffer(traceBuffer2);
+com.lornetro.tracecli.CTraceBuffer traceBuffer = aTracer.popTraceBuffer();
+traceBuffer.appendMethodName(com.lornetro.x3.comm.protocol.CSegmentActionFactory.LIB_METHOD_NEWSEG);
+traceBuffer.appendDescr("ActionSegDataSize", dataSize);
+traceBuffer.appendDescr("wCompleteSize", completeSize);
+aTracer.trace(ikvm.@internal.ClassLiteral<com.lornetro.x3.comm.protocol.CFactoryOfSegment>.Value, 9, traceBuffer);
+aTracer.pushTraceBuffer(traceBuffer);
 }
 com.lornetro.x3.comm.protocol.defs.CDefAction defAction = com.lornetro.x3.comm.protocol.defs2.CProtocolDefs.getProtocoleDefs().getProtocolDef(aRemoteProtocolNum).findAction(aTracer, actionid);
 if (defAction != null && defAction.hasDefinitionExtends()) {

@@ -116,16 +116,16 @@ namespace com.lornetro.x3.comm.util
 			}
 			if (pTracer.isTraceDebugOn())
 			{
-				CTraceBuffer cTraceBuffer2 = pTracer.popTraceBuffer();
-				cTraceBuffer2.appendMethodName("joinSequenceThread");
-				cTraceBuffer2.appendDescr("duration", java.lang.System.currentTimeMillis() - start);
-				cTraceBuffer2.appendDescr("interupted", interruption != null);
+				CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("joinSequenceThread");
+				cTraceBuffer.appendDescr("duration", java.lang.System.currentTimeMillis() - start);
+				cTraceBuffer.appendDescr("interupted", interruption != null);
 				if (interruption != null)
 				{
-					cTraceBuffer2.appendDescr("interuption", new string[1] { Throwable.instancehelper_getMessage(interruption) });
+					cTraceBuffer.appendDescr("interuption", new string[1] { Throwable.instancehelper_getMessage(interruption) });
 				}
-				pTracer.trace(this, 9, cTraceBuffer2);
-				pTracer.pushTraceBuffer(cTraceBuffer2);
+				pTracer.trace(this, 9, cTraceBuffer);
+				pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 		}
 
@@ -223,14 +223,14 @@ namespace com.lornetro.x3.comm.util
 				bool timeOut = duration >= pTimeOutReply;
 				if (pTracer.isTraceDebugOn())
 				{
-					CTraceBuffer cTraceBuffer2 = pTracer.popTraceBuffer();
-					cTraceBuffer2.appendMethodName("waitReply");
-					cTraceBuffer2.append(" End waiting.");
-					cTraceBuffer2.appendDescr("Duration", duration);
-					cTraceBuffer2.appendDescr("MaxWaiting", pTimeOutReply);
-					cTraceBuffer2.appendDescr("TimeOut", timeOut);
-					pTracer.trace(this, 9, cTraceBuffer2);
-					pTracer.pushTraceBuffer(cTraceBuffer2);
+					CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
+					cTraceBuffer.appendMethodName("waitReply");
+					cTraceBuffer.append(" End waiting.");
+					cTraceBuffer.appendDescr("Duration", duration);
+					cTraceBuffer.appendDescr("MaxWaiting", pTimeOutReply);
+					cTraceBuffer.appendDescr("TimeOut", timeOut);
+					pTracer.trace(this, 9, cTraceBuffer);
+					pTracer.pushTraceBuffer(cTraceBuffer);
 				}
 				if (timeOut)
 				{
@@ -370,12 +370,12 @@ namespace com.lornetro.x3.comm.util
 			{
 				if (pTracer.isTraceDebugOn())
 				{
-					CTraceBuffer cTraceBuffer2 = pTracer.popTraceBuffer();
-					cTraceBuffer2.appendMethodName("waitSequence");
-					cTraceBuffer2.append(" Exception : ");
-					cTraceBuffer2.appendDescr("Ex", new string[1] { Throwable.instancehelper_getMessage(ex) });
-					pTracer.trace(this, 9, cTraceBuffer2);
-					pTracer.pushTraceBuffer(cTraceBuffer2);
+					CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
+					cTraceBuffer.appendMethodName("waitSequence");
+					cTraceBuffer.append(" Exception : ");
+					cTraceBuffer.appendDescr("Ex", new string[1] { Throwable.instancehelper_getMessage(ex) });
+					pTracer.trace(this, 9, cTraceBuffer);
+					pTracer.pushTraceBuffer(cTraceBuffer);
 				}
 				long elapsed = java.lang.System.currentTimeMillis() - start;
 				string text = CStringFacilities.sprintf("The duration [%s] of the sequence [%s] is equal or longer than the timeout value [%s].", new string[3]
@@ -405,14 +405,14 @@ namespace com.lornetro.x3.comm.util
 			bool timeOut = duration >= pTimeoutSequence;
 			if (pTracer.isTraceDebugOn())
 			{
-				CTraceBuffer cTraceBuffer3 = pTracer.popTraceBuffer();
-				cTraceBuffer3.appendMethodName("waitSequence");
-				cTraceBuffer3.append(" End waiting.");
-				cTraceBuffer3.appendDescr("Duration", duration);
-				cTraceBuffer3.appendDescr("MaxWaiting", pTimeoutSequence);
-				cTraceBuffer3.appendDescr("TimeOut", timeOut);
-				pTracer.trace(this, 9, cTraceBuffer3);
-				pTracer.pushTraceBuffer(cTraceBuffer3);
+				CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("waitSequence");
+				cTraceBuffer.append(" End waiting.");
+				cTraceBuffer.appendDescr("Duration", duration);
+				cTraceBuffer.appendDescr("MaxWaiting", pTimeoutSequence);
+				cTraceBuffer.appendDescr("TimeOut", timeOut);
+				pTracer.trace(this, 9, cTraceBuffer);
+				pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			pCommReply.setDuration(duration);
 			// The sequence succeeds only if the thread reached END (9). Otherwise error 99 reports

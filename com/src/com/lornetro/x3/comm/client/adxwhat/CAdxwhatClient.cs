@@ -118,11 +118,11 @@ namespace com.lornetro.x3.comm.client.adxwhat
 			this.closeClient();
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
-				cTraceBuffer2.appendMethodName("askAdxWhat");
-				cTraceBuffer2.append(cCommReply.toStringDescr());
-				this.pTracer.trace(this, 1, cTraceBuffer2);
-				this.pTracer.pushTraceBuffer(cTraceBuffer2);
+				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("askAdxWhat");
+				cTraceBuffer.append(cCommReply.toStringDescr());
+				this.pTracer.trace(this, 1, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 
 			return cCommReply;

@@ -1052,11 +1052,11 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			cStateWaiter.execWaiting();
 			if (this.pTracer.traceLevelFilter(9))
 			{
-				global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
-				cTraceBuffer2.appendMethodName("lockSynchrone");
-				cTraceBuffer2.appendDescr("duration", cStateWaiter.getDuration());
-				this.pTracer.trace(this, 9, cTraceBuffer2);
-				this.pTracer.pushTraceBuffer(cTraceBuffer2);
+				global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("lockSynchrone");
+				cTraceBuffer.appendDescr("duration", cStateWaiter.getDuration());
+				this.pTracer.trace(this, 9, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			// Always returns true. Failure is reported only through the exceptions thrown by
 			// lock() or by the waiter.
@@ -1109,11 +1109,11 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			cStateWaiter.execWaiting();
 			if (this.pTracer.traceLevelFilter(9))
 			{
-				global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
-				cTraceBuffer2.appendMethodName("unlockSynchrone");
-				cTraceBuffer2.appendDescr("duration", cStateWaiter.getDuration());
-				this.pTracer.trace(this, 9, cTraceBuffer2);
-				this.pTracer.pushTraceBuffer(cTraceBuffer2);
+				global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("unlockSynchrone");
+				cTraceBuffer.appendDescr("duration", cStateWaiter.getDuration());
+				this.pTracer.trace(this, 9, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			return true;
 		}
@@ -1167,11 +1167,11 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				cStateWaiter.execWaiting();
 				if (this.pTracer.isTraceDebugOn())
 				{
-					global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
-					cTraceBuffer2.appendMethodName("stopSynchrone");
-					cTraceBuffer2.appendDescr("duration", cStateWaiter.getDuration());
-					this.pTracer.trace(this, 9, cTraceBuffer2);
-					this.pTracer.pushTraceBuffer(cTraceBuffer2);
+					global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+					cTraceBuffer.appendMethodName("stopSynchrone");
+					cTraceBuffer.appendDescr("duration", cStateWaiter.getDuration());
+					this.pTracer.trace(this, 9, cTraceBuffer);
+					this.pTracer.pushTraceBuffer(cTraceBuffer);
 				}
 			}
 			return true;
@@ -1267,14 +1267,14 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			cStateWaiter.execWaiting();
 			if (this.pTracer.traceLevelFilter(9))
 			{
-				global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
-				cTraceBuffer2.appendMethodName("startSynchrone");
-				cTraceBuffer2.appendDescr("duration", cStateWaiter.getDuration());
-				cTraceBuffer2.appendDescr("timeOut", num);
-				cTraceBuffer2.appendDescr("initialNbEntries", initialNbEntries);
-				cTraceBuffer2.appendDescr("SequenceTimeOut", poolSequenceTimeOut);
-				this.pTracer.trace(this, 9, cTraceBuffer2);
-				this.pTracer.pushTraceBuffer(cTraceBuffer2);
+				global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("startSynchrone");
+				cTraceBuffer.appendDescr("duration", cStateWaiter.getDuration());
+				cTraceBuffer.appendDescr("timeOut", num);
+				cTraceBuffer.appendDescr("initialNbEntries", initialNbEntries);
+				cTraceBuffer.appendDescr("SequenceTimeOut", poolSequenceTimeOut);
+				this.pTracer.trace(this, 9, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			return true;
 		}
@@ -1482,13 +1482,13 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			this.initPoolEntriesContext();
 			if (this.pTracer.traceLevelFilter(9))
 			{
-				global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
-				cTraceBuffer2.appendMethodName("updateDef");
-				cTraceBuffer2.appendDescr("NewAlias", flag2);
-				cTraceBuffer2.appendDescr("isStarted", flag);
-				cTraceBuffer2.appendDescr("isAutoStart()", this.isAutoStart());
-				this.pTracer.trace(this, 9, cTraceBuffer2);
-				this.pTracer.pushTraceBuffer(cTraceBuffer2);
+				global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("updateDef");
+				cTraceBuffer.appendDescr("NewAlias", flag2);
+				cTraceBuffer.appendDescr("isStarted", flag);
+				cTraceBuffer.appendDescr("isAutoStart()", this.isAutoStart());
+				this.pTracer.trace(this, 9, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			// Restarts only if the group was running and the new definition still asks for
 			// autostart. Otherwise it stays stopped.

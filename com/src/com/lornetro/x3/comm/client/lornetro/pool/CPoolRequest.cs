@@ -854,27 +854,27 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				}
 				if (this.pTracer.traceLevelFilter(9))
 				{
-					CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
-					cTraceBuffer2.appendMethodName("waitReplyFrom");
-					cTraceBuffer2.appendDescr("retryErr", new string[]
+					CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+					cTraceBuffer.appendMethodName("waitReplyFrom");
+					cTraceBuffer.appendDescr("retryErr", new string[]
 					{
 						cPoolRequestTry.toString()
 					});
-					this.pTracer.trace(this, 9, cTraceBuffer2);
-					this.pTracer.pushTraceBuffer(cTraceBuffer2);
+					this.pTracer.trace(this, 9, cTraceBuffer);
+					this.pTracer.pushTraceBuffer(cTraceBuffer);
 				}
 			}
 			while (num2 != 0);
 			if (this.pTracer.traceLevelFilter(9))
 			{
-				CTraceBuffer cTraceBuffer3 = this.pTracer.popTraceBuffer();
-				cTraceBuffer3.appendMethodName("waitReplyFrom");
-				cTraceBuffer3.appendDescr("retryErr", new string[]
+				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("waitReplyFrom");
+				cTraceBuffer.appendDescr("retryErr", new string[]
 				{
 					this.pListTry.toString()
 				});
-				this.pTracer.trace(this, 9, cTraceBuffer3);
-				this.pTracer.pushTraceBuffer(cTraceBuffer3);
+				this.pTracer.trace(this, 9, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			return this.getPoolReplyComplete(num);
 		}

@@ -284,18 +284,18 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			}
 			if (num == 0)
 			{
-				StringBuilder stringBuilder2 = new StringBuilder();
+				StringBuilder stringBuilder = new StringBuilder();
 				if (getPoolReply().hasMessages())
 				{
-					stringBuilder2.append(getPoolReply().getMessages().getAllMess());
+					stringBuilder.append(getPoolReply().getMessages().getAllMess());
 				}
 				if (getPoolReply().hasPushedWindow())
 				{
-					if (stringBuilder2.length() != 0)
+					if (stringBuilder.length() != 0)
 					{
-						stringBuilder2.append('\n');
+						stringBuilder.append('\n');
 					}
-					stringBuilder2.append(getPoolResources().getMessage("error.open.win", new object[]
+					stringBuilder.append(getPoolResources().getMessage("error.open.win", new object[]
 					{
 						getSpgmId(),
 						getPoolReply().getLastPushedWindow().getId()
@@ -303,14 +303,14 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				}
 				// The target id is used only when there are no messages and no pushed window to
 				// explain the failure.
-				if (stringBuilder2.length() == 0 && getPoolReply().getTargetIst() != null)
+				if (stringBuilder.length() == 0 && getPoolReply().getTargetIst() != null)
 				{
-					stringBuilder2.append("AdxId returned by X3 server").append('\n').append(getPoolReply().getTargetIst().toStringDescr());
+					stringBuilder.append("AdxId returned by X3 server").append('\n').append(getPoolReply().getTargetIst().toStringDescr());
 				}
 				throw new CCommException(18, getPoolResources().getMessage("error.no.ndresult", new object[]
 				{
 					getSpgmId(),
-					stringBuilder2.toString()
+					stringBuilder.toString()
 				}));
 			}
 			return 1;

@@ -225,24 +225,24 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 				pEntries.add(cpoolEntry);
 				if (pTracer.traceLevelFilter(9))
 				{
-					com.lornetro.tracecli.CTraceBuffer ctraceBuffer2 = pTracer.popTraceBuffer();
-					ctraceBuffer2.appendMethodName("addNewEntry");
-					ctraceBuffer2.append(" NEW ENTRY ADDED");
-					ctraceBuffer2.appendDescr("NbEntries", getNbEntries());
-					ctraceBuffer2.appendDescr(cpoolEntry);
-					pTracer.trace(this, 9, ctraceBuffer2);
-					pTracer.pushTraceBuffer(ctraceBuffer2);
+					com.lornetro.tracecli.CTraceBuffer ctraceBuffer = pTracer.popTraceBuffer();
+					ctraceBuffer.appendMethodName("addNewEntry");
+					ctraceBuffer.append(" NEW ENTRY ADDED");
+					ctraceBuffer.appendDescr("NbEntries", getNbEntries());
+					ctraceBuffer.appendDescr(cpoolEntry);
+					pTracer.trace(this, 9, ctraceBuffer);
+					pTracer.pushTraceBuffer(ctraceBuffer);
 				}
 				return true;
 			}
 			if (pTracer.traceLevelFilter(9))
 			{
-				com.lornetro.tracecli.CTraceBuffer ctraceBuffer3 = pTracer.popTraceBuffer();
-				ctraceBuffer3.appendMethodName("addNewEntry");
-				ctraceBuffer3.append(" CANT ADD NEWENTRY");
-				ctraceBuffer3.appendDescr(cpoolEntry);
-				pTracer.trace(this, 9, ctraceBuffer3);
-				pTracer.pushTraceBuffer(ctraceBuffer3);
+				com.lornetro.tracecli.CTraceBuffer ctraceBuffer = pTracer.popTraceBuffer();
+				ctraceBuffer.appendMethodName("addNewEntry");
+				ctraceBuffer.append(" CANT ADD NEWENTRY");
+				ctraceBuffer.appendDescr(cpoolEntry);
+				pTracer.trace(this, 9, ctraceBuffer);
+				pTracer.pushTraceBuffer(ctraceBuffer);
 			}
 			if (cpoolEntry.hasMemoReplyMessages())
 			{

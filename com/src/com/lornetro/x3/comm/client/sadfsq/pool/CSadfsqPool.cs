@@ -404,11 +404,11 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			}
 			if (pTracer.traceLevelFilter(1))
 			{
-				CTraceBuffer cTraceBuffer2 = pTracer.popTraceBuffer();
-				cTraceBuffer2.appendMethodName("askGetSize");
-				cTraceBuffer2.append(result.toStringDescr());
-				pTracer.trace(this, 1, cTraceBuffer2);
-				pTracer.pushTraceBuffer(cTraceBuffer2);
+				CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("askGetSize");
+				cTraceBuffer.append(result.toStringDescr());
+				pTracer.trace(this, 1, cTraceBuffer);
+				pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			return result;
 		}
@@ -458,11 +458,11 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			}
 			if (pTracer.traceLevelFilter(1))
 			{
-				CTraceBuffer cTraceBuffer2 = pTracer.popTraceBuffer();
-				cTraceBuffer2.appendMethodName("askGetStamp");
-				result.addDescrInTB(cTraceBuffer2);
-				pTracer.trace(this, 1, cTraceBuffer2);
-				pTracer.pushTraceBuffer(cTraceBuffer2);
+				CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("askGetStamp");
+				result.addDescrInTB(cTraceBuffer);
+				pTracer.trace(this, 1, cTraceBuffer);
+				pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			return result;
 		}
