@@ -490,8 +490,7 @@ namespace com.lornetro.x3.comm.protocol
             }
             catch (Exception localException)
             {
-                Exception localException1 = localException;
-                throw new com.lornetro.x3.comm.util.CCommException(5, localException1);
+                throw new com.lornetro.x3.comm.util.CCommException(5, localException);
             }
         }
 
@@ -644,8 +643,7 @@ namespace com.lornetro.x3.comm.protocol
                     }
                     // Code 8 marks a failed write. The activity tracer has already seen the
                     // exception at this point.
-                    Exception localException1 = localException;
-                    throw new com.lornetro.x3.comm.util.CCommException(8, localException1);
+                    throw new com.lornetro.x3.comm.util.CCommException(8, localException);
                 }
             }
         }
@@ -1255,11 +1253,10 @@ namespace com.lornetro.x3.comm.protocol
                 pTracer.trace(this, "readSegment", localIOException);
                 return false;
             }
-            catch (Exception localException1)
+            catch (Exception localException)
             {
-                Exception localException2 = localException1;
-                pTracer.trace(this, "readSegment", localException2);
-                throw new com.lornetro.x3.comm.util.CCommException(103, localException2, "readSegment");
+                pTracer.trace(this, "readSegment", localException);
+                throw new com.lornetro.x3.comm.util.CCommException(103, localException, "readSegment");
             }
             finally
             {
@@ -1347,9 +1344,8 @@ namespace com.lornetro.x3.comm.protocol
             catch (java.io.InterruptedIOException)
             {
             }
-            catch (Exception localException1)
+            catch (Exception localException)
             {
-                Exception localException = localException1;
                 localString = CException.eMiniInString(localException);
             }
             initSocketTimeOut();
@@ -1452,12 +1448,10 @@ namespace com.lornetro.x3.comm.protocol
                 catch (com.lornetro.x3.comm.util.CCommException localCCommException)
                 {
                     // Rethrown as is so the catch-all below does not wrap it a second time.
-                    com.lornetro.x3.comm.util.CCommException localCCommException1 = localCCommException;
-                    throw localCCommException1;
+                    throw localCCommException;
                 }
-                catch (Exception localException1)
+                catch (Exception localException)
                 {
-                    Exception localException2 = localException1;
 
                     java.lang.StringBuilder localStringBuilder = new java.lang.StringBuilder(128)
                         .append('.').append("readBytes").append('\t');
@@ -1465,10 +1459,10 @@ namespace com.lornetro.x3.comm.protocol
                     CStringFacilities.addInStringDescr(localStringBuilder, "offset", offsetToRead);
                     CStringFacilities.addInStringDescr(localStringBuilder, "long", lenToRead);
                     CStringFacilities.addInStringDescr(localStringBuilder,
-                        "Throwable", CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(localException2)));
-                    CStringFacilities.addInStringDescr(localStringBuilder, "Throwable.message", java.lang.Throwable.instancehelper_getMessage(localException2));
+                        "Throwable", CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(localException)));
+                    CStringFacilities.addInStringDescr(localStringBuilder, "Throwable.message", java.lang.Throwable.instancehelper_getMessage(localException));
 
-                    CStringFacilities.addInStringDescr(localStringBuilder, "Throwable.stack", CException.eStackInString(localException2));
+                    CStringFacilities.addInStringDescr(localStringBuilder, "Throwable.stack", CException.eStackInString(localException));
 
                     string localString = localStringBuilder.toString();
                     throw new com.lornetro.x3.comm.util.CCommException(103, localString);

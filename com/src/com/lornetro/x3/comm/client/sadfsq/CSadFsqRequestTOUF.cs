@@ -82,9 +82,8 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			{
 				// Any failure while encoding or filling the buffer is rethrown as a communication
 				// exception with status 4.
-				System.Exception lCause = ex;
 				System.String lMessage = "Can't build buffer.";
-				throw new CCommException(4, lCause, lMessage);
+				throw new CCommException(4, ex, lMessage);
 			}
 		  }
 		

@@ -78,9 +78,8 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			catch (System.Exception ex)
 			{
 				// Encoding or buffer failures surface as a communication exception with status 4.
-				System.Exception lCause = ex;
 				System.String lMessage = "Can't build buffer.";
-				throw new CCommException(4, lCause, lMessage);
+				throw new CCommException(4, ex, lMessage);
 			}
 		  }
 		

@@ -224,12 +224,11 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			}
 			catch (java.lang.IllegalThreadStateException validationException)
 			{
-				java.lang.IllegalThreadStateException iTSException = validationException;
 				string message = getPoolResources().getMessage("error.pool.distrib.cant.start", new object[]
 				{
 					getId()
 				});
-				throw new com.lornetro.x3.comm.util.CCommException(53, message, iTSException);
+				throw new com.lornetro.x3.comm.util.CCommException(53, message, validationException);
 			}
 		}
 
