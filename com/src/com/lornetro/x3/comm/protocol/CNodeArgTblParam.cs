@@ -63,14 +63,14 @@ namespace com.lornetro.x3.comm.protocol
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal override int getSerializedContentLength()
 		{
-			int num = 0;
-			int num2 = this.pValues.Length;
+			int len = 0;
+			int count = this.pValues.Length;
 			
-			for (int i = 0; i < num2; i++)
+			for (int i = 0; i < count; i++)
 			{
-				num += this.pValues[i].getSerializedLength();
+				len += this.pValues[i].getSerializedLength();
 			}
-			return num;
+			return len;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -87,9 +87,9 @@ namespace com.lornetro.x3.comm.protocol
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal override int serializeContent(byte[] aStream, int aOffset)
 		{
-			int num = this.pValues.Length;
+			int count = this.pValues.Length;
 			
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < count; i++)
 			{
 				aOffset = this.pValues[i].serialize(aStream, aOffset);
 			}
@@ -139,50 +139,50 @@ namespace com.lornetro.x3.comm.protocol
 		{
 			if (aAvailable >= CNodeArgShort.STREAM_LENGTH)
 			{
-				int num = CBytesFacilities.bytesToShort(aStream, aOffset);
-				int num2 = CNodeArgShort.STREAM_LENGTH + num;
-				if (num == 0)
+				int lengthField = CBytesFacilities.bytesToShort(aStream, aOffset);
+				int argSize = CNodeArgShort.STREAM_LENGTH + lengthField;
+				if (lengthField == 0)
 				{
 					this.razNbElement();
 					this.pValues = new CStructParam[0];
 					this.setLoaded();
-					aOffset += num2;
+					aOffset += argSize;
 				}
 				else
 				{
-					if (aAvailable >= num2)
+					if (aAvailable >= argSize)
 					{
-						int num3;
-						int num4;
+						int nbElement;
+						int headerSize;
 
-                        num3 = protocolVersion >= 150069
+                        nbElement = protocolVersion >= 150069
                             ? CBytesFacilities.bytesToInt(aStream, aOffset + CNodeArgShort.STREAM_LENGTH)
                             : CBytesFacilities.bytesToShort(aStream, aOffset + CNodeArgShort.STREAM_LENGTH);
-                        num4 = protocolVersion >= 150069
+                        headerSize = protocolVersion >= 150069
                             ? CNodeArgShort.STREAM_LENGTH + CNodeArgInt.STREAM_LENGTH
                             : 2 * CNodeArgShort.STREAM_LENGTH;
 
-						if (num3 >= 0 && num3 <= aAvailable - num4)
+						if (nbElement >= 0 && nbElement <= aAvailable - headerSize)
 						{
-							this.setNbElement(num3);
-							this.pValues = new CStructParam[num3];
-							int num5 = aOffset + num4;
-							int num6 = aAvailable - num4;
-							int num7 = 0;
-							for (int i = 0; i < num3; i++)
+							this.setNbElement(nbElement);
+							this.pValues = new CStructParam[nbElement];
+							int offset = aOffset + headerSize;
+							int remaining = aAvailable - headerSize;
+							int paramSize = 0;
+							for (int i = 0; i < nbElement; i++)
 							{
-								num7 = CStructParam.getStreamSize(aStream, num5, num6, this.pRemoteProtocolNum);
-								this.pValues[i] = new CStructParam(this.pTracer, this.pTraceThisArgOn, aStream, num5, num7, protocolVersion);
+								paramSize = CStructParam.getStreamSize(aStream, offset, remaining, this.pRemoteProtocolNum);
+								this.pValues[i] = new CStructParam(this.pTracer, this.pTraceThisArgOn, aStream, offset, paramSize, protocolVersion);
 								this.pNbNullBytes += this.pValues[i].getNbNullBytes();
-								num5 += num7;
-								num6 -= num7;
+								offset += paramSize;
+								remaining -= paramSize;
 							}
 							this.setLoaded();
 							if (this.isTraceDebugOn())
 							{
-								this.traceLoad(null, aStream, aOffset, aAvailable, num2);
+								this.traceLoad(null, aStream, aOffset, aAvailable, argSize);
 							}
-							aOffset += num2;
+							aOffset += argSize;
 						}
 					}
 				}
@@ -202,8 +202,8 @@ namespace com.lornetro.x3.comm.protocol
 			CStringFacilities.addInStringDescr(aSB, LIB_NB_PARAMS, this.getNbElement());
 			if (this.hasElement())
 			{
-				int num = this.getNbElement();
-				for (int i = 0; i < num; i++)
+				int count = this.getNbElement();
+				for (int i = 0; i < count; i++)
 				{
 					if (i > 0)
 					{
@@ -228,8 +228,8 @@ namespace com.lornetro.x3.comm.protocol
 			aTB.appendDescr(LIB_NB_PARAMS, this.getNbElement());
 			if (this.hasElement())
 			{
-				int num = this.getNbElement();
-				for (int i = 0; i < num; i++)
+				int count = this.getNbElement();
+				for (int i = 0; i < count; i++)
 				{
 					if (i > 0)
 					{
@@ -250,16 +250,16 @@ namespace com.lornetro.x3.comm.protocol
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override int getLengthOfDescr()
 		{
-			int num = 32;
+			int len = 32;
 			if (this.hasElement())
 			{
-				int num2 = this.getNbElement();
-				for (int i = 0; i < num2; i++)
+				int count = this.getNbElement();
+				for (int i = 0; i < count; i++)
 				{
-					num += this.getLengthOfDescr(i);
+					len += this.getLengthOfDescr(i);
 				}
 			}
-			return num;
+			return len;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -298,10 +298,10 @@ namespace com.lornetro.x3.comm.protocol
 		internal override int serialize(byte[] aStream, int aOffset)
 		{
 			aOffset = CBytesFacilities.appendShortInBuffer(aStream, aOffset, this.getSerializedContentLength() + (this.pRemoteProtocolNum >= 150069 ? CNodeArgInt.STREAM_LENGTH : CBytesFacilities.LEN_OF_SHORT));
-			int num = this.pValues.Length;
+			int count = this.pValues.Length;
 			aOffset = this.pRemoteProtocolNum >= 150069
-                ? CBytesFacilities.appendIntInBuffer(aStream, aOffset, num)
-                : CBytesFacilities.appendShortInBuffer(aStream, aOffset, num);
+                ? CBytesFacilities.appendIntInBuffer(aStream, aOffset, count)
+                : CBytesFacilities.appendShortInBuffer(aStream, aOffset, count);
 
 			aOffset = this.serializeContent(aStream, aOffset);
 			return aOffset;

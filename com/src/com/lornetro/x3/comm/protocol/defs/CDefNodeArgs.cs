@@ -36,22 +36,22 @@ public class CDefNodeArgs : ArrayList, IDescriber, ITraceDescriber
 		// argument keyed by its index.
 		CStringFacilities.addInStringDescr(aSB, "nb", this.size());
 		CStringFacilities.addInStringDescr(aSB, "nb", this.getLengthOfArgs());
-		int num = this.size();
-		int num2 = 0;
+		int count = this.size();
+		int idx = 0;
 		// If an element fails, for example because the cast fails, the exception's class and
 		// message are written under that element's index. The description stops there instead of
 		// throwing, and the entries written before it are kept.
 		try
 		{
-			for (num2 = 0; num2 < num; num2++)
+			for (idx = 0; idx < count; idx++)
 			{
-				CDefNodeArg pValue = (CDefNodeArg)this.get(num2);
-				CStringFacilities.addInStringDescr(aSB, java.lang.String.valueOf(num2), (IDescriber)pValue);
+				CDefNodeArg pValue = (CDefNodeArg)this.get(idx);
+				CStringFacilities.addInStringDescr(aSB, java.lang.String.valueOf(idx), (IDescriber)pValue);
 			}
 		}
 		catch (System.Exception t)
 		{
-			CStringFacilities.addInStringDescr(aSB, java.lang.String.valueOf(num2), CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(t)) + " : " + Throwable.instancehelper_getMessage(t));
+			CStringFacilities.addInStringDescr(aSB, java.lang.String.valueOf(idx), CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(t)) + " : " + Throwable.instancehelper_getMessage(t));
 		}
 		return aSB;
 	}
@@ -68,19 +68,19 @@ public class CDefNodeArgs : ArrayList, IDescriber, ITraceDescriber
 		// failure is recorded in the same way.
 		aTB.appendDescr("nb", this.size());
 		aTB.appendDescr("nb", this.getLengthOfArgs());
-		int num = this.size();
-		int num2 = 0;
+		int count = this.size();
+		int idx = 0;
 		try
 		{
-			for (num2 = 0; num2 < num; num2++)
+			for (idx = 0; idx < count; idx++)
 			{
-				CDefNodeArg aITraceDescr = (CDefNodeArg)this.get(num2);
-				aTB.appendDescr(java.lang.String.valueOf(num2), (ITraceDescriber)aITraceDescr);
+				CDefNodeArg aITraceDescr = (CDefNodeArg)this.get(idx);
+				aTB.appendDescr(java.lang.String.valueOf(idx), (ITraceDescriber)aITraceDescr);
 			}
 		}
 		catch (System.Exception t)
 		{
-			aTB.appendDescr(java.lang.String.valueOf(num2), new string[]
+			aTB.appendDescr(java.lang.String.valueOf(idx), new string[]
 			{
 				CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(t)) + " : " + Throwable.instancehelper_getMessage(t)
 			});
@@ -97,13 +97,13 @@ public class CDefNodeArgs : ArrayList, IDescriber, ITraceDescriber
 	{
 		// For an empty list this returns 32. The value is used only as the starting capacity of
 		// the StringBuilder in toStringDescr.
-		int num = 32;
-		int num2 = this.size();
-		for (int i = 0; i < num2; i++)
+		int len = 32;
+		int count = this.size();
+		for (int i = 0; i < count; i++)
 		{
-			num = ((IDescriber)this.get(i)).getLengthOfDescr();
+			len = ((IDescriber)this.get(i)).getLengthOfDescr();
 		}
-		return num;
+		return len;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -113,13 +113,13 @@ public class CDefNodeArgs : ArrayList, IDescriber, ITraceDescriber
 	})]
 	internal virtual int getLengthOfXml()
 	{
-		int num = 32;
-		int num2 = this.size();
-		for (int i = 0; i < num2; i++)
+		int len = 32;
+		int count = this.size();
+		for (int i = 0; i < count; i++)
 		{
-			num = ((CDefNodeArg)this.get(i)).getLengthOfXml();
+			len = ((CDefNodeArg)this.get(i)).getLengthOfXml();
 		}
-		return num;
+		return len;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -131,13 +131,13 @@ public class CDefNodeArgs : ArrayList, IDescriber, ITraceDescriber
 	{
 		// Adds up the lengths of the arguments. Variable-length types each count as -1, so int +
 		// short + ist gives 4+2+6 = 12, while int + string gives 4-1 = 3. An empty list gives 0.
-		int num = 0;
-		int num2 = this.size();
-		for (int i = 0; i < num2; i++)
+		int len = 0;
+		int count = this.size();
+		for (int i = 0; i < count; i++)
 		{
-			num += ((CDefNodeArg)this.get(i)).getLength();
+			len += ((CDefNodeArg)this.get(i)).getLength();
 		}
-		return num;
+		return len;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -164,8 +164,8 @@ public class CDefNodeArgs : ArrayList, IDescriber, ITraceDescriber
 	internal virtual StringBuilder addXmlViewInBuffer(StringBuilder aSB)
 	{
 		// Arguments are written in list order, one after another, with no wrapping element.
-		int num = this.size();
-		for (int i = 0; i < num; i++)
+		int count = this.size();
+		for (int i = 0; i < count; i++)
 		{
 			((CDefNodeArg)this.get(i)).addXmlViewInBuffer(aSB);
 		}
