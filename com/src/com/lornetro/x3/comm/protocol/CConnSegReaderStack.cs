@@ -159,8 +159,8 @@ namespace com.lornetro.x3.comm.protocol
         }
 
         [global::IKVM.Attributes.HideFromJava]
-        protected CConnSegReaderStack(SerializationInfo a, StreamingContext b)
-            : base(a, b)
+        protected CConnSegReaderStack(SerializationInfo info, StreamingContext context)
+            : base(info, context)
         {
         }
     }

@@ -390,8 +390,8 @@ namespace com.lornetro.x3.comm.util
 		}
 
 		[HideFromJava]
-		protected CCommConfig(SerializationInfo a, StreamingContext b)
-			: base(a, b)
+		protected CCommConfig(SerializationInfo info, StreamingContext context)
+			: base(info, context)
 		{
 		}
 	}

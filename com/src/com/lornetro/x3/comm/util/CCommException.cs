@@ -74,7 +74,7 @@ namespace com.lornetro.x3.comm.util
 		/// Serializable; it only passes its arguments on to the base class.
 		/// </summary>
 		[HideFromJava]
-		protected CCommException(System.Runtime.Serialization.SerializationInfo a, System.Runtime.Serialization.StreamingContext b) : base(a, b)
+		protected CCommException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
 		{ }
 		
 		/// <summary> Constructor.</summary>

@@ -182,7 +182,7 @@ public class CDefNodeArgs : ArrayList, IDescriber, ITraceDescriber
 	}
 
 	[HideFromJava]
-	protected CDefNodeArgs(SerializationInfo A_1, StreamingContext A_2) : base(A_1, A_2)
+	protected CDefNodeArgs(SerializationInfo info, StreamingContext context) : base(info, context)
 	{
 	}
 }

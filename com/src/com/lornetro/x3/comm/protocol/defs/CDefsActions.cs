@@ -292,7 +292,7 @@ namespace com.lornetro.x3.comm.protocol.defs
 		}
 
 		[HideFromJava]
-		protected CDefsActions(SerializationInfo a, StreamingContext b) : base(a, b)
+		protected CDefsActions(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
 		}
 	}

@@ -198,8 +198,8 @@ namespace com.lornetro.x3.comm.server.lornetro
 		}
 
 		[HideFromJava]
-		protected CAckCallParameterValues(SerializationInfo A_1, StreamingContext A_2)
-			: base(A_1, A_2)
+		protected CAckCallParameterValues(SerializationInfo info, StreamingContext context)
+			: base(info, context)
 		{
 		}
 	}
