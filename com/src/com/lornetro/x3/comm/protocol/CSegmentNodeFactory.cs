@@ -82,10 +82,10 @@ public class CSegmentNodeFactory: CSegmentFactory
 		int preFullNodeId = 0;
 		
         // first byte (could be the msb of id or extend byte)
-        sbyte b = (sbyte) aConnBuffer.getByteAfterReadOffset(3);
+        sbyte idByte1 = (sbyte) aConnBuffer.getByteAfterReadOffset(3);
 		// A negative result marks the byte as an extend byte and holds its value negated.
 		// Otherwise the byte is part of the id.
-		int check = CDefNode.validExtend_1(pTracer, tTraceThisSegOn, (byte) b);
+		int check = CDefNode.validExtend_1(pTracer, tTraceThisSegOn, (byte) idByte1);
 		int extend1 = 0;
 		if (check < 0)
 		{
@@ -93,8 +93,8 @@ public class CSegmentNodeFactory: CSegmentFactory
 		}
 		
 		// second byte (could be the case of 2 extends and also could be the msb of id)
-        sbyte b1 = (sbyte) aConnBuffer.getByteAfterReadOffset(4);
-		check = CDefNode.validExtend_2(pTracer, tTraceThisSegOn, (byte) b, extend1, (byte) b1);
+        sbyte idByte2 = (sbyte) aConnBuffer.getByteAfterReadOffset(4);
+		check = CDefNode.validExtend_2(pTracer, tTraceThisSegOn, (byte) idByte1, extend1, (byte) idByte2);
 		int extend2 = 0;
 		if (check < 0)
 		{
@@ -127,8 +127,8 @@ public class CSegmentNodeFactory: CSegmentFactory
 				return null;
 			}
 
-            sbyte b2 = (sbyte) aConnBuffer.getByteAfterReadOffset(5);
-			preFullNodeId = CDefNode.validExtend_3(pTracer, tTraceThisSegOn, (byte) b, (byte) b1, extend2, (byte) b2);
+            sbyte idByte3 = (sbyte) aConnBuffer.getByteAfterReadOffset(5);
+			preFullNodeId = CDefNode.validExtend_3(pTracer, tTraceThisSegOn, (byte) idByte1, (byte) idByte2, extend2, (byte) idByte3);
 			lenOfHeader += 3;
 		}
 
@@ -210,9 +210,9 @@ public class CSegmentNodeFactory: CSegmentFactory
 				int preFullNodeId = 0;
 	            
 	            // first byte (could be the msb of id or extend byte)
-	            sbyte b1 = (sbyte)CSegmentFactory.readByte(aConnBuffer, 1)[0];
-				bufferIn.add(java.lang.Byte.valueOf((byte) b1));
-				int check = CDefNode.validExtend_1(pTracer, tTraceThisSegOn, (byte) b1);
+	            sbyte idByte1 = (sbyte)CSegmentFactory.readByte(aConnBuffer, 1)[0];
+				bufferIn.add(java.lang.Byte.valueOf((byte) idByte1));
+				int check = CDefNode.validExtend_1(pTracer, tTraceThisSegOn, (byte) idByte1);
 				int extend1 = 0;
 				if (check < 0)
 				{
@@ -220,9 +220,9 @@ public class CSegmentNodeFactory: CSegmentFactory
 				}
 	
 	            // second byte (could be the case of 2 extends and also could be the msb of id)
-	            sbyte b2 = (sbyte)CSegmentFactory.readByte(aConnBuffer, 1)[0];
-				bufferIn.add(java.lang.Byte.valueOf((byte) b2));
-				check = CDefNode.validExtend_2(pTracer, tTraceThisSegOn, (byte) b1, extend1, (byte) b2);
+	            sbyte idByte2 = (sbyte)CSegmentFactory.readByte(aConnBuffer, 1)[0];
+				bufferIn.add(java.lang.Byte.valueOf((byte) idByte2));
+				check = CDefNode.validExtend_2(pTracer, tTraceThisSegOn, (byte) idByte1, extend1, (byte) idByte2);
 				int extend2 = 0;
 				if (check < 0)
 				{
@@ -238,9 +238,9 @@ public class CSegmentNodeFactory: CSegmentFactory
 				{
 					// There is no length check here: readByte is relied on to supply the third id
 					// byte.
-					sbyte b3 = (sbyte)CSegmentFactory.readByte(aConnBuffer, 1)[0];
-					bufferIn.add(java.lang.Byte.valueOf((byte) b3));
-					preFullNodeId = CDefNode.validExtend_3(pTracer, tTraceThisSegOn, (byte) b1, (byte) b2, extend2, (byte)b3);
+					sbyte idByte3 = (sbyte)CSegmentFactory.readByte(aConnBuffer, 1)[0];
+					bufferIn.add(java.lang.Byte.valueOf((byte) idByte3));
+					preFullNodeId = CDefNode.validExtend_3(pTracer, tTraceThisSegOn, (byte) idByte1, (byte) idByte2, extend2, (byte)idByte3);
 					lenOfHeader += 3;
 				}
 	

@@ -50,14 +50,14 @@ namespace com.lornetro.x3.comm.client.adxwhat
 			// The info id must be stored before base.runSequence starts, since doCurrentOrder
 			// reads it from this field.
 			this.pInfo = aInfo;
-			int num = this.convertConnectionMode(connectionMode);
+			int serverId = this.convertConnectionMode(connectionMode);
 			if (this.pTracer.traceLevelFilter(9))
 			{
 				com.lornetro.tracecli.CTraceBuffer ctraceBuffer = this.pTracer.popTraceBuffer();
 				ctraceBuffer.appendMethodName("runSequence");
 				ctraceBuffer.appendDescr("SecureConnection", new string[]
 				{
-					com.lornetro.x3.comm.util.CSequenceAdxd.serverIdToLabel(num)
+					com.lornetro.x3.comm.util.CSequenceAdxd.serverIdToLabel(serverId)
 				});
 				ctraceBuffer.appendDescr("Info", new string[] { this.pInfo });
 				this.pTracer.trace(this, 1, ctraceBuffer);
@@ -66,7 +66,7 @@ namespace com.lornetro.x3.comm.client.adxwhat
 			// The reply object is created here so that readReplyAdxVal can fill in the value and
 			// status.
 			com.lornetro.x3.comm.util.CCommReply aCommReply = new CAdxwhatReply(CSequenceAdxwhat.ORDER_ADXWHAT_ASK, CSequenceAdxwhat.LIB_ADXWHAT_ASK);
-			return base.runSequence(num, aUSER, aPASSWD, CSequenceAdxwhat.ORDER_ADXWHAT_ASK, aCommReply);
+			return base.runSequence(serverId, aUSER, aPASSWD, CSequenceAdxwhat.ORDER_ADXWHAT_ASK, aCommReply);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -83,25 +83,25 @@ namespace com.lornetro.x3.comm.client.adxwhat
 		private void sendAdxWhatReq(string aInfoId)
 		{
 			// A null info id sends only the length byte with value 0, and no text or terminator.
-			int num = 0;
+			int infoLength = 0;
 			if (aInfoId != null)
 			{
 				// The length counts the text plus its trailing zero byte, so "DBTYP" gives 6.
-				num = java.lang.String.instancehelper_length(aInfoId) + 1;
+				infoLength = java.lang.String.instancehelper_length(aInfoId) + 1;
 			}
 			// One leading byte carries the length, so "DBTYP" gives a 7-byte request.
-			int num2 = 1 + num;
-			byte[] array = new byte[num2];
-			int num3 = 0;
+			int requestLength = 1 + infoLength;
+			byte[] request = new byte[requestLength];
+			int offset = 0;
 			// The length goes out as a single byte, so the request layout assumes a text length
 			// that fits in one byte.
-			num3 = com.lornetro.util.CBytesFacilities.appendBytesInBuffer(array, num3, com.lornetro.util.CBytesFacilities.intToOneByte(num));
-			if (num > 0)
+			offset = com.lornetro.util.CBytesFacilities.appendBytesInBuffer(request, offset, com.lornetro.util.CBytesFacilities.intToOneByte(infoLength));
+			if (infoLength > 0)
 			{
 				// The text is written with the platform default encoding, so the byte count
 				// matches the character count only for single-byte characters.
-				num3 = com.lornetro.util.CBytesFacilities.appendBytesInBuffer(array, num3, java.lang.String.instancehelper_getBytes(aInfoId));
-				num3 = com.lornetro.util.CBytesFacilities.appendBytesInBuffer(array, num3, com.lornetro.util.CBytesFacilities.intToOneByte(0));
+				offset = com.lornetro.util.CBytesFacilities.appendBytesInBuffer(request, offset, java.lang.String.instancehelper_getBytes(aInfoId));
+				offset = com.lornetro.util.CBytesFacilities.appendBytesInBuffer(request, offset, com.lornetro.util.CBytesFacilities.intToOneByte(0));
 			}
 			if (this.pTracer.traceLevelFilter(1))
 			{
@@ -110,7 +110,7 @@ namespace com.lornetro.x3.comm.client.adxwhat
 				ctraceBuffer.appendDescr("InfoId", new string[] { aInfoId });
 				ctraceBuffer.appendDescr("Buffer", new string[]
 				{
-					com.lornetro.util.CStringFacilities.binCharInString2Hexa(array)
+					com.lornetro.util.CStringFacilities.binCharInString2Hexa(request)
 				});
 				this.pTracer.trace(this, 1, ctraceBuffer);
 				this.pTracer.pushTraceBuffer(ctraceBuffer);
@@ -118,7 +118,7 @@ namespace com.lornetro.x3.comm.client.adxwhat
 			// The first reply segment is read as a 4-byte binary block, which readReplyAdxWhat
 			// decodes as the length of the value.
 			this.pSender.setKindOfReadSeg(com.lornetro.x3.comm.protocol.ISegmentSender.SEGBIN, 4);
-			com.lornetro.x3.comm.protocol.CSegmentBinary cSegmentBinary = new com.lornetro.x3.comm.protocol.CSegmentBinary(this.pTracer, this.pSender.mustTraceThisConnection(), array);
+			com.lornetro.x3.comm.protocol.CSegmentBinary cSegmentBinary = new com.lornetro.x3.comm.protocol.CSegmentBinary(this.pTracer, this.pSender.mustTraceThisConnection(), request);
 			this.pSender.writeSegment(cSegmentBinary);
 		}
 
@@ -136,20 +136,20 @@ namespace com.lornetro.x3.comm.client.adxwhat
 		{
 			byte[] stream = aSegment.getStream();
 			// The first reply is an int giving the size of the value that follows.
-			int num = com.lornetro.util.CBytesFacilities.bytesToInt(stream);
+			int lengthOfData = com.lornetro.util.CBytesFacilities.bytesToInt(stream);
 			if (this.pTracer.traceLevelFilter(1))
 			{
 				com.lornetro.tracecli.CTraceBuffer ctraceBuffer = this.pTracer.popTraceBuffer();
 				ctraceBuffer.appendMethodName("readReplyAdxWhat");
-				ctraceBuffer.appendDescr("lengthOfdata", num);
+				ctraceBuffer.appendDescr("lengthOfdata", lengthOfData);
 				this.pTracer.trace(this, 1, ctraceBuffer);
 				this.pTracer.pushTraceBuffer(ctraceBuffer);
 			}
 			// When the length is positive, the next segment is read with exactly that many bytes
 			// and handled as ORDER_ADXWHAT_GET_VAL.
-			if (num > 0)
+			if (lengthOfData > 0)
 			{
-				this.pSender.setKindOfReadSeg(com.lornetro.x3.comm.protocol.ISegmentSender.SEGBIN, num);
+				this.pSender.setKindOfReadSeg(com.lornetro.x3.comm.protocol.ISegmentSender.SEGBIN, lengthOfData);
 				return CSequenceAdxwhat.ORDER_ADXWHAT_GET_VAL;
 			}
 			// A length of zero or less ends the sequence with 9 and no value set, so the reply
@@ -349,9 +349,9 @@ namespace com.lornetro.x3.comm.client.adxwhat
 				{
 					SecurityModeSwitchMap.modeOrdinals[com.lornetro.x3.comm.util.CCommConfig.SECURITY_MODE.op.ordinal()] = 2;
 				}
-				catch (System.Exception e2)
+				catch (System.Exception ex)
 				{
-					NoSuchFieldError e = ByteCodeHelper.MapException<NoSuchFieldError>(e2, ByteCodeHelper.MapFlags.None);
+					NoSuchFieldError e = ByteCodeHelper.MapException<NoSuchFieldError>(ex, ByteCodeHelper.MapFlags.None);
 					if (e == null)
 					{
 						throw;
@@ -361,9 +361,9 @@ namespace com.lornetro.x3.comm.client.adxwhat
 				{
 					SecurityModeSwitchMap.modeOrdinals[com.lornetro.x3.comm.util.CCommConfig.SECURITY_MODE.oq.ordinal()] = 3;
 				}
-				catch (System.Exception e3)
+				catch (System.Exception ex)
 				{
-					NoSuchFieldError e = ByteCodeHelper.MapException<NoSuchFieldError>(e3, ByteCodeHelper.MapFlags.None);
+					NoSuchFieldError e = ByteCodeHelper.MapException<NoSuchFieldError>(ex, ByteCodeHelper.MapFlags.None);
 					if (e == null)
 					{
 						throw;
@@ -373,9 +373,9 @@ namespace com.lornetro.x3.comm.client.adxwhat
 				{
 					SecurityModeSwitchMap.modeOrdinals[com.lornetro.x3.comm.util.CCommConfig.SECURITY_MODE.om.ordinal()] = 4;
 				}
-				catch (System.Exception e4)
+				catch (System.Exception ex)
 				{
-					NoSuchFieldError e = ByteCodeHelper.MapException<NoSuchFieldError>(e4, ByteCodeHelper.MapFlags.None);
+					NoSuchFieldError e = ByteCodeHelper.MapException<NoSuchFieldError>(ex, ByteCodeHelper.MapFlags.None);
 					if (e == null)
 					{
 						throw;

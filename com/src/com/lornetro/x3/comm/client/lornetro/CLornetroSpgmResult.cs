@@ -216,9 +216,8 @@ namespace com.lornetro.x3.comm.client.lornetro{
 		})]
 		public virtual CTraceBuffer addDescrInTB(CTraceBuffer aTB, bool aLimitedDump)
 		{
-			int num = aLimitedDump ? 1 : 0;
 			// true caps the dump at MAX_NBPARAM_DUMPED (2000). false dumps every parameter.
-			return addDescrInTB(aTB, (num == 0) ? getNbParams() : 2000);
+			return addDescrInTB(aTB, !aLimitedDump ? getNbParams() : 2000);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[]
@@ -359,17 +358,17 @@ namespace com.lornetro.x3.comm.client.lornetro{
 		})]
 		public virtual int getNbParamsWithValue()
 		{
-			int num = 0;
-			int num2 = getNbParams();
-			for (int i = 0; i < num2; i++)
+			int nbWithValue = 0;
+			int nbParams = getNbParams();
+			for (int i = 0; i < nbParams; i++)
 			{
 				CStructParam cStructParam = (CStructParam)pArrayOfParam.get(i);
 				if (cStructParam.getResu().hasValue())
 				{
-					num++;
+					nbWithValue++;
 				}
 			}
-			return num;
+			return nbWithValue;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[]
@@ -398,21 +397,21 @@ namespace com.lornetro.x3.comm.client.lornetro{
 		private StringBuilder addArrayOfParamDescrInSB(StringBuilder aSB, int aNumMaxDumpedParams, string aSeparator)
 		{
 			int nbParams = getNbParams();
-			int i2;
-			for (i2 = 0; i2 < nbParams; )
+			int nbDumped;
+			for (nbDumped = 0; nbDumped < nbParams; )
 			{
-				CStructParam cStructParam = (CStructParam)pArrayOfParam.get(i2);
+				CStructParam cStructParam = (CStructParam)pArrayOfParam.get(nbDumped);
 				// Stops at the first parameter whose own number is above the limit; later ones are
 				// not examined. -1 dumps every parameter.
 				if (aNumMaxDumpedParams == -1 || cStructParam.getParamNum() <= aNumMaxDumpedParams)
 				{
-					// i2 is incremented before it is printed, so the labels are 1-based. After the
+					// nbDumped is incremented before it is printed, so the labels are 1-based. After the
 					// loop it holds the count dumped. For example, a limit of 3 on parameters
-					// numbered 1..5 gives (1)(2)(3) and i2 = 3.
-					i2++;
+					// numbered 1..5 gives (1)(2)(3) and nbDumped = 3.
+					nbDumped++;
 					aSB.append((object)aSeparator == CLornetroSpgmResult.NOSEPARATOR ? "-" : aSeparator);
 					aSB.append('(');
-					aSB.append(i2);
+					aSB.append(nbDumped);
 					aSB.append(')');
 					cStructParam.addDescrInSB(aSB);
 					// With the default separator each parameter ends with ';'. A custom separator
@@ -432,7 +431,7 @@ namespace com.lornetro.x3.comm.client.lornetro{
 			{
 				aSB.append((object)aSeparator == CLornetroSpgmResult.NOSEPARATOR ? "-" : aSeparator);
 				aSB.append('(').append("LimitedDump").append(')');
-				aSB.append(CStringFacilities.sprintf(" Only [%s] parameters dumped...", String.valueOf(i2)));
+				aSB.append(CStringFacilities.sprintf(" Only [%s] parameters dumped...", String.valueOf(nbDumped)));
 				return aSB;
 			}
 			return aSB;
@@ -504,9 +503,9 @@ namespace com.lornetro.x3.comm.client.lornetro{
 		{
 			// Dumps the first N by list position, not by parameter number. Unlike the
 			// StringBuilder variant, this has no -1 sentinel, so a negative count dumps nothing.
-			int num = Math.min(aNbDumpedParams, getNbParams());
+			int nbDumped = Math.min(aNbDumpedParams, getNbParams());
 			int i;
-			for (i = 0; i < num; )
+			for (i = 0; i < nbDumped; )
 			{
 				CStructParam cStructParam = (CStructParam)pArrayOfParam.get(i);
 				i++;
@@ -620,7 +619,6 @@ namespace com.lornetro.x3.comm.client.lornetro{
 		{
 			// Collects a structure only from CLOB parameters whose text starts with the XML
 			// declaration. Other parameters are skipped silently.
-			bool flag = aForced;
 			int size = getTblParam().size();
 			ArrayList arrayList = new ArrayList();
 			for (int i = 0; i < size; i++)
@@ -635,7 +633,7 @@ namespace com.lornetro.x3.comm.client.lornetro{
 						try
 						{
 							Document document = CDomFacilities.getDocument(value);
-							CX3Structure structureFromXml = CX3Structure.getStructureFromXml(document.getDocumentElement(), aContext, withDescr, flag, value);
+							CX3Structure structureFromXml = CX3Structure.getStructureFromXml(document.getDocumentElement(), aContext, withDescr, aForced, value);
 							arrayList.add(structureFromXml);
 						}
                         catch (System.Exception ex)
@@ -647,16 +645,15 @@ namespace com.lornetro.x3.comm.client.lornetro{
 							{
 								throw;
 							}
-							Exception ex2 = t;
 							// On the first failure the whole scan is re-run with aForced set to
 							// true. Once forced, a failure propagates to the caller.
-							if (!flag)
+							if (!aForced)
 							{
 								return getStructure(aContext, withDescr, true);
 							}
 							else
 							{
-								throw ex2;
+								throw t;
 							}
 						}
 					}
@@ -775,8 +772,8 @@ namespace com.lornetro.x3.comm.client.lornetro{
 					string s = "Debug info size error";
 					throw new AssertionError(s);
 				}
-				int num = 0;
-				CStructResu cStructResu = (CStructResu)pDebugInfo.get(num++);
+				int idx = 0;
+				CStructResu cStructResu = (CStructResu)pDebugInfo.get(idx++);
 				// A null or empty entry is skipped, so any subset of the four children may appear.
 				if (cStructResu != null && cStructResu.isNotNullResu())
 				{
@@ -784,21 +781,21 @@ namespace com.lornetro.x3.comm.client.lornetro{
 					element2.appendChild(aDocument.createCDATASection(cStructResu.getCDataValue()));
 					element.appendChild(element2);
 				}
-				cStructResu = (CStructResu)pDebugInfo.get(num++);
+				cStructResu = (CStructResu)pDebugInfo.get(idx++);
 				if (cStructResu != null && cStructResu.isNotNullResu())
 				{
 					Element element2 = aDocument.createElement("totalduration");
 					element2.appendChild(aDocument.createCDATASection(cStructResu.getCDataValue()));
 					element.appendChild(element2);
 				}
-				cStructResu = (CStructResu)pDebugInfo.get(num++);
+				cStructResu = (CStructResu)pDebugInfo.get(idx++);
 				if (cStructResu != null && cStructResu.isNotNullResu())
 				{
 					Element element2 = aDocument.createElement("execduration");
 					element2.appendChild(aDocument.createCDATASection(cStructResu.getCDataValue()));
 					element.appendChild(element2);
 				}
-				cStructResu = (CStructResu)pDebugInfo.get(num++);
+				cStructResu = (CStructResu)pDebugInfo.get(idx++);
 				if (cStructResu != null && cStructResu.isNotNullResu())
 				{
 					Element element2 = aDocument.createElement("trace");

@@ -320,16 +320,16 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			// Bitwise | rather than || so that all four tests always run and all four must-change
 			// flags are refreshed. With short-circuiting, a true user-id test would leave the
 			// password, language and e-mail flags holding values from an earlier entry.
-			int num = (this.setMustChangeUserId(this.testUserId()) | this.setMustChangePassword(this.testPassword()) | this.setMustChangeLanguage(this.testLanguage()) | this.setMustChangeEmail(this.testEmail())) ? 1 : 0;
+			bool mustChange = this.setMustChangeUserId(this.testUserId()) | this.setMustChangePassword(this.testPassword()) | this.setMustChangeLanguage(this.testLanguage()) | this.setMustChangeEmail(this.testEmail());
 			if (this.pTracer.traceLevelFilter(9))
 			{
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("mustChangeContextOfEntry");
-				cTraceBuffer.appendDescr("MustChange", num != 0);
+				cTraceBuffer.appendDescr("MustChange", mustChange);
 				this.pTracer.trace(this, 9, cTraceBuffer);
 				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
-			return num != 0;
+			return mustChange;
 		}
 
 		internal virtual bool mustChangePassword()
@@ -523,19 +523,18 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 
 		internal virtual StringBuilder addLogInfosInSB(StringBuilder aSB, char aSep)
 		{
-			int num = aSep;
 			aSB.append(this.pRequestId);
-			aSB.append((char)num);
+			aSB.append(aSep);
 			// ':' in the spgm id becomes ';' in the log line. For example, "CHGUSR:CHGLOGINWS" is
 			// logged as "CHGUSR;CHGLOGINWS".
 			aSB.append(java.lang.String.instancehelper_replace(this.pSpgmId, ':', ';'));
-			aSB.append((char)num);
+			aSB.append(aSep);
 			aSB.append(this.pUserId);
-			aSB.append((char)num);
+			aSB.append(aSep);
 			aSB.append(this.pLanguage);
-			aSB.append((char)num);
+			aSB.append(aSep);
 			aSB.append(this.getPoolEntryIdx());
-			aSB.append((char)num);
+			aSB.append(aSep);
 			aSB.append(this.pNbDistributionCycle);
 			return aSB;
 		}
@@ -546,23 +545,23 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			// stops at the first type-3 message. Any failure throws CCommException code 18
 			// carrying the reply's throwable and message. The method returns 1 whenever it
 			// returns.
-			int num = this.getPoolReply().isOk() ? 1 : 0;
+			int ok = this.getPoolReply().isOk() ? 1 : 0;
 			if (this.pTracer.isTraceDebugOn())
 			{
 				StringBuilder stringBuilder = new StringBuilder();
-				CStringFacilities.addInStringDescr(stringBuilder, "PoolReplyIsOk", num != 0);
+				CStringFacilities.addInStringDescr(stringBuilder, "PoolReplyIsOk", ok != 0);
 				this.traceValidReply("validReply_Request", stringBuilder);
 			}
-			for (int num2 = 0; num2 < this.getPoolReply().getMessages().size(); num2++)
+			for (int idx = 0; idx < this.getPoolReply().getMessages().size(); idx++)
 			{
-				if (num == 0)
+				if (ok == 0)
 				{
 					break;
 				}
-				CReplyMessage cReplyMessage = (CReplyMessage)this.getPoolReply().getMessages().get(num2);
-				num = (cReplyMessage.isTyp(3) ? 0 : 1);
+				CReplyMessage cReplyMessage = (CReplyMessage)this.getPoolReply().getMessages().get(idx);
+				ok = (cReplyMessage.isTyp(3) ? 0 : 1);
 			}
-			if (num == 0)
+			if (ok == 0)
 			{
 				throw new CCommException(18, this.getPoolReply().getThrowable(), this.getPoolReply().getMessage());
 			}
@@ -595,10 +594,10 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		{
 			// 44 is the ',' SUB_ID_SEPARATOR. It strips any sub-id so that sub-ids never nest. For
 			// example, "R12,3" gives the root "R12", and the next sub-id is "R12,n".
-			int num = java.lang.String.instancehelper_indexOf(this.pRequestId, 44);
-			if (num != -1)
+			int sepIdx = java.lang.String.instancehelper_indexOf(this.pRequestId, 44);
+			if (sepIdx != -1)
 			{
-				return java.lang.String.instancehelper_substring(this.pRequestId, 0, num);
+				return java.lang.String.instancehelper_substring(this.pRequestId, 0, sepIdx);
 			}
 			return this.pRequestId;
 		}
@@ -622,12 +621,12 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 
 		private bool testUserId()
 		{
-			int num = (this.isUserIdCurrent() || this.hasAllUser()) ? 0 : 1;
+			bool mustChange = !(this.isUserIdCurrent() || this.hasAllUser());
 			if (this.pTracer.isTraceDebugOn())
 			{
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("testUserId");
-				cTraceBuffer.appendDescr("MustChange", num != 0);
+				cTraceBuffer.appendDescr("MustChange", mustChange);
 				cTraceBuffer.appendDescr("request", new string[]
 				{
 					this.pUserId
@@ -639,7 +638,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				this.pTracer.trace(this, 9, cTraceBuffer);
 				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
-			return num != 0;
+			return mustChange;
 		}
 
 		private bool testPassword()
@@ -647,12 +646,12 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			string a = this.decryptPass(this.pUserPass);
 			// The stored password is decrypted first when it carries the crypted prefix, so that
 			// crypted and plain forms compare equal. "*" matches any password.
-			int num = (java.lang.String.instancehelper_equals(a, this.getEntry().getCurrentPassword()) || this.hasAllPassword()) ? 0 : 1;
+			bool mustChange = !(java.lang.String.instancehelper_equals(a, this.getEntry().getCurrentPassword()) || this.hasAllPassword());
 			if (this.pTracer.traceLevelFilter(9))
 			{
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("testPassword");
-				cTraceBuffer.appendDescr("MustChange", num != 0);
+				cTraceBuffer.appendDescr("MustChange", mustChange);
 				// The crypted/not-crypted state is added to the trace only for SUPERV connections.
 				if (this.getEntry().isConnectToSUPERV())
 				{
@@ -669,18 +668,18 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				this.pTracer.trace(this, 9, cTraceBuffer);
 				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
-			return num != 0;
+			return mustChange;
 		}
 
 		private bool testLanguage()
 		{
 			// Language and e-mail comparisons ignore case. "*" accepts any value.
-			int num = (java.lang.String.instancehelper_equalsIgnoreCase(this.pLanguage, this.getEntry().getCurrentLanguage()) || this.hasAllLanguage()) ? 0 : 1;
+			bool mustChange = !(java.lang.String.instancehelper_equalsIgnoreCase(this.pLanguage, this.getEntry().getCurrentLanguage()) || this.hasAllLanguage());
 			if (this.pTracer.traceLevelFilter(9))
 			{
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("testLanguage");
-				cTraceBuffer.appendDescr("MustChange", num != 0);
+				cTraceBuffer.appendDescr("MustChange", mustChange);
 				cTraceBuffer.appendDescr("request", new string[]
 				{
 					this.pLanguage
@@ -692,17 +691,17 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				this.pTracer.trace(this, 9, cTraceBuffer);
 				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
-			return num != 0;
+			return mustChange;
 		}
 
 		private bool testEmail()
 		{
-			int num = (java.lang.String.instancehelper_equalsIgnoreCase(this.pEmail, this.getEntry().getCurrentEmail()) || this.hasAllEmail()) ? 0 : 1;
+			bool mustChange = !(java.lang.String.instancehelper_equalsIgnoreCase(this.pEmail, this.getEntry().getCurrentEmail()) || this.hasAllEmail());
 			if (this.pTracer.traceLevelFilter(9))
 			{
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("testEmail");
-				cTraceBuffer.appendDescr("MustChange", num != 0);
+				cTraceBuffer.appendDescr("MustChange", mustChange);
 				cTraceBuffer.appendDescr("request", new string[]
 				{
 					this.pEmail
@@ -714,7 +713,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				this.pTracer.trace(this, 9, cTraceBuffer);
 				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
-			return num != 0;
+			return mustChange;
 		}
 
 		internal virtual bool hasAllEmail()
@@ -760,16 +759,16 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 
 		private bool isUserIdCurrent()
 		{
-			string text;
+			string currentId;
 			if (this.getEntry().getEmail() != null && java.lang.String.instancehelper_length(this.getEntry().getEmail()) != 0)
 			{
-				text = this.getEntry().getCurrentUserId() + ";" + this.getEntry().getEmail();
+				currentId = this.getEntry().getCurrentUserId() + ";" + this.getEntry().getEmail();
 			}
 			else
 			{
-				text = this.getEntry().getCurrentUserId();
+				currentId = this.getEntry().getCurrentUserId();
 			}
-			return text != null && java.lang.String.instancehelper_equals(text, this.pUserId);
+			return currentId != null && java.lang.String.instancehelper_equals(currentId, this.pUserId);
 		}
 
 		internal virtual bool hasAllUser()
@@ -803,11 +802,11 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				this.pTracer.trace(this, 9, cTraceBuffer);
 				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
-			int num = 0;
+			int distributionRow = 0;
 			CPoolRequestTry cPoolRequestTry = null;
-			int num2;
+			int retry;
 			// Each pass re-arms the waiter and resubmits the request, either through the
-			// distributor or straight to the entry. Only the distributor path updates num, the row
+			// distributor or straight to the entry. Only the distributor path updates distributionRow, the row
 			// in the distribution stack, so a direct entry wait reports row 0. The row kept is the
 			// one from the last try.
 			do
@@ -815,7 +814,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				this.prepareWaiting();
 				if (aDistributor != null)
 				{
-					num = aDistributor.addRequest(this);
+					distributionRow = aDistributor.addRequest(this);
 				}
 				else
 				{
@@ -840,8 +839,8 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				this.pListTry.addTry(cPoolRequestTry);
 				// A retry happens only when a controller exists and, after updateState with this
 				// try, asks for one.
-				num2 = ((this.hasControlTry() && this.getControlTry().isRetry()) ? 1 : 0);
-				if (num2 != 0)
+				retry = ((this.hasControlTry() && this.getControlTry().isRetry()) ? 1 : 0);
+				if (retry != 0)
 				{
 					// Before a retry, the failed reply is replaced by a fresh one that keeps the
 					// failed reply's order id. The failed reply stays recorded in the try list.
@@ -864,7 +863,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 					this.pTracer.pushTraceBuffer(cTraceBuffer);
 				}
 			}
-			while (num2 != 0);
+			while (retry != 0);
 			if (this.pTracer.traceLevelFilter(9))
 			{
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
@@ -876,7 +875,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				this.pTracer.trace(this, 9, cTraceBuffer);
 				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
-			return this.getPoolReplyComplete(num);
+			return this.getPoolReplyComplete(distributionRow);
 		}
 
 		private static string kindOfWaitToString(CPoolThreadDistributor aDistributor, CPoolEntry aEntry)
@@ -897,24 +896,24 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		// '-' when the count is above 1, it stays unchanged.
 		private void updateRequestIdTry()
 		{
-			int num = 0;
+			int nbTries = 0;
 			if (this.pListTry != null)
 			{
-				num = this.pListTry.getListTry().size();
+				nbTries = this.pListTry.getListTry().size();
 			}
-			if (num == 1)
+			if (nbTries == 1)
 			{
 				StringBuilder stringBuilder = new StringBuilder();
 				this.pRequestId = stringBuilder.append(this.pRequestId).append("-1").toString();
 			}
 			else
 			{
-				if (num > 1)
+				if (nbTries > 1)
 				{
-					int num2 = java.lang.String.instancehelper_lastIndexOf(this.pRequestId, 45);
-					if (num2 > -1)
+					int dashIdx = java.lang.String.instancehelper_lastIndexOf(this.pRequestId, 45);
+					if (dashIdx > -1)
 					{
-						this.pRequestId = java.lang.String.instancehelper_substring(this.pRequestId, 0, num2) + '-' + num;
+						this.pRequestId = java.lang.String.instancehelper_substring(this.pRequestId, 0, dashIdx) + '-' + nbTries;
 					}
 				}
 			}
@@ -962,12 +961,10 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		{
 			try
 			{
-				string str = ((CLornetroPool)this.pFather).getPoolConfig().getProperty("all.host.localhost");
-				string text = ".";
-				string str2 = "_";
+				string localHost = ((CLornetroPool)this.pFather).getPoolConfig().getProperty("all.host.localhost");
 				// Host dots become underscores in the key file name. For example, host "srv.local"
 				// gives "<keypairpath>/<publickey>srv_local.pem".
-				string text2 = str.Replace(text, str2);
+				string keyHost = localHost.Replace(".", "_");
 				PublicKey sYRASVR1PublicKey;
 				if (CConfig.use_SYRASVR1_key)
 				{
@@ -975,8 +972,8 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				}
 				else
 				{
-					string text3 = ((CLornetroPool)this.pFather).getPoolConfig().getProperty("all.host.webserver.keypairpath") + File.separatorChar + ((CLornetroPool)this.pFather).getPoolConfig().getProperty("all.host.webserver.publickey") + text2 + ".pem";
-					PublicKey publicKey = CKeyPairSerializer.getPublicKey(text3);
+					string keyPath = ((CLornetroPool)this.pFather).getPoolConfig().getProperty("all.host.webserver.keypairpath") + File.separatorChar + ((CLornetroPool)this.pFather).getPoolConfig().getProperty("all.host.webserver.publickey") + keyHost + ".pem";
+					PublicKey publicKey = CKeyPairSerializer.getPublicKey(keyPath);
 					sYRASVR1PublicKey = publicKey;
 				}
 				java.security.Signature instance = java.security.Signature.getInstance("SHA256withRSA");
