@@ -289,8 +289,7 @@ namespace com.lornetro.x3.comm.util
 		})]
 		protected internal virtual void setServerConnected(bool aServerConnected)
         {
-            bool flag = aServerConnected;
-            pServerConnected = flag;
+            pServerConnected = aServerConnected;
             // A disconnected server has no known process, so the PID returns to the -1 it starts
             // with.
             if (!pServerConnected)
@@ -456,12 +455,12 @@ namespace com.lornetro.x3.comm.util
         {
             // The 64 is a fixed size estimate for this object's own fields, to which the
             // connection's estimate is added for buffer sizing.
-            int num = 64;
+            int len = 64;
             if (pConnClient != null)
             {
-                num += pConnClient.getLengthOfDescr();
+                len += pConnClient.getLengthOfDescr();
             }
-            return num;
+            return len;
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -579,9 +578,9 @@ namespace com.lornetro.x3.comm.util
                             pConnClient.getSocket().close();
                         }
                     }
-                    catch (java.io.IOException ex2)
+                    catch (java.io.IOException ioEx)
                     {
-                        java.lang.Throwable.instancehelper_printStackTrace(ex2);
+                        java.lang.Throwable.instancehelper_printStackTrace(ioEx);
                     }
                 }
             }
@@ -692,18 +691,17 @@ namespace com.lornetro.x3.comm.util
 		})]
 		protected internal virtual void setTraceThisCommCli(bool aTraceOn)
         {
-            bool flag = aTraceOn;
             if (pTracer.traceLevelFilter(1))
             {
                 com.lornetro.tracecli.CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
                 cTraceBuffer.appendMethodName("setTraceThisCommCli");
-                cTraceBuffer.appendDescr("traceOn", flag);
+                cTraceBuffer.appendDescr("traceOn", aTraceOn);
                 pTracer.trace(this, 1, cTraceBuffer);
                 pTracer.pushTraceBuffer(cTraceBuffer);
             }
             // The new value is traced before it is assigned, so the trace line shows the requested
             // state rather than the old one.
-            pTraceThisCommCli = flag;
+            pTraceThisCommCli = aTraceOn;
         }
         
         [LineNumberTable(new byte[]
@@ -712,8 +710,7 @@ namespace com.lornetro.x3.comm.util
 		})]
 		public virtual void setWantEnd(bool wantEnd)
         {
-            bool flag = wantEnd;
-            this.wantEnd = flag;
+            this.wantEnd = wantEnd;
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -733,7 +730,6 @@ namespace com.lornetro.x3.comm.util
             // The qg client writes straight through its own connection and never waits for a
             // reply. Any other type goes through the automate, which is the only path that honours
             // askWaitForReply.
-            bool flag2 = askWaitForReply;
             // The exception variable is rethrown unchanged with throw so that its original stack
             // is kept.
             if (typeClient == ILornetroClient.ETypeClient.qg)
@@ -761,12 +757,12 @@ namespace com.lornetro.x3.comm.util
             {
                 return;
             }
-            if (flag2)
+            if (askWaitForReply)
             {
                 armWaitForReply();
             }
             automate.askWriteSegment(aSegment);
-            if (flag2)
+            if (askWaitForReply)
             {
                 // This blocks until notifyReceiveReply wakes the lock. The exception check below
                 // therefore sees whatever the automate recorded while the reply was being handled.
@@ -781,17 +777,17 @@ namespace com.lornetro.x3.comm.util
             {
                 return;
             }
-            java.lang.Exception ex3 = (java.lang.Exception)automate.getListException().get(0);
+            java.lang.Exception firstException = (java.lang.Exception)automate.getListException().get(0);
             // The list is cleared before throwing, so the same exception is not reported again by
             // the next write.
             automate.resetException();
-            if (ex3 is CCommException)
+            if (firstException is CCommException)
             {
-                throw (CCommException)ex3;
+                throw (CCommException)firstException;
             }
             // Any exception that is not a CCommException is wrapped with reason 4. This keeps the
             // declared throws contract to CCommException only.
-            throw new CCommException(4, ex3);
+            throw new CCommException(4, firstException);
         }
     }
 }

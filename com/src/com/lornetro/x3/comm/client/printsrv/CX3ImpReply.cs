@@ -62,18 +62,17 @@ namespace com.lornetro.x3.comm.client.printsrv
 		})]
 		public override com.lornetro.tracecli.CTraceBuffer addDescrInTB(com.lornetro.tracecli.CTraceBuffer aTB, bool aWithContent, string aEncoding)
 		{
-			bool flag = aWithContent;
-			base.addDescrInTB(aTB, flag, aEncoding);
+			base.addDescrInTB(aTB, aWithContent, aEncoding);
 			aTB.appendDescr("ReportState", this.pReportState);
 			if (this.hasProperty())
 			{
-				int num = this.pProperties.size();
-				int num2 = 0;
-				while (num2 < num)
+				int count = this.pProperties.size();
+				int idx = 0;
+				while (idx < count)
 				{
 					aTB.append('\n');
-					((com.lornetro.x3.comm.protocol.CStructProperty)this.pProperties.get(num2)).addDescrInTB(aTB);
-					num2++;
+					((com.lornetro.x3.comm.protocol.CStructProperty)this.pProperties.get(idx)).addDescrInTB(aTB);
+					idx++;
 				}
 			}
 			return aTB;
@@ -94,13 +93,13 @@ namespace com.lornetro.x3.comm.client.printsrv
 			com.lornetro.util.CStringFacilities.addInStringDescr(aSB, "ReportState", this.pReportState);
 			if (this.hasProperty())
 			{
-				int num = this.pProperties.size();
-				int num2 = 0;
-				while (num2 < num)
+				int count = this.pProperties.size();
+				int idx = 0;
+				while (idx < count)
 				{
 					aSB.append('\n');
-					((com.lornetro.x3.comm.protocol.CStructProperty)this.pProperties.get(num2)).addDescrInSB(aSB);
-					num2++;
+					((com.lornetro.x3.comm.protocol.CStructProperty)this.pProperties.get(idx)).addDescrInSB(aSB);
+					idx++;
 				}
 			}
 			return aSB;

@@ -72,13 +72,13 @@ namespace com.lornetro.x3.comm.server.lornetro
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual int getNbValues()
         {
-            int num = 0;
+            int nbValues = 0;
             int size = this.size();
             // This sums the values of every parameter, so a parameter holding several values
             // counts for more than one.
             for (int index = 0; index < size; ++index)
-                num += ((CAckCallParameter)this.get(index)).getNbValues();
-            return num;
+                nbValues += ((CAckCallParameter)this.get(index)).getNbValues();
+            return nbValues;
         }
 
         [LineNumberTable(97)]
@@ -101,25 +101,25 @@ namespace com.lornetro.x3.comm.server.lornetro
         {
             // aDefs holds four ints per parameter, so a trailing remainder of one to three entries
             // is ignored; 8 entries give two parameters and 10 entries also give two.
-            int num1 = aDefs.Length / 4;
-            int num2 = 0;
-            for (int index2 = 0; index2 < num1; ++index2)
+            int nbParams = aDefs.Length / 4;
+            int valueIdx = 0;
+            for (int paramIdx = 0; paramIdx < nbParams; ++paramIdx)
             {
-                int index3 = index2 * 4;
+                int defIdx = paramIdx * 4;
                 // Slot 0 goes to the parameter constructor and slot 1 is handed to initValues with
                 // the running offset.
-                int num3 = aDefs[index3];
-                int num4 = aDefs[index3 + 1];
-                int num5 = aDefs[index3 + 2];
-                int num6 = aDefs[index3 + 3];
+                int dim = aDefs[defIdx];
+                int nbValues = aDefs[defIdx + 1];
+                int x3Size = aDefs[defIdx + 2];
+                int x3Type = aDefs[defIdx + 3];
                 // Slot 3 is passed before slot 2 here, in the order this constructor takes them.
-                CAckCallParameter o = new CAckCallParameter(this.pTracer, num3, num6, num5, this.protocolVersion);
+                CAckCallParameter o = new CAckCallParameter(this.pTracer, dim, x3Type, x3Size, this.protocolVersion);
                 // initValues returns the index just past the values it consumed, so each parameter
                 // reads the next slice of aValues; with a running offset of 0 and the second
                 // entry, the following parameter starts where this one stopped.
-                int index4 = o.initValues(aValues, num2, num4);
+                int nextValueIdx = o.initValues(aValues, valueIdx, nbValues);
                 this.add((object)o);
-                num2 = index4;
+                valueIdx = nextValueIdx;
             }
         }
 
@@ -137,17 +137,16 @@ namespace com.lornetro.x3.comm.server.lornetro
         {
             // A separator of zero writes no leading separator and no frame; a newline also draws a
             // three-star line before and after the list.
-            int num = (int)aSeparator;
-            if (num > 0)
+            if (aSeparator > 0)
             {
-                if (num == 10)
+                if (aSeparator == 10)
                     aTB.appendLine('*', 3);
-                aTB.append((char)num);
+                aTB.append(aSeparator);
             }
             int size = this.size();
             for (int index = 0; index < size; ++index)
-                ((CAckCallParameter)this.get(index)).dumpInfosInTB(aTB, index, (char)num);
-            if (num == 10)
+                ((CAckCallParameter)this.get(index)).dumpInfosInTB(aTB, index, aSeparator);
+            if (aSeparator == 10)
                 aTB.appendLine('*', 3);
             return aTB;
         }

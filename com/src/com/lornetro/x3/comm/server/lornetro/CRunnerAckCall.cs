@@ -114,24 +114,24 @@ namespace com.lornetro.x3.comm.server.lornetro
 		/// </summary>
 		public virtual bool isDebugFlagOn(int aDebugFlag, EDebugFlag aDebugName)
 		{
-			int num = 0;
+			int bit = 0;
 			if (aDebugName.equals(EDebugFlag.detailExec))
 			{
-				num = aDebugFlag & 1;
+				bit = aDebugFlag & 1;
 			}
 			else if (aDebugName.equals(EDebugFlag.detailTrace))
 			{
-				num = (aDebugFlag & 8) >> 3;
+				bit = (aDebugFlag & 8) >> 3;
 			}
 			else if (aDebugName.equals(EDebugFlag.timeTotal))
 			{
-				num = (aDebugFlag & 2) >> 1;
+				bit = (aDebugFlag & 2) >> 1;
 			}
 			else if (aDebugName.equals(EDebugFlag.timeExec))
 			{
-				num = (aDebugFlag & 4) >> 2;
+				bit = (aDebugFlag & 4) >> 2;
 			}
-			return num == 1;
+			return bit == 1;
 		}
 
 		/// <summary>
@@ -201,33 +201,31 @@ namespace com.lornetro.x3.comm.server.lornetro
 			CNodeExtend nodeExtend = aSegmentActionExtended.getNodeExtend(0);
 			if (!(nodeExtend is CNodeExtendTblShort))
 			{
-				string simpleName = java.lang.Object.instancehelper_getClass(nodeExtend).getSimpleName();
-				string simpleName2 = ikvm.@internal.ClassLiteral<CNodeExtendTblShort>.Value.getSimpleName();
-				string text = String.format("Not the right typ of extend. [%s] versus [%s] ", new object[2]
+				string actualName = java.lang.Object.instancehelper_getClass(nodeExtend).getSimpleName();
+				string expectedName = ikvm.@internal.ClassLiteral<CNodeExtendTblShort>.Value.getSimpleName();
+				string message = String.format("Not the right typ of extend. [%s] versus [%s] ", new object[2]
 				{
-					simpleName,
-					simpleName2
+					actualName,
+					expectedName
 				});
-				string message = text;
 				throw new CCommException(58, message);
 			}
 			int[] shortsInArray = ((CNodeExtendTblShort)nodeExtend).getShortsInArray();
-			int num = shortsInArray.Length;
-			int num2 = isDefWithTyp();
-			int num3;
-			if (num2 == -1)
+			int nbShorts = shortsInArray.Length;
+			int nbInfosPerDef = isDefWithTyp();
+			int remainder;
+			if (nbInfosPerDef == -1)
 			{
-				num3 = 0;
+				remainder = 0;
 			}
 			else
 			{
-				num3 = num % num2;
+				remainder = nbShorts % nbInfosPerDef;
 			}
-			int num4 = num3;
-			if (num4 != 0)
+			if (remainder != 0)
 			{
-				string message2 = "not the right number of info per param def.";
-				throw new CCommException(58, message2);
+				string message = "not the right number of info per param def.";
+				throw new CCommException(58, message);
 			}
 			return shortsInArray;
 		}
@@ -240,14 +238,13 @@ namespace com.lornetro.x3.comm.server.lornetro
 			CNodeExtend nodeExtend = aSegmentActionExtended.getNodeExtend(1);
 			if (!(nodeExtend is CNodeExtendTblResu))
 			{
-				string simpleName = java.lang.Object.instancehelper_getClass(nodeExtend).getSimpleName();
-				string simpleName2 = ikvm.@internal.ClassLiteral<CNodeExtendTblResu>.Value.getSimpleName();
-				string text = String.format("Not the right typ of extend. [%s] versus [%s] ", new object[2]
+				string actualName = java.lang.Object.instancehelper_getClass(nodeExtend).getSimpleName();
+				string expectedName = ikvm.@internal.ClassLiteral<CNodeExtendTblResu>.Value.getSimpleName();
+				string message = String.format("Not the right typ of extend. [%s] versus [%s] ", new object[2]
 				{
-					simpleName,
-					simpleName2
+					actualName,
+					expectedName
 				});
-				string message = text;
 				throw new CCommException(58, message);
 			}
 			return ((CNodeExtendTblResu)nodeExtend).getResusInArray();
@@ -375,16 +372,16 @@ namespace com.lornetro.x3.comm.server.lornetro
 			ArrayList arrayList = new ArrayList();
 			// The protocol number used is the lower of the session's and the remote side's, so the
 			// action definition looked up matches what both ends support.
-			int num = getLornetroConnServer().getLornetroSession().getProtocolNum();
-			if (num > getLornetroConnServer().getRemoteProtocolNum())
+			int protocolNum = getLornetroConnServer().getLornetroSession().getProtocolNum();
+			if (protocolNum > getLornetroConnServer().getRemoteProtocolNum())
 			{
-				num = getLornetroConnServer().getRemoteProtocolNum();
+				protocolNum = getLornetroConnServer().getRemoteProtocolNum();
 			}
 			// Validation runs in this order so that a short segment fails on its argument and
 			// extend counts before any node is read by index.
 			CSegmentActionExtended aSegmentActionExtended = verifySegment(aSegmentAction);
 			string aTarget = verifytarget(aSegmentActionExtended);
-			int aDebugFlag = getDebugFlagFromAction(aSegmentActionExtended, num);
+			int aDebugFlag = getDebugFlagFromAction(aSegmentActionExtended, protocolNum);
 			int[] shortsInArray = verifyExtendDefs(aSegmentActionExtended);
 			CStructResu[] resusInArray = verifyExtendResus(aSegmentActionExtended);
 			CAckCallParameters cAckCallParameters = new CAckCallParameters(pTracer, shortsInArray, resusInArray, aDebugFlag, protocolVersion);
@@ -424,14 +421,14 @@ namespace com.lornetro.x3.comm.server.lornetro
 			ArrayList arrayList = new ArrayList();
 			// The protocol number used is the lower of the session's and the remote side's, so the
 			// action definition looked up matches what both ends support.
-			int num = getLornetroConnServer().getLornetroSession().getProtocolNum();
-			if (num > getLornetroConnServer().getRemoteProtocolNum())
+			int protocolNum = getLornetroConnServer().getLornetroSession().getProtocolNum();
+			if (protocolNum > getLornetroConnServer().getRemoteProtocolNum())
 			{
-				num = getLornetroConnServer().getRemoteProtocolNum();
+				protocolNum = getLornetroConnServer().getRemoteProtocolNum();
 			}
 			CSegmentActionExtended aSegmentActionExtended = verifySegment(aSegmentAction);
 			string aTarget = verifytarget(aSegmentActionExtended);
-			int aDebugFlag = getDebugFlagFromAction(aSegmentActionExtended, num);
+			int aDebugFlag = getDebugFlagFromAction(aSegmentActionExtended, protocolNum);
 			int[] shortsInArray = verifyExtendDefs(aSegmentActionExtended);
 			CStructResu[] resusInArray = verifyExtendResus(aSegmentActionExtended);
 			CAckCallParameters cAckCallParameters = new CAckCallParameters(pTracer, shortsInArray, resusInArray, aDebugFlag, protocolVersion);
@@ -503,9 +500,9 @@ namespace com.lornetro.x3.comm.server.lornetro
 				if (!(ex is CCommException))
 				{
 					string message = getLornetroSession().getLornetroSessionResources().getMessage("cant.execute.ackCall");
-					CCommException e2 = new CCommException(62, e, message);
-					e2.addComplement(new CCommException(62, ex, message));
-					e = e2;
+					CCommException ackCallException = new CCommException(62, e, message);
+					ackCallException.addComplement(new CCommException(62, ex, message));
+					e = ackCallException;
 				}
 			}
 			pTracer.trace(this, e);

@@ -317,18 +317,18 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			{
 				// Forward walk that stops at the first traverser returning true. The result is
 				// false for an empty list or when no traverser stops the walk.
-				bool flag = false;
-				int num = this.pEntries.size();
-				for (int i = 0; i < num; i++)
+				bool stopped = false;
+				int count = this.pEntries.size();
+				for (int i = 0; i < count; i++)
 				{
 					object value = this.pEntries.elementAt(i);
-					flag = aTraverser.doWhenTraverse(value, i);
-					if (flag)
+					stopped = aTraverser.doWhenTraverse(value, i);
+					if (stopped)
 					{
 						break;
 					}
 				}
-				return flag;
+				return stopped;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -348,19 +348,19 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			})]
 			public virtual bool traverseValuesReverse(global::com.lornetro.util.ITraverser aTraverser)
 			{
-				bool flag = false;
+				bool stopped = false;
 				// Reverse walk from the last index down to 0. This lets the traverser remove the
 				// current element without disturbing the elements still to be visited.
 				for (int i = this.pEntries.size() - 1; i > -1; i--)
 				{
 					object value = this.pEntries.elementAt(i);
-					flag = aTraverser.doWhenTraverse(value, i);
-					if (flag)
+					stopped = aTraverser.doWhenTraverse(value, i);
+					if (stopped)
 					{
 						break;
 					}
 				}
-				return flag;
+				return stopped;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -417,18 +417,18 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				// Wraps the start+offset sum back into [0, wMax) with a single subtraction. This
 				// is enough because both aStartIdx and aIdx are below wMax. For example, with
 				// start 3, max 5 and idx 4, the sum 7 becomes 2.
-				int num = aIdx + aStartIdx;
-				if (num >= wMax)
+				int idx = aIdx + aStartIdx;
+				if (idx >= wMax)
 				{
-					num -= wMax;
+					idx -= wMax;
 				}
 				// Tracing is guarded so the trace buffer is not built on every hop when tracing is
 				// off.
 				if (this.pTracer.isTraceBufferOn())
 				{
-					this.traceGetRotateIdx(aStartIdx, wMax, aIdx, num);
+					this.traceGetRotateIdx(aStartIdx, wMax, aIdx, idx);
 				}
-				return num;
+				return idx;
 			}
 
 			[MethodImpl(MethodImplOptions.Synchronized | MethodImplOptions.NoInlining)]
@@ -451,20 +451,20 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				global::java.util.Vector pEntries;
 				global::System.Threading.Monitor.Enter(pEntries = this.pEntries);
 				int result;
-				int num;
+				int nbEntries;
 				try
 				{
 					// pNbTotalEntries counts every entry ever added. It is never decremented on
 					// removal, so it can exceed size().
 					this.pNbTotalEntries++;
 					this.pEntries.addElement(aPoolEntry);
-					num = this.pEntries.size();
+					nbEntries = this.pEntries.size();
 				}
 				finally
 				{
 					global::System.Threading.Monitor.Exit(pEntries);
 				}
-				result = num;
+				result = nbEntries;
 				return result;
 			}
 
@@ -652,17 +652,17 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				// list unchanged and still returns the current size.
 				global::System.Threading.Monitor.Enter(pEntries = this.pEntries);
 				int result;
-				int num;
+				int nbEntries;
 				try
 				{
 					this.pEntries.removeElement(aPoolEntry);
-					num = this.pEntries.size();
+					nbEntries = this.pEntries.size();
 				}
 				finally
 				{
 					global::System.Threading.Monitor.Exit(pEntries);
 				}
-				result = num;
+				result = nbEntries;
 				return result;
 			}
 
@@ -708,15 +708,15 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				// Picks a random start slot so that successive requests do not always land on the
 				// first free connection. The size is read once, so entries added during the walk
 				// are not visited in this pass.
-				bool flag = false;
-				int num = this.pEntries.size();
-				// The start index is in [0, num). Math.random() is below 1.0, so the truncated
-				// product never reaches num. For example, with num 5 and a random value of 0.93
-				// the start index is 4. With num 0 it is 0 and the loop below never runs.
-				int num2 = this.getStartIdx(num);
-				for (int i = 0; i < num; i++)
+				bool stopped = false;
+				int count = this.pEntries.size();
+				// The start index is in [0, count). Math.random() is below 1.0, so the truncated
+				// product never reaches count. For example, with count 5 and a random value of 0.93
+				// the start index is 4. With count 0 it is 0 and the loop below never runs.
+				int startIdx = this.getStartIdx(count);
+				for (int i = 0; i < count; i++)
 				{
-					int num3;
+					int idx;
 					global::java.util.Vector pEntries;
 					// Only the index computation is done under the vector's monitor. The element
 					// read that follows is outside it, so an entry removed concurrently can make
@@ -724,23 +724,23 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 					global::System.Threading.Monitor.Enter(pEntries = this.pEntries);
 					try
 					{
-						num3 = this.getRotateIdx(num2, num, i);
+						idx = this.getRotateIdx(startIdx, count, i);
 					}
 					finally
 					{
 						global::System.Threading.Monitor.Exit(pEntries);
 					}
-					// Element access uses the rotated index, so every slot from 0 to num-1 is
+					// Element access uses the rotated index, so every slot from 0 to count-1 is
 					// visited exactly once, wrapping at the end.
-					object value = this.pEntries.get(num3);
+					object value = this.pEntries.get(idx);
 					// The traverser receives the real vector index, not the loop counter.
-					flag = aTraverser.doWhenTraverse(value, num3);
-					if (flag)
+					stopped = aTraverser.doWhenTraverse(value, idx);
+					if (stopped)
 					{
 						break;
 					}
 				}
-				return flag;
+				return stopped;
 			}
 
 			// Hands the raw vector to the outer class so it can be iterated without a copy.
@@ -861,17 +861,17 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		})]
 		internal static bool isAllPoolEntriesId(string aPoolEntriesId)
 		{
-			bool flag;
+			bool isAll;
 			// Null or empty ids never match. Only the first character is tested.
 			if (aPoolEntriesId != null && aPoolEntriesId.Length > 0 && aPoolEntriesId[0] == '*')
 			{
-				flag = true;
+				isAll = true;
 			}
 			else
 			{
-				flag = false;
+				isAll = false;
 			}
-			return flag;
+			return isAll;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -1260,17 +1260,17 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			// The timeout scales with the number of initial connections. For example, 4 entries
 			// with a 15000 ms sequence timeout give a wait of 60000 ms. The product is taken in
 			// long to avoid int overflow.
-			long num = (long)initialNbEntries * poolSequenceTimeOut;
+			long timeOut = (long)initialNbEntries * poolSequenceTimeOut;
 			// The wait accepts either STARTED or STOPPED, so a start that fails back to stopped
 			// still ends the wait without using the full timeout.
-			global::com.lornetro.x3.comm.client.lornetro.pool.CStateWaiter cStateWaiter = new global::com.lornetro.x3.comm.client.lornetro.pool.CStateWaiter(this, global::com.lornetro.x3.comm.client.lornetro.pool.CPoolEntries.WANTED_STATES_START, num);
+			global::com.lornetro.x3.comm.client.lornetro.pool.CStateWaiter cStateWaiter = new global::com.lornetro.x3.comm.client.lornetro.pool.CStateWaiter(this, global::com.lornetro.x3.comm.client.lornetro.pool.CPoolEntries.WANTED_STATES_START, timeOut);
 			cStateWaiter.execWaiting();
 			if (this.pTracer.traceLevelFilter(9))
 			{
 				global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("startSynchrone");
 				cTraceBuffer.appendDescr("duration", cStateWaiter.getDuration());
-				cTraceBuffer.appendDescr("timeOut", num);
+				cTraceBuffer.appendDescr("timeOut", timeOut);
 				cTraceBuffer.appendDescr("initialNbEntries", initialNbEntries);
 				cTraceBuffer.appendDescr("SequenceTimeOut", poolSequenceTimeOut);
 				this.pTracer.trace(this, 9, cTraceBuffer);
@@ -1447,7 +1447,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		{
 			// The running state is captured before the forced stop, so that a restart is done only
 			// if the group had been running.
-			bool flag = this.isStarted();
+			bool wasStarted = this.isStarted();
 			if (this.pTracer.traceLevelFilter(9))
 			{
 				global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
@@ -1462,19 +1462,19 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			{
 				this.stopSynchrone(false);
 			}
-			string text = this.getAlias();
+			string oldAlias = this.getAlias();
 			// The old alias is compared with the new definition before the update, because after
 			// update() getAlias() returns the new value.
-			bool flag2 = !text.Equals((object)global::com.lornetro.x3.comm.client.lornetro.pool.CPoolEntriesDef.readAlias(aElementDef));
+			bool newAlias = !oldAlias.Equals((object)global::com.lornetro.x3.comm.client.lornetro.pool.CPoolEntriesDef.readAlias(aElementDef));
 			// The trace client is torn down and rebuilt around the update because its channels are
 			// built from the definition.
 			this.disposeTraceCli();
 			this.pEntriesDef.update(aElementDef);
-			if (flag2)
+			if (newAlias)
 			{
 				// The parent pool is given the old alias so it can re-key this group under the new
 				// one.
-				this.getFatherPool().updateOnePoolEntriesAlias(this, text);
+				this.getFatherPool().updateOnePoolEntriesAlias(this, oldAlias);
 			}
 			this.initTraceCli();
 			// The context is rebuilt because it embeds the serialized definition, which has just
@@ -1484,15 +1484,15 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			{
 				global::com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("updateDef");
-				cTraceBuffer.appendDescr("NewAlias", flag2);
-				cTraceBuffer.appendDescr("isStarted", flag);
+				cTraceBuffer.appendDescr("NewAlias", newAlias);
+				cTraceBuffer.appendDescr("isStarted", wasStarted);
 				cTraceBuffer.appendDescr("isAutoStart()", this.isAutoStart());
 				this.pTracer.trace(this, 9, cTraceBuffer);
 				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			// Restarts only if the group was running and the new definition still asks for
 			// autostart. Otherwise it stays stopped.
-			if (flag && this.isAutoStart())
+			if (wasStarted && this.isAutoStart())
 			{
 				this.startSynchrone();
 			}
@@ -2160,9 +2160,9 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			cLDomElement.setAttribute(ATTR_STATE, this.getState());
 			cLDomElement.setAttribute(ATTR_STATELIB, this.getStateInString());
 			// The delay attribute is written only when a start is actually pending.
-			bool flag = this.hasStartPending();
-			cLDomElement.setAttribute(ATTR_STARTPENDING, flag);
-			if (flag)
+			bool startPending = this.hasStartPending();
+			cLDomElement.setAttribute(ATTR_STARTPENDING, startPending);
+			if (startPending)
 			{
 				cLDomElement.setAttribute(ATTR_STARTPENDING_DELAY, this.getStartPendingDelay());
 			}
@@ -2193,9 +2193,9 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			base.addDescrInSB(aSB);
 			global::com.lornetro.util.CStringFacilities.addInStringDescr(aSB, "hasTraceCli", this.hasTraceCli());
 			global::com.lornetro.util.CStringFacilities.addInStringDescr(aSB, "isAutoStart", this.isAutoStart());
-			bool flag = this.hasStartPending();
-			global::com.lornetro.util.CStringFacilities.addInStringDescr(aSB, ATTR_STARTPENDING, flag);
-			if (flag)
+			bool startPending = this.hasStartPending();
+			global::com.lornetro.util.CStringFacilities.addInStringDescr(aSB, ATTR_STARTPENDING, startPending);
+			if (startPending)
 			{
 				global::com.lornetro.util.CStringFacilities.addInStringDescr(aSB, ATTR_STARTPENDING_DELAY, this.getStartPendingDelay());
 			}
@@ -2227,9 +2227,9 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			{
 				this.getStateInString()
 			});
-			bool flag = this.hasStartPending();
-			aTB.appendDescr(ATTR_STARTPENDING, flag);
-			if (flag)
+			bool startPending = this.hasStartPending();
+			aTB.appendDescr(ATTR_STARTPENDING, startPending);
+			if (startPending)
 			{
 				aTB.appendDescr(ATTR_STARTPENDING_DELAY, this.getStartPendingDelay());
 			}
@@ -2367,16 +2367,16 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		})]
 		public virtual int getTotalCurrentNbRequest()
 		{
-			int num = 0;
+			int total = 0;
 			// Iterates the live vector without taking its monitor. A concurrent add or remove can
 			// make the iterator throw ConcurrentModificationException.
 			global::java.util.Iterator iterator = global::com.lornetro.x3.comm.client.lornetro.pool.CPoolEntries.CEntries.getEntriesVector(this.pEntries).iterator();
 			while (iterator.hasNext())
 			{
 				global::com.lornetro.x3.comm.client.lornetro.pool.CPoolEntry cPoolEntry = (global::com.lornetro.x3.comm.client.lornetro.pool.CPoolEntry)iterator.next();
-				num += cPoolEntry.getTotalNbRequest();
+				total += cPoolEntry.getTotalNbRequest();
 			}
-			return num;
+			return total;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -2518,16 +2518,15 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			// Maps a target state to the label of the action that reaches it. STARTED maps to
 			// "stop" and STOPPED to "start", which is how the code is written. Any other state
 			// gives an empty string.
-			int num = aState;
-			if (num != 2)
+			if (aState != 2)
 			{
-				if (num != 4)
+				if (aState != 4)
 				{
-					if (num == 22)
+					if (aState == 22)
 					{
 						return this.getPoolResources().getLabel("adm.lock");
 					}
-					if (num == 24)
+					if (aState == 24)
 					{
 						return this.getPoolResources().getLabel("adm.unlock");
 					}

@@ -489,13 +489,13 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			public override global::com.lornetro.tracecli.CTraceBuffer addDescrInTB(global::com.lornetro.tracecli.CTraceBuffer aTB)
 			{
 				aTB.appendDescr("IdxOfHigherScore", pIdxOfHigherScore);
-				int num = pScores.size();
-				aTB.appendDescr("nbScore", num);
-				int num2 = 0;
-				while (num2 < num)
+				int nbScore = pScores.size();
+				aTB.appendDescr("nbScore", nbScore);
+				int idx = 0;
+				while (idx < nbScore)
 				{
-					((global::com.lornetro.x3.comm.client.lornetro.pool.CPoolThreadDistributor.CEntryScore)pScores.get(num2)).addDescrInTB(aTB);
-					num2++;
+					((global::com.lornetro.x3.comm.client.lornetro.pool.CPoolThreadDistributor.CEntryScore)pScores.get(idx)).addDescrInTB(aTB);
+					idx++;
 				}
 				return aTB;
 			}
@@ -520,14 +520,13 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			{
 				// The output is the score count followed by each score with its own leading
 				// separator. For two scores the result is "2;s;i;id;free;err;s;i;id;free;err".
-				int num = aSep;
-				int num2 = pScores.size();
-				aSB.append(num2);
-				int num3 = 0;
-				while (num3 < num2)
+				int nbScore = pScores.size();
+				aSB.append(nbScore);
+				int idx = 0;
+				while (idx < nbScore)
 				{
-					((global::com.lornetro.x3.comm.client.lornetro.pool.CPoolThreadDistributor.CEntryScore)pScores.get(num3)).addLogInfosInSB(aSB, (char)num);
-					num3++;
+					((global::com.lornetro.x3.comm.client.lornetro.pool.CPoolThreadDistributor.CEntryScore)pScores.get(idx)).addLogInfosInSB(aSB, aSep);
+					idx++;
 				}
 				return aSB;
 			}
@@ -634,16 +633,15 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			{
 				// Each field is preceded by the separator, so the caller's text must not end with
 				// one.
-				int num = aSep;
-				aSB.append((char)num);
+				aSB.append(aSep);
 				aSB.append(pScore);
-				aSB.append((char)num);
+				aSB.append(aSep);
 				aSB.append(pPoolEntryIdx);
-				aSB.append((char)num);
+				aSB.append(aSep);
 				aSB.append(getId());
-				aSB.append((char)num);
+				aSB.append(aSep);
 				aSB.append(isFree());
-				aSB.append((char)num);
+				aSB.append(aSep);
 				aSB.append(isOnError());
 				return aSB;
 			}
