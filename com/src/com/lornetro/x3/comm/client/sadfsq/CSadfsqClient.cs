@@ -188,11 +188,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			if (this.pTracer.traceLevelFilter(5))
 			{
-				CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
-				cTraceBuffer2.appendMethodName("askForkProcess");
-				cTraceBuffer2.append(result.toStringDescr());
-				this.pTracer.trace(this, 5, cTraceBuffer2);
-				this.pTracer.pushTraceBuffer(cTraceBuffer2);
+				CTraceBuffer replyTraceBuffer = this.pTracer.popTraceBuffer();
+				replyTraceBuffer.appendMethodName("askForkProcess");
+				replyTraceBuffer.append(result.toStringDescr());
+				this.pTracer.trace(this, 5, replyTraceBuffer);
+				this.pTracer.pushTraceBuffer(replyTraceBuffer);
 			}
 			return result;
 		}
@@ -285,11 +285,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			if (this.pTracer.traceLevelFilter(5))
 			{
-				CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
-				cTraceBuffer2.appendMethodName("askKillProcess");
-				cTraceBuffer2.append(result.toStringDescr());
-				this.pTracer.trace(this, 5, cTraceBuffer2);
-				this.pTracer.pushTraceBuffer(cTraceBuffer2);
+				CTraceBuffer replyTraceBuffer = this.pTracer.popTraceBuffer();
+				replyTraceBuffer.appendMethodName("askKillProcess");
+				replyTraceBuffer.append(result.toStringDescr());
+				this.pTracer.trace(this, 5, replyTraceBuffer);
+				this.pTracer.pushTraceBuffer(replyTraceBuffer);
 			}
 			return result;
 		}
@@ -400,11 +400,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
-				cTraceBuffer2.appendMethodName("askDelFile");
-				cTraceBuffer2.append(result.toStringDescr());
-				this.pTracer.trace(this, 1, cTraceBuffer2);
-				this.pTracer.pushTraceBuffer(cTraceBuffer2);
+				CTraceBuffer replyTraceBuffer = this.pTracer.popTraceBuffer();
+				replyTraceBuffer.appendMethodName("askDelFile");
+				replyTraceBuffer.append(result.toStringDescr());
+				this.pTracer.trace(this, 1, replyTraceBuffer);
+				this.pTracer.pushTraceBuffer(replyTraceBuffer);
 			}
 			return result;
 		}
@@ -513,11 +513,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
-				cTraceBuffer2.appendMethodName("askGetFile");
-				cTraceBuffer2.append(result.toStringDescr());
-				this.pTracer.trace(this, 1, cTraceBuffer2);
-				this.pTracer.pushTraceBuffer(cTraceBuffer2);
+				CTraceBuffer replyTraceBuffer = this.pTracer.popTraceBuffer();
+				replyTraceBuffer.appendMethodName("askGetFile");
+				replyTraceBuffer.append(result.toStringDescr());
+				this.pTracer.trace(this, 1, replyTraceBuffer);
+				this.pTracer.pushTraceBuffer(replyTraceBuffer);
 			}
 			return result;
 		}
@@ -608,11 +608,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			{
 				if (this.pTracer.traceLevelFilter(1))
 				{
-					CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
-					cTraceBuffer2.appendConstructorName();
-					cTraceBuffer2.append("module trace disabled.");
-					this.pTracer.trace(this, 1, cTraceBuffer2);
-					this.pTracer.pushTraceBuffer(cTraceBuffer2);
+					CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+					cTraceBuffer.appendConstructorName();
+					cTraceBuffer.append("module trace disabled.");
+					this.pTracer.trace(this, 1, cTraceBuffer);
+					this.pTracer.pushTraceBuffer(cTraceBuffer);
 				}
 				// From here on, every pTracer call in this instance does nothing. The level
 				// filters in the ask methods then skip their trace blocks.
@@ -935,11 +935,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
-				cTraceBuffer2.appendMethodName("askGetPath");
-				cTraceBuffer2.append(result.toStringDescr());
-				this.pTracer.trace(this, 1, cTraceBuffer2);
-				this.pTracer.pushTraceBuffer(cTraceBuffer2);
+				CTraceBuffer replyTraceBuffer = this.pTracer.popTraceBuffer();
+				replyTraceBuffer.appendMethodName("askGetPath");
+				replyTraceBuffer.append(result.toStringDescr());
+				this.pTracer.trace(this, 1, replyTraceBuffer);
+				this.pTracer.pushTraceBuffer(replyTraceBuffer);
 			}
 			return result;
 		}
@@ -1033,11 +1033,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
-				cTraceBuffer2.appendMethodName("askGetSize");
-				cTraceBuffer2.append(result.toStringDescr());
-				this.pTracer.trace(this, 1, cTraceBuffer2);
-				this.pTracer.pushTraceBuffer(cTraceBuffer2);
+				CTraceBuffer replyTraceBuffer = this.pTracer.popTraceBuffer();
+				replyTraceBuffer.appendMethodName("askGetSize");
+				replyTraceBuffer.append(result.toStringDescr());
+				this.pTracer.trace(this, 1, replyTraceBuffer);
+				this.pTracer.pushTraceBuffer(replyTraceBuffer);
 			}
 			return result;
 		}
@@ -1129,13 +1129,13 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
-				cTraceBuffer2.appendMethodName("askGetStamp");
+				CTraceBuffer replyTraceBuffer = this.pTracer.popTraceBuffer();
+				replyTraceBuffer.appendMethodName("askGetStamp");
 				// Unlike the other methods, this adds the reply's own description to the trace
 				// buffer.
-				wReply.addDescrInTB(cTraceBuffer2);
-				this.pTracer.trace(this, 1, cTraceBuffer2);
-				this.pTracer.pushTraceBuffer(cTraceBuffer2);
+				wReply.addDescrInTB(replyTraceBuffer);
+				this.pTracer.trace(this, 1, replyTraceBuffer);
+				this.pTracer.pushTraceBuffer(replyTraceBuffer);
 			}
 			return wReply;
 		}
@@ -1271,11 +1271,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			if (this.pTracer.traceLevelFilter(1))
 			{
-				CTraceBuffer cTraceBuffer2 = this.pTracer.popTraceBuffer();
-				cTraceBuffer2.appendMethodName("askPutFile");
-				cTraceBuffer2.append(result.toStringDescr());
-				this.pTracer.trace(this, 1, cTraceBuffer2);
-				this.pTracer.pushTraceBuffer(cTraceBuffer2);
+				CTraceBuffer replyTraceBuffer = this.pTracer.popTraceBuffer();
+				replyTraceBuffer.appendMethodName("askPutFile");
+				replyTraceBuffer.append(result.toStringDescr());
+				this.pTracer.trace(this, 1, replyTraceBuffer);
+				this.pTracer.pushTraceBuffer(replyTraceBuffer);
 			}
 			return result;
 		}
