@@ -241,14 +241,14 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 			// Only Java-mapped exceptions are absorbed here; others are rethrown. On failure the
 			// reply messages are memorised and the client is disconnected, and false is returned
 			// instead of throwing.
-			java.lang.Exception t2 = ByteCodeHelper.MapException<java.lang.Exception>(t, ByteCodeHelper.MapFlags.None);
-			if (t2 == null)
+			java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(t, ByteCodeHelper.MapFlags.None);
+			if (e == null)
 			{
 				throw;
 			}
 			if (aReply.isOk())
 			{
-				aReply.setStatusNOTOK(t2);
+				aReply.setStatusNOTOK(e);
 			}
 			traceConnectReply(aReply);
 			logCantConnect(aReply);
@@ -317,12 +317,12 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 		}
 		catch (System.Exception t)
 		{
-			System.Exception t2 = ByteCodeHelper.MapException<System.Exception>(t, ByteCodeHelper.MapFlags.None);
-			if (t2 == null)
+			System.Exception e = ByteCodeHelper.MapException<System.Exception>(t, ByteCodeHelper.MapFlags.None);
+			if (e == null)
 			{
 				throw;
 			}
-			aPoolRequest.getPoolReply().setStatusNOTOK(t2);
+			aPoolRequest.getPoolReply().setStatusNOTOK(e);
 			aPoolRequest.breakWaitingReply();
 		}
 	}
@@ -606,10 +606,10 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 		}
 		catch (System.Exception t)
 		{
-			java.lang.Exception t2 = ByteCodeHelper.MapException<java.lang.Exception>(t, ByteCodeHelper.MapFlags.None);
-			if (t2 != null)
+			java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(t, ByteCodeHelper.MapFlags.None);
+			if (e != null)
 			{
-				return t2.getMessage();
+				return e.getMessage();
 			}
 			throw;
 		}

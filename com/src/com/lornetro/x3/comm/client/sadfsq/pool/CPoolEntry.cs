@@ -218,12 +218,12 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 		}
 		catch (System.Exception t)
 		{
-			java.lang.Exception t2 = ByteCodeHelper.MapException<java.lang.Exception>(t, ByteCodeHelper.MapFlags.None);
-			if (t2 != null)
+			java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(t, ByteCodeHelper.MapFlags.None);
+			if (e != null)
 			{
 				// On a decryption failure the exception message is returned in place of the
 				// password, so callers get a string rather than an exception.
-				return t2.getMessage();
+				return e.getMessage();
 			}
 			throw;
 		}
@@ -498,15 +498,14 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 		}
 		catch (CCommException t)
 		{
-			CCommException t2 = ByteCodeHelper.MapException<CCommException>(t, ByteCodeHelper.MapFlags.NoRemapping);
-			if (t2 == null)
+			CCommException e = ByteCodeHelper.MapException<CCommException>(t, ByteCodeHelper.MapFlags.NoRemapping);
+			if (e == null)
 			{
 				throw;
 			}
-			CCommException ex = t2;
 			// Any comm failure except why code 9 marks the slot on error and unavailable; code 9
 			// leaves the slot usable. The exception is rethrown in both cases.
-			if (ex.getWhy() != 9)
+			if (e.getWhy() != 9)
 			{
 				setOnError();
 			}
@@ -568,8 +567,8 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 			// Only Java-mapped exceptions are absorbed here; others are rethrown. On failure the
 			// reply messages are memorised and the client is disconnected, and false is returned
 			// instead of throwing.
-			java.lang.Exception t2 = ByteCodeHelper.MapException<java.lang.Exception>(t, ByteCodeHelper.MapFlags.None);
-			if (t2 == null)
+			java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(t, ByteCodeHelper.MapFlags.None);
+			if (e == null)
 			{
 				throw;
 			}
@@ -760,11 +759,10 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 		}
 		catch (System.Exception t)
 		{
-			System.Exception t2 = ByteCodeHelper.MapException<System.Exception>(t, ByteCodeHelper.MapFlags.None);
-			if (t2 != null)
+			System.Exception e = ByteCodeHelper.MapException<System.Exception>(t, ByteCodeHelper.MapFlags.None);
+			if (e != null)
 			{
-				System.Exception ex = t2;
-				((CCommReply)aPoolRequest.getSadfsqPoolReply()).setStatusNOTOK(ex);
+				((CCommReply)aPoolRequest.getSadfsqPoolReply()).setStatusNOTOK(e);
 				aPoolRequest.breakWaitingReply();
 			}
 			else
