@@ -613,20 +613,20 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal virtual int getNbMemoReplyMessages()
 	{
-		int num = 0;
+		int nbMessages = 0;
 		if (hasMemoReplyMessages())
 		{
-			int num2 = 0;
+			int fromIdx = 0;
 			int idx;
 			// Counts newline characters only, so a final message without a trailing '\n' is not
 			// counted; null or empty memo gives 0.
-			while ((idx = pMemoReplyMessages.IndexOf('\n', num2)) > -1)
+			while ((idx = pMemoReplyMessages.IndexOf('\n', fromIdx)) > -1)
 			{
-				 num++;
-				 num2 = idx + 1;
+				 nbMessages++;
+				 fromIdx = idx + 1;
 			}
 		}
-		return num;
+		return nbMessages;
 	}
 
 	[LineNumberTable(new byte[]
