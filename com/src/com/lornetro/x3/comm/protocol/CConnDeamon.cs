@@ -710,11 +710,11 @@ namespace com.lornetro.x3.comm.protocol
                         this.pTracer.trace(this, ".run", ex);
                     }
                 }
-                catch (System.Exception ex2)
+                catch (System.Exception ex)
                 {
                     // Any other failure in building or starting one handler is traced, and the
                     // loop keeps accepting.
-                    this.pTracer.trace(this, ".run", ex2);
+                    this.pTracer.trace(this, ".run", ex);
                 }
             }
             // The server socket is closed only by the listener thread itself, after it leaves the

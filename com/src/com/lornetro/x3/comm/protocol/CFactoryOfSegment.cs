@@ -707,9 +707,9 @@ namespace com.lornetro.x3.comm.protocol
 			{
 				throw;
 			}
-			catch (global::System.Exception e2)
+			catch (global::System.Exception e)
 			{
-				throw new CCommException(5, "Can't build segment. " + java.lang.Throwable.instancehelper_getMessage(e2));
+				throw new CCommException(5, "Can't build segment. " + java.lang.Throwable.instancehelper_getMessage(e));
 			}
 		}
 

@@ -88,13 +88,13 @@ namespace com.lornetro.x3.comm.util
                 // already finds it.
                 commRequest.breakWaiting(false);
             }
-            catch (System.Exception e2)
+            catch (System.Exception ex)
             {
                 if (cCommException != null)
                 {
                     java.lang.System.@out.println(CException.eInString(cCommException));
                 }
-                java.lang.System.@out.println(CException.eInString(e2));
+                java.lang.System.@out.println(CException.eInString(ex));
             }
         }
         private void razActionToSend()

@@ -180,9 +180,9 @@ namespace com.lornetro.x3.comm.client.printsrv
 			{
 				aBytesBuffer.close();
 			}
-			catch (System.Exception ex4)
+			catch (System.Exception ex)
 			{
-				Exception e = ByteCodeHelper.MapException<Exception>(ex4, default(ByteCodeHelper.MapFlags));
+				Exception e = ByteCodeHelper.MapException<Exception>(ex, default(ByteCodeHelper.MapFlags));
 				if (e == null)
 				{
 					throw;

@@ -101,21 +101,21 @@ namespace com.lornetro.x3.comm.server.adxd
 						throw new CCommException(5, exception);
 					}
 				}
-				catch (System.Exception e)
+				catch (System.Exception ex)
 				{
 					// A null mapping means the exception is not a Java Throwable, so it is
 					// rethrown unchanged.
-					Exception e2 = ByteCodeHelper.MapException<Exception>(e, ByteCodeHelper.MapFlags.None);
-					if (e2 == null)
+					Exception e = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+					if (e == null)
 					{
 						throw;
 					}
-					object[] args = new object[1] { e2 };
-					string exception2 = new StringBuilder().append("Kind of server [").append(serverKind.getServerKind().getName()).append("].")
+					object[] args = new object[1] { e };
+					string message = new StringBuilder().append("Kind of server [").append(serverKind.getServerKind().getName()).append("].")
 						.toString();
 					// Every Java exception raised while launching, including the rejection above,
 					// is rewrapped as code 5 with the cause as argument.
-					throw new CCommException(5, exception2, args);
+					throw new CCommException(5, message, args);
 				}
 			}
 			else

@@ -156,16 +156,16 @@ namespace com.lornetro.x3.comm.server.lornetro
 			{
 				this.start();
 			}
-			catch (System.Exception ex2)
+			catch (System.Exception ex)
 			{
-				Exception ex = ByteCodeHelper.MapException<Exception>(ex2, 0);
-				if (ex == null)
+				Exception e = ByteCodeHelper.MapException<Exception>(ex, 0);
+				if (e == null)
 				{
 					throw;
 				}
 				// A failure to start the thread is reported as code 62, the same code run errors
 				// use.
-				throw new CCommException(62, ex);
+				throw new CCommException(62, e);
 			}
 			return true;
 		}
@@ -578,10 +578,10 @@ namespace com.lornetro.x3.comm.server.lornetro
 				// Every error from the action is handled here and never leaves the thread.
 				this.execAction(this.pSegmentAction, this.pTimeTotalValue);
 			}
-			catch (System.Exception e)
+			catch (System.Exception ex)
 			{
-				System.Exception e2 = ByteCodeHelper.MapException<System.Exception>(e, 0);
-				this.execOnRunError(e2, this.pTimeTotalValue, this.pSegmentAction);
+				System.Exception e = ByteCodeHelper.MapException<System.Exception>(ex, 0);
+				this.execOnRunError(e, this.pTimeTotalValue, this.pSegmentAction);
 			}
 			this.close();
 		}
