@@ -157,8 +157,7 @@ namespace com.lornetro.x3.comm.protocol
 				// This reads the argument itself, so a null aArgsValues would throw again here
 				// inside the catch block.
 				CStringFacilities.addInStringDescr(stringBuilder, "NbReceivedArgsValues", aArgsValues.size());
-				CCommException ex2 = new CCommException(51, stringBuilder.toString(), new object[] { e });
-				throw ex2;
+				throw new CCommException(51, stringBuilder.toString(), new object[] { e });
 			}
 		}
 

@@ -67,9 +67,8 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			// The exception carries code -1 and a message naming the id, for example "The server
 			// id [8] is unknown.".
-			int num2 = -1;
 			string text = global::java.lang.String.format("The server id [%s] is unknown.", new object[] { global::java.lang.String.valueOf(aNum) });
-			throw new CCommException(num2, text);
+			throw new CCommException(-1, text);
 		}
 
 		[LineNumberTable(6)]
