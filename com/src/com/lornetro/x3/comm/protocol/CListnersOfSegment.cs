@@ -18,23 +18,23 @@ namespace com.lornetro.x3.comm.protocol
 
 		internal virtual void dispatchSegment(CSegment aSegment)
 		{
-			int num = 0;
-			int num2 = base.size();
+			int handled = 0;
+			int idx = base.size();
 			do
 			{
-				if (num2 <= 0)
+				if (idx <= 0)
 				{
 					break;
 				}
 				// The newest listener is asked first; a true result ends the loop, so older
 				// listeners never see a segment already handled.
-				num = (((ISegmentListner)this.get(--num2)).listenSegment(aSegment) ? 1 : 0);
+				handled = (((ISegmentListner)this.get(--idx)).listenSegment(aSegment) ? 1 : 0);
 			}
-			while (num != 1);
-			// num stays 0 both when no listener returned true and when the list is empty, so an
+			while (handled != 1);
+			// handled stays 0 both when no listener returned true and when the list is empty, so an
 			// empty list also reports the segment as not processed, but only if the connection has
 			// a logical error listener.
-			if (num == 0 && this.pConnection.hasLogicalErrorListner())
+			if (handled == 0 && this.pConnection.hasLogicalErrorListner())
 			{
 				this.pConnection.getLogicalErrorListner().listenLogicalErr(this.pConnection, "dispatchSegment", this.buildMessSegNotProcessed(aSegment));
 			}
@@ -47,12 +47,12 @@ namespace com.lornetro.x3.comm.protocol
 
 		private string buildMessSegNotProcessed(CSegment aSegment)
 		{
-			bool flag = aSegment.isSegmentNode();
+			bool isSegNode = aSegment.isSegmentNode();
 			CTraceBuffer ctraceBuffer = this.pTracer.popTraceBuffer();
 			ctraceBuffer.appendMethodName("dispatchSegment");
 			ctraceBuffer.append(" *** Segment not processed");
-			ctraceBuffer.appendDescr("isSegNode", flag);
-			if (flag)
+			ctraceBuffer.appendDescr("isSegNode", isSegNode);
+			if (isSegNode)
 			{
 				ctraceBuffer.appendDescr("NodeLevel", new string[]
 				{

@@ -97,17 +97,17 @@ namespace com.lornetro.x3.comm.protocol
 			{
 				return "";
 			}
-			int num = aOffset + CBytesFacilities.LEN_OF_SHORT;
-			int num2 = CBytesFacilities.bytesToShort(aStream, num);
-			if (num2 == 0)
+			int lengthOffset = aOffset + CBytesFacilities.LEN_OF_SHORT;
+			int stringLength = CBytesFacilities.bytesToShort(aStream, lengthOffset);
+			if (stringLength == 0)
 			{
 				return "";
 			}
-			int aOffset2 = num + CBytesFacilities.LEN_OF_SHORT;
-			int aNbBytes = aNbBytesOfArg - CBytesFacilities.LEN_OF_SHORT;
+			int stringOffset = lengthOffset + CBytesFacilities.LEN_OF_SHORT;
+			int nbBytes = aNbBytesOfArg - CBytesFacilities.LEN_OF_SHORT;
 			try
 			{
-				return java.lang.String.newhelper(aStream, aOffset2, aNbBytes, "UTF-8");
+				return java.lang.String.newhelper(aStream, stringOffset, nbBytes, "UTF-8");
 			}
 			catch (UnsupportedEncodingException ex)
 			{
@@ -236,22 +236,22 @@ namespace com.lornetro.x3.comm.protocol
 		{
 			if (aAvailable >= CNodeArgShort.STREAM_LENGTH)
 			{
-				int num = 0;
-				int num2 = CBytesFacilities.bytesToShort(aStream, aOffset);
-				if (num2 == 0)
+				int argSize = 0;
+				int stringLength = CBytesFacilities.bytesToShort(aStream, aOffset);
+				if (stringLength == 0)
 				{
 					pStringValue = "";
 					setLoaded();
-					num = CNodeArgShort.STREAM_LENGTH;
+					argSize = CNodeArgShort.STREAM_LENGTH;
 				}
 				else
 				{
-					num = num2 + CNodeArgShort.STREAM_LENGTH;
-					if (aAvailable >= num)
+					argSize = stringLength + CNodeArgShort.STREAM_LENGTH;
+					if (aAvailable >= argSize)
 					{
-						pStringValue = loadStringUTF8(aStream, aOffset, num2);
+						pStringValue = loadStringUTF8(aStream, aOffset, stringLength);
 						setLoaded();
-						if (num == 4 && CBytesFacilities.bytesToShort(aStream, aOffset + 2) == 0)
+						if (argSize == 4 && CBytesFacilities.bytesToShort(aStream, aOffset + 2) == 0)
 						{
 							pNbNullBytes += 2;
 						}
@@ -259,9 +259,9 @@ namespace com.lornetro.x3.comm.protocol
 				}
 				if (isTraceDebugOn())
 				{
-					traceLoad(null, aStream, aOffset, aAvailable, num);
+					traceLoad(null, aStream, aOffset, aAvailable, argSize);
 				}
-				aOffset += num;
+				aOffset += argSize;
 			}
 			return aOffset;
 		}

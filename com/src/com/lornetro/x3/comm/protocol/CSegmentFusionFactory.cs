@@ -46,13 +46,13 @@ namespace com.lornetro.x3.comm.protocol
 				{
 					traceNewSegment(aRemoteProtocolNum, checked(aConnBuffer.available()));
 				}
-				byte[] array = CSegmentFactory.readByte(aConnBuffer, 4);
-				int num2 = CBytesFacilities.bytesToInt(array, 0);
-				if (num2 < 0)
+				byte[] sizeBytes = CSegmentFactory.readByte(aConnBuffer, 4);
+				int segmentSize = CBytesFacilities.bytesToInt(sizeBytes, 0);
+				if (segmentSize < 0)
 				{
-					throw new IOException(new java.lang.StringBuilder().append("Invalid segment size: ").append(num2).toString());
+					throw new IOException(new java.lang.StringBuilder().append("Invalid segment size: ").append(segmentSize).toString());
 				}
-				CSegment cSegment = new CSegmentBinary(pTracer, aTraceThisConnOn, num2);
+				CSegment cSegment = new CSegmentBinary(pTracer, aTraceThisConnOn, segmentSize);
 				cSegment.setReadyState(1);
 				return cSegment;
 			}

@@ -314,38 +314,38 @@ namespace com.lornetro.x3.comm.protocol
         /// </summary>
         internal override int addStream(byte[] aStream, int aReadOffset, int aLenToRead)
         {
-            int num = getCompleteSize();
-            int num2 = num - getSize();
+            int completeSize = getCompleteSize();
+            int missing = completeSize - getSize();
             // The read is clamped to the bytes still missing. For example, with a complete size of
             // 40, 30 bytes already held and 25 offered, only 10 are taken.
-            if (aLenToRead > num2)
+            if (aLenToRead > missing)
             {
                 if (pTraceThisSegmentOn && pTracer.traceLevelFilter(10))
                 {
-                    CTraceBuffer popTraceBuffer = pTracer.popTraceBuffer();
-                    popTraceBuffer.appendMethodName("addStream");
-                    popTraceBuffer.append(LIB_INFO_LIMIT_READ);
-                    popTraceBuffer.appendDescr(LIB_CURRENT_STREAM_LENGTH, getSize());
-                    popTraceBuffer.appendDescr(LABEL_COMPLETE_SIZE, num);
-                    popTraceBuffer.appendDescr(LIB_LENGTH_TO_ADD, num2);
-                    popTraceBuffer.appendDescr(LIB_READ_OFFSET, aReadOffset);
-                    popTraceBuffer.appendDescr(LIB_LENGTH_TO_READ, aLenToRead);
-                    pTracer.trace((object)this, 9, popTraceBuffer);
-                    pTracer.pushTraceBuffer(popTraceBuffer);
+                    CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
+                    cTraceBuffer.appendMethodName("addStream");
+                    cTraceBuffer.append(LIB_INFO_LIMIT_READ);
+                    cTraceBuffer.appendDescr(LIB_CURRENT_STREAM_LENGTH, getSize());
+                    cTraceBuffer.appendDescr(LABEL_COMPLETE_SIZE, completeSize);
+                    cTraceBuffer.appendDescr(LIB_LENGTH_TO_ADD, missing);
+                    cTraceBuffer.appendDescr(LIB_READ_OFFSET, aReadOffset);
+                    cTraceBuffer.appendDescr(LIB_LENGTH_TO_READ, aLenToRead);
+                    pTracer.trace((object)this, 9, cTraceBuffer);
+                    pTracer.pushTraceBuffer(cTraceBuffer);
                 }
-                aLenToRead = num2;
+                aLenToRead = missing;
             }
-            int num3 = base.addStream(aStream, aReadOffset, aLenToRead);
+            int added = base.addStream(aStream, aReadOffset, aLenToRead);
             // The ready state is recomputed on every call, so it is complete only when the held
             // size exactly matches the complete size.
-            setReadyStateComplete(getSize() == num);
+            setReadyStateComplete(getSize() == completeSize);
             // Arguments are decoded only once the whole node is present. Nodes that report extends
             // skip this; here hasExtends() is always false.
             if (isComplete() && hasArgs() && !hasExtends())
             {
                 loadArgs(pRemoteProtocolNum);
             }
-            return num3;
+            return added;
         }
 
         internal override StringBuilder addXmlTagEndInSB(StringBuilder aSB)

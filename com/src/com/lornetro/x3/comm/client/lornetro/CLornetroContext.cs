@@ -207,22 +207,22 @@ namespace com.lornetro.x3.comm.client.lornetro
 		{
 			// A change counts only for a non-empty value that differs from the current one, and
 			// the caller gets true only when the setter actually ran.
-			bool flag = aX3UserId != null && String.instancehelper_length(aX3UserId) > 0 && !String.instancehelper_equals(aX3UserId, getUserId());
-			if (flag)
+			bool changed = aX3UserId != null && String.instancehelper_length(aX3UserId) > 0 && !String.instancehelper_equals(aX3UserId, getUserId());
+			if (changed)
 			{
 				setUserId(aX3UserId);
 			}
-			return flag;
+			return changed;
 		}
 
 		internal virtual bool changeX3Language(string aX3Language)
 		{
-			bool flag = aX3Language != null && String.instancehelper_length(aX3Language) > 0 && !String.instancehelper_equals(aX3Language, getX3Language());
-			if (flag)
+			bool changed = aX3Language != null && String.instancehelper_length(aX3Language) > 0 && !String.instancehelper_equals(aX3Language, getX3Language());
+			if (changed)
 			{
 				setX3Language(aX3Language);
 			}
-			return flag;
+			return changed;
 		}
 
 		internal virtual bool changeX3Profil(string aProfilId)
@@ -231,28 +231,28 @@ namespace com.lornetro.x3.comm.client.lornetro
 			{
 				// Everything from the first '^' onward is dropped before the comparison, so
 				// "ADMIN^X" and "ADMIN" count as the same profile.
-				int num2 = String.instancehelper_indexOf(aProfilId, '^');
-				if (num2 > -1)
+				int caretIdx = String.instancehelper_indexOf(aProfilId, '^');
+				if (caretIdx > -1)
 				{
-					aProfilId = String.instancehelper_substring(aProfilId, 0, num2);
+					aProfilId = String.instancehelper_substring(aProfilId, 0, caretIdx);
 				}
 			}
-			bool flag = aProfilId != null && String.instancehelper_length(aProfilId) > 0 && !String.instancehelper_equals(aProfilId, getX3Profil());
-			if (flag)
+			bool changed = aProfilId != null && String.instancehelper_length(aProfilId) > 0 && !String.instancehelper_equals(aProfilId, getX3Profil());
+			if (changed)
 			{
 				setX3Profil(aProfilId);
 			}
-			return flag;
+			return changed;
 		}
 
 		internal virtual bool changeX3Date(string aX3Date)
 		{
-			bool flag = aX3Date != null && String.instancehelper_length(aX3Date) > 0 && !String.instancehelper_equals(aX3Date, getX3Date());
-			if (flag)
+			bool changed = aX3Date != null && String.instancehelper_length(aX3Date) > 0 && !String.instancehelper_equals(aX3Date, getX3Date());
+			if (changed)
 			{
 				setX3Date(aX3Date);
 			}
-			return flag;
+			return changed;
 		}
 
 		public virtual string getX3ServerCnxHostname()

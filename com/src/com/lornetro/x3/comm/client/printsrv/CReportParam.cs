@@ -94,11 +94,11 @@ namespace com.lornetro.x3.comm.client.printsrv
 		})]
 		internal virtual string toStringedElement()
 		{
-			int num = java.lang.String.instancehelper_length(this.pId);
-			int num2 = java.lang.String.instancehelper_length(this.pValue);
+			int idLength = java.lang.String.instancehelper_length(this.pId);
+			int valueLength = java.lang.String.instancehelper_length(this.pValue);
 			// The extra 1 is the '=' separator, so id "X" with value "12" sizes the buffer at 4
 			// for "X=12".
-			StringBuffer stringBuffer = new StringBuffer(num + 1 + num2);
+			StringBuffer stringBuffer = new StringBuffer(idLength + 1 + valueLength);
 			stringBuffer.append(this.pId).append('=').append(this.pValue);
 			return stringBuffer.toString();
 		}

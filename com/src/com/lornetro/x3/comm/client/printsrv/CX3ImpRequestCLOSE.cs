@@ -24,11 +24,11 @@ namespace com.lornetro.x3.comm.client.printsrv
 			byte[] stream = cSegmentNode.getStream();
 			if (this.pTracer.traceLevelFilter(9))
 			{
-				com.lornetro.tracecli.CTraceBuffer stackTraceBuffer = this.pTracer.popTraceBuffer();
-				stackTraceBuffer.appendMethodName("buildBuffer140B");
-				cSegmentNode.addDescrFullInTB(stackTraceBuffer, this.pTracer.getLevel());
-				this.pTracer.trace(this, 9, stackTraceBuffer);
-				this.pTracer.pushTraceBuffer(stackTraceBuffer);
+				com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("buildBuffer140B");
+				cSegmentNode.addDescrFullInTB(cTraceBuffer, this.pTracer.getLevel());
+				this.pTracer.trace(this, 9, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			return stream;
 		}

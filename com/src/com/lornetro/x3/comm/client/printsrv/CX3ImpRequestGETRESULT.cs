@@ -42,12 +42,12 @@ namespace com.lornetro.x3.comm.client.printsrv
 			}
 			if (this.pTracer.isTraceDebugOn())
 			{
-				com.lornetro.tracecli.CTraceBuffer stackTraceBuffer = this.pTracer.popTraceBuffer();
-				stackTraceBuffer.appendMethodName("readReply0");
-				stackTraceBuffer.appendDescr("Result :  X3ImpReply.getReportLength", this.pSequenceX3Imp.getX3ImpReply().getReportLength());
-				stackTraceBuffer.appendDescr("Status", new string[] { this.statusToString() });
-				this.pTracer.trace(this, 9, stackTraceBuffer);
-				this.pTracer.pushTraceBuffer(stackTraceBuffer);
+				com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("readReply0");
+				cTraceBuffer.appendDescr("Result :  X3ImpReply.getReportLength", this.pSequenceX3Imp.getX3ImpReply().getReportLength());
+				cTraceBuffer.appendDescr("Status", new string[] { this.statusToString() });
+				this.pTracer.trace(this, 9, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			return this.getStatus();
 		}
@@ -67,12 +67,12 @@ namespace com.lornetro.x3.comm.client.printsrv
 				this.pSequenceX3Imp.getX3ImpReply().addBinValue(aBuffer, 0, this.pLenReplyBinary);
 				if (this.pTracer.isTraceDebugOn())
 				{
-					com.lornetro.tracecli.CTraceBuffer stackTraceBuffer = this.pTracer.popTraceBuffer();
-					stackTraceBuffer.appendMethodName("readReplyA");
-					stackTraceBuffer.appendDescr("AddedLength", this.pLenReplyBinary);
-					stackTraceBuffer.appendDescr("BufferLength", this.pSequenceX3Imp.getX3ImpReply().getValueLength());
-					this.pTracer.trace(this, 9, stackTraceBuffer);
-					this.pTracer.pushTraceBuffer(stackTraceBuffer);
+					com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+					cTraceBuffer.appendMethodName("readReplyA");
+					cTraceBuffer.appendDescr("AddedLength", this.pLenReplyBinary);
+					cTraceBuffer.appendDescr("BufferLength", this.pSequenceX3Imp.getX3ImpReply().getValueLength());
+					this.pTracer.trace(this, 9, cTraceBuffer);
+					this.pTracer.pushTraceBuffer(cTraceBuffer);
 				}
 			}
 			this.pLenReplyBinary = com.lornetro.util.CBytesFacilities.bytesToInt(aBuffer, this.pLenReplyBinary);
@@ -93,12 +93,12 @@ namespace com.lornetro.x3.comm.client.printsrv
 			}
 			if (this.pTracer.isTraceDebugOn())
 			{
-				com.lornetro.tracecli.CTraceBuffer stackTraceBuffer2 = this.pTracer.popTraceBuffer();
-				stackTraceBuffer2.appendMethodName("readReplyA");
-				stackTraceBuffer2.appendDescr("LenReplyBinary", this.pLenReplyBinary);
-				stackTraceBuffer2.appendDescr("Status", new string[] { this.statusToString() });
-				this.pTracer.trace(this, 9, stackTraceBuffer2);
-				this.pTracer.pushTraceBuffer(stackTraceBuffer2);
+				com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("readReplyA");
+				cTraceBuffer.appendDescr("LenReplyBinary", this.pLenReplyBinary);
+				cTraceBuffer.appendDescr("Status", new string[] { this.statusToString() });
+				this.pTracer.trace(this, 9, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			return this.getStatus();
 		}
@@ -121,11 +121,11 @@ namespace com.lornetro.x3.comm.client.printsrv
 			byte[] stream = cSegmentNodeExtended.getStream();
 			if (this.pTracer.isTraceDebugOn())
 			{
-				com.lornetro.tracecli.CTraceBuffer stackTraceBuffer = this.pTracer.popTraceBuffer();
-				stackTraceBuffer.appendMethodName("buildBuffer140B");
-				cSegmentNodeExtended.addDescrFullInTB(stackTraceBuffer, this.pTracer.getLevel());
-				this.pTracer.trace(this, 9, stackTraceBuffer);
-				this.pTracer.pushTraceBuffer(stackTraceBuffer);
+				com.lornetro.tracecli.CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("buildBuffer140B");
+				cSegmentNodeExtended.addDescrFullInTB(cTraceBuffer, this.pTracer.getLevel());
+				this.pTracer.trace(this, 9, cTraceBuffer);
+				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			return stream;
 		}

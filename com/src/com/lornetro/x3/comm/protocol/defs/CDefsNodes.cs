@@ -88,7 +88,6 @@ namespace com.lornetro.x3.comm.protocol.defs
 		{
 			// The kind character '?' (63) selects every node; any other value keeps only the nodes
 			// whose isKind matches it.
-			int num = aNodeKind;
 			StringBuilder stringBuilder = new StringBuilder(4096);
 			stringBuilder.append("<?xml version=\"1.0\" encoding=\"ISO-8859-1\" standalone=\"yes\" ?> ");
 			stringBuilder.append('<').append("defnodes").append('>');
@@ -98,21 +97,21 @@ namespace com.lornetro.x3.comm.protocol.defs
 			// elements() walks the hashtable directly, so the XML order follows hash layout rather
 			// than node id; only entrySet is sorted.
 			Enumeration enumeration = this.elements();
-			int num2 = 0;
+			int nbWritten = 0;
 			while (enumeration.hasMoreElements())
 			{
 				CDefNode cdefNode = (CDefNode)enumeration.nextElement();
-				if (num != 63 && !cdefNode.isKind((char)num))
+				if (aNodeKind != 63 && !cdefNode.isKind(aNodeKind))
 				{
 					continue;
 				}
-				num2++;
+				nbWritten++;
 				// A newline separates nodes, so a single node yields no line break.
-				if (num2 > 1)
+				if (nbWritten > 1)
 				{
 					stringBuilder.append('\n');
 				}
-				stringBuilder.append("<!-- ").append(num2).append(" -->");
+				stringBuilder.append("<!-- ").append(nbWritten).append(" -->");
 				cdefNode.addXmlViewInBuffer(stringBuilder);
 			}
 			stringBuilder.append('<').append('/').append("defnodes").append('>');

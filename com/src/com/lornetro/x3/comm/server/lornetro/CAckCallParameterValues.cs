@@ -162,16 +162,16 @@ namespace com.lornetro.x3.comm.server.lornetro
 		{
 			// aToIdx is inclusive, so the list ends with aToIdx + 1 items. Nothing is added if it
 			// is already that long.
-			int num = aToIdx + 1;
-			int num2 = size();
+			int nbWanted = aToIdx + 1;
+			int nbValues = size();
 			while (true)
 			{
-				if (num2 >= num)
+				if (nbValues >= nbWanted)
 				{
 					break;
 				}
 				add(new com.lornetro.x3.comm.server.lornetro.CAckCallParameterValue(pTracer));
-				num2++;
+				nbValues++;
 			}
 		}
 

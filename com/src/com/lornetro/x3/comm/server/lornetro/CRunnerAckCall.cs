@@ -266,10 +266,10 @@ namespace com.lornetro.x3.comm.server.lornetro
 				pTracer.trace(this, 9, cTraceBuffer);
 				pTracer.pushTraceBuffer(cTraceBuffer);
 			}
-			CTraceBuffer cTraceBuffer2 = new CTraceBuffer();
-			cTraceBuffer2.appendDescr(LIB_TARGET, new string[1] { aTarget });
-			aAckCallParameters.dumpInfosInTB(cTraceBuffer2);
-			CStructResu result = new CStructResu(pTracer, 125, cTraceBuffer2.toString());
+			CTraceBuffer dumpBuffer = new CTraceBuffer();
+			dumpBuffer.appendDescr(LIB_TARGET, new string[1] { aTarget });
+			aAckCallParameters.dumpInfosInTB(dumpBuffer);
+			CStructResu result = new CStructResu(pTracer, 125, dumpBuffer.toString());
 			if (String.instancehelper_equalsIgnoreCase("ERREUR", aTarget))
 			{
 				string message = "simulation d'erreur";

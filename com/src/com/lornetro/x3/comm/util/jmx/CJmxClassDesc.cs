@@ -46,15 +46,15 @@ namespace com.lornetro.x3.comm.util.jmx
 			// Only methods declared on the class itself are scanned; inherited methods are
 			// ignored.
 			Method[] declaredMethods = this.pClass.getDeclaredMethods(CJmxClassDesc.getCallerId());
-			int num = declaredMethods.Length;
-			int num2 = 0;
+			int count = declaredMethods.Length;
+			int idx = 0;
 			while (true)
 			{
-				if (num2 >= num)
+				if (idx >= count)
 				{
 					break;
 				}
-				Method method = declaredMethods[num2];
+				Method method = declaredMethods[idx];
 				// Methods without the JmxGenerate annotation are skipped.
 				JmxGenerate jmxGenerate = (JmxGenerate)method.getAnnotation(ClassLiteral<JmxGenerate>.Value);
 				if (jmxGenerate != null)
@@ -63,7 +63,7 @@ namespace com.lornetro.x3.comm.util.jmx
 					// exist before init runs.
 					this.pMethod.add(new CJmxMethodDesc(this, method));
 				}
-				num2++;
+				idx++;
 			}
 		}
 

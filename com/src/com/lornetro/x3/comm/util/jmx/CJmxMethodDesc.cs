@@ -73,20 +73,20 @@ namespace com.lornetro.x3.comm.util.jmx
 			this.pModifier = aMethod.getModifiers();
 			this.pListParam = new ArrayList();
 			Class[] parameterTypes = aMethod.getParameterTypes();
-			int num = parameterTypes.Length;
-			int num2 = 0;
+			int count = parameterTypes.Length;
+			int idx = 0;
 			for (;;)
 			{
-				if (num2 >= num)
+				if (idx >= count)
 				{
 					break;
 				}
-				Class @class = parameterTypes[num2];
+				Class @class = parameterTypes[idx];
 				this.pListParam.add(@class.isArray() ? @class.getCanonicalName() : @class.getName());
 				// Parameter types are recorded by their full binary name, so dependency filtering
 				// looks at the first letter of that full name.
 				this.pClassDesc.addDepend(@class.getName());
-				num2++;
+				idx++;
 			}
 			// For a void method getReturnType is void.class, not null, so it is excluded here
 			// and pReturnType stays null.
