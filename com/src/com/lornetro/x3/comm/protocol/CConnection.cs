@@ -699,7 +699,7 @@ namespace com.lornetro.x3.comm.protocol
 
 		internal abstract void dispatchException(Exception t);
 
-		internal abstract void dispatchSegment(CSegment cs);
+		internal abstract void dispatchSegment(CSegment aSegment);
 
         /// <summary>
         /// Synchronized so that a stop requested from another thread through end() is seen by the
@@ -957,9 +957,9 @@ namespace com.lornetro.x3.comm.protocol
             return pSocket == null ? null : pSocket.getLocalAddress();
         }
 
-        public virtual void setProtocolNum(int p)
+        public virtual void setProtocolNum(int aProtocolNum)
         {
-            pRemoteProtocolNum = p;
+            pRemoteProtocolNum = aProtocolNum;
         }
 
         /// <summary>

@@ -100,7 +100,7 @@ namespace com.lornetro.x3.comm.protocol
 		
 		internal abstract int getSerializedLength();
 		
-		internal abstract int serialize(byte[] barr, int i);
+		internal abstract int serialize(byte[] aStream, int aOffset);
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]{159, 94, 66, 109, 106})]
@@ -261,7 +261,7 @@ namespace com.lornetro.x3.comm.protocol
 		
 		[Obsolete]
 		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
-		internal abstract int load(byte[] barr, int i1, int i2, int i3);
+		internal abstract int load(byte[] aStream, int aOffset, int aAvailable, int protocolVersion);
 		
 		[LineNumberTable(new byte[]{159, 60, 130, 104})]
 		internal virtual void setLoaded()

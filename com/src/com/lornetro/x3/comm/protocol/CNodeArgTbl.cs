@@ -95,7 +95,7 @@ namespace com.lornetro.x3.comm.protocol
 		internal abstract override int getSerializedContentLength();
 
 		[Modifiers(Modifiers.Abstract)]
-		internal abstract int serializeContent([In][Out] byte[] barr, int i);
+		internal abstract int serializeContent([In][Out] byte[] aStream, int aOffset);
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 130, 66, 127, 5, 146, 106, 99, 106, 101, 138, 111, 199, 106 })]
 		public override StringBuilder addDescrInSB([In][Out] StringBuilder aSB)

@@ -281,7 +281,7 @@ namespace com.lornetro.x3.comm.protocol
 		{
 			"com.lornetro.x3.comm.util.CCommException"
 		})]
-		internal virtual int load(byte[] barr, int i1, int i2, int i3)
+		internal virtual int load(byte[] aStream, int aOffset, int aAvailable, int protocolVersion)
 		{
 			throw new java.lang.AbstractMethodError("com.lornetro.x3.comm.protocol.CNodeExtend.load([BIII)I");
 		}
@@ -334,7 +334,7 @@ namespace com.lornetro.x3.comm.protocol
 		}
 
 		[IKVM.Attributes.Modifiers(Modifiers.Abstract)]
-		internal virtual int serialize(byte[] barr, int i)
+		internal virtual int serialize(byte[] aStream, int aOffset)
 		{
 			throw new java.lang.AbstractMethodError("com.lornetro.x3.comm.protocol.CNodeExtend.serialize([BI)I");
 		}

@@ -402,13 +402,13 @@ namespace com.lornetro.x3.comm.protocol
 		}
 		
 		[ModifiersAttribute(Modifiers.Abstract)]
-		public abstract string getStringValue(int i);
+		public abstract string getStringValue(int aIdx);
 		
 		[ModifiersAttribute(Modifiers.Abstract)]
 		internal abstract int getSerializedContentLength();
 		
 		[ModifiersAttribute(Modifiers.Abstract)]
-		internal abstract int serializeContent(byte[] barr, int i);
+		internal abstract int serializeContent(byte[] aStream, int aOffset);
 		
 		[ModifiersAttribute(Modifiers.Abstract)]
 		internal abstract bool hasValues();

@@ -12,8 +12,8 @@ namespace com.lornetro.x3.comm.protocol
 {
 	public interface IConnActivityTracer
 	{
-		void traceConnActivity(CConnection cc, Socket s, byte[] barr);
+		void traceConnActivity(CConnection aConnection, Socket aSocket, byte[] aBytes);
 		
-		void traceConnActivity(CConnection cc, Socket s, Exception t);
+		void traceConnActivity(CConnection aConnection, Socket aSocket, Exception aException);
 	}
 }

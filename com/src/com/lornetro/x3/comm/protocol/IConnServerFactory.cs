@@ -10,7 +10,7 @@ namespace com.lornetro.x3.comm.protocol {
 	/// </summary>
 	public interface IConnServerFactory {
 		[Throws(new string[] { "java.lang.Exception" })]
-		CConnServer newConnServer(ITracer it, Socket s, CConnDeamon ccd);
+		CConnServer newConnServer(ITracer aTracer, Socket aSocket, CConnDeamon aDeamon);
 	}
 
 }

@@ -5,7 +5,7 @@ namespace com.lornetro.x3.comm.protocol {
 	/// Callback for logical errors, as opposed to exceptions, reported on a connection.
 	/// </summary>
 	public interface ILogicalErrorListner {
-		void listenLogicalErr(object obj, string str1, string str2);
+		void listenLogicalErr(object aSource, string aMethodName, string aMessage);
 	}
 
 }

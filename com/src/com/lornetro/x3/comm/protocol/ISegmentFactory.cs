@@ -9,10 +9,10 @@ namespace com.lornetro.x3.comm.protocol {
 	/// </summary>
 	public interface ISegmentFactory {
 		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
-		CSegment newSegment(bool b, int i1, CConnectionBuffer ccb, int i2, long l);
+		CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, CConnectionBuffer aConnBuffer, int aSizeOfReadSeg, long aNumPreviousSeg);
 
 		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
-		CSegment newSegment(bool b, int i1, InputStream @is, int i2);
+		CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, InputStream aStream, int aSizeOfReadSeg);
 	}
 
 }

@@ -13,7 +13,7 @@ namespace com.lornetro.x3.comm.protocol {
 
 		// Receives each incoming segment; the result reports whether the segment was consumed.
 		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
-		bool listenSegment(CSegment cs);
+		bool listenSegment(CSegment aSegment);
 
 		[HideFromJava]
 		public static class __Fields {

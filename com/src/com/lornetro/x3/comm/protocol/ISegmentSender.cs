@@ -10,7 +10,7 @@ namespace com.lornetro.x3.comm.protocol
 		public static readonly ESegmentKind SEGNODE = com.lornetro.x3.comm.protocol.ESegmentKind.SEGNODE;
 
 		[IKVM.Attributes.ThrowsAttribute(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
-		void writeSegment(CSegment cs);
+		void writeSegment(CSegment aSegment);
 
 		void removeSegmentListner(ISegmentListner isl);
 
@@ -24,11 +24,11 @@ namespace com.lornetro.x3.comm.protocol
 
 		void lockSegmentReading();
 
-		void setKindOfReadSeg(ESegmentKind esk, int i);
+		void setKindOfReadSeg(ESegmentKind aKindOfReadSeg, int aCompleteSize);
 
 		bool mustTraceThisConnection();
 
-		void setKindOfReadSeg(ESegmentKind esk);
+		void setKindOfReadSeg(ESegmentKind aKindOfReadSeg);
 
 		[IKVM.Attributes.HideFromJavaAttribute]
 		public static class __Fields

@@ -6,9 +6,9 @@ namespace com.lornetro.x3.comm.protocol {
 	/// Hook called for each segment sent (doMessageOut) and received (doMessageIn).
 	/// </summary>
 	public interface ISegmentTracker {
-		void doMessageOut(CSegment cs);
+		void doMessageOut(CSegment aSegment);
 
-		void doMessageIn(CSegment cs);
+		void doMessageIn(CSegment aSegment);
 	}
 
 }

@@ -26,9 +26,9 @@ namespace com.lornetro.x3.comm.server
         private CX3Runtime pServices;
         protected internal ITracer pTracer;
 
-        public abstract void destroySession(string str);
+        public abstract void destroySession(string aId);
         public abstract void endService();
-        public abstract void launchSession(java.net.Socket s, CConnDeamon ccd, CSegmentLaunch csl);
+        public abstract void launchSession(java.net.Socket aSocket, CConnDeamon aDeamon, CSegmentLaunch aSegmentLaunch);
         public abstract void startService();
         [MethodImpl(MethodImplOptions.Synchronized)]
         public virtual int getNbLaunchedSessions()

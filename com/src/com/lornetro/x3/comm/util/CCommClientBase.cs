@@ -80,7 +80,7 @@ namespace com.lornetro.x3.comm.util
         
         public abstract string getClientInfos();
         
-        protected internal abstract void closeClient(bool b, CCommException cce);
+        protected internal abstract void closeClient(bool aFromSameThread, CCommException aCloseException);
         
         [HideFromJava]
 		public abstract bool listenException(System.Exception p0);

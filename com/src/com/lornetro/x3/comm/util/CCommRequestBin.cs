@@ -39,7 +39,7 @@ namespace com.lornetro.x3.comm.util
 		/// Returns an int computed from the reply bytes. Callers use it to drive the status
 		/// changes.
 		/// </summary>
-		public abstract int readReply(byte[] barr);
+		public abstract int readReply(byte[] aBuffer);
 
 		public abstract byte[] buildBuffer140B();
 

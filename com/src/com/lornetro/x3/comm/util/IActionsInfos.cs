@@ -6,15 +6,15 @@ namespace com.lornetro.x3.comm.util {
 	/// Receives action throughput statistics: totals, rates and the peak per second.
 	/// </summary>
 	public interface IActionsInfos {
-		void setNbActions(long l);
+		void setNbActions(long aNbActions);
 
-		void setDurationSecs(int i);
+		void setDurationSecs(int aDurationSecs);
 
-		void setNbActionsPerSec(long l);
+		void setNbActionsPerSec(long aNbActionsPerSec);
 
-		void setNbActionsLastSec(long l);
+		void setNbActionsLastSec(long aNbActionsLastSec);
 
-		void setPeakNbActionsInSec(long l);
+		void setPeakNbActionsInSec(long aPeakNbActionsInSec);
 	}
 
 }

@@ -34,14 +34,14 @@ namespace com.lornetro.x3.comm.util {
 		/// Compares the argument against the remote protocol number, so newer features can be gated
 		/// by server version.
 		/// </summary>
-		bool isVersionGreaterOrEqualThan(int i);
+		bool isVersionGreaterOrEqualThan(int aVersion);
 
 		bool isWantEnd();
 
 		bool listenException(Exception t);
 
 		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
-		bool listenSegment(CSegment cs);
+		bool listenSegment(CSegment aSegment);
 
 		bool mustTraceThisCommCli();
 
@@ -57,12 +57,12 @@ namespace com.lornetro.x3.comm.util {
 
 		void setServerNotConnected();
 
-		void setWantEnd(bool b);
+		void setWantEnd(bool aWantEnd);
 
 		void waitForReply();
 
 		[Throws(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
-		void writeSegment(CSegment cs, bool b);
+		void writeSegment(CSegment aSegment, bool askWaitForReply);
 	}
 
 }

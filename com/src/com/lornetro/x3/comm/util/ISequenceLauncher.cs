@@ -5,9 +5,9 @@ namespace com.lornetro.x3.comm.util {
 	/// Stores replies and states produced while a sequence of requests runs.
 	/// </summary>
 	public interface ISequenceLauncher {
-		void storeSequenceReply(CCommReply ccr);
+		void storeSequenceReply(CCommReply aCommReply);
 
-		void storeSequenceState(CCommReply ccr, int i);
+		void storeSequenceState(CCommReply aCommReply, int aState);
 	}
 
 }

@@ -50,7 +50,7 @@ namespace com.lornetro.x3.comm.client.printsrv
 		}
 
 		[IKVM.Attributes.ThrowsAttribute(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
-		public abstract override int readReply(byte[] barr);
+		public abstract override int readReply(byte[] aBuffer);
 
 		[IKVM.Attributes.LineNumberTable(new byte[] { 159, 117, 66, 104 })]
 		public override byte[] buildBuffer130()

@@ -354,6 +354,6 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		internal abstract byte[] buildBuffer130();
 
 		[Throws(new string[]{"com.lornetro.x3.comm.util.CCommException"})]
-		internal abstract int readReply(byte[] barr);
+		internal abstract int readReply(byte[] aBuffer);
 	}
 }

@@ -5,7 +5,7 @@ namespace com.lornetro.x3.comm.protocol.defs {
 	/// Registry of action definitions looked up by integer key.
 	/// </summary>
 	public interface IDefsActions {
-		CDefAction findAction(int i);
+		CDefAction findAction(int aActionId);
 
 		void addActionDefinition(CDefAction cda);
 	}

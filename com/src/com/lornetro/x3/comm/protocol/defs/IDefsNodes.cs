@@ -5,7 +5,7 @@ namespace com.lornetro.x3.comm.protocol.defs {
 	/// Registry of node definitions looked up by integer key.
 	/// </summary>
 	public interface IDefsNodes {
-		CDefNode findNodes(int i);
+		CDefNode findNodes(int aId);
 
 		void addNodeDefinition(CDefNode cdn);
 	}

@@ -5,7 +5,7 @@ namespace com.lornetro.x3.comm.protocol.defs {
 	/// Registry of unmarshalling function definitions looked up by string key.
 	/// </summary>
 	public interface IDefsUnMarshFuncs {
-		CDefUnMarshFunc findDefUnMarshFunc(string str);
+		CDefUnMarshFunc findDefUnMarshFunc(string aId);
 
 		void addDefUnMarsh(CDefUnMarshFunc cdumf);
 	}

@@ -11,7 +11,7 @@ namespace com.lornetro.x3.comm.server.lornetro {
 	/// </summary>
 	public interface ILornetroSessionFactory {
 		[Throws(new string[] { "java.lang.Exception" })]
-		CSession newSession(ITracer it, CLornetroSessions cas, Socket s, CConnDeamon ccd);
+		CSession newSession(ITracer aTracer, CLornetroSessions aLornetroSessions, Socket aSocket, CConnDeamon aDeamon);
 	}
 
 }
