@@ -10,6 +10,6 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			public readonly static com.lornetro.x3.comm.client.sadfsq.ISadfsqActivityListner NO_LISTNER = com.lornetro.x3.comm.client.sadfsq.ISadfsqActivityListner.NO_LISTNER;
 		}
 
-		bool listenActivity(string str, int i);
+		bool listenActivity(string aActivityLib, int aPercent);
 	}
 }
