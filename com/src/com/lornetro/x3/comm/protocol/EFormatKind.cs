@@ -27,8 +27,8 @@ namespace com.lornetro.x3.comm.protocol
 		private static EFormatKind[] allValues;
 
 		[Signature("()V")]
-		private EFormatKind(string str, int i)
-			: base(str, i)
+		private EFormatKind(string aEnumName, int aOrdinal)
+			: base(aEnumName, aOrdinal)
 		{
 			GC.KeepAlive(this);
 		}

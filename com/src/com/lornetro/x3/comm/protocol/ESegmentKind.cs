@@ -135,7 +135,7 @@ namespace com.lornetro.x3.comm.protocol
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(20)]
 		[Signature("()V")]
-		private ESegmentKind(string str, int i) : base(str, i)
+		private ESegmentKind(string aEnumName, int aOrdinal) : base(aEnumName, aOrdinal)
 		{
 			GC.KeepAlive(this);
 		}

@@ -93,8 +93,8 @@ namespace com.lornetro.x3.comm.protocol
 		[LineNumberTable(new byte[] { 159, 130, 66, 107, 104, 105 })]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Signature("(ILjava/lang/String;)V")]
-		private EServerKind(string str, int i, int aNum, string aName)
-			: base(str, i)
+		private EServerKind(string aEnumName, int aOrdinal, int aNum, string aName)
+			: base(aEnumName, aOrdinal)
 		{
 			pNum = aNum;
 			pName = aName;

@@ -23,7 +23,7 @@ namespace com.lornetro.x3.comm.server
 		private static readonly EServiceKind[] pValues;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private EServiceKind(string str, int i) : base(str, i)
+		private EServiceKind(string aEnumName, int aOrdinal) : base(aEnumName, aOrdinal)
 		{
 		}
 

@@ -40,8 +40,8 @@ namespace com.lornetro.x3.comm.util
 			private static SECURITY_MODE[] allValues;
 
 			[Signature("()V")]
-			private SECURITY_MODE(string str, int i)
-				: base(str, i)
+			private SECURITY_MODE(string aEnumName, int aOrdinal)
+				: base(aEnumName, aOrdinal)
 			{
 				GC.KeepAlive(this);
 			}

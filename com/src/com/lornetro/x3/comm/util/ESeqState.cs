@@ -24,7 +24,7 @@ namespace com.lornetro.x3.comm.util
 		})]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Signature("(I)V")]
-		private ESeqState(string str, int i, int aRank) : base(str, i)
+		private ESeqState(string aEnumName, int aOrdinal, int aRank) : base(aEnumName, aOrdinal)
 		{
 			this.pRank = aRank;
 			GC.KeepAlive(this);

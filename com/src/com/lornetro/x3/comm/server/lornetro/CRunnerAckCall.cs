@@ -60,8 +60,8 @@ namespace com.lornetro.x3.comm.server.lornetro
 				}
 			}
 
-			private EDebugFlag(string str, int i, string name)
-				: base(str, i)
+			private EDebugFlag(string aEnumName, int aOrdinal, string name)
+				: base(aEnumName, aOrdinal)
 			{
 				this.name = name;
 			}

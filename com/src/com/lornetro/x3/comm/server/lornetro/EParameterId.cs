@@ -317,8 +317,8 @@ namespace com.lornetro.x3.comm.server.lornetro
 		[global::IKVM.Attributes.Signature("(Lcom/lornetro/x3/comm/server/lornetro/EParameterKind;ILjava/lang/Stri" +
 			"ng;)V")]
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 101, 66, 107, 104, 105, 105 })]
-		private EParameterId(string str, int i, com.lornetro.x3.comm.server.lornetro.EParameterKind aParameterKind, int aRank, string aX3Id)
-			: base(str, i)
+		private EParameterId(string aEnumName, int aOrdinal, com.lornetro.x3.comm.server.lornetro.EParameterKind aParameterKind, int aRank, string aX3Id)
+			: base(aEnumName, aOrdinal)
 		{
 			this.pParameterKind = aParameterKind;
 			this.pRank = aRank;
@@ -365,16 +365,16 @@ namespace com.lornetro.x3.comm.server.lornetro
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.Signature("(Lcom/lornetro/x3/comm/server/lornetro/EParameterKind;)V")]
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 106, 130, 108 })]
-		private EParameterId(string str, int i, com.lornetro.x3.comm.server.lornetro.EParameterKind aParameterKind)
-			: this(str, i, aParameterKind, -1, (string)null)
+		private EParameterId(string aEnumName, int aOrdinal, com.lornetro.x3.comm.server.lornetro.EParameterKind aParameterKind)
+			: this(aEnumName, aOrdinal, aParameterKind, -1, (string)null)
 		{
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.Signature("(Lcom/lornetro/x3/comm/server/lornetro/EParameterKind;I)V")]
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 104, 162, 109 })]
-		private EParameterId(string str, int i, com.lornetro.x3.comm.server.lornetro.EParameterKind aParameterKind, int aRank)
-			: this(str, i, aParameterKind, aRank, (string)null)
+		private EParameterId(string aEnumName, int aOrdinal, com.lornetro.x3.comm.server.lornetro.EParameterKind aParameterKind, int aRank)
+			: this(aEnumName, aOrdinal, aParameterKind, aRank, (string)null)
 		{
 		}
 
@@ -382,8 +382,8 @@ namespace com.lornetro.x3.comm.server.lornetro
 		[global::IKVM.Attributes.Signature("(Lcom/lornetro/x3/comm/server/lornetro/EParameterKind;Ljava/lang/Stri" +
 			"ng;)V")]
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 102, 66, 109 })]
-		private EParameterId(string str, int i, com.lornetro.x3.comm.server.lornetro.EParameterKind aParameterKind, string aX3Id)
-			: this(str, i, aParameterKind, -1, aX3Id)
+		private EParameterId(string aEnumName, int aOrdinal, com.lornetro.x3.comm.server.lornetro.EParameterKind aParameterKind, string aX3Id)
+			: this(aEnumName, aOrdinal, aParameterKind, -1, aX3Id)
 		{
 		}
 

@@ -130,8 +130,8 @@ namespace com.lornetro.x3.comm.server.lornetro
 		[LineNumberTable(9)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Signature("()V")]
-		private EParameterKind(string str, int i)
-			: base(str, i)
+		private EParameterKind(string aEnumName, int aOrdinal)
+			: base(aEnumName, aOrdinal)
 		{
 			GC.KeepAlive(this);
 		}

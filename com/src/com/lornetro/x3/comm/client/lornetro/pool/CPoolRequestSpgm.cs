@@ -390,7 +390,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			}
 
 			[LineNumberTable((ushort)31)]
-			private ETypeCtx(string str, int i) : base(str, i)
+			private ETypeCtx(string aEnumName, int aOrdinal) : base(aEnumName, aOrdinal)
 			{
 			}
 

@@ -257,7 +257,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			})]
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[Signature("(Ljava/lang/String;)V")]
-			private ETryState(string str, int i, string name) : base(str, i)
+			private ETryState(string aEnumName, int aOrdinal, string name) : base(aEnumName, aOrdinal)
 			{
 				this.name = name;
 				GC.KeepAlive(this);
