@@ -60,16 +60,16 @@ namespace com.lornetro.x3.comm.util {
       try {
         return this.getStrValue("UTF-8");
       }
-      catch (System.Exception wE) {
+      catch (System.Exception ex) {
         // Only Java exceptions are turned into a message string. Anything that does not map to
         // java.lang.Exception is rethrown unchanged.
-        java.lang.Exception wException0 = ByteCodeHelper.MapException<java.lang.Exception>(wE, ByteCodeHelper.MapFlags.None);
-        if ((object)wException0 == null) {
+        java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+        if (e == null) {
           throw;
         }
         // On failure the error text is returned as if it were the value, so callers cannot tell it
         // apart from real content by the return type.
-        return new StringBuilder().append("Can\'t get the string value of the reply: ").append(Throwable.instancehelper_getMessage(wException0)).toString();
+        return new StringBuilder().append("Can\'t get the string value of the reply: ").append(Throwable.instancehelper_getMessage(e)).toString();
       }
     }
     
@@ -84,12 +84,12 @@ namespace com.lornetro.x3.comm.util {
       try {
         return this.toStringDescr(false, "UTF-8");
       }
-      catch (System.Exception wE) {
-        java.lang.Exception wException0 = ByteCodeHelper.MapException<java.lang.Exception>(wE, ByteCodeHelper.MapFlags.None);
-        if ((object)wException0 == null) {
+      catch (System.Exception ex) {
+        java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+        if (e == null) {
           throw;
         }
-        return new StringBuilder().append(java.lang.Object.instancehelper_getClass(wException0).getSimpleName()).append(' ').append(Throwable.instancehelper_getMessage(wException0)).toString();
+        return new StringBuilder().append(java.lang.Object.instancehelper_getClass(e).getSimpleName()).append(' ').append(Throwable.instancehelper_getMessage(e)).toString();
       }
     }
     
@@ -105,12 +105,12 @@ namespace com.lornetro.x3.comm.util {
       try {
         return this.addDescrInTB(aTB, true, "UTF-8");
       }
-      catch (System.Exception wE) {
-        java.lang.Exception wException0 = ByteCodeHelper.MapException<java.lang.Exception>(wE, ByteCodeHelper.MapFlags.None);
-        if ((object)wException0 == null) {
+      catch (System.Exception ex) {
+        java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+        if (e == null) {
           throw;
         }
-        return aTB.append(java.lang.Object.instancehelper_getClass(wException0).getSimpleName()).append(' ').append(Throwable.instancehelper_getMessage(wException0));
+        return aTB.append(java.lang.Object.instancehelper_getClass(e).getSimpleName()).append(' ').append(Throwable.instancehelper_getMessage(e));
       }
     }
     
@@ -129,14 +129,14 @@ namespace com.lornetro.x3.comm.util {
       try {
         return this.pBytesBuffer.getString(aEncoding);
       }
-      catch (System.Exception wE) {
-        java.lang.Exception wException0 = ByteCodeHelper.MapException<java.lang.Exception>(wE, ByteCodeHelper.MapFlags.None);
-        if ((object)wException0 == null) {
+      catch (System.Exception ex) {
+        java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+        if (e == null) {
           throw;
         }
         // Error code 106 is used for every byte-handling failure in this class, with the encoding
         // named in the message.
-        throw new CCommException(106, wException0, new StringBuilder().append("Can\'t convert bytes to string with the encoding : ").append(aEncoding).toString());
+        throw new CCommException(106, e, new StringBuilder().append("Can\'t convert bytes to string with the encoding : ").append(aEncoding).toString());
       }
     }
     
@@ -180,12 +180,12 @@ namespace com.lornetro.x3.comm.util {
         }
         this.pBytesBuffer.addBytes(aAddedBuffer, aAddedOffset, aAddedLen);
       }
-      catch (System.Exception wE) {
-        java.lang.Exception wException0 = ByteCodeHelper.MapException<java.lang.Exception>(wE, ByteCodeHelper.MapFlags.None);
-        if ((object)wException0 == null) {
+      catch (System.Exception ex) {
+        java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+        if (e == null) {
           throw;
         }
-        throw new CCommException(106, wException0);
+        throw new CCommException(106, e);
       }
     }
     
@@ -205,12 +205,12 @@ namespace com.lornetro.x3.comm.util {
         }
         this.pBytesBuffer.addBytes(aValue);
       }
-      catch (System.Exception wE) {
-        java.lang.Exception wException0 = ByteCodeHelper.MapException<java.lang.Exception>(wE, ByteCodeHelper.MapFlags.None);
-        if ((object)wException0 == null) {
+      catch (System.Exception ex) {
+        java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+        if (e == null) {
           throw;
         }
-        throw new CCommException(106, wException0);
+        throw new CCommException(106, e);
       }
     }
     
@@ -366,12 +366,12 @@ namespace com.lornetro.x3.comm.util {
           aTB.append(this.getStrValue("UTF-8"));
         }
       }
-      catch (System.Exception wE) {
-        java.lang.Exception wException0 = ByteCodeHelper.MapException<java.lang.Exception>(wE, ByteCodeHelper.MapFlags.None);
-        if ((object)wException0 == null) {
+      catch (System.Exception ex) {
+        java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+        if (e == null) {
           throw;
         }
-        aTB.append(new StringBuilder().append(java.lang.Object.instancehelper_getClass(wException0).getSimpleName()).append(' ').append(Throwable.instancehelper_getMessage(wException0)).toString());
+        aTB.append(new StringBuilder().append(java.lang.Object.instancehelper_getClass(e).getSimpleName()).append(' ').append(Throwable.instancehelper_getMessage(e)).toString());
       }
       return aTB;
     }
@@ -421,12 +421,12 @@ namespace com.lornetro.x3.comm.util {
       try {
         this.pBytesBuffer = CBytesBuffer.newBytesBuffer(-1L, 131072);
       }
-      catch (System.Exception wE) {
-        java.lang.Exception wException0 = ByteCodeHelper.MapException<java.lang.Exception>(wE, ByteCodeHelper.MapFlags.None);
-        if ((object)wException0 == null) {
+      catch (System.Exception ex) {
+        java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+        if (e == null) {
           throw;
         }
-        throw new CCommException(106, wException0);
+        throw new CCommException(106, e);
       }
     }
     
@@ -503,12 +503,12 @@ namespace com.lornetro.x3.comm.util {
       try {
         return this.addDescrInSB(aSB, true, "UTF-8");
       }
-      catch (System.Exception wE) {
-        java.lang.Exception wException0 = ByteCodeHelper.MapException<java.lang.Exception>(wE, ByteCodeHelper.MapFlags.None);
-        if ((object)wException0 == null) {
+      catch (System.Exception ex) {
+        java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+        if (e == null) {
           throw;
         }
-        return aSB.append(java.lang.Object.instancehelper_getClass(wException0).getSimpleName()).append(' ').append(Throwable.instancehelper_getMessage(wException0));
+        return aSB.append(java.lang.Object.instancehelper_getClass(e).getSimpleName()).append(' ').append(Throwable.instancehelper_getMessage(e));
       }
     }
     
@@ -516,12 +516,12 @@ namespace com.lornetro.x3.comm.util {
       try {
         return this.addDescrInSB(aSB, false, "UTF-8");
       }
-      catch (System.Exception wE) {
-        java.lang.Exception wException0 = ByteCodeHelper.MapException<java.lang.Exception>(wE, ByteCodeHelper.MapFlags.None);
-        if ((object)wException0 == null) {
+      catch (System.Exception ex) {
+        java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+        if (e == null) {
           throw;
         }
-        return aSB.append(java.lang.Object.instancehelper_getClass(wException0).getSimpleName()).append(' ').append(Throwable.instancehelper_getMessage(wException0));
+        return aSB.append(java.lang.Object.instancehelper_getClass(e).getSimpleName()).append(' ').append(Throwable.instancehelper_getMessage(e));
       }
     }
     
