@@ -89,11 +89,11 @@ namespace com.lornetro.x3.comm.protocol
 		}
 
 		[HideFromJava]
-		bool Comparator.equals(object a)
+		bool Comparator.equals(object aObject)
 		{
 			// Equality is reference identity, so two separate instances of this comparator are
 			// never equal.
-			return Object.instancehelper_equals(this, a);
+			return Object.instancehelper_equals(this, aObject);
 		}
 	}
 }

@@ -41,7 +41,7 @@ namespace com.lornetro.x3.comm.server.lornetro
             CTraceBuffer aTracerBuffer = this.pTracer.popTraceBuffer();
             aTracerBuffer.appendConstructorName();
             this.addDescrInTB(aTracerBuffer);
-            this.pTracer.trace((object)this, 9, aTracerBuffer);
+            this.pTracer.trace(this, 9, aTracerBuffer);
             this.pTracer.pushTraceBuffer(aTracerBuffer);
         }
 
@@ -113,12 +113,12 @@ namespace com.lornetro.x3.comm.server.lornetro
                 int x3Size = aDefs[defIdx + 2];
                 int x3Type = aDefs[defIdx + 3];
                 // Slot 3 is passed before slot 2 here, in the order this constructor takes them.
-                CAckCallParameter o = new CAckCallParameter(this.pTracer, dim, x3Type, x3Size, this.protocolVersion);
+                CAckCallParameter parameter = new CAckCallParameter(this.pTracer, dim, x3Type, x3Size, this.protocolVersion);
                 // initValues returns the index just past the values it consumed, so each parameter
                 // reads the next slice of aValues; with a running offset of 0 and the second
                 // entry, the following parameter starts where this one stopped.
-                int nextValueIdx = o.initValues(aValues, valueIdx, nbValues);
-                this.add((object)o);
+                int nextValueIdx = parameter.initValues(aValues, valueIdx, nbValues);
+                this.add(parameter);
                 valueIdx = nextValueIdx;
             }
         }
@@ -162,7 +162,7 @@ namespace com.lornetro.x3.comm.server.lornetro
             aTracerBuffer.appendMethodName("setAckCallReport");
             aTracerBuffer.append(" REPORT:");
             aTracerBuffer.append(aReport);
-            this.pTracer.trace((object)this, 9, aTracerBuffer);
+            this.pTracer.trace(this, 9, aTracerBuffer);
             this.pTracer.pushTraceBuffer(aTracerBuffer);
         }
 
