@@ -128,7 +128,7 @@ namespace com.lornetro.x3.comm.protocol
             catch(System.Exception ex)
             {
                 var exception = ex;
-                pTracer.trace((object)this, CNodeArgTblShort.LIB_METHOD_SETONEARGVALUE, exception);
+                pTracer.trace(this, CNodeArgTblShort.LIB_METHOD_SETONEARGVALUE, exception);
             }
         }
 
@@ -183,7 +183,7 @@ namespace com.lornetro.x3.comm.protocol
             catch(System.Exception ex)
             {
                 var exception = ex;
-                this.pTracer.trace((object)this, com.lornetro.x3.comm.protocol.CNodeArgTblShort.LIB_METHOD_SETARGVALUE, exception);
+                this.pTracer.trace(this, com.lornetro.x3.comm.protocol.CNodeArgTblShort.LIB_METHOD_SETARGVALUE, exception);
                 // Rethrows after tracing, unlike per-element failures, which are swallowed.
                 throw;
             }

@@ -94,7 +94,7 @@ namespace com.lornetro.x3.comm.protocol
             {
                 var exception = ex;
                 // Non-string or null elements are traced and left null, and the loop continues.
-                this.pTracer.trace((object)this, com.lornetro.x3.comm.protocol.CNodeArgTblString.LIB_METHOD_SETARGVALUE, exception);
+                this.pTracer.trace(this, com.lornetro.x3.comm.protocol.CNodeArgTblString.LIB_METHOD_SETARGVALUE, exception);
             }
         }
 
@@ -147,7 +147,7 @@ namespace com.lornetro.x3.comm.protocol
             catch(System.Exception ex)
             {
                 var exception = ex;
-                this.pTracer.trace((object)this, com.lornetro.x3.comm.protocol.CNodeArgTblString.LIB_METHOD_SETARGVALUE, exception);
+                this.pTracer.trace(this, com.lornetro.x3.comm.protocol.CNodeArgTblString.LIB_METHOD_SETARGVALUE, exception);
                 throw;
             }
         }

@@ -128,7 +128,7 @@ namespace com.lornetro.x3.comm.protocol
                 com.lornetro.tracecli.CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
                 cTraceBuffer.appendMethodName("addStringedProperties");
                 cTraceBuffer.appendDescr("NbValues", count);
-                pTracer.trace((object)this, 9, cTraceBuffer);
+                pTracer.trace(this, 9, cTraceBuffer);
                 pTracer.pushTraceBuffer(cTraceBuffer);
             }
             if (count > 0)
@@ -442,7 +442,7 @@ namespace com.lornetro.x3.comm.protocol
             }
             catch (Exception exception)
             {
-                pTracer.trace((object)this, LIB_METHOD_SETEXTVALUE, exception);
+                pTracer.trace(this, LIB_METHOD_SETEXTVALUE, exception);
             }
         }
 

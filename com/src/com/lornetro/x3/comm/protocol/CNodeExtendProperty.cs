@@ -206,7 +206,7 @@ namespace com.lornetro.x3.comm.protocol
             }
             catch (Exception exception)
             {
-                pTracer.trace((object)this, LIB_METHOD_SETEXTVALUE, exception);
+                pTracer.trace(this, LIB_METHOD_SETEXTVALUE, exception);
             }
         }
 

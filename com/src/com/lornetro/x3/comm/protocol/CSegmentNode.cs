@@ -159,7 +159,7 @@ namespace com.lornetro.x3.comm.protocol
                     pNodeDefinition.getClientFunctionId()
                 });
                 pListOfArgs.addDescrInTB(popTraceBuffer);
-                pTracer.trace((object)this, 9, popTraceBuffer);
+                pTracer.trace(this, 9, popTraceBuffer);
                 // The borrowed trace buffer is returned to the tracer after use so that it can be
                 // reused.
                 pTracer.pushTraceBuffer(popTraceBuffer);
@@ -330,7 +330,7 @@ namespace com.lornetro.x3.comm.protocol
                     cTraceBuffer.appendDescr(LIB_LENGTH_TO_ADD, missing);
                     cTraceBuffer.appendDescr(LIB_READ_OFFSET, aReadOffset);
                     cTraceBuffer.appendDescr(LIB_LENGTH_TO_READ, aLenToRead);
-                    pTracer.trace((object)this, 9, cTraceBuffer);
+                    pTracer.trace(this, 9, cTraceBuffer);
                     pTracer.pushTraceBuffer(cTraceBuffer);
                 }
                 aLenToRead = missing;

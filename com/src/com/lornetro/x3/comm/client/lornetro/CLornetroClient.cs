@@ -317,7 +317,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				wTB = pTracer.popTraceBuffer();
 				wTB.appendConstructorName();
 				wTB.appendDescr("ResourcesLang", new string[] {getLornetroResources().getCurrentAdonxiLang()});
-				pTracer.trace((object) this, (short) (9), wTB);
+				pTracer.trace(this, (short) (9), wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			return ;
@@ -334,7 +334,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				wTB = pTracer.popTraceBuffer();
 				wTB.appendMethodName(LIB_METHOD_CONNECT);
 				wTB.appendDescr("OrderId", aLornetroReply.getOrderId());
-				pTracer.trace((object) this, (short) (1), wTB);
+				pTracer.trace(this, (short) (1), wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			try
@@ -451,7 +451,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 			com.lornetro.util.xml.CXmlFormater xmlFormater;
 			xmlFormater = new com.lornetro.util.xml.CXmlFormater();
 			wTB.append(LIB_XASA).append(xmlFormater.format(aSpgmElmt));
-			pTracer.trace((object) this, (short) (1), wTB);
+			pTracer.trace(this, (short) (1), wTB);
 			pTracer.pushTraceBuffer(wTB);
 			return ;
 		}
@@ -635,7 +635,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				wTB.appendDescr("Port", pLornetroContext.getX3ServerPort());
 				wTB.appendDescr("SessionWeight", aLornetroContext.getX3SessionWeight());
 				wTB.appendDescr("Lang", new string[] {aLornetroContext.getX3Language()});
-				pTracer.trace((object) this, (short) (1), wTB);
+				pTracer.trace(this, (short) (1), wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			// Clears the close exception left by an earlier session, so failure messages only
@@ -683,7 +683,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 					}
 					else
 					{
-						pTracer.trace((object) this, "status code=" + aLornetroReply.getStatus());
+						pTracer.trace(this, "status code=" + aLornetroReply.getStatus());
 						string mess = buildMessCantConnect(aLornetroContext, aLornetroReply.getMessage());
 						aLornetroReply.setStatusNOTOK(59, mess);
 					}
@@ -695,7 +695,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 						wTB2.append(LIB_CONNECT);
 						wTB2.appendDescr(LIB_ISOK, aLornetroReply.isOk());
 						wTB2.appendDescr(LIB_HASCONN, hasConnClient());
-						pTracer.trace((object) this, (short) (1), wTB2);
+						pTracer.trace(this, (short) (1), wTB2);
 						pTracer.pushTraceBuffer(wTB2);
 					}
 				}
@@ -727,7 +727,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 								setServerConnected((aLornetroReply.isOk() && !aLornetroReply.hasMessagesStop()?1:0) != 0);
 							else
 							{
-								pTracer.trace((object) this, "status code=" + aLornetroReply.getStatus());
+								pTracer.trace(this, "status code=" + aLornetroReply.getStatus());
 								string mess = buildMessCantConnect(aLornetroContext, aLornetroReply.getMessage());
 								aLornetroReply.setStatusNOTOK(59, mess);
 							}
@@ -747,7 +747,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 					wTB2.append(LIB_NOTCONNECTED);
 					wTB2.appendDescr(LIB_MESSAGE, new string[] {mess});
 					wTB2.appendDescr(LIB_EXCEPTION, new string[] {com.lornetro.util.CException.eMiniInString(whyException)});
-					pTracer.trace((object) this, (short) (1), wTB2);
+					pTracer.trace(this, (short) (1), wTB2);
 					pTracer.pushTraceBuffer(wTB2);
 				}
 				aLornetroReply.setStatusNOTOK(59, mess);
@@ -958,7 +958,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				{
 					wTB.append(LIB_FORCE_TIMEWAITMINI);
 				}
-				pTracer.trace((object) this, (short) (1), wTB);
+				pTracer.trace(this, (short) (1), wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			// ok stays false only when an exception other than CCommException escapes. Only that
@@ -982,7 +982,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 						wTB2.appendMethodName(LIB_METHOD_DECONNECT);
 						wTB2.append(LIB_DECONNECTED);
 						wTB2.appendDescr(LIB_ISOK, aLornetroReply.isOk());
-						pTracer.trace((object) this, (short) (1), wTB2);
+						pTracer.trace(this, (short) (1), wTB2);
 						pTracer.pushTraceBuffer(wTB2);
 					}
 				}
@@ -1087,7 +1087,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				wTB = pTracer.popTraceBuffer();
 				wTB.appendMethodName(LIB_METHOD_EXEC_SET_SESSIONSETTINGS);
 				wTB.appendDescr(LIB_NB_SETTINGS, size - 1);
-				pTracer.trace((object) this, (short) (9), wTB);
+				pTracer.trace(this, (short) (9), wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			int i = 1;
@@ -1102,7 +1102,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 					wTB2 = pTracer.popTraceBuffer();
 					wTB2.appendMethodName(LIB_METHOD_EXEC_SET_ONESESSIONSETTING);
 					wTB2.appendDescr(aStruct.getId(), new string[] {aStruct.getStrValue()});
-					pTracer.trace((object) this, (short) (9), wTB2);
+					pTracer.trace(this, (short) (9), wTB2);
 					pTracer.pushTraceBuffer(wTB2);
 				}
 				executeOneSessionSetting(aStruct, areply);
@@ -1147,7 +1147,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				wTB.appendMethodName(LIB_METHOD_EXEC_SET_HANGUP);
 				wTB.appendDescr("MaxTimeBeforeHangUp", pMaxTimeBeforeHangUp);
 				wTB.appendDescr("MaxTimeBeforeAutomaticHangUp", pMaxTimeBeforeAutomaticHangUp);
-				pTracer.trace((object) this, (short) (9), wTB);
+				pTracer.trace(this, (short) (9), wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			return CLornetroCallUiReply.OK;
@@ -1245,7 +1245,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				wTB = pTracer.popTraceBuffer();
 				wTB.appendMethodName(LIB_METHOD_EXEC_SET_TECHNOVERS);
 				wTB.appendDescr(LIB_NB_SETTINGS, aSize);
-				pTracer.trace((object) this, (short) (9), wTB);
+				pTracer.trace(this, (short) (9), wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			return ;
@@ -1261,7 +1261,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				wTB = pTracer.popTraceBuffer();
 				wTB.appendMethodName(LIB_METHOD_EXEC_SET_TECHNOVERS);
 				wTB.appendDescr(wId, new string[] {wValue});
-				pTracer.trace((object) this, (short) (9), wTB);
+				pTracer.trace(this, (short) (9), wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			return ;
@@ -1371,7 +1371,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				wTB.appendDescr("ChangedLornetroLang", changedLornetroLang != 0);
 				wTB.appendDescr("ChangedLornetroProfileId", changedLornetroProfileId != 0);
 				wTB.appendDescr("ChangedLornetroDate", changedLornetroDate != 0);
-				pTracer.trace((object) this, (short) (9), wTB);
+				pTracer.trace(this, (short) (9), wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			return ;
@@ -1541,7 +1541,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				wTB.append(LIB_GETUI);
 				wTB.appendDescr(keyParam, new string[] {value});
 				aSegmentNode.addDescrFullInTB(wTB, pTracer.getLevel());
-				pTracer.trace((object) this, (short) (9), wTB);
+				pTracer.trace(this, (short) (9), wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			com.lornetro.x3.comm.protocol.CSegmentReplyProperties remoteReply;
@@ -1593,7 +1593,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 					wTB.appendDescr("Path", new string[] {path});
 					wTB.appendDescr("Action", new string[] {actionId});
 					nodeExtendProperties.addDescrInTB(wTB);
-					pTracer.trace((object) this, (short) (9), wTB);
+					pTracer.trace(this, (short) (9), wTB);
 					pTracer.pushTraceBuffer(wTB);
 				}
 				if (isGlobalCallUi(actionId) || hasActiveRequest())
@@ -1675,7 +1675,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				wTB.appendMethodName(LIB_METHOD_LISTEN_ND_CLT);
 				wTB.append(aSegmentNode.getNodeIdInString());
 				aSegmentNode.addDescrFullInTB(wTB, pTracer.getLevel());
-				pTracer.trace((object) this, (short) (9), wTB);
+				pTracer.trace(this, (short) (9), wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			closeClient(true, (CCommException) null);
@@ -1694,7 +1694,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				wTB.appendMethodName(LIB_METHOD_LISTEN_NDSYSTEM);
 				wTB.append(aSegmentNode.getNodeIdInString());
 				aSegmentNode.addDescrFullInTB(wTB, pTracer.getLevel());
-				pTracer.trace((object) this, (short) (9), wTB);
+				pTracer.trace(this, (short) (9), wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			try
@@ -1715,7 +1715,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 					wTB = pTracer.popTraceBuffer();
 					wTB.appendMethodName(LIB_METHOD_LISTEN_NDSYSTEM);
 					wTB.appendDescr("runtimePort", (int) runtimePort);
-					pTracer.trace((object) this, (short) (9), wTB);
+					pTracer.trace(this, (short) (9), wTB);
 					pTracer.pushTraceBuffer(wTB);
 				}
 			}
@@ -1740,7 +1740,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 			wTB.appendMethodName(LIB_METHOD_NEWACTIVREQ);
 			wTB.appendDescr(LIB_NBPARAMS, aParams == null?- 1:aParams.size());
 			((com.lornetro.tracecli.ITraceDescriber) aRequest).addDescrInTB(wTB);
-			pTracer.trace((object) this, (short) (1), wTB);
+			pTracer.trace(this, (short) (1), wTB);
 			pTracer.pushTraceBuffer(wTB);
 			return ;
 		}
@@ -1763,7 +1763,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				// out the action id and that slot: size-2, or 0 when size is at most 1.
 				wTB.appendDescr(LIB_HASRESU, (aActionArgs.size() > 1 && aActionArgs.get(1) != null && aActionArgs.get(1) is string?1:0) != 0);
 				wTB.appendDescr(LIB_NB_ARGS, aActionArgs.size() <= 1?0:aActionArgs.size() - 2, aActionArgs.size());
-				pTracer.trace((object) this, (short) (1), wTB);
+				pTracer.trace(this, (short) (1), wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			return ;
@@ -1794,7 +1794,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				wtb = pTracer.popTraceBuffer();
 				wtb.appendMethodName(LIB_METHOD_REMOVEACTIVREQ);
 				wtb.appendDescr(LIB_HAS_ACTIVREQ, false);
-				pTracer.trace((object) this, (short) (1), wtb);
+				pTracer.trace(this, (short) (1), wtb);
 				pTracer.pushTraceBuffer(wtb);
 			}
 			return aLornetroReply;
@@ -1809,7 +1809,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 			wTB.appendMethodName(LIB_METHOD_SENDACTION);
 			wTB.append(LIB_REPLY);
 			aLornetroReply.addDescrInTB(wTB);
-			pTracer.trace((object) this, (short) (1), wTB);
+			pTracer.trace(this, (short) (1), wTB);
 			pTracer.pushTraceBuffer(wTB);
 			return ;
 		}
@@ -1842,7 +1842,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				pIsHangUpState = false;
 				if (pTracer.isTraceBufferOn())
 				{
-					pTracer.trace((object) this, "Inactive session state - SRV_CHAMP_SUIVANT don't send to server");
+					pTracer.trace(this, "Inactive session state - SRV_CHAMP_SUIVANT don't send to server");
 				}
 			}
 			else
@@ -1914,7 +1914,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 						wTB = pTracer.popTraceBuffer();
 						wTB.appendMethodName(LIB_METHOD_SENDACTION);
 						wTB.append(((com.lornetro.util.IDescriber) aRequest).toStringDescr());
-						pTracer.trace((object) this, (short) (1), wTB);
+						pTracer.trace(this, (short) (1), wTB);
 						pTracer.pushTraceBuffer(wTB);
 					}
 					((evtarix.x3.comm.protocol.client.IConnClientNode) (object) getConnClientNode()).razCounters();
@@ -1941,7 +1941,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 					// are thrown again.
 					java.lang.Exception e = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(caught, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
 					if (e == null) throw;
-					pTracer.trace((object) this, "sendAction", e);
+					pTracer.trace(this, "sendAction", e);
 					((com.lornetro.x3.comm.util.CCommReply) aLornetroReply).setStatusNOTOK(e);
 				}
 				aLornetroReply = removeActiveRequest(aLornetroReply);
@@ -2271,7 +2271,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 			{
 				wtb = pTracer.popTraceBuffer();
 				wtb.appendMethodName("release");
-				pTracer.trace((object) this, (short) (9), wtb);
+				pTracer.trace(this, (short) (9), wtb);
 				pTracer.pushTraceBuffer(wtb);
 			}
 			try
@@ -2289,7 +2289,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 			catch (System.Exception caught)
 			{
 				System.Exception e = IKVM.Runtime.ByteCodeHelper.MapException<System.Exception>(caught, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				pTracer.trace((object) this, "release", e);
+				pTracer.trace(this, "release", e);
 				return ;
 			}
 		}
@@ -2349,7 +2349,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				wTB.appendMethodName(LIB_METHOD_SEND_ACTION_EXECTUNC);
 				wTB.appendDescr(LIB_FUNCTION_ID, aFunctionId);
 				wTB.appendDescr(LIB_FUNCTION_PARAM, new string[] {aFunctionParam});
-				pTracer.trace((object) this, (short) (1), wTB);
+				pTracer.trace(this, (short) (1), wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
             CLornetroReply aLornetroReply = new CLornetroReply(pTracer, 1076, 1);

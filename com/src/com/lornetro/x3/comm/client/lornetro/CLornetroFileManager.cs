@@ -269,7 +269,7 @@ namespace com.lornetro.x3.comm.client.lornetro
                         aTempFilePath});
             traceBuffer.appendDescr("RemoteSadFsqFile:", new string[] {
                         aRemoteSadFsqFile});
-            pTracer.trace((object)this, 9, traceBuffer);
+            pTracer.trace(this, 9, traceBuffer);
             pTracer.pushTraceBuffer(traceBuffer);
         }
         
@@ -481,7 +481,7 @@ namespace com.lornetro.x3.comm.client.lornetro
                 traceBuffer.appendMethodName(aMethod);
                 traceBuffer.append(aStep);
                 aCommReply.addDescrInTB(traceBuffer);
-                pTracer.trace((object)this, 9, traceBuffer);
+                pTracer.trace(this, 9, traceBuffer);
                 pTracer.pushTraceBuffer(traceBuffer);
             }
         }

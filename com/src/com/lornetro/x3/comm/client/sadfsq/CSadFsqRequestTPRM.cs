@@ -95,7 +95,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
                     buffer.appendMethodName("readReplyA");
                     buffer.appendDescr("Result", getResult());
                     buffer.appendDescr(this.infoIdToString(), this.pInfo);
-                    base.pTracer.trace((object)this, 1, buffer);
+                    base.pTracer.trace(this, 1, buffer);
                     base.pTracer.pushTraceBuffer(buffer);
                 }
                 // On success the value is returned to the caller as its decimal string, and the

@@ -170,7 +170,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			com.lornetro.tracecli.CTraceBuffer buffer = pTracer.popTraceBuffer();
 			buffer.appendMethodName("setNumFile");
 			buffer.appendDescr("pNumFile", pNumFile);
-			pTracer.trace((object) this, (sbyte) 9, buffer);
+			pTracer.trace(this, (sbyte) 9, buffer);
 			pTracer.pushTraceBuffer(buffer);
 		}
 
@@ -184,7 +184,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			com.lornetro.tracecli.CTraceBuffer buffer = pTracer.popTraceBuffer();
 			buffer.appendMethodName("setFileSize");
 			buffer.appendDescr("FileSize", pFileSize);
-			pTracer.trace((object) this, (sbyte) 9, buffer);
+			pTracer.trace(this, (sbyte) 9, buffer);
 			pTracer.pushTraceBuffer(buffer);
 		}
 

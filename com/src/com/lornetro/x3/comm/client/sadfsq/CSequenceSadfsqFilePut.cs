@@ -201,7 +201,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 					buffer.appendDescr("FileSize", getFileSize());
 					buffer.appendDescr("WritedLength", pWritedLength);
 					buffer.appendDescr("NextOrder", new string[]{order2String(nextOrder)});
-					pTracer.trace((object) this, (sbyte) 1, buffer);
+					pTracer.trace(this, (sbyte) 1, buffer);
 					pTracer.pushTraceBuffer(buffer);
 				}
 				return nextOrder;

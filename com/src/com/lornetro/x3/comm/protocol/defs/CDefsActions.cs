@@ -224,7 +224,7 @@ namespace com.lornetro.x3.comm.protocol.defs
 			{
 				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
 				cTraceBuffer.appendConstructorName();
-				aTracer.trace((object)this, 1, cTraceBuffer);
+				aTracer.trace(this, 1, cTraceBuffer);
 				aTracer.pushTraceBuffer(cTraceBuffer);
 			}
 		}
@@ -257,7 +257,7 @@ namespace com.lornetro.x3.comm.protocol.defs
 				{
 					aActionDefinition.getLib()
 				});
-				pTracer.trace((object)this, 9, cTraceBuffer);
+				pTracer.trace(this, 9, cTraceBuffer);
 				pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			// A definition with a duplicate id silently replaces the earlier one. Entries are

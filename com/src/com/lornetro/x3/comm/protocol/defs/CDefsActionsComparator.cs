@@ -50,6 +50,6 @@ namespace com.lornetro.x3.comm.protocol.defs
 			return compare((Map.Entry)obj, (Map.Entry)obj2);
 		}
 
-		bool Comparator.equals(object _0020object) => java.lang.Object.instancehelper_equals((object)this, _0020object);
+		bool Comparator.equals(object aObject) => java.lang.Object.instancehelper_equals(this, aObject);
 	}
 }

@@ -23,7 +23,7 @@ namespace com.lornetro.x3.comm.server.lornetro
                 return;
             CTraceBuffer aTracerBuffer = this.pTracer.popTraceBuffer();
             aTracerBuffer.appendConstructorName();
-            this.pTracer.trace((object) this, 9, aTracerBuffer);
+            this.pTracer.trace(this, 9, aTracerBuffer);
             this.pTracer.pushTraceBuffer(aTracerBuffer);
         }
     }

@@ -43,14 +43,14 @@ namespace com.lornetro.x3.comm.util.pool
 			global::java.util.Stack stackLock;
 			// The lock is the stack object itself, kept in a local so that Exit releases the same
 			// object that was entered.
-			global::System.Threading.Monitor.Enter((object)(stackLock = pStack));
+			global::System.Threading.Monitor.Enter(stackLock = pStack);
 			try
 			{
-				pStack.push((object)aPoolElem);
+				pStack.push(aPoolElem);
 			}
 			finally
 			{
-				global::System.Threading.Monitor.Exit((object)stackLock);
+				global::System.Threading.Monitor.Exit(stackLock);
 			}
 		}
 
@@ -63,7 +63,7 @@ namespace com.lornetro.x3.comm.util.pool
 		public virtual global::com.lornetro.x3.comm.client.lornetro.pool.CPoolObjectBase getElem()
 		{
 			global::java.util.Stack stackLock;
-			global::System.Threading.Monitor.Enter((object)(stackLock = pStack));
+			global::System.Threading.Monitor.Enter(stackLock = pStack);
 			global::com.lornetro.x3.comm.client.lornetro.pool.CPoolObjectBase elem;
 			try
 			{
@@ -88,7 +88,7 @@ namespace com.lornetro.x3.comm.util.pool
 			}
 			finally
 			{
-				global::System.Threading.Monitor.Exit((object)stackLock);
+				global::System.Threading.Monitor.Exit(stackLock);
 			}
 			return elem;
 		}
@@ -109,7 +109,7 @@ namespace com.lornetro.x3.comm.util.pool
 			pNbEmptyWhenPop = 0;
 			pTracer = aTracer;
 			pStack = new global::java.util.Stack();
-			global::System.GC.KeepAlive((object)this);
+			global::System.GC.KeepAlive(this);
 		}
 
 		/// <summary>
@@ -131,7 +131,7 @@ namespace com.lornetro.x3.comm.util.pool
 			pNbElem = 0;
 			pNbEmptyWhenPop = 0;
 			pStack = new global::java.util.Stack();
-			global::System.GC.KeepAlive((object)this);
+			global::System.GC.KeepAlive(this);
 		}
 
 		[global::IKVM.Attributes.SignatureAttribute("()Ljava/util/Stack<Lcom/lornetro/x3/comm/client/lornetro/pool/CPoolObjectBase;>;")]

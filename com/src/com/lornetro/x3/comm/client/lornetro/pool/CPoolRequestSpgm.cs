@@ -95,7 +95,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			{
 				CPoolRequestFlushAdx wCPoolRequestFlushAdx = new CPoolRequestFlushAdx(pFather, base.getId());
 				wCPoolRequestFlushAdx.setEntry(getEntry());
-				getTracer().trace((object)this, "CALL for SData FluxAdx");
+				getTracer().trace(this, "CALL for SData FluxAdx");
 				aPoolAckCalls.addLILO(wCPoolRequestFlushAdx.buildAckCall());
 			}
 			// A CPoolClientSafeV2 entry can run this request only when isSsoXtend() is true;

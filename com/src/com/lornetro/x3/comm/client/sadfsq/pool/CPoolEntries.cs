@@ -372,7 +372,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
         CTraceBuffer traceBuffer = this.pTracer.popTraceBuffer();
         traceBuffer.appendMethodName("getDefDom");
         traceBuffer.append(new CXmlFormater().format(((CLDomNode) dom).serialize(CLDomOutputFormat.getOutputFormatForSubTree())));
-        this.pTracer.trace((object) this, 9, traceBuffer);
+        this.pTracer.trace(this, 9, traceBuffer);
         this.pTracer.pushTraceBuffer(traceBuffer);
       }
       return dom;
@@ -413,7 +413,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
         CTraceBuffer traceBuffer = this.pTracer.popTraceBuffer();
         traceBuffer.appendMethodName("setOnError");
         traceBuffer.appendDescr("nbEntries", this.getEntries().size());
-        this.pTracer.trace((object) this, 9, traceBuffer);
+        this.pTracer.trace(this, 9, traceBuffer);
         this.pTracer.pushTraceBuffer(traceBuffer);
       }
       this.getEntries().setOnError();
@@ -441,7 +441,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
         CTraceBuffer traceBuffer = this.pTracer.popTraceBuffer();
         traceBuffer.appendMethodName("startSynchrone");
         traceBuffer.appendDescr(ATTR_STATE, this.getStateInString());
-        this.pTracer.trace((object) this, 9, traceBuffer);
+        this.pTracer.trace(this, 9, traceBuffer);
         this.pTracer.pushTraceBuffer(traceBuffer);
       }
       // A synchronous start is only allowed from stopped. A pool group that is starting, started,
@@ -473,7 +473,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
         traceBuffer.appendDescr("timeOut", num1);
         traceBuffer.appendDescr("initialNbEntries", initialNbEntries);
         traceBuffer.appendDescr("SequenceTimeOut", poolSequenceTimeOut);
-        this.pTracer.trace((object) this, 9, traceBuffer);
+        this.pTracer.trace(this, 9, traceBuffer);
         this.pTracer.pushTraceBuffer(traceBuffer);
       }
       return true;
@@ -486,7 +486,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
         CTraceBuffer traceBuffer = this.pTracer.popTraceBuffer();
         traceBuffer.appendMethodName("stopSynchrone");
         traceBuffer.appendDescr(ATTR_STATE, this.getStateInString());
-        this.pTracer.trace((object) this, 9, traceBuffer);
+        this.pTracer.trace(this, 9, traceBuffer);
         this.pTracer.pushTraceBuffer(traceBuffer);
       }
       this.stop();
@@ -498,7 +498,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
         CTraceBuffer traceBuffer = this.pTracer.popTraceBuffer();
         traceBuffer.appendMethodName("stopSynchrone");
         traceBuffer.appendDescr("duration", cstateWaiter.getDuration());
-        this.pTracer.trace((object) this, 9, traceBuffer);
+        this.pTracer.trace(this, 9, traceBuffer);
         this.pTracer.pushTraceBuffer(traceBuffer);
       }
       return true;

@@ -68,7 +68,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 				traceBuffer.appendMethodName("execWaiting");
 				traceBuffer.appendDescr("duration", this.pDuration);
 				traceBuffer.appendDescr("timeWaitMax", this.pTimeWaitMax);
-				this.pTracer.trace((object) this, 9, traceBuffer);
+				this.pTracer.trace(this, 9, traceBuffer);
 				this.pTracer.pushTraceBuffer(traceBuffer);
 			}
 		}
