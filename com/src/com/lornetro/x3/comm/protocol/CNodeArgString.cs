@@ -47,30 +47,30 @@ namespace com.lornetro.x3.comm.protocol
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 106, 97, 67, 163, byte.MaxValue, 1, 73, 227, 57, 162, 146, 105, 201, 169, 145, 105, 110, 120, 116, 111, 112, 201 })]
 		internal static int getSerializedLengthUTF8([In][Out] ITracer aTracer, bool aTraceThisArgOn, [In][Out] string aValue)
 		{
-			int num = 0;
+			int serializedLength = 0;
 			try
 			{
-				num = java.lang.String.instancehelper_getBytes(aValue, "UTF-8").Length;
+				serializedLength = java.lang.String.instancehelper_getBytes(aValue, "UTF-8").Length;
 			}
 			catch (global::System.Exception ex)
 			{
 				global::System.Exception e = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 				aTracer.trace(ClassLiteral<CNodeArgString>.Value, "getStringLengthWhenUTF8", e);
 				aValue = global::java.lang.Throwable.instancehelper_getMessage(e);
-				num = java.lang.String.instancehelper_getBytes(aValue).Length;
+				serializedLength = java.lang.String.instancehelper_getBytes(aValue).Length;
 			}
-			num += STRING_HEADER_UTF8_LENGTH;
+			serializedLength += STRING_HEADER_UTF8_LENGTH;
 			if (aTraceThisArgOn && aTracer.traceLevelFilter(10))
 			{
 				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("getSerializedLengthUTF8");
 				cTraceBuffer.appendDescr("aValue", new string[] { aValue });
 				cTraceBuffer.appendDescr("aValue.length", java.lang.String.instancehelper_length(aValue));
-				cTraceBuffer.appendDescr("wSerializedStringLength", num);
+				cTraceBuffer.appendDescr("wSerializedStringLength", serializedLength);
 				aTracer.trace(ClassLiteral<CNodeArgString>.Value, 9, cTraceBuffer);
 				aTracer.pushTraceBuffer(cTraceBuffer);
 			}
-			return num;
+			return serializedLength;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 126, 66, 163, 252, 72, 227, 58, 162, 146, 136 })]
@@ -119,16 +119,16 @@ namespace com.lornetro.x3.comm.protocol
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 58, 98, 106, 132, 199, 105, 165, 159, 12, 131 })]
 		internal static string loadStringUTF16([In][Out] byte[] aStream, int aOffset, int aNbBytesOfArg)
 		{
-			int num = CBytesFacilities.unsignedByteToInt(aStream[aOffset]);
-			if (num == 0)
+			int lengthByte = CBytesFacilities.unsignedByteToInt(aStream[aOffset]);
+			if (lengthByte == 0)
 			{
 				return "";
 			}
-			int aOffset2 = aOffset + CBytesFacilities.LEN_OF_BYTE;
-			int aNbBytes = aNbBytesOfArg - 2;
+			int stringOffset = aOffset + CBytesFacilities.LEN_OF_BYTE;
+			int nbBytes = aNbBytesOfArg - 2;
 			try
 			{
-				return java.lang.String.newhelper(aStream, aOffset2, aNbBytes, "UTF-16BE");
+				return java.lang.String.newhelper(aStream, stringOffset, nbBytes, "UTF-16BE");
 			}
 			catch (global::System.Exception ex)
 			{
@@ -171,16 +171,16 @@ namespace com.lornetro.x3.comm.protocol
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 43, 65, 73, 163, byte.MaxValue, 1, 70, 227, 60, 130, 105, 201, 148, 105, 110, 121, 117, 112, 112, 111, 112, 201, 110, 113 })]
 		internal static int serializeStringUTF8([In][Out] ITracer aTracer, bool aTraceThisArgOn, [In][Out] byte[] aStream, int aOffset, [In][Out] string aValue)
 		{
-			byte[] array = null;
+			byte[] bytes = null;
 			try
 			{
-				array = java.lang.String.instancehelper_getBytes(aValue, "UTF-8");
+				bytes = java.lang.String.instancehelper_getBytes(aValue, "UTF-8");
 			}
 			catch (global::System.Exception ex)
 			{
 				global::System.Exception e = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 				aValue = CException.eMiniInString(e);
-				array = java.lang.String.instancehelper_getBytes(aValue);
+				bytes = java.lang.String.instancehelper_getBytes(aValue);
 			}
 			if (aTraceThisArgOn && aTracer.traceLevelFilter(10))
 			{
@@ -188,30 +188,30 @@ namespace com.lornetro.x3.comm.protocol
 				cTraceBuffer.appendMethodName("serializeStringUTF8");
 				cTraceBuffer.appendDescr("aValue", new string[] { aValue });
 				cTraceBuffer.appendDescr("aValue.length", java.lang.String.instancehelper_length(aValue));
-				cTraceBuffer.appendDescr("SerializedLength", array.Length);
+				cTraceBuffer.appendDescr("SerializedLength", bytes.Length);
 				cTraceBuffer.appendDescr("BufferSize", aStream.Length);
 				cTraceBuffer.appendDescr(OFFSET_LIB, aOffset);
 				aTracer.trace(ClassLiteral<CNodeArgString>.Value, 9, cTraceBuffer);
 				aTracer.pushTraceBuffer(cTraceBuffer);
 			}
-			aOffset = CBytesFacilities.appendShortInBuffer(aStream, aOffset, array.Length + 2);
+			aOffset = CBytesFacilities.appendShortInBuffer(aStream, aOffset, bytes.Length + 2);
 			aOffset = CBytesFacilities.appendShortInBuffer(aStream, aOffset, java.lang.String.instancehelper_length(aValue));
-			return CBytesFacilities.appendBytesInBuffer(aStream, aOffset, array);
+			return CBytesFacilities.appendBytesInBuffer(aStream, aOffset, bytes);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 33, 65, 73, 163, byte.MaxValue, 1, 70, 227, 60, 130, 105, 201, 148, 105, 110, 121, 117, 112, 112, 111, 112, 201, 113, 107, 139 })]
 		internal static int serializeStringUTF16BE([In][Out] ITracer aTracer, bool aTraceThisArgOn, [In][Out] byte[] aStream, int aOffset, [In][Out] string aValue)
 		{
-			byte[] array = null;
+			byte[] bytes = null;
 			try
 			{
-				array = java.lang.String.instancehelper_getBytes(aValue, "UTF-16BE");
+				bytes = java.lang.String.instancehelper_getBytes(aValue, "UTF-16BE");
 			}
 			catch (global::System.Exception ex)
 			{
 				global::System.Exception e = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 				aValue = CException.eMiniInString(e);
-				array = java.lang.String.instancehelper_getBytes(aValue);
+				bytes = java.lang.String.instancehelper_getBytes(aValue);
 			}
 			if (aTraceThisArgOn && aTracer.traceLevelFilter(10))
 			{
@@ -219,14 +219,14 @@ namespace com.lornetro.x3.comm.protocol
 				cTraceBuffer.appendMethodName("serializeStringUTF16");
 				cTraceBuffer.appendDescr("aValue", new string[] { aValue });
 				cTraceBuffer.appendDescr("aValue.length", java.lang.String.instancehelper_length(aValue));
-				cTraceBuffer.appendDescr("SerializedLength", array.Length);
+				cTraceBuffer.appendDescr("SerializedLength", bytes.Length);
 				cTraceBuffer.appendDescr("BufferSize", aStream.Length);
 				cTraceBuffer.appendDescr(OFFSET_LIB, aOffset);
 				aTracer.trace(ClassLiteral<CNodeArgString>.Value, 9, cTraceBuffer);
 				aTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			aOffset = CBytesFacilities.appendByteInBuffer(aStream, aOffset, java.lang.String.instancehelper_length(aValue));
-			aOffset = CBytesFacilities.appendBytesInBuffer(aStream, aOffset, array);
+			aOffset = CBytesFacilities.appendBytesInBuffer(aStream, aOffset, bytes);
 			aOffset = CBytesFacilities.appendShortInBuffer(aStream, aOffset, 0);
 			return aOffset;
 		}
@@ -287,30 +287,30 @@ namespace com.lornetro.x3.comm.protocol
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 118, 65, 67, 163, byte.MaxValue, 1, 73, 227, 57, 162, 146, 105, 169, 169, 145, 105, 110, 120, 116, 111, 112, 201 })]
 		internal static int getSerializedLengthUTF16BE([In][Out] ITracer aTracer, bool aTraceThisArgOn, [In][Out] string aValue)
 		{
-			int num = 0;
+			int serializedLength = 0;
 			try
 			{
-				num = java.lang.String.instancehelper_getBytes(aValue, "UTF-16BE").Length;
+				serializedLength = java.lang.String.instancehelper_getBytes(aValue, "UTF-16BE").Length;
 			}
 			catch (global::System.Exception ex)
 			{
 				global::System.Exception e = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 				aTracer.trace(ClassLiteral<CNodeArgString>.Value, "getSerializedLengthUTF16", e);
 				aValue = global::java.lang.Throwable.instancehelper_getMessage(e);
-				num = java.lang.String.instancehelper_getBytes(aValue).Length;
+				serializedLength = java.lang.String.instancehelper_getBytes(aValue).Length;
 			}
-			num += STRING_HEADER_UTF16_LENGTH;
+			serializedLength += STRING_HEADER_UTF16_LENGTH;
 			if (aTraceThisArgOn && aTracer.traceLevelFilter(10))
 			{
 				CTraceBuffer cTraceBuffer = aTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("getSerializedLengthUTF16BE");
 				cTraceBuffer.appendDescr("aValue", new string[] { aValue });
 				cTraceBuffer.appendDescr("aValue.length", java.lang.String.instancehelper_length(aValue));
-				cTraceBuffer.appendDescr("wSerializedStringLength", num);
+				cTraceBuffer.appendDescr("wSerializedStringLength", serializedLength);
 				aTracer.trace(ClassLiteral<CNodeArgString>.Value, 9, cTraceBuffer);
 				aTracer.pushTraceBuffer(cTraceBuffer);
 			}
-			return num;
+			return serializedLength;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(135)]
@@ -328,8 +328,8 @@ namespace com.lornetro.x3.comm.protocol
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 64, 130, 138 })]
 		internal static string loadStringUTF16([In][Out] byte[] aStream, int aOffset)
 		{
-			int num = CBytesFacilities.unsignedByteToInt(aStream[aOffset]);
-			return loadStringUTF16(aStream, aOffset, (num + 1) * CCharFacilities.LEN_OF_CHAR_UTF16BE);
+			int lengthByte = CBytesFacilities.unsignedByteToInt(aStream[aOffset]);
+			return loadStringUTF16(aStream, aOffset, (lengthByte + 1) * CCharFacilities.LEN_OF_CHAR_UTF16BE);
 		}
 
 		[LineNumberTable(new byte[] { 159, 135, 66, 203, 203, 209 })]

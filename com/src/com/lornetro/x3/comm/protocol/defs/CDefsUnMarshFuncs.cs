@@ -105,13 +105,13 @@ namespace com.lornetro.x3.comm.protocol.defs
 		{
 			// Starting size guess for the description buffer; each definition adds its own length
 			// to it.
-			int num = 32;
+			int len = 32;
 			global::java.util.Enumeration enumeration = this.elements();
 			while (enumeration.hasMoreElements())
 			{
-				num += ((global::com.lornetro.util.IDescriber)enumeration.nextElement()).getLengthOfDescr();
+				len += ((global::com.lornetro.util.IDescriber)enumeration.nextElement()).getLengthOfDescr();
 			}
-			return num;
+			return len;
 		}
 
 		[LineNumberTable(new byte[]
@@ -122,20 +122,20 @@ namespace com.lornetro.x3.comm.protocol.defs
 		public virtual global::java.lang.StringBuilder addDescrInSB(global::java.lang.StringBuilder aSB)
 		{
 			global::com.lornetro.util.CStringFacilities.addInStringDescr(aSB, "nb", this.size());
-			int num = 0;
+			int idx = 0;
 			try
 			{
 				global::java.util.Iterator iterator = this.entrySet().iterator();
 				while (iterator.hasNext())
 				{
 					global::java.util.Map.Entry entry = (global::java.util.Map.Entry)iterator.next();
-					global::com.lornetro.util.CStringFacilities.addInStringDescr(aSB, global::java.lang.String.valueOf(num), (global::com.lornetro.util.IDescriber)entry.getValue());
-					num++;
+					global::com.lornetro.util.CStringFacilities.addInStringDescr(aSB, global::java.lang.String.valueOf(idx), (global::com.lornetro.util.IDescriber)entry.getValue());
+					idx++;
 				}
 			}
 			catch (global::System.Exception ex)
 			{
-				global::com.lornetro.util.CStringFacilities.addInStringDescr(aSB, global::java.lang.String.valueOf(num), new global::java.lang.StringBuilder().append(global::com.lornetro.util.CStringFacilities.getClasseName(ex.GetType())).append(" : ").append(ex.Message).toString());
+				global::com.lornetro.util.CStringFacilities.addInStringDescr(aSB, global::java.lang.String.valueOf(idx), new global::java.lang.StringBuilder().append(global::com.lornetro.util.CStringFacilities.getClasseName(ex.GetType())).append(" : ").append(ex.Message).toString());
 			}
 			return aSB;
 		}
@@ -156,16 +156,16 @@ namespace com.lornetro.x3.comm.protocol.defs
 			// Walks elements() in hash order, unlike addDescrInSB, which goes through the sorted
 			// entrySet.
 			global::java.util.Enumeration enumeration = this.elements();
-			int num = 0;
+			int nbWritten = 0;
 			while (enumeration.hasMoreElements())
 			{
-				num++;
+				nbWritten++;
 				// Puts a newline between definitions only, so there is none before the first one.
-				if (num > 1)
+				if (nbWritten > 1)
 				{
 					stringBuilder.append('\n');
 				}
-				stringBuilder.append("<!-- ").append(num).append(" -->");
+				stringBuilder.append("<!-- ").append(nbWritten).append(" -->");
 				((global::com.lornetro.x3.comm.protocol.defs.CDefUnMarshFunc)enumeration.nextElement()).addXmlViewInBuffer(stringBuilder);
 			}
 			stringBuilder.append('<').append('/').append("defsunmarsh").append('>');
@@ -249,19 +249,19 @@ namespace com.lornetro.x3.comm.protocol.defs
 		public virtual global::com.lornetro.tracecli.CTraceBuffer addDescrInTB(global::com.lornetro.tracecli.CTraceBuffer aTB)
 		{
 			aTB.appendDescr("nb", this.size());
-			int num = 0;
+			int idx = 0;
 			try
 			{
 				global::java.util.Enumeration enumeration = this.elements();
 				while (enumeration.hasMoreElements())
 				{
-					aTB.appendDescr(global::java.lang.String.valueOf(num), (global::com.lornetro.tracecli.ITraceDescriber)enumeration.nextElement());
-					num++;
+					aTB.appendDescr(global::java.lang.String.valueOf(idx), (global::com.lornetro.tracecli.ITraceDescriber)enumeration.nextElement());
+					idx++;
 				}
 			}
 			catch (global::System.Exception ex)
 			{
-				aTB.appendDescr(global::java.lang.String.valueOf(num), new string[]
+				aTB.appendDescr(global::java.lang.String.valueOf(idx), new string[]
 				{
 					new global::java.lang.StringBuilder().append(global::com.lornetro.util.CStringFacilities.getClasseName(ex.GetType())).append(" : ").append(ex.Message).toString()
 				});
@@ -277,13 +277,13 @@ namespace com.lornetro.x3.comm.protocol.defs
 		{
 			// Capacity guess for XML output, built the same way as getLengthOfDescr: 32 plus each
 			// definition's own XML length.
-			int num = 32;
+			int len = 32;
 			global::java.util.Enumeration enumeration = this.elements();
 			while (enumeration.hasMoreElements())
 			{
-				num += ((global::com.lornetro.x3.comm.protocol.defs.CDefUnMarshFunc)enumeration.nextElement()).getLengthOfXml();
+				len += ((global::com.lornetro.x3.comm.protocol.defs.CDefUnMarshFunc)enumeration.nextElement()).getLengthOfXml();
 			}
-			return num;
+			return len;
 		}
 
 		[LineNumberTable(261)]

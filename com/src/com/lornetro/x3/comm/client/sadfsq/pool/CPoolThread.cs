@@ -52,34 +52,33 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string buildThreadName()
 		{
-			StringBuilder text = new StringBuilder();
-			text.append("X3_PoolSadfq");
-			text.append('_');
-			text.append(getThreadWhat());
-			text.append('_');
-			text.append(getId());
-			text.append('_');
-			text.append(java.lang.System.nanoTime());
-			return text.toString();
+			StringBuilder threadName = new StringBuilder();
+			threadName.append("X3_PoolSadfq");
+			threadName.append('_');
+			threadName.append(getThreadWhat());
+			threadName.append('_');
+			threadName.append(getId());
+			threadName.append('_');
+			threadName.append(java.lang.System.nanoTime());
+			return threadName.toString();
 		}
 
 		[LineNumberTable(new byte[] { 159, 103, 162, 109, 127, 2, 114 })]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string getThreadWhat()
 		{
-			string text = java.lang.Object.instancehelper_getClass(this).getSimpleName();
+			string what = java.lang.Object.instancehelper_getClass(this).getSimpleName();
 			// The prefix is stripped only when the simple name is longer than "CPoolThread"
 			// itself. A class named exactly CPoolThread keeps its full name, so the name part is
 			// never empty.
-			bool flag = java.lang.String.instancehelper_indexOf(text, "CPoolThread") > -1 && text.Length > "CPoolThread".Length;
-			if (flag)
+			if (java.lang.String.instancehelper_indexOf(what, "CPoolThread") > -1 && what.Length > "CPoolThread".Length)
 			{
 				// Substring starts at the prefix length, which assumes the prefix begins the name.
 				// It is found by indexOf anywhere, so a name with the prefix in the middle loses
 				// its first characters instead.
-				text = text.Substring("CPoolThread".Length);
+				what = what.Substring("CPoolThread".Length);
 			}
-			return text;
+			return what;
 		}
 
 		[LineNumberTable(202)]
@@ -241,8 +240,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			// This throttles periodic traces: with aDelay 20000 and the last trace at t=0, the
 			// next one is written only once more than 20 s have passed. A delay of 0 or below
 			// turns the trace off.
-			bool flag = pTracer.traceModuleFilter("thread") && aDelay > 0L && java.lang.System.currentTimeMillis() - pLastTraceRunnibng > aDelay;
-			if (flag)
+			if (pTracer.traceModuleFilter("thread") && aDelay > 0L && java.lang.System.currentTimeMillis() - pLastTraceRunnibng > aDelay)
 			{
 				// The timestamp is taken only when a trace is written, so skipped calls do not
 				// push the next trace further back.

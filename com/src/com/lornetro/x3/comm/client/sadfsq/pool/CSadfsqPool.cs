@@ -109,17 +109,17 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 				StringBuilder stringBuilder = new StringBuilder();
 				if (size() > 0)
 				{
-					int num = 0;
+					int nbWritten = 0;
 					Enumeration enumeration = elements();
 					while (enumeration.hasMoreElements())
 					{
 						CPoolEntries cPoolEntries = (CPoolEntries)enumeration.nextElement();
-						if (num > 0)
+						if (nbWritten > 0)
 						{
 							stringBuilder.append(',');
 						}
 						stringBuilder.append(cPoolEntries.getId());
-						num++;
+						nbWritten++;
 					}
 				}
 				return stringBuilder.toString();
@@ -136,19 +136,19 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 				// The array is sized from the owner's map count and filled from the owner's map.
 				// With 3 sets, the ids go into slots 0 to 2 in enumeration order, which is not
 				// definition order.
-				string[] array = new string[pOwner.getNbEntries()];
-				if (array.Length > 0)
+				string[] ids = new string[pOwner.getNbEntries()];
+				if (ids.Length > 0)
 				{
-					int num = 0;
+					int idx = 0;
 					Enumeration enumeration = pOwner.pPoolEntriesMap.elements();
 					while (enumeration.hasMoreElements())
 					{
 						CPoolEntries cPoolEntries = (CPoolEntries)enumeration.nextElement();
-						array[num] = cPoolEntries.getId();
-						num++;
+						ids[idx] = cPoolEntries.getId();
+						idx++;
 					}
 				}
-				return array;
+				return ids;
 			}
 
 			[LineNumberTable(new byte[]
@@ -160,17 +160,17 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			{
 				// Total client count across all sets. Sets holding 3 and 4 clients give 7, and an
 				// empty map gives 0.
-				int num = 0;
+				int total = 0;
 				if (size() > 0)
 				{
 					Enumeration enumeration = elements();
 					while (enumeration.hasMoreElements())
 					{
 						CPoolEntries cPoolEntries = (CPoolEntries)enumeration.nextElement();
-						num += cPoolEntries.size();
+						total += cPoolEntries.size();
 					}
 				}
-				return num;
+				return total;
 			}
 
 			[LineNumberTable(159)]
@@ -887,8 +887,8 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 					throw;
 				}
 				CPoolResources poolResources = getPoolResources();
-				string text = poolResources.getMessage("error.adm.cant.start", new object[1] { getId() });
-				return new StringBuilder().append(text).append(' ').append(CException.eMiniInString(mappedEx)).toString();
+				string message = poolResources.getMessage("error.adm.cant.start", new object[1] { getId() });
+				return new StringBuilder().append(message).append(' ').append(CException.eMiniInString(mappedEx)).toString();
 			}
 		}
 
@@ -914,8 +914,8 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 					throw;
 				}
 				CPoolResources poolResources = getPoolResources();
-				string text = poolResources.getMessage("error.adm.cant.start", new object[1] { getId() });
-				return new StringBuilder().append(text).append(' ').append(CException.eMiniInString(mappedEx)).toString();
+				string message = poolResources.getMessage("error.adm.cant.start", new object[1] { getId() });
+				return new StringBuilder().append(message).append(' ').append(CException.eMiniInString(mappedEx)).toString();
 			}
 		}
 
