@@ -125,19 +125,19 @@ namespace com.lornetro.x3.comm.protocol
 		
 		private string buildExceptionMessage(string aMessage, System.Exception aError)
 		{
-			StringBuilder text = new StringBuilder(128);
-			text.append(aMessage);
-			text.append('(');
+			StringBuilder messageBuilder = new StringBuilder(128);
+			messageBuilder.append(aMessage);
+			messageBuilder.append('(');
 			// The connection description goes inside the parentheses, e.g. "Can't open
 			// socket.(Host...Port...). <class>.<message>".
-			addDescrInSB(text);
-			text.append(')');
-			text.append('.');
-			text.append(' ');
-			text.append(com.lornetro.util.CStringFacilities.getClasseName(aError.getClass()));
-			text.append('.');
-			text.append(aError.getLocalizedMessage());
-			return text.ToString();
+			addDescrInSB(messageBuilder);
+			messageBuilder.append(')');
+			messageBuilder.append('.');
+			messageBuilder.append(' ');
+			messageBuilder.append(com.lornetro.util.CStringFacilities.getClasseName(aError.getClass()));
+			messageBuilder.append('.');
+			messageBuilder.append(aError.getLocalizedMessage());
+			return messageBuilder.ToString();
 		}
 		
 		public virtual InetAddress verifyAddress(string aHostName)

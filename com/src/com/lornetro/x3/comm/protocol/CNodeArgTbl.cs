@@ -71,14 +71,14 @@ namespace com.lornetro.x3.comm.protocol
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 118, 66, 99, 106, 101, 138, 111, 135 })]
 		internal virtual StringBuilder addValueInSB([In][Out] StringBuilder aSB)
 		{
-			int num = 0;
-			for (; num < pNbElement; num++)
+			int idx = 0;
+			for (; idx < pNbElement; idx++)
 			{
-				if (num > 0)
+				if (idx > 0)
 				{
 					aSB.append(';');
 				}
-				aSB.append(getStringValue(num));
+				aSB.append(getStringValue(idx));
 			}
 			return aSB;
 		}
@@ -144,11 +144,11 @@ namespace com.lornetro.x3.comm.protocol
 		internal override StringBuilder addXmlViewInSB([In][Out] StringBuilder aSB)
 		{
 			addXmlTagStartInSB(aSB);
-			int num;
-			for (num = 0; num < pNbElement; num++)
+			int idx;
+			for (idx = 0; idx < pNbElement; idx++)
 			{
 				aSB.append('<').append("argelem").append('>');
-				aSB.append(getXmlValue(num));
+				aSB.append(getXmlValue(idx));
 				aSB.append('<').append('/').append("argelem").append('>');
 			}
 			addXmlTagEndInSB(aSB);
@@ -186,9 +186,9 @@ namespace com.lornetro.x3.comm.protocol
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 159, 89, 130, 109, 106 })]
 		internal override byte[] getSerializedContent()
 		{
-			byte[] array = new byte[getSerializedContentLength()];
-			serializeContent(array, 0);
-			return array;
+			byte[] stream = new byte[getSerializedContentLength()];
+			serializeContent(stream, 0);
+			return stream;
 		}
 
 		[LineNumberTable(248)]

@@ -124,9 +124,9 @@ namespace com.lornetro.x3.comm.protocol {
         /// Returns 0 when pValues was never set, so getLength is then just the 4-byte prefix.
         /// </summary>
         internal virtual int getContentLength() {
-            bool flag = !this.hasValues();
+            bool empty = !this.hasValues();
             int result;
-            if (flag) {
+            if (empty) {
                 result = 0;
             } else {
                 result = this.getSerializedLength() - 4;
@@ -387,9 +387,9 @@ namespace com.lornetro.x3.comm.protocol {
         }
         
         public virtual global::com.lornetro.x3.comm.protocol.CStructResu getResu(int aIdx) {
-            bool flag = this.hasResu(aIdx);
+            bool exists = this.hasResu(aIdx);
             global::com.lornetro.x3.comm.protocol.CStructResu result;
-            if (flag) {
+            if (exists) {
                 result = this.pValues[aIdx];
             } else {
                 result = null;
@@ -398,9 +398,9 @@ namespace com.lornetro.x3.comm.protocol {
         }
         
         public override string getStringValue(int aIdx) {
-            bool flag = this.hasResu(aIdx) && this.pValues[aIdx] != null;
+            bool hasValue = this.hasResu(aIdx) && this.pValues[aIdx] != null;
             string result;
-            if (flag) {
+            if (hasValue) {
                 result = this.pValues[aIdx].getValue();
             } else {
                 result = null;
@@ -409,9 +409,9 @@ namespace com.lornetro.x3.comm.protocol {
         }
         
         public override string getTruncatedPrintableValue(int aIdx) {
-            bool flag = this.hasResu(aIdx) && this.pValues[aIdx] != null;
+            bool hasValue = this.hasResu(aIdx) && this.pValues[aIdx] != null;
             string result;
-            if (flag) {
+            if (hasValue) {
                 result = this.pValues[aIdx].getTruncatedPrintableValue();
             } else {
                 result = null;
@@ -424,9 +424,9 @@ namespace com.lornetro.x3.comm.protocol {
         /// ';', taken over the whole array.
         /// </summary>
         internal override string getValue() {
-            bool flag = !this.hasValues();
+            bool empty = !this.hasValues();
             string result;
-            if (flag) {
+            if (empty) {
                 result = null;
             } else {
                 int count = this.pValues.Length;

@@ -1041,11 +1041,11 @@ namespace com.lornetro.x3.comm.protocol.defs
 		                 	})]
 		public virtual int getLengthOfDescr()
 		{
-			var num = 256;
-			num += pDefinitionArgs == null ? 0 : pDefinitionArgs.getLengthOfDescr();
-			num += pDefinitionResult == null ? 0 : pDefinitionResult.getLengthOfDescr();
-			num += pDefinitionExtends == null ? 0 : pDefinitionExtends.getLengthOfDescr();
-			return num;
+			var len = 256;
+			len += pDefinitionArgs == null ? 0 : pDefinitionArgs.getLengthOfDescr();
+			len += pDefinitionResult == null ? 0 : pDefinitionResult.getLengthOfDescr();
+			len += pDefinitionExtends == null ? 0 : pDefinitionExtends.getLengthOfDescr();
+			return len;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -1214,11 +1214,11 @@ namespace com.lornetro.x3.comm.protocol.defs
 		                 	})]
 		public virtual int getLengthOfXml()
 		{
-			var num = 256;
-			num += pDefinitionArgs == null ? 0 : pDefinitionArgs.getLengthOfXml();
-			num += pDefinitionResult == null ? 0 : pDefinitionResult.getLengthOfXml();
-			num += pDefinitionExtends == null ? 0 : pDefinitionExtends.getLengthOfXml();
-			return num;
+			var len = 256;
+			len += pDefinitionArgs == null ? 0 : pDefinitionArgs.getLengthOfXml();
+			len += pDefinitionResult == null ? 0 : pDefinitionResult.getLengthOfXml();
+			len += pDefinitionExtends == null ? 0 : pDefinitionExtends.getLengthOfXml();
+			return len;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -188,17 +188,17 @@ namespace com.lornetro.x3.comm.util.jmx
 		public virtual string getListParam()
 		{
 			StringBuffer stringBuffer = new StringBuffer("");
-			int num = 0;
-			while (num < this.pListParam.size())
+			int paramIdx = 0;
+			while (paramIdx < this.pListParam.size())
 			{
-				if (num != 0)
+				if (paramIdx != 0)
 				{
 					stringBuffer.append(",");
 				}
 				// Names are positional, for example three parameters give
 				// "aParam0,aParam1,aParam2"; an empty list gives "".
-				stringBuffer.append(new StringBuilder().append("aParam").append(num).toString());
-				num++;
+				stringBuffer.append(new StringBuilder().append("aParam").append(paramIdx).toString());
+				paramIdx++;
 			}
 			return stringBuffer.toString();
 		}
@@ -229,19 +229,19 @@ namespace com.lornetro.x3.comm.util.jmx
 			stringBuffer.append(" ");
 			stringBuffer.append(this.pMethodName);
 			stringBuffer.append(" (");
-			int num = 0;
+			int paramIdx = 0;
 			Iterator iterator = this.pListParam.iterator();
 			while (iterator.hasNext())
 			{
-				string text = (string)iterator.next();
-				if (num != 0)
+				string paramType = (string)iterator.next();
+				if (paramIdx != 0)
 				{
 					stringBuffer.append(',');
 				}
 				// Types appear as full binary names (canonical names for arrays), for example
 				// "java.lang.String aParam0,int aParam1".
-				stringBuffer.append(new StringBuilder().append(text).append(" aParam").append(num).toString());
-				num++;
+				stringBuffer.append(new StringBuilder().append(paramType).append(" aParam").append(paramIdx).toString());
+				paramIdx++;
 			}
 			stringBuffer.append(")");
 			return stringBuffer.toString();

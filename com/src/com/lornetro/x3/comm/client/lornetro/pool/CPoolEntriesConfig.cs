@@ -77,13 +77,13 @@ namespace com.lornetro.x3.comm.client.lornetro.pool {
 			this.initDefaultPoolEntriesConfig();
 			// -1 marks a missing configuration, which is kept apart from an empty one (0) in the
 			// trace; both skip the overlay below.
-			int num = (aPoolConfig == null) ? - 1 :aPoolConfig.size();
+			int nbParams = (aPoolConfig == null) ? - 1 :aPoolConfig.size();
 
 			// The tools path is copied whenever the configuration has it, even when the size check
 			// below skips every other key.
 			this.initOneParam(aPoolConfig, "all.host.installtoolspath");
 
-			if (num > 0) {
+			if (nbParams > 0) {
 				this.initOneParam(aPoolConfig, CPoolEntriesConfig.TIMEOUT_SEQUENCE_KEY);
 				this.initOneParam(aPoolConfig, CPoolEntriesConfig.TIMEOUT_REPLY_KEY);
 				this.initOneParam(aPoolConfig, CPoolEntriesConfig.INSTALL_VERSION_KEY);
@@ -113,7 +113,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool {
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName("initPoolEntriesConfig");
 				cTraceBuffer.appendDescr("configSize", this.size());
-				cTraceBuffer.appendDescr("NbParamsFormConsole", num);
+				cTraceBuffer.appendDescr("NbParamsFormConsole", nbParams);
 				this.pTracer.trace(this, 9, cTraceBuffer);
 				this.pTracer.pushTraceBuffer(cTraceBuffer);
 			}
@@ -122,9 +122,9 @@ namespace com.lornetro.x3.comm.client.lornetro.pool {
 		[LineNumberTableAttribute(new byte[] {159, 82, 66, 109}), MethodImpl(MethodImplOptions.NoInlining)]
 		internal virtual int getProtocolVersion() {
 
-			string text = this.getParam(CPoolEntriesConfig.CLIENT_PROTOCOL_VERSIO0N);
+			string versionParam = this.getParam(CPoolEntriesConfig.CLIENT_PROTOCOL_VERSIO0N);
 			// An unset or unparsable version falls back to 150068.
-			int result = com.lornetro.util.CXStringUtils.strToInt(text, 150068);
+			int result = com.lornetro.util.CXStringUtils.strToInt(versionParam, 150068);
 			return result;
 		}
 
@@ -207,18 +207,18 @@ namespace com.lornetro.x3.comm.client.lornetro.pool {
 
 			// A null configuration or a missing key leaves the default in place and returns false;
 			// a key that is present is copied even if its value is null.
-			bool flag = aPoolConfig != null && aPoolConfig.containsKey(aId);
-			string text = null;
-			if (flag == true) {
-				text = aPoolConfig.getParam(aId);
+			bool existsInPoolConf = aPoolConfig != null && aPoolConfig.containsKey(aId);
+			string value = null;
+			if (existsInPoolConf == true) {
+				value = aPoolConfig.getParam(aId);
 				// Only keys that are present overwrite existing values.
-				base.setParam(aId, text);
+				base.setParam(aId, value);
 
 			} else {
 				if (this.pTracer.traceLevelFilter(9)) {
 					CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
 					cTraceBuffer.appendMethodName("initOneParam");
-					cTraceBuffer.appendDescr("ExistsInPoolConf", flag);
+					cTraceBuffer.appendDescr("ExistsInPoolConf", existsInPoolConf);
 					cTraceBuffer.appendDescr("id", new string[] {
 						aId
 					});
@@ -226,7 +226,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool {
 					this.pTracer.pushTraceBuffer(cTraceBuffer);
 				}
 			}
-			return flag;
+			return existsInPoolConf;
 		}
 
 		[LineNumberTableAttribute(181), MethodImpl(MethodImplOptions.NoInlining)]

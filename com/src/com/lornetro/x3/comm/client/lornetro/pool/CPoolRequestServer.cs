@@ -224,16 +224,16 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			// example, pSizeArg 2 gives the level-zero struct and the program id, without the
 			// debug flag.
 			ArrayList arrayList = new ArrayList();
-			int num = 0;
-			if (pSizeArg > num++)
+			int argIdx = 0;
+			if (pSizeArg > argIdx++)
 			{
 				arrayList.add(CStructIst.getLevelZeroStructIst(getTracer()));
 			}
-			if (pSizeArg > num++)
+			if (pSizeArg > argIdx++)
 			{
 				arrayList.add(getSpgmId());
 			}
-			if (pSizeArg > num++)
+			if (pSizeArg > argIdx++)
 			{
 				arrayList.add(Integer.valueOf(pDebugFlag));
 			}
@@ -251,12 +251,12 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			// The same scheme for extensions: pSizeExtend 1 sends only the definitions, and 0
 			// sends neither list.
 			ArrayList arrayList = new ArrayList();
-			int num = 0;
-			if (pSizeExtend > num++)
+			int extendIdx = 0;
+			if (pSizeExtend > extendIdx++)
 			{
 				arrayList.add(aParamDefs);
 			}
-			if (pSizeExtend > num++)
+			if (pSizeExtend > extendIdx++)
 			{
 				arrayList.add(aParamValue);
 			}
@@ -275,14 +275,14 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			base.validReply();
 			// Without a program result the request always fails below; with one, the subclasses go
 			// on to read the status slots.
-			int num = getPoolReply().hasSpgmResult() ? 1 : 0;
+			bool hasSpgmResult = getPoolReply().hasSpgmResult();
 			if (this.pTracer.isTraceDebugOn())
 			{
 				StringBuilder stringBuilder = new StringBuilder();
-				CStringFacilities.addInStringDescr(stringBuilder, "HasSpgmResult", num != 0);
+				CStringFacilities.addInStringDescr(stringBuilder, "HasSpgmResult", hasSpgmResult);
 				traceValidReply("validReply_Server", stringBuilder);
 			}
-			if (num == 0)
+			if (!hasSpgmResult)
 			{
 				StringBuilder stringBuilder = new StringBuilder();
 				if (getPoolReply().hasMessages())
