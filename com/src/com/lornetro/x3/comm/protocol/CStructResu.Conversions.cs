@@ -353,24 +353,23 @@ namespace com.lornetro.x3.comm.protocol
 		
 		private static int x3typeToLength(int aType)
 		{
-		    int num = aType;
-		    if (num == 0)
+		    if (aType == X3TYP_NULL)
 		    {
 		        return 0;
 		    }
-		    if (num == X3TYP_LIBELLE)
+		    if (aType == X3TYP_LIBELLE)
 		    {
 		        return 1;
 		    }
-		    if (num == X3TYP_SHORT)
+		    if (aType == X3TYP_SHORT)
 		    {
 		        return 2;
 		    }
-		    if (num == X3TYP_INT)
+		    if (aType == X3TYP_INT)
 		    {
 		        return 4;
 		    }
-		    if (num == X3TYP_DATE)
+		    if (aType == X3TYP_DATE)
 		    {
 		        // Dates take three bytes on the wire; -1 marks types with no fixed length, such as
 		        // decimals, text and binary data.
@@ -401,36 +400,35 @@ namespace com.lornetro.x3.comm.protocol
 		
 		public static java.lang.Class x3TypeToJavaClass(int aType)
 		{
-		    int num = aType;
 		    if (aType == X3TYP_LIBELLE)
 		    {
 		        return ikvm.@internal.ClassLiteral<java.lang.Byte>.Value;
 		    }
-		    if (num == X3TYP_SHORT)
+		    if (aType == X3TYP_SHORT)
 		    {
 		        return ikvm.@internal.ClassLiteral<java.lang.Short>.Value;
 		    }
-		    if (num == X3TYP_INT)
+		    if (aType == X3TYP_INT)
 		    {
 		        return ikvm.@internal.ClassLiteral<java.lang.Integer>.Value;
 		    }
-		    if (num == X3TYP_DATE)
+		    if (aType == X3TYP_DATE)
 		    {
 		        return ikvm.@internal.ClassLiteral<java.util.Date>.Value;
 		    }
-		    if (num == X3TYP_DCB)
+		    if (aType == X3TYP_DCB)
 		    {
 		        return ikvm.@internal.ClassLiteral<java.math.BigDecimal>.Value;
 		    }
-		    if (num == X3TYP_STRU)
+		    if (aType == X3TYP_STRU)
 		    {
 		        return ikvm.@internal.ClassLiteral<java.lang.String>.Value;
 		    }
-		    if (num == X3TYP_CLOB)
+		    if (aType == X3TYP_CLOB)
 		    {
 		        return ikvm.@internal.ClassLiteral<java.lang.String>.Value;
 		    }
-		    if (num == X3TYP_BLOB)
+		    if (aType == X3TYP_BLOB)
 		    {
 		        return ikvm.@internal.ClassLiteral<byte[]>.Value;
 		    }
