@@ -66,18 +66,16 @@ namespace com.lornetro.x3.comm.protocol
         {
             // When tracing of this reader is not wanted, it gets the null tracer instead of the
             // stack's tracer, so its constructor trace is silenced.
-            bool flag = aTraceThisReader;
-            global::com.lornetro.tracecli.ITracer aTracer;
-            if (!flag)
+            global::com.lornetro.tracecli.ITracer readerTracer;
+            if (!aTraceThisReader)
             {
-                global::com.lornetro.tracecli.ITracer obj = global::com.lornetro.tracecli.CTracerNull.getInstance();
-                aTracer = obj;
+                readerTracer = global::com.lornetro.tracecli.CTracerNull.getInstance();
             }
             else
             {
-                aTracer = pTracer;
+                readerTracer = pTracer;
             }
-            return push(new global::com.lornetro.x3.comm.protocol.CConnSegReader(aTracer, aKindOfReadSeg, aCompleteSize));
+            return push(new global::com.lornetro.x3.comm.protocol.CConnSegReader(readerTracer, aKindOfReadSeg, aCompleteSize));
         }
 
         /// <summary>
@@ -90,9 +88,8 @@ namespace com.lornetro.x3.comm.protocol
         })]
         public virtual global::com.lornetro.x3.comm.protocol.CConnSegReader setKindOfReadSeg(bool aTraceThisReader, global::com.lornetro.x3.comm.protocol.ESegmentKind aKindOfReadSeg, int aCompleteSize)
         {
-            bool flag = aTraceThisReader;
             this.removeAllElements();
-            return pushKindOfReadSeg(flag, aKindOfReadSeg, aCompleteSize);
+            return pushKindOfReadSeg(aTraceThisReader, aKindOfReadSeg, aCompleteSize);
         }
 
         /// <summary>

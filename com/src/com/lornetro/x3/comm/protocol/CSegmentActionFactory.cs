@@ -119,20 +119,20 @@ throw new com.lornetro.x3.comm.util.CCommException(5, ex, "Can't build segmentAc
 internal static com.lornetro.x3.comm.protocol.CSegmentAction buildSegmentActionBlocked(com.lornetro.tracecli.ITracer aTracer, bool aTraceThisConnOn, int aRemoteProtocolNum, InputStream aBuffer) {
 bool traceOn = aTraceThisConnOn;
 try {
-byte[] array = new byte[com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_BASE_SIZE];
+byte[] header = new byte[com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_BASE_SIZE];
 // readByte returns its own array, so the preallocated one is replaced.
-array = com.lornetro.x3.comm.protocol.CSegmentFactory.readByte(aBuffer, com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_BASE_SIZE);
-int streamSize = com.lornetro.x3.comm.protocol.CStructIstDatas.getStreamSize(array, 0, com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_BASE_SIZE, aRemoteProtocolNum);
+header = com.lornetro.x3.comm.protocol.CSegmentFactory.readByte(aBuffer, com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_BASE_SIZE);
+int streamSize = com.lornetro.x3.comm.protocol.CStructIstDatas.getStreamSize(header, 0, com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_BASE_SIZE, aRemoteProtocolNum);
 if (streamSize < 0) {
 throw new com.lornetro.x3.comm.util.CCommException(12, com.lornetro.x3.comm.protocol.CSegmentActionFactory.LIB_NOTENOUGHTBYTES_RE);
 }
 int headerSize = streamSize + com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_LONG_SIZE + com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_ACTION_SIZE;
 byte[] headerArray = new byte[headerSize];
 byte[] restArray = com.lornetro.x3.comm.protocol.CSegmentFactory.readByte(aBuffer, headerSize - com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_BASE_SIZE);
-System.Array.Copy(array, 0, headerArray, 0, com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_BASE_SIZE);
+System.Array.Copy(header, 0, headerArray, 0, com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_BASE_SIZE);
 System.Array.Copy(restArray, 0, headerArray, com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_BASE_SIZE, restArray.Length);
-array = headerArray;
-int actionid = com.lornetro.util.CBytesFacilities.bytesToShort(array, streamSize + com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_LONG_SIZE);
+header = headerArray;
+int actionid = com.lornetro.util.CBytesFacilities.bytesToShort(header, streamSize + com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_LONG_SIZE);
 if (traceOn && aTracer.traceLevelFilter(10)) {
 com.lornetro.tracecli.CTraceBuffer traceBuffer = aTracer.popTraceBuffer();
 traceBuffer.appendMethodName(com.lornetro.x3.comm.protocol.CSegmentActionFactory.LIB_METHOD_NEWSEG);
@@ -142,9 +142,9 @@ traceBuffer.appendDescr(com.lornetro.x3.comm.protocol.CSegmentActionFactory.LIB_
 aTracer.trace(ikvm.@internal.ClassLiteral<com.lornetro.x3.comm.protocol.CFactoryOfSegment>.Value, 9, traceBuffer);
 aTracer.pushTraceBuffer(traceBuffer);
 }
-com.lornetro.x3.comm.protocol.CStructIstDatas aIstDatas = new com.lornetro.x3.comm.protocol.CStructIstDatas(aTracer, traceOn, aRemoteProtocolNum, array, 0, streamSize, aRemoteProtocolNum);
+com.lornetro.x3.comm.protocol.CStructIstDatas aIstDatas = new com.lornetro.x3.comm.protocol.CStructIstDatas(aTracer, traceOn, aRemoteProtocolNum, header, 0, streamSize, aRemoteProtocolNum);
 com.lornetro.x3.comm.protocol.CSegmentAction result = null;
-int dataSize = com.lornetro.util.CBytesFacilities.bytesToShort(array, 0 + streamSize);
+int dataSize = com.lornetro.util.CBytesFacilities.bytesToShort(header, 0 + streamSize);
 int completeSize = streamSize + com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_LONG_SIZE + dataSize;
 if (traceOn && aTracer.traceLevelFilter(10)) {
 com.lornetro.tracecli.CTraceBuffer traceBuffer = aTracer.popTraceBuffer();

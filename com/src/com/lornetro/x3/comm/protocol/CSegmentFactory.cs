@@ -81,9 +81,9 @@ namespace com.lornetro.x3.comm.protocol
 		{
 			try
 			{
-				byte[] array = new byte[aLength];
-				readFully(aStream, array, aLength);
-                return array;
+				byte[] bytes = new byte[aLength];
+				readFully(aStream, bytes, aLength);
+                return bytes;
 			}
 			catch (System.Exception caught)
 			{
@@ -98,12 +98,12 @@ namespace com.lornetro.x3.comm.protocol
         }
 
 		// Reads until aLength bytes are in the array; a stream that ends first raises EOFException.
-		private static void readFully(InputStream aStream, byte[] array, int aLength)
+		private static void readFully(InputStream aStream, byte[] aBuffer, int aLength)
 		{
 			int done = 0;
 			while (done < aLength)
 			{
-				int count = aStream.read(array, done, aLength - done);
+				int count = aStream.read(aBuffer, done, aLength - done);
 				if (count < 0)
 				{
 					throw new EOFException();
@@ -119,16 +119,16 @@ namespace com.lornetro.x3.comm.protocol
 		{
 			try
 			{
-				byte[] array = new byte[aLength];
+				byte[] bytes = new byte[aLength];
 				if (aStream is ConnectionBuffer)
 				{
-					((ConnectionBuffer)aStream).read(array, 0, aLength, purgebuffer);
+					((ConnectionBuffer)aStream).read(bytes, 0, aLength, purgebuffer);
 				}
 				else
 				{
-					readFully(aStream, array, aLength);
+					readFully(aStream, bytes, aLength);
 				}
-				return array;
+				return bytes;
 			}
 			catch (System.Exception caught)
 			{

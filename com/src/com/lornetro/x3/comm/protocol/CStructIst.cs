@@ -64,20 +64,20 @@ namespace com.lornetro.x3.comm.protocol
 			{
 				return;
 			}
-			string text = java.lang.String.instancehelper_trim(aAlphanumCodage);
-			if (java.lang.String.instancehelper_length(text) == 0)
+			string codage = java.lang.String.instancehelper_trim(aAlphanumCodage);
+			if (java.lang.String.instancehelper_length(codage) == 0)
 			{
 				return;
 			}
-			if (java.lang.String.instancehelper_length(text) == LEN_OF_IST)
+			if (java.lang.String.instancehelper_length(codage) == LEN_OF_IST)
 			{
 				for (int i = 0; i < LEN_OF_IST; i++)
 				{
-					this.pIst[i] = (byte)java.lang.String.instancehelper_charAt(text, i);
+					this.pIst[i] = (byte)java.lang.String.instancehelper_charAt(codage, i);
 				}
 				return;
 			}
-			if (java.lang.String.instancehelper_length(text) != LEN_OF_IST * 2)
+			if (java.lang.String.instancehelper_length(codage) != LEN_OF_IST * 2)
 			{
 				throw new com.lornetro.x3.comm.util.CCommException(54, java.lang.String.format("The ist [%s] is not valid, it must have %d hexadecimal digits.", new object[]
 				{
@@ -85,11 +85,11 @@ namespace com.lornetro.x3.comm.protocol
 					java.lang.Integer.valueOf(LEN_OF_IST * 2)
 				}));
 			}
-			text = java.lang.String.instancehelper_toUpperCase(text);
+			codage = java.lang.String.instancehelper_toUpperCase(codage);
 			for (int i = 0; i < LEN_OF_IST; i++)
 			{
-				int high = java.lang.String.instancehelper_indexOf(HEXA_DIGITS, java.lang.String.instancehelper_charAt(text, 2 * i));
-				int low = java.lang.String.instancehelper_indexOf(HEXA_DIGITS, java.lang.String.instancehelper_charAt(text, 2 * i + 1));
+				int high = java.lang.String.instancehelper_indexOf(HEXA_DIGITS, java.lang.String.instancehelper_charAt(codage, 2 * i));
+				int low = java.lang.String.instancehelper_indexOf(HEXA_DIGITS, java.lang.String.instancehelper_charAt(codage, 2 * i + 1));
 				if (high < 0 || low < 0)
 				{
 					throw new com.lornetro.x3.comm.util.CCommException(54, java.lang.String.format("The ist [%s] is not valid, it must be hexadecimal.", new object[] { aAlphanumCodage }));

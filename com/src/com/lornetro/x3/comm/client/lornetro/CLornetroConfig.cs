@@ -492,10 +492,10 @@ namespace com.lornetro.x3.comm.client.lornetro
 			})]
 		public virtual string getUiParamSEPDATE()
 		{
-			int num = getIntParam("date.format");
+			int dateFormat = getIntParam("date.format");
 			// The last digit of date.format chooses the separator: 1 is "/", 2 is "-", 3 is ".",
 			// and any other digit also gives "/". The French default of 11 gives "/".
-			switch (num % 10)
+			switch (dateFormat % 10)
 			{
 				case 1:
 				default:

@@ -367,9 +367,9 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 				{
 					message = getPoolResources().getMessage("no.server.message");
 				}
-				string text = getPoolResources().getMessage("error.entry.server.close.connection", new object[]{getId(), message});
-				logCloseByServer(aPoolRequest.getPoolReply(), text);
-				throw new CCommException(18, text);
+				string closeMessage = getPoolResources().getMessage("error.entry.server.close.connection", new object[]{getId(), message});
+				logCloseByServer(aPoolRequest.getPoolReply(), closeMessage);
+				throw new CCommException(18, closeMessage);
 			}
 			return aPoolRequest.validReply();
 		}
@@ -495,20 +495,20 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 		{
 			return -1;
 		}
-		int num = 1;
+		int score = 1;
 		if (CPoolRequest.CTX_ALL_USER.Equals(aUserId) || (aUserId != null && aUserId.Equals(getCurrentUserId())))
 		{
-			num++;
+			score++;
 		}
 		if (CPoolRequest.CTX_ALL_PASS.Equals(aPassword) || (aPassword != null && decryptPass(aPassword).Equals(getCurrentPassword())))
 		{
-			num++;
+			score++;
 		}
 		if (CPoolRequest.CTX_ALL_LANG.Equals(aLang) || (aLang != null && java.lang.String.instancehelper_equalsIgnoreCase(aLang, getCurrentLanguage())))
 		{
-			num++;
+			score++;
 		}
-		return num;
+		return score;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]

@@ -171,26 +171,26 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			{
 				com.lornetro.util.CException cException = (com.lornetro.util.CException)cause;
 				java.util.Iterator iterator = this.pJSon.keySet().iterator();
-				bool flag = false;
-				string text = null;
+				bool matched = false;
+				string pattern = null;
 				// The first rule key the exception matches wins. Key order follows the JSON
 				// object's iteration, so overlapping keys can give different results from run to
 				// run.
-				while (iterator.hasNext() && !flag)
+				while (iterator.hasNext() && !matched)
 				{
-					text = (string)iterator.next();
-					flag = cException.match(text);
+					pattern = (string)iterator.next();
+					matched = cException.match(pattern);
 				}
-				if (flag)
+				if (matched)
 				{
-					aTry.setWhy(text);
+					aTry.setWhy(pattern);
 					aTry.setTryState(CPoolRequestTry.ETryState.FAILRETRY);
 				}
 				else
 				{
 					aTry.setTryState(CPoolRequestTry.ETryState.SUCCESSRETRY);
 				}
-				return flag;
+				return matched;
 			}
 			aTry.setTryState(CPoolRequestTry.ETryState.SUCCESSRETRY);
 			return false;
