@@ -51,14 +51,14 @@ namespace com.lornetro.x3.comm.protocol
 		{
 			// Added even if already present; the list keeps duplicates, and each copy is
 			// dispatched to separately.
-			bool flag = base.add(aListner);
+			bool added = base.add(aListner);
 			// Tracing needs both the per-list flag and debug level on the tracer; the buffer taken
 			// from the tracer is pushed back after use.
 			if (this.mustTraceThisListner() && this.pTracer.isTraceDebugOn())
 			{
 				CTraceBuffer ctraceBuffer = this.pTracer.popTraceBuffer();
 				ctraceBuffer.appendMethodName("addListner");
-				ctraceBuffer.appendDescr("Added", flag);
+				ctraceBuffer.appendDescr("Added", added);
 				ctraceBuffer.appendDescr("Listner", new string[]
 				{
 					CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(aListner))
@@ -73,15 +73,15 @@ namespace com.lornetro.x3.comm.protocol
 		{
 			// Only the first occurrence is removed; an absent listener is ignored silently and
 			// nothing is traced.
-			int num = this.indexOf(aListner);
-			if (num > -1)
+			int idx = this.indexOf(aListner);
+			if (idx > -1)
 			{
-				object obj = base.remove(num);
+				object removed = base.remove(idx);
 				if (this.mustTraceThisListner() && this.pTracer.isTraceDebugOn())
 				{
 					CTraceBuffer ctraceBuffer = this.pTracer.popTraceBuffer();
 					ctraceBuffer.appendMethodName("removeListner");
-					ctraceBuffer.appendDescr("Removed", obj != null);
+					ctraceBuffer.appendDescr("Removed", removed != null);
 					ctraceBuffer.appendDescr("Listner", new string[]
 					{
 						CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(aListner)),

@@ -66,11 +66,11 @@ namespace com.lornetro.x3.comm.protocol
 
         internal override int getSerializedContentLength()
         {
-            int num = 0;
+            int len = 0;
             int length = this.pValues.Length;
             for(int index = 0; index < length; ++index)
-                num += com.lornetro.x3.comm.protocol.CNodeArgString.getSerializedLengthUTF8(this.pTracer, this.pTraceThisArgOn, this.pValues[index]);
-            return num;
+                len += com.lornetro.x3.comm.protocol.CNodeArgString.getSerializedLengthUTF8(this.pTracer, this.pTraceThisArgOn, this.pValues[index]);
+            return len;
         }
 
         internal override int serializeContent(byte[] aStream, int aOffset)
@@ -138,10 +138,10 @@ namespace com.lornetro.x3.comm.protocol
                 if(!(aValue is java.util.ArrayList))
                     throw new java.lang.ClassCastException(com.lornetro.util.CStringFacilities.sprintf(com.lornetro.x3.comm.protocol.CNodeArgTblString.MESS_CLASS_NOT_VALID, java.lang.Object.instancehelper_getClass(aValue).getName(), com.lornetro.util.CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass((object)this))));
                 ArrayList arrayList = (ArrayList)aValue;
-                int num = arrayList.size();
-                this.setNbElement(num);
-                this.pValues = new string[num];
-                for(int index = 0; index < num; ++index)
+                int count = arrayList.size();
+                this.setNbElement(count);
+                this.pValues = new string[count];
+                for(int index = 0; index < count; ++index)
                     this.setOneArgValue(index, (object)arrayList.get(index));
             }
             catch(System.Exception ex)

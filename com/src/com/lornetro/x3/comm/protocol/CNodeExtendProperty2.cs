@@ -199,7 +199,7 @@ namespace com.lornetro.x3.comm.protocol
 					{
 						this.traceLoad(null, aStream, aOffset, aAvailable, totalLength);
 					}
-					string text;
+					string propertyText;
 					try
 					{
 						int len = contentLength;
@@ -209,15 +209,15 @@ namespace com.lornetro.x3.comm.protocol
 						{
 							len--;
 						}
-						text = global::java.lang.String.newhelper(aStream, aOffset + 5, len, "UTF-8");
+						propertyText = global::java.lang.String.newhelper(aStream, aOffset + 5, len, "UTF-8");
 					}
 					catch (global::java.io.UnsupportedEncodingException ex)
 					{
 						// An unsupported-encoding failure becomes the value text itself instead of
 						// aborting the load.
-						text = "Exception=" + com.lornetro.util.CException.eMiniInString(ex);
+						propertyText = "Exception=" + com.lornetro.util.CException.eMiniInString(ex);
 					}
-					this.pValue = new CStructProperty2(this.pTracer, this.pTraceThisExtendOn, text);
+					this.pValue = new CStructProperty2(this.pTracer, this.pTraceThisExtendOn, propertyText);
 					this.setLoaded();
 					// Advances past header and content so the caller continues with the next node.
 					aOffset += totalLength;
@@ -265,8 +265,8 @@ namespace com.lornetro.x3.comm.protocol
 				// catch below traces instead of passing it to the caller.
 				if (!(aValue is string))
 				{
-					string text = com.lornetro.util.CStringFacilities.sprintf(CNodeExtend.MESS_CLASS_NOT_VALID, global::java.lang.Object.instancehelper_getClass(aValue).getName(), com.lornetro.util.CStringFacilities.getClasseName(global::java.lang.Object.instancehelper_getClass(this)));
-					throw new global::java.lang.ClassCastException(text);
+					string message = com.lornetro.util.CStringFacilities.sprintf(CNodeExtend.MESS_CLASS_NOT_VALID, global::java.lang.Object.instancehelper_getClass(aValue).getName(), com.lornetro.util.CStringFacilities.getClasseName(global::java.lang.Object.instancehelper_getClass(this)));
+					throw new global::java.lang.ClassCastException(message);
 				}
 				this.setProperty2((string)aValue);
 			}

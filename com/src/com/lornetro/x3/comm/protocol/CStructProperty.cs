@@ -42,16 +42,16 @@ namespace com.lornetro.x3.comm.protocol
 		{
 			this.pTracer = aTracer;
 			this.pTraceOn = aTraceOn;
-			int num = (aStringedProperty == null) ? -1 : java.lang.String.instancehelper_indexOf(aStringedProperty, SEPARATOR);
-			if (num < 0)
+			int sepIdx = (aStringedProperty == null) ? -1 : java.lang.String.instancehelper_indexOf(aStringedProperty, SEPARATOR);
+			if (sepIdx < 0)
 			{
 				this.pId = null;
 				this.pValue = aStringedProperty;
 			}
 			else
 			{
-				this.pId = java.lang.String.instancehelper_substring(aStringedProperty, 0, num);
-				this.pValue = java.lang.String.instancehelper_substring(aStringedProperty, num + 1);
+				this.pId = java.lang.String.instancehelper_substring(aStringedProperty, 0, sepIdx);
+				this.pValue = java.lang.String.instancehelper_substring(aStringedProperty, sepIdx + 1);
 			}
 		}
 

@@ -49,15 +49,15 @@ namespace com.lornetro.x3.comm.protocol
 			// Zero and negative ids skip the search and fall straight through to the error.
 			if (aNum > 0)
 			{
-				EServerKind[] array = values();
-				if (array != null)
+				EServerKind[] kinds = values();
+				if (kinds != null)
 				{
-					int num = array.Length;
+					int count = kinds.Length;
 					// Linear search over the declared kinds; with ids 7 and 9, getServerKind(9)
 					// returns adxWhatKind and getServerKind(8) throws.
-					for (int i = 0; i < num; i++)
+					for (int i = 0; i < count; i++)
 					{
-						EServerKind eServerKind = array[i];
+						EServerKind eServerKind = kinds[i];
 						if (eServerKind.getNum() == aNum)
 						{
 							return eServerKind;
@@ -67,8 +67,8 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			// The exception carries code -1 and a message naming the id, for example "The server
 			// id [8] is unknown.".
-			string text = global::java.lang.String.format("The server id [%s] is unknown.", new object[] { global::java.lang.String.valueOf(aNum) });
-			throw new CCommException(-1, text);
+			string message = global::java.lang.String.format("The server id [%s] is unknown.", new object[] { global::java.lang.String.valueOf(aNum) });
+			throw new CCommException(-1, message);
 		}
 
 		[LineNumberTable(6)]

@@ -125,10 +125,10 @@ namespace com.lornetro.x3.comm.client.lornetro
 				// A folder written as "host@folder" also sets the application-server hostname to
 				// the part before the '@'; a folder without '@' leaves any earlier hostname as it
 				// was.
-				int num = String.instancehelper_indexOf(aX3Folder, '@');
-				if (num != -1)
+				int atIdx = String.instancehelper_indexOf(aX3Folder, '@');
+				if (atIdx != -1)
 				{
-					pX3ServerAppliHostname = String.instancehelper_substring(aX3Folder, 0, num);
+					pX3ServerAppliHostname = String.instancehelper_substring(aX3Folder, 0, atIdx);
 				}
 			}
 		}
@@ -388,12 +388,12 @@ namespace com.lornetro.x3.comm.client.lornetro
 		{
 			if (pX3Folder != null)
 			{
-				int num = String.instancehelper_indexOf(pX3Folder, '@');
-				if (num != -1)
+				int atIdx = String.instancehelper_indexOf(pX3Folder, '@');
+				if (atIdx != -1)
 				{
 					// For "app1@SEED" this returns "SEED", and a folder without '@' is returned
 					// whole.
-					return String.instancehelper_substring(pX3Folder, num + 1);
+					return String.instancehelper_substring(pX3Folder, atIdx + 1);
 				}
 			}
 			return pX3Folder;

@@ -140,12 +140,12 @@ namespace com.lornetro.x3.comm.client.printsrv
 		public override int getWaitedLength()
 		{
 			this.pNumReply++;
-			int num = this.pNumReply;
-			if (num == 0)
+			int numReply = this.pNumReply;
+			if (numReply == 0)
 			{
 				return com.lornetro.util.CBytesFacilities.LEN_OF_INT;
 			}
-			if (num == 1)
+			if (numReply == 1)
 			{
 				return this.pLenReplyBinary + 4;
 			}
@@ -161,12 +161,12 @@ namespace com.lornetro.x3.comm.client.printsrv
 		[IKVM.Attributes.ThrowsAttribute(new string[] { "com.lornetro.x3.comm.util.CCommException" })]
 		public override int readReply(byte[] aBuffer)
 		{
-			int num = this.pNumReply;
-			if (num == 0)
+			int numReply = this.pNumReply;
+			if (numReply == 0)
 			{
 				return this.readReply0(aBuffer);
 			}
-			if (num == 1)
+			if (numReply == 1)
 			{
 				return this.readReplyA(aBuffer);
 			}

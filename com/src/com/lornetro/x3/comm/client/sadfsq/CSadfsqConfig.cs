@@ -43,29 +43,29 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		[LineNumberTable(new byte[] { 159, 81, 129, 67, 124 })]
 		public virtual void setTraceOn(bool aTraceOn)
 		{
-			string text;
+			string traceValue;
 			// Stored as the text "on" or "off"; getTraceOn reads it back through getBoolParam.
 			if (aTraceOn)
 			{
-				text = "on";
+				traceValue = "on";
 			}
 			else
 			{
-				text = "off";
+				traceValue = "off";
 			}
-			setProperty("x3client.sadfsq.trace.chanel.on", text);
+			setProperty("x3client.sadfsq.trace.chanel.on", traceValue);
 		}
 
 		[LineNumberTable(new byte[] { 159, 102, 162, 237, 70, 132, 135 })]
 		public virtual string getSessionLang()
 		{
-			string text = getStrParam("user.lang");
+			string lang = getStrParam("user.lang");
 			// An absent user.lang parameter falls back to "FRA" rather than returning null.
-			if (text == null)
+			if (lang == null)
 			{
 				return "FRA";
 			}
-			return text;
+			return lang;
 		}
 
 		[LineNumberTable(199)]

@@ -176,12 +176,12 @@ namespace com.lornetro.x3.comm.protocol.defs2
 					{
 						break;
 					}
-					global::System.String text = stringTokenizer.nextToken();
+					global::System.String funcKey = stringTokenizer.nextToken();
 					// StringTokenizer never returns empty tokens, so this check only guards the
 					// call. Repeated ';' separators are simply skipped.
-					if (text != null && global::java.lang.String.instancehelper_length(text) != 0)
+					if (funcKey != null && global::java.lang.String.instancehelper_length(funcKey) != 0)
 					{
-						((global::com.lornetro.x3.comm.protocol.defs.IDefsUnMarshFuncs)cXDefsUnMarshFuncs).addDefUnMarsh(loadDefsUnMarshFuncProp(text, bundle));
+						((global::com.lornetro.x3.comm.protocol.defs.IDefsUnMarshFuncs)cXDefsUnMarshFuncs).addDefUnMarsh(loadDefsUnMarshFuncProp(funcKey, bundle));
 					}
 				}
 				// The definition is attached only after every entry has loaded, so a failure
@@ -306,16 +306,16 @@ namespace com.lornetro.x3.comm.protocol.defs2
 		})]
 		private global::System.String buildNamePropForDefs(int aProtocoleDefsNumInt, global::com.lornetro.x3.comm.protocol.defs2.CProtocolDefLoader.ENodeKind aKind)
 		{
-			global::System.String text = null;
+			global::System.String protocolSuffix = null;
 			// Protocol numbers up to 150066 share the "15006x" files; anything above uses the
 			// "150067" files. Example: 150040 gives "15006x", 150070 gives "150067". A newer
 			// version with its own files needs a new branch here.
-			text = ((aProtocoleDefsNumInt > 150066) ? global::java.lang.Integer.toString(150067) : "15006x");
+			protocolSuffix = ((aProtocoleDefsNumInt > 150066) ? global::java.lang.Integer.toString(150067) : "15006x");
 			// Builds the bundle base name from this class's package, e.g.
 			// "<package>.prop.15006x_protocol_defNodes" for DEFNODE; ResourceBundle then looks up
 			// the matching properties resource.
 			return new global::java.lang.StringBuilder().append(global::ikvm.@internal.ClassLiteral<global::com.lornetro.x3.comm.protocol.defs2.CProtocolDefLoader>.Value.getPackage().getName()).append(".prop.")
-				.append(text)
+				.append(protocolSuffix)
 				.append("_")
 				.append("protocol_")
 				.append(aKind.toString())

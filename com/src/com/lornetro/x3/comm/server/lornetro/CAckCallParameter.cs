@@ -137,20 +137,19 @@ namespace com.lornetro.x3.comm.server.lornetro
 			// negative index is not rejected here and reaches the value list.
 			if (aIdx > pDim - 1)
 			{
-				string text = java.lang.String.format("index [%d] greater than dim [%d]", new object[2]
+				string message = java.lang.String.format("index [%d] greater than dim [%d]", new object[2]
 				{
 					java.lang.Integer.valueOf(aIdx),
 					java.lang.Integer.valueOf(pDim)
 				});
-				string Msg = text;
-				throw new com.lornetro.x3.comm.util.CCommException(62, Msg);
+				throw new com.lornetro.x3.comm.util.CCommException(62, message);
 			}
 			// For type 122, a string longer than 250 characters is refused before it is stored.
 			// The cast assumes the value is a string whenever the type is 122.
 			if (pX3Type == 122 && java.lang.String.instancehelper_length((string)aValue) > 250)
 			{
-				string Msg2 = "Capacity overflow for STRU type";
-				throw new com.lornetro.x3.comm.util.CCommException(62, Msg2);
+				string message = "Capacity overflow for STRU type";
+				throw new com.lornetro.x3.comm.util.CCommException(62, message);
 			}
 			// The value is stored first and the parameter is flagged only afterwards, so a
 			// throwing conversion leaves pModified unchanged.
@@ -231,17 +230,17 @@ namespace com.lornetro.x3.comm.server.lornetro
 			else
 			{
 				result = newJavaArray();
-				int num = 0;
+				int idx = 0;
 				while (true)
 				{
-					if (num >= pDim)
+					if (idx >= pDim)
 					{
 						break;
 					}
 					// An index at or beyond the number of values held reads back as null, so a
 					// short value list leaves null slots in the array.
-					java.lang.reflect.Array.set(result, num, getJavaValue(num));
-					num++;
+					java.lang.reflect.Array.set(result, idx, getJavaValue(idx));
+					idx++;
 				}
 			}
 			return result;

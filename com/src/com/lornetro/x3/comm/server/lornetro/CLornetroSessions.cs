@@ -74,9 +74,9 @@ public class CLornetroSessions : Hashtable, IDescriber, ITraceDescriber, ILornet
 	})]
 	public virtual StringBuilder addDescrInSB(StringBuilder aSB)
 	{
-		int num = this.size();
+		int nbSessions = this.size();
 		CStringFacilities.addInStringDescr(aSB, "hasSessionFactory", this.hasSessionFactory());
-		CStringFacilities.addInStringDescr(aSB, "nbSessions", num);
+		CStringFacilities.addInStringDescr(aSB, "nbSessions", nbSessions);
 		Iterator iterator = this.values().iterator();
 		while (iterator.hasNext())
 		{
@@ -95,8 +95,8 @@ public class CLornetroSessions : Hashtable, IDescriber, ITraceDescriber, ILornet
 	public virtual CTraceBuffer addDescrInTB(CTraceBuffer aTB)
 	{
 		aTB.appendDescr("hasSessionFactory", this.hasSessionFactory());
-		int num = this.size();
-		aTB.appendDescr("nbSessions", num);
+		int nbSessions = this.size();
+		aTB.appendDescr("nbSessions", nbSessions);
 		Iterator iterator = this.values().iterator();
 		while (iterator.hasNext())
 		{
@@ -119,8 +119,8 @@ public class CLornetroSessions : Hashtable, IDescriber, ITraceDescriber, ILornet
 	{
 		// A missing id makes remove return null, so destroy on an unknown session fails with a
 		// null dereference.
-		CSession obj = (CSession)this.remove(aId);
-		obj.destroy();
+		CSession session = (CSession)this.remove(aId);
+		session.destroy();
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]

@@ -588,13 +588,13 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
       [MethodImpl(MethodImplOptions.Synchronized)]
       internal virtual int add(CPoolEntry aPoolEntry)
       {
-        int num = -1;
+        int nbEntries = -1;
         lock (this.pEntries)
         {
           this.pEntries.addElement((object) aPoolEntry);
-          num = this.pEntries.size();
+          nbEntries = this.pEntries.size();
         }
-        return num;
+        return nbEntries;
       }
 
       public override CLDomElement addDescrInDOM(CLDomElement aDescrElement)
@@ -654,13 +654,13 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 
       internal virtual int remove(CPoolEntry aPoolEntry)
       {
-        int num = -1;
+        int nbEntries = -1;
         lock (this.pEntries)
         {
           this.pEntries.removeElement((object) aPoolEntry);
-          num = this.pEntries.size();
+          nbEntries = this.pEntries.size();
         }
-        return num;
+        return nbEntries;
       }
 
       internal virtual void setOnError()

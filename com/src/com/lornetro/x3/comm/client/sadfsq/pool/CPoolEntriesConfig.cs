@@ -56,17 +56,17 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			this.initDefaultPoolEntriesConfig();
 			// A null configuration gives -1 so the trace can tell "none supplied" apart from an
 			// empty one (0); in both cases nothing is merged.
-			int num = (aPoolConfig == null) ? (-1) : aPoolConfig.size();
-			if (num > 0)
+			int nbParams = (aPoolConfig == null) ? (-1) : aPoolConfig.size();
+			if (nbParams > 0)
 			{
 				Enumeration enumeration = aPoolConfig.keys();
 				while (enumeration.hasMoreElements())
 				{
-					object obj = enumeration.nextElement();
-					object obj2 = aPoolConfig.get(obj);
+					object key = enumeration.nextElement();
+					object value = aPoolConfig.get(key);
 					// Supplied values overwrite defaults that share a key; keys are copied as they
 					// are, without checking.
-					this.put(obj, obj2);
+					this.put(key, value);
 				}
 			}
 
@@ -77,7 +77,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 				CTraceBuffer ctraceBuffer = pTracer.popTraceBuffer();
 				ctraceBuffer.appendMethodName("initPoolEntriesConfig");
 				ctraceBuffer.appendDescr("configSize", size());
-				ctraceBuffer.appendDescr("NbParamsFormConsole", num);
+				ctraceBuffer.appendDescr("NbParamsFormConsole", nbParams);
 				pTracer.trace(this, 9, ctraceBuffer);
 				pTracer.pushTraceBuffer(ctraceBuffer);
 			}

@@ -489,10 +489,9 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 					message = getPoolResources().getMessage("no.server.message");
 				}
 				object[] data = new object[]{getId(), message};
-				string text = getPoolResources().getMessage("error.entry.server.close.connection", data);
-				logCloseByServer(aPoolRequest.getSadfsqPoolReply(), text);
-				string aMess = text;
-				throw new CCommException(18, aMess);
+				string closeMessage = getPoolResources().getMessage("error.entry.server.close.connection", data);
+				logCloseByServer(aPoolRequest.getSadfsqPoolReply(), closeMessage);
+				throw new CCommException(18, closeMessage);
 			}
 			result = aPoolRequest.validReply();
 		}
@@ -787,12 +786,12 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 	internal virtual int getScore()
 	{
 		// Returns 1 for a free slot and -1 otherwise.
-		int num = -1;
+		int score = -1;
 		if (isFree())
 		{
-			 num = 1;
+			 score = 1;
 		}
-		return num;
+		return score;
 	}
 
 	[LineNumberTable(402), MethodImpl(MethodImplOptions.NoInlining)]
