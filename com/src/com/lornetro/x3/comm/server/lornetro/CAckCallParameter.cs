@@ -146,7 +146,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 			}
 			// For type 122, a string longer than 250 characters is refused before it is stored.
 			// The cast assumes the value is a string whenever the type is 122.
-			if (pX3Type == 122 && java.lang.String.instancehelper_length((string)aValue) > 250)
+			if (pX3Type == com.lornetro.x3.comm.protocol.CStructResu.X3TYP_STRU && java.lang.String.instancehelper_length((string)aValue) > com.lornetro.x3.comm.protocol.CStructResu.LEN_OF_MAX_STRU)
 			{
 				string message = "Capacity overflow for STRU type";
 				throw new com.lornetro.x3.comm.util.CCommException(62, message);
@@ -327,7 +327,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual bool isStringl()
 		{
-			return com.lornetro.x3.comm.protocol.CStructResu.isX3Typ(122, pX3Type);
+			return com.lornetro.x3.comm.protocol.CStructResu.isX3Typ(com.lornetro.x3.comm.protocol.CStructResu.X3TYP_STRU, pX3Type);
 		}
 
 		[LineNumberTable(356)]
