@@ -108,7 +108,7 @@ namespace com.lornetro.x3.comm.protocol
 			for (int i = 0; i < aNbResus; i++)
 			{
 				CStructResu.jx();
-				pValues[i] = new CStructResu(pTracer, 0, 0);
+				pValues[i] = new CStructResu(pTracer, CStructResu.X3TYP_NULL, 0);
 			}
 		}
 

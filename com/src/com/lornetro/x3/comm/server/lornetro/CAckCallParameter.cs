@@ -37,7 +37,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual bool isDecimal()
 		{
-			return com.lornetro.x3.comm.protocol.CStructResu.isX3Typ(47, pX3Type);
+			return com.lornetro.x3.comm.protocol.CStructResu.isX3Typ(com.lornetro.x3.comm.protocol.CStructResu.X3TYP_DCB, pX3Type);
 		}
 
 		[LineNumberTable(219)]
@@ -272,35 +272,35 @@ namespace com.lornetro.x3.comm.server.lornetro
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual bool isBlob()
 		{
-			return com.lornetro.x3.comm.protocol.CStructResu.isX3Typ(124, pX3Type);
+			return com.lornetro.x3.comm.protocol.CStructResu.isX3Typ(com.lornetro.x3.comm.protocol.CStructResu.X3TYP_BLOB, pX3Type);
 		}
 
 		[LineNumberTable(254)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual bool isByte()
 		{
-			return com.lornetro.x3.comm.protocol.CStructResu.isX3Typ(44, pX3Type);
+			return com.lornetro.x3.comm.protocol.CStructResu.isX3Typ(com.lornetro.x3.comm.protocol.CStructResu.X3TYP_LIBELLE, pX3Type);
 		}
 
 		[LineNumberTable(262)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual bool isClob()
 		{
-			return com.lornetro.x3.comm.protocol.CStructResu.isX3Typ(125, pX3Type);
+			return com.lornetro.x3.comm.protocol.CStructResu.isX3Typ(com.lornetro.x3.comm.protocol.CStructResu.X3TYP_CLOB, pX3Type);
 		}
 
 		[LineNumberTable(270)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual bool isDate()
 		{
-			return com.lornetro.x3.comm.protocol.CStructResu.isX3Typ(51, pX3Type);
+			return com.lornetro.x3.comm.protocol.CStructResu.isX3Typ(com.lornetro.x3.comm.protocol.CStructResu.X3TYP_DATE, pX3Type);
 		}
 
 		[LineNumberTable(286)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual bool isInt()
 		{
-			return com.lornetro.x3.comm.protocol.CStructResu.isX3Typ(46, pX3Type);
+			return com.lornetro.x3.comm.protocol.CStructResu.isX3Typ(com.lornetro.x3.comm.protocol.CStructResu.X3TYP_INT, pX3Type);
 		}
 
 		[LineNumberTable(294)]
@@ -320,7 +320,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual bool isShort()
 		{
-			return com.lornetro.x3.comm.protocol.CStructResu.isX3Typ(45, pX3Type);
+			return com.lornetro.x3.comm.protocol.CStructResu.isX3Typ(com.lornetro.x3.comm.protocol.CStructResu.X3TYP_SHORT, pX3Type);
 		}
 
 		[LineNumberTable(318)]

@@ -269,7 +269,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 			CTraceBuffer dumpBuffer = new CTraceBuffer();
 			dumpBuffer.appendDescr(LIB_TARGET, new string[1] { aTarget });
 			aAckCallParameters.dumpInfosInTB(dumpBuffer);
-			CStructResu result = new CStructResu(pTracer, 125, dumpBuffer.toString());
+			CStructResu result = new CStructResu(pTracer, CStructResu.X3TYP_CLOB, dumpBuffer.toString());
 			if (String.instancehelper_equalsIgnoreCase("ERREUR", aTarget))
 			{
 				string message = "simulation d'erreur";
@@ -295,7 +295,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 			ArrayList arrayList = new ArrayList();
 			if (isDebugFlagOn(aDebugFlag, EDebugFlag.detailExec))
 			{
-				arrayList.add(new CStructResu(pTracer, 125, detailExcep));
+				arrayList.add(new CStructResu(pTracer, CStructResu.X3TYP_CLOB, detailExcep));
 			}
 			else
 			{
@@ -303,7 +303,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 			}
 			if (isDebugFlagOn(aDebugFlag, EDebugFlag.timeTotal))
 			{
-				arrayList.add(new CStructResu(pTracer, 47, Double.toString(aTimeTotal.getDuration())));
+				arrayList.add(new CStructResu(pTracer, CStructResu.X3TYP_DCB, Double.toString(aTimeTotal.getDuration())));
 			}
 			else
 			{
@@ -311,7 +311,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 			}
 			if (isDebugFlagOn(aDebugFlag, EDebugFlag.timeExec))
 			{
-				arrayList.add(new CStructResu(pTracer, 47, Double.toString(aTimeExec.getDuration())));
+				arrayList.add(new CStructResu(pTracer, CStructResu.X3TYP_DCB, Double.toString(aTimeExec.getDuration())));
 			}
 			else
 			{
@@ -319,7 +319,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 			}
 			if (isDebugFlagOn(aDebugFlag, EDebugFlag.detailTrace))
 			{
-				arrayList.add(new CStructResu(pTracer, 125, aReport));
+				arrayList.add(new CStructResu(pTracer, CStructResu.X3TYP_CLOB, aReport));
 			}
 			else
 			{
