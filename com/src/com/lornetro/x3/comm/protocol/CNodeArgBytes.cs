@@ -37,10 +37,10 @@ namespace com.lornetro.x3.comm.protocol
         /// </summary>
         public virtual string getUtf8StringValue()
         {
-            string text;
+            string value;
             try
             {
-                text = java.lang.String.newhelper(pValue, "UTF-8");
+                value = java.lang.String.newhelper(pValue, "UTF-8");
             }
             catch (global::System.Exception e)
             {
@@ -51,7 +51,7 @@ namespace com.lornetro.x3.comm.protocol
                 }
                 return CException.eMiniInString(ex);
             }
-            return text;
+            return value;
         }
 
         internal override int serialize(byte[] aStream, int aOffset)
@@ -97,8 +97,8 @@ namespace com.lornetro.x3.comm.protocol
                 }
                 else
                 {
-                    string text = CStringFacilities.sprintf(MESS_CLASS_NOT_VALID, java.lang.Object.instancehelper_getClass(aValue).getName(), CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass((object)this)));
-                    throw new java.lang.ClassCastException(text);
+                    string message = CStringFacilities.sprintf(MESS_CLASS_NOT_VALID, java.lang.Object.instancehelper_getClass(aValue).getName(), CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass((object)this)));
+                    throw new java.lang.ClassCastException(message);
                 }
                 // The hex text is refreshed only after a successful conversion, so a failed call
                 // leaves the previous value and text intact.

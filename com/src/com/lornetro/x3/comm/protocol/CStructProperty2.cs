@@ -21,10 +21,10 @@ namespace com.lornetro.x3.comm.protocol
 		protected internal override byte[] getSerializedBytes()
 		{
 			byte[] serializedBytes = base.getSerializedBytes();
-			byte[] array = new byte[serializedBytes.Length + 1];
-			java.lang.System.arraycopy(serializedBytes, 0, array, 0, serializedBytes.Length);
-			array[serializedBytes.Length] = LINE_FEED;
-			return array;
+			byte[] bytes = new byte[serializedBytes.Length + 1];
+			java.lang.System.arraycopy(serializedBytes, 0, bytes, 0, serializedBytes.Length);
+			bytes[serializedBytes.Length] = LINE_FEED;
+			return bytes;
 		}
 	}
 }

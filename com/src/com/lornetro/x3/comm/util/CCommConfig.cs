@@ -263,12 +263,12 @@ namespace com.lornetro.x3.comm.util
 			string param = getStrParam(SECURITY_MODE_KEY);
 			if (param != null)
 			{
-				SECURITY_MODE[] array = SECURITY_MODE.values();
-				for (int i = 0; i < array.Length; i++)
+				SECURITY_MODE[] modes = SECURITY_MODE.values();
+				for (int i = 0; i < modes.Length; i++)
 				{
-					if (global::java.lang.String.instancehelper_equalsIgnoreCase(array[i].name(), param))
+					if (global::java.lang.String.instancehelper_equalsIgnoreCase(modes[i].name(), param))
 					{
-						return array[i];
+						return modes[i];
 					}
 				}
 			}

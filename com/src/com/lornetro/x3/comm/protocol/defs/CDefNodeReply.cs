@@ -75,8 +75,7 @@ namespace com.lornetro.x3.comm.protocol.defs
 		})]
 		internal override int typeToLength(int aType)
 		{
-			int num = aType;
-			if (num == TYPE_TCHAR)
+			if (aType == TYPE_TCHAR)
 			{
 				return -1;
 			}
@@ -90,12 +89,11 @@ namespace com.lornetro.x3.comm.protocol.defs
 		})]
 		internal override string typeToString(int aType)
 		{
-			int num = aType;
-			if (num == TYPE_TCHAR)
+			if (aType == TYPE_TCHAR)
 			{
 				return TYPE_TCHAR_LIB;
 			}
-			if (num == TYPE_VOID)
+			if (aType == TYPE_VOID)
 			{
 				return TYPE_VOID_LIB;
 			}

@@ -53,8 +53,8 @@ namespace com.lornetro.x3.comm.server.lornetro
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void addModifiedParamsInTbl(java.util.ArrayList aModifiedParamsTbl, int aNumParam)
 		{
-			int num = size();
-			for (int i = 0; i < num; i++)
+			int count = size();
+			for (int i = 0; i < count; i++)
 			{
 				if (((com.lornetro.x3.comm.server.lornetro.CAckCallParameterValue)get(i)).isModified())
 				{
@@ -75,8 +75,8 @@ namespace com.lornetro.x3.comm.server.lornetro
 		public virtual void dumpInfosInTB(com.lornetro.tracecli.CTraceBuffer aTB, char aSeparator)
 		{
 			char c = aSeparator;
-			int num = size();
-			for (int i = 0; i < num; i++)
+			int count = size();
+			for (int i = 0; i < count; i++)
 			{
 				com.lornetro.x3.comm.protocol.CStructResu cStructResu = ((com.lornetro.x3.comm.server.lornetro.CAckCallParameterValue)get(i)).getResu();
 				if (c > '\0')

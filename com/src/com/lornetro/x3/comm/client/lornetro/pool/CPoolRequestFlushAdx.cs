@@ -52,8 +52,8 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		})]
 		private int readReplyTblPrams(ArrayList aReplyTblParam)
 		{
-			int num = aReplyTblParam.size();
-			for (int index = 0; index < num; index++)
+			int nbParams = aReplyTblParam.size();
+			for (int index = 0; index < nbParams; index++)
 			{
 				CStructParam p = (CStructParam)aReplyTblParam.get(index);
 				// Only slot 0 holds the status; slots with other numbers are counted in the return
@@ -65,7 +65,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			}
 			// Returns the total slot count, including ignored slots, which is used only to build
 			// the no-result error.
-			return num;
+			return nbParams;
 		}
 
 		[LineNumberTable(new byte[]
@@ -118,13 +118,13 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			// only read when one exists.
 			base.validReply();
 			CLornetroSpgmResult lornetroSpgmResult = getPoolReply().getLornetroSpgmResult();
-			int num = readReplyTblPrams(lornetroSpgmResult.getTblParam());
+			int nbParams = readReplyTblPrams(lornetroSpgmResult.getTblParam());
 			switch (getServerStatus())
 			{
 			// Any status other than 0 to 5, including -1 when no status slot came back, is
 			// reported as "no result".
 			default:
-				throw buildNoResultException(getSpgmId(), getServerStatus(), num);
+				throw buildNoResultException(getSpgmId(), getServerStatus(), nbParams);
 			case 0:
 			case 1:
 				return 1;

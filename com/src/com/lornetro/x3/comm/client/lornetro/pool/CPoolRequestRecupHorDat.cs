@@ -111,8 +111,8 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		})]
 		private int readReplyTblPrams(ArrayList aReplyTblParam)
 		{
-			int num = aReplyTblParam.size();
-			for (int index = 0; index < num; index++)
+			int nbParams = aReplyTblParam.size();
+			for (int index = 0; index < nbParams; index++)
 			{
 				CStructParam p = (CStructParam)aReplyTblParam.get(index);
 				// The timestamp is read before the status only if the server sends the slots in
@@ -127,7 +127,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 					break;
 				}
 			}
-			return num;
+			return nbParams;
 		}
 
 		[LineNumberTable(328)]
@@ -198,13 +198,13 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		{
 			base.validReply();
 			CLornetroSpgmResult lornetroSpgmResult = getPoolReply().getLornetroSpgmResult();
-			int num = readReplyTblPrams(lornetroSpgmResult.getTblParam());
+			int nbParams = readReplyTblPrams(lornetroSpgmResult.getTblParam());
 			// As in the flush request, a missing status stays at -1 and ends in the no-result
 			// error.
 			switch (getServerStatus())
 			{
 			default:
-				throw buildNoResultException(getSpgmId(), getServerStatus(), num);
+				throw buildNoResultException(getSpgmId(), getServerStatus(), nbParams);
 			case 0:
 			case 1:
 				return 1;

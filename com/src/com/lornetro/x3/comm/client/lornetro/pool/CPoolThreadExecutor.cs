@@ -172,7 +172,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			traceExecutor();
 			com.lornetro.x3.comm.util.CCommException ex = null;
 			// Stays -1 when no call ran, and that value is then stored as the server status.
-			int num = -1;
+			int serverStatus = -1;
 
 			try
 			{
@@ -195,7 +195,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 							logLaunchSubRequest(ackCall);
 						}
 						// Only the status of the last call that ran reaches the reply.
-						num = execOneAckCall(ackCall);
+						serverStatus = execOneAckCall(ackCall);
 
 						if (hasAck)
 						{
@@ -236,14 +236,14 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			// gap.
 			if (!flag2)
 			{
-				poolReply.setServerStatus(num);
+				poolReply.setServerStatus(serverStatus);
 			}
 			if (pTracer.traceLevelFilter(9))
 			{
 				var cTraceBuffer = pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(LIB_METHOD_RUN);
-				cTraceBuffer.appendDescr("serverStatus", num);
-				cTraceBuffer.appendDescr("abnormalServerStatus", CLornetroPoolReply.isServerStatusAbnormal(num));
+				cTraceBuffer.appendDescr("serverStatus", serverStatus);
+				cTraceBuffer.appendDescr("abnormalServerStatus", CLornetroPoolReply.isServerStatusAbnormal(serverStatus));
 				cTraceBuffer.appendDescr("mainReplyHasServerStatus", flag2);
 				pTracer.trace(this, 9, cTraceBuffer);
 				pTracer.pushTraceBuffer(cTraceBuffer);

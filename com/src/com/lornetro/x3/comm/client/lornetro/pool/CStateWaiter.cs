@@ -44,7 +44,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		})]
 		internal virtual void execWaiting()
 		{
-			long num = java.lang.System.currentTimeMillis();
+			long startTime = java.lang.System.currentTimeMillis();
 			while (true)
 			{
 				// Sleeping before the first check means the wait always lasts at least one sleep
@@ -59,7 +59,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 
 				// The limit is checked only after a sleep and a state check, so the real wait can
 				// overrun pTimeWaitMax by up to one sleep period.
-				if (java.lang.System.currentTimeMillis() - num > this.pTimeWaitMax)
+				if (java.lang.System.currentTimeMillis() - startTime > this.pTimeWaitMax)
 				{
 					string message = this.buildMessTooLong();
 					throw new CException(message);
@@ -67,7 +67,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			}
 
 			// Measured from before the first sleep, so this includes every sleep period.
-			this.pDuration = java.lang.System.currentTimeMillis() - num;
+			this.pDuration = java.lang.System.currentTimeMillis() - startTime;
 			if (this.pTracer.traceLevelFilter(9))
 			{
 				CTraceBuffer cTraceBuffer = this.pTracer.popTraceBuffer();
@@ -179,11 +179,11 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		[LineNumberTable(new byte[] { 157, 121, 66, 232, 69, 109, 116 })]
 		private string buildMessTooLong()
 		{
-			string text = this.buildMessStates();
+			string states = this.buildMessStates();
 			string aliasSecure = this.pPoolEntries.getAliasSecure();
 			// Whole seconds are shown, truncated: 2500 ms appears as "2".
-			string text2 = String.valueOf(this.pTimeWaitMax / 1000L);
-			return this.pPoolEntries.getPoolResources().getMessage("error.pool.action.too.long", new object[] { text, aliasSecure, text2 });
+			string maxSecs = String.valueOf(this.pTimeWaitMax / 1000L);
+			return this.pPoolEntries.getPoolResources().getMessage("error.pool.action.too.long", new object[] { states, aliasSecure, maxSecs });
 		}
 	}
 }
