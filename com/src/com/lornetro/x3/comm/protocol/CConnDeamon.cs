@@ -169,9 +169,8 @@ namespace com.lornetro.x3.comm.protocol
         private void setContinue(bool aContinue)
         {
             // Passing false also locks the daemon. Passing true does not unlock it.
-            int num = aContinue ? 1 : 0;
-            pContinue = (num != 0);
-            if (num == 0)
+            pContinue = aContinue;
+            if (!aContinue)
             {
                 pLock = true;
             }

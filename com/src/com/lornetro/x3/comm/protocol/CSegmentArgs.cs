@@ -211,7 +211,6 @@ namespace com.lornetro.x3.comm.protocol
 		/// </summary>
 		public override java.lang.StringBuilder addDescrFullInSB(java.lang.StringBuilder aSB, bool aMultiLine)
 		{
-			bool flag = aMultiLine;
 			if (getNbArgs() > 0)
 			{
 				pListOfArgs.addDescrInSB(aSB);
@@ -220,11 +219,11 @@ namespace com.lornetro.x3.comm.protocol
 			{
 				CStringFacilities.addInStringDescr(aSB, "NbArgs", getNbArgs());
 			}
-			if (flag)
+			if (aMultiLine)
 			{
 				aSB.append('\n');
 			}
-			base.addDescrFullInSB(aSB, flag);
+			base.addDescrFullInSB(aSB, aMultiLine);
 			return aSB;
 		}
 
