@@ -90,18 +90,18 @@ namespace com.lornetro.x3.comm.protocol
         {
           // The first binary segment from the remote side carries the remote process id as its
           // leading bytes.
-          int num = CBytesFacilities.bytesToInt(aSegment.getStream());
+          int pid = CBytesFacilities.bytesToInt(aSegment.getStream());
           if (isTraceDebugOn())
           {
             CTraceBuffer ctraceBuffer = pTracer.popTraceBuffer();
             ctraceBuffer.appendMethodName("dispatchSegment");
-            ctraceBuffer.appendDescr("Pid", num);
+            ctraceBuffer.appendDescr("Pid", pid);
             pTracer.trace(this, 9, ctraceBuffer);
             pTracer.pushTraceBuffer(ctraceBuffer);
           }
           // A pid of -1 leaves the client's read kind unchanged; any other value switches it to
           // kind ki with length 0.
-          if (num != -1)
+          if (pid != -1)
           {
             pClientConnNode.setKindOfReadSeg(ESegmentKind.ki, 0);
           }

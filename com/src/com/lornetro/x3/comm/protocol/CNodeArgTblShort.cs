@@ -174,10 +174,10 @@ namespace com.lornetro.x3.comm.protocol
                 if(!(aValue is java.util.ArrayList))
                     throw new java.lang.ClassCastException(com.lornetro.util.CStringFacilities.sprintf(com.lornetro.x3.comm.protocol.CNodeArgTblShort.MESS_CLASS_NOT_VALID, java.lang.Object.instancehelper_getClass(aValue).getName(), com.lornetro.util.CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass((object)this))));
                 ArrayList arrayList = (ArrayList)aValue;
-                int num = arrayList.size();
-                this.setNbElement(num);
-                this.pValues = new int[num];
-                for(int index = 0; index < num; ++index)
+                int count = arrayList.size();
+                this.setNbElement(count);
+                this.pValues = new int[count];
+                for(int index = 0; index < count; ++index)
                     this.setOneArgValue(index, (object)arrayList.get(index));
             }
             catch(System.Exception ex)

@@ -295,9 +295,9 @@ namespace com.lornetro.x3.comm.protocol
 		{
 			// The buffer is sized by getSerializedContentLength, so serializeContent must write no
 			// more than that many bytes.
-			byte[] array = new byte[this.getSerializedContentLength()];
-			this.serializeContent(array, 0);
-			return array;
+			byte[] stream = new byte[this.getSerializedContentLength()];
+			this.serializeContent(stream, 0);
+			return stream;
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -40,8 +40,8 @@ namespace com.lornetro.x3.comm.protocol
 			// Remaining room. For example, with a complete size of 100 and 70 bytes held, num is
 			// 30, so a request for 50 is cut to 30. The rest stays in the caller's buffer for the
 			// next segment.
-			int num = pCompleteSize - getSize();
-			if (aLenToRead > num)
+			int missing = pCompleteSize - getSize();
+			if (aLenToRead > missing)
 			{
 				if (pTraceThisSegmentOn && pTracer.traceLevelFilter(10))
 				{
@@ -49,14 +49,14 @@ namespace com.lornetro.x3.comm.protocol
 					cTraceBuffer.appendMethodName("addStream");
 					cTraceBuffer.append(LIB_INFO_LIMIT_READ);
 					cTraceBuffer.appendDescr("CompleteSize", pCompleteSize);
-					cTraceBuffer.appendDescr(LIB_LENGTH_TO_ADD, num);
+					cTraceBuffer.appendDescr(LIB_LENGTH_TO_ADD, missing);
 					cTraceBuffer.appendDescr(LIB_READ_OFFSET, aReadOffset);
 					cTraceBuffer.appendDescr(LIB_LENGTH_TO_READ, aLenToRead);
 					pTracer.trace(this, 9, cTraceBuffer);
 					pTracer.pushTraceBuffer(cTraceBuffer);
 				}
 				// The cut happens even when tracing is off. Only the trace itself is conditional.
-				aLenToRead = num;
+				aLenToRead = missing;
 			}
 			int result = base.addStream(aStream, aReadOffset, aLenToRead);
 			// This is re-evaluated after every append. Because of the clamp the size cannot go

@@ -239,13 +239,13 @@ namespace com.lornetro.x3.comm.protocol
         /// </summary>
         internal virtual int getSerializedLength()
         {
-            int num = pNodeDefinition.getHeaderSize();
+            int len = pNodeDefinition.getHeaderSize();
             if (hasArgs())
             {
-                num += pListOfArgs.getSerializedLength();
+                len += pListOfArgs.getSerializedLength();
             }
-            pSerializedLengthOfNode = num;
-            return num;
+            pSerializedLengthOfNode = len;
+            return len;
         }
 
         public override StringBuilder addDescrFullInSB(StringBuilder aSB)

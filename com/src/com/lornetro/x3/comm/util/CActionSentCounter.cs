@@ -126,15 +126,15 @@ namespace com.lornetro.x3.comm.util
         [MethodImpl(MethodImplOptions.NoInlining)]
         private long getNbActionsPerSec()
         {
-            var num = getNb();
+            var nb = getNb();
             var durationSecs = getDurationSecs();
             long result;
             // Within the first second there is no divisor, so the total is returned negated; a
             // negative value marks an under-one-second measurement, and zero actions gives 0.
             if (durationSecs == 0L)
-                result = -num;
+                result = -nb;
             else
-                result = num / durationSecs;
+                result = nb / durationSecs;
 
             return result;
         }

@@ -378,7 +378,7 @@ namespace com.lornetro.x3.comm.util
 					pTracer.pushTraceBuffer(cTraceBuffer);
 				}
 				long elapsed = java.lang.System.currentTimeMillis() - start;
-				string text = CStringFacilities.sprintf("The duration [%s] of the sequence [%s] is equal or longer than the timeout value [%s].", new string[3]
+				string message = CStringFacilities.sprintf("The duration [%s] of the sequence [%s] is equal or longer than the timeout value [%s].", new string[3]
 				{
 					String.valueOf(elapsed),
 					CStringFacilities.getClasseName(Object.instancehelper_getClass(this)),
@@ -386,11 +386,11 @@ namespace com.lornetro.x3.comm.util
 				});
 				if (pTracer.isTraceDebugOn())
 				{
-					text = new java.lang.StringBuilder().append(text).append(" Exception: ")
+					message = new java.lang.StringBuilder().append(message).append(" Exception: ")
 						.append(Throwable.instancehelper_getMessage(ex))
 						.toString();
 				}
-				throw new CCommException(1, text);
+				throw new CCommException(1, message);
 			}
 			finally
 			{

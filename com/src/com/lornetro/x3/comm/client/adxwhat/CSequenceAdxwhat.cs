@@ -172,12 +172,12 @@ namespace com.lornetro.x3.comm.client.adxwhat
 			byte[] stream = aSegment.getStream();
 			// The last byte of the value segment is dropped as its terminator, so an empty stream
 			// would give a negative length here.
-			string text = java.lang.String.newhelper(stream, 0, stream.Length - 1);
+			string value = java.lang.String.newhelper(stream, 0, stream.Length - 1);
 			if (this.pTracer.traceLevelFilter(1))
 			{
 				com.lornetro.tracecli.CTraceBuffer ctraceBuffer = this.pTracer.popTraceBuffer();
 				ctraceBuffer.appendMethodName("readReplyAdxVal");
-				ctraceBuffer.appendDescr("stringValue", new string[] { text });
+				ctraceBuffer.appendDescr("stringValue", new string[] { value });
 				ctraceBuffer.appendDescr("binValue", new string[]
 				{
 					com.lornetro.util.CStringFacilities.binCharInString2Hexa(stream)
@@ -186,7 +186,7 @@ namespace com.lornetro.x3.comm.client.adxwhat
 				this.pTracer.pushTraceBuffer(ctraceBuffer);
 			}
 			// Status is set to OK only on this path, after the value has been stored.
-			this.pCommReply.setValue(text);
+			this.pCommReply.setValue(value);
 			this.pCommReply.setStatusOK();
 			return 9;
 		}

@@ -321,9 +321,9 @@ namespace com.lornetro.x3.comm.client.lornetro
                 // config as null.
                 if (aKey.Contains(":"))
                 {
-                    int num = aKey.IndexOf(':');
-                    host = aKey.Substring(0, num);
-                    port = aKey.Substring(num + 1);
+                    int colonIdx = aKey.IndexOf(':');
+                    host = aKey.Substring(0, colonIdx);
+                    port = aKey.Substring(colonIdx + 1);
                 }
                 config.setHost(host);
                 config.setPort(port);

@@ -123,18 +123,18 @@ namespace com.lornetro.x3.comm.client.sadfsq {
                 this.pLenRead += this.getCurrentSadFsqRequestSLBF().getReadLength();
                 // Reading stops as soon as the total reaches or exceeds the size; otherwise the
                 // next order is 8.
-                int num = (this.pLenRead >= this.getFileSize()) ? ORDER_SADFSQ_SFER : 8;
+                int nextOrder = (this.pLenRead >= this.getFileSize()) ? ORDER_SADFSQ_SFER : 8;
                 if (this.pTracer.traceLevelFilter(1)) {
                     CTraceBuffer b = this.pTracer.popTraceBuffer();
                     b.appendMethodName("calcNextOrder");
                     b.appendDescr("FileSize", this.getFileSize());
                     b.appendDescr("LenRead", this.pLenRead);
                     b.appendDescr("NextOrder", new string[] {
-                                this.order2String(num)});
+                                this.order2String(nextOrder)});
                     this.pTracer.trace(this, 1, b);
                     this.pTracer.pushTraceBuffer(b);
                 }
-                return num;
+                return nextOrder;
             }
             // The size query always comes before the open, even though the open is declared first
             // in the sequence.

@@ -162,24 +162,24 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			{
 				// A disconnect not requested by this client is an error taken from the pool
 				// entry's resources.
-				string text = this.poolEntry.getResources().getMessage("error.deconnect.by.server");
+				string message = this.poolEntry.getResources().getMessage("error.deconnect.by.server");
 				if (this.pTracer.traceLevelFilter(9))
 				{
 					CTraceBuffer ctraceBuffer = this.pTracer.popTraceBuffer();
 					ctraceBuffer.appendMethodName(LIB_METHOD_LISTEN_ND_CLT);
 					ctraceBuffer.appendDescr("Error", new string[]
 					{
-						text
+						message
 					});
 					this.pTracer.trace(this, 9, ctraceBuffer);
 					this.pTracer.pushTraceBuffer(ctraceBuffer);
 				}
-				this.addErrMess(text);
+				this.addErrMess(message);
 				// With a reply in progress the error already goes to that reply; only with none is
 				// it raised as a close exception, reason 7, which then flags the pool entry.
 				if (!this.hasCurrentReply())
 				{
-					closeException = new CCommException(7, text);
+					closeException = new CCommException(7, message);
 				}
 			}
 			// The client closes on every server disconnect, whether requested or not.

@@ -309,7 +309,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			// throws.
 			base.validReply();
 			CLornetroSpgmResult lornetroSpgmResult2 = base.getPoolReply().getLornetroSpgmResult();
-			int num = this.readReplyTblPrams(lornetroSpgmResult2.getTblParam());
+			int nbParams = this.readReplyTblPrams(lornetroSpgmResult2.getTblParam());
 			int serverStatus = this.getServerStatus();
 			switch (serverStatus)
 			{
@@ -341,7 +341,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			}
 			// Any other status, including a missing one, ends in a no-result exception that
 			// carries the parameter count.
-			throw this.buildNoResultException(this.getSpgmId(), this.getServerStatus(), num);
+			throw this.buildNoResultException(this.getSpgmId(), this.getServerStatus(), nbParams);
 		}
 
 		[LineNumberTable(new byte[]
@@ -384,9 +384,9 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				this.pTracer.trace(this, 9, ctraceBuffer);
 				this.pTracer.pushTraceBuffer(ctraceBuffer);
 			}
-			for (int num = 0; num < size; num++)
+			for (int idx = 0; idx < size; idx++)
 			{
-				CStructParam cstructParam = (CStructParam)aReplyTblParam.get(num);
+				CStructParam cstructParam = (CStructParam)aReplyTblParam.get(idx);
 				switch (cstructParam.getParamNum())
 				{
 				case 0:

@@ -40,20 +40,20 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override string toString()
 		{
-			string text = "";
+			string descr = "";
 			// Both branches build the same text, so the state does not change the output. A null
 			// state means updateState has not run for this try yet.
 			if (this.getTryState() == null || this.getTryState() == CPoolRequestTry.ETryState.SUCCESSRETRY)
 			{
 				// The hashcode part opens with "{" but closes with "]"; log parsers that read this
 				// text depend on that exact shape.
-				text = new java.lang.StringBuilder().append(" Try ").append(this.pNumber).append(": Entry hashcode={").append(this.getEntryHashCode()).append("] - Time=[").append(this.pTraceTimer.getDuration()).append("]").toString();
+				descr = new java.lang.StringBuilder().append(" Try ").append(this.pNumber).append(": Entry hashcode={").append(this.getEntryHashCode()).append("] - Time=[").append(this.pTraceTimer.getDuration()).append("]").toString();
 			}
 			else
 			{
-				text = new java.lang.StringBuilder().append(" Try ").append(this.pNumber).append(": Entry hashcode={").append(this.getEntryHashCode()).append("] - Time=[").append(this.pTraceTimer.getDuration()).append("]").toString();
+				descr = new java.lang.StringBuilder().append(" Try ").append(this.pNumber).append(": Entry hashcode={").append(this.getEntryHashCode()).append("] - Time=[").append(this.pTraceTimer.getDuration()).append("]").toString();
 			}
-			return text;
+			return descr;
 		}
 
 		[LineNumberTable(113)]

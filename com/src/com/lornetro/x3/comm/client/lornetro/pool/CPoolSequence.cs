@@ -36,18 +36,18 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		[LineNumberTable(82)]
 		internal virtual bool hasAckCall()
 		{
-			bool flag;
+			bool result;
 			// Compares with > 0, so a missing queue (-1) and an empty one (0) both count as having
 			// no call.
 			if (this.getNbAckCall() > 0)
 			{
-				flag = true;
+				result = true;
 			}
 			else
 			{
-				flag = false;
+				result = false;
 			}
-			return flag;
+			return result;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(97)]

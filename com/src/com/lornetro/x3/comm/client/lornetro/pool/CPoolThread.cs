@@ -102,15 +102,15 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		})]
 		private string getThreadWhat()
 		{
-			string text = java.lang.Object.instancehelper_getClass(this).getSimpleName();
+			string what = java.lang.Object.instancehelper_getClass(this).getSimpleName();
 			// Removes the leading "CPoolThread" only when the name is longer than that text. For
 			// example "CPoolThreadSeq" becomes "Seq", and "CPoolThread" itself stays as it is. A
 			// name that contains it further in would lose only its first 11 characters.
-			if (text.IndexOf("CPoolThread", StringComparison.Ordinal) > -1 && text.Length > "CPoolThread".Length)
+			if (what.IndexOf("CPoolThread", StringComparison.Ordinal) > -1 && what.Length > "CPoolThread".Length)
 			{
-				text = text.Substring("CPoolThread".Length);
+				what = what.Substring("CPoolThread".Length);
 			}
-			return text;
+			return what;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(193)]
