@@ -14,7 +14,6 @@ using com.lornetro.x3.comm.util;
 
 using org.w3c.dom;
 
-using CommException = com.lornetro.x3.comm.util.CCommException;
 using StringBuilder = java.lang.StringBuilder;
 using Exception = System.Exception;
 using IDescriber = com.lornetro.util.IDescriber;
@@ -543,14 +542,14 @@ namespace com.lornetro.x3.comm.client.lornetro
 			if (aType == null || aType.Length < 2)
 			{
 				int errNo = 55;
-				throw new CommException(errNo, buildErrTypMessage(aType));
+				throw new CCommException(errNo, buildErrTypMessage(aType));
 			}
 			
 			resuTyp = CDefXmlTags.xmlAttribTypToResuTyp(aType);
 			if (resuTyp < 0)
 			{
 				int errNo = 55;
-				throw new CommException(errNo, buildErrTypMessage(aType));
+				throw new CCommException(errNo, buildErrTypMessage(aType));
 			}
 			return resuTyp;
 		}
