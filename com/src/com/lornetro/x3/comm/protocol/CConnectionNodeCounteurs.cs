@@ -96,29 +96,19 @@ namespace com.lornetro.x3.comm.protocol
 			{
 				this.pElapsedTimer.start();
 			}
-			CConnectionNodeCounteurs connectionNodeCounteurs = this;
-			int num = connectionNodeCounteurs.pNbSegment;
-			connectionNodeCounteurs.pNbSegment = num + 1;
-			connectionNodeCounteurs = this;
-			num = connectionNodeCounteurs.pSize;
+			this.pNbSegment++;
 			// Sizes are summed into an int, so very large totals would wrap around.
-			connectionNodeCounteurs.pSize = num + aSegment.getSize();
-			connectionNodeCounteurs = this;
-			num = connectionNodeCounteurs.pNbNullBytes;
-			connectionNodeCounteurs.pNbNullBytes = num + aSegment.getNbNullBytes();
+			this.pSize += aSegment.getSize();
+			this.pNbNullBytes += aSegment.getNbNullBytes();
 			this.pBuildDuration += aSegment.getBuildDuration();
 			this.pDispatchDuration += aSegment.getDispatchDuration();
 			if (aSegment.hasLogicalErrFlag())
 			{
-				CConnectionNodeCounteurs connectionNodeCounteurs2 = this;
-				num = connectionNodeCounteurs2.pNbLogicalErr;
-				connectionNodeCounteurs2.pNbLogicalErr = num + 1;
+				this.pNbLogicalErr++;
 			}
 			if (aSegment.hasDoubleNodeFlag())
 			{
-				CConnectionNodeCounteurs connectionNodeCounteurs3 = this;
-				num = connectionNodeCounteurs3.pNbDoubleNode;
-				connectionNodeCounteurs3.pNbDoubleNode = num + 1;
+				this.pNbDoubleNode++;
 			}
 			// Stopping only when a segment waits on the user and the timer is running means
 			// elapsed time covers first segment to user wait; a later wait segment records nothing
