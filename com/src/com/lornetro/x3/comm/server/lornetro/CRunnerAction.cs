@@ -549,8 +549,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 					Long.valueOf(this.getStepTimeOut()),
 					Long.valueOf(this.getStepTimeOutMargin())
 				});
-				string message2 = message;
-				throw new CCommException(1, message2);
+				throw new CCommException(1, message);
 			}
 		}
 		
