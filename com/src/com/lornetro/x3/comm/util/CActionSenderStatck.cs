@@ -56,9 +56,9 @@ namespace com.lornetro.x3.comm.util
             java.util.Iterator it = this.pEvents.iterator();
             while (it.hasNext())
             {
-                Element elmt2 = aRootElmt.getOwnerDocument().createElement("event");
-                elmt.appendChild(elmt2);
-                elmt2.setTextContent((String)it.next());
+                Element eventElmt = aRootElmt.getOwnerDocument().createElement("event");
+                elmt.appendChild(eventElmt);
+                eventElmt.setTextContent((String)it.next());
             }
         }
         virtual internal void push(CActionSender aActionSender)

@@ -205,13 +205,13 @@ namespace com.lornetro.x3.comm.util
 				return vers;
 			default:
 			{
-				string message2 = String.format("%s The major version [%d] of the protcolnum [%s] is not valid. Must be 140, 150 ou 160.", new object[]
+				string message = String.format("%s The major version [%d] of the protcolnum [%s] is not valid. Must be 140, 150 ou 160.", new object[]
 				{
 					"Unable to convert protocol number.",
 					Integer.valueOf(vers),
 					aProtocolNum
 				});
-				throw new CCommException(51, message2);
+				throw new CCommException(51, message);
 			}
 			}
 		}
@@ -374,12 +374,12 @@ namespace com.lornetro.x3.comm.util
 			// and rank are valid.
 			if (aProtocolNum > 150068)
 			{
-				string message2 = String.format("The protocolNum [%s] is not valid, it's greater than the current protocol [%s] supported by the client.", new object[]
+				string message = String.format("The protocolNum [%s] is not valid, it's greater than the current protocol [%s] supported by the client.", new object[]
 				{
 					Integer.valueOf(aProtocolNum),
 					Integer.valueOf(150068)
 				});
-				throw new CCommException(54, message2);
+				throw new CCommException(54, message);
 			}
 			return aProtocolNum;
 		}

@@ -1822,8 +1822,8 @@ namespace com.lornetro.x3.comm.client.lornetro
 			IKVM.Runtime.ByteCodeHelper.VolatileWrite(ref pTimeLastAction, java.lang.System.currentTimeMillis());
 			pTimeLastActionOK = false;
 			System.Threading.Thread.MemoryBarrier();
-			object wObj0 = aActionArgs.get(0);
-			if (!validFirstArg(wObj0, aLornetroReply))
+			object firstArg = aActionArgs.get(0);
+			if (!validFirstArg(firstArg, aLornetroReply))
 			{
 				// An invalid first argument returns here without setting pTimeLastActionOK back to
 				// true. If aLornetroReply was null, the result is also null, because validFirstArg
@@ -1832,12 +1832,12 @@ namespace com.lornetro.x3.comm.client.lornetro
 			}
 			if (aLornetroReply == null)
 			{
-				int actionId = ((java.lang.Integer) wObj0).intValue();
+				int actionId = ((java.lang.Integer) firstArg).intValue();
 				aLornetroReply = new CLornetroReply(pTracer, actionId, 1);
 			}
 			// In hang-up state, action 1025 is not sent. The hang-up state is cleared instead, so
 			// the next such action goes through.
-			if (cantSendActionSrvSuivant(((java.lang.Integer) wObj0).intValue()))
+			if (cantSendActionSrvSuivant(((java.lang.Integer) firstArg).intValue()))
 			{
 				pIsHangUpState = false;
 				if (pTracer.isTraceBufferOn())

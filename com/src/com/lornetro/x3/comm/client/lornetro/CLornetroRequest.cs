@@ -390,9 +390,9 @@ namespace com.lornetro.x3.comm.client.lornetro
 			if (((aDefTyp != 0) && (resTyp != aDefTyp)) && !((aDefTyp == 125) && (resTyp == 122)))
 			{
 				string idx = aIdx.ToString();
-				string arg1 = aDefTyp.ToString();
-				string arg2 = res.toStringDescr();
-				string msg = this.pLornetroClient.getLornetroResources().getMessage("error.execi.bad.resu.typ", idx, arg1, arg2);
+				string defTyp = aDefTyp.ToString();
+				string resDescr = res.toStringDescr();
+				string msg = this.pLornetroClient.getLornetroResources().getMessage("error.execi.bad.resu.typ", idx, defTyp, resDescr);
 				throw new CCommException(51, msg);
 			}
 			return res;

@@ -120,10 +120,10 @@ namespace com.lornetro.x3.comm.server.adxd
 			}
 			else
 			{
-				string exception3 = new StringBuilder().append("Kind of segment [").append(java.lang.Object.instancehelper_getClass(aSegment).getSimpleName())
+				string message = new StringBuilder().append("Kind of segment [").append(java.lang.Object.instancehelper_getClass(aSegment).getSimpleName())
 					.append("]not accepted.")
 					.toString();
-				throw new CCommException(5, exception3);
+				throw new CCommException(5, message);
 			}
 			return true;
 		}

@@ -165,8 +165,8 @@ namespace com.lornetro.x3.comm.server.lornetro
 			}
 			if (cSegmentActionExtended.getNbExtends() < 2)
 			{
-				string message2 = "Not enougth Extends";
-				throw new CCommException(58, message2);
+				string message = "Not enougth Extends";
+				throw new CCommException(58, message);
 			}
 			return cSegmentActionExtended;
 		}
@@ -366,10 +366,10 @@ namespace com.lornetro.x3.comm.server.lornetro
 		public override bool execAction(CSegmentAction aSegmentAction)
 		{
 			traceExecAction(aSegmentAction);
-			CTraceTimer cTraceTimer = new CTraceTimer();
-			cTraceTimer.start();
-			CTraceTimer cTraceTimer2 = new CTraceTimer();
-			ArrayList arrayList = new ArrayList();
+			CTraceTimer timeTotal = new CTraceTimer();
+			timeTotal.start();
+			CTraceTimer timeExec = new CTraceTimer();
+			ArrayList debugInfo = new ArrayList();
 			// The protocol number used is the lower of the session's and the remote side's, so the
 			// action definition looked up matches what both ends support.
 			int protocolNum = getLornetroConnServer().getLornetroSession().getProtocolNum();
@@ -387,19 +387,19 @@ namespace com.lornetro.x3.comm.server.lornetro
 			CAckCallParameters cAckCallParameters = new CAckCallParameters(pTracer, shortsInArray, resusInArray, aDebugFlag, protocolVersion);
 			// Only executeCall is timed here; the total timer was started at the top and is
 			// stopped later by getDebugInfo.
-			cTraceTimer2.start();
+			timeExec.start();
 			CStructResu aResu = executeCall(aTarget, cAckCallParameters);
-			cTraceTimer2.stop();
-			ArrayList arrayList2 = cAckCallParameters.getModifiedParams();
+			timeExec.stop();
+			ArrayList modifiedParams = cAckCallParameters.getModifiedParams();
 			// The empty string fills the exception-detail slot because no error occurred;
 			// getDebugInfo stops both timers, so it must run after the call.
-			arrayList = getDebugInfo(aDebugFlag, "", cTraceTimer2, cTraceTimer, cAckCallParameters.getAckCallReport());
+			debugInfo = getDebugInfo(aDebugFlag, "", timeExec, timeTotal, cAckCallParameters.getAckCallReport());
 			if (pTracer.isTraceDebugOn())
 			{
 				CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(LIB_METHOD_EXECA);
 				cTraceBuffer.append("DEBUGINFO . ");
-				Iterator iterator = arrayList.iterator();
+				Iterator iterator = debugInfo.iterator();
 				while (iterator.hasNext())
 				{
 					CStructResu cStructResu = (CStructResu)iterator.next();
@@ -410,15 +410,15 @@ namespace com.lornetro.x3.comm.server.lornetro
 			}
 			// The result, the parameters changed by the call and the four debug entries go back in
 			// one response.
-			getLornetroConnServer().writeNDRESULT(aResu, arrayList2, arrayList);
+			getLornetroConnServer().writeNDRESULT(aResu, modifiedParams, debugInfo);
 			return true;
 		}
 
 		public override bool execAction(CSegmentAction aSegmentAction, CTraceTimer aTimeTotal)
 		{
 			traceExecAction(aSegmentAction);
-			CTraceTimer cTraceTimer = new CTraceTimer();
-			ArrayList arrayList = new ArrayList();
+			CTraceTimer timeExec = new CTraceTimer();
+			ArrayList debugInfo = new ArrayList();
 			// The protocol number used is the lower of the session's and the remote side's, so the
 			// action definition looked up matches what both ends support.
 			int protocolNum = getLornetroConnServer().getLornetroSession().getProtocolNum();
@@ -434,17 +434,17 @@ namespace com.lornetro.x3.comm.server.lornetro
 			CAckCallParameters cAckCallParameters = new CAckCallParameters(pTracer, shortsInArray, resusInArray, aDebugFlag, protocolVersion);
 			// Only executeCall is timed here; the caller owns aTotalTime and getDebugInfo stops
 			// it.
-			cTraceTimer.start();
+			timeExec.start();
 			CStructResu aResu = executeCall(aTarget, cAckCallParameters);
-			cTraceTimer.stop();
-			ArrayList arrayList2 = cAckCallParameters.getModifiedParams();
-			arrayList = getDebugInfo(aDebugFlag, "", cTraceTimer, aTimeTotal, cAckCallParameters.getAckCallReport());
+			timeExec.stop();
+			ArrayList modifiedParams = cAckCallParameters.getModifiedParams();
+			debugInfo = getDebugInfo(aDebugFlag, "", timeExec, aTimeTotal, cAckCallParameters.getAckCallReport());
 			if (pTracer.isTraceDebugOn())
 			{
 				CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(LIB_METHOD_EXECA);
 				cTraceBuffer.append("DEBUGINFO . ");
-				Iterator iterator = arrayList.iterator();
+				Iterator iterator = debugInfo.iterator();
 				while (iterator.hasNext())
 				{
 					CStructResu cStructResu = (CStructResu)iterator.next();
@@ -453,7 +453,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 				pTracer.trace(this, 9, cTraceBuffer);
 				pTracer.pushTraceBuffer(cTraceBuffer);
 			}
-			getLornetroConnServer().writeNDRESULT(aResu, arrayList2, arrayList);
+			getLornetroConnServer().writeNDRESULT(aResu, modifiedParams, debugInfo);
 			return true;
 		}
 

@@ -1248,11 +1248,11 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			// no definition is present.
 			if (this.isUnPublished())
 			{
-				string poolResources2 = this.getPoolResources().getMessage("error.adm.not.unpublished", new object[]
+				string message = this.getPoolResources().getMessage("error.adm.not.unpublished", new object[]
 				{
 					global::System.Object.ReferenceEquals(this.getEntriesDef(), null) ? "Unknown" : this.getEntriesDef().getAdxFolderFullId()
 				});
-				throw new global::com.lornetro.x3.comm.util.CCommException(54, poolResources2);
+				throw new global::com.lornetro.x3.comm.util.CCommException(54, message);
 			}
 			this.start();
 			long poolSequenceTimeOut = this.getConfig().getPoolSequenceTimeOut();
@@ -1377,23 +1377,23 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			// empty group that can still grow lets the request wait in the distributor.
 			if (this.getEntries().size() == 0 && this.getEntriesDef().getMaxNbEntries() == 0)
 			{
-				string poolResources2 = this.getPoolResources().getMessage("error.pool.entries.noentries", new object[]
+				string message = this.getPoolResources().getMessage("error.pool.entries.noentries", new object[]
 				{
 					aRequest.getSpgmId(),
 					this.getAlias(),
 					this.getStateInString(),
 					global::System.Convert.ToString((long)this.getEntriesDef().getMaxNbEntries())
 				});
-				throw new global::com.lornetro.x3.comm.util.CCommException(13, poolResources2);
+				throw new global::com.lornetro.x3.comm.util.CCommException(13, message);
 			}
 			// Reserved groups take only identified requests.
 			if (aRequest.isAnonymousResquest() && this.getEntriesDef().isReserved())
 			{
-				string poolResources3 = this.getPoolResources().getMessage("error.pool.no.anonymous.request", new object[]
+				string message = this.getPoolResources().getMessage("error.pool.no.anonymous.request", new object[]
 				{
 					this.getAlias()
 				});
-				throw new global::com.lornetro.x3.comm.util.CCommException(13, poolResources3);
+				throw new global::com.lornetro.x3.comm.util.CCommException(13, message);
 			}
 			// The logger is attached before the request is queued so that the distributor's work
 			// is logged against this group.

@@ -770,17 +770,17 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 			pLogger.logLine(this, stringBuilder.toString());
 			return;
 		}
-		StringBuilder stringBuilder2 = new StringBuilder();
+		StringBuilder logLine = new StringBuilder();
 		int nbMessages = aReply.getMessages().getNbMessages();
 		for (int i = 0; i < nbMessages; i++)
 		{
 			if (i > 0)
 			{
-				stringBuilder2.append('\n');
+				logLine.append('\n');
 			}
-			stringBuilder2.append(aReply.getMessages().getMess(i));
+			logLine.append(aReply.getMessages().getMess(i));
 		}
-		pLogger.logErr(this, stringBuilder.toString(), stringBuilder2.toString());
+		pLogger.logErr(this, stringBuilder.toString(), logLine.toString());
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]

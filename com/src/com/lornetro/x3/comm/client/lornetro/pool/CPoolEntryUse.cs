@@ -54,12 +54,12 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			Monitor.Enter((object)(cPoolEntryUse = this));
 			try
 			{
-				long num1 = this.pTime;
-				long num2 = java.lang.System.currentTimeMillis();
+				long lastUse = this.pTime;
+				long now = java.lang.System.currentTimeMillis();
 				// Math.abs treats a clock that moved backwards the same as one that moved forward,
 				// so either direction past the limit counts as idle. Only an entry still free is
 				// failed; one in use is never touched, however old its timestamp.
-				if (java.lang.Math.abs(num1 - num2) > aMawUnUse && this.pFree)
+				if (java.lang.Math.abs(lastUse - now) > aMawUnUse && this.pFree)
 				{
 					this.pEntry.setOnError(new com.lornetro.x3.comm.util.CCommException(64, "MaxUnUseTime exception"));
 					// Runs inside the lock, after the entry is already flagged, so the log

@@ -152,41 +152,41 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		{
 			this.initDefAction();
 			this.razServerStatus();
-			ArrayList arrayList = new ArrayList();
+			ArrayList paramDefs = new ArrayList();
 			// Ten definitions, matched one by one with the ten values below: status, message, app
 			// code, user, password, language, anonymous flag, synchro mode, context type, context.
 			// Adding a value needs a matching definition in the same position.
-			this.buildOneParamDef(arrayList, 1, 1, 1, 46);
-			this.buildOneParamDef(arrayList, 1, 1, 255, 122);
-			this.buildOneParamDef(arrayList, 1, 1, 255, 122);
-			this.buildOneParamDef(arrayList, 1, 1, 255, 122);
-			this.buildOneParamDef(arrayList, 1, 1, 255, 122);
-			this.buildOneParamDef(arrayList, 1, 1, 255, 122);
+			this.buildOneParamDef(paramDefs, 1, 1, 1, 46);
+			this.buildOneParamDef(paramDefs, 1, 1, 255, 122);
+			this.buildOneParamDef(paramDefs, 1, 1, 255, 122);
+			this.buildOneParamDef(paramDefs, 1, 1, 255, 122);
+			this.buildOneParamDef(paramDefs, 1, 1, 255, 122);
+			this.buildOneParamDef(paramDefs, 1, 1, 255, 122);
 			// The two numeric values, anonymous flag and synchro mode, use the same definition as
 			// the status but with the third argument 0.
-			this.buildOneParamDef(arrayList, 1, 1, 0, 46);
-			this.buildOneParamDef(arrayList, 1, 1, 0, 46);
-			this.buildOneParamDef(arrayList, 1, 1, 255, 122);
-			this.buildOneParamDef(arrayList, 1, 1, 255, 122);
-			ArrayList arrayList2 = new ArrayList();
+			this.buildOneParamDef(paramDefs, 1, 1, 0, 46);
+			this.buildOneParamDef(paramDefs, 1, 1, 0, 46);
+			this.buildOneParamDef(paramDefs, 1, 1, 255, 122);
+			this.buildOneParamDef(paramDefs, 1, 1, 255, 122);
+			ArrayList paramValues = new ArrayList();
 			// The status was just reset by razServerStatus, so the reset value is sent, not the
 			// one from a previous reply.
-			arrayList2.add(new Integer(this.getServerStatus()));
-			arrayList2.add(this.getMessage());
-			arrayList2.add(this.getAppCode());
-			arrayList2.add(this.getUserId());
-			arrayList2.add(this.getUserPass());
-			arrayList2.add(this.getLanguage());
-			arrayList2.add(this.getWsAnonymousUser());
-			arrayList2.add(Integer.valueOf(this.getSynchroMode()));
-			arrayList2.add(this.getTypContext());
-			arrayList2.add(this.getContext());
-			ArrayList arrayList3 = new ArrayList();
+			paramValues.add(new Integer(this.getServerStatus()));
+			paramValues.add(this.getMessage());
+			paramValues.add(this.getAppCode());
+			paramValues.add(this.getUserId());
+			paramValues.add(this.getUserPass());
+			paramValues.add(this.getLanguage());
+			paramValues.add(this.getWsAnonymousUser());
+			paramValues.add(Integer.valueOf(this.getSynchroMode()));
+			paramValues.add(this.getTypContext());
+			paramValues.add(this.getContext());
+			ArrayList ackCallArgs = new ArrayList();
 			// Standard arguments go first, then the defined parameters, as the server reads them
 			// in that order.
-			arrayList3.addAll(this.initArgs());
-			arrayList3.addAll(this.initExtends(arrayList, arrayList2));
-			CPoolAckCall cpoolAckCall = new CPoolAckCall(this.getFather(), this, arrayList3);
+			ackCallArgs.addAll(this.initArgs());
+			ackCallArgs.addAll(this.initExtends(paramDefs, paramValues));
+			CPoolAckCall cpoolAckCall = new CPoolAckCall(this.getFather(), this, ackCallArgs);
 			if (this.pTracer.traceLevelFilter(9))
 			{
 				this.traceBuildAckCall(cpoolAckCall);
@@ -308,8 +308,8 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			// Runs after the authorisation checks, so they take effect even if the base validation
 			// throws.
 			base.validReply();
-			CLornetroSpgmResult lornetroSpgmResult2 = base.getPoolReply().getLornetroSpgmResult();
-			int nbParams = this.readReplyTblPrams(lornetroSpgmResult2.getTblParam());
+			CLornetroSpgmResult lornetroSpgmResult = base.getPoolReply().getLornetroSpgmResult();
+			int nbParams = this.readReplyTblPrams(lornetroSpgmResult.getTblParam());
 			int serverStatus = this.getServerStatus();
 			switch (serverStatus)
 			{
@@ -332,10 +332,10 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				return 1;
 			case 6:
 			{
-				string message2 = this.getPoolResources().getMessage("error.sgbd.closed");
+				string closedMessage = this.getPoolResources().getMessage("error.sgbd.closed");
 				// A closed database is recorded on the shared entries and returned instead of
 				// thrown, so the caller must check for 6.
-				this.getEntry().getEntries().setOnError(new CCommException(104, message2));
+				this.getEntry().getEntries().setOnError(new CCommException(104, closedMessage));
 				return 6;
 			}
 			}

@@ -51,22 +51,22 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		{
 			this.initDefAction();
 			this.razServerStatus();
-			ArrayList arrayList = new ArrayList();
+			ArrayList paramDefs = new ArrayList();
 			// Four definitions matching the four values below in order; the first is for the
 			// numeric status.
-			this.buildOneParamDef(arrayList, 1, 1, 1, 46);
-			this.buildOneParamDef(arrayList, 1, 1, 255, 122);
-			this.buildOneParamDef(arrayList, 1, 1, 255, 122);
-			this.buildOneParamDef(arrayList, 1, 1, 255, 122);
-			ArrayList arrayList2 = new ArrayList();
-			arrayList2.add(new Integer(this.getServerStatus()));
-			arrayList2.add(this.getMessage());
-			arrayList2.add(this.getUserId());
-			arrayList2.add(this.getLanguage());
-			ArrayList arrayList3 = new ArrayList();
-			arrayList3.addAll(this.initArgs());
-			arrayList3.addAll(this.initExtends(arrayList, arrayList2));
-			CPoolAckCall cpoolAckCall = new CPoolAckCall(this.getFather(), this, arrayList3);
+			this.buildOneParamDef(paramDefs, 1, 1, 1, 46);
+			this.buildOneParamDef(paramDefs, 1, 1, 255, 122);
+			this.buildOneParamDef(paramDefs, 1, 1, 255, 122);
+			this.buildOneParamDef(paramDefs, 1, 1, 255, 122);
+			ArrayList paramValues = new ArrayList();
+			paramValues.add(new Integer(this.getServerStatus()));
+			paramValues.add(this.getMessage());
+			paramValues.add(this.getUserId());
+			paramValues.add(this.getLanguage());
+			ArrayList ackCallArgs = new ArrayList();
+			ackCallArgs.addAll(this.initArgs());
+			ackCallArgs.addAll(this.initExtends(paramDefs, paramValues));
+			CPoolAckCall cpoolAckCall = new CPoolAckCall(this.getFather(), this, ackCallArgs);
 			if (this.pTracer.traceLevelFilter(9))
 			{
 				this.traceBuildAckCall(cpoolAckCall);
@@ -127,8 +127,8 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				return 1;
 			case 6:
 			{
-				string message2 = this.getPoolResources().getMessage("error.sgbd.closed");
-				this.getEntry().getEntries().setOnError(new CCommException(104, message2));
+				string closedMessage = this.getPoolResources().getMessage("error.sgbd.closed");
+				this.getEntry().getEntries().setOnError(new CCommException(104, closedMessage));
 				return 6;
 			}
 			}

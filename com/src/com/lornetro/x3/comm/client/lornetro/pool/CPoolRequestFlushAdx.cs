@@ -89,16 +89,16 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		{
 			initDefAction();
 			razServerStatus();
-			ArrayList arrayList = new ArrayList();
+			ArrayList paramDefs = new ArrayList();
 			// A single status slot, sent with the current status value, which is -1 right after
 			// the reset above.
-			buildOneParamDef(arrayList, 1, 1, 0, 46);
-			ArrayList arrayList2 = new ArrayList();
-			arrayList2.add(new Integer(getServerStatus()));
-			ArrayList arrayList3 = new ArrayList();
-			arrayList3.addAll(initArgs());
-			arrayList3.addAll(initExtends(arrayList, arrayList2));
-			CPoolAckCall cPoolAckCall = new CPoolAckCall(getFather(), this, arrayList3);
+			buildOneParamDef(paramDefs, 1, 1, 0, 46);
+			ArrayList paramValues = new ArrayList();
+			paramValues.add(new Integer(getServerStatus()));
+			ArrayList ackCallArgs = new ArrayList();
+			ackCallArgs.addAll(initArgs());
+			ackCallArgs.addAll(initExtends(paramDefs, paramValues));
+			CPoolAckCall cPoolAckCall = new CPoolAckCall(getFather(), this, ackCallArgs);
 			if (this.pTracer.traceLevelFilter(9))
 			{
 				traceBuildAckCall(cPoolAckCall);

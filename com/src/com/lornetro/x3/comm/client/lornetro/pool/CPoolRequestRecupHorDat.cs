@@ -177,10 +177,10 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			pParamValue.add(getWebServiceId());
 			pParamValue.add(getHdat());
 			pParamValue.add(new Integer(getServerStatus()));
-			ArrayList arrayList = new ArrayList();
-			arrayList.addAll(initArgs());
-			arrayList.addAll(initExtends(pParamDefs, pParamValue));
-			CPoolAckCall cPoolAckCall = new CPoolAckCall(getFather(), this, arrayList);
+			ArrayList ackCallArgs = new ArrayList();
+			ackCallArgs.addAll(initArgs());
+			ackCallArgs.addAll(initExtends(pParamDefs, pParamValue));
+			CPoolAckCall cPoolAckCall = new CPoolAckCall(getFather(), this, ackCallArgs);
 			if (this.pTracer.traceLevelFilter(9))
 			{
 				traceBuildAckCall(cPoolAckCall);

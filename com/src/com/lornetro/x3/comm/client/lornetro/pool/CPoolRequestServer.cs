@@ -223,21 +223,21 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			// Adds only as many leading arguments as the protocol defines, up to three. For
 			// example, pSizeArg 2 gives the level-zero struct and the program id, without the
 			// debug flag.
-			ArrayList arrayList = new ArrayList();
+			ArrayList args = new ArrayList();
 			int argIdx = 0;
 			if (pSizeArg > argIdx++)
 			{
-				arrayList.add(CStructIst.getLevelZeroStructIst(getTracer()));
+				args.add(CStructIst.getLevelZeroStructIst(getTracer()));
 			}
 			if (pSizeArg > argIdx++)
 			{
-				arrayList.add(getSpgmId());
+				args.add(getSpgmId());
 			}
 			if (pSizeArg > argIdx++)
 			{
-				arrayList.add(Integer.valueOf(pDebugFlag));
+				args.add(Integer.valueOf(pDebugFlag));
 			}
-			return arrayList;
+			return args;
 		}
 
 		[LineNumberTable(new byte[]
@@ -250,17 +250,17 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		{
 			// The same scheme for extensions: pSizeExtend 1 sends only the definitions, and 0
 			// sends neither list.
-			ArrayList arrayList = new ArrayList();
+			ArrayList extendList = new ArrayList();
 			int extendIdx = 0;
 			if (pSizeExtend > extendIdx++)
 			{
-				arrayList.add(aParamDefs);
+				extendList.add(aParamDefs);
 			}
 			if (pSizeExtend > extendIdx++)
 			{
-				arrayList.add(aParamValue);
+				extendList.add(aParamValue);
 			}
-			return arrayList;
+			return extendList;
 		}
 
 		[LineNumberTable(new byte[]

@@ -302,8 +302,8 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				{
 					// Status 6 only marks the entries as in error; no exception is thrown here and
 					// the status is still returned.
-					string wErrMsg2 = getPoolResources().getMessage("error.sgbd.closed");
-					CCommException wSGBDCloseEx = new CCommException(104, wErrMsg2);
+					string wErrMsg = getPoolResources().getMessage("error.sgbd.closed");
+					CCommException wSGBDCloseEx = new CCommException(104, wErrMsg);
 					getEntry().getEntries().setOnError(wSGBDCloseEx);
 				}
 				else
@@ -312,11 +312,11 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 					// fails.
 					if (pNbFlushAdx > 0)
 					{
-						string wErrMsg3 = getPoolResources().getMessage("error.already.flush.adx", new object[]
+						string wErrMsg = getPoolResources().getMessage("error.already.flush.adx", new object[]
 							{
 								SPGMID_FLUSHADX, base.serverStatusToString(base.getServerStatus())
 							});
-						throw new CCommException(18, wErrMsg3);
+						throw new CCommException(18, wErrMsg);
 					}
 					CPoolRequestFlushAdx wCPoolRequestFlushAdx = new CPoolRequestFlushAdx(pFather, getSubId());
 					wCPoolRequestFlushAdx.setEntry(getEntry());

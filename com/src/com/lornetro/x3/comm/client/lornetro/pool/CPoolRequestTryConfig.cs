@@ -90,10 +90,10 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			}
 			catch (Exception jex)
 			{
-				Exception jex2 = ByteCodeHelper.MapException<Exception>(jex, ByteCodeHelper.MapFlags.None);
+				Exception e = ByteCodeHelper.MapException<Exception>(jex, ByteCodeHelper.MapFlags.None);
 				this.pLogger.logLine(this, "CREATE DEFAULT JSON CONFIG", new com.lornetro.util.CException(-1, "Unable to add rule.", new object[]
 				{
-					jex2
+					e
 				}));
 			}
 			return jSONObject;

@@ -295,7 +295,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		private void replyRequest(global::com.lornetro.x3.comm.client.lornetro.pool.CPoolRequest aRequest)
 		{
 			string message = getPoolResources().getMessage("error.cant.distribute");
-			string message2 = getPoolResources().getMessage("error.pool.entries.unavailable", 
+			string unavailableMessage = getPoolResources().getMessage("error.pool.entries.unavailable", 
 			  new object[]
 			  {
 				  aRequest.getSpgmId(),
@@ -310,12 +310,12 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				cTraceBuffer.append(' ');
 				cTraceBuffer.append(message);
 				cTraceBuffer.append(' ');
-				cTraceBuffer.append(message2);
+				cTraceBuffer.append(unavailableMessage);
 				pTracer.trace(this, 9, cTraceBuffer);
 				pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			// The reply text joins both messages with a single space, the same text traced above.
-			aRequest.getReply().setStatusNOTOK(new global::java.lang.StringBuilder().append(message).append(' ').append(message2).toString());
+			aRequest.getReply().setStatusNOTOK(new global::java.lang.StringBuilder().append(message).append(' ').append(unavailableMessage).toString());
 			// Waking the waiting client must come after the status is set, so it reads the error.
 			aRequest.breakWaitingReply();
 		}
@@ -410,8 +410,8 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				}
 				// Any Java exception ends the loop, and the distributor stops serving the queue.
 				pTracer.trace(this, LIB_METHOD_RUN, p);
-				string label2 = getPoolResources().getLabel("log.pool.cant.distrib");
-				pLogger.logLine(this, label2, p);
+				string cantDistribLabel = getPoolResources().getLabel("log.pool.cant.distrib");
+				pLogger.logLine(this, cantDistribLabel, p);
 			}
 			// This reports the total number of launches made by this distributor.
 			traceEndRunning(com.lornetro.util.CStringFacilities.toStringDescr("nbLaunching", pNumLauching));

@@ -230,11 +230,11 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			pPoolRequest.getEntry().setFree();
 			var poolReply = pPoolRequest.getPoolReply();
 
-			var flag2 = poolReply.hasServerStatus();
+			var statusKnown = poolReply.hasServerStatus();
 
 			// A status that is already on the reply is kept; the last call's status only fills a
 			// gap.
-			if (!flag2)
+			if (!statusKnown)
 			{
 				poolReply.setServerStatus(serverStatus);
 			}
@@ -244,7 +244,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				cTraceBuffer.appendMethodName(LIB_METHOD_RUN);
 				cTraceBuffer.appendDescr("serverStatus", serverStatus);
 				cTraceBuffer.appendDescr("abnormalServerStatus", CLornetroPoolReply.isServerStatusAbnormal(serverStatus));
-				cTraceBuffer.appendDescr("mainReplyHasServerStatus", flag2);
+				cTraceBuffer.appendDescr("mainReplyHasServerStatus", statusKnown);
 				pTracer.trace(this, 9, cTraceBuffer);
 				pTracer.pushTraceBuffer(cTraceBuffer);
 			}

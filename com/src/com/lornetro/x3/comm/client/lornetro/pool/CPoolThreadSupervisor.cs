@@ -405,24 +405,24 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				pEntries.add(newEntry);
 				if (pTracer.traceLevelFilter(9))
 				{
-					CTraceBuffer buffer2 = pTracer.popTraceBuffer();
-					buffer2.appendMethodName("addNewEntry");
-					buffer2.append(" NEW ENTRY ADDED");
-					buffer2.appendDescr("NbEntries", getNbEntries());
-					buffer2.appendDescr((com.lornetro.tracecli.ITraceDescriber)newEntry);
-					pTracer.trace(this, 9, buffer2);
-					pTracer.pushTraceBuffer(buffer2);
+					CTraceBuffer addedBuffer = pTracer.popTraceBuffer();
+					addedBuffer.appendMethodName("addNewEntry");
+					addedBuffer.append(" NEW ENTRY ADDED");
+					addedBuffer.appendDescr("NbEntries", getNbEntries());
+					addedBuffer.appendDescr((com.lornetro.tracecli.ITraceDescriber)newEntry);
+					pTracer.trace(this, 9, addedBuffer);
+					pTracer.pushTraceBuffer(addedBuffer);
 				}
 				return true;
 			}
 			if (pTracer.traceLevelFilter(9))
 			{
-				CTraceBuffer buffer3 = pTracer.popTraceBuffer();
-				buffer3.appendMethodName("addNewEntry");
-				buffer3.append(" CANT ADD NEWENTRY");
-				buffer3.appendDescr((com.lornetro.tracecli.ITraceDescriber)newEntry);
-				pTracer.trace(this, 9, buffer3);
-				pTracer.pushTraceBuffer(buffer3);
+				CTraceBuffer refusedBuffer = pTracer.popTraceBuffer();
+				refusedBuffer.appendMethodName("addNewEntry");
+				refusedBuffer.append(" CANT ADD NEWENTRY");
+				refusedBuffer.appendDescr((com.lornetro.tracecli.ITraceDescriber)newEntry);
+				pTracer.trace(this, 9, refusedBuffer);
+				pTracer.pushTraceBuffer(refusedBuffer);
 			}
 			// Reply messages of a failed open are kept so logStopTryToOpen can show them when the
 			// try budget runs out; they stay until raz clears them.
