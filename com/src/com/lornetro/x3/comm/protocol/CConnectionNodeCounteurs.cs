@@ -316,8 +316,8 @@ namespace com.lornetro.x3.comm.protocol
 		}
 
 		[HideFromJava]
-		protected CConnectionNodeCounteurs(SerializationInfo a, StreamingContext b)
-			: base(a, b)
+		protected CConnectionNodeCounteurs(SerializationInfo info, StreamingContext context)
+			: base(info, context)
 		{
 		}
 	}

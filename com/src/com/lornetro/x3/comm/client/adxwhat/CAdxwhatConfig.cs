@@ -125,8 +125,8 @@ namespace com.lornetro.x3.comm.client.adxwhat
 		/// Deserialization constructor required by Serializable types.
 		/// </summary>
 		[HideFromJava]
-		protected CAdxwhatConfig(SerializationInfo a, StreamingContext b)
-			: base(a, b)
+		protected CAdxwhatConfig(SerializationInfo info, StreamingContext context)
+			: base(info, context)
 		{
 		}
 	}

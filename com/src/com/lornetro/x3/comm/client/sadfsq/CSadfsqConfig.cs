@@ -210,7 +210,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		}
 
 		[HideFromJava]
-		protected CSadfsqConfig(System.Runtime.Serialization.SerializationInfo a, System.Runtime.Serialization.StreamingContext b) : base(a, b)
+		protected CSadfsqConfig(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
 		{
 		}
 	}
