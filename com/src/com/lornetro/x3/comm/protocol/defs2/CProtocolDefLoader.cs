@@ -30,7 +30,7 @@ namespace com.lornetro.x3.comm.protocol.defs2
 			[Signature("(Ljava/lang/String;)V")]
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTable(120)]
-			private ENodeKind(global::System.String str, int i, global::System.String name) : base(str, i)
+			private ENodeKind(global::System.String aEnumName, int aOrdinal, global::System.String name) : base(aEnumName, aOrdinal)
 			{
 				global::com.lornetro.x3.comm.protocol.defs2.CProtocolDefLoader.ENodeKind eNodeKind = this;
 				this.name = null;
