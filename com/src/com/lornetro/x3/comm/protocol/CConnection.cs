@@ -697,7 +697,7 @@ namespace com.lornetro.x3.comm.protocol
             return aTB;
         }
 
-		internal abstract void dispatchException(Exception t);
+		internal abstract void dispatchException(Exception aException);
 
 		internal abstract void dispatchSegment(CSegment aSegment);
 

@@ -11,9 +11,9 @@ namespace com.lornetro.x3.comm.protocol
 		{
 		}
 
-		public override java.lang.StringBuilder addDescrInSB(java.lang.StringBuilder sb)
+		public override java.lang.StringBuilder addDescrInSB(java.lang.StringBuilder aSB)
 		{
-			return base.addDescrInSB(sb);
+			return base.addDescrInSB(aSB);
 		}
 
 		public override CTraceBuffer addDescrInTB(CTraceBuffer ctb)

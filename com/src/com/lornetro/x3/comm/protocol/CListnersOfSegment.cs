@@ -84,9 +84,9 @@ namespace com.lornetro.x3.comm.protocol
 			return base.addDescrInTB(ctb);
 		}
 
-		public override java.lang.StringBuilder addDescrInSB(java.lang.StringBuilder sb)
+		public override java.lang.StringBuilder addDescrInSB(java.lang.StringBuilder aSB)
 		{
-			return base.addDescrInSB(sb);
+			return base.addDescrInSB(aSB);
 		}
 
 		protected CListnersOfSegment(SerializationInfo info, StreamingContext context) : base(info, context)

@@ -270,7 +270,7 @@ namespace com.lornetro.x3.comm.protocol
 		}
 		
 		[Throws(new string[] { "java.lang.Throwable" })]
-		internal abstract void setArgValue(object obj);
+		internal abstract void setArgValue(object aValue);
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(347)]

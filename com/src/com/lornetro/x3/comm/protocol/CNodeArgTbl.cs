@@ -83,7 +83,7 @@ namespace com.lornetro.x3.comm.protocol
 			return aSB;
 		}
 
-		public abstract string getStringValue(int i);
+		public abstract string getStringValue(int aIdx);
 
 		[LineNumberTable(new byte[] { 159, 94, 162, 104 })]
 		internal virtual void setNbElement(int aNbelement)

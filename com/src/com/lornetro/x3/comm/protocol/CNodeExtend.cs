@@ -340,7 +340,7 @@ namespace com.lornetro.x3.comm.protocol
 		}
 
 		[IKVM.Attributes.Modifiers(Modifiers.Abstract)]
-		internal virtual void setExtendValue(object obj, int i)
+		internal virtual void setExtendValue(object aValue, int protocolVersion)
 		{
 			throw new java.lang.AbstractMethodError("com.lornetro.x3.comm.protocol.CNodeExtend.setExtendValue(Ljava.lang.Object;I)V");
 		}

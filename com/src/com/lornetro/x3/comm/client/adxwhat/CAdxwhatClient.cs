@@ -415,7 +415,7 @@ namespace com.lornetro.x3.comm.client.adxwhat
 		}
 
 		[LineNumberTable(384)]
-		public virtual void setWantEnd(bool a)
+		public virtual void setWantEnd(bool aWantEnd)
 		{
 		}
 

@@ -209,9 +209,9 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			return base.addDescrInDOM(clde);
 		}
 
-		public override com.lornetro.util.xml.CLDomElement addDescrInDOM(com.lornetro.util.xml.CLDomElement clde, string str)
+		public override com.lornetro.util.xml.CLDomElement addDescrInDOM(com.lornetro.util.xml.CLDomElement aDescrElement, string aTagName)
 		{
-			return base.addDescrInDOM(clde, str);
+			return base.addDescrInDOM(aDescrElement, aTagName);
 		}
 
 		public override com.lornetro.util.xml.CLDomElement toXmlDescr()
