@@ -13,7 +13,7 @@ namespace com.lornetro.x3.comm.util
 		/// 
 		/// </seealso>
 		[LineNumberTable(new byte[] { 159, 87, 66, 107 })]
-		public CCommException(int aWhy, string s) : base(aWhy, s)
+		public CCommException(int aWhy, string aMessage) : base(aWhy, aMessage)
 		{
 		}
 		
@@ -53,11 +53,11 @@ namespace com.lornetro.x3.comm.util
 		[LineNumberTable(new byte[] { 159, 80, 98, 136 })]
 		public override string whyToString(int aWhy)
 		{
-			string s;
+			string label;
 			// A code this class knows is named here; for any other code convertWhy returns null
 			// and the name comes from the base class, so subclasses of CException keep their own
 			// codes.
-			return (s = convertWhy(aWhy)) != null?s:base.whyToString(aWhy);
+			return (label = convertWhy(aWhy)) != null?label:base.whyToString(aWhy);
 		}
 		
 		/// <summary> Constructor.</summary>
@@ -82,7 +82,7 @@ namespace com.lornetro.x3.comm.util
 		/// 
 		/// </seealso>
 		[LineNumberTable(new byte[] { 159, 84, 130, 108 })]
-		public CCommException(int aWhy, Exception e, string s) : base(aWhy, e, s)
+		public CCommException(int aWhy, Exception e, string aMessage) : base(aWhy, e, aMessage)
 		{
 		}
 		

@@ -32,7 +32,7 @@ namespace com.lornetro.x3.comm.util
 			55, 232, 74
 		})]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public CX3ProtocolException(int aWhy, string s) : base(aWhy, s)
+		public CX3ProtocolException(int aWhy, string aMessage) : base(aWhy, aMessage)
 		{
 			this.lengthErrorWaitSize = -1;
 		}
@@ -65,7 +65,7 @@ namespace com.lornetro.x3.comm.util
 			41, 232, 88
 		})]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public CX3ProtocolException(int aWhy, Exception e, string s) : base(aWhy, e, s)
+		public CX3ProtocolException(int aWhy, Exception e, string aMessage) : base(aWhy, e, aMessage)
 		{
 			this.lengthErrorWaitSize = -1;
 		}
