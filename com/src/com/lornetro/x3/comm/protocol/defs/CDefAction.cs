@@ -808,8 +808,7 @@ namespace com.lornetro.x3.comm.protocol.defs
 		})]
 		internal virtual string getKindLibInString(char aKind)
 		{
-			int num = aKind;
-			if (num == 82)
+			if (aKind == ACTION_REQUEST_CHAR)
 			{
 				return "REQUEST_ACTION";
 			}
