@@ -755,7 +755,6 @@ namespace com.lornetro.x3.comm.protocol
             pCurrentSegment = null;
             while (getContinue())
             {
-                Exception localException2;
                 try
                 {
                     if (!(isReadSegLocked()))
@@ -837,15 +836,14 @@ namespace com.lornetro.x3.comm.protocol
                     dispatchException(localCCommException);
                     setContinueToFalse();
                 }
-                catch (Exception localException1)
+                catch (Exception localException)
                 {
-                    localException2 = localException1;
-                    pTracer.trace(this, "run", localException2);
+                    pTracer.trace(this, "run", localException);
                     if (pCurrentSegment != null)
                     {
                         pTracer.trace(this, 0, pCurrentSegment.toStringDescr());
                     }
-                    dispatchException(localException2);
+                    dispatchException(localException);
                     setContinueToFalse();
                 }
                 finally
@@ -1553,7 +1551,7 @@ namespace com.lornetro.x3.comm.protocol
                 localString = (pSocket != null) && (pSocket.getInetAddress() == null) ? "no inetaddress available" : null;
 
             }
-            string localString3 = "testSocketState";
+            string where = "testSocketState";
 
             if ((localString == null) && (pSocket != null)
                 && (pSocket.isConnected()))
@@ -1565,7 +1563,7 @@ namespace com.lornetro.x3.comm.protocol
 
                 if (localString != null)
                 {
-                    localString3 = localString3 + "(testSocketRead)";
+                    where = where + "(testSocketRead)";
                 }
             }
 
@@ -1573,7 +1571,7 @@ namespace com.lornetro.x3.comm.protocol
             if (localString != null)
             {
 
-                throw new com.lornetro.x3.comm.util.CCommException(100, localString3 + ':' + localString);
+                throw new com.lornetro.x3.comm.util.CCommException(100, where + ':' + localString);
 
             }
         }
