@@ -131,8 +131,8 @@ namespace com.lornetro.x3.comm.protocol
                 {
                     if (!(aValue is CStructIst))
                     {
-                        string text = CStringFacilities.sprintf(MESS_CLASS_NOT_VALID, java.lang.Object.instancehelper_getClass(aValue).getName(), CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass((object)this)));
-                        throw new java.lang.ClassCastException(text);
+                        string message = CStringFacilities.sprintf(MESS_CLASS_NOT_VALID, java.lang.Object.instancehelper_getClass(aValue).getName(), CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass((object)this)));
+                        throw new java.lang.ClassCastException(message);
                     }
                     pAdxid = (CStructIst)aValue;
                 }

@@ -216,8 +216,8 @@ namespace com.lornetro.x3.comm.protocol
 				// thrown, leaving the previous value in place.
 				if (!(aValue is byte[]))
 				{
-					string str = com.lornetro.util.CStringFacilities.sprintf("[%s] is not a valid class to set a [%s] argument.", java.lang.Object.instancehelper_getClass(aValue).getName(), com.lornetro.util.CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(this)));
-					throw new java.lang.ClassCastException(str);
+					string message = com.lornetro.util.CStringFacilities.sprintf("[%s] is not a valid class to set a [%s] argument.", java.lang.Object.instancehelper_getClass(aValue).getName(), com.lornetro.util.CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(this)));
+					throw new java.lang.ClassCastException(message);
 				}
 				pValue = aValue;
 			}

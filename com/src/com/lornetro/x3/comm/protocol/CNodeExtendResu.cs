@@ -196,8 +196,8 @@ namespace com.lornetro.x3.comm.protocol
 			{
 				if (!(aValue is CStructResu))
 				{
-					string text = com.lornetro.util.CStringFacilities.sprintf(CNodeExtend.MESS_CLASS_NOT_VALID, global::java.lang.Object.instancehelper_getClass(aValue).getName(), com.lornetro.util.CStringFacilities.getClasseName(global::java.lang.Object.instancehelper_getClass(this)));
-					throw new global::java.lang.ClassCastException(text);
+					string message = com.lornetro.util.CStringFacilities.sprintf(CNodeExtend.MESS_CLASS_NOT_VALID, global::java.lang.Object.instancehelper_getClass(aValue).getName(), com.lornetro.util.CStringFacilities.getClasseName(global::java.lang.Object.instancehelper_getClass(this)));
+					throw new global::java.lang.ClassCastException(message);
 				}
 				// Only CStructResu values are stored; others are traced via the catch and the old
 				// value is kept.

@@ -3,8 +3,8 @@ namespace com.lornetro.x3.comm.protocol {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTable(new byte[] { 156, 105, 98, 104 })]
         private bool isPrintableValueTruncated() {
-            var str = getPrintableValue();
-            return str != null && java.lang.String.instancehelper_length(str) > LEN_OF_DESCR;
+            var printable = getPrintableValue();
+            return printable != null && java.lang.String.instancehelper_length(printable) > LEN_OF_DESCR;
         }
 
         /// <summary>

@@ -381,10 +381,10 @@ namespace com.lornetro.x3.comm.util
 		//     next order to send.
 		private int readReplyGetErrorLen(com.lornetro.x3.comm.protocol.CSegment aSegment)
 		{
-			byte[] array = aSegment.getStream();
+			byte[] stream = aSegment.getStream();
 			// The length arrives as a single byte read as signed, so byte values above 127 give a
 			// negative pMessLen.
-			pMessLen = (sbyte)array[0];
+			pMessLen = (sbyte)stream[0];
             if (pTracer.traceLevelFilter(1))
             {
 			com.lornetro.tracecli.CTraceBuffer lTB = pTracer.popTraceBuffer();

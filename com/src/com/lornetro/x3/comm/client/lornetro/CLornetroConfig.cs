@@ -171,10 +171,10 @@ namespace com.lornetro.x3.comm.client.lornetro
 		{
 			// The session language takes priority, and user.lang is the fallback. The result is
 			// null when neither is set.
-			string str = getStrParam("session.language");
-			if (str == null)
-				str = getStrParam("user.lang");
-			return str;
+			string language = getStrParam("session.language");
+			if (language == null)
+				language = getStrParam("user.lang");
+			return language;
 		}
 		
 		[LineNumberTable(new byte[]

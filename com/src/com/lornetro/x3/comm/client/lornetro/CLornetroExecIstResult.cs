@@ -236,9 +236,9 @@ namespace com.lornetro.x3.comm.client.lornetro
 			
 			if (hasResu)
 			{
-				System.String value_Renamed = CDomFacilities.getFirstTextValue(resuElmt);
+				System.String value = CDomFacilities.getFirstTextValue(resuElmt);
 				System.String resuTyp = resuElmt.getAttribute("typ");
-				setResult(resuTyp, value_Renamed);
+				setResult(resuTyp, value);
 			}
 		}
 		
@@ -281,12 +281,12 @@ namespace com.lornetro.x3.comm.client.lornetro
 				System.String resuTyp = resu.getAttribute("typ");
 				
 				// 1
-				System.String value_Renamed = CDomFacilities.getFirstTextValue(resu);
+				System.String value = CDomFacilities.getFirstTextValue(resu);
 				
 				// num and poste must be integer strings; in the sample above num 1 with postes 0
 				// to 3 gives four entries for the same parameter, added in reading order with no
 				// check for duplicates.
-				setOneParam(AttToInt(num), AttToInt(poste), resuTyp, value_Renamed);
+				setOneParam(AttToInt(num), AttToInt(poste), resuTyp, value);
 			}
 		}
 		

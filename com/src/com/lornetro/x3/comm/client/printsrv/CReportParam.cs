@@ -37,8 +37,8 @@ namespace com.lornetro.x3.comm.client.printsrv
 		{
 			// The buffer capacity covers the id, the value, '=' and ',', as in "A=1,". A null id
 			// or value throws here before any text is built.
-			int num = java.lang.String.instancehelper_length(this.pId) + java.lang.String.instancehelper_length(this.pValue) + 2;
-			return new StringBuffer(num).append(this.pId).append('=').append(this.pValue).append(',').toString();
+			int capacity = java.lang.String.instancehelper_length(this.pId) + java.lang.String.instancehelper_length(this.pValue) + 2;
+			return new StringBuffer(capacity).append(this.pId).append('=').append(this.pValue).append(',').toString();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
