@@ -27,11 +27,11 @@ namespace com.lornetro.x3.comm.protocol
 		{
 			// Keys must be Integer, as count() puts them; any other key type throws an
 			// InvalidCastException here.
-			Integer integer = (Integer)mapentry1.getKey();
-			Integer integer2 = (Integer)mapentry2.getKey();
+			Integer key1 = (Integer)mapentry1.getKey();
+			Integer key2 = (Integer)mapentry2.getKey();
 			// Two entries with the same node id compare as equal, so a TreeSet keeps only one of
 			// them; the Hashtable's unique keys keep that from happening.
-			return integer.compareTo(integer2);
+			return key1.compareTo(key2);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -35,19 +35,19 @@ namespace com.lornetro.x3.comm.protocol.defs
 		{
 			// Both keys must be Integers. Other key types fail the cast, and a null key fails in
 			// compareTo.
-			Integer integer = (Integer)mapentry1.getKey();
-			Integer integer2 = (Integer)mapentry2.getKey();
-			return integer.compareTo(integer2);
+			Integer key1 = (Integer)mapentry1.getKey();
+			Integer key2 = (Integer)mapentry2.getKey();
+			return key1.compareTo(key2);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Modifiers(Modifiers.Public | Modifiers.Synthetic | Modifiers.Bridge)]
 		[LineNumberTable(216)]
-		public virtual int compare(object obj, object obj2)
+		public virtual int compare(object obj1, object obj2)
 		{
 			// This overload takes untyped objects and passes them on to the typed comparison, so
 			// callers of the untyped Comparator interface reach it.
-			return compare((Map.Entry)obj, (Map.Entry)obj2);
+			return compare((Map.Entry)obj1, (Map.Entry)obj2);
 		}
 
 		bool Comparator.equals(object aObject) => java.lang.Object.instancehelper_equals(this, aObject);

@@ -24,11 +24,11 @@ namespace com.lornetro.x3.comm.protocol.defs
 		})]
 		public virtual int compare(java.util.Map.Entry mapentry1, java.util.Map.Entry mapentry2)
 		{
-			java.lang.Integer integer = (java.lang.Integer)mapentry1.getKey();
-			java.lang.Integer integer2 = (java.lang.Integer)mapentry2.getKey();
+			java.lang.Integer key1 = (java.lang.Integer)mapentry1.getKey();
+			java.lang.Integer key2 = (java.lang.Integer)mapentry2.getKey();
 			// Keys must be non-null Integers, otherwise the cast or compareTo throws. Two equal
 			// ids compare as 0, so a TreeSet keeps only one of them.
-			return integer.compareTo(integer2);
+			return key1.compareTo(key2);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(222)]

@@ -21,11 +21,11 @@ namespace com.lornetro.x3.comm.protocol.defs
 		[MethodImpl(MethodImplOptions.NoInlining), Signature("(Ljava/util/Map$Entry<Ljava/lang/String;Lcom/lornetro/x3/comm/protocol/defs/CDefUnMarshFunc;>;Ljava/util/Map$Entry<Ljava/lang/String;Lcom/lornetro/x3/comm/protocol/defs/CDefUnMarshFunc;>;)I")]
 		public virtual int compare(java.util.Map.Entry mapentry1, java.util.Map.Entry mapentry2)
 		{
-			string id = (string)mapentry1.getKey();
-			string id2 = (string)mapentry2.getKey();
+			string key1 = (string)mapentry1.getKey();
+			string key2 = (string)mapentry2.getKey();
 			// Keys must be non-null Strings, otherwise the cast or compareTo throws. Two equal
 			// ids compare as 0, so a TreeSet keeps only one of them.
-			return java.lang.String.instancehelper_compareTo(id, id2);
+			return java.lang.String.instancehelper_compareTo(key1, key2);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
