@@ -463,8 +463,7 @@ namespace com.lornetro.x3.comm.protocol
 
 		internal virtual CNodeArg getNodeArg(string aId)
 		{
-			CNodeArg nodeArg = pListOfArgs.getArg(aId);
-			return nodeArg;
+			return pListOfArgs.getArg(aId);
 		}
 
 		/// <summary>

@@ -27,8 +27,7 @@ namespace com.lornetro.x3.comm.protocol
 		{
 			try
 			{
-				byte[] result = java.lang.String.instancehelper_getBytes(aData, aCharset);
-                return result;
+                return java.lang.String.instancehelper_getBytes(aData, aCharset);
 			}
 			catch (System.Exception caught)
 			{

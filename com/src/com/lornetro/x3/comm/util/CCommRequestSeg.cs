@@ -1074,8 +1074,7 @@ namespace com.lornetro.x3.comm.util
 			})]
 		public virtual bool hasDataReceived()
 		{
-			bool retVal = false;
-			return retVal;
+			return false;
 		}
 		
 		[LineNumberTable(new byte[]

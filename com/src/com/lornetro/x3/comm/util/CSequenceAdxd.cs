@@ -455,8 +455,7 @@ namespace com.lornetro.x3.comm.util
 					return readReplyGetErrorMess(aSegment);
 				default:
 					{
-						int result = base.doCurrentReply();
-						return result;
+						return base.doCurrentReply();
 					}
 			}
 		}

@@ -340,8 +340,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 			try
 			{
 				pConnectRequest = new com.lornetro.x3.comm.client.lornetro.CLornetroRequest(this, aLornetroReply);
-                CLornetroReply ret = connect(aLornetroContext, pConnectRequest);
-				return ret;
+				return connect(aLornetroContext, pConnectRequest);
 			}
 			finally
 			{
@@ -2002,8 +2001,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 			try
 			{
 				CLornetroSpgmArgs aAdxSpgmArgs = buildAckCallDatas(aIst, aSpgmElmt);
-                CLornetroReply ret = sendActionCallRemote(aLornetroReply, aAdxSpgmArgs.getActionId(), (java.util.ArrayList) aAdxSpgmArgs);
-				return ret;
+				return sendActionCallRemote(aLornetroReply, aAdxSpgmArgs.getActionId(), (java.util.ArrayList) aAdxSpgmArgs);
 			}
 			catch (System.Exception caught)
 			{
@@ -2325,8 +2323,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 			try
 			{
 				CLornetroSpgmArgs aAdxSpgmArgs = buildAckCallDatas(aIst, aSpgmElmt);
-                CLornetroReply ret = sendActionCallRemote(aLornetroReply, aAdxSpgmArgs.getActionId(), (java.util.ArrayList) aAdxSpgmArgs);
-				return ret;
+				return sendActionCallRemote(aLornetroReply, aAdxSpgmArgs.getActionId(), (java.util.ArrayList) aAdxSpgmArgs);
 			}
 			catch (System.Exception caught)
 			{

@@ -232,8 +232,7 @@ namespace com.lornetro.x3.comm.client.lornetro
             isDescriberDefined(aRemoteFileDescriber, aActionId);
             try
             {
-                global::com.lornetro.x3.comm.client.sadfsq.CSadFsqFile result = new global::com.lornetro.x3.comm.client.sadfsq.CSadFsqFile(aRemoteFileDescriber);
-                return result;
+                return new global::com.lornetro.x3.comm.client.sadfsq.CSadFsqFile(aRemoteFileDescriber);
             }
             catch (global::com.lornetro.x3.comm.util.CCommException ex)
             {

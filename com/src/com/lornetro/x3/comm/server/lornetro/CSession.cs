@@ -280,8 +280,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 		internal virtual bool execAction(CSegmentAction aSegmentAction)
 		{
 			CRunnerAction lRunner = newActionRunner(aSegmentAction);
-			bool retVal = lRunner.launchAction(aSegmentAction);
-			return retVal;
+			return lRunner.launchAction(aSegmentAction);
 		}
 
 		public virtual CParameters getParameters()

@@ -940,8 +940,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				// The client type is the uppercased implementation name from the definition, for
 				// example "qh" becomes QH. Any Java exception from valueOf, such as an unknown
 				// name or a null, is swallowed and QH is used; other exceptions are rethrown.
-				evtarix.x3.comm.protocol.client.ILornetroClient.ETypeClient e = evtarix.x3.comm.protocol.client.ILornetroClient.ETypeClient.valueOf(java.lang.String.instancehelper_toUpperCase(entries.getImpCli()));
-				return e;
+				return evtarix.x3.comm.protocol.client.ILornetroClient.ETypeClient.valueOf(java.lang.String.instancehelper_toUpperCase(entries.getImpCli()));
 			}
 			catch (System.Exception e_1)
 			{

@@ -124,8 +124,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool {
 
 			string versionParam = this.getParam(CPoolEntriesConfig.CLIENT_PROTOCOL_VERSIO0N);
 			// An unset or unparsable version falls back to 150068.
-			int result = com.lornetro.util.CXStringUtils.strToInt(versionParam, 150068);
-			return result;
+			return com.lornetro.util.CXStringUtils.strToInt(versionParam, 150068);
 		}
 
 		[LineNumberTableAttribute(new byte[] {159, 104, 98, 124, 105}), MethodImpl(MethodImplOptions.NoInlining)]
