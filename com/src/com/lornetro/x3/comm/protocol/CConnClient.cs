@@ -157,7 +157,7 @@ namespace com.lornetro.x3.comm.protocol
 			catch(UnknownHostException e)
 			{
 				// An unresolvable host is rethrown as a communication exception with code 2.
-				throw new com.lornetro.x3.comm.util.CCommException(2, e, buildExceptionMessage("Can't verify Address.", e));
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_OPEN, e, buildExceptionMessage("Can't verify Address.", e));
 			}
 		}
 
@@ -183,7 +183,7 @@ namespace com.lornetro.x3.comm.protocol
 				pTracer.trace(this, LIB_METHOD_NEWSOCK, e);
 				// Any socket failure is traced first, then rethrown as code 2 with the host and
 				// port in the message.
-				throw new com.lornetro.x3.comm.util.CCommException(2, e, buildExceptionMessage("Can't open socket.", e));
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_OPEN, e, buildExceptionMessage("Can't open socket.", e));
 			}
 		}
 		

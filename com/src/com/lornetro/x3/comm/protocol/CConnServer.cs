@@ -279,7 +279,7 @@ namespace com.lornetro.x3.comm.protocol
                 }
                 global::java.lang.Exception aJavaException = ex;
                 pTracer.trace(this, "listenSegment", aJavaException);
-                throw new global::com.lornetro.x3.comm.util.CCommException(4, "listenSegment", new object[]
+                throw new global::com.lornetro.x3.comm.util.CCommException(global::com.lornetro.x3.comm.util.CCommException.CANT_SEND, "listenSegment", new object[]
                 {
                     aJavaException
                 }

@@ -490,7 +490,7 @@ namespace com.lornetro.x3.comm.protocol
             }
             catch (Exception localException)
             {
-                throw new com.lornetro.x3.comm.util.CCommException(5, localException);
+                throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_READ, localException);
             }
         }
 
@@ -643,7 +643,7 @@ namespace com.lornetro.x3.comm.protocol
                     }
                     // Code 8 marks a failed write. The activity tracer has already seen the
                     // exception at this point.
-                    throw new com.lornetro.x3.comm.util.CCommException(8, localException);
+                    throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.SOCKET_ERR, localException);
                 }
             }
         }
@@ -829,7 +829,7 @@ namespace com.lornetro.x3.comm.protocol
                 {
                     // Code 102 comes from repeated read failures in readBytes. It is not traced
                     // here but still stops the connection.
-                    if (localCCommException.getWhy() != 102)
+                    if (localCCommException.getWhy() != CCommException.WHY_ERR_CONN_TOO_LONG)
                     {
                         pTracer.trace(this, "run\t CATCH CCOMMEXCEPTION\n", localCCommException);
                     }
@@ -1219,7 +1219,7 @@ namespace com.lornetro.x3.comm.protocol
             }
             catch (com.lornetro.x3.comm.util.CCommException localCCommException)
             {
-                if (localCCommException.getWhy() == 12)
+                if (localCCommException.getWhy() == CCommException.LENGTH_ERROR)
                 {
                     // Example: with a tolerance of 3, every fourth consecutive length error raises
                     // the total count by one and starts the run count again.
@@ -1254,7 +1254,7 @@ namespace com.lornetro.x3.comm.protocol
             catch (Exception localException)
             {
                 pTracer.trace(this, "readSegment", localException);
-                throw new com.lornetro.x3.comm.util.CCommException(103, localException, "readSegment");
+                throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.WHY_ERR_CONN_CANT_READ, localException, "readSegment");
             }
             finally
             {
@@ -1401,7 +1401,7 @@ namespace com.lornetro.x3.comm.protocol
                             pTracer.trace(this, 9, aTraceBuffer);
                             pTracer.pushTraceBuffer(aTraceBuffer);
                         }
-                        throw new com.lornetro.x3.comm.util.CCommException(100, "readBytes (NbChar == -1)");
+                        throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.WHY_ERR_REMOTE_SOCKET_CLOSE, "readBytes (NbChar == -1)");
                     }
                     if (lenRead == aLen)
                     {
@@ -1433,14 +1433,14 @@ namespace com.lornetro.x3.comm.protocol
                 {
                     if (!(getContinue()))
                     {
-                        throw new com.lornetro.x3.comm.util.CCommException(101);
+                        throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.WHY_ERR_LOCAL_SOCKET_CLOSE);
                     }
                     // nbTries counts every attempt, successful ones included. With a 500 ms timeout this
                     // allows roughly 30 s of stalled reads.
                     if (nbTries > 60)
                     {
 
-                        throw new com.lornetro.x3.comm.util.CCommException(102);
+                        throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.WHY_ERR_CONN_TOO_LONG);
                     }
                 }
                 catch (com.lornetro.x3.comm.util.CCommException localCCommException)
@@ -1463,7 +1463,7 @@ namespace com.lornetro.x3.comm.protocol
                     CStringFacilities.addInStringDescr(localStringBuilder, "Throwable.stack", CException.eStackInString(localException));
 
                     string localString = localStringBuilder.toString();
-                    throw new com.lornetro.x3.comm.util.CCommException(103, localString);
+                    throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.WHY_ERR_CONN_CANT_READ, localString);
                 }
             }
             return lenRead;
@@ -1571,7 +1571,7 @@ namespace com.lornetro.x3.comm.protocol
             if (localString != null)
             {
 
-                throw new com.lornetro.x3.comm.util.CCommException(100, where + ':' + localString);
+                throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.WHY_ERR_REMOTE_SOCKET_CLOSE, where + ':' + localString);
 
             }
         }
@@ -1592,7 +1592,7 @@ namespace com.lornetro.x3.comm.protocol
             {
                 traceTestSocketWrite("why", localString);
 
-                throw new com.lornetro.x3.comm.util.CCommException(100, "testSocketWrite:" + localString);
+                throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.WHY_ERR_REMOTE_SOCKET_CLOSE, "testSocketWrite:" + localString);
             }
         }
 

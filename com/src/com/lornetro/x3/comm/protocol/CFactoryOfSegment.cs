@@ -169,7 +169,7 @@ namespace com.lornetro.x3.comm.protocol
 					aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer);
 					aTracer.pushTraceBuffer(cTraceBuffer);
 				}
-				throw new CCommException(12, LIB_NOTENOUGHTBYTES_HI);
+				throw new CCommException(CCommException.LENGTH_ERROR, LIB_NOTENOUGHTBYTES_HI);
 			}
 			// Node header: 3 base bytes, the 16-bit value at read offset 1 is the body length.
 			// Example: body length 40 gives a complete size of 3 + 40 = 43 bytes.
@@ -191,7 +191,7 @@ namespace com.lornetro.x3.comm.protocol
 					aTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, cTraceBuffer);
 					aTracer.pushTraceBuffer(cTraceBuffer);
 				}
-				throw new CCommException(12, LIB_NOTENOUGHTBYTES_BH);
+				throw new CCommException(CCommException.LENGTH_ERROR, LIB_NOTENOUGHTBYTES_BH);
 			}
 			int nodeId = 0;
 			sbyte idByte1 = (sbyte)aConnBuffer.getByteAfterReadOffset(3);
@@ -278,7 +278,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			catch (global::System.Exception e)
 			{
-				throw new CCommException(5, e, "Can't build segmentNode.");
+				throw new CCommException(CCommException.CANT_READ, e, "Can't build segmentNode.");
 			}
 		}
 
@@ -535,7 +535,7 @@ namespace com.lornetro.x3.comm.protocol
 				// A negative stream size means the IST-data part itself is incomplete.
 				if (streamSize < 0)
 				{
-					throw new CCommException(12, LIB_NOTENOUGHTBYTES_RE);
+					throw new CCommException(CCommException.LENGTH_ERROR, LIB_NOTENOUGHTBYTES_RE);
 				}
 				// Action layout: an IST-data stream of streamSize bytes, then a 2-byte length,
 				// then a 2-byte action id. Example: streamSize 10 needs at least 10 + 2 + 2 = 14
@@ -543,7 +543,7 @@ namespace com.lornetro.x3.comm.protocol
 				int headerSize = streamSize + SEGACT_HEADER_LONG_SIZE + SEGACT_HEADER_ACTION_SIZE;
 				if (aLong < headerSize)
 				{
-					throw new CCommException(12, LIB_NOTENOUGHTBYTES_AH);
+					throw new CCommException(CCommException.LENGTH_ERROR, LIB_NOTENOUGHTBYTES_AH);
 				}
 				int actionId = CBytesFacilities.bytesToShort(aBuffer, aOffset + streamSize + SEGACT_HEADER_LONG_SIZE);
 				
@@ -582,7 +582,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			catch (global::System.Exception e)
 			{
-				throw new CCommException(5, e, "Can't build segmentAction.");
+				throw new CCommException(CCommException.CANT_READ, e, "Can't build segmentAction.");
 			}
 		}
 
@@ -709,7 +709,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			catch (global::System.Exception e)
 			{
-				throw new CCommException(5, "Can't build segment. " + java.lang.Throwable.instancehelper_getMessage(e));
+				throw new CCommException(CCommException.CANT_READ, "Can't build segment. " + java.lang.Throwable.instancehelper_getMessage(e));
 			}
 		}
 

@@ -62,7 +62,7 @@ namespace com.lornetro.x3.comm.protocol
                 {
                     // Any failure while reading, such as an index past the end of aStream, is
                     // reported as communication error 51 carrying only the exception's class name.
-                    throw new CCommException(51,
+                    throw new CCommException(CCommException.ERR_ARG_PROTOCOL,
                                              new java.lang.StringBuilder().append("can't load table of bytes argument. ")
                                                                           .append(java.lang.Object.instancehelper_getClass(ex)
                                                                                       .toString())

@@ -80,7 +80,7 @@ namespace com.lornetro.x3.comm.protocol
                 {
                     // Any read failure becomes communication error 51; the message text names
                     // shorts even though this table holds integers.
-                    throw new CCommException(51,
+                    throw new CCommException(CCommException.ERR_ARG_PROTOCOL,
                                              new java.lang.StringBuilder().append("can't load table of shorts argument. ")
                                                                           .append(java.lang.Object.instancehelper_getClass(ex)
                                                                                       .toString())

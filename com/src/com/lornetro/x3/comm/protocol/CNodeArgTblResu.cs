@@ -51,12 +51,12 @@ namespace com.lornetro.x3.comm.protocol
 					// The header is two shorts, so a length below that cannot even hold the count.
 					if (length < headerLength)
 					{
-						throw new com.lornetro.x3.comm.util.CCommException(12, "not enought data to load CNodeArgTblResu");
+						throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.LENGTH_ERROR, "not enought data to load CNodeArgTblResu");
 					}
 					int nbResus = com.lornetro.util.CBytesFacilities.bytesToShort(aStream, aOffset + CNodeArgShort.STREAM_LENGTH);
 					if (nbResus < 0)
 					{
-						throw new com.lornetro.x3.comm.util.CCommException(12, "invalid number of resus in CNodeArgTblResu");
+						throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.LENGTH_ERROR, "invalid number of resus in CNodeArgTblResu");
 					}
 					// The table keeps the declared count even when fewer results arrive. The
 					// received count is recorded separately below.
@@ -75,7 +75,7 @@ namespace com.lornetro.x3.comm.protocol
 						// buffer holds more bytes after it.
 						if (resuSize < 0 || resuSize > available)
 						{
-							throw new com.lornetro.x3.comm.util.CCommException(12, "not enought data to load CNodeArgTblResu");
+							throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.LENGTH_ERROR, "not enought data to load CNodeArgTblResu");
 						}
 						CStructResu.jx();
 						pValues[i] = new CStructResu(pTracer, pTraceThisArgOn, aStream, offset, resuSize);

@@ -93,14 +93,14 @@ namespace com.lornetro.x3.comm.protocol
 				int nbResus = com.lornetro.util.CBytesFacilities.oneByteToInt(aStream, aOffset);
 				if (nbResus < 0)
 				{
-					throw new com.lornetro.x3.comm.util.CCommException(12, "invalid number of resus in CNodeArgTblResuAct");
+					throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.LENGTH_ERROR, "invalid number of resus in CNodeArgTblResuAct");
 				}
 				// The size is worked out before allocating anything, so a stream that is too short
 				// leaves the table untouched.
 				int streamSize = getStreamSize(aStream, aOffset, aAvailable, nbResus);
 				if (streamSize < 0)
 				{
-					throw new com.lornetro.x3.comm.util.CCommException(12, "not enought data to load CNodeArgTblResuAct");
+					throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.LENGTH_ERROR, "not enought data to load CNodeArgTblResuAct");
 				}
 				// If the walked size is larger than the bytes available, the method returns
 				// aOffset and waits for more data.
@@ -118,7 +118,7 @@ namespace com.lornetro.x3.comm.protocol
 						resuSize = CStructResu.getStreamSize(aStream, offset, available);
 						if (resuSize < 0 || resuSize > available)
 						{
-							throw new com.lornetro.x3.comm.util.CCommException(12, "not enought data to load CNodeArgTblResuAct");
+							throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.LENGTH_ERROR, "not enought data to load CNodeArgTblResuAct");
 						}
 						CStructResu.jx();
 						pValues[i] = new CStructResu(pTracer, pTraceThisArgOn, aStream, offset, resuSize);

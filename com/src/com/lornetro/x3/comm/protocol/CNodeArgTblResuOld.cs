@@ -50,13 +50,13 @@ namespace com.lornetro.x3.comm.protocol
 					int headerLength = CNodeArgShort.STREAM_LENGTH + com.lornetro.util.CBytesFacilities.LEN_OF_BYTE;
 					if (length < headerLength)
 					{
-						throw new com.lornetro.x3.comm.util.CCommException(12, "not enought data to load CNodeArgTblResuOld");
+						throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.LENGTH_ERROR, "not enought data to load CNodeArgTblResuOld");
 					}
 					// The count is a single byte that sits right after the length short.
 					int nbResus = com.lornetro.util.CBytesFacilities.oneByteToInt(aStream, aOffset + CNodeArgShort.STREAM_LENGTH);
 					if (nbResus < 0)
 					{
-						throw new com.lornetro.x3.comm.util.CCommException(12, "invalid number of resus in CNodeArgTblResuOld");
+						throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.LENGTH_ERROR, "invalid number of resus in CNodeArgTblResuOld");
 					}
 					setNbElement(nbResus);
 					pValues = new CStructResu[nbResus];
@@ -69,7 +69,7 @@ namespace com.lornetro.x3.comm.protocol
 						resuSize = CStructResu.getStreamSize(aStream, offset, available);
 						if (resuSize < 0 || resuSize > available)
 						{
-							throw new com.lornetro.x3.comm.util.CCommException(12, "not enought data to load CNodeArgTblResuOld");
+							throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.LENGTH_ERROR, "not enought data to load CNodeArgTblResuOld");
 						}
 						CStructResu.jx();
 						pValues[i] = new CStructResu(pTracer, pTraceThisArgOn, aStream, offset, resuSize);

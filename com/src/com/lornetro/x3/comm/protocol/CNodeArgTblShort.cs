@@ -53,7 +53,7 @@ namespace com.lornetro.x3.comm.protocol
                     var exception = ex;
                     // Any read failure, including an index out of range on a short buffer, becomes
                     // CCommException code 51. Only the exception class is kept in the message.
-                    throw new com.lornetro.x3.comm.util.CCommException(51, "can't load table of shorts argument. " + java.lang.Object.instancehelper_getClass((object)exception));
+                    throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.ERR_ARG_PROTOCOL, "can't load table of shorts argument. " + java.lang.Object.instancehelper_getClass((object)exception));
 
                 }
             }

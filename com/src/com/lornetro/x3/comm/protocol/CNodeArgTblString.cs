@@ -58,7 +58,7 @@ namespace com.lornetro.x3.comm.protocol
                     var exception = ex;
                     // Wraps any failure, such as a short buffer or bad UTF-8, as code 51 with the
                     // exception class only.
-                    throw new com.lornetro.x3.comm.util.CCommException(51, "can't load table of String argument. " + java.lang.Object.instancehelper_getClass((object)exception));
+                    throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.ERR_ARG_PROTOCOL, "can't load table of String argument. " + java.lang.Object.instancehelper_getClass((object)exception));
                 }
             }
             return aOffset;

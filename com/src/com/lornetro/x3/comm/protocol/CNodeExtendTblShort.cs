@@ -185,7 +185,7 @@ namespace com.lornetro.x3.comm.protocol {
                 // The upper bound keeps contentLength + 4 below int.MaxValue, so extendLength
                 // cannot wrap negative.
                 if (contentLength < 0 || contentLength > int.MaxValue - 4) {
-                    throw new com.lornetro.x3.comm.util.CCommException(51, "can't load table of shorts extend. invalid content length: " + contentLength);
+                    throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.ERR_ARG_PROTOCOL, "can't load table of shorts extend. invalid content length: " + contentLength);
                 }
                 int extendLength = contentLength + 4;
                 // The parent is told the full extend size before the body is checked against
@@ -216,7 +216,7 @@ namespace com.lornetro.x3.comm.protocol {
                         // STREAM_LENGTH 2, at most 3 values pass, since (3+1)*2 = 8. The cast to
                         // long keeps the product from overflowing.
                         if (this.pNbElement < 0 || (this.pNbElement > 0 && ((long)this.pNbElement + 1L) * (int)com.lornetro.x3.comm.protocol.CNodeArgShort.STREAM_LENGTH > contentLength)) {
-                            throw new com.lornetro.x3.comm.util.CCommException(51, "invalid number of shorts: " + this.pNbElement + " for content length: " + contentLength);
+                            throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.ERR_ARG_PROTOCOL, "invalid number of shorts: " + this.pNbElement + " for content length: " + contentLength);
                         }
                         this.pValues = new int[this.pNbElement];
                         // Values start after the 4-byte prefix and the count short, which
@@ -236,7 +236,7 @@ namespace com.lornetro.x3.comm.protocol {
                     }
                     catch (Exception e) {
                         Exception cause = ByteCodeHelper.MapException<Exception>(e, ByteCodeHelper.MapFlags.None);
-                        com.lornetro.x3.comm.util.CCommException commException = new com.lornetro.x3.comm.util.CCommException(51, "can't load table of shorts extend. " + java.lang.Object.instancehelper_getClass(cause).toString());
+                        com.lornetro.x3.comm.util.CCommException commException = new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.ERR_ARG_PROTOCOL, "can't load table of shorts extend. " + java.lang.Object.instancehelper_getClass(cause).toString());
                         commException.initCause(cause);
                         throw commException;
                     }

@@ -72,7 +72,7 @@ namespace com.lornetro.x3.comm.protocol {
                 int contentLength = com.lornetro.util.CBytesFacilities.bytesToInt(aStream, aOffset);
                 // This keeps contentLength + 4 from overflowing int.
                 if (contentLength < 0 || contentLength > int.MaxValue - 4) {
-                    throw new com.lornetro.x3.comm.util.CCommException(51, "can't load text extend. invalid content length: " + contentLength);
+                    throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.ERR_ARG_PROTOCOL, "can't load text extend. invalid content length: " + contentLength);
                 }
                 int extendLength = contentLength + 4;
                 if (aAvailable >= extendLength) {

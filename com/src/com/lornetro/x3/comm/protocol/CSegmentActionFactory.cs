@@ -65,7 +65,7 @@ throw new com.lornetro.x3.comm.util.CCommException(200, new java.lang.StringBuil
 // before being used in any offset arithmetic.
 int streamSize = com.lornetro.x3.comm.protocol.CStructIstDatas.getStreamSize(aBuffer, aOffset, aLong, aRemoteProtocolNum);
 if (streamSize < 0) {
-throw new com.lornetro.x3.comm.util.CCommException(12, com.lornetro.x3.comm.protocol.CSegmentActionFactory.LIB_NOTENOUGHTBYTES_RE);
+throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.LENGTH_ERROR, com.lornetro.x3.comm.protocol.CSegmentActionFactory.LIB_NOTENOUGHTBYTES_RE);
 }
 // The header is the stream part, then the length field, then the action id field. For example, a
 // 6-byte stream part with 2-byte length and action fields gives 10.
@@ -73,7 +73,7 @@ int headerSize = streamSize + com.lornetro.x3.comm.protocol.CSegmentFactory.SEGA
 // The whole header must be in the buffer before the length and action id are read past the stream
 // part.
 if (aLong < headerSize) {
-throw new com.lornetro.x3.comm.util.CCommException(12, com.lornetro.x3.comm.protocol.CSegmentActionFactory.LIB_NOTENOUGHTBYTES_AH);
+throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.LENGTH_ERROR, com.lornetro.x3.comm.protocol.CSegmentActionFactory.LIB_NOTENOUGHTBYTES_AH);
 }
 // The action id sits right after the length field.
 int actionid = com.lornetro.util.CBytesFacilities.bytesToShort(aBuffer, aOffset + streamSize + com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_LONG_SIZE);
@@ -109,7 +109,7 @@ result = new com.lornetro.x3.comm.protocol.CSegmentAction(aTracer, traceOn, aRem
 }
 return result;
 } catch (System.Exception ex) {
-throw new com.lornetro.x3.comm.util.CCommException(5, ex, "Can't build segmentAction.");
+throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_READ, ex, "Can't build segmentAction.");
 }
 }
 /// <summary>
@@ -124,7 +124,7 @@ byte[] header = new byte[com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HE
 header = com.lornetro.x3.comm.protocol.CSegmentFactory.readByte(aBuffer, com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_BASE_SIZE);
 int streamSize = com.lornetro.x3.comm.protocol.CStructIstDatas.getStreamSize(header, 0, com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_BASE_SIZE, aRemoteProtocolNum);
 if (streamSize < 0) {
-throw new com.lornetro.x3.comm.util.CCommException(12, com.lornetro.x3.comm.protocol.CSegmentActionFactory.LIB_NOTENOUGHTBYTES_RE);
+throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.LENGTH_ERROR, com.lornetro.x3.comm.protocol.CSegmentActionFactory.LIB_NOTENOUGHTBYTES_RE);
 }
 int headerSize = streamSize + com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_LONG_SIZE + com.lornetro.x3.comm.protocol.CSegmentFactory.SEGACT_HEADER_ACTION_SIZE;
 byte[] headerArray = new byte[headerSize];
@@ -162,7 +162,7 @@ result = new com.lornetro.x3.comm.protocol.CSegmentAction(aTracer, traceOn, aRem
 }
 return result;
 } catch (System.Exception ex) {
-throw new com.lornetro.x3.comm.util.CCommException(5, ex, "Can't build segmentAction.");
+throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_READ, ex, "Can't build segmentAction.");
 }
 }
 /// <summary>
@@ -188,7 +188,7 @@ return com.lornetro.x3.comm.protocol.CSegmentActionFactory.buildSegmentActionBlo
 if (ex is java.lang.Error) {
 throw;
 }
-throw new com.lornetro.x3.comm.util.CCommException(5, ex);
+throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_READ, ex);
 }
 }
 }

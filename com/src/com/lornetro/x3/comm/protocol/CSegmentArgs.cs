@@ -92,7 +92,7 @@ namespace com.lornetro.x3.comm.protocol
 				// The expected class is passed as aUnMatchClass and the actual one as aRightClass,
 				// so the labels in the message come out the other way round to what the parameter
 				// names suggest.
-				CCommException ex = new CCommException(9, buildMessageUnMatch(aIdx, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgString).TypeHandle), ikvm.runtime.Util.getClassFromObject(arg)));
+				CCommException ex = new CCommException(CCommException.LOGICAL_ERROR, buildMessageUnMatch(aIdx, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgString).TypeHandle), ikvm.runtime.Util.getClassFromObject(arg)));
 				throw ex;
 			}
 			return result;
@@ -108,7 +108,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			else
 			{
-				CCommException ex = new CCommException(9, buildMessageUnMatch(aIdx, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgInt).TypeHandle), ikvm.runtime.Util.getClassFromObject(arg)));
+				CCommException ex = new CCommException(CCommException.LOGICAL_ERROR, buildMessageUnMatch(aIdx, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgInt).TypeHandle), ikvm.runtime.Util.getClassFromObject(arg)));
 				throw ex;
 			}
 			return result;
@@ -157,7 +157,7 @@ namespace com.lornetro.x3.comm.protocol
 				// This reads the argument itself, so a null aArgsValues would throw again here
 				// inside the catch block.
 				CStringFacilities.addInStringDescr(stringBuilder, "NbReceivedArgsValues", aArgsValues.size());
-				throw new CCommException(51, stringBuilder.toString(), new object[] { e });
+				throw new CCommException(CCommException.ERR_ARG_PROTOCOL, stringBuilder.toString(), new object[] { e });
 			}
 		}
 
@@ -199,7 +199,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			else
 			{
-				CCommException ex = new CCommException(9, buildMessageUnMatch(aIdx, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgShort).TypeHandle), ikvm.runtime.Util.getClassFromObject(arg)));
+				CCommException ex = new CCommException(CCommException.LOGICAL_ERROR, buildMessageUnMatch(aIdx, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgShort).TypeHandle), ikvm.runtime.Util.getClassFromObject(arg)));
 				throw ex;
 			}
 			return result;
@@ -258,7 +258,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			else
 			{
-				CCommException ex = new CCommException(9, buildMessageUnMatch(aIdx, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgByte).TypeHandle), ikvm.runtime.Util.getClassFromObject(arg)));
+				CCommException ex = new CCommException(CCommException.LOGICAL_ERROR, buildMessageUnMatch(aIdx, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgByte).TypeHandle), ikvm.runtime.Util.getClassFromObject(arg)));
 				throw ex;
 			}
 			return result;
@@ -274,7 +274,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			else
 			{
-				CCommException ex = new CCommException(9, buildMessageUnMatch(aIdx, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgIst).TypeHandle), ikvm.runtime.Util.getClassFromObject(arg)));
+				CCommException ex = new CCommException(CCommException.LOGICAL_ERROR, buildMessageUnMatch(aIdx, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgIst).TypeHandle), ikvm.runtime.Util.getClassFromObject(arg)));
 				throw ex;
 			}
 			return result;
@@ -290,7 +290,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			else
 			{
-				CCommException ex = new CCommException(9, buildMessageUnMatch(aId, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgString).TypeHandle), ikvm.runtime.Util.getClassFromObject(nodeArg)));
+				CCommException ex = new CCommException(CCommException.LOGICAL_ERROR, buildMessageUnMatch(aId, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgString).TypeHandle), ikvm.runtime.Util.getClassFromObject(nodeArg)));
 				throw ex;
 			}
 			return result;
@@ -311,7 +311,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			else
 			{
-				CCommException ex = new CCommException(9, buildMessageUnMatch(aId, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgInt).TypeHandle), ikvm.runtime.Util.getClassFromObject(nodeArg)));
+				CCommException ex = new CCommException(CCommException.LOGICAL_ERROR, buildMessageUnMatch(aId, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgInt).TypeHandle), ikvm.runtime.Util.getClassFromObject(nodeArg)));
 				throw ex;
 			}
 			return result;
@@ -327,7 +327,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			else
 			{
-				CCommException ex = new CCommException(9, buildMessageUnMatch(aId, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgTblResuOld).TypeHandle), ikvm.runtime.Util.getClassFromObject(nodeArg)));
+				CCommException ex = new CCommException(CCommException.LOGICAL_ERROR, buildMessageUnMatch(aId, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgTblResuOld).TypeHandle), ikvm.runtime.Util.getClassFromObject(nodeArg)));
 				throw ex;
 			}
 			return result;
@@ -343,7 +343,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			else
 			{
-				CCommException ex = new CCommException(9, buildMessageUnMatch(aId, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgTblResu).TypeHandle), ikvm.runtime.Util.getClassFromObject(nodeArg)));
+				CCommException ex = new CCommException(CCommException.LOGICAL_ERROR, buildMessageUnMatch(aId, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgTblResu).TypeHandle), ikvm.runtime.Util.getClassFromObject(nodeArg)));
 				throw ex;
 			}
 			return result;
@@ -359,7 +359,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			else
 			{
-				CCommException ex = new CCommException(9, buildMessageUnMatch(aId, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgIst).TypeHandle), ikvm.runtime.Util.getClassFromObject(nodeArg)));
+				CCommException ex = new CCommException(CCommException.LOGICAL_ERROR, buildMessageUnMatch(aId, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgIst).TypeHandle), ikvm.runtime.Util.getClassFromObject(nodeArg)));
 				throw ex;
 			}
 			return result;
@@ -375,7 +375,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			else
 			{
-				CCommException ex = new CCommException(9, buildMessageUnMatch(aIdx, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgResu).TypeHandle), ikvm.runtime.Util.getClassFromObject(arg)));
+				CCommException ex = new CCommException(CCommException.LOGICAL_ERROR, buildMessageUnMatch(aIdx, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgResu).TypeHandle), ikvm.runtime.Util.getClassFromObject(arg)));
 				throw ex;
 			}
 			return result;
@@ -391,7 +391,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			else
 			{
-				CCommException ex = new CCommException(9, buildMessageUnMatch(aId, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgShort).TypeHandle), ikvm.runtime.Util.getClassFromObject(nodeArg)));
+				CCommException ex = new CCommException(CCommException.LOGICAL_ERROR, buildMessageUnMatch(aId, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgShort).TypeHandle), ikvm.runtime.Util.getClassFromObject(nodeArg)));
 				throw ex;
 			}
 			return result;
@@ -407,7 +407,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			else
 			{
-				CCommException ex = new CCommException(9, buildMessageUnMatch(aId, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgByte).TypeHandle), ikvm.runtime.Util.getClassFromObject(nodeArg)));
+				CCommException ex = new CCommException(CCommException.LOGICAL_ERROR, buildMessageUnMatch(aId, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgByte).TypeHandle), ikvm.runtime.Util.getClassFromObject(nodeArg)));
 				throw ex;
 			}
 			return result;
@@ -423,7 +423,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			else
 			{
-				CCommException ex = new CCommException(9, buildMessageUnMatch(aIdx, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgTblResuOld).TypeHandle), ikvm.runtime.Util.getClassFromObject(arg)));
+				CCommException ex = new CCommException(CCommException.LOGICAL_ERROR, buildMessageUnMatch(aIdx, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgTblResuOld).TypeHandle), ikvm.runtime.Util.getClassFromObject(arg)));
 				throw ex;
 			}
 			return result;
@@ -439,7 +439,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			else
 			{
-				CCommException ex = new CCommException(9, buildMessageUnMatch(aId, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgTblByte).TypeHandle), ikvm.runtime.Util.getClassFromObject(nodeArg)));
+				CCommException ex = new CCommException(CCommException.LOGICAL_ERROR, buildMessageUnMatch(aId, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgTblByte).TypeHandle), ikvm.runtime.Util.getClassFromObject(nodeArg)));
 				throw ex;
 			}
 			return result;
@@ -455,7 +455,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			else
 			{
-				CCommException ex = new CCommException(9, buildMessageUnMatch(aIdx, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgTblParam).TypeHandle), ikvm.runtime.Util.getClassFromObject(arg)));
+				CCommException ex = new CCommException(CCommException.LOGICAL_ERROR, buildMessageUnMatch(aIdx, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgTblParam).TypeHandle), ikvm.runtime.Util.getClassFromObject(arg)));
 				throw ex;
 			}
 			return result;
@@ -493,7 +493,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			else
 			{
-				CCommException ex = new CCommException(9, buildMessageUnMatch(aIdx, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgTblByte).TypeHandle), ikvm.runtime.Util.getClassFromObject(arg)));
+				CCommException ex = new CCommException(CCommException.LOGICAL_ERROR, buildMessageUnMatch(aIdx, ByteCodeHelper.getClassFromTypeHandle(typeof(CNodeArgTblByte).TypeHandle), ikvm.runtime.Util.getClassFromObject(arg)));
 				throw ex;
 			}
 			return result;

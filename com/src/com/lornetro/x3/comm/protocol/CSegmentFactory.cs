@@ -93,7 +93,7 @@ namespace com.lornetro.x3.comm.protocol
 					throw;
 				}
 				ex.printStackTrace();
-				throw new CCommException(5, ex);
+				throw new CCommException(CCommException.CANT_READ, ex);
 			}
         }
 
@@ -137,7 +137,7 @@ namespace com.lornetro.x3.comm.protocol
 				{
 					throw;
 				}
-				throw new CCommException(5, ex);
+				throw new CCommException(CCommException.CANT_READ, ex);
 			}
         }
 

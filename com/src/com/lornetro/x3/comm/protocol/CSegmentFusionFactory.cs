@@ -63,7 +63,7 @@ namespace com.lornetro.x3.comm.protocol
 				{
 					throw;
 				}
-				throw new CCommException(5, ex);
+				throw new CCommException(CCommException.CANT_READ, ex);
 			}
         }
 

@@ -90,7 +90,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			catch (Exception ex)
 			{
-				throw new CCommException(5, ex);
+				throw new CCommException(CCommException.CANT_READ, ex);
 			}
 		}
 
@@ -98,7 +98,7 @@ namespace com.lornetro.x3.comm.protocol
 		{
 			if (aIdx >= aSegEnd)
 			{
-				throw new CCommException(5, new ArgumentOutOfRangeException("aIdx"));
+				throw new CCommException(CCommException.CANT_READ, new ArgumentOutOfRangeException("aIdx"));
 			}
 
 			// The byte is read as signed, so raw values 128-255 turn negative and are rejected.
@@ -107,7 +107,7 @@ namespace com.lornetro.x3.comm.protocol
 
 			if (strLen < 0 || strLen > aSegEnd - aIdx - 1)
 			{
-				throw new CCommException(5, new ArgumentOutOfRangeException("strLen"));
+				throw new CCommException(CCommException.CANT_READ, new ArgumentOutOfRangeException("strLen"));
 			}
 
 			return strLen;
@@ -169,7 +169,7 @@ namespace com.lornetro.x3.comm.protocol
 
 				if (nbBytesSeg < 0)
 				{
-					throw new CCommException(5, new ArgumentOutOfRangeException("nbBytesSeg"));
+					throw new CCommException(CCommException.CANT_READ, new ArgumentOutOfRangeException("nbBytesSeg"));
 				}
 				
 				// Nothing is consumed until the whole segment is buffered. Until then the method

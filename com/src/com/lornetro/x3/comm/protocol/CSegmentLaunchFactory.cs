@@ -24,7 +24,7 @@ namespace com.lornetro.x3.comm.protocol
 			if (aConnBuffer.getAvailableBytes() < CSegmentFactory.SEGNLAUNCH_HEADER_BASE_SIZE)
 			{
 				string message = CSegmentFactory.LIB_NOTENOUGHTBYTES_HL;
-				throw new CCommException(12, message);
+				throw new CCommException(CCommException.LENGTH_ERROR, message);
 			}
 			
 			// Tracing for the new segment follows the connection's trace flag.
@@ -47,7 +47,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			catch (Exception ex)
 			{
-				throw new CCommException(5, ex);
+				throw new CCommException(CCommException.CANT_READ, ex);
 			}
 		}
 	}

@@ -67,7 +67,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			catch (Exception ex)
 			{
-				throw new CCommException(5, ex);
+				throw new CCommException(CCommException.CANT_READ, ex);
 			}
 		}
 

@@ -43,7 +43,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			catch (Exception ex)
 			{
-				throw new CCommException(5, ex);
+				throw new CCommException(CCommException.CANT_READ, ex);
 			}
 		}
 	}

@@ -290,7 +290,7 @@ namespace com.lornetro.x3.comm.protocol
                 sb.append("No Extends to set : verify the definition of the segment.");
                 CStringFacilities.addInStringDescr(sb, "SegmentTyp", this.getClass().getSimpleName());
                 CStringFacilities.addInStringDescr(sb, "NbReceivedArgsValues", aExtendsValues.size());
-                throw new CCommException(51, sb.toString());
+                throw new CCommException(CCommException.ERR_ARG_PROTOCOL, sb.toString());
 			}
             pNodeExtends.setExtendsValues(aExtendsValues, getRemoteProtocolNum());
             return;

@@ -54,7 +54,7 @@ public class CSegmentNodeFactory: CSegmentFactory
 		}
 		if (availableBytes < CSegmentFactory.SEGNODE_HEADER_BASE_SIZE)
 		{
-            throw new CCommException(12, CSegmentFactory.LIB_NOTENOUGHTBYTES_HI);
+            throw new CCommException(CCommException.LENGTH_ERROR, CSegmentFactory.LIB_NOTENOUGHTBYTES_HI);
 		}
         
         // read fullNodeId
@@ -77,7 +77,7 @@ public class CSegmentNodeFactory: CSegmentFactory
 				pTracer.trace(ClassLiteral<CFactoryOfSegment>.Value, 9, tTB);
 				pTracer.pushTraceBuffer(tTB);
 			}
-			throw new CCommException(12, CSegmentFactory.LIB_NOTENOUGHTBYTES_BH);
+			throw new CCommException(CCommException.LENGTH_ERROR, CSegmentFactory.LIB_NOTENOUGHTBYTES_BH);
 		}
 		int preFullNodeId = 0;
 		
@@ -172,7 +172,7 @@ public class CSegmentNodeFactory: CSegmentFactory
 		}
 		catch (Exception e)
 		{
-			throw new CCommException(5, e, "Can't build segmentNode.");
+			throw new CCommException(CCommException.CANT_READ, e, "Can't build segmentNode.");
 		}
 	}
 
@@ -271,12 +271,12 @@ public class CSegmentNodeFactory: CSegmentFactory
 				}
 				catch (Exception e)
 				{
-	                throw new CCommException(5, e, "Can't build segmentNode.");
+	                throw new CCommException(CCommException.CANT_READ, e, "Can't build segmentNode.");
 				}
 			}
 			catch (java.lang.Exception ex)
 			{
-				throw new CCommException(5, ex);
+				throw new CCommException(CCommException.CANT_READ, ex);
 			}
 		}
 }

@@ -65,7 +65,7 @@ namespace com.lornetro.x3.comm.protocol
 			{
 				// Any Java exception, including an I/O failure from available(), reaches the
 				// caller as a CCommException with code 5.
-				throw new com.lornetro.x3.comm.util.CCommException(5, ex);
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_READ, ex);
 			}
 		}
 

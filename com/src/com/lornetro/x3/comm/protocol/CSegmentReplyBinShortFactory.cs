@@ -54,7 +54,7 @@ namespace com.lornetro.x3.comm.protocol
 			catch (java.lang.Exception ex)
 			{
 				// Stream failures are wrapped with code 5, as in the byte factory.
-				throw new com.lornetro.x3.comm.util.CCommException(5, ex);
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_READ, ex);
 			}
 		}
 

@@ -32,7 +32,7 @@ namespace com.lornetro.x3.comm.protocol
 				java.lang.Integer.valueOf(aNbProperties),
 				java.lang.Integer.valueOf(aStreamLen)
 			});
-			throw new CCommException(12, message);
+			throw new CCommException(CCommException.LENGTH_ERROR, message);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -95,7 +95,7 @@ namespace com.lornetro.x3.comm.protocol
 			{
 				// Wraps every Java exception, including the CCommException thrown above, into code
 				// 5.
-				throw new CCommException(5, ex);
+				throw new CCommException(CCommException.CANT_READ, ex);
 			}
 		}
 		

@@ -79,7 +79,7 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			if (java.lang.String.instancehelper_length(codage) != LEN_OF_IST * 2)
 			{
-				throw new com.lornetro.x3.comm.util.CCommException(54, java.lang.String.format("The ist [%s] is not valid, it must have %d hexadecimal digits.", new object[]
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.ERR_CONFIG, java.lang.String.format("The ist [%s] is not valid, it must have %d hexadecimal digits.", new object[]
 				{
 					aAlphanumCodage,
 					java.lang.Integer.valueOf(LEN_OF_IST * 2)
@@ -92,7 +92,7 @@ namespace com.lornetro.x3.comm.protocol
 				int low = java.lang.String.instancehelper_indexOf(HEXA_DIGITS, java.lang.String.instancehelper_charAt(codage, 2 * i + 1));
 				if (high < 0 || low < 0)
 				{
-					throw new com.lornetro.x3.comm.util.CCommException(54, java.lang.String.format("The ist [%s] is not valid, it must be hexadecimal.", new object[] { aAlphanumCodage }));
+					throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.ERR_CONFIG, java.lang.String.format("The ist [%s] is not valid, it must be hexadecimal.", new object[] { aAlphanumCodage }));
 				}
 				this.pIst[i] = (byte)((high << 4) | low);
 			}

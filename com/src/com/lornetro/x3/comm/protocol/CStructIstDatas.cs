@@ -379,7 +379,7 @@ namespace com.lornetro.x3.comm.protocol
             }
             catch (Exception)
             {
-                throw new CCommException(4, string.Format("The given offset is not numeric : [{0}]", aOffset));
+                throw new CCommException(CCommException.CANT_SEND, string.Format("The given offset is not numeric : [{0}]", aOffset));
             }
         }
         

@@ -144,7 +144,7 @@ namespace com.lornetro.x3.comm.protocol
 						{
 							// Any decoding or parsing failure is reported as a communication error
 							// with code 5, wrapping the cause.
-							throw new com.lornetro.x3.comm.util.CCommException(5, lE, "Can't read property ", new System.Object[]{lE});
+							throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_READ, lE, "Can't read property ", new System.Object[]{lE});
 						}
 					}
 					else

@@ -498,7 +498,7 @@ namespace com.lornetro.x3.comm.protocol
 		    // factory turns it into a protocol error with code 57.
 		    if (res.hasDebugInfo())
 		    {
-		        throw new CCommException(57, res.getDebugInfo());
+		        throw new CCommException(CCommException.ERR_RESU_VALUE, res.getDebugInfo());
 		    }
 		    return res;
 		}
@@ -508,7 +508,7 @@ namespace com.lornetro.x3.comm.protocol
 		    CStructResu res = new CStructResu(aTracer, aX3Typ, aValue);
 		    if (res.hasDebugInfo())
 		    {
-		        throw new CCommException(57, res.getDebugInfo());
+		        throw new CCommException(CCommException.ERR_RESU_VALUE, res.getDebugInfo());
 		    }
 		    return res;
 		}
@@ -545,7 +545,7 @@ namespace com.lornetro.x3.comm.protocol
 		            // Anything that is neither a CBlob nor a byte array is reported with its class
 		            // name; a null value fails before the message is built.
 		            string msg = java.lang.@String.format(MESS_CANTGETBLOBSIZE, new object[] { java.lang.@Object.instancehelper_getClass(aValue).getName() });
-		            throw new CCommException(57, msg);
+		            throw new CCommException(CCommException.ERR_RESU_VALUE, msg);
 		        }
 		    }
 		    return res;
@@ -562,7 +562,7 @@ namespace com.lornetro.x3.comm.protocol
 		    else
 		    {
 		        string msg = java.lang.@String.format(MESS_CANTGETCLOBSIZE, new object[] { java.lang.@Object.instancehelper_getClass(aValue).getName() });
-		        throw new CCommException(57, msg);
+		        throw new CCommException(CCommException.ERR_RESU_VALUE, msg);
 		    }
 		    return res;
 		}

@@ -41,7 +41,7 @@ namespace com.lornetro.x3.comm.protocol
                 CTraceBuffer buffer = this.pTracer.popTraceBuffer();
                 buffer.appendMethodName(LIB_METHOD_SETVALUE);
                 buffer.append(message);
-                buffer.appendThrowableDescr(new CCommException(50, message));
+                buffer.appendThrowableDescr(new CCommException(CCommException.ERR_RESU_PROTOCOL, message));
                 this.pTracer.trace(this, 1, buffer);
                 this.pTracer.pushTraceBuffer(buffer);
             }
@@ -620,7 +620,7 @@ namespace com.lornetro.x3.comm.protocol
                 default:
                     // The type is already copied here, so an unknown type leaves this result with
                     // that type and its earlier values.
-                    this.pTracer.trace(this, LIB_METHOD_SETVALUE_WITH_RESU, new CCommException(50, aResu.toStringDescr()));
+                    this.pTracer.trace(this, LIB_METHOD_SETVALUE_WITH_RESU, new CCommException(CCommException.ERR_RESU_PROTOCOL, aResu.toStringDescr()));
                     break;
             }
         }

@@ -125,7 +125,7 @@ namespace com.lornetro.x3.comm.protocol
 					// An unknown type is traced, not thrown, and 4 is returned. serialize writes
 					// only the type byte for such a type, so the two counts do not match in this
 					// case.
-					this.pTracer.trace(this, "getSerializedLength", new com.lornetro.x3.comm.util.CCommException(50, x3typeToString(this.pTypeX3)));
+					this.pTracer.trace(this, "getSerializedLength", new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.ERR_RESU_PROTOCOL, x3typeToString(this.pTypeX3)));
 					return 4;
 			}
 		}
@@ -177,7 +177,7 @@ namespace com.lornetro.x3.comm.protocol
 				case X3TYP_BLOB:
 					return this.serializeBLob(aStream, aOffset);
 				default:
-					this.pTracer.trace(this, "serialize", new com.lornetro.x3.comm.util.CCommException(50, x3typeToString(this.pTypeX3)));
+					this.pTracer.trace(this, "serialize", new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.ERR_RESU_PROTOCOL, x3typeToString(this.pTypeX3)));
 					// An unknown type leaves only the type byte in the stream. The returned offset
 					// is just past that byte.
 					return aOffset;
@@ -492,7 +492,7 @@ namespace com.lornetro.x3.comm.protocol
 			// Any class not listed above, Short and Boolean included, raises error 57. A class
 			// accepted by javaClassToX3Typ is not always readable here.
 			string message = java.lang.String.format(MESS_CANTGETJAVAVALUE, new object[] { aClass.getName() });
-			throw new com.lornetro.x3.comm.util.CCommException(57, message);
+			throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.ERR_RESU_VALUE, message);
 		}
 
 		[LineNumberTable(new byte[]

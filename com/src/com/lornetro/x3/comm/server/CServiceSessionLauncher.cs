@@ -75,7 +75,7 @@ namespace com.lornetro.x3.comm.server
 				}
 				pTracer.trace(this, cause);
 				string message = String.format("Unable to launch a session in the service [%s]. ", new object[1] { getServiceName() });
-				throw new CCommException(61, cause, message);
+				throw new CCommException(CCommException.CANT_DECONNECT, cause, message);
 			}
 		}
 
@@ -112,7 +112,7 @@ namespace com.lornetro.x3.comm.server
 					if (isDeathTooLong())
 					{
 						string aMess = String.format("ConnServer death too long ( %s millisecs).", new object[1] { String.valueOf(getDeathDuration()) });
-						throw new CCommException(1, aMess);
+						throw new CCommException(CCommException.TIMEOUT, aMess);
 					}
 				}
 				pService.launchSession(pSocket, pDeamon, pSegmentLaunch);

@@ -80,7 +80,7 @@ namespace com.lornetro.x3.comm.util
                 {
                     // A failure that is not already a CCommException is wrapped with cause code 4,
                     // so the waiting request always sees a CCommException.
-                    cCommException = new CCommException(4, e);
+                    cCommException = new CCommException(CCommException.CANT_SEND, e);
                 }
                 CCommRequestSeg commRequest = this.getCommRequest();
                 commRequest.setMemorizedException(cCommException);

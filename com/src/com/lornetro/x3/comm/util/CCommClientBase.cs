@@ -743,7 +743,7 @@ namespace com.lornetro.x3.comm.util
                     // Only a reason-100 failure closes the client before the exception is
                     // rethrown. Every other CCommException reaches the caller with the link left
                     // as it was.
-                    if (cCommException.isWhy(100))
+                    if (cCommException.isWhy(CCommException.WHY_ERR_REMOTE_SOCKET_CLOSE))
                     {
                         closeClient(false, cCommException);
                     }
@@ -787,7 +787,7 @@ namespace com.lornetro.x3.comm.util
             }
             // Any exception that is not a CCommException is wrapped with reason 4. This keeps the
             // declared throws contract to CCommException only.
-            throw new CCommException(4, firstException);
+            throw new CCommException(CCommException.CANT_SEND, firstException);
         }
     }
 }

@@ -102,7 +102,7 @@ namespace com.lornetro.x3.comm.util
 					{
 						MESS_PREFIX_UCPSBS
 					});
-					throw new CCommException(51, nullMessage);
+					throw new CCommException(CCommException.ERR_ARG_PROTOCOL, nullMessage);
 				}
 				int length = String.instancehelper_length(aProtocolNumSrv);
 				// Five characters means a 3-digit version plus a single letter rank; six means a
@@ -114,7 +114,7 @@ namespace com.lornetro.x3.comm.util
 						MESS_PREFIX_UCPSBS,
 						Integer.valueOf(length)
 					});
-					throw new CCommException(51, lengthMessage);
+					throw new CCommException(CCommException.ERR_ARG_PROTOCOL, lengthMessage);
 				}
 				// Upper-casing happens before the checks, so error messages and the parsed rank
 				// use the upper-case letter, and "150a" ranks the same as "150A".
@@ -131,7 +131,7 @@ namespace com.lornetro.x3.comm.util
 							Integer.valueOf(i + 1),
 							String.valueOf(c)
 						});
-						throw new CCommException(54, charMessage);
+						throw new CCommException(CCommException.ERR_CONFIG, charMessage);
 					}
 				}
 				// Numeric form is version * 1000 + rank, e.g. "150068" gives 150 * 1000 + 68 =
@@ -156,7 +156,7 @@ namespace com.lornetro.x3.comm.util
 					aProtocolNumSrv,
 					Throwable.instancehelper_getLocalizedMessage(ex)
 				});
-				throw new CCommException(51, ex, message);
+				throw new CCommException(CCommException.ERR_ARG_PROTOCOL, ex, message);
 			}
 		}
 
@@ -191,7 +191,7 @@ namespace com.lornetro.x3.comm.util
 						Integer.valueOf(i + 1),
 						String.valueOf(c)
 					});
-					throw new CCommException(54, message);
+					throw new CCommException(CCommException.ERR_CONFIG, message);
 				}
 			}
 			int vers = Integer.parseInt(versText);
@@ -211,7 +211,7 @@ namespace com.lornetro.x3.comm.util
 					Integer.valueOf(vers),
 					aProtocolNum
 				});
-				throw new CCommException(51, message);
+				throw new CCommException(CCommException.ERR_ARG_PROTOCOL, message);
 			}
 			}
 		}
@@ -241,7 +241,7 @@ namespace com.lornetro.x3.comm.util
 						Integer.valueOf(i + 4),
 						String.valueOf(c)
 					});
-					throw new CCommException(54, message);
+					throw new CCommException(CCommException.ERR_CONFIG, message);
 				}
 			}
 			return Integer.parseInt(rankText);
@@ -368,7 +368,7 @@ namespace com.lornetro.x3.comm.util
 				{
 					Integer.valueOf(aProtocolNum)
 				});
-				throw new CCommException(54, message);
+				throw new CCommException(CCommException.ERR_CONFIG, message);
 			}
 			// A remote protocol above the client's highest one is refused, even when its version
 			// and rank are valid.
@@ -379,7 +379,7 @@ namespace com.lornetro.x3.comm.util
 					Integer.valueOf(aProtocolNum),
 					Integer.valueOf(150068)
 				});
-				throw new CCommException(54, message);
+				throw new CCommException(CCommException.ERR_CONFIG, message);
 			}
 			return aProtocolNum;
 		}

@@ -136,7 +136,7 @@ namespace com.lornetro.x3.comm.util {
         }
         // Error code 106 is used for every byte-handling failure in this class, with the encoding
         // named in the message.
-        throw new CCommException(106, e, new StringBuilder().append("Can\'t convert bytes to string with the encoding : ").append(aEncoding).toString());
+        throw new CCommException(CCommException.WHY_ERR_BYTES_BUFFER, e, new StringBuilder().append("Can\'t convert bytes to string with the encoding : ").append(aEncoding).toString());
       }
     }
     
@@ -185,7 +185,7 @@ namespace com.lornetro.x3.comm.util {
         if (e == null) {
           throw;
         }
-        throw new CCommException(106, e);
+        throw new CCommException(CCommException.WHY_ERR_BYTES_BUFFER, e);
       }
     }
     
@@ -210,7 +210,7 @@ namespace com.lornetro.x3.comm.util {
         if (e == null) {
           throw;
         }
-        throw new CCommException(106, e);
+        throw new CCommException(CCommException.WHY_ERR_BYTES_BUFFER, e);
       }
     }
     
@@ -426,7 +426,7 @@ namespace com.lornetro.x3.comm.util {
         if (e == null) {
           throw;
         }
-        throw new CCommException(106, e);
+        throw new CCommException(CCommException.WHY_ERR_BYTES_BUFFER, e);
       }
     }
     

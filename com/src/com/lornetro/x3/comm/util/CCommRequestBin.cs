@@ -97,7 +97,7 @@ namespace com.lornetro.x3.comm.util
 			// This base has no expected length, so calling it always throws code 5 and reports the
 			// current reply counter. Subclasses that know their replies override it.
 			string message = new StringBuilder().append("wrong NumReply=[").append(pNumReply).append("]").ToString();
-			throw new CCommException(5, message);
+			throw new CCommException(CCommException.CANT_READ, message);
 		}
 
 		public virtual void setSent()

@@ -343,7 +343,7 @@ namespace com.lornetro.x3.comm.util
 			else
 			{
 				String lExceptionMess = String.Format("Param of class [{0}] is not accepted to build IstDatas.", java.lang.Object.instancehelper_getClass(aParam).getName());
-				throw new CCommException(4, lExceptionMess);
+				throw new CCommException(CCommException.CANT_SEND, lExceptionMess);
 			}
 		}
 		
@@ -563,7 +563,7 @@ namespace com.lornetro.x3.comm.util
 					// This test can never be true, because lWaiting is still true at this point
 					// inside the loop.
 					if (!lWaiting && this.pReply == null)
-						throw new CCommException(99, "no segment received from server.");
+						throw new CCommException(CCommException.NO_REPLY, "no segment received from server.");
 					
 					// When end of waiting mode detected.
 					lWaiting = false;
@@ -572,7 +572,7 @@ namespace com.lornetro.x3.comm.util
 				{
 					
 					// If exception come from timeout
-					if (ce.getWhy() == 1)
+					if (ce.getWhy() == CCommException.TIMEOUT)
 					{
 						
 						// If I receive all message before end of waiting (between catch and loop)
@@ -805,7 +805,7 @@ namespace com.lornetro.x3.comm.util
 			{
 				// Every communication failure, timeouts included, is re-thrown as why 4 with the
 				// cause attached. Callers do not see code 1.
-				throw new CCommException(4, cs, CStringFacilities.sprintf("Unable to send request=[%s]", getActionIdInString()));
+				throw new CCommException(CCommException.CANT_SEND, cs, CStringFacilities.sprintf("Unable to send request=[%s]", getActionIdInString()));
 			}
 			finally
 			{
@@ -941,7 +941,7 @@ namespace com.lornetro.x3.comm.util
 				
 				// Why code 1 marks a timeout. waitReply depends on this code to decide whether to
 				// restart the wait.
-				throw new CCommException(1, lDescrs.toString());
+				throw new CCommException(CCommException.TIMEOUT, lDescrs.toString());
 			}
 			
 			// all other exceptions are interupt
@@ -954,7 +954,7 @@ namespace com.lornetro.x3.comm.util
 				// shown are those at wakeup time.
 				addDescrInSB(lDescrs);
 				
-				throw new CCommException(10, lDescrs.toString());
+				throw new CCommException(CCommException.INTERRUPTED, lDescrs.toString());
 			}
 		}
 		

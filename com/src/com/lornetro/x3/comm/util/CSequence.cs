@@ -186,7 +186,7 @@ namespace com.lornetro.x3.comm.util
 			{
 				// The error is recorded here, not thrown, so run() ends through the normal stop
 				// path.
-				setRunningException(new CCommException(21, new java.lang.StringBuilder().append("Unknown order=[").append(getOrderToSend())
+				setRunningException(new CCommException(CCommException.SEQ_ERROR, new java.lang.StringBuilder().append("Unknown order=[").append(getOrderToSend())
 					.append("]")
 					.toString()));
 				setContinue(false);
@@ -212,7 +212,7 @@ namespace com.lornetro.x3.comm.util
 			{
 				// Any failure of the wait itself becomes error 3, and the finally block still runs
 				// its timeout check, which can replace this exception with error 1.
-				throw new CCommException(3, Throwable.instancehelper_getMessage(ex));
+				throw new CCommException(CCommException.CANT_WAIT, Throwable.instancehelper_getMessage(ex));
 			}
 			finally
 			{
@@ -234,7 +234,7 @@ namespace com.lornetro.x3.comm.util
 				}
 				if (timeOut)
 				{
-					throw new CCommException(1, CStringFacilities.sprintf("The duration [%s] of the request [%s] is equal or longer than the timeout value [%s].", new string[3]
+					throw new CCommException(CCommException.TIMEOUT, CStringFacilities.sprintf("The duration [%s] of the request [%s] is equal or longer than the timeout value [%s].", new string[3]
 					{
 						String.valueOf(duration),
 						order2String(getOrderToSend()),
@@ -340,7 +340,7 @@ namespace com.lornetro.x3.comm.util
 			}
 			catch (IllegalThreadStateException ex)
 			{
-				throw new CCommException(21, new java.lang.StringBuilder().append("Can't start thread [").append(Throwable.instancehelper_toString(ex))
+				throw new CCommException(CCommException.SEQ_ERROR, new java.lang.StringBuilder().append("Can't start thread [").append(Throwable.instancehelper_toString(ex))
 					.append("]")
 					.toString());
 			}
@@ -390,7 +390,7 @@ namespace com.lornetro.x3.comm.util
 						.append(Throwable.instancehelper_getMessage(ex))
 						.toString();
 				}
-				throw new CCommException(1, message);
+				throw new CCommException(CCommException.TIMEOUT, message);
 			}
 			finally
 			{
@@ -419,7 +419,7 @@ namespace com.lornetro.x3.comm.util
 			// the last order reached, including the case where the sequence wait ran out.
 			if (pOrderToSend != 9)
 			{
-				throw new CCommException(99, new java.lang.StringBuilder().append("Sequence not ended. CurrentOrder=[").append(order2String(pOrderToSend))
+				throw new CCommException(CCommException.NO_REPLY, new java.lang.StringBuilder().append("Sequence not ended. CurrentOrder=[").append(order2String(pOrderToSend))
 					.append("]  Duration=[")
 					.append(duration)
 					.append("]")
@@ -477,7 +477,7 @@ namespace com.lornetro.x3.comm.util
 		/// </summary>
 		protected internal virtual int doCurrentReply()
 		{
-			throw new CCommException(21, new java.lang.StringBuilder().append("Unknown order=[").append(getOrderToSend())
+			throw new CCommException(CCommException.SEQ_ERROR, new java.lang.StringBuilder().append("Unknown order=[").append(getOrderToSend())
 				.append("]")
 				.toString());
 		}
@@ -574,7 +574,7 @@ namespace com.lornetro.x3.comm.util
 				}
 				catch (System.Exception ex)
 				{
-					setRunningException(new CCommException(21, ex, new java.lang.StringBuilder().append(Object.instancehelper_getClass(ex).getSimpleName()).append(" thrown during the sequence.")
+					setRunningException(new CCommException(CCommException.SEQ_ERROR, ex, new java.lang.StringBuilder().append(Object.instancehelper_getClass(ex).getSimpleName()).append(" thrown during the sequence.")
 						.toString()));
 					setContinue(false);
 				}
@@ -602,7 +602,7 @@ namespace com.lornetro.x3.comm.util
 			}
 			if (aCommReply == null)
 			{
-				throw new CCommException(21, "No reply when start.");
+				throw new CCommException(CCommException.SEQ_ERROR, "No reply when start.");
 			}
 			setOrderToSend(aOrder);
 			// The sequence locker is armed before the thread starts, so a thread that finishes at

@@ -211,7 +211,7 @@ namespace com.lornetro.x3.comm.util
             {
                 // Exceptions that are not CCommException are wrapped with code 21 so callers see
                 // only communication exceptions.
-                ce = new CCommException(21, e, "CSequenceAdxd.listenException");
+                ce = new CCommException(CCommException.SEQ_ERROR, e, "CSequenceAdxd.listenException");
             }
 
             storeRunningException(ce);
@@ -268,7 +268,7 @@ namespace com.lornetro.x3.comm.util
                 }
                 else
                 {
-                    storeRunningException(new CCommException(5, e, "listenSegment"));
+                    storeRunningException(new CCommException(CCommException.CANT_READ, e, "listenSegment"));
                 }
 
                 this.pTracer.trace(this, "listenSegment", getRunningException());
@@ -295,7 +295,7 @@ namespace com.lornetro.x3.comm.util
             }
             catch (Exception lException)
             {
-                throw new CCommException(5, lException, "readReplyLaunchServer");
+                throw new CCommException(CCommException.CANT_READ, lException, "readReplyLaunchServer");
             }
 
 	        // The daemon answers -1 when no process was started; any other value is kept as the
@@ -421,10 +421,10 @@ namespace com.lornetro.x3.comm.util
 			// sequence with an exception.
 			if (pPID == -1)
 			{
-				throw new CCommException(13, "server=[" + serverIdToString(pServerId) + "] pid=[" + pPID + "] mess=[" + pErrMess + "] err=[" + pErrNum + "]");
+				throw new CCommException(CCommException.CANT_LAUNCH, "server=[" + serverIdToString(pServerId) + "] pid=[" + pPID + "] mess=[" + pErrMess + "] err=[" + pErrNum + "]");
 			}
 
-            throw new CCommException(21, "mess=[" + pErrMess + "] err=[" + pErrNum + "]");
+            throw new CCommException(CCommException.SEQ_ERROR, "mess=[" + pErrMess + "] err=[" + pErrNum + "]");
 		}
 
 		//
@@ -499,7 +499,7 @@ namespace com.lornetro.x3.comm.util
 			}
 			catch (Exception ex)
 			{
-				throw new CCommException(4, ex, "sendLaunchServer");
+				throw new CCommException(CCommException.CANT_SEND, ex, "sendLaunchServer");
 			}
 
 			if (pTracer.traceLevelFilter(1))

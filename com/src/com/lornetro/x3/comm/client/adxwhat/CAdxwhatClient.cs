@@ -254,7 +254,7 @@ namespace com.lornetro.x3.comm.client.adxwhat
 				// Open failures are reported as a CCommException with status 2 and the original
 				// message.
 				string message = e.getMessage();
-				throw new CCommException(2, message);
+				throw new CCommException(CCommException.CANT_OPEN, message);
 			}
 		}
 

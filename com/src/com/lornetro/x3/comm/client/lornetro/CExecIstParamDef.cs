@@ -144,7 +144,7 @@ namespace com.lornetro.x3.comm.client.lornetro
                 case 125:
                     return "CLOB";
                 default:
-                    throw new CCommException(55, this.buildErrTypMessage(aType));
+                    throw new CCommException(CCommException.ERR_RESU_TYP, this.buildErrTypMessage(aType));
             }
         }
 

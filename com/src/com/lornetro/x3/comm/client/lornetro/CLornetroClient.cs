@@ -773,7 +773,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				java.lang.Throwable.instancehelper_printStackTrace(whyException);
 				((com.lornetro.x3.comm.util.CCommReply) aLornetroReply).setStatusNOTOK(whyException);
 				setServerNotConnected();
-                throw new com.lornetro.x3.comm.util.CCommException(59, whyException, java.lang.Throwable.instancehelper_toString(whyException));
+                throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_CONNECT, whyException, java.lang.Throwable.instancehelper_toString(whyException));
 			}
 		}
 		
@@ -838,7 +838,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 			{
 				java.lang.Exception whyException = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(caught, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
 				if (whyException == null) throw;
-				throw new com.lornetro.x3.comm.util.CCommException(59, new java.lang.StringBuilder().append("OS Password invalid ").append(java.lang.Throwable.instancehelper_getMessage(whyException)).toString());
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_CONNECT, new java.lang.StringBuilder().append("OS Password invalid ").append(java.lang.Throwable.instancehelper_getMessage(whyException)).toString());
 			}
 			// Example: a 5-byte user and a 10-byte password give lLength = 1+5+1+5+1+10 = 23 and a
 			// buffer of 2+23 = 25 bytes. Every length goes through intToOneByte, so each must fit
@@ -916,7 +916,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 			{
 				java.lang.Exception whyException = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(caught, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
 				if (whyException == null) throw;
-				throw new com.lornetro.x3.comm.util.CCommException(4, whyException, "can't build LornetroStartReq");
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_SEND, whyException, "can't build LornetroStartReq");
 			}
 			return new com.lornetro.x3.comm.protocol.CSegmentBinary(pTracer, mustTraceThisCommCli(), buffer);
 		}
@@ -1183,7 +1183,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 						java.lang.Exception e = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(caught, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
 						if (e == null) throw;
 						string mess = getLornetroResources().getMessage("cant.convert.verstonumber", new object[] {value == null?"null":value});
-						throw new com.lornetro.x3.comm.util.CCommException(58, e, mess);
+						throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_EXEC_NODE, e, mess);
 					}
 				}
 				setOneSessionSetting(id, value);
@@ -1427,7 +1427,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 		[LineNumberTable(new byte[] {157, 214, 66, 203, 142})]
 		protected internal virtual bool listenCCommException(com.lornetro.x3.comm.util.CCommException e)
 		{
-			if (e.getWhy() == 100)
+			if (e.getWhy() == CCommException.WHY_ERR_REMOTE_SOCKET_CLOSE)
 			{
 				closeClient(FROM_SAME_THREAD, e);
 			}
@@ -1559,7 +1559,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				setServerNotConnected();
 				string mess;
 				mess = getLornetroResources().getMessage("cant.send.automatic.node.reply", new object[] {"ND_GFD"});
-				throw new com.lornetro.x3.comm.util.CCommException(4, e, mess);
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_SEND, e, mess);
 			}
 			return true;
 		}
@@ -1613,7 +1613,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				if (e == null) throw;
 				setServerNotConnected();
 				string mess = getLornetroResources().getMessage("cant.send.automatic.node.reply", new object[] {"ND_SLF"});
-				throw new com.lornetro.x3.comm.util.CCommException(4, e, mess);
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_SEND, e, mess);
 			}
 			return true;
 		}
@@ -1635,7 +1635,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				if (e == null) throw;
 				setServerNotConnected();
 				string mess = getLornetroResources().getMessage("cant.send.automatic.node.reply", new object[] {"NDACTOBJ"});
-				throw new com.lornetro.x3.comm.util.CCommException(4, e, mess);
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_SEND, e, mess);
 			}
 			return true;
 		}
@@ -1657,7 +1657,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				if (e == null) throw;
 				setServerNotConnected();
 				string mess = getLornetroResources().getMessage("cant.send.automatic.node.reply", new object[] {"ND_INT"});
-				throw new com.lornetro.x3.comm.util.CCommException(4, e, mess);
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_SEND, e, mess);
 			}
 			return true;
 		}
@@ -1724,7 +1724,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				if (e == null) throw;
 				setServerNotConnected();
 				string mess = getLornetroResources().getMessage("cant.send.automatic.node.reply", new object[] {"NDSYSTEM"});
-				throw new com.lornetro.x3.comm.util.CCommException(4, e, mess);
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_SEND, e, mess);
 			}
 			return true;
 		}
@@ -1863,7 +1863,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				string mess;
 				mess = getLornetroResources().getMessage("action.descr.wrong.noid");
 				com.lornetro.x3.comm.util.CCommException e;
-				e = new com.lornetro.x3.comm.util.CCommException(40, mess);
+				e = new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.LORNETRO_ACTION_DESCR_WRONG, mess);
 				if (aLornetroReply == null)
 				{
 					aLornetroReply = new CLornetroReply(pTracer, - 1, 1);
@@ -1898,7 +1898,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				actionDescr = CDefAction.actionServerToString(aLornetroReply.getActionId());
 				string mess;
 				mess = getLornetroResources().getMessage("cant.send.server.closed", new object[] {actionDescr});
-				((com.lornetro.x3.comm.util.CCommReply) aLornetroReply).setStatusNOTOK(new com.lornetro.x3.comm.util.CCommException(4, getCloseException(), mess));
+				((com.lornetro.x3.comm.util.CCommReply) aLornetroReply).setStatusNOTOK(new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_SEND, getCloseException(), mess));
 			}
 			else
 			{

@@ -157,7 +157,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 		protected internal override CCommException buildRequestException()
 		{
 			string msg = this.getLornetroClient().getLornetroResources().getMessage("excep.memo.in.request", this.getActionIdInString());
-			return new CCommException(11, (Exception)this.getMemorizedException(), msg);
+			return new CCommException(CCommException.REQ_ERROR, (Exception)this.getMemorizedException(), msg);
 		}
 
 		/// <summary>
@@ -178,7 +178,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 			{
 				this.pLornetroClient.setServerNotConnected();
 				string msg = this.pLornetroClient.getLornetroResources().getMessage("cant.send.automatic.node.reply", "ND_ICL");
-				throw new CCommException(4, e, msg);
+				throw new CCommException(CCommException.CANT_SEND, e, msg);
 			}
 			return true;
 		}
@@ -343,7 +343,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				string nbByParamS = nbByParam.ToString();
 				string remoteProtocolNum = this.pLornetroClient.getRemoteProtocolNum().ToString();
 				string msg = this.pLornetroClient.getLornetroResources().getMessage("error.execi.not.valid.nbshorts", nb, nbByParamS, remoteProtocolNum);
-				throw new CCommException(51, msg);
+				throw new CCommException(CCommException.ERR_ARG_PROTOCOL, msg);
 			}
 		}
 
@@ -382,7 +382,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				string n = aIdx.ToString();
 				string l = aResus.Length.ToString();
 				string msg = this.pLornetroClient.getLornetroResources().getMessage("error.execi.cant.get.resus", l, n);
-				throw new CCommException(51, msg);
+				throw new CCommException(CCommException.ERR_ARG_PROTOCOL, msg);
 			}
 			int resTyp = res.getResuTyp();
 			// A definition type of 0 accepts any resu type. A definition type of 125 also accepts
@@ -393,7 +393,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				string defTyp = aDefTyp.ToString();
 				string resDescr = res.toStringDescr();
 				string msg = this.pLornetroClient.getLornetroResources().getMessage("error.execi.bad.resu.typ", idx, defTyp, resDescr);
-				throw new CCommException(51, msg);
+				throw new CCommException(CCommException.ERR_ARG_PROTOCOL, msg);
 			}
 			return res;
 		}
@@ -442,7 +442,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 			{
 				this.pLornetroClient.setServerNotConnected();
 				string errMsg = this.pLornetroClient.getLornetroResources().getMessage("cant.send.automatic.node.reply", "NDOBOXI");
-				throw new CCommException(4, e, errMsg);
+				throw new CCommException(CCommException.CANT_SEND, e, errMsg);
 			}
 		}
 

@@ -299,7 +299,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 					return aResuVal;
 				default:
 					string lMessage = buildErrTypMessage(System.Convert.ToString(aResuType));
-					throw new CCommException(55, lMessage);
+					throw new CCommException(CCommException.ERR_RESU_TYP, lMessage);
 			}
 		}
 
@@ -509,13 +509,13 @@ namespace com.lornetro.x3.comm.client.lornetro
 			if ((aType == null) || (aType.Length < 2))
 			{
 				string lMessage = buildErrTypMessage(aType);
-				throw new CCommException(55, lMessage);
+				throw new CCommException(CCommException.ERR_RESU_TYP, lMessage);
 			}
 			int lParamTyp = CDefXmlTags.xmlAttribTypToResuTyp(aType);
 			if (lParamTyp < 0)
 			{
 				string lMessage = buildErrTypMessage(aType);
-				throw new CCommException(55, lMessage);
+				throw new CCommException(CCommException.ERR_RESU_TYP, lMessage);
 			}
 			return lParamTyp;
 		}

@@ -475,7 +475,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 			if (!java.lang.String.instancehelper_equals("ROOT", aName))
 			{
 				string detailMesg = this.buildErrElementName(aName);
-				throw new com.lornetro.x3.comm.util.CCommException(56, detailMesg);
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.ERR_XML_ELEMENT, detailMesg);
 			}
 		}
 

@@ -251,7 +251,7 @@ namespace com.lornetro.x3.comm.client.lornetro
             }
             catch (java.lang.Exception wException)
             {
-                throw new com.lornetro.x3.comm.util.CCommException(4, wException, "can't build LornetroStartReq");
+                throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_SEND, wException, "can't build LornetroStartReq");
             }
 
             // Steps run in a fixed order. The read kind is set before the segment is written, and

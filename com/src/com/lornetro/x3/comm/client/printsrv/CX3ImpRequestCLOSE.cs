@@ -54,7 +54,7 @@ namespace com.lornetro.x3.comm.client.printsrv
 		{
 			string message = new java.lang.StringBuilder().append("wrong NumReply=[").append(this.pNumReply).append("]")
 				.toString();
-			throw new com.lornetro.x3.comm.util.CCommException(5, message);
+			throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_READ, message);
 		}
 	}
 }

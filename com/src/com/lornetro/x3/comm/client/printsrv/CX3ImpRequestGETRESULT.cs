@@ -29,7 +29,7 @@ namespace com.lornetro.x3.comm.client.printsrv
 			{
 				string message = new java.lang.StringBuilder().append("wrong LenResult=[").append(this.pLenResult).append("]")
 					.toString();
-				throw new com.lornetro.x3.comm.util.CCommException(5, message);
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_READ, message);
 			}
 			this.pSequenceX3Imp.getX3ImpReply().setReportLength(this.pLenResult);
 			if (this.pLenResult == 0)
@@ -80,7 +80,7 @@ namespace com.lornetro.x3.comm.client.printsrv
 			{
 				string message = new java.lang.StringBuilder().append("wrong LenReplyBinary=[").append(this.pLenReplyBinary).append("]")
 					.toString();
-				throw new com.lornetro.x3.comm.util.CCommException(5, message);
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_READ, message);
 			}
 			if (this.pLenReplyBinary == 0)
 			{
@@ -172,7 +172,7 @@ namespace com.lornetro.x3.comm.client.printsrv
 			}
 			string message = new java.lang.StringBuilder().append("wrong NumReply=[").append(this.pNumReply).append("]")
 				.toString();
-			throw new com.lornetro.x3.comm.util.CCommException(5, message);
+			throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_READ, message);
 		}
 
 		private int pLenResult;

@@ -137,7 +137,7 @@ namespace com.lornetro.x3.comm.client.printsrv
         case 1:
           return readReplyB(aBuffer);
       }
-      throw new CCommException(5, "wrong NumReply=[" + pNumReply + "]");
+      throw new CCommException(CCommException.CANT_READ, "wrong NumReply=[" + pNumReply + "]");
     }
   }
 }

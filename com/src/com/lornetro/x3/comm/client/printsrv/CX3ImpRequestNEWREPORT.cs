@@ -104,7 +104,7 @@ namespace com.lornetro.x3.comm.client.printsrv
         case 0:
           return readReplyA(aBuffer);
       }
-      throw new CCommException(5, "wrong NumReply=[" + pNumReply + "]");
+      throw new CCommException(CCommException.CANT_READ, "wrong NumReply=[" + pNumReply + "]");
     }
   }
 }

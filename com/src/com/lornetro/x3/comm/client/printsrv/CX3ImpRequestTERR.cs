@@ -89,7 +89,7 @@ default:return base.getWaitedLength();//get from super
 public override int readReply(byte[] aBuffer){switch(pNumReply){case 0:return readReplyA(aBuffer);//lit 2 bytes
 case 1:return readReplyB(aBuffer);//lit les infos dans le buffer
 default:
-throw new com.lornetro.x3.comm.util.CCommException(5,"wrong NumReply=["+pNumReply+"]");
+throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_READ,"wrong NumReply=["+pNumReply+"]");
 }/* end switch */
 }
 public override string ToString(){return toStringDescr();}}}

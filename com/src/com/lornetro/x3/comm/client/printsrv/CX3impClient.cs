@@ -56,7 +56,7 @@ namespace com.lornetro.x3.comm.client.printsrv
 			{
 				// An already-connected client is left untouched: no link is reopened and an error
 				// reply with reason 33 is returned.
-				CCommException transError = new CCommException(33, "The SadFsq server must be already opened.");
+				CCommException transError = new CCommException(CCommException.SADFSQ_BAD_STATE, "The SadFsq server must be already opened.");
 				ret = new CX3ImpReply(pTracer, 100, "X3IMP_LAUNCH_SERVER", transError);
 			}
 			else
@@ -382,7 +382,7 @@ namespace com.lornetro.x3.comm.client.printsrv
 			// The message is localised by the language chosen at construction; the reason code is
 			// always 4.
 			string msg = pX3ImpResources.getMessage("error.not.connected");
-			return new CCommException(4, msg);
+			return new CCommException(CCommException.CANT_SEND, msg);
 		}
 
 		protected internal override void closeClient(bool aFromSameThread, CCommException aCloseException)
@@ -444,7 +444,7 @@ namespace com.lornetro.x3.comm.client.printsrv
 				}
 				// Open failures are rewrapped as reason 2 with only the message, so the original
 				// exception type and stack are not kept.
-				throw new CCommException(2, e.getMessage());
+				throw new CCommException(CCommException.CANT_OPEN, e.getMessage());
 			}
 		}
 
@@ -456,7 +456,7 @@ namespace com.lornetro.x3.comm.client.printsrv
 		private bool listenCCommException(CCommException e)
 		{
 			// Only reason 100 closes the link; this is the fatal case signalled by the connection.
-			if (e.getWhy() == 100)
+			if (e.getWhy() == CCommException.WHY_ERR_REMOTE_SOCKET_CLOSE)
 			{
 				closeClient(aFromSameThread: true, e);
 			}

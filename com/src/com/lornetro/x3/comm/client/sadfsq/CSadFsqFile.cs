@@ -141,7 +141,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		private bool isCanonicalDescriber(string aFileDescriber)
 		{
 			if (aFileDescriber == null)
-				throw new CCommException(34, "file describer can't be null.");
+				throw new CCommException(CCommException.SADFSQ_BAD_FILE, "file describer can't be null.");
 			// One comma anywhere is enough to choose canonical parsing, so a plain path holding a
 			// comma can't be given this way.
 			return aFileDescriber.IndexOf(',') > -1;
@@ -151,12 +151,12 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		private void initWithCanonicalDescriber(string aFileDescriber)
 		{
 			if (aFileDescriber == null)
-				throw new CCommException(34, "canonical describer is null.");
+				throw new CCommException(CCommException.SADFSQ_BAD_FILE, "canonical describer is null.");
 			int len = aFileDescriber.Length;
 			if (len == 0)
-				throw new CCommException(34, "canonical describer is empty.");
+				throw new CCommException(CCommException.SADFSQ_BAD_FILE, "canonical describer is empty.");
 			if (aFileDescriber[0] == ',')
-				throw new CCommException(34, "no path in canonical describer.");
+				throw new CCommException(CCommException.SADFSQ_BAD_FILE, "no path in canonical describer.");
 			// idxPart counts the parts stored so far. Each comma-separated piece goes to the next
 			// slot in the order path, name, ext, folder, volume, server.
 			int idxPart = 0;
@@ -181,7 +181,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			// setPart returns the next index, so three parts leave idxPart at 3. The check rejects
 			// only one or two parts, for example "a,b" gives 2.
 			if (idxPart < 2)
-				throw new CCommException(34, "canonical describer must have 3 parts");
+				throw new CCommException(CCommException.SADFSQ_BAD_FILE, "canonical describer must have 3 parts");
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[]{159, 104, 130, 137, 121, 103, 113, 135, 143, 124, 127, 1})]
@@ -233,7 +233,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 					pAdxServer = aValue;
 					break;
 				default: 
-					throw new CCommException(34, "too many parts in canonical describer (max 6).");
+					throw new CCommException(CCommException.SADFSQ_BAD_FILE, "too many parts in canonical describer (max 6).");
 			}
 			return aPartIdx + 1;
 		}

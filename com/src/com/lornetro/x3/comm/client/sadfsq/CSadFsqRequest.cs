@@ -277,7 +277,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(207), Throws(new string[]{"com.lornetro.x3.comm.util.CCommException"})]
 		internal virtual int getWaitedLength()
 		{
-			throw new CCommException(5, new StringBuilder().append("wrong NumReply=[").append(pNumReply).append("]").toString());
+			throw new CCommException(CCommException.CANT_READ, new StringBuilder().append("wrong NumReply=[").append(pNumReply).append("]").toString());
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(215)]

@@ -217,7 +217,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			{
 				string aMessage = new StringBuilder().append("wrong NumReply=[").append(pNumReply).append("]")
 					.toString();
-				throw new CCommException(5, aMessage);
+				throw new CCommException(CCommException.CANT_READ, aMessage);
 			}
 			}
 		}

@@ -156,7 +156,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			catch (Exception e)
 			{
 				// Any failure while encoding or filling the buffer is wrapped with code 4.
-				throw new CCommException(4, e, "Can't build buffer.");
+				throw new CCommException(CCommException.CANT_SEND, e, "Can't build buffer.");
 			}
 		}
 
@@ -222,7 +222,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			{
 				return readReplyA(aBuffer);
 			}
-			throw new CCommException(5, "wrong NumReply=[" + pNumReply + "]");
+			throw new CCommException(CCommException.CANT_READ, "wrong NumReply=[" + pNumReply + "]");
 		}
 
 		[Obsolete]

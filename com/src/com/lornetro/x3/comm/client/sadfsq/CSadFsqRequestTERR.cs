@@ -199,7 +199,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 					return readReplyB(aBuffer);
 
 				default:
-					throw new CCommException(5, "wrong NumReply=[" + pNumReply + "]");
+					throw new CCommException(CCommException.CANT_READ, "wrong NumReply=[" + pNumReply + "]");
 			}
 		}
 

@@ -83,7 +83,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				// Any failure while encoding or filling the buffer is rethrown as a communication
 				// exception with status 4.
 				System.String lMessage = "Can't build buffer.";
-				throw new CCommException(4, ex, lMessage);
+				throw new CCommException(CCommException.CANT_SEND, ex, lMessage);
 			}
 		  }
 		

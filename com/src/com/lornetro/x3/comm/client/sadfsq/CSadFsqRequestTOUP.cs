@@ -79,7 +79,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			{
 				// Encoding or buffer failures surface as a communication exception with status 4.
 				System.String lMessage = "Can't build buffer.";
-				throw new CCommException(4, ex, lMessage);
+				throw new CCommException(CCommException.CANT_SEND, ex, lMessage);
 			}
 		  }
 		

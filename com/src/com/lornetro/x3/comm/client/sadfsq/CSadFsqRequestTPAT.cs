@@ -145,7 +145,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
          }
          catch (global::System.Exception e)
          {
-           throw new CCommException(4, e, @"Can't build buffer.");
+           throw new CCommException(CCommException.CANT_SEND, e, @"Can't build buffer.");
          }
        }
 	   
@@ -233,7 +233,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
                return readReplyC(aBuffer);
              
              default: 
-               throw new CCommException(5, new java.lang.StringBuilder().append(@"wrong NumReply=[").append(pNumReply).append(@"]").toString());
+               throw new CCommException(CCommException.CANT_READ, new java.lang.StringBuilder().append(@"wrong NumReply=[").append(pNumReply).append(@"]").toString());
              
            }
          }

@@ -171,7 +171,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
             }
             catch (global::System.Exception e)
             {
-                throw new CCommException(4, e, "Can't build buffer.");
+                throw new CCommException(CCommException.CANT_SEND, e, "Can't build buffer.");
             }
         }
 
@@ -249,7 +249,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			else
 			{
 				System.String exceptionMessage = new java.lang.StringBuilder().append("wrong NumReply=[").append(pNumReply).append("]").toString();
-				throw new CCommException(5, exceptionMessage);
+				throw new CCommException(CCommException.CANT_READ, exceptionMessage);
 			}
 		}
 

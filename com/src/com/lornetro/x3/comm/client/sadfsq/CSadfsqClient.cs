@@ -781,7 +781,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				// Every open failure is rethrown as CCommException with reason 2 and the original
 				// message. The caller's catch turns it into a failed reply.
 				string message = e.getMessage();
-				throw new CCommException(2, message);
+				throw new CCommException(CCommException.CANT_OPEN, message);
 			}
 		}
 
@@ -1477,7 +1477,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			if (alreadyConnected)
 			{
 				wReply.setStatusNOTOK();
-				wReply.getMessages().addException(new CCommException(33, "The SadFsqClient is already opened."));
+				wReply.getMessages().addException(new CCommException(CCommException.SADFSQ_BAD_STATE, "The SadFsqClient is already opened."));
 			}
 			else
 			{
@@ -1566,7 +1566,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			if (!connected)
 			{
 				aReply.setStatusNOTOK();
-				aReply.getMessages().addException(new CCommException(33, "The SadFsqClient must be connected."));
+				aReply.getMessages().addException(new CCommException(CCommException.SADFSQ_BAD_STATE, "The SadFsqClient must be connected."));
 			}
 			else
 			{
@@ -1588,7 +1588,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		{
 			// Only reason 100 closes the connection. It is closed from the listener's own thread,
 			// with the exception recorded. Every CCommException is reported as handled.
-			if (e.getWhy() == 100)
+			if (e.getWhy() == CCommException.WHY_ERR_REMOTE_SOCKET_CLOSE)
 			{
 				this.closeClient(true, e);
 			}

@@ -81,7 +81,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 					{
 						Integer.valueOf((aAddedBuffer != null) ? aAddedBuffer.Length : (-1))
 					});
-					throw new CCommException(14, cause, @string);
+					throw new CCommException(CCommException.CANT_WRITE_FILE, cause, @string);
 				}
 				return;
 			}
@@ -129,7 +129,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				}
 				// Only the exception text is kept, not the cause; addBinValue then wraps this
 				// again with the buffer length.
-				throw new CCommException(14, cause.toString());
+				throw new CCommException(CCommException.CANT_WRITE_FILE, cause.toString());
 			}
 		}
 
@@ -287,7 +287,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 					}
 					// Error 14 message with the cause text appended after a space.
 					string message = new StringBuilder().append("Unable to create emty file. ").append(cause.getLocalizedMessage()).toString();
-					throw new CCommException(14, message);
+					throw new CCommException(CCommException.CANT_WRITE_FILE, message);
 				}
 			}
 			return created;

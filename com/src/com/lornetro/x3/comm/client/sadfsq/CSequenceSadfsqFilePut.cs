@@ -92,7 +92,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				{
 					throw;
 				}
-				throw new com.lornetro.x3.comm.util.CCommException(16, e.getMessage());
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_ACCESS_FILE, e.getMessage());
 			}
 			return data;
 		}
@@ -138,7 +138,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				{
 					throw;
 				}
-				throw new com.lornetro.x3.comm.util.CCommException(16, e.getMessage());
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_ACCESS_FILE, e.getMessage());
 			}
 		}
 

@@ -381,7 +381,7 @@ namespace com.lornetro.x3.comm.protocol.defs
 					return 0;
 				}
 				string message = new StringBuilder().append("unknown resu typ [").append(aAttribTyp).append("]").toString();
-				throw new CCommException(55, message);
+				throw new CCommException(CCommException.ERR_RESU_TYP, message);
 			}
 			return -1;
 		}

@@ -202,7 +202,7 @@ namespace com.lornetro.x3.comm.protocol.defs2
 				global::java.lang.Throwable.instancehelper_printStackTrace((global::System.Exception)except);
 				// The message says "defsNodes" even though this method loads the unmarshalling
 				// functions. This handler is also the only one that prints the stack trace.
-				throw new global::com.lornetro.x3.comm.util.CCommException(15, (global::System.Exception)e, (global::System.String)"can't load propertie file for makedefs for defsNodes");
+				throw new global::com.lornetro.x3.comm.util.CCommException(global::com.lornetro.x3.comm.util.CCommException.CANT_READ_FILE, (global::System.Exception)e, (global::System.String)"can't load propertie file for makedefs for defsNodes");
 			}
 		}
 
@@ -246,7 +246,7 @@ namespace com.lornetro.x3.comm.protocol.defs2
 				{
 					throw;
 				}
-				throw new global::com.lornetro.x3.comm.util.CCommException(15, (global::System.Exception)e, (global::System.String)"can't load propertie file for makedefs for defsNodes");
+				throw new global::com.lornetro.x3.comm.util.CCommException(global::com.lornetro.x3.comm.util.CCommException.CANT_READ_FILE, (global::System.Exception)e, (global::System.String)"can't load propertie file for makedefs for defsNodes");
 			}
 		}
 
@@ -287,7 +287,7 @@ namespace com.lornetro.x3.comm.protocol.defs2
 				{
 					throw;
 				}
-				throw new global::com.lornetro.x3.comm.util.CCommException(15, (global::System.Exception)e, (global::System.String)"can't load propertie file for makedefs for defsNodes");
+				throw new global::com.lornetro.x3.comm.util.CCommException(global::com.lornetro.x3.comm.util.CCommException.CANT_READ_FILE, (global::System.Exception)e, (global::System.String)"can't load propertie file for makedefs for defsNodes");
 			}
 		}
 

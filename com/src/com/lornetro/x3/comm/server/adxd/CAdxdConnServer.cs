@@ -98,7 +98,7 @@ namespace com.lornetro.x3.comm.server.adxd
 						// code 5.
 						string exception = new StringBuilder().append("Kind of server [").append(serverKind.getServerKind().getName()).append("]not accepted.")
 							.toString();
-						throw new CCommException(5, exception);
+						throw new CCommException(CCommException.CANT_READ, exception);
 					}
 				}
 				catch (System.Exception ex)
@@ -115,7 +115,7 @@ namespace com.lornetro.x3.comm.server.adxd
 						.toString();
 					// Every Java exception raised while launching, including the rejection above,
 					// is rewrapped as code 5 with the cause as argument.
-					throw new CCommException(5, message, args);
+					throw new CCommException(CCommException.CANT_READ, message, args);
 				}
 			}
 			else
@@ -123,7 +123,7 @@ namespace com.lornetro.x3.comm.server.adxd
 				string message = new StringBuilder().append("Kind of segment [").append(java.lang.Object.instancehelper_getClass(aSegment).getSimpleName())
 					.append("]not accepted.")
 					.toString();
-				throw new CCommException(5, message);
+				throw new CCommException(CCommException.CANT_READ, message);
 			}
 			return true;
 		}

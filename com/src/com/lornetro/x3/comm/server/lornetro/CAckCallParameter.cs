@@ -142,14 +142,14 @@ namespace com.lornetro.x3.comm.server.lornetro
 					java.lang.Integer.valueOf(aIdx),
 					java.lang.Integer.valueOf(pDim)
 				});
-				throw new com.lornetro.x3.comm.util.CCommException(62, message);
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_EXEC_ACTION, message);
 			}
 			// For type 122, a string longer than 250 characters is refused before it is stored.
 			// The cast assumes the value is a string whenever the type is 122.
 			if (pX3Type == com.lornetro.x3.comm.protocol.CStructResu.X3TYP_STRU && java.lang.String.instancehelper_length((string)aValue) > com.lornetro.x3.comm.protocol.CStructResu.LEN_OF_MAX_STRU)
 			{
 				string message = "Capacity overflow for STRU type";
-				throw new com.lornetro.x3.comm.util.CCommException(62, message);
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_EXEC_ACTION, message);
 			}
 			// The value is stored first and the parameter is flagged only afterwards, so a
 			// throwing conversion leaves pModified unchanged.

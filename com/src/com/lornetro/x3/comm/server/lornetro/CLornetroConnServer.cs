@@ -215,17 +215,17 @@ namespace com.lornetro.x3.comm.server.lornetro {
                     // execAction returns false for an action kind the session does not handle;
                     // that is turned into an error instead of being ignored.
                     if (!accepted) {
-                        throw new com.lornetro.x3.comm.util.CCommException(5, new java.lang.StringBuilder().append("Kind of action [").append(action.getId()).append("]not accepted.").toString());
+                        throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_READ, new java.lang.StringBuilder().append("Kind of action [").append(action.getId()).append("]not accepted.").toString());
                     }
                 } catch (System.Exception ex) {
                     java.lang.Exception e = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
                     if (e == null) throw;
                     string message = new java.lang.StringBuilder().append("Kind of action [").append(action.getId()).append("] execAction").toString();
-                    throw new com.lornetro.x3.comm.util.CCommException(5, message, new object[] { e });
+                    throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_READ, message, new object[] { e });
                 }
             } else {
                 string message = new java.lang.StringBuilder().append("Kind of segment [").append(java.lang.Object.instancehelper_getClass(aSegment).getSimpleName()).append("]not accepted.").toString();
-                throw new com.lornetro.x3.comm.util.CCommException(5, message);
+                throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_READ, message);
             }
             return true;
         }

@@ -87,7 +87,7 @@ public class CLornetroSessionDestroyer : Thread
 			pTracer.trace(this, cause);
 			string message = String.format("Unable to destroy a session in the service [%s]. ", new object[1] { getServiceName() });
 			// A failure to start the thread is reported as a comm error naming the service kind.
-			throw new CCommException(61, cause, message);
+			throw new CCommException(CCommException.CANT_DECONNECT, cause, message);
 		}
 	}
 
@@ -150,7 +150,7 @@ public class CLornetroSessionDestroyer : Thread
 					string aMess = String.format("LornetroConnServer death too long ( %s millisecs).", new object[1] { String.valueOf(getDeathDuration()) });
 					// Raised only to leave the loop; the catch below traces it and the thread ends
 					// normally.
-					throw new CCommException(1, aMess);
+					throw new CCommException(CCommException.TIMEOUT, aMess);
 				}
 			}
 		}

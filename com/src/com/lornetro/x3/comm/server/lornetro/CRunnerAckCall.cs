@@ -161,12 +161,12 @@ namespace com.lornetro.x3.comm.server.lornetro
 			if (cSegmentActionExtended.getNbArgs() < 2)
 			{
 				string message = "Not enougth Args";
-				throw new CCommException(58, message);
+				throw new CCommException(CCommException.CANT_EXEC_NODE, message);
 			}
 			if (cSegmentActionExtended.getNbExtends() < 2)
 			{
 				string message = "Not enougth Extends";
-				throw new CCommException(58, message);
+				throw new CCommException(CCommException.CANT_EXEC_NODE, message);
 			}
 			return cSegmentActionExtended;
 		}
@@ -208,7 +208,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 					actualName,
 					expectedName
 				});
-				throw new CCommException(58, message);
+				throw new CCommException(CCommException.CANT_EXEC_NODE, message);
 			}
 			int[] shortsInArray = ((CNodeExtendTblShort)nodeExtend).getShortsInArray();
 			int nbShorts = shortsInArray.Length;
@@ -225,7 +225,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 			if (remainder != 0)
 			{
 				string message = "not the right number of info per param def.";
-				throw new CCommException(58, message);
+				throw new CCommException(CCommException.CANT_EXEC_NODE, message);
 			}
 			return shortsInArray;
 		}
@@ -245,7 +245,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 					actualName,
 					expectedName
 				});
-				throw new CCommException(58, message);
+				throw new CCommException(CCommException.CANT_EXEC_NODE, message);
 			}
 			return ((CNodeExtendTblResu)nodeExtend).getResusInArray();
 		}
@@ -465,7 +465,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 			if (!(e is CCommException))
 			{
 				string message = getLornetroSession().getLornetroSessionResources().getMessage("cant.execute.ackCall");
-				e = new CCommException(62, e, message);
+				e = new CCommException(CCommException.CANT_EXEC_ACTION, e, message);
 			}
 			pTracer.trace(this, e);
 			pLornetroSession.getLornetroConnServer().writeNDRESULT(e);
@@ -500,8 +500,8 @@ namespace com.lornetro.x3.comm.server.lornetro
 				if (!(ex is CCommException))
 				{
 					string message = getLornetroSession().getLornetroSessionResources().getMessage("cant.execute.ackCall");
-					CCommException ackCallException = new CCommException(62, e, message);
-					ackCallException.addComplement(new CCommException(62, ex, message));
+					CCommException ackCallException = new CCommException(CCommException.CANT_EXEC_ACTION, e, message);
+					ackCallException.addComplement(new CCommException(CCommException.CANT_EXEC_ACTION, ex, message));
 					e = ackCallException;
 				}
 			}

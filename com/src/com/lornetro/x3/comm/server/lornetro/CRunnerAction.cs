@@ -165,7 +165,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 				}
 				// A failure to start the thread is reported as code 62, the same code run errors
 				// use.
-				throw new CCommException(62, e);
+				throw new CCommException(CCommException.CANT_EXEC_ACTION, e);
 			}
 			return true;
 		}
@@ -187,7 +187,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 		{
 			if (!this.getContinue())
 			{
-				throw new CCommException(63);
+				throw new CCommException(CCommException.EMERGENCY_EXIT);
 			}
 		}
 
@@ -240,12 +240,12 @@ namespace com.lornetro.x3.comm.server.lornetro
 			// the cast below always holds.
 			if (!(e is CCommException))
 			{
-				e = new CCommException(62, e);
+				e = new CCommException(CCommException.CANT_EXEC_ACTION, e);
 			}
 			this.pTracer.trace(this, e);
 			// Code 63 means the runner was stopped on purpose, so the session is kept; any other
 			// error removes the session.
-			if (!((CCommException)e).isWhy(63))
+			if (!((CCommException)e).isWhy(CCommException.EMERGENCY_EXIT))
 			{
 				this.getLornetroSession().removeMeWhitoutError();
 			}
@@ -415,10 +415,10 @@ namespace com.lornetro.x3.comm.server.lornetro
 		{
 			if (!(e is CCommException))
 			{
-				e = new CCommException(62, e);
+				e = new CCommException(CCommException.CANT_EXEC_ACTION, e);
 			}
 			this.pTracer.trace(this, e);
-			if (!((CCommException)e).isWhy(63))
+			if (!((CCommException)e).isWhy(CCommException.EMERGENCY_EXIT))
 			{
 				this.getLornetroSession().removeMeWhitoutError();
 			}
@@ -549,7 +549,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 					Long.valueOf(this.getStepTimeOut()),
 					Long.valueOf(this.getStepTimeOutMargin())
 				});
-				throw new CCommException(1, message);
+				throw new CCommException(CCommException.TIMEOUT, message);
 			}
 		}
 		

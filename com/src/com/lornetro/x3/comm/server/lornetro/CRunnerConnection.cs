@@ -97,7 +97,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 						if (! updok && ! lStructProperty.hasId("UIAction"))
 						{
 							string message = java.lang.String.format(MESS_UNKNWOWN_PARAM, lStructProperty.getId(), lStructProperty.getStrValueNotNull());
-							throw new CCommException(5, message);
+							throw new CCommException(CCommException.CANT_READ, message);
 						}
 					}
 				}
@@ -121,13 +121,13 @@ namespace com.lornetro.x3.comm.server.lornetro
 				}
 				catch (Exception e)
 				{
-					throw new CCommException(5, "can't initialize initial parameter", e);
+					throw new CCommException(CCommException.CANT_READ, "can't initialize initial parameter", e);
 				}
 			}
 			else
 			{
 				// Any other kind of segment during the handshake ends it with code 5.
-				throw new CCommException(5, "Kind of segment [" + aSegment.GetType().Name + "]not accepted.");
+				throw new CCommException(CCommException.CANT_READ, "Kind of segment [" + aSegment.GetType().Name + "]not accepted.");
 			}
 			return true;
 		}

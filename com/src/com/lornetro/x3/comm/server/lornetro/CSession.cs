@@ -174,7 +174,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 				string message = java.lang.String.format("Unable to get an ActionRunner for the action [%s].", aSegmentAction.getIdInString());
 				// Only call and quit actions are supported; anything else fails with code 62 and
 				// the current runner is left unchanged.
-				throw new CCommException(62, message);
+				throw new CCommException(CCommException.CANT_EXEC_ACTION, message);
 			}
 			// The new runner becomes the current one, so destroy can stop it.
 			this.setCurrentActionRunner(lRunner);

@@ -1447,7 +1447,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			}
 			// Code 52 is the error for an unknown pool entries id or alias; callers catch
 			// CCommException to turn it into a NOT OK reply.
-			throw new CCommException(52, aMess);
+			throw new CCommException(CCommException.UNKNOWN_POOLID, aMess);
 		}
 		
 		/// <summary>

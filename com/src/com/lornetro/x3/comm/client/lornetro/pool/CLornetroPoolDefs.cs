@@ -126,7 +126,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
             {
                 // Only CException from lookup or save is wrapped here, with the id added to the
                 // message.
-                throw new CCommException(54, e, "can't remove def " + aPoolEntriesId);
+                throw new CCommException(CCommException.ERR_CONFIG, e, "can't remove def " + aPoolEntriesId);
             }
         }
 
@@ -311,7 +311,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
             {
                 // Any failure while serialising or writing is reported with the file's absolute
                 // path so the failing file can be located.
-                throw new CCommException(14, e, pFileConfig.getAbsolutePath());
+                throw new CCommException(CCommException.CANT_WRITE_FILE, e, pFileConfig.getAbsolutePath());
             }
         }
 
@@ -349,7 +349,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
             catch (java.lang.Exception e)
             {
                 string absolutePath = pFileConfig.getAbsolutePath();
-                throw new CCommException(54, e, absolutePath);
+                throw new CCommException(CCommException.ERR_CONFIG, e, absolutePath);
             }
         }
 
@@ -365,7 +365,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
             catch (java.lang.Exception e)
             {
                 string absolutePath = pFileConfig.getAbsolutePath();
-                throw new CCommException(15, e, absolutePath);
+                throw new CCommException(CCommException.CANT_READ_FILE, e, absolutePath);
             }
         }
 

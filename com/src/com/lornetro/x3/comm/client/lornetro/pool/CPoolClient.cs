@@ -140,7 +140,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		{
 			// Reason 100 is handled here only after a disconnect was requested; otherwise the base
 			// decides.
-			return (this.hasWantDeconnect() && e.getWhy() == 100) || base.listenCCommException(e);
+			return (this.hasWantDeconnect() && e.getWhy() == CCommException.WHY_ERR_REMOTE_SOCKET_CLOSE) || base.listenCCommException(e);
 		}
 
 		[LineNumberTable(new byte[]
@@ -179,7 +179,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				// it raised as a close exception, reason 7, which then flags the pool entry.
 				if (!this.hasCurrentReply())
 				{
-					closeException = new CCommException(7, message);
+					closeException = new CCommException(CCommException.REMOTE_CLOSE, message);
 				}
 			}
 			// The client closes on every server disconnect, whether requested or not.

@@ -1242,7 +1242,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				{
 					this.getAliasSecure()
 				});
-				throw new global::com.lornetro.x3.comm.util.CCommException(54, poolResources);
+				throw new global::com.lornetro.x3.comm.util.CCommException(global::com.lornetro.x3.comm.util.CCommException.ERR_CONFIG, poolResources);
 			}
 			// An unpublished group cannot be restarted. The message falls back to "Unknown" when
 			// no definition is present.
@@ -1252,7 +1252,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				{
 					global::System.Object.ReferenceEquals(this.getEntriesDef(), null) ? "Unknown" : this.getEntriesDef().getAdxFolderFullId()
 				});
-				throw new global::com.lornetro.x3.comm.util.CCommException(54, message);
+				throw new global::com.lornetro.x3.comm.util.CCommException(global::com.lornetro.x3.comm.util.CCommException.ERR_CONFIG, message);
 			}
 			this.start();
 			long poolSequenceTimeOut = this.getConfig().getPoolSequenceTimeOut();
@@ -1371,7 +1371,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 					this.getStateInString(),
 					global::System.Convert.ToString((long)this.getEntries().size())
 				});
-				throw new global::com.lornetro.x3.comm.util.CCommException(13, poolResources);
+				throw new global::com.lornetro.x3.comm.util.CCommException(global::com.lornetro.x3.comm.util.CCommException.CANT_LAUNCH, poolResources);
 			}
 			// Refused only when there is no live entry and none may ever be created (max 0). An
 			// empty group that can still grow lets the request wait in the distributor.
@@ -1384,7 +1384,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 					this.getStateInString(),
 					global::System.Convert.ToString((long)this.getEntriesDef().getMaxNbEntries())
 				});
-				throw new global::com.lornetro.x3.comm.util.CCommException(13, message);
+				throw new global::com.lornetro.x3.comm.util.CCommException(global::com.lornetro.x3.comm.util.CCommException.CANT_LAUNCH, message);
 			}
 			// Reserved groups take only identified requests.
 			if (aRequest.isAnonymousResquest() && this.getEntriesDef().isReserved())
@@ -1393,7 +1393,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				{
 					this.getAlias()
 				});
-				throw new global::com.lornetro.x3.comm.util.CCommException(13, message);
+				throw new global::com.lornetro.x3.comm.util.CCommException(global::com.lornetro.x3.comm.util.CCommException.CANT_LAUNCH, message);
 			}
 			// The logger is attached before the request is queued so that the distributor's work
 			// is logged against this group.
@@ -1967,7 +1967,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				{
 					this.getAliasSecure()
 				});
-				throw new global::com.lornetro.x3.comm.util.CCommException(54, poolResources);
+				throw new global::com.lornetro.x3.comm.util.CCommException(global::com.lornetro.x3.comm.util.CCommException.ERR_CONFIG, poolResources);
 			}
 			this.setStateLocking();
 			this.pSupervisor.setStateLocked();
@@ -2127,7 +2127,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				{
 					this.getAliasSecure()
 				});
-				throw new global::com.lornetro.x3.comm.util.CCommException(54, poolResources);
+				throw new global::com.lornetro.x3.comm.util.CCommException(global::com.lornetro.x3.comm.util.CCommException.ERR_CONFIG, poolResources);
 			}
 			this.setStateUnlocking();
 			this.pSupervisor.setStateUnlocked();

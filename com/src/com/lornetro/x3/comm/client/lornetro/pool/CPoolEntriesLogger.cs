@@ -152,7 +152,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				// a CCommException with code 2.
 				string message = getPoolResources().getMessage("error.cant.open.logger", actCfg != null ? actCfg.getName() : buildLoggerName(), actCfg != null ? actCfg.getFilePattern() : buildFilePathPattern());
 				pLogger = null;
-				throw new CCommException(2, ex, message);
+				throw new CCommException(CCommException.CANT_OPEN, ex, message);
 			}
 		}
 

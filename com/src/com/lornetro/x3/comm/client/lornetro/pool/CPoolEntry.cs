@@ -341,7 +341,7 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 		}
 		catch (CCommException e)
 		{
-			if (e.getWhy() != 9)
+			if (e.getWhy() != CCommException.LOGICAL_ERROR)
 			{
 				setOnError(e);
 			}
@@ -369,7 +369,7 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 				}
 				string closeMessage = getPoolResources().getMessage("error.entry.server.close.connection", new object[]{getId(), message});
 				logCloseByServer(aPoolRequest.getPoolReply(), closeMessage);
-				throw new CCommException(18, closeMessage);
+				throw new CCommException(CCommException.REPLY_KO, closeMessage);
 			}
 			return aPoolRequest.validReply();
 		}
@@ -377,7 +377,7 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 		{
 			// Any comm failure except why code 9 marks the slot on error and unavailable; code 9
 			// leaves the slot usable. The exception is rethrown in both cases.
-			if (ex.getWhy() != 9)
+			if (ex.getWhy() != CCommException.LOGICAL_ERROR)
 			{
 				setOnError(ex);
 			}

@@ -61,7 +61,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				// failed; one in use is never touched, however old its timestamp.
 				if (java.lang.Math.abs(lastUse - now) > aMawUnUse && this.pFree)
 				{
-					this.pEntry.setOnError(new com.lornetro.x3.comm.util.CCommException(64, "MaxUnUseTime exception"));
+					this.pEntry.setOnError(new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.MAX_UNUSE_TIME, "MaxUnUseTime exception"));
 					// Runs inside the lock, after the entry is already flagged, so the log
 					// reflects a change that has already happened.
 					logDoSuicideEntry(aMawUnUse);

@@ -151,7 +151,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 		{
 			// Raises error code 54, with aValue placed in the message looked up by aMessKey. This
 			// method never returns normally.
-			throw new com.lornetro.x3.comm.util.CCommException(54, getPoolResources().getMessage(aMessKey, new object[] {aValue}));
+			throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.ERR_CONFIG, getPoolResources().getMessage(aMessKey, new object[] {aValue}));
 		}
 
 		[LineNumberTable(new byte[] {159, 93, 130, 103, 109, 105, 105})]

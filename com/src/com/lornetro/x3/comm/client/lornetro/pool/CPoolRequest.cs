@@ -154,7 +154,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				aSpgmId,
 				java.lang.String.valueOf((object)aReturnCode)
 			});
-			return new CCommException(18, arg);
+			return new CCommException(CCommException.REPLY_KO, arg);
 		}
 
 		internal virtual CCommException buildNoResultException(string aSpgmId, int aReturnCode, int aNbParams)
@@ -165,7 +165,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				aReturnCode.ToString(),
 				aNbParams.ToString()
 			});
-			return new CCommException(18, arg);
+			return new CCommException(CCommException.REPLY_KO, arg);
 		}
 
 		internal virtual void buildOneParamDef(ArrayList aCallParamsDefs, short aDim, short aNbVal, short aSize, int aType)
@@ -563,7 +563,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			}
 			if (ok == 0)
 			{
-				throw new CCommException(18, this.getPoolReply().getThrowable(), this.getPoolReply().getMessage());
+				throw new CCommException(CCommException.REPLY_KO, this.getPoolReply().getThrowable(), this.getPoolReply().getMessage());
 			}
 			return 1;
 		}
@@ -828,7 +828,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				}
 				catch (CException ex)
 				{
-					throw new CCommException(10, ex);
+					throw new CCommException(CCommException.INTERRUPTED, ex);
 				}
 				cPoolRequestTry.getTraceTimer().stop();
 				cPoolRequestTry.setReply(this.getReply());

@@ -320,13 +320,13 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 					this.getUserId(),
 					this.getLanguage()
 				});
-				throw new CCommException(18, message);
+				throw new CCommException(CCommException.REPLY_KO, message);
 			case 1:
 				// A non-empty application code returned with status 1 means connecting to that
 				// application failed, so an exception is thrown and the session is not updated.
 				if (this.getAppCode() != null && String.instancehelper_length(this.getAppCode()) != 0)
 				{
-					throw new CCommException(403, new StringBuilder().append("can't connect ").append(this.getAppCode()).toString());
+					throw new CCommException(CCommException.WHY_CANT_CONNECT, new StringBuilder().append("can't connect ").append(this.getAppCode()).toString());
 				}
 				this.setScoringInformation();
 				return 1;
@@ -335,7 +335,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				string closedMessage = this.getPoolResources().getMessage("error.sgbd.closed");
 				// A closed database is recorded on the shared entries and returned instead of
 				// thrown, so the caller must check for 6.
-				this.getEntry().getEntries().setOnError(new CCommException(104, closedMessage));
+				this.getEntry().getEntries().setOnError(new CCommException(CCommException.WS_SGBD_CLOSED, closedMessage));
 				return 6;
 			}
 			}

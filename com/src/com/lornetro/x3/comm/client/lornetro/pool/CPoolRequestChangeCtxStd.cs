@@ -128,7 +128,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 					this.getUserId(),
 					this.getLanguage()
 				});
-				throw new CCommException(18, message);
+				throw new CCommException(CCommException.REPLY_KO, message);
 			case 1:
 				this.setScoringInformation();
 				return 1;
@@ -137,7 +137,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				string closedMessage = this.getPoolResources().getMessage("error.sgbd.closed");
 				// A closed database is stored as an error on the entries and reported by returning
 				// 6, not by throwing.
-				this.getEntry().getEntries().setOnError(new CCommException(104, closedMessage));
+				this.getEntry().getEntries().setOnError(new CCommException(CCommException.WS_SGBD_CLOSED, closedMessage));
 				return 6;
 			}
 			}

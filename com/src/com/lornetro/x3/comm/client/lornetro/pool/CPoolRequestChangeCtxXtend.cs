@@ -120,7 +120,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 					this.getUserId(),
 					this.getLanguage()
 				});
-				throw new CCommException(18, message);
+				throw new CCommException(CCommException.REPLY_KO, message);
 			case 1:
 				// Only status 1 updates the shared entry with the new user, password and language.
 				this.setScoringInformation();
@@ -128,7 +128,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			case 6:
 			{
 				string closedMessage = this.getPoolResources().getMessage("error.sgbd.closed");
-				this.getEntry().getEntries().setOnError(new CCommException(104, closedMessage));
+				this.getEntry().getEntries().setOnError(new CCommException(CCommException.WS_SGBD_CLOSED, closedMessage));
 				return 6;
 			}
 			}

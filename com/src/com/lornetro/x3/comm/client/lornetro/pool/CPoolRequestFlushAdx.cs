@@ -134,7 +134,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			case 3:
 			case 4:
 			case 5:
-				throw new CCommException(18, getPoolResources().getMessage("action.flush.adx", new object[]
+				throw new CCommException(CCommException.REPLY_KO, getPoolResources().getMessage("action.flush.adx", new object[]
 				{
 					getSpgmId(),
 					Integer.toString(getServerStatus())

@@ -211,7 +211,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			// Status 9 is reported with the label, the timestamp and the web service id so the
 			// caller can see which service failed.
 			case 9:
-				throw new CCommException(9, getPoolResources().getMessage("action.recup.hordat", new object[]
+				throw new CCommException(CCommException.LOGICAL_ERROR, getPoolResources().getMessage("action.recup.hordat", new object[]
 				{
 					getSpgmId(),
 					serverStatusToString(getServerStatus()),

@@ -307,7 +307,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				{
 					stringBuilder.append("AdxId returned by X3 server").append('\n').append(getPoolReply().getTargetIst().toStringDescr());
 				}
-				throw new CCommException(18, getPoolResources().getMessage("error.no.ndresult", new object[]
+				throw new CCommException(CCommException.REPLY_KO, getPoolResources().getMessage("error.no.ndresult", new object[]
 				{
 					getSpgmId(),
 					stringBuilder.toString()

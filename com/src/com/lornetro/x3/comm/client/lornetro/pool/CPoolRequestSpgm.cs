@@ -267,7 +267,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			}
 			if (wHasErr)
 			{
-				CCommException wException = new CCommException(18, base.getPoolReply().getLornetroSpgmResult().getErrDescr());
+				CCommException wException = new CCommException(CCommException.REPLY_KO, base.getPoolReply().getLornetroSpgmResult().getErrDescr());
 				// Status -1 together with an error also puts the whole entry set in error before
 				// the throw.
 				if (base.getServerStatus() == -1)
@@ -291,7 +291,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 							{
 								SPGMID_CHANGECTX, base.serverStatusToString(base.getServerStatus())
 							});
-						throw new CCommException(18, wErrMsg);
+						throw new CCommException(CCommException.REPLY_KO, wErrMsg);
 					}
 					setMustResign();
 					// Queues the change-context step and the subprogram call again on the same
@@ -303,7 +303,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 					// Status 6 only marks the entries as in error; no exception is thrown here and
 					// the status is still returned.
 					string wErrMsg = getPoolResources().getMessage("error.sgbd.closed");
-					CCommException wSGBDCloseEx = new CCommException(104, wErrMsg);
+					CCommException wSGBDCloseEx = new CCommException(CCommException.WS_SGBD_CLOSED, wErrMsg);
 					getEntry().getEntries().setOnError(wSGBDCloseEx);
 				}
 				else
@@ -316,7 +316,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 							{
 								SPGMID_FLUSHADX, base.serverStatusToString(base.getServerStatus())
 							});
-						throw new CCommException(18, wErrMsg);
+						throw new CCommException(CCommException.REPLY_KO, wErrMsg);
 					}
 					CPoolRequestFlushAdx wCPoolRequestFlushAdx = new CPoolRequestFlushAdx(pFather, getSubId());
 					wCPoolRequestFlushAdx.setEntry(getEntry());

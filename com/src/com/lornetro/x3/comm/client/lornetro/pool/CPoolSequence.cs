@@ -127,7 +127,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 					this.getId()
 				});
 				string extraDescription = message;
-				throw new CCommException(53, extraDescription);
+				throw new CCommException(CCommException.ERR_START_THREAD, extraDescription);
 			}
 		}
 		[Throws(new string[]
@@ -221,7 +221,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				// Any other failure is wrapped as CCommException 21 with its class name. Either
 				// way the loop ends, and it is traced, not rethrown, so the thread ends quietly.
 				System.Exception e = ByteCodeHelper.MapException<System.Exception>(ex6, ByteCodeHelper.MapFlags.None);
-				ex = new CCommException(21, e, java.lang.Object.instancehelper_getClass(e).getSimpleName() + " thrown during the sequence.");
+				ex = new CCommException(CCommException.SEQ_ERROR, e, java.lang.Object.instancehelper_getClass(e).getSimpleName() + " thrown during the sequence.");
 			}
 			if (ex != null)
 			{

@@ -351,7 +351,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				str
 			});
 			// Code 18 marks errors that were not caught at the call level.
-			return new com.lornetro.x3.comm.util.CCommException(18, message);
+			return new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.REPLY_KO, message);
 		}
 
 		[LineNumberTable(new byte[]

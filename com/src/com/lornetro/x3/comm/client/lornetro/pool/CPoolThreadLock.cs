@@ -197,7 +197,7 @@ using System.Runtime.CompilerServices;
                 // A second start of the same thread throws IllegalThreadStateException; it is
                 // rethrown as a communication error with code 53 and the original as cause.
                 global::System.String message = getPoolResources().getMessage("error.pool.sequence.cant.start", getId());
-                throw new CCommException(53, e, message);
+                throw new CCommException(CCommException.ERR_START_THREAD, e, message);
             }
         }
 

@@ -228,7 +228,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 				{
 					getId()
 				});
-				throw new com.lornetro.x3.comm.util.CCommException(53, message, validationException);
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.ERR_START_THREAD, message, validationException);
 			}
 		}
 

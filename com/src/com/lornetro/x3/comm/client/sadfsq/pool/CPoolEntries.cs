@@ -245,7 +245,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
         {
           (object) this.getId()
         });
-        throw new CCommException(54, message);
+        throw new CCommException(CCommException.ERR_CONFIG, message);
       }
       return this.stopAlways();
     }
@@ -304,7 +304,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
           (object) this.getStateInString(),
           (object) java.lang.String.valueOf(this.getEntries().size())
         });
-        throw new CCommException(13, message);
+        throw new CCommException(CCommException.CANT_LAUNCH, message);
       }
       // A started group can still have no entries, for example after failed entries are purged.
       // The message then reports the initial count that was configured.
@@ -317,7 +317,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
           (object) this.getStateInString(),
           (object) java.lang.String.valueOf(this.getInitialNbEntries())
         });
-        throw new CCommException(13, message);
+        throw new CCommException(CCommException.CANT_LAUNCH, message);
       }
       // The calling thread blocks until the distributor produces the reply.
       return aPoolRequest.waitReplyFrom(this.pDistributor);
@@ -452,7 +452,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
         {
           (object) this.getId()
         });
-        throw new CCommException(54, message);
+        throw new CCommException(CCommException.ERR_CONFIG, message);
       }
       this.start();
       long poolSequenceTimeOut = this.getConfig().getPoolSequenceTimeOut();

@@ -109,7 +109,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 				pTracer.trace(this, "getStrValue" + CStringFacilities.toStringDescr("TagName", aTagName), e);
 				// Every read failure, including a missing tag, is traced and reported as
 				// communication error 54.
-				throw new CCommException(54, e);
+				throw new CCommException(CCommException.ERR_CONFIG, e);
 			}
 		}
 		
@@ -133,7 +133,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 					throw;
 				}
 				pTracer.trace(this, "getIntValue" + CStringFacilities.toStringDescr("TagName", aTagName), e);
-				throw new CCommException(54, e);
+				throw new CCommException(CCommException.ERR_CONFIG, e);
 			}
 		}
 		

@@ -491,7 +491,7 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 				object[] data = new object[]{getId(), message};
 				string closeMessage = getPoolResources().getMessage("error.entry.server.close.connection", data);
 				logCloseByServer(aPoolRequest.getSadfsqPoolReply(), closeMessage);
-				throw new CCommException(18, closeMessage);
+				throw new CCommException(CCommException.REPLY_KO, closeMessage);
 			}
 			result = aPoolRequest.validReply();
 		}
@@ -504,7 +504,7 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 			}
 			// Any comm failure except why code 9 marks the slot on error and unavailable; code 9
 			// leaves the slot usable. The exception is rethrown in both cases.
-			if (e.getWhy() != 9)
+			if (e.getWhy() != CCommException.LOGICAL_ERROR)
 			{
 				setOnError();
 			}

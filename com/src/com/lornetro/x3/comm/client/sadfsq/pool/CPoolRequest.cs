@@ -113,7 +113,7 @@ public class CPoolRequest : CWaiter, IDescriber, ITraceDescriber
 		{
 			// Wait failures reach callers as a communication error with code 10, wrapping the
 			// original exception.
-			throw new CCommException(10, ce);
+			throw new CCommException(CCommException.INTERRUPTED, ce);
 		}
 		return getPoolReplyComplete(rowInDistrib);
 	}

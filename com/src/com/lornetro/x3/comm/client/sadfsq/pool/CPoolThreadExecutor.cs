@@ -77,7 +77,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			catch (IllegalThreadStateException)
 			{
 				string message = getPoolResources().getMessage("error.pool.sequence.cant.start", new object[] { getId() });
-				throw new CCommException(53, message);
+				throw new CCommException(CCommException.ERR_START_THREAD, message);
 			}
 		}
 
@@ -110,7 +110,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 		{
 			string errorText = CException.eMiniInString(e);
 			string message = getPoolResources().getMessage("error.pool.exec.uncached", new object[] { aSpgmId, errorText });
-			return new CCommException(18, message);
+			return new CCommException(CCommException.REPLY_KO, message);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -66,7 +66,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			}
 			catch (IllegalThreadStateException)
 			{
-				throw new com.lornetro.x3.comm.util.CCommException(53, getPoolResources().getMessage("error.pool.distrib.cant.start", new object[]
+				throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.ERR_START_THREAD, getPoolResources().getMessage("error.pool.distrib.cant.start", new object[]
 				{
 					getId()
 				}));

@@ -716,7 +716,7 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 				pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			string message = aMess;
-			throw new CCommException(52, message);
+			throw new CCommException(CCommException.UNKNOWN_POOLID, message);
 		}
 
 		[LineNumberTable(686)]
