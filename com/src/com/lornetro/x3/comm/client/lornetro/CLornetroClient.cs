@@ -311,13 +311,13 @@ namespace com.lornetro.x3.comm.client.lornetro
 			// resources read the session language from it.
 			setConfig(aLornetroConfig);
 			initLornetroResources(aLornetroConfig.getSessionLang());
-			if (pTracer.traceLevelFilter((short) (9)))
+			if (pTracer.traceLevelFilter(9))
 			{
 				com.lornetro.tracecli.CTraceBuffer wTB;
 				wTB = pTracer.popTraceBuffer();
 				wTB.appendConstructorName();
 				wTB.appendDescr("ResourcesLang", new string[] {getLornetroResources().getCurrentAdonxiLang()});
-				pTracer.trace(this, (short) (9), wTB);
+				pTracer.trace(this, 9, wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			return ;
@@ -329,12 +329,12 @@ namespace com.lornetro.x3.comm.client.lornetro
 		public virtual com.lornetro.x3.comm.client.lornetro.CLornetroReply connect(com.lornetro.x3.comm.client.lornetro.CLornetroContext aLornetroContext, com.lornetro.x3.comm.client.lornetro.CLornetroReply aLornetroReply)
 		{
 			com.lornetro.tracecli.CTraceBuffer wTB;
-			if (pTracer.traceLevelFilter((short) (1)))
+			if (pTracer.traceLevelFilter(1))
 			{
 				wTB = pTracer.popTraceBuffer();
 				wTB.appendMethodName(LIB_METHOD_CONNECT);
 				wTB.appendDescr("OrderId", aLornetroReply.getOrderId());
-				pTracer.trace(this, (short) (1), wTB);
+				pTracer.trace(this, 1, wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			try
@@ -435,7 +435,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 		[LineNumberTable(1747)]
 		internal virtual bool isTraceCallsOn()
 		{
-			return pTracer.traceLevelFilter((short) (1));
+			return pTracer.traceLevelFilter(1);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -450,7 +450,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 			com.lornetro.util.xml.CXmlFormater xmlFormater;
 			xmlFormater = new com.lornetro.util.xml.CXmlFormater();
 			wTB.append(LIB_XASA).append(xmlFormater.format(aSpgmElmt));
-			pTracer.trace(this, (short) (1), wTB);
+			pTracer.trace(this, 1, wTB);
 			pTracer.pushTraceBuffer(wTB);
 			return ;
 		}
@@ -634,7 +634,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				wTB.appendDescr("Port", pLornetroContext.getX3ServerPort());
 				wTB.appendDescr("SessionWeight", aLornetroContext.getX3SessionWeight());
 				wTB.appendDescr("Lang", new string[] {aLornetroContext.getX3Language()});
-				pTracer.trace(this, (short) (1), wTB);
+				pTracer.trace(this, 1, wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			// Clears the close exception left by an earlier session, so failure messages only
@@ -694,7 +694,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 						wTB2.append(LIB_CONNECT);
 						wTB2.appendDescr(LIB_ISOK, aLornetroReply.isOk());
 						wTB2.appendDescr(LIB_HASCONN, hasConnClient());
-						pTracer.trace(this, (short) (1), wTB2);
+						pTracer.trace(this, 1, wTB2);
 						pTracer.pushTraceBuffer(wTB2);
 					}
 				}
@@ -746,7 +746,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 					wTB2.append(LIB_NOTCONNECTED);
 					wTB2.appendDescr(LIB_MESSAGE, new string[] {mess});
 					wTB2.appendDescr(LIB_EXCEPTION, new string[] {com.lornetro.util.CException.eMiniInString(whyException)});
-					pTracer.trace(this, (short) (1), wTB2);
+					pTracer.trace(this, 1, wTB2);
 					pTracer.pushTraceBuffer(wTB2);
 				}
 				aLornetroReply.setStatusNOTOK(59, mess);
@@ -957,7 +957,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				{
 					wTB.append(LIB_FORCE_TIMEWAITMINI);
 				}
-				pTracer.trace(this, (short) (1), wTB);
+				pTracer.trace(this, 1, wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			// ok stays false only when an exception other than CCommException escapes. Only that
@@ -981,7 +981,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 						wTB2.appendMethodName(LIB_METHOD_DECONNECT);
 						wTB2.append(LIB_DECONNECTED);
 						wTB2.appendDescr(LIB_ISOK, aLornetroReply.isOk());
-						pTracer.trace(this, (short) (1), wTB2);
+						pTracer.trace(this, 1, wTB2);
 						pTracer.pushTraceBuffer(wTB2);
 					}
 				}
@@ -1080,13 +1080,13 @@ namespace com.lornetro.x3.comm.client.lornetro
 		protected internal virtual CLornetroCallUiReply executeAllSessionSettings(java.util.ArrayList aListOfProperties)
 		{
 			int size = aListOfProperties.size();
-			if (pTracer.traceLevelFilter((short) (9)))
+			if (pTracer.traceLevelFilter(9))
 			{
 				com.lornetro.tracecli.CTraceBuffer wTB;
 				wTB = pTracer.popTraceBuffer();
 				wTB.appendMethodName(LIB_METHOD_EXEC_SET_SESSIONSETTINGS);
 				wTB.appendDescr(LIB_NB_SETTINGS, size - 1);
-				pTracer.trace(this, (short) (9), wTB);
+				pTracer.trace(this, 9, wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			int i = 1;
@@ -1095,13 +1095,13 @@ namespace com.lornetro.x3.comm.client.lornetro
 			while (i < size)
 			{
 				CStructProperty aStruct = (CStructProperty) (object) aListOfProperties.get(i);
-				if (pTracer.traceLevelFilter((short) (9)))
+				if (pTracer.traceLevelFilter(9))
 				{
 					com.lornetro.tracecli.CTraceBuffer wTB2;
 					wTB2 = pTracer.popTraceBuffer();
 					wTB2.appendMethodName(LIB_METHOD_EXEC_SET_ONESESSIONSETTING);
 					wTB2.appendDescr(aStruct.getId(), new string[] {aStruct.getStrValue()});
-					pTracer.trace(this, (short) (9), wTB2);
+					pTracer.trace(this, 9, wTB2);
 					pTracer.pushTraceBuffer(wTB2);
 				}
 				executeOneSessionSetting(aStruct, areply);
@@ -1139,14 +1139,14 @@ namespace com.lornetro.x3.comm.client.lornetro
 			{
 				pMaxTimeBeforeAutomaticHangUp = - 1;
 			}
-			if (pTracer.traceLevelFilter((short) (9)))
+			if (pTracer.traceLevelFilter(9))
 			{
 				com.lornetro.tracecli.CTraceBuffer wTB;
 				wTB = pTracer.popTraceBuffer();
 				wTB.appendMethodName(LIB_METHOD_EXEC_SET_HANGUP);
 				wTB.appendDescr("MaxTimeBeforeHangUp", pMaxTimeBeforeHangUp);
 				wTB.appendDescr("MaxTimeBeforeAutomaticHangUp", pMaxTimeBeforeAutomaticHangUp);
-				pTracer.trace(this, (short) (9), wTB);
+				pTracer.trace(this, 9, wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			return CLornetroCallUiReply.OK;
@@ -1238,13 +1238,13 @@ namespace com.lornetro.x3.comm.client.lornetro
 		[LineNumberTable(new byte[] {156, 197, 66, 112, 109, 109, 110, 112, 143})]
 		private void  traceSetTechnoVersNbProp(int aSize)
 		{
-			if (pTracer.traceLevelFilter((short) (9)))
+			if (pTracer.traceLevelFilter(9))
 			{
 				com.lornetro.tracecli.CTraceBuffer wTB;
 				wTB = pTracer.popTraceBuffer();
 				wTB.appendMethodName(LIB_METHOD_EXEC_SET_TECHNOVERS);
 				wTB.appendDescr(LIB_NB_SETTINGS, aSize);
-				pTracer.trace(this, (short) (9), wTB);
+				pTracer.trace(this, 9, wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			return ;
@@ -1254,13 +1254,13 @@ namespace com.lornetro.x3.comm.client.lornetro
 		[LineNumberTable(new byte[] {156, 194, 130, 112, 109, 109, 115, 112, 143})]
 		private void  traceTechnoVersProperty(string wId, string wValue)
 		{
-			if (pTracer.traceLevelFilter((short) (9)))
+			if (pTracer.traceLevelFilter(9))
 			{
 				com.lornetro.tracecli.CTraceBuffer wTB;
 				wTB = pTracer.popTraceBuffer();
 				wTB.appendMethodName(LIB_METHOD_EXEC_SET_TECHNOVERS);
 				wTB.appendDescr(wId, new string[] {wValue});
-				pTracer.trace(this, (short) (9), wTB);
+				pTracer.trace(this, 9, wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			return ;
@@ -1361,7 +1361,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 					}
 				}
 			}
-			if (pTracer.traceLevelFilter((short) (9)))
+			if (pTracer.traceLevelFilter(9))
 			{
 				com.lornetro.tracecli.CTraceBuffer wTB;
 				wTB = pTracer.popTraceBuffer();
@@ -1370,7 +1370,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				wTB.appendDescr("ChangedLornetroLang", changedLornetroLang != 0);
 				wTB.appendDescr("ChangedLornetroProfileId", changedLornetroProfileId != 0);
 				wTB.appendDescr("ChangedLornetroDate", changedLornetroDate != 0);
-				pTracer.trace(this, (short) (9), wTB);
+				pTracer.trace(this, 9, wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			return ;
@@ -1533,14 +1533,14 @@ namespace com.lornetro.x3.comm.client.lornetro
 				value = "Can't read Param Key in the extend.";
 			}
 			com.lornetro.tracecli.CTraceBuffer wTB;
-			if (pTracer.traceLevelFilter((short) (9)))
+			if (pTracer.traceLevelFilter(9))
 			{
 				wTB = pTracer.popTraceBuffer();
 				wTB.appendMethodName(LIB_METHOD_LISTEN_ND_GFD);
 				wTB.append(LIB_GETUI);
 				wTB.appendDescr(keyParam, new string[] {value});
 				aSegmentNode.addDescrFullInTB(wTB, pTracer.getLevel());
-				pTracer.trace(this, (short) (9), wTB);
+				pTracer.trace(this, 9, wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			com.lornetro.x3.comm.protocol.CSegmentReplyProperties remoteReply;
@@ -1582,7 +1582,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				CStructProperty structActionId;
 				structActionId = nodeExtendProperties.getOneProperty(0);
 				actionId = structActionId.getStrValue();
-				if (pTracer.traceLevelFilter((short) (9)))
+				if (pTracer.traceLevelFilter(9))
 				{
 					string path = getUserHomePath();
 					CTraceBuffer wTB;
@@ -1592,7 +1592,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 					wTB.appendDescr("Path", new string[] {path});
 					wTB.appendDescr("Action", new string[] {actionId});
 					nodeExtendProperties.addDescrInTB(wTB);
-					pTracer.trace(this, (short) (9), wTB);
+					pTracer.trace(this, 9, wTB);
 					pTracer.pushTraceBuffer(wTB);
 				}
 				if (isGlobalCallUi(actionId) || hasActiveRequest())
@@ -1674,7 +1674,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				wTB.appendMethodName(LIB_METHOD_LISTEN_ND_CLT);
 				wTB.append(aSegmentNode.getNodeIdInString());
 				aSegmentNode.addDescrFullInTB(wTB, pTracer.getLevel());
-				pTracer.trace(this, (short) (9), wTB);
+				pTracer.trace(this, 9, wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			closeClient(true, (CCommException) null);
@@ -1686,14 +1686,14 @@ namespace com.lornetro.x3.comm.client.lornetro
 		[LineNumberTable(new byte[] {157, 143, 162, 112, 109, 109, 142, 116, 112, 237, 69, 143, 137, 124, 143, 137, 167, 112, 110, 110, 111, 113, 255, 8, 73, 227, 58, 99, 103, 191, 2, 177})]
 		protected internal virtual bool listenNodeNDSYSTEM(CSegmentNode aSegmentNode)
 		{
-			if (pTracer.traceLevelFilter((short) (9)))
+			if (pTracer.traceLevelFilter(9))
 			{
 				com.lornetro.tracecli.CTraceBuffer wTB;
 				wTB = pTracer.popTraceBuffer();
 				wTB.appendMethodName(LIB_METHOD_LISTEN_NDSYSTEM);
 				wTB.append(aSegmentNode.getNodeIdInString());
 				aSegmentNode.addDescrFullInTB(wTB, pTracer.getLevel());
-				pTracer.trace(this, (short) (9), wTB);
+				pTracer.trace(this, 9, wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			try
@@ -1708,13 +1708,13 @@ namespace com.lornetro.x3.comm.client.lornetro
 				CSegmentReplyBinShort port = new CSegmentReplyBinShort(pTracer, true, runtimePort);
 				writeSegment(port, false);
 				aSegmentNode.setAutoReplied();
-				if (pTracer.traceLevelFilter((short) (9)))
+				if (pTracer.traceLevelFilter(9))
 				{
 					CTraceBuffer wTB;
 					wTB = pTracer.popTraceBuffer();
 					wTB.appendMethodName(LIB_METHOD_LISTEN_NDSYSTEM);
 					wTB.appendDescr("runtimePort", (int) runtimePort);
-					pTracer.trace(this, (short) (9), wTB);
+					pTracer.trace(this, 9, wTB);
 					pTracer.pushTraceBuffer(wTB);
 				}
 			}
@@ -1739,7 +1739,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 			wTB.appendMethodName(LIB_METHOD_NEWACTIVREQ);
 			wTB.appendDescr(LIB_NBPARAMS, aParams == null?- 1:aParams.size());
 			((com.lornetro.tracecli.ITraceDescriber) aRequest).addDescrInTB(wTB);
-			pTracer.trace(this, (short) (1), wTB);
+			pTracer.trace(this, 1, wTB);
 			pTracer.pushTraceBuffer(wTB);
 			return ;
 		}
@@ -1750,7 +1750,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 		private void  traceSendActionBefore(com.lornetro.x3.comm.client.lornetro.CLornetroReply aLornetroReply, java.util.ArrayList aActionArgs, bool aSilentAction)
 		{
 			int silentAction = (aSilentAction?1:0);
-			if (pTracer.traceLevelFilter((short) (1)))
+			if (pTracer.traceLevelFilter(1))
 			{
 				com.lornetro.tracecli.CTraceBuffer wTB;
 				wTB = pTracer.popTraceBuffer();
@@ -1762,7 +1762,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				// out the action id and that slot: size-2, or 0 when size is at most 1.
 				wTB.appendDescr(LIB_HASRESU, (aActionArgs.size() > 1 && aActionArgs.get(1) != null && aActionArgs.get(1) is string?1:0) != 0);
 				wTB.appendDescr(LIB_NB_ARGS, aActionArgs.size() <= 1?0:aActionArgs.size() - 2, aActionArgs.size());
-				pTracer.trace(this, (short) (1), wTB);
+				pTracer.trace(this, 1, wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
 			return ;
@@ -1787,13 +1787,13 @@ namespace com.lornetro.x3.comm.client.lornetro
 		[LineNumberTable(new byte[] {157, 82, 162, 111, 109, 109, 110, 111, 141})]
 		protected internal virtual CLornetroReply removeActiveRequest(CLornetroReply aLornetroReply)
 		{
-			if (pTracer.traceLevelFilter((short) (1)))
+			if (pTracer.traceLevelFilter(1))
 			{
 				com.lornetro.tracecli.CTraceBuffer wtb;
 				wtb = pTracer.popTraceBuffer();
 				wtb.appendMethodName(LIB_METHOD_REMOVEACTIVREQ);
 				wtb.appendDescr(LIB_HAS_ACTIVREQ, false);
-				pTracer.trace(this, (short) (1), wtb);
+				pTracer.trace(this, 1, wtb);
 				pTracer.pushTraceBuffer(wtb);
 			}
 			return aLornetroReply;
@@ -1808,7 +1808,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 			wTB.appendMethodName(LIB_METHOD_SENDACTION);
 			wTB.append(LIB_REPLY);
 			aLornetroReply.addDescrInTB(wTB);
-			pTracer.trace(this, (short) (1), wTB);
+			pTracer.trace(this, 1, wTB);
 			pTracer.pushTraceBuffer(wTB);
 			return ;
 		}
@@ -1913,7 +1913,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 						wTB = pTracer.popTraceBuffer();
 						wTB.appendMethodName(LIB_METHOD_SENDACTION);
 						wTB.append(((com.lornetro.util.IDescriber) aRequest).toStringDescr());
-						pTracer.trace(this, (short) (1), wTB);
+						pTracer.trace(this, 1, wTB);
 						pTracer.pushTraceBuffer(wTB);
 					}
 					((evtarix.x3.comm.protocol.client.IConnClientNode) (object) getConnClientNode()).razCounters();
@@ -2265,11 +2265,11 @@ namespace com.lornetro.x3.comm.client.lornetro
 		protected internal virtual void  releaseRefs()
 		{
 			com.lornetro.tracecli.CTraceBuffer wtb;
-			if (pTracer.traceLevelFilter((short) (9)))
+			if (pTracer.traceLevelFilter(9))
 			{
 				wtb = pTracer.popTraceBuffer();
 				wtb.appendMethodName("release");
-				pTracer.trace(this, (short) (9), wtb);
+				pTracer.trace(this, 9, wtb);
 				pTracer.pushTraceBuffer(wtb);
 			}
 			try
@@ -2340,13 +2340,13 @@ namespace com.lornetro.x3.comm.client.lornetro
 		public virtual com.lornetro.x3.comm.client.lornetro.CLornetroReply sendActionEXECFUNC(int aFunctionId, string aFunctionParam)
 		{
 			com.lornetro.tracecli.CTraceBuffer wTB;
-			if (pTracer.traceLevelFilter((short) (1)))
+			if (pTracer.traceLevelFilter(1))
 			{
 				wTB = pTracer.popTraceBuffer();
 				wTB.appendMethodName(LIB_METHOD_SEND_ACTION_EXECTUNC);
 				wTB.appendDescr(LIB_FUNCTION_ID, aFunctionId);
 				wTB.appendDescr(LIB_FUNCTION_PARAM, new string[] {aFunctionParam});
-				pTracer.trace(this, (short) (1), wTB);
+				pTracer.trace(this, 1, wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
             CLornetroReply aLornetroReply = new CLornetroReply(pTracer, 1076, 1);
