@@ -49,11 +49,11 @@ namespace com.lornetro.x3.comm.protocol
             // traced even when tracing is off for this connection.
             if (pTracer.isTraceDebugOn())
             {
-                CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
-                aTraceBuffer.appendMethodName("<init>");
-                addDescrInTB(aTraceBuffer, "\n");
-                pTracer.trace(this, 9, aTraceBuffer);
-                pTracer.pushTraceBuffer(aTraceBuffer);
+                CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
+                traceBuffer.appendMethodName("<init>");
+                addDescrInTB(traceBuffer, "\n");
+                pTracer.trace(this, 9, traceBuffer);
+                pTracer.pushTraceBuffer(traceBuffer);
             }
         }
 
@@ -126,13 +126,13 @@ namespace com.lornetro.x3.comm.protocol
             int i = aSameThread ? 1 : 0;
             if (isTraceDebugOn())
             {
-                CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                aTraceBuffer.appendMethodName("end");
-                aTraceBuffer.append(" Begin to kill the connection thread.");
-                aTraceBuffer.appendDescr("SameThread", i != 0);
-                pTracer.trace(this, 9, aTraceBuffer);
-                pTracer.pushTraceBuffer(aTraceBuffer);
+                traceBuffer.appendMethodName("end");
+                traceBuffer.append(" Begin to kill the connection thread.");
+                traceBuffer.appendDescr("SameThread", i != 0);
+                pTracer.trace(this, 9, traceBuffer);
+                pTracer.pushTraceBuffer(traceBuffer);
             }
             setContinueToFalse();
             if ((i == 0) && (isConnectionThreadAlive()))
@@ -140,24 +140,24 @@ namespace com.lornetro.x3.comm.protocol
                 joinConnectionThread(5000L);
                 if (pTracer.traceLevelFilter(9))
                 {
-                    CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                    CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                    aTraceBuffer.appendMethodName("end");
-                    aTraceBuffer.append(" After join connection thread");
-                    pTracer.trace(this, 9, aTraceBuffer);
-                    pTracer.pushTraceBuffer(aTraceBuffer);
+                    traceBuffer.appendMethodName("end");
+                    traceBuffer.append(" After join connection thread");
+                    pTracer.trace(this, 9, traceBuffer);
+                    pTracer.pushTraceBuffer(traceBuffer);
                 }
             }
 
             if (isTraceDebugOn())
             {
-                CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                aTraceBuffer.appendMethodName("end");
-                aTraceBuffer.append(" After the killing of the connection thread.");
+                traceBuffer.appendMethodName("end");
+                traceBuffer.append(" After the killing of the connection thread.");
 
-                pTracer.trace(this, 9, aTraceBuffer);
-                pTracer.pushTraceBuffer(aTraceBuffer);
+                pTracer.trace(this, 9, traceBuffer);
+                pTracer.pushTraceBuffer(traceBuffer);
             }
         }
 
@@ -286,13 +286,13 @@ namespace com.lornetro.x3.comm.protocol
             bool i = base.isAlive();
             if (pTracer.traceLevelFilter(9))
             {
-                CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                aTraceBuffer.appendMethodName("isConnectionThreadAlive");
-                aTraceBuffer.append(" Test the live of the connection thread.");
-                aTraceBuffer.appendDescr("isAlive", i);
-                pTracer.trace(this, 9, aTraceBuffer);
-                pTracer.pushTraceBuffer(aTraceBuffer);
+                traceBuffer.appendMethodName("isConnectionThreadAlive");
+                traceBuffer.append(" Test the live of the connection thread.");
+                traceBuffer.appendDescr("isAlive", i);
+                pTracer.trace(this, 9, traceBuffer);
+                pTracer.pushTraceBuffer(traceBuffer);
             }
             return i;
         }
@@ -305,13 +305,13 @@ namespace com.lornetro.x3.comm.protocol
 		{
             if (isTraceDebugOn())
             {
-                CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                aTraceBuffer.appendMethodName("joinConnectionThread");
-                aTraceBuffer.append(" wait the death of the tread");
-                aTraceBuffer.appendDescr("TimeOut", aTimeOut);
-                pTracer.trace(this, 9, aTraceBuffer);
-                pTracer.pushTraceBuffer(aTraceBuffer);
+                traceBuffer.appendMethodName("joinConnectionThread");
+                traceBuffer.append(" wait the death of the tread");
+                traceBuffer.appendDescr("TimeOut", aTimeOut);
+                pTracer.trace(this, 9, traceBuffer);
+                pTracer.pushTraceBuffer(traceBuffer);
             }
             try
             {
@@ -439,12 +439,12 @@ namespace com.lornetro.x3.comm.protocol
             plockReadSeg = true;
             if (isTraceDebugOn())
             {
-                CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                aTraceBuffer.appendMethodName("lockSegmentReading");
-                aTraceBuffer.appendDescr("lockReadSeg", plockReadSeg);
-                pTracer.trace(this, 9, aTraceBuffer);
-                pTracer.pushTraceBuffer(aTraceBuffer);
+                traceBuffer.appendMethodName("lockSegmentReading");
+                traceBuffer.appendDescr("lockReadSeg", plockReadSeg);
+                pTracer.trace(this, 9, traceBuffer);
+                pTracer.pushTraceBuffer(traceBuffer);
             }
         }
 
@@ -528,12 +528,12 @@ namespace com.lornetro.x3.comm.protocol
             pRemoteProtocolNum = aProtocolNum;
             if (isTraceDebugOn())
             {
-                CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                aTraceBuffer.appendMethodName("setRemoteProtocolNum");
-                aTraceBuffer.appendDescr("ProtocolNum", aProtocolNum);
-                pTracer.trace(this, 9, aTraceBuffer);
-                pTracer.pushTraceBuffer(aTraceBuffer);
+                traceBuffer.appendMethodName("setRemoteProtocolNum");
+                traceBuffer.appendDescr("ProtocolNum", aProtocolNum);
+                pTracer.trace(this, 9, traceBuffer);
+                pTracer.pushTraceBuffer(traceBuffer);
             }
         }
 
@@ -587,12 +587,12 @@ namespace com.lornetro.x3.comm.protocol
             plockReadSeg = false;
             if (isTraceDebugOn())
             {
-                CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                aTraceBuffer.appendMethodName("unlockSegmentReading");
-                aTraceBuffer.appendDescr("lockReadSeg", plockReadSeg);
-                pTracer.trace(this, 9, aTraceBuffer);
-                pTracer.pushTraceBuffer(aTraceBuffer);
+                traceBuffer.appendMethodName("unlockSegmentReading");
+                traceBuffer.appendDescr("lockReadSeg", plockReadSeg);
+                pTracer.trace(this, 9, traceBuffer);
+                pTracer.pushTraceBuffer(traceBuffer);
             }
         }
 
@@ -621,12 +621,12 @@ namespace com.lornetro.x3.comm.protocol
                     pBufferedOutputStream.flush();
                     if (isTraceDebugOn())
                     {
-                        CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
-                        aTraceBuffer.append("**WRITE ");
-                        aTraceBuffer.append(traceWriteBuffer(arrayOfByte));
+                        CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
+                        traceBuffer.append("**WRITE ");
+                        traceBuffer.append(traceWriteBuffer(arrayOfByte));
 
-                        pTracer.trace(this, 9, aTraceBuffer);
-                        pTracer.pushTraceBuffer(aTraceBuffer);
+                        pTracer.trace(this, 9, traceBuffer);
+                        pTracer.pushTraceBuffer(traceBuffer);
                     }
 
                     if (hasConnActivityTracer())
@@ -740,13 +740,13 @@ namespace com.lornetro.x3.comm.protocol
 		{
             if (isTraceDebugOn())
             {
-                CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                aTraceBuffer.appendMethodName("run");
-                aTraceBuffer.append(" CONNECTION THREAD BEGIN");
-                aTraceBuffer.appendDescr("KindOfReadSeg", getKindOfReadSegInString());
-                pTracer.trace(this, 5, aTraceBuffer);
-                pTracer.pushTraceBuffer(aTraceBuffer);
+                traceBuffer.appendMethodName("run");
+                traceBuffer.append(" CONNECTION THREAD BEGIN");
+                traceBuffer.appendDescr("KindOfReadSeg", getKindOfReadSegInString());
+                pTracer.trace(this, 5, traceBuffer);
+                pTracer.pushTraceBuffer(traceBuffer);
             }
             
             // Zero means "no segment in progress". pCyleTimeStart is set the first time a pass
@@ -876,12 +876,12 @@ namespace com.lornetro.x3.comm.protocol
             setContinue(false);
             if (isTraceDebugOn())
             {
-                CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                aTraceBuffer.appendMethodName("setContinue");
-                aTraceBuffer.appendDescr("Continue", getContinue());
-                pTracer.trace(this, 9, aTraceBuffer);
-                pTracer.pushTraceBuffer(aTraceBuffer);
+                traceBuffer.appendMethodName("setContinue");
+                traceBuffer.appendDescr("Continue", getContinue());
+                pTracer.trace(this, 9, traceBuffer);
+                pTracer.pushTraceBuffer(traceBuffer);
             }
         }
 
@@ -968,20 +968,20 @@ namespace com.lornetro.x3.comm.protocol
         {
             if (isTraceCallsOn())
             {
-                CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                aTraceBuffer.appendMethodName("close");
+                traceBuffer.appendMethodName("close");
 
                 if (mustCloseSocket())
                 {
-                    aTraceBuffer.append(" socket_close_begin");
+                    traceBuffer.append(" socket_close_begin");
                 }
 
-                aTraceBuffer.appendDescr("musCloseSocket", mustCloseSocket());
+                traceBuffer.appendDescr("musCloseSocket", mustCloseSocket());
 
-                pTracer.trace(this, 1, aTraceBuffer);
+                pTracer.trace(this, 1, traceBuffer);
 
-                pTracer.pushTraceBuffer(aTraceBuffer);
+                pTracer.pushTraceBuffer(traceBuffer);
             }
 
             try
@@ -1007,17 +1007,17 @@ namespace com.lornetro.x3.comm.protocol
                 return;
             }
             {
-                CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                aTraceBuffer.appendMethodName("close");
+                traceBuffer.appendMethodName("close");
                 if (mustCloseSocket())
                 {
-                    aTraceBuffer.append(" socket_close_end");
+                    traceBuffer.append(" socket_close_end");
                 }
 
-                pTracer.trace(this, 1, aTraceBuffer);
+                pTracer.trace(this, 1, traceBuffer);
 
-                pTracer.pushTraceBuffer(aTraceBuffer);
+                pTracer.pushTraceBuffer(traceBuffer);
             }
         }
         		
@@ -1039,12 +1039,12 @@ namespace com.lornetro.x3.comm.protocol
 		{
             if (isTraceDebugOn())
             {
-                CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                aTraceBuffer.appendMethodName("setSocket");
-                aTraceBuffer.appendDescr("socket", new string[] { aSocket == null ? "null" : "" + aSocket });
-                pTracer.trace(this, 9, aTraceBuffer);
-                pTracer.pushTraceBuffer(aTraceBuffer);
+                traceBuffer.appendMethodName("setSocket");
+                traceBuffer.appendDescr("socket", new string[] { aSocket == null ? "null" : "" + aSocket });
+                pTracer.trace(this, 9, traceBuffer);
+                pTracer.pushTraceBuffer(traceBuffer);
             }
             pSocket = aSocket;
             if (pSocket != null)
@@ -1137,13 +1137,13 @@ namespace com.lornetro.x3.comm.protocol
                         pWaitTimer.start();
                         if (isTraceDebugOn())
                         {
-                            CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                            CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                            aTraceBuffer.appendMethodName("readSegment");
-                            aTraceBuffer.appendDescr("StartWait", new string[] { CStringFacilities.padNumString(java.lang.System.currentTimeMillis(), 5) });
-                            aTraceBuffer.appendDescr("ReadSegmentCycleNum", pReadSegmentCycleNum);
-                            pTracer.trace(this, 9, aTraceBuffer);
-                            pTracer.pushTraceBuffer(aTraceBuffer);
+                            traceBuffer.appendMethodName("readSegment");
+                            traceBuffer.appendDescr("StartWait", new string[] { CStringFacilities.padNumString(java.lang.System.currentTimeMillis(), 5) });
+                            traceBuffer.appendDescr("ReadSegmentCycleNum", pReadSegmentCycleNum);
+                            pTracer.trace(this, 9, traceBuffer);
+                            pTracer.pushTraceBuffer(traceBuffer);
                         }
                     }
                     // Bytes left over from an earlier read can still complete a segment even when
@@ -1157,12 +1157,12 @@ namespace com.lornetro.x3.comm.protocol
                 {
                     if (isTraceBufferOn())
                     {
-                        CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                        CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                        aTraceBuffer.appendMethodName("readSegment");
-                        aTraceBuffer.appendDescr("NbAvailableBytes", i);
-                        pTracer.trace(this, 9, aTraceBuffer);
-                        pTracer.pushTraceBuffer(aTraceBuffer);
+                        traceBuffer.appendMethodName("readSegment");
+                        traceBuffer.appendDescr("NbAvailableBytes", i);
+                        pTracer.trace(this, 9, traceBuffer);
+                        pTracer.pushTraceBuffer(traceBuffer);
                     }
                     if (pWaitTimer.isStarted())
                     {
@@ -1177,13 +1177,13 @@ namespace com.lornetro.x3.comm.protocol
                         }
                         if (isTraceBufferOn())
                         {
-                            CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                            CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                            aTraceBuffer.appendMethodName("readSegment");
-                            aTraceBuffer.appendDescr("WaitDuration", new string[] { java.lang.String.valueOf(pWaitBetweenDuration) });
-                            aTraceBuffer.appendDescr("ReadSegmentCycleNum", pReadSegmentCycleNum);
-                            pTracer.trace(this, 9, aTraceBuffer);
-                            pTracer.pushTraceBuffer(aTraceBuffer);
+                            traceBuffer.appendMethodName("readSegment");
+                            traceBuffer.appendDescr("WaitDuration", new string[] { java.lang.String.valueOf(pWaitBetweenDuration) });
+                            traceBuffer.appendDescr("ReadSegmentCycleNum", pReadSegmentCycleNum);
+                            pTracer.trace(this, 9, traceBuffer);
+                            pTracer.pushTraceBuffer(traceBuffer);
                         }
                         pWaitTimer.reset();
                     }
@@ -1231,12 +1231,12 @@ namespace com.lornetro.x3.comm.protocol
                     pNbLengthError += 1;
                     if (isTraceDebugOn())
                     {
-                        CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                        CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                        aTraceBuffer.appendMethodName("readSegment");
-                        aTraceBuffer.appendDescr("Length Error Detected. Num", pNbLengthError);
-                        pTracer.trace(this, 9, aTraceBuffer);
-                        pTracer.pushTraceBuffer(aTraceBuffer);
+                        traceBuffer.appendMethodName("readSegment");
+                        traceBuffer.appendDescr("Length Error Detected. Num", pNbLengthError);
+                        pTracer.trace(this, 9, traceBuffer);
+                        pTracer.pushTraceBuffer(traceBuffer);
                     }
                     sleepOnLengthErr();
                 }
@@ -1295,12 +1295,12 @@ namespace com.lornetro.x3.comm.protocol
         {
             if (pTracer.traceLevelFilter(1))
             {
-                CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                aTraceBuffer.appendMethodName("setTraceThisConnection");
-                aTraceBuffer.appendDescr("traceOn", aFlag);
-                pTracer.trace(this, 1, aTraceBuffer);
-                pTracer.pushTraceBuffer(aTraceBuffer);
+                traceBuffer.appendMethodName("setTraceThisConnection");
+                traceBuffer.appendDescr("traceOn", aFlag);
+                pTracer.trace(this, 1, traceBuffer);
+                pTracer.pushTraceBuffer(traceBuffer);
             }
             pTraceThisConnection = aFlag;
             pConnectionBuffer.setTraceThisBufferOn(aFlag);
@@ -1361,14 +1361,14 @@ namespace com.lornetro.x3.comm.protocol
         {
             if ((isTraceReadOn()) && (pTracer.isTraceBufferOn()))
             {
-                CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                aTraceBuffer.appendMethodName("readBytes");
-                aTraceBuffer.appendDescr("Buffer.length", aBuffer.Length);
-                aTraceBuffer.appendDescr("Offset", aOffset);
-                aTraceBuffer.appendDescr("Length", aLen);
-                pTracer.trace(this, 9, aTraceBuffer);
-                pTracer.pushTraceBuffer(aTraceBuffer);
+                traceBuffer.appendMethodName("readBytes");
+                traceBuffer.appendDescr("Buffer.length", aBuffer.Length);
+                traceBuffer.appendDescr("Offset", aOffset);
+                traceBuffer.appendDescr("Length", aLen);
+                pTracer.trace(this, 9, traceBuffer);
+                pTracer.pushTraceBuffer(traceBuffer);
             }
             int reading = 1;
             int nbRead = 0;
@@ -1394,12 +1394,12 @@ namespace com.lornetro.x3.comm.protocol
                     {
                         if (isTraceDebugOn())
                         {
-                            CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                            CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                            aTraceBuffer.appendMethodName("readBytes");
-                            aTraceBuffer.append("REMOTE CLOSE");
-                            pTracer.trace(this, 9, aTraceBuffer);
-                            pTracer.pushTraceBuffer(aTraceBuffer);
+                            traceBuffer.appendMethodName("readBytes");
+                            traceBuffer.append("REMOTE CLOSE");
+                            pTracer.trace(this, 9, traceBuffer);
+                            pTracer.pushTraceBuffer(traceBuffer);
                         }
                         throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.WHY_ERR_REMOTE_SOCKET_CLOSE, "readBytes (NbChar == -1)");
                     }
@@ -1417,14 +1417,14 @@ namespace com.lornetro.x3.comm.protocol
                         lenToRead = aLen - lenRead;
                         if ((isTraceBufferOn()))
                         {
-                            CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                            CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                            aTraceBuffer.appendMethodName("readBytes");
-                            aTraceBuffer.appendDescr("LengthRead", lenRead);
-                            aTraceBuffer.appendDescr("OffsetToRead", offsetToRead);
-                            aTraceBuffer.appendDescr("LengthToRead", lenToRead);
-                            pTracer.trace(this, 9, aTraceBuffer);
-                            pTracer.pushTraceBuffer(aTraceBuffer);
+                            traceBuffer.appendMethodName("readBytes");
+                            traceBuffer.appendDescr("LengthRead", lenRead);
+                            traceBuffer.appendDescr("OffsetToRead", offsetToRead);
+                            traceBuffer.appendDescr("LengthToRead", lenToRead);
+                            pTracer.trace(this, 9, traceBuffer);
+                            pTracer.pushTraceBuffer(traceBuffer);
                         }
                     }
 
@@ -1682,23 +1682,23 @@ namespace com.lornetro.x3.comm.protocol
         {
             if ((isTraceCallsOn()))
             {
-                CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                aTraceBuffer.appendMethodName(aMethodId);
-                aTraceBuffer.appendDescr(aId, new string[] { aValue });
-                pTracer.trace(this, 1, aTraceBuffer);
-                pTracer.pushTraceBuffer(aTraceBuffer);
+                traceBuffer.appendMethodName(aMethodId);
+                traceBuffer.appendDescr(aId, new string[] { aValue });
+                pTracer.trace(this, 1, traceBuffer);
+                pTracer.pushTraceBuffer(traceBuffer);
             }
         }
 
         private void traceStartConn(string aInfo)
         {
-            CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+            CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-            aTraceBuffer.appendMethodName("startConn");
-            aTraceBuffer.append(aInfo);
-            pTracer.trace(this, 1, aTraceBuffer);
-            pTracer.pushTraceBuffer(aTraceBuffer);
+            traceBuffer.appendMethodName("startConn");
+            traceBuffer.append(aInfo);
+            pTracer.trace(this, 1, traceBuffer);
+            pTracer.pushTraceBuffer(traceBuffer);
         }
 
         private void traceTestSocketRead(string aId, string aValue)
@@ -1715,21 +1715,21 @@ namespace com.lornetro.x3.comm.protocol
         {
             if ((isTraceBufferOn()))
             {
-                CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                aTraceBuffer.appendMethodName("testSocketState");
+                traceBuffer.appendMethodName("testSocketState");
                 if (aWhy != null)
                 {
-                    aTraceBuffer.appendDescr("why", new string[] { aWhy });
+                    traceBuffer.appendDescr("why", new string[] { aWhy });
                 }
                 else
                 {
-                    aTraceBuffer.append(" Socket state not modified.");
+                    traceBuffer.append(" Socket state not modified.");
                 }
-                aTraceBuffer.append(pConnectionBuffer.toStringDescr());
-                aTraceBuffer.append(pCurrentSegment == null ? " No segment available" : pCurrentSegment.getDescr());
-                pTracer.trace(this, 9, aTraceBuffer);
-                pTracer.pushTraceBuffer(aTraceBuffer);
+                traceBuffer.append(pConnectionBuffer.toStringDescr());
+                traceBuffer.append(pCurrentSegment == null ? " No segment available" : pCurrentSegment.getDescr());
+                pTracer.trace(this, 9, traceBuffer);
+                pTracer.pushTraceBuffer(traceBuffer);
             }
         }
 
@@ -1737,12 +1737,12 @@ namespace com.lornetro.x3.comm.protocol
         {
             if (isTraceDebugOn())
             {
-                CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                aTraceBuffer.appendMethodName("run");
-                aTraceBuffer.append(" CONNECTION THREAD STOPED");
-                pTracer.trace(this, 5, aTraceBuffer);
-                pTracer.pushTraceBuffer(aTraceBuffer);
+                traceBuffer.appendMethodName("run");
+                traceBuffer.append(" CONNECTION THREAD STOPED");
+                pTracer.trace(this, 5, traceBuffer);
+                pTracer.pushTraceBuffer(traceBuffer);
             }
         }
 
@@ -1750,12 +1750,12 @@ namespace com.lornetro.x3.comm.protocol
 		{
             if ((isTraceDebugOn()))
             {
-                CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
+                CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
 
-                aTraceBuffer.appendMethodName("run");
-                aTraceBuffer.append(" CONNECTION THREAD WANT STOP");
-                pTracer.trace(this, 5, aTraceBuffer);
-                pTracer.pushTraceBuffer(aTraceBuffer);
+                traceBuffer.appendMethodName("run");
+                traceBuffer.append(" CONNECTION THREAD WANT STOP");
+                pTracer.trace(this, 5, traceBuffer);
+                pTracer.pushTraceBuffer(traceBuffer);
             }
         }
 

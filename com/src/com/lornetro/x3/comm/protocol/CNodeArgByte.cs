@@ -131,11 +131,11 @@ namespace com.lornetro.x3.comm.protocol
 									}
 									else
 									{
-										string aMess;
+										string mess;
 										// Any other type, including null, ends here or in the cast
 										// check and is rethrown after tracing.
-										aMess = CStringFacilities.sprintf(MESS_CLASS_NOT_VALID, java.lang.Object.instancehelper_getClass(aValue).getName(), CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(this)));
-										throw new java.lang.ClassCastException(aMess);
+										mess = CStringFacilities.sprintf(MESS_CLASS_NOT_VALID, java.lang.Object.instancehelper_getClass(aValue).getName(), CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass(this)));
+										throw new java.lang.ClassCastException(mess);
 									}
 								}
 							}

@@ -66,8 +66,8 @@ namespace com.lornetro.x3.comm.protocol
 		internal static int getStreamSize(byte[] aStream, int aOffset, int aAvailable)
 		{
 			// The count is a single byte, so a table in this layout holds at most 255 results.
-			int aNbResu = com.lornetro.util.CBytesFacilities.oneByteToInt(aStream, aOffset);
-			return getStreamSize(aStream, aOffset, aAvailable, aNbResu);
+			int nbResu = com.lornetro.util.CBytesFacilities.oneByteToInt(aStream, aOffset);
+			return getStreamSize(aStream, aOffset, aAvailable, nbResu);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -48,7 +48,7 @@ namespace com.lornetro.x3.comm.protocol
 			try
 			{
 				int availableBytes = aConnBuffer.available();
-				int aNbProperties = 0;
+				int nbProperties = 0;
 				if (aTraceThisConnOn)
 				{
 					traceNewSegment(aRemoteProtocolNum, aConnBuffer.available());
@@ -58,7 +58,7 @@ namespace com.lornetro.x3.comm.protocol
 				bool tooShort = availableBytes < 5;
 				if (tooShort)
 				{
-					throwNotEnougthBytes(aNbProperties, availableBytes);
+					throwNotEnougthBytes(nbProperties, availableBytes);
 				}
 				bool hasMore = true;
 				int segmentSize = 0;
@@ -73,13 +73,13 @@ namespace com.lornetro.x3.comm.protocol
 					// For example, a first entry with value length 3 takes 8 bytes and the closing
 					// entry takes 5, so segmentSize is 13.
 					segmentSize += 5 + valueLength;
-					aNbProperties++;
+					nbProperties++;
 					// Before reading further, there must be room for at least one more 5-byte
 					// entry.
 					bool missingBytes = hasMore && availableBytes - segmentSize < 5;
 					if (missingBytes)
 					{
-						throwNotEnougthBytes(aNbProperties, availableBytes);
+						throwNotEnougthBytes(nbProperties, availableBytes);
 					}
 					if (hasMore)
 					{
@@ -119,7 +119,7 @@ namespace com.lornetro.x3.comm.protocol
 		public override CSegment newSegment(bool aTraceThisConnOn, int aRemoteProtocolNum, CConnectionBuffer aConnBuffer, int aSizeOfReadSeg, long aNumPreviousSeg)
 		{
 			int availableBytes = aConnBuffer.getAvailableBytes();
-			int aNbProperties = 0;
+			int nbProperties = 0;
 			if (aTraceThisConnOn)
 			{
 				traceNewSegment(aRemoteProtocolNum, aConnBuffer, aSizeOfReadSeg, aNumPreviousSeg);
@@ -127,7 +127,7 @@ namespace com.lornetro.x3.comm.protocol
 			bool tooShort = availableBytes < 5;
 			if (tooShort)
 			{
-				throwNotEnougthBytes(aNbProperties, availableBytes);
+				throwNotEnougthBytes(nbProperties, availableBytes);
 			}
 			// This first read is replaced on the first pass of the loop below before anything
 			// tests it.
@@ -143,13 +143,13 @@ namespace com.lornetro.x3.comm.protocol
 				// Value lengths of zero or less end the list, and the closing entry still counts
 				// for 5 bytes.
 				segmentSize += 5 + valueLength;
-				aNbProperties++;
+				nbProperties++;
 				// Stops before the next getIntAfterReadOffset call could read beyond the available
 				// bytes.
 				bool missingBytes = hasMore && availableBytes - segmentSize < 5;
 				if (missingBytes)
 				{
-					throwNotEnougthBytes(aNbProperties, availableBytes);
+					throwNotEnougthBytes(nbProperties, availableBytes);
 				}
 			}
 			while (hasMore);

@@ -318,26 +318,26 @@ namespace com.lornetro.x3.comm.protocol {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTable(new byte[] { 155, 251, 130, 111, 188, 119, 109, 109, 119, 111, 205, 136, 173, byte.MaxValue, 5, 78, 230, 51, 98, 147, 127, 2, 119, 144, 110, 204, 137, 109 })]
         private void setInternalValueBlobFile(string aBlobValue) {
-            var aFile = !(aBlobValue != null && java.lang.String.instancehelper_length(aBlobValue) > java.lang.String.instancehelper_length(BLOB_PREFIX_FILE)) ? aBlobValue : java.lang.String.instancehelper_substring(aBlobValue, java.lang.String.instancehelper_length(BLOB_PREFIX_FILE));
+            var file = !(aBlobValue != null && java.lang.String.instancehelper_length(aBlobValue) > java.lang.String.instancehelper_length(BLOB_PREFIX_FILE)) ? aBlobValue : java.lang.String.instancehelper_substring(aBlobValue, java.lang.String.instancehelper_length(BLOB_PREFIX_FILE));
             com.lornetro.tracecli.CTraceBuffer aTraceBuffer;
             if (pTraceThisResuOn && pTracer.traceLevelFilter(1)) {
                 aTraceBuffer = pTracer.popTraceBuffer();
                 aTraceBuffer.appendMethodName(LIB_METHOD_SETBLOBFILE);
-                aTraceBuffer.appendDescr(LIB_DATEADX, new string[] { aFile });
+                aTraceBuffer.appendDescr(LIB_DATEADX, new string[] { file });
                 pTracer.trace(this, 1, aTraceBuffer);
                 pTracer.pushTraceBuffer(aTraceBuffer);
             }
             pIntValue = -1;
             try {
-                pBlobValue = com.lornetro.util.CFileFacilities.getFileData(aFile);
+                pBlobValue = com.lornetro.util.CFileFacilities.getFileData(file);
                 pMimeType = calcMimeType(pBlobValue);
             } catch (System.Exception ex) {
                 pTracer.trace(this, LIB_METHOD_SETBLOBFILE, ex);
-                var aMesg = new java.lang.StringBuilder().append("Can't set Blob value with the file path [").append(aFile).append("]. ").append(com.lornetro.util.CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass((object)ex))).toString();
-                pTracer.trace(this, 1, aMesg);
-                pBlobValue = java.lang.String.instancehelper_getBytes(aMesg);
+                var mesg = new java.lang.StringBuilder().append("Can't set Blob value with the file path [").append(file).append("]. ").append(com.lornetro.util.CStringFacilities.getClasseName(java.lang.Object.instancehelper_getClass((object)ex))).toString();
+                pTracer.trace(this, 1, mesg);
+                pBlobValue = java.lang.String.instancehelper_getBytes(mesg);
                 pMimeType = MIME_TEXT_PLAIN;
-                setDebugInfo(aMesg);
+                setDebugInfo(mesg);
             }
 
             pValue = pMimeType;
@@ -395,14 +395,14 @@ namespace com.lornetro.x3.comm.protocol {
                 }
             } else {
                 try {
-                    int aYear = java.lang.Integer.parseInt(java.lang.String.instancehelper_substring(aDateValue, 0, 4));
-                    int aMonth = java.lang.Integer.parseInt(java.lang.String.instancehelper_substring(aDateValue, 4, 6));
+                    int year = java.lang.Integer.parseInt(java.lang.String.instancehelper_substring(aDateValue, 0, 4));
+                    int month = java.lang.Integer.parseInt(java.lang.String.instancehelper_substring(aDateValue, 4, 6));
                     // The day is taken from position 6 to the end of the string, so any extra
                     // characters are parsed as part of the day. GregorianCalendar is lenient by
                     // default, so an out-of-range month or day rolls over instead of failing.
-                    int aDay = java.lang.Integer.parseInt(java.lang.String.instancehelper_substring(aDateValue, 6));
+                    int day = java.lang.Integer.parseInt(java.lang.String.instancehelper_substring(aDateValue, 6));
                     var gregorianCalendar = new java.util.GregorianCalendar();
-                    gregorianCalendar.set(aYear, aMonth - 1, aDay, 0, 0, 0);
+                    gregorianCalendar.set(year, month - 1, day, 0, 0, 0);
                     gregorianCalendar.set(java.util.Calendar.MILLISECOND, 0);
                     pIntValue = com.lornetro.util.CDateTimeFacilities.getNbDaysSinclanteTorRef(gregorianCalendar);
                     pDateValue = gregorianCalendar.getTime();

@@ -282,13 +282,13 @@ namespace com.lornetro.x3.comm.protocol
 			int len = CBytesFacilities.bytesToInt(aStream, offset);
 			if (len > 0)
 			{
-				int aSrcPos = offset + 4;
-				if (aSrcPos > aStream.Length || len > aStream.Length - aSrcPos)
+				int srcPos = offset + 4;
+				if (srcPos > aStream.Length || len > aStream.Length - srcPos)
 				{
 					throw new System.ArgumentException("Blob length " + len + " exceeds the available bytes in the stream");
 				}
 				pBlobValue = new byte[len];
-				System.Array.Copy(aStream, aSrcPos, (System.Array)pBlobValue, 0, len);
+				System.Array.Copy(aStream, srcPos, (System.Array)pBlobValue, 0, len);
 				pMimeType = calcMimeType(pBlobValue);
 				pValue = pMimeType;
 			}
@@ -523,8 +523,8 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			else if (pTracer.isTraceCallsOn())
 			{
-				string aMessage = CStringFacilities.sprintf(MESS_CLASS_NOT_CAST, java.lang.Object.instancehelper_getClass(aValue).getName());
-				pTracer.trace(this, LIB_METHOD_SETVALUE_WITH_OBJ, new java.lang.ClassCastException(aMessage));
+				string message = CStringFacilities.sprintf(MESS_CLASS_NOT_CAST, java.lang.Object.instancehelper_getClass(aValue).getName());
+				pTracer.trace(this, LIB_METHOD_SETVALUE_WITH_OBJ, new java.lang.ClassCastException(message));
 			}
 		}
 		

@@ -111,8 +111,8 @@ namespace com.lornetro.x3.comm.server
 					Thread.sleep(2L);
 					if (isDeathTooLong())
 					{
-						string aMess = String.format("ConnServer death too long ( %s millisecs).", new object[1] { String.valueOf(getDeathDuration()) });
-						throw new CCommException(CCommException.TIMEOUT, aMess);
+						string mess = String.format("ConnServer death too long ( %s millisecs).", new object[1] { String.valueOf(getDeathDuration()) });
+						throw new CCommException(CCommException.TIMEOUT, mess);
 					}
 				}
 				pService.launchSession(pSocket, pDeamon, pSegmentLaunch);

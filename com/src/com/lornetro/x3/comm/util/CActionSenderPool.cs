@@ -22,9 +22,9 @@ namespace com.lornetro.x3.comm.util
             // set.
             ITracer aiTracer = this.pTracer == null ? CTracerNull.getInstance() : this.pTracer;
             CLDomDocument cLDomDocument = new CLDomDocument(aiTracer);
-            CLDomElement aElement = (CLDomElement)cLDomDocument.createElement("actionsenderpool");
-            aElement.setAttribute("stamp", CDuration.getStampInStr());
-            cLDomDocument.appendChild(aElement);
+            CLDomElement element = (CLDomElement)cLDomDocument.createElement("actionsenderpool");
+            element.setAttribute("stamp", CDuration.getStampInStr());
+            cLDomDocument.appendChild(element);
             return cLDomDocument;
         }
         public static void initTracer(ITracer aTracer)

@@ -26,17 +26,17 @@ namespace com.lornetro.x3.comm.util
         protected internal override CPoolObjectBase newActionElem()
         {
             int nexElemIdx = this.getNexElemIdx();
-            CActionSender aActionSender = null;
+            CActionSender actionSender = null;
             try
             {
-                aActionSender = new CActionSender(this.getPool(), nexElemIdx, this, this.getNbEmptyWhenPop());
+                actionSender = new CActionSender(this.getPool(), nexElemIdx, this, this.getNbEmptyWhenPop());
             }
             catch (CException exc)
             {
                 // Rethrows a creation failure as a CCommException and keeps its cause code.
                 throw new CCommException(exc.getCauseWhy(), exc);
             }
-            String toStringDescr = aActionSender.toStringDescr();
+            String toStringDescr = actionSender.toStringDescr();
             // Events are only ever added, never removed, so the list grows with each sender
             // created.
             this.pEvents.add("newActionSender: " + toStringDescr);
@@ -44,7 +44,7 @@ namespace com.lornetro.x3.comm.util
             // Resets the empty-pop count after it has been passed to the new sender, so each
             // sender records how many empty pops led to its creation.
             this.razNbEmptyWhenPop();
-            return aActionSender;
+            return actionSender;
         }
         virtual internal void addXmlInfos(Element aRootElmt)
         {

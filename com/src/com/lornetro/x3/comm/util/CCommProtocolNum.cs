@@ -74,12 +74,12 @@ namespace com.lornetro.x3.comm.util
 		/// </summary>
 		public static string convertToProtocolNumSrv(com.lornetro.tracecli.ITracer aTracer, int aRemoteProtocolNum)
 		{
-			int aProtocolNumVers = extractRemoteProtocolNumVers(aRemoteProtocolNum);
-			int aProtocolNumRank = extractRemoteProtocolNumRank(aRemoteProtocolNum);
-			string protocolNumSrv = buildProtocolNumSrv(aProtocolNumVers, aProtocolNumRank);
+			int protocolNumVers = extractRemoteProtocolNumVers(aRemoteProtocolNum);
+			int protocolNumRank = extractRemoteProtocolNumRank(aRemoteProtocolNum);
+			string protocolNumSrv = buildProtocolNumSrv(protocolNumVers, protocolNumRank);
 			if (traceDebugOn(aTracer))
 			{
-				traceGemoteProtocolNumSrv(aTracer, aRemoteProtocolNum, aProtocolNumVers, aProtocolNumRank, protocolNumSrv);
+				traceGemoteProtocolNumSrv(aTracer, aRemoteProtocolNum, protocolNumVers, protocolNumRank, protocolNumSrv);
 			}
 			return protocolNumSrv;
 		}

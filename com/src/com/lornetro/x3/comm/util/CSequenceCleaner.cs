@@ -130,12 +130,12 @@ namespace com.lornetro.x3.comm.util
 				}
 				else
 				{
-					string aMessage = java.lang.String.format("Can't find the sequence [%s] to set state [%s]", new object[]
+					string message = java.lang.String.format("Can't find the sequence [%s] to set state [%s]", new object[]
 					{
 						aSequence.getName(),
 						aSeqState.name()
 					});
-					this.showError(new java.lang.Exception(aMessage));
+					this.showError(new java.lang.Exception(message));
 				}
 			}
 			else
@@ -175,11 +175,11 @@ namespace com.lornetro.x3.comm.util
 				CSequenceDescriptor cSequenceDescriptor = (CSequenceDescriptor)this.pDescriptors.remove(Integer.valueOf(aSequence.GetHashCode()));
 				if (cSequenceDescriptor == null)
 				{
-					string aMessage = java.lang.String.format("Can't find the sequence [%s] to remove it.", new object[]
+					string message = java.lang.String.format("Can't find the sequence [%s] to remove it.", new object[]
 					{
 						aSequence.getName()
 					});
-					this.showError(new java.lang.Exception(aMessage));
+					this.showError(new java.lang.Exception(message));
 				}
 				else
 				{
@@ -235,20 +235,20 @@ namespace com.lornetro.x3.comm.util
 		{
 			if (this.getContinue())
 			{
-				CSequenceDescriptor aDescriptor = new CSequenceDescriptor(aSequence.getName(), aSeqState);
+				CSequenceDescriptor descriptor = new CSequenceDescriptor(aSequence.getName(), aSeqState);
 				// put() replaces any descriptor already stored under the same hash code; the old
 				// one is then reported as an error.
-				CSequenceDescriptor dState = (CSequenceDescriptor)this.pDescriptors.put(Integer.valueOf(aSequence.GetHashCode()), aDescriptor);
+				CSequenceDescriptor dState = (CSequenceDescriptor)this.pDescriptors.put(Integer.valueOf(aSequence.GetHashCode()), descriptor);
 				// The counter grows for every stored sequence and never drops, so it counts
 				// sequences created, while the map size counts those still tracked.
 				this.addOneSeq();
 				if (dState != null)
 				{
-					string aMessage = java.lang.String.format("Can't find the sequence [%s] to remove it.", new object[]
+					string message = java.lang.String.format("Can't find the sequence [%s] to remove it.", new object[]
 					{
 						aSequence.getName()
 					});
-					this.showError(new java.lang.Exception(aMessage));
+					this.showError(new java.lang.Exception(message));
 				}
 				else
 				{

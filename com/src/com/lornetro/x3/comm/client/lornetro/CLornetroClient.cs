@@ -371,8 +371,8 @@ namespace com.lornetro.x3.comm.client.lornetro
 		public virtual com.lornetro.x3.comm.client.lornetro.CLornetroReply deconnect()
 		{
             // Disconnect uses action id 1075.
-            CLornetroReply aLornetroReply = new CLornetroReply(pTracer, 1075, 1);
-			return deconnect(aLornetroReply);
+            CLornetroReply lornetroReply = new CLornetroReply(pTracer, 1075, 1);
+			return deconnect(lornetroReply);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -521,8 +521,8 @@ namespace com.lornetro.x3.comm.client.lornetro
 		[LineNumberTable(new byte[] {159, 62, 162, 159, 14, 135, 135, 167, 167, 135})]
 		public static string sessionWeightToString(int aWeight)
 		{
-			int aSW = aWeight;
-			switch (aSW)
+			int weight = aWeight;
+			switch (weight)
 			{
 				
 				case 11: 
@@ -619,17 +619,17 @@ namespace com.lornetro.x3.comm.client.lornetro
 		[LineNumberTable(new byte[] {158, 207, 98, 136, 104, 113, 109, 109, 115, 127, 2, 120, 115, 124, 111, 205, 231, 70, 183, 249, 74, 121, 108, 113, 240, 61, 230, 73, 183, 114, 109, 168, 109, 173, 105, 210, 109, 173, 172, 110, 119, 204, 111, 39, 204, 237, 69, 236, 69, 141, 137, 109, 173, 221, 127, 13, 100, 109, 171, 113, 110, 110, 110, 116, 116, 112, 142, 102, 173, 109, 120, 124, 124, 146, 231, 72, 113, 113, 103, 105, 153, 169, 221, 127, 13, 100, 38, 136, 235, 71, 127, 20, 99, 136, 140, 113, 110, 110, 110, 121, 126, 112, 206, 139, 135, 105, 110, 140, 108, 140, 168, 105, 99, 136, 105, 103})]
 		public virtual CLornetroReply connect(CLornetroContext aLornetroContext, evtarix.x3.comm.protocol.client.ILornetroRequest aLornetroRequest)
 		{
-			CLornetroReply aLornetroReply;
+			CLornetroReply lornetroReply;
 			// Stored before anything else, because the segment builders and callbacks read
 			// pLornetroContext.
 			pLornetroContext = aLornetroContext;
-			aLornetroReply = (CLornetroReply) (object) aLornetroRequest.getLornetroReply();
+			lornetroReply = (CLornetroReply) (object) aLornetroRequest.getLornetroReply();
 			com.lornetro.tracecli.CTraceBuffer wTB;
 			if (pTracer.isTraceCallsOn())
 			{
 				wTB = pTracer.popTraceBuffer();
 				wTB.appendMethodName(LIB_METHOD_CONNECT);
-				wTB.appendDescr("OrderId", aLornetroReply.getOrderId());
+				wTB.appendDescr("OrderId", lornetroReply.getOrderId());
 				wTB.appendDescr("Host", new string[] {pLornetroContext.getX3ServerCnxHostname()});
 				wTB.appendDescr("Port", pLornetroContext.getX3ServerPort());
 				wTB.appendDescr("SessionWeight", aLornetroContext.getX3SessionWeight());
@@ -665,7 +665,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 					getConnClient().pushExceptionListner(aLornetroRequest);
 					getConnClient().open();
 					com.lornetro.x3.comm.client.lornetro.CSequenclanteTor sequenclanteTor = new CSequenclanteTor(pTracer, this, getConnClient(), pCommConfig.getTimeOutSequence(), pCommConfig.getTimeOutReply());
-					aLornetroReply = (CLornetroReply) (object) sequenclanteTor.runSequence((CLornetroConfig) (object) pCommConfig, aLornetroContext, aLornetroContext.getX3SessionWeight(), aLornetroReply);
+					lornetroReply = (CLornetroReply) (object) sequenclanteTor.runSequence((CLornetroConfig) (object) pCommConfig, aLornetroContext, aLornetroContext.getX3SessionWeight(), lornetroReply);
 					setServerPID(sequenclanteTor.getPID());
 					// Segment reading stays locked until the handshake sequence is done. Only
 					// after that do the callbacks such as ND_SLF and ND_GFD reach the listeners.
@@ -678,13 +678,13 @@ namespace com.lornetro.x3.comm.client.lornetro
 						getConnClient().removeSegmentListner(aLornetroRequest);
 						getConnClient().removeExceptionListner(aLornetroRequest);
 						// Connected only when the reply is OK and carries no stop messages.
-						setServerConnected((aLornetroReply.isOk() && !aLornetroReply.hasMessagesStop()?1:0) != 0);
+						setServerConnected((lornetroReply.isOk() && !lornetroReply.hasMessagesStop()?1:0) != 0);
 					}
 					else
 					{
-						pTracer.trace(this, "status code=" + aLornetroReply.getStatus());
-						string mess = buildMessCantConnect(aLornetroContext, aLornetroReply.getMessage());
-						aLornetroReply.setStatusNOTOK(59, mess);
+						pTracer.trace(this, "status code=" + lornetroReply.getStatus());
+						string mess = buildMessCantConnect(aLornetroContext, lornetroReply.getMessage());
+						lornetroReply.setStatusNOTOK(59, mess);
 					}
 					if (pTracer.isTraceCallsOn())
 					{
@@ -692,7 +692,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 						wTB2 = pTracer.popTraceBuffer();
 						wTB2.appendMethodName(LIB_METHOD_CONNECT);
 						wTB2.append(LIB_CONNECT);
-						wTB2.appendDescr(LIB_ISOK, aLornetroReply.isOk());
+						wTB2.appendDescr(LIB_ISOK, lornetroReply.isOk());
 						wTB2.appendDescr(LIB_HASCONN, hasConnClient());
 						pTracer.trace(this, 1, wTB2);
 						pTracer.pushTraceBuffer(wTB2);
@@ -718,22 +718,22 @@ namespace com.lornetro.x3.comm.client.lornetro
 						// message becomes the reply status.
 						if (connectExp != null)
 						{
-							aLornetroReply.setStatusNOTOK(59, java.lang.Throwable.instancehelper_getMessage(connectExp));
+							lornetroReply.setStatusNOTOK(59, java.lang.Throwable.instancehelper_getMessage(connectExp));
 						}
 						else
 						{
 							if (hasConnClient())
-								setServerConnected((aLornetroReply.isOk() && !aLornetroReply.hasMessagesStop()?1:0) != 0);
+								setServerConnected((lornetroReply.isOk() && !lornetroReply.hasMessagesStop()?1:0) != 0);
 							else
 							{
-								pTracer.trace(this, "status code=" + aLornetroReply.getStatus());
-								string mess = buildMessCantConnect(aLornetroContext, aLornetroReply.getMessage());
-								aLornetroReply.setStatusNOTOK(59, mess);
+								pTracer.trace(this, "status code=" + lornetroReply.getStatus());
+								string mess = buildMessCantConnect(aLornetroContext, lornetroReply.getMessage());
+								lornetroReply.setStatusNOTOK(59, mess);
 							}
 						}
 					}
 				}
-				return aLornetroReply;
+				return lornetroReply;
 			}
 			catch (com.lornetro.x3.comm.util.CCommException whyException)
 			{
@@ -749,7 +749,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 					pTracer.trace(this, 1, wTB2);
 					pTracer.pushTraceBuffer(wTB2);
 				}
-				aLornetroReply.setStatusNOTOK(59, mess);
+				lornetroReply.setStatusNOTOK(59, mess);
 				// Sets the disconnected state before tearing down, and only touches a connection
 				// that got as far as a socket.
 				setServerNotConnected();
@@ -771,7 +771,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				// thrown again unchanged.
 				if (whyException == null) throw;
 				java.lang.Throwable.instancehelper_printStackTrace(whyException);
-				((com.lornetro.x3.comm.util.CCommReply) aLornetroReply).setStatusNOTOK(whyException);
+				((com.lornetro.x3.comm.util.CCommReply) lornetroReply).setStatusNOTOK(whyException);
 				setServerNotConnected();
                 throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_CONNECT, whyException, java.lang.Throwable.instancehelper_toString(whyException));
 			}
@@ -925,11 +925,11 @@ namespace com.lornetro.x3.comm.client.lornetro
 		[LineNumberTable(new byte[] {158, 150, 66, 137, 188, 3, 98, 136})]
 		public virtual com.lornetro.x3.comm.client.lornetro.CLornetroReply deconnect(CLornetroReply aLornetroReply)
 		{
-			CLornetroRequest aLornetroCliRequest;
+			CLornetroRequest lornetroCliRequest;
 			try
 			{
-				aLornetroCliRequest = new CLornetroRequest(this, aLornetroReply);
-				aLornetroReply = (CLornetroReply) (object) deconnect((evtarix.x3.comm.protocol.client.ILornetroRequest) aLornetroCliRequest);
+				lornetroCliRequest = new CLornetroRequest(this, aLornetroReply);
+				aLornetroReply = (CLornetroReply) (object) deconnect((evtarix.x3.comm.protocol.client.ILornetroRequest) lornetroCliRequest);
 			}
 			catch (System.Exception caught)
 			{
@@ -945,7 +945,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 		public virtual com.lornetro.x3.comm.client.lornetro.CLornetroReply deconnect(evtarix.x3.comm.protocol.client.ILornetroRequest aLornetroRequest, bool deconnectionInThisThread)
 		{
 			int fromThread = (deconnectionInThisThread?1:0);
-			CLornetroReply aLornetroReply = (CLornetroReply) (object) aLornetroRequest.getLornetroReply();
+			CLornetroReply lornetroReply = (CLornetroReply) (object) aLornetroRequest.getLornetroReply();
 			com.lornetro.tracecli.CTraceBuffer wTB;
 			if (pTracer.isTraceCallsOn())
 			{
@@ -980,12 +980,12 @@ namespace com.lornetro.x3.comm.client.lornetro
 						wTB2 = pTracer.popTraceBuffer();
 						wTB2.appendMethodName(LIB_METHOD_DECONNECT);
 						wTB2.append(LIB_DECONNECTED);
-						wTB2.appendDescr(LIB_ISOK, aLornetroReply.isOk());
+						wTB2.appendDescr(LIB_ISOK, lornetroReply.isOk());
 						pTracer.trace(this, 1, wTB2);
 						pTracer.pushTraceBuffer(wTB2);
 					}
 				}
-				CLornetroReply finalResult = aLornetroReply;
+				CLornetroReply finalResult = lornetroReply;
 				ok = true;
 				return finalResult;
 			}
@@ -1094,17 +1094,17 @@ namespace com.lornetro.x3.comm.client.lornetro
 			areply.addProperty(ID_UIACTION, CALLUI_ACTION_SESSION_SETTINGS);
 			while (i < size)
 			{
-				CStructProperty aStruct = (CStructProperty) (object) aListOfProperties.get(i);
+				CStructProperty property = (CStructProperty) (object) aListOfProperties.get(i);
 				if (pTracer.traceLevelFilter(9))
 				{
 					com.lornetro.tracecli.CTraceBuffer wTB2;
 					wTB2 = pTracer.popTraceBuffer();
 					wTB2.appendMethodName(LIB_METHOD_EXEC_SET_ONESESSIONSETTING);
-					wTB2.appendDescr(aStruct.getId(), new string[] {aStruct.getStrValue()});
+					wTB2.appendDescr(property.getId(), new string[] {property.getStrValue()});
 					pTracer.trace(this, 9, wTB2);
 					pTracer.pushTraceBuffer(wTB2);
 				}
-				executeOneSessionSetting(aStruct, areply);
+				executeOneSessionSetting(property, areply);
 				++i;
 			}
 			return areply;
@@ -2000,8 +2000,8 @@ namespace com.lornetro.x3.comm.client.lornetro
             com.lornetro.x3.comm.client.lornetro.CLornetroReply aLornetroReply = new CLornetroReply(pTracer, 1077, 1);
 			try
 			{
-				CLornetroSpgmArgs aAdxSpgmArgs = buildAckCallDatas(aIst, aSpgmElmt);
-				return sendActionCallRemote(aLornetroReply, aAdxSpgmArgs.getActionId(), (java.util.ArrayList) aAdxSpgmArgs);
+				CLornetroSpgmArgs adxSpgmArgs = buildAckCallDatas(aIst, aSpgmElmt);
+				return sendActionCallRemote(aLornetroReply, adxSpgmArgs.getActionId(), (java.util.ArrayList) adxSpgmArgs);
 			}
 			catch (System.Exception caught)
 			{
@@ -2024,8 +2024,8 @@ namespace com.lornetro.x3.comm.client.lornetro
 		[LineNumberTable(new byte[] {159, 65, 98, 98, 135, 110, 40})]
 		public static string getContextPrefix(int aSessionWeight)
 		{
-			int aInternalSessionWeight = com.lornetro.x3.comm.client.lornetro.CSequenclanteTor.sessionWeigthToInternalSessionWeigth(aSessionWeight);
-			return com.lornetro.x3.comm.client.lornetro.CSequenclanteTor.addContextPrefixInSB(new java.lang.StringBuilder(32), aInternalSessionWeight).toString();
+			int internalSessionWeight = com.lornetro.x3.comm.client.lornetro.CSequenclanteTor.sessionWeigthToInternalSessionWeigth(aSessionWeight);
+			return com.lornetro.x3.comm.client.lornetro.CSequenclanteTor.addContextPrefixInSB(new java.lang.StringBuilder(32), internalSessionWeight).toString();
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -2034,11 +2034,11 @@ namespace com.lornetro.x3.comm.client.lornetro
 		[LineNumberTable(new byte[] {159, 23, 162, 104, 153})]
 		public virtual java.util.ArrayList buildActionAckResiDatas(string aAdxId, org.w3c.dom.Element aExeciElemnt)
 		{
-			CLornetroExecIstResult aRemoteResult;
+			CLornetroExecIstResult remoteResult;
 			java.util.ArrayList dataForAck;
 			// The acknowledgement data uses action id 1081.
-			aRemoteResult = new com.lornetro.x3.comm.client.lornetro.CLornetroExecIstResult(pTracer, getLornetroResources(), aAdxId, aExeciElemnt, getRemoteProtocolNum(), 1081);
-			dataForAck = aRemoteResult.getAckResiDatas();
+			remoteResult = new com.lornetro.x3.comm.client.lornetro.CLornetroExecIstResult(pTracer, getLornetroResources(), aAdxId, aExeciElemnt, getRemoteProtocolNum(), 1081);
+			dataForAck = remoteResult.getAckResiDatas();
 			return dataForAck;
 		}
 		
@@ -2173,30 +2173,30 @@ namespace com.lornetro.x3.comm.client.lornetro
 				return false;
 			}
 			int nodeId;
-			CSegmentNode aSegmentNode;
-			aSegmentNode = (CSegmentNode) aSegment;
-			nodeId = aSegmentNode.getNodeId();
+			CSegmentNode segmentNode;
+			segmentNode = (CSegmentNode) aSegment;
+			nodeId = segmentNode.getNodeId();
 			switch (nodeId)
 			{
 				
 				case 1182464: 
 				{
-					return listenNodeND_GFD(aSegmentNode);
+					return listenNodeND_GFD(segmentNode);
 				}
 				
 				case 1182720: 
 				{
-					return listenNodeND_SLF(aSegmentNode);
+					return listenNodeND_SLF(segmentNode);
 				}
 				
 				case 1115392: 
 				{
-					return listenNodeND_INT(aSegmentNode);
+					return listenNodeND_INT(segmentNode);
 				}
 				
 				case 1116672: 
 				{
-					return listenNodeNDSYSTEM(aSegmentNode);
+					return listenNodeNDSYSTEM(segmentNode);
 				}
 				
 				// This node is consumed with no reply.
@@ -2207,12 +2207,12 @@ namespace com.lornetro.x3.comm.client.lornetro
 				
 				case 932864: 
 				{
-					return listenNodeNDACTOBJ(aSegmentNode);
+					return listenNodeNDACTOBJ(segmentNode);
 				}
 				
 				case 922880: 
 				{
-					return listenNodeND_CLT(aSegmentNode);
+					return listenNodeND_CLT(segmentNode);
 				}
 				
 				default: 
@@ -2322,8 +2322,8 @@ namespace com.lornetro.x3.comm.client.lornetro
 		{
 			try
 			{
-				CLornetroSpgmArgs aAdxSpgmArgs = buildAckCallDatas(aIst, aSpgmElmt);
-				return sendActionCallRemote(aLornetroReply, aAdxSpgmArgs.getActionId(), (java.util.ArrayList) aAdxSpgmArgs);
+				CLornetroSpgmArgs adxSpgmArgs = buildAckCallDatas(aIst, aSpgmElmt);
+				return sendActionCallRemote(aLornetroReply, adxSpgmArgs.getActionId(), (java.util.ArrayList) adxSpgmArgs);
 			}
 			catch (System.Exception caught)
 			{
@@ -2349,7 +2349,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 				pTracer.trace(this, 1, wTB);
 				pTracer.pushTraceBuffer(wTB);
 			}
-            CLornetroReply aLornetroReply = new CLornetroReply(pTracer, 1076, 1);
+            CLornetroReply lornetroReply = new CLornetroReply(pTracer, 1076, 1);
 			java.util.ArrayList actionCallParams;
 			actionCallParams = new java.util.ArrayList();
 			actionCallParams.add(new java.lang.Integer(1076));
@@ -2359,7 +2359,7 @@ namespace com.lornetro.x3.comm.client.lornetro
 			actionCallParams.add(com.lornetro.x3.comm.protocol.CStructIst.getLevelZeroStructIst(pTracer));
 			actionCallParams.add(new java.lang.Short((short) aFunctionId));
 			actionCallParams.add(aFunctionParam);
-			return sendAction(aLornetroReply, actionCallParams);
+			return sendAction(lornetroReply, actionCallParams);
 		}
 		
 		[LineNumberTable(new byte[] {156, 254, 66, 104})]

@@ -552,8 +552,8 @@ namespace com.lornetro.x3.comm.client.lornetro
 			int typMess = aSegmentNode.getNodeArgByte(4).getIntValue();
 			string sMess = aSegmentNode.getNodeArgString(5).getStringValue();
 			com.lornetro.x3.comm.protocol.CStructResu valResult = null;
-			ArrayList aResults = null;
-			ArrayList aParams = null;
+			ArrayList results = null;
+			ArrayList paramList = null;
 			// The extend layout comes from the NDRESULT definition (1245440, the id dispatched
 			// here) of the remote protocol. This lets its shape follow the server's protocol
 			// version.
@@ -569,14 +569,14 @@ namespace com.lornetro.x3.comm.client.lornetro
 				}
 				if (nbExtends > 1)
 				{
-					aParams = ((com.lornetro.x3.comm.protocol.CNodeExtendTblParam)extendValue.get(1)).getParamsInList();
+					paramList = ((com.lornetro.x3.comm.protocol.CNodeExtendTblParam)extendValue.get(1)).getParamsInList();
 				}
 				if (nbExtends > 2)
 				{
-					aResults = ((com.lornetro.x3.comm.protocol.CNodeExtendTblResu)extendValue.get(2)).getResusInList();
+					results = ((com.lornetro.x3.comm.protocol.CNodeExtendTblResu)extendValue.get(2)).getResusInList();
 				}
 			}
-			CLornetroSpgmResult spgmResult = new CLornetroSpgmResult(this.pTracer, wResult, wResult2, wMessId, typMess, sMess, valResult, aParams, aResults);
+			CLornetroSpgmResult spgmResult = new CLornetroSpgmResult(this.pTracer, wResult, wResult2, wMessId, typMess, sMess, valResult, paramList, results);
 			if (this.pTracer.traceLevelFilter(9))
 			{
 				CTraceBuffer buff = this.pTracer.popTraceBuffer();

@@ -215,9 +215,9 @@ namespace com.lornetro.x3.comm.client.sadfsq
 				return readReplyC(aBuffer);
 			default:
 			{
-				string aMessage = new StringBuilder().append("wrong NumReply=[").append(pNumReply).append("]")
+				string message = new StringBuilder().append("wrong NumReply=[").append(pNumReply).append("]")
 					.toString();
-				throw new CCommException(CCommException.CANT_READ, aMessage);
+				throw new CCommException(CCommException.CANT_READ, message);
 			}
 			}
 		}

@@ -104,7 +104,7 @@ namespace com.lornetro.x3.comm.client.sadfsq
 		{
 			if (!isNewOrderToSend())
 				return (CSadFsqRequestSEBF) null;
-			int aSizeOfDataInSegment = 0;
+			int sizeOfDataInSegment = 0;
 			// For a file the chunk is read fresh from disk at the current offset, so the data
 			// offset in the segment stays 0; for a buffer the whole array is sent with the written
 			// length as the offset into it.
@@ -114,9 +114,9 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			}
 			else
 			{
-				aSizeOfDataInSegment = pWritedLength;
+				sizeOfDataInSegment = pWritedLength;
 			}
-			return new CSadFsqRequestSEBF(pTracer, (CSequenceSadfsq) this, getNumFile(), pBufferToWrite, aSizeOfDataInSegment, pSizeOfLastWrite);
+			return new CSadFsqRequestSEBF(pTracer, (CSequenceSadfsq) this, getNumFile(), pBufferToWrite, sizeOfDataInSegment, pSizeOfLastWrite);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -74,8 +74,8 @@ public class CDefNodeArgs : ArrayList, IDescriber, ITraceDescriber
 		{
 			for (idx = 0; idx < count; idx++)
 			{
-				CDefNodeArg aITraceDescr = (CDefNodeArg)this.get(idx);
-				aTB.appendDescr(java.lang.String.valueOf(idx), (ITraceDescriber)aITraceDescr);
+				CDefNodeArg traceDescr = (CDefNodeArg)this.get(idx);
+				aTB.appendDescr(java.lang.String.valueOf(idx), (ITraceDescriber)traceDescr);
 			}
 		}
 		catch (System.Exception t)

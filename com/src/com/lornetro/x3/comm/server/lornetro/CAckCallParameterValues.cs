@@ -58,10 +58,10 @@ namespace com.lornetro.x3.comm.server.lornetro
 			{
 				if (((com.lornetro.x3.comm.server.lornetro.CAckCallParameterValue)get(i)).isModified())
 				{
-					int aIndex = i;
+					int index = i;
 					// Only flagged values are added, each tagged with the parameter number and its
 					// own index, so the receiver can place it even when gaps exist.
-					aModifiedParamsTbl.add(new com.lornetro.x3.comm.protocol.CStructParam(pTracer, aNumParam, aIndex, ((com.lornetro.x3.comm.server.lornetro.CAckCallParameterValue)get(i)).getResu(), pRemoteProtocolNum));
+					aModifiedParamsTbl.add(new com.lornetro.x3.comm.protocol.CStructParam(pTracer, aNumParam, index, ((com.lornetro.x3.comm.server.lornetro.CAckCallParameterValue)get(i)).getResu(), pRemoteProtocolNum));
 				}
 			}
 		}

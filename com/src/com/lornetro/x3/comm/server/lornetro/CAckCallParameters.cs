@@ -38,11 +38,11 @@ namespace com.lornetro.x3.comm.server.lornetro
                 return;
             // The borrowed buffer goes back to the tracer after the trace call, so each pop is
             // matched by a push.
-            CTraceBuffer aTracerBuffer = this.pTracer.popTraceBuffer();
-            aTracerBuffer.appendConstructorName();
-            this.addDescrInTB(aTracerBuffer);
-            this.pTracer.trace(this, 9, aTracerBuffer);
-            this.pTracer.pushTraceBuffer(aTracerBuffer);
+            CTraceBuffer traceBuffer = this.pTracer.popTraceBuffer();
+            traceBuffer.appendConstructorName();
+            this.addDescrInTB(traceBuffer);
+            this.pTracer.trace(this, 9, traceBuffer);
+            this.pTracer.pushTraceBuffer(traceBuffer);
         }
 
         [Signature("()Ljava/util/ArrayList<Lcom/lornetro/x3/comm/protocol/CStructParam;>;")]
@@ -158,12 +158,12 @@ namespace com.lornetro.x3.comm.server.lornetro
             // The report is stored whether or not tracing is on; only the trace is skipped.
             if (!this.pTracer.isTraceDebugOn())
                 return;
-            CTraceBuffer aTracerBuffer = this.pTracer.popTraceBuffer();
-            aTracerBuffer.appendMethodName("setAckCallReport");
-            aTracerBuffer.append(" REPORT:");
-            aTracerBuffer.append(aReport);
-            this.pTracer.trace(this, 9, aTracerBuffer);
-            this.pTracer.pushTraceBuffer(aTracerBuffer);
+            CTraceBuffer traceBuffer = this.pTracer.popTraceBuffer();
+            traceBuffer.appendMethodName("setAckCallReport");
+            traceBuffer.append(" REPORT:");
+            traceBuffer.append(aReport);
+            this.pTracer.trace(this, 9, traceBuffer);
+            this.pTracer.pushTraceBuffer(traceBuffer);
         }
 
         // Sizes the description buffer at 64 characters per parameter, so 3 parameters reserve

@@ -21,10 +21,10 @@ namespace com.lornetro.x3.comm.server.lornetro
             // written.
             if (!this.pTracer.traceLevelFilter(9))
                 return;
-            CTraceBuffer aTracerBuffer = this.pTracer.popTraceBuffer();
-            aTracerBuffer.appendConstructorName();
-            this.pTracer.trace(this, 9, aTracerBuffer);
-            this.pTracer.pushTraceBuffer(aTracerBuffer);
+            CTraceBuffer traceBuffer = this.pTracer.popTraceBuffer();
+            traceBuffer.appendConstructorName();
+            this.pTracer.trace(this, 9, traceBuffer);
+            this.pTracer.pushTraceBuffer(traceBuffer);
         }
     }
 }

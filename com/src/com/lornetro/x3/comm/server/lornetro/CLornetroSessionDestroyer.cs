@@ -147,10 +147,10 @@ public class CLornetroSessionDestroyer : Thread
 				Thread.sleep(2L);
 				if (isDeathTooLong())
 				{
-					string aMess = String.format("LornetroConnServer death too long ( %s millisecs).", new object[1] { String.valueOf(getDeathDuration()) });
+					string mess = String.format("LornetroConnServer death too long ( %s millisecs).", new object[1] { String.valueOf(getDeathDuration()) });
 					// Raised only to leave the loop; the catch below traces it and the thread ends
 					// normally.
-					throw new CCommException(CCommException.TIMEOUT, aMess);
+					throw new CCommException(CCommException.TIMEOUT, mess);
 				}
 			}
 		}

@@ -379,21 +379,21 @@ namespace com.lornetro.x3.comm.server.lornetro
 			}
 			// Validation runs in this order so that a short segment fails on its argument and
 			// extend counts before any node is read by index.
-			CSegmentActionExtended aSegmentActionExtended = verifySegment(aSegmentAction);
-			string aTarget = verifytarget(aSegmentActionExtended);
-			int aDebugFlag = getDebugFlagFromAction(aSegmentActionExtended, protocolNum);
-			int[] shortsInArray = verifyExtendDefs(aSegmentActionExtended);
-			CStructResu[] resusInArray = verifyExtendResus(aSegmentActionExtended);
-			CAckCallParameters cAckCallParameters = new CAckCallParameters(pTracer, shortsInArray, resusInArray, aDebugFlag, protocolVersion);
+			CSegmentActionExtended segmentActionExtended = verifySegment(aSegmentAction);
+			string target = verifytarget(segmentActionExtended);
+			int debugFlag = getDebugFlagFromAction(segmentActionExtended, protocolNum);
+			int[] shortsInArray = verifyExtendDefs(segmentActionExtended);
+			CStructResu[] resusInArray = verifyExtendResus(segmentActionExtended);
+			CAckCallParameters cAckCallParameters = new CAckCallParameters(pTracer, shortsInArray, resusInArray, debugFlag, protocolVersion);
 			// Only executeCall is timed here; the total timer was started at the top and is
 			// stopped later by getDebugInfo.
 			timeExec.start();
-			CStructResu aResu = executeCall(aTarget, cAckCallParameters);
+			CStructResu resu = executeCall(target, cAckCallParameters);
 			timeExec.stop();
 			ArrayList modifiedParams = cAckCallParameters.getModifiedParams();
 			// The empty string fills the exception-detail slot because no error occurred;
 			// getDebugInfo stops both timers, so it must run after the call.
-			debugInfo = getDebugInfo(aDebugFlag, "", timeExec, timeTotal, cAckCallParameters.getAckCallReport());
+			debugInfo = getDebugInfo(debugFlag, "", timeExec, timeTotal, cAckCallParameters.getAckCallReport());
 			if (pTracer.isTraceDebugOn())
 			{
 				CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
@@ -410,7 +410,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 			}
 			// The result, the parameters changed by the call and the four debug entries go back in
 			// one response.
-			getLornetroConnServer().writeNDRESULT(aResu, modifiedParams, debugInfo);
+			getLornetroConnServer().writeNDRESULT(resu, modifiedParams, debugInfo);
 			return true;
 		}
 
@@ -426,19 +426,19 @@ namespace com.lornetro.x3.comm.server.lornetro
 			{
 				protocolNum = getLornetroConnServer().getRemoteProtocolNum();
 			}
-			CSegmentActionExtended aSegmentActionExtended = verifySegment(aSegmentAction);
-			string aTarget = verifytarget(aSegmentActionExtended);
-			int aDebugFlag = getDebugFlagFromAction(aSegmentActionExtended, protocolNum);
-			int[] shortsInArray = verifyExtendDefs(aSegmentActionExtended);
-			CStructResu[] resusInArray = verifyExtendResus(aSegmentActionExtended);
-			CAckCallParameters cAckCallParameters = new CAckCallParameters(pTracer, shortsInArray, resusInArray, aDebugFlag, protocolVersion);
+			CSegmentActionExtended segmentActionExtended = verifySegment(aSegmentAction);
+			string target = verifytarget(segmentActionExtended);
+			int debugFlag = getDebugFlagFromAction(segmentActionExtended, protocolNum);
+			int[] shortsInArray = verifyExtendDefs(segmentActionExtended);
+			CStructResu[] resusInArray = verifyExtendResus(segmentActionExtended);
+			CAckCallParameters cAckCallParameters = new CAckCallParameters(pTracer, shortsInArray, resusInArray, debugFlag, protocolVersion);
 			// Only executeCall is timed here; the caller owns aTotalTime and getDebugInfo stops
 			// it.
 			timeExec.start();
-			CStructResu aResu = executeCall(aTarget, cAckCallParameters);
+			CStructResu resu = executeCall(target, cAckCallParameters);
 			timeExec.stop();
 			ArrayList modifiedParams = cAckCallParameters.getModifiedParams();
-			debugInfo = getDebugInfo(aDebugFlag, "", timeExec, aTimeTotal, cAckCallParameters.getAckCallReport());
+			debugInfo = getDebugInfo(debugFlag, "", timeExec, aTimeTotal, cAckCallParameters.getAckCallReport());
 			if (pTracer.isTraceDebugOn())
 			{
 				CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
@@ -453,7 +453,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 				pTracer.trace(this, 9, cTraceBuffer);
 				pTracer.pushTraceBuffer(cTraceBuffer);
 			}
-			getLornetroConnServer().writeNDRESULT(aResu, modifiedParams, debugInfo);
+			getLornetroConnServer().writeNDRESULT(resu, modifiedParams, debugInfo);
 			return true;
 		}
 
@@ -477,7 +477,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 		/// </summary>
 		public override void execOnRunError(System.Exception e, CTraceTimer aTotalTime, CSegmentAction aSegmentAction)
 		{
-			int aDebugFlag = 0;
+			int debugFlag = 0;
 			try
 			{
 				int protocolNum = getLornetroConnServer().getLornetroSession().getProtocolNum();
@@ -485,8 +485,8 @@ namespace com.lornetro.x3.comm.server.lornetro
 				{
 					protocolNum = getLornetroConnServer().getRemoteProtocolNum();
 				}
-				CSegmentActionExtended aSegmentActionExtended = verifySegment(aSegmentAction);
-				aDebugFlag = getDebugFlagFromAction(aSegmentActionExtended, protocolNum);
+				CSegmentActionExtended segmentActionExtended = verifySegment(aSegmentAction);
+				debugFlag = getDebugFlagFromAction(segmentActionExtended, protocolNum);
 			}
 			catch (System.Exception x)
 			{
@@ -511,7 +511,7 @@ namespace com.lornetro.x3.comm.server.lornetro
 			Throwable.instancehelper_printStackTrace(e, s);
 			// The total timer fills both time slots because no separate execution time exists on
 			// this path. The stack trace serves as the trace report.
-			ArrayList debugInfo = getDebugInfo(aDebugFlag, Throwable.instancehelper_getMessage(e), aTotalTime, aTotalTime, stringWriter.toString());
+			ArrayList debugInfo = getDebugInfo(debugFlag, Throwable.instancehelper_getMessage(e), aTotalTime, aTotalTime, stringWriter.toString());
 			pLornetroSession.getLornetroConnServer().writeNDRESULT(e, debugInfo);
 		}
 	}

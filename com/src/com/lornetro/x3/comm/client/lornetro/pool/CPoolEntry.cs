@@ -207,14 +207,14 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 			pTracer.pushTraceBuffer(cTraceBuffer);
 		}
 		logConnect();
-		CLornetroReply aReply = new CLornetroPoolReply(pTracer);
+		CLornetroReply reply = new CLornetroPoolReply(pTracer);
 		try
 		{
 			// Each connection gets its own copy of the pool's context, so the user and language
 			// changes of one slot never reach the others.
 			CPoolEntriesContext context = pPoolEntries.getOneCopyOfContext();
-			aReply = pPoolClient.connect(context, aReply);
-			if (aReply.isOk() && pPoolClient.isServerConnected())
+			reply = pPoolClient.connect(context, reply);
+			if (reply.isOk() && pPoolClient.isServerConnected())
 			{
 				pUserId = context.getX3UserId();
 				pPassword = context.getX3Password();
@@ -230,9 +230,9 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 				}
 				return true;
 			}
-			traceConnectReply(aReply);
-			logCantConnect(aReply);
-			memoReplyMessages(aReply);
+			traceConnectReply(reply);
+			logCantConnect(reply);
+			memoReplyMessages(reply);
 			setUnavailable();
 			return false;
 		}
@@ -246,15 +246,15 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 			{
 				throw;
 			}
-			if (aReply.isOk())
+			if (reply.isOk())
 			{
-				aReply.setStatusNOTOK(e);
+				reply.setStatusNOTOK(e);
 			}
-			traceConnectReply(aReply);
-			logCantConnect(aReply);
+			traceConnectReply(reply);
+			logCantConnect(reply);
 			// Kept so the supervisor can later report why this slot could not connect, through
 			// getMemoReplyMessages.
-			memoReplyMessages(aReply);
+			memoReplyMessages(reply);
 			setUnavailable();
 			return false;
 		}
@@ -269,31 +269,31 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 			return true;
 		}
 		logDeconnect();
-		CLornetroReply aReply = new CLornetroPoolReply(pTracer);
+		CLornetroReply reply = new CLornetroPoolReply(pTracer);
 		try
 		{
-			aReply = pPoolClient.deconnect(aReply);
+			reply = pPoolClient.deconnect(reply);
 		}
 		catch (CCommException e)
 		{
-			aReply.setStatusNOTOK(e);
+			reply.setStatusNOTOK(e);
 		}
 		setUnavailable();
 		// The reply's isOk decides the result; a failed disconnect is logged and traced at level 9
 		// but does not throw.
-		if (!aReply.isOk())
+		if (!reply.isOk())
 		{
-			logCantDeconnect(aReply);
+			logCantDeconnect(reply);
 			if (pTracer.traceLevelFilter(9))
 			{
 				CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
 				cTraceBuffer.appendMethodName(LIB_METHOD_CLOSE);
-				aReply.addDescrInTB(cTraceBuffer);
+				reply.addDescrInTB(cTraceBuffer);
 				pTracer.trace(this, 9, cTraceBuffer);
 				pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 		}
-		return aReply.isOk();
+		return reply.isOk();
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]

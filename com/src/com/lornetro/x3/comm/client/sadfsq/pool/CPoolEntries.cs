@@ -645,11 +645,11 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 
       internal virtual int purgeOnErrorEntries()
       {
-        CPoolEntries.CEntries.CEntriesPurger aIter = new CPoolEntries.CEntries.CEntriesPurger(this, this);
+        CPoolEntries.CEntries.CEntriesPurger iter = new CPoolEntries.CEntries.CEntriesPurger(this, this);
         // The walk must run in reverse. A forward walk would skip the element that slides into the
         // slot of each removed entry.
-        this.traverseValuesReverse((ITraverser) aIter);
-        return aIter.getNbPurgedEntries();
+        this.traverseValuesReverse((ITraverser) iter);
+        return iter.getNbPurgedEntries();
       }
 
       internal virtual int remove(CPoolEntry aPoolEntry)

@@ -534,12 +534,12 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 			pTracer.pushTraceBuffer(cTraceBuffer);
 		}
 		logConnect();
-		CSadfsqPoolReply aReply = CSadfsqPoolReply.newConnectReply(pTracer);
+		CSadfsqPoolReply reply = CSadfsqPoolReply.newConnectReply(pTracer);
 
 		try
 		{
-			aReply = (CSadfsqPoolReply)pSadfsqClient.connect(aReply);
-			if (aReply.isOk())
+			reply = (CSadfsqPoolReply)pSadfsqClient.connect(reply);
+			if (reply.isOk())
 			{
 				setAvailable();
 				if (pTracer.traceLevelFilter(1))
@@ -553,13 +553,13 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 			}
 			else
 			{
-				traceConnectReply(aReply);
-				logCantConnect(aReply);
+				traceConnectReply(reply);
+				logCantConnect(reply);
 				setUnavailable();
 			}
 			// The slot becomes available only on a successful connect; a failed reply marks it
 			// unavailable.
-			return aReply.isOk() ;
+			return reply.isOk() ;
 		}
 		catch (System.Exception t)
 		{
@@ -571,11 +571,11 @@ public class CPoolEntry : CPoolObjectBase, IDescriber, ITraceDescriber {
 			{
 				throw;
 			}
-			traceConnectReply(aReply);
-			logCantConnect(aReply);
+			traceConnectReply(reply);
+			logCantConnect(reply);
 			// Kept so the pool can later report why this slot could not connect, through
 			// getMemoReplyMessages.
-			memoReplyMessages(aReply);
+			memoReplyMessages(reply);
 			pSadfsqClient.deconnect();
 			return false;
 		}

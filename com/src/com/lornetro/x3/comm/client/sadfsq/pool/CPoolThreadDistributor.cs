@@ -84,12 +84,12 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			
 			if (pTracer.traceLevelFilter(9))
 			{
-				CTraceBuffer aTB = pTracer.popTraceBuffer();
-				aTB.appendMethodName(LIB_METHOD_PUSHREQUEST);
-				aTB.appendDescr(LABEL_QUEUE, numRequests);
-				aRequest.addDescrInTB(aTB);
-				pTracer.trace(this, 9, aTB);
-				pTracer.pushTraceBuffer(aTB);
+				CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName(LIB_METHOD_PUSHREQUEST);
+				cTraceBuffer.appendDescr(LABEL_QUEUE, numRequests);
+				aRequest.addDescrInTB(cTraceBuffer);
+				pTracer.trace(this, 9, cTraceBuffer);
+				pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			
 			return numRequests;
@@ -99,10 +99,10 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 		{
 			if (pTracer.traceLevelFilter(9))
 			{
-				CTraceBuffer aTB = pTracer.popTraceBuffer();
-				aTB.appendMethodName(LIB_METHOD_STARTDISTRIB);
-				pTracer.trace(this, 9, aTB);
-				pTracer.pushTraceBuffer(aTB);
+				CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName(LIB_METHOD_STARTDISTRIB);
+				pTracer.trace(this, 9, cTraceBuffer);
+				pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			try
 			{
@@ -143,10 +143,10 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 		{
 			// This runs on every distributor cycle while the request waits, so the distribution
 			// timer is restarted and the cycle count grows once per retry, not once per request.
-			CPoolRequest aRequest = (CPoolRequest) pStack.peek();
-			aRequest.getSadfsqPoolReply().timerStartDistribDuration();
-			aRequest.addOneDistributionCycle();
-			return aRequest;
+			CPoolRequest request = (CPoolRequest) pStack.peek();
+			request.getSadfsqPoolReply().timerStartDistribDuration();
+			request.addOneDistributionCycle();
+			return request;
 		}
 		
 		/// <summary> pops a request from the request queue</summary>
@@ -163,25 +163,25 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			
 			if (pTracer.traceLevelFilter(9))
 			{
-				CTraceBuffer aTB = pTracer.popTraceBuffer();
-				aTB.appendMethodName("launchRequest");
-				aEntryScore.addDescrInTB(aTB);
-				pTracer.trace(this, 9, aTB);
-				pTracer.pushTraceBuffer(aTB);
+				CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("launchRequest");
+				aEntryScore.addDescrInTB(cTraceBuffer);
+				pTracer.trace(this, 9, cTraceBuffer);
+				pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			
-			CPoolEntry aEntry = aEntryScore.getPoolEntry();
+			CPoolEntry entry = aEntryScore.getPoolEntry();
 			//mark the entry as used
-			aEntry.setUsed();
+			entry.setUsed();
 			//sets the entry for sort and future stats
-			aRequest.setEntry(aEntry);
+			aRequest.setEntry(entry);
 			//launch the request in an entry
 			try
 			{
 				// The counter is incremented before the launch, so the first launch gets number 1.
 				// It also counts launches that then throw.
 				pNumLauching++;
-				aEntry.launchRequest(pNumLauching, aRequest);
+				entry.launchRequest(pNumLauching, aRequest);
 			}
 			catch (System.Exception aEx)
 			{
@@ -206,14 +206,14 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			
 			if (pTracer.traceLevelFilter(9))
 			{
-				CTraceBuffer aTB = pTracer.popTraceBuffer();
-				aTB.appendMethodName("replyRequest");
-				aTB.append(' ');
-				aTB.append(errorMsg0);
-				aTB.append(' ');
-				aTB.append(errorMsg1);
-				pTracer.trace(this, 9, aTB);
-				pTracer.pushTraceBuffer(aTB);
+				CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
+				cTraceBuffer.appendMethodName("replyRequest");
+				cTraceBuffer.append(' ');
+				cTraceBuffer.append(errorMsg0);
+				cTraceBuffer.append(' ');
+				cTraceBuffer.append(errorMsg1);
+				pTracer.trace(this, 9, cTraceBuffer);
+				pTracer.pushTraceBuffer(cTraceBuffer);
 			}
 			
 			aRequest.getReply().setStatusNOTOK(errorMsg0 + ' ' + errorMsg1);
@@ -236,11 +236,11 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 		public override void  run()
 		{
 			base.run();
-			CEntryScore aEntryScore1 = null;
+			CEntryScore entryScore1 = null;
 			try
 			{
-				CPoolRequest aRequest1;
-				CPoolRequest aRequest2;
+				CPoolRequest request1;
+				CPoolRequest request2;
 				while (true)
 				{
 					// This is the only normal way out of the loop. Any exception also ends it,
@@ -260,12 +260,12 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 					{
 						//search the best scored entry available
 						//return null if nothing is available
-						aEntryScore1 = pEntriesScorrer.getEntry(peekRequest());
-						if (aEntryScore1 != null)
+						entryScore1 = pEntriesScorrer.getEntry(peekRequest());
+						if (entryScore1 != null)
 						{
-							aRequest1 = popRequest();
-							aRequest1.setPoolEntryIdx(aEntryScore1.getPoolEntryIdx());
-							launchRequest(aEntryScore1, aRequest1);
+							request1 = popRequest();
+							request1.setPoolEntryIdx(entryScore1.getPoolEntryIdx());
+							launchRequest(entryScore1, request1);
 						}
 						else
 						{
@@ -274,11 +274,11 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 							// stays on top and is retried after 100 ms.
 							if (!pPoolEntries.isAvailable())
 							{
-								aRequest2 = popRequest();
+								request2 = popRequest();
 								// An index of -1 marks a request that was never assigned to an
 								// entry.
-								aRequest2.setPoolEntryIdx(- 1);
-								replyRequest(aRequest2);
+								request2.setPoolEntryIdx(- 1);
+								replyRequest(request2);
 							}
 							else
 							{
@@ -297,8 +297,8 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			catch (System.Exception anEx)
 			{
 				pTracer.trace(this, LIB_METHOD_RUN, anEx);
-				System.String aMessage = getPoolResources().getLabel("log.pool.cant.distrib");
-				pLogger.logLine(this, aMessage, anEx);
+				System.String message = getPoolResources().getLabel("log.pool.cant.distrib");
+				pLogger.logLine(this, message, anEx);
 			}
 			
 			traceEndRunning(CStringFacilities.toStringDescr(LIB_NBLAUNCHING, pNumLauching));
@@ -323,15 +323,15 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			public virtual bool doWhenTraverse(System.Object aValue, int aIdx)
 			{
 				CPoolEntry poolEntry = (CPoolEntry) aValue;
-				int aScore = poolEntry.getScore();
-				pScores.Add(new CEntryScore(enclosingInstance, aScore, poolEntry, aIdx));
+				int score = poolEntry.getScore();
+				pScores.Add(new CEntryScore(enclosingInstance, score, poolEntry, aIdx));
 				
 				// The comparison is strict, so when scores tie, the first entry traversed is kept.
 				// The index refers to pScores, not to the pool; the pool index is carried by
 				// CEntryScore.
-				if (aScore > pHigherScore)
+				if (score > pHigherScore)
 				{
-					pHigherScore = aScore;
+					pHigherScore = score;
 					pIdxOfHigherScore = pScores.Count - 1;
 				}
 				return false;
@@ -376,11 +376,11 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 				
 				if (pTracer.traceLevelFilter(9))
 				{
-					CTraceBuffer aTB = pTracer.popTraceBuffer();
-					aTB.appendMethodName("getEntry");
-					addDescrInTB(aTB);
-					pTracer.trace(this, 9, aTB);
-					pTracer.pushTraceBuffer(aTB);
+					CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
+					cTraceBuffer.appendMethodName("getEntry");
+					addDescrInTB(cTraceBuffer);
+					pTracer.trace(this, 9, cTraceBuffer);
+					pTracer.pushTraceBuffer(cTraceBuffer);
 				}
 				
 				// An index above -1 is set only when some entry scored above -1. Entries scoring
@@ -398,9 +398,9 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			public override CTraceBuffer addDescrInTB(CTraceBuffer aTB)
 			{
 				aTB.appendDescr(LIB_IDXHIGHT, pIdxOfHigherScore);
-				int aCount = pScores.Count;
-				aTB.appendDescr(LIB_NBSCORE, aCount);
-				for (int i = 0; i < aCount; i++)
+				int count = pScores.Count;
+				aTB.appendDescr(LIB_NBSCORE, count);
+				for (int i = 0; i < count; i++)
 				{
 					((CEntryScore) pScores[i]).addDescrInTB(aTB);
 				}

@@ -514,8 +514,8 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			{
 				CLDomElement cLDomElement = (CLDomElement)poolEntriesDefs.item(i);
 				string attributeId = cLDomElement.getAttributeId();
-				CPoolEntriesDef aPoolEntriesDef = new CPoolEntriesDef(this, attributeId, cLDomElement);
-				pPoolEntriesMap.putPoolEntries(new CPoolEntries(this, attributeId, aPoolEntriesDef));
+				CPoolEntriesDef poolEntriesDef = new CPoolEntriesDef(this, attributeId, cLDomElement);
+				pPoolEntriesMap.putPoolEntries(new CPoolEntries(this, attributeId, poolEntriesDef));
 			}
 		}
 

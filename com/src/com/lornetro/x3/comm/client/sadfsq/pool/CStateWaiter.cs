@@ -142,12 +142,12 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
 			string id = ((CObject) this.pPoolEntries).getId();
 			// The limit is reported in whole seconds with integer division, e.g. 2500 ms shows as
 			// 2.
-			string aVal = java.lang.String.valueOf(this.pTimeWaitMax / 1000L);
+			string val = java.lang.String.valueOf(this.pTimeWaitMax / 1000L);
 			return this.pPoolEntries.getPoolResources().getMessage("error.pool.action.too.long", new object[]
 			{
 				messStates,
 				id,
-				aVal
+				val
 			});
 		}
 	}
