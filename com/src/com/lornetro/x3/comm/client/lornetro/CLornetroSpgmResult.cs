@@ -569,10 +569,10 @@ namespace com.lornetro.x3.comm.client.lornetro{
 			element.setAttribute("errt", String.valueOf(getErrt()));
 			// Returns null when no debug entry has a value, so no empty debuginfo element is
 			// added.
-			Element element2 = createDebugInfo(aDocument);
-			if (element2 != null)
+			Element debugInfoElmt = createDebugInfo(aDocument);
+			if (debugInfoElmt != null)
 			{
-				element.appendChild(element2);
+				element.appendChild(debugInfoElmt);
 			}
 			element.appendChild(pResu.toDomElement(aDocument));
 			int nbParams = getNbParams();
@@ -777,30 +777,30 @@ namespace com.lornetro.x3.comm.client.lornetro{
 				// A null or empty entry is skipped, so any subset of the four children may appear.
 				if (cStructResu != null && cStructResu.isNotNullResu())
 				{
-					Element element2 = aDocument.createElement("exceptiondetail");
-					element2.appendChild(aDocument.createCDATASection(cStructResu.getCDataValue()));
-					element.appendChild(element2);
+					Element childElmt = aDocument.createElement("exceptiondetail");
+					childElmt.appendChild(aDocument.createCDATASection(cStructResu.getCDataValue()));
+					element.appendChild(childElmt);
 				}
 				cStructResu = (CStructResu)pDebugInfo.get(idx++);
 				if (cStructResu != null && cStructResu.isNotNullResu())
 				{
-					Element element2 = aDocument.createElement("totalduration");
-					element2.appendChild(aDocument.createCDATASection(cStructResu.getCDataValue()));
-					element.appendChild(element2);
+					Element childElmt = aDocument.createElement("totalduration");
+					childElmt.appendChild(aDocument.createCDATASection(cStructResu.getCDataValue()));
+					element.appendChild(childElmt);
 				}
 				cStructResu = (CStructResu)pDebugInfo.get(idx++);
 				if (cStructResu != null && cStructResu.isNotNullResu())
 				{
-					Element element2 = aDocument.createElement("execduration");
-					element2.appendChild(aDocument.createCDATASection(cStructResu.getCDataValue()));
-					element.appendChild(element2);
+					Element childElmt = aDocument.createElement("execduration");
+					childElmt.appendChild(aDocument.createCDATASection(cStructResu.getCDataValue()));
+					element.appendChild(childElmt);
 				}
 				cStructResu = (CStructResu)pDebugInfo.get(idx++);
 				if (cStructResu != null && cStructResu.isNotNullResu())
 				{
-					Element element2 = aDocument.createElement("trace");
-					element2.appendChild(aDocument.createCDATASection(cStructResu.getCDataValue()));
-					element.appendChild(element2);
+					Element childElmt = aDocument.createElement("trace");
+					childElmt.appendChild(aDocument.createCDATASection(cStructResu.getCDataValue()));
+					element.appendChild(childElmt);
 				}
 			}
 			// A debuginfo element with no children is dropped so callers never get an empty one.

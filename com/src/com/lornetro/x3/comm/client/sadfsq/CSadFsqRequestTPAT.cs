@@ -130,16 +130,16 @@ namespace com.lornetro.x3.comm.client.sadfsq
            index = CBytesFacilities.appendBytesInBuffer(buffer, index, fileDescrBuffer);
            if (pTracer.traceLevelFilter(9))
            {
-             CTraceBuffer buffer2 = pTracer.popTraceBuffer();
-             buffer2.appendMethodName(@"buildBuffer140B");
-             buffer2.appendDescr(@"Req[0]:0", 0);
-             buffer2.appendDescr(@"Req[1]+1:Longueur a suivre", bufferLength);
-             buffer2.appendDescr(@"Req[3]:T_PAT", 8);
-             buffer2.appendDescr(@"Req[4]+1:sizeFileDDescr", fileDescrBuffer.Length);
-             buffer2.appendDescr(@"Req[6]+1:nbCharFileDescr", size);
-             buffer2.appendDescr(@"Req[8]+:FileDescr", new String[] {java.lang.String.newhelper(fileDescrBuffer, "UTF-8")});
-             pTracer.trace(this, 9, buffer2);
-             pTracer.pushTraceBuffer(buffer2);
+             CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
+             cTraceBuffer.appendMethodName(@"buildBuffer140B");
+             cTraceBuffer.appendDescr(@"Req[0]:0", 0);
+             cTraceBuffer.appendDescr(@"Req[1]+1:Longueur a suivre", bufferLength);
+             cTraceBuffer.appendDescr(@"Req[3]:T_PAT", 8);
+             cTraceBuffer.appendDescr(@"Req[4]+1:sizeFileDDescr", fileDescrBuffer.Length);
+             cTraceBuffer.appendDescr(@"Req[6]+1:nbCharFileDescr", size);
+             cTraceBuffer.appendDescr(@"Req[8]+:FileDescr", new String[] {java.lang.String.newhelper(fileDescrBuffer, "UTF-8")});
+             pTracer.trace(this, 9, cTraceBuffer);
+             pTracer.pushTraceBuffer(cTraceBuffer);
            }
            return buffer;
          }
@@ -172,14 +172,14 @@ namespace com.lornetro.x3.comm.client.sadfsq
            index = CBytesFacilities.appendBytesInBuffer(buffer, index, java.lang.String.instancehelper_getBytes(str));
            if (pTracer.traceLevelFilter(1))
            {
-             CTraceBuffer buffer2 = pTracer.popTraceBuffer();
-             buffer2.appendMethodName(@"buildBuffer130");
-             buffer2.appendDescr(@"Req[0]:0", 0);
-             buffer2.appendDescr(@"Req[1]:Longueur a suivre", bufferLength);
-             buffer2.appendDescr(@"Req[2]:T_PAT", 8);
-             buffer2.appendDescr(@"Req[3]+:FileDescr", new String[] {str});
-             pTracer.trace(this, 1, buffer2);
-             pTracer.pushTraceBuffer(buffer2);
+             CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
+             cTraceBuffer.appendMethodName(@"buildBuffer130");
+             cTraceBuffer.appendDescr(@"Req[0]:0", 0);
+             cTraceBuffer.appendDescr(@"Req[1]:Longueur a suivre", bufferLength);
+             cTraceBuffer.appendDescr(@"Req[2]:T_PAT", 8);
+             cTraceBuffer.appendDescr(@"Req[3]+:FileDescr", new String[] {str});
+             pTracer.trace(this, 1, cTraceBuffer);
+             pTracer.pushTraceBuffer(cTraceBuffer);
            }
            return buffer;
          }

@@ -204,11 +204,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 
 			if (pTracer.traceLevelFilter(1))
 			{
-				var lTrace1 = pTracer.popTraceBuffer();
-				lTrace1.appendMethodName("sendSadFsqRequest");
-				lTrace1.appendDescr("NewOrderToSend", lNewOrderToSend);
-				pTracer.trace(this, 1, lTrace1);
-				pTracer.pushTraceBuffer(lTrace1);
+				var lTrace = pTracer.popTraceBuffer();
+				lTrace.appendMethodName("sendSadFsqRequest");
+				lTrace.appendDescr("NewOrderToSend", lNewOrderToSend);
+				pTracer.trace(this, 1, lTrace);
+				pTracer.pushTraceBuffer(lTrace);
 			}
 
 			byte[] lBuffer = null;
@@ -226,12 +226,12 @@ namespace com.lornetro.x3.comm.client.sadfsq
 
 			if (pTracer.traceLevelFilter(1))
 			{
-				var lTrace1 = pTracer.popTraceBuffer();
-				lTrace1.appendMethodName("sendSadFsqRequest");
-				lTrace1.appendDescr("BufferLenToSend", lBuffer == null ? -1 : lBuffer.Length);
-				lTrace1.appendDescr("WaitedLength", lTotalSize);
-				pTracer.trace(this, 1, lTrace1);
-				pTracer.pushTraceBuffer(lTrace1);
+				var lTrace = pTracer.popTraceBuffer();
+				lTrace.appendMethodName("sendSadFsqRequest");
+				lTrace.appendDescr("BufferLenToSend", lBuffer == null ? -1 : lBuffer.Length);
+				lTrace.appendDescr("WaitedLength", lTotalSize);
+				pTracer.trace(this, 1, lTrace);
+				pTracer.pushTraceBuffer(lTrace);
 			}
 
 			// The binary read mode and size are set before the write so the reply is read with the
@@ -259,11 +259,11 @@ namespace com.lornetro.x3.comm.client.sadfsq
 			int lStatus = pCurrentSadFsqRequest.readReply(aSegment.getStream());
 			if (pTracer.traceLevelFilter(9))
 			{
-				var lTrace1 = pTracer.popTraceBuffer();
-				lTrace1.appendMethodName("readReplySadFsqRequest");
-				lTrace1.appendDescr("wStatus", new string[] { CSadFsqRequest.statusToString(lStatus) });
-				pTracer.trace(this, 9, lTrace1);
-				pTracer.pushTraceBuffer(lTrace1);
+				var lTrace = pTracer.popTraceBuffer();
+				lTrace.appendMethodName("readReplySadFsqRequest");
+				lTrace.appendDescr("wStatus", new string[] { CSadFsqRequest.statusToString(lStatus) });
+				pTracer.trace(this, 9, lTrace);
+				pTracer.pushTraceBuffer(lTrace);
 			}
 			// Status 4 marks the order as finished with a logical error, which makes calcNextOrder
 			// switch to the GETERR order to fetch the error detail.

@@ -460,17 +460,17 @@ namespace com.lornetro.x3.comm.client.sadfsq.pool
       // The start timeout grows with the pool size, as the number of initial entries times the
       // sequence timeout. For example, 5 entries with a 2000 ms sequence timeout allow 10000 ms.
       // If either factor is zero, the wait gets no time at all.
-      long num1 = (long) initialNbEntries * poolSequenceTimeOut;
+      long timeOut = (long) initialNbEntries * poolSequenceTimeOut;
       // The wait ends on started or stopped, so a start that fails and falls back to stopped also
       // ends it instead of running until the timeout.
-      CStateWaiter cstateWaiter = new CStateWaiter(this, CPoolEntries.WANTED_STATES_START, num1);
+      CStateWaiter cstateWaiter = new CStateWaiter(this, CPoolEntries.WANTED_STATES_START, timeOut);
       cstateWaiter.execWaiting();
       if (this.pTracer.traceLevelFilter(9))
       {
         CTraceBuffer traceBuffer = this.pTracer.popTraceBuffer();
         traceBuffer.appendMethodName("startSynchrone");
         traceBuffer.appendDescr("duration", cstateWaiter.getDuration());
-        traceBuffer.appendDescr("timeOut", num1);
+        traceBuffer.appendDescr("timeOut", timeOut);
         traceBuffer.appendDescr("initialNbEntries", initialNbEntries);
         traceBuffer.appendDescr("SequenceTimeOut", poolSequenceTimeOut);
         this.pTracer.trace(this, 9, traceBuffer);
