@@ -102,9 +102,7 @@ namespace com.lornetro.x3.comm.client.lornetro.pool
 			// otherwise nothing more is queued and the call fails.
 			if (base.getEntry().getICommClient() is CPoolClientSafeV2 && !isSsoXtend())
 			{
-				int @object = -1;
-				string @string = "can't execute the soap request, please use syracuse soap web-service";
-				throw new CCommException(@object, @string);
+				throw new CCommException(-1, "can't execute the soap request, please use syracuse soap web-service");
 			}
 
 			// Calls are appended in order, so a context change placed here runs before the
