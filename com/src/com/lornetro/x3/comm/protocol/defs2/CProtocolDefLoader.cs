@@ -167,9 +167,9 @@ namespace com.lornetro.x3.comm.protocol.defs2
 				// Unlike the node and action loaders, this one passes the default locale
 				// explicitly. The entry "name_node" holds the ';'-separated list of function keys.
 				global::java.util.ResourceBundle bundle = global::java.util.ResourceBundle.getBundle(buildNamePropForDefs(aProtocolDef.getNumProtocolDefs().intValue(), global::com.lornetro.x3.comm.protocol.defs2.CProtocolDefLoader.ENodeKind.DEFUNC), global::java.util.Locale.getDefault(), getCallerID());
-				global::System.String @string = bundle.getString(default_prop);
+				global::System.String propValue = bundle.getString(default_prop);
 				global::com.lornetro.x3.comm.protocol.defs2.CXDefsUnMarshFuncs cXDefsUnMarshFuncs = new global::com.lornetro.x3.comm.protocol.defs2.CXDefsUnMarshFuncs();
-				global::java.util.StringTokenizer stringTokenizer = new global::java.util.StringTokenizer(@string, ";");
+				global::java.util.StringTokenizer stringTokenizer = new global::java.util.StringTokenizer(propValue, ";");
 				while (true)
 				{
 					if (!stringTokenizer.hasMoreTokens())
@@ -226,8 +226,8 @@ namespace com.lornetro.x3.comm.protocol.defs2
 				// protocol definition.
 				global::java.util.ResourceBundle aProp = global::java.util.ResourceBundle.getBundle(buildNamePropForDefs(aProtocolDef.getNumProtocolDefs().intValue(), global::com.lornetro.x3.comm.protocol.defs2.CProtocolDefLoader.ENodeKind.DEFNODE), getCallerID());
 				global::com.lornetro.x3.comm.protocol.defs2.CXDefsNodes cXDefsNodes = new global::com.lornetro.x3.comm.protocol.defs2.CXDefsNodes();
-				global::System.String @string = aProp.getString(default_prop);
-				global::java.util.StringTokenizer stringTokenizer = new global::java.util.StringTokenizer(@string, ";");
+				global::System.String propValue = aProp.getString(default_prop);
+				global::java.util.StringTokenizer stringTokenizer = new global::java.util.StringTokenizer(propValue, ";");
 				// Every token is loaded, and any missing per-key property throws, so one bad entry
 				// makes the whole file fail with code 15.
 				while (stringTokenizer.hasMoreTokens())
@@ -267,8 +267,8 @@ namespace com.lornetro.x3.comm.protocol.defs2
 			try
 			{
 				global::java.util.ResourceBundle aProp = global::java.util.ResourceBundle.getBundle(buildNamePropForDefs(aProtocolDef.getNumProtocolDefs().intValue(), global::com.lornetro.x3.comm.protocol.defs2.CProtocolDefLoader.ENodeKind.DEFACTION), getCallerID());
-				global::System.String @string = aProp.getString(default_prop);
-				global::java.util.StringTokenizer stringTokenizer = new global::java.util.StringTokenizer(@string, ";");
+				global::System.String propValue = aProp.getString(default_prop);
+				global::java.util.StringTokenizer stringTokenizer = new global::java.util.StringTokenizer(propValue, ";");
 				global::com.lornetro.x3.comm.protocol.defs2.CXDefsActions cXDefsActions = new global::com.lornetro.x3.comm.protocol.defs2.CXDefsActions();
 				// Same rules as for nodes: any missing required key for one action fails the whole
 				// file.

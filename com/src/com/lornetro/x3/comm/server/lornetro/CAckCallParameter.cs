@@ -251,14 +251,14 @@ namespace com.lornetro.x3.comm.server.lornetro
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual java.lang.Class getParameterClass()
 		{
-			java.lang.Class @class = x3TypeToJavaClass();
+			java.lang.Class javaClass = x3TypeToJavaClass();
 			// Builds a one-element array only to obtain its array class, so a dimension other than
 			// 1 reports the array type of the element class.
 			if (pDim != 1)
 			{
-				@class = java.lang.Object.instancehelper_getClass(java.lang.reflect.Array.newInstance(@class, 1));
+				javaClass = java.lang.Object.instancehelper_getClass(java.lang.reflect.Array.newInstance(javaClass, 1));
 			}
-			return @class;
+			return javaClass;
 		}
 
 		[LineNumberTable(238)]

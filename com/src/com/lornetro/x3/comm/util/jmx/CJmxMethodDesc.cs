@@ -81,11 +81,11 @@ namespace com.lornetro.x3.comm.util.jmx
 				{
 					break;
 				}
-				Class @class = parameterTypes[idx];
-				this.pListParam.add(@class.isArray() ? @class.getCanonicalName() : @class.getName());
+				Class paramClass = parameterTypes[idx];
+				this.pListParam.add(paramClass.isArray() ? paramClass.getCanonicalName() : paramClass.getName());
 				// Parameter types are recorded by their full binary name, so dependency filtering
 				// looks at the first letter of that full name.
-				this.pClassDesc.addDepend(@class.getName());
+				this.pClassDesc.addDepend(paramClass.getName());
 				idx++;
 			}
 			// For a void method getReturnType is void.class, not null, so it is excluded here
