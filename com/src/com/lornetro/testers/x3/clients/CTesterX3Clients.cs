@@ -5,8 +5,6 @@ using System.Runtime.CompilerServices;
 using IKVM.Attributes;
 using IKVM.Runtime;
 
-using j = java;
-
 namespace com.lornetro.testers.x3.clients
 {
 	public partial class CTesterX3Clients : com.lornetro.util.tester.CConsoleTester, global::com.lornetro.x3.comm.protocol.ISegmentListner, global::com.lornetro.x3.comm.protocol.IListner
@@ -32,7 +30,7 @@ namespace com.lornetro.testers.x3.clients
 		internal int pRequestId;
 
 		[LineNumberTable(new byte[] {157, 191, 130, 173, 105, 178, 103, 105, 159, 2, 142, 255, 11, 70, 227, 60, 130, 211})]
-		internal virtual void displayLornetroPoolGetInfos(j.util.StringTokenizer aST)
+		internal virtual void displayLornetroPoolGetInfos(java.util.StringTokenizer aST)
 		{
 			this.addLine(1, "lornetro poolgetinfos START");
 			// Every pool command needs an existing pool; without one it only prints a message and
@@ -50,7 +48,7 @@ namespace com.lornetro.testers.x3.clients
 					string text = "*";
 					if (aST.hasMoreTokens())
 					{
-						text = new j.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
+						text = new java.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
 					}
 					string s = this.pLornetroPool.admGetPoolInfos(text);
 					this.addLine(1, new com.lornetro.util.xml.CXmlFormater().format(s));
@@ -59,7 +57,7 @@ namespace com.lornetro.testers.x3.clients
 				{
 					// Java exceptions are traced and swallowed so the console keeps running; a
 					// .NET exception that does not map to a Java one is rethrown.
-					j.lang.Exception e = ByteCodeHelper.MapException<j.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+					java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
 					if (e == null)
 					{
 						throw;
@@ -70,7 +68,7 @@ namespace com.lornetro.testers.x3.clients
 		}
 
 		[LineNumberTable(new byte[] { 157, 184, 162, 173, 105, 178, 103, 105, 159, 2, 142, 255, 11, 70, 227, 60, 130, 211 })]
-		internal virtual void displayLornetroPoolGetState(j.util.StringTokenizer aST)
+		internal virtual void displayLornetroPoolGetState(java.util.StringTokenizer aST)
 		{
 			this.addLine(1, "lornetro poolgetstate START");
 			if (this.pLornetroPool == null)
@@ -84,14 +82,14 @@ namespace com.lornetro.testers.x3.clients
 					string text = "*";
 					if (aST.hasMoreTokens())
 					{
-						text = new j.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
+						text = new java.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
 					}
 					string s = this.pLornetroPool.admGetPoolState(text);
 					this.addLine(1, new com.lornetro.util.xml.CXmlFormater().format(s));
 				}
 				catch (System.Exception ex)
 				{
-					j.lang.Exception e = ByteCodeHelper.MapException<j.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+					java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
 					if (e == null)
 					{
 						throw;
@@ -107,7 +105,7 @@ namespace com.lornetro.testers.x3.clients
 		  105, 105, 111, 168, 104, 105, 169, 159, 25, 175, 
 		  147, 107, 205, 150, 6, 200, 255, 34, 73, 227, 
 		  57, 131, 180, 223, 9 })]
-		internal virtual void displayLornetroPoolCall(j.util.StringTokenizer aST)
+		internal virtual void displayLornetroPoolCall(java.util.StringTokenizer aST)
 		{
 			this.addLine(1, "lornetro poolcall START");
 			if (this.pLornetroPool == null)
@@ -126,7 +124,7 @@ namespace com.lornetro.testers.x3.clients
 					}
 					// The pool entry name is the fixed prefix plus the first token, "1" by
 					// default, so an argument of 4 gives "EXPLOIT04".
-					text = new j.lang.StringBuilder().append(text).append(text2).toString();
+					text = new java.lang.StringBuilder().append(text).append(text2).toString();
 					string text3 = "QLFWSADD";
 					if (aST.hasMoreTokens())
 					{
@@ -136,7 +134,7 @@ namespace com.lornetro.testers.x3.clients
 					// "QLFWSADD.xml"; a name already holding a dot keeps its own extension.
 					if (text3.IndexOf('.') < 0)
 					{
-						text3 = new j.lang.StringBuilder().append(text3).append(".xml").toString();
+						text3 = new java.lang.StringBuilder().append(text3).append(".xml").toString();
 					}
 					string text4 = "*";
 					if (aST.hasMoreTokens())
@@ -161,7 +159,7 @@ namespace com.lornetro.testers.x3.clients
 					{
 						text6 = aST.nextToken();
 					}
-					this.addLine(new j.lang.StringBuilder().append("PoolCall=[").append(text).append(',').append(text3)
+					this.addLine(new java.lang.StringBuilder().append("PoolCall=[").append(text).append(',').append(text3)
 						.append("]")
 						.toString());
 					// The file is read from the subprogram calls directory and parsed into call
@@ -172,11 +170,11 @@ namespace com.lornetro.testers.x3.clients
 					// The request id is drawn only here, right before the send, so an argument or
 					// file error earlier in this block never consumes an id.
 					com.lornetro.x3.comm.client.lornetro.pool.CLornetroPoolReply result = this.pLornetroPool.sendActionCallRemote(this.getRequestId(), text, text3, text4, text5, text6, cTesterSpgmCall.getSrvCallRemoteFuncArgs());
-					this.addLine(1, new j.lang.StringBuilder().append("Resultat:").append(result.toStringDescr()).toString());
+					this.addLine(1, new java.lang.StringBuilder().append("Resultat:").append(result.toStringDescr()).toString());
 				}
 				catch (System.Exception ex)
 				{
-					j.lang.Exception e = ByteCodeHelper.MapException<j.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+					java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
 					if (e == null)
 					{
 						throw;
@@ -184,13 +182,13 @@ namespace com.lornetro.testers.x3.clients
 					this.pTracer.trace(this, ".displayLornetroPoolCall", e);
 					// Unlike the admin commands, the failure message is also shown on the console,
 					// not only traced.
-					this.addLine(1, new j.lang.StringBuilder().append("Exception:").append(e.getMessage()).toString());
+					this.addLine(1, new java.lang.StringBuilder().append("Exception:").append(e.getMessage()).toString());
 				}
 			}
 		}
 
 		[LineNumberTable(new byte[] { 157, 162, 130, 173, 105, 178, 103, 105, 159, 2, 142, 255, 11, 70, 227, 60, 130, 211 })]
-		internal virtual void displayLornetroPoolStop(j.util.StringTokenizer aST)
+		internal virtual void displayLornetroPoolStop(java.util.StringTokenizer aST)
 		{
 			this.addLine(1, "lornetro poolstop START");
 			if (this.pLornetroPool == null)
@@ -204,14 +202,14 @@ namespace com.lornetro.testers.x3.clients
 					string text = "*";
 					if (aST.hasMoreTokens())
 					{
-						text = new j.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
+						text = new java.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
 					}
 					string s = this.pLornetroPool.admStopPoolEntries(text);
 					this.addLine(1, new com.lornetro.util.xml.CXmlFormater().format(s));
 				}
 				catch (System.Exception ex)
 				{
-					j.lang.Exception e = ByteCodeHelper.MapException<j.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+					java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
 					if (e == null)
 					{
 						throw;
@@ -222,7 +220,7 @@ namespace com.lornetro.testers.x3.clients
 		}
 
 		[LineNumberTable(new byte[] { 157, 169, 98, 173, 105, 178, 103, 105, 159, 2, 142, 255, 11, 70, 227, 60, 130, 211 })]
-		internal virtual void displayLornetroPoolStart(j.util.StringTokenizer aST)
+		internal virtual void displayLornetroPoolStart(java.util.StringTokenizer aST)
 		{
 			this.addLine(1, "lornetro poolstart START");
 			if (this.pLornetroPool == null)
@@ -236,14 +234,14 @@ namespace com.lornetro.testers.x3.clients
 					string text = "*";
 					if (aST.hasMoreTokens())
 					{
-						text = new j.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
+						text = new java.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
 					}
 					string s = this.pLornetroPool.admStartPoolEntries(text);
 					this.addLine(1, new com.lornetro.util.xml.CXmlFormater().format(s));
 				}
 				catch (System.Exception ex)
 				{
-					j.lang.Exception e = ByteCodeHelper.MapException<j.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+					java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
 					if (e == null)
 					{
 						throw;
@@ -254,7 +252,7 @@ namespace com.lornetro.testers.x3.clients
 		}
 
 		[LineNumberTable(new byte[] { 157, 176, 66, 173, 105, 178, 103, 105, 159, 2, 142, 255, 11, 70, 227, 60, 130, 211 })]
-		internal virtual void displayLornetroPoolLock(j.util.StringTokenizer aST)
+		internal virtual void displayLornetroPoolLock(java.util.StringTokenizer aST)
 		{
 			this.addLine(1, "lornetro poollock STOP");
 			if (this.pLornetroPool == null)
@@ -268,14 +266,14 @@ namespace com.lornetro.testers.x3.clients
 					string text = "*";
 					if (aST.hasMoreTokens())
 					{
-						text = new j.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
+						text = new java.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
 					}
 					string s = this.pLornetroPool.admLockPoolEntries(text);
 					this.addLine(1, new com.lornetro.util.xml.CXmlFormater().format(s));
 				}
 				catch (System.Exception ex)
 				{
-					j.lang.Exception e = ByteCodeHelper.MapException<j.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+					java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
 					if (e == null)
 					{
 						throw;
@@ -286,7 +284,7 @@ namespace com.lornetro.testers.x3.clients
 		}
 
 		[LineNumberTable(new byte[] { 157, 155, 162, 173, 105, 178, 103, 105, 159, 2, 142, 255, 11, 70, 227, 60, 130, 211 })]
-		internal virtual void displayLornetroPoolUnlock(j.util.StringTokenizer aST)
+		internal virtual void displayLornetroPoolUnlock(java.util.StringTokenizer aST)
 		{
 			this.addLine(1, "lornetro poolunlock START");
 			if (this.pLornetroPool == null)
@@ -300,14 +298,14 @@ namespace com.lornetro.testers.x3.clients
 					string text = "*";
 					if (aST.hasMoreTokens())
 					{
-						text = new j.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
+						text = new java.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
 					}
 					string s = this.pLornetroPool.admUnlockPoolEntries(text);
 					this.addLine(1, new com.lornetro.util.xml.CXmlFormater().format(s));
 				}
 				catch (System.Exception ex)
 				{
-					j.lang.Exception e = ByteCodeHelper.MapException<j.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+					java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
 					if (e == null)
 					{
 						throw;
@@ -321,7 +319,7 @@ namespace com.lornetro.testers.x3.clients
 		{ 158, 24, 98, 108, 109, 142, 108, 141, 103, 137, 
 		  103, 109, 159, 33, 111 })]
 		[Throws(new string[] { "java.lang.Exception" })]
-		internal virtual void displayLornetroDumpNodes(j.util.StringTokenizer aST)
+		internal virtual void displayLornetroDumpNodes(java.util.StringTokenizer aST)
 		{
 			this.addLine("lornetro dump START");
 			// The current trace level is saved so it can be restored after the dump runs at level
@@ -336,7 +334,7 @@ namespace com.lornetro.testers.x3.clients
 			text = cXmlFormater.format(text);
 			string path = "D:\\temp\\dump_nodes_defs.xml";
 			com.lornetro.util.CFileFacilities.putFileData(path, text, "UTF-8");
-			this.addLine(new j.lang.StringBuilder().append("Defs dumped in file=[").append(path).append("] nbChar=[")
+			this.addLine(new java.lang.StringBuilder().append("Defs dumped in file=[").append(path).append("] nbChar=[")
 				.append(text.Length)
 				.append("]")
 				.toString());
@@ -347,7 +345,7 @@ namespace com.lornetro.testers.x3.clients
 
 		[LineNumberTable(new byte[] { 158, 60, 66, 141, 103, 105, 142, 108, 252, 69, 143, 136 })]
 		[Throws(new string[] { "java.lang.Exception" })]
-		internal virtual com.lornetro.x3.comm.client.lornetro.CLornetroReply displayLornetroCallXml(j.util.StringTokenizer aST)
+		internal virtual com.lornetro.x3.comm.client.lornetro.CLornetroReply displayLornetroCallXml(java.util.StringTokenizer aST)
 		{
 			this.addLine(1, "lornetro call xml");
 			string text = "MONITEUR";
@@ -357,7 +355,7 @@ namespace com.lornetro.testers.x3.clients
 			}
 			if (text.IndexOf('.') < 0)
 			{
-				text = new j.lang.StringBuilder().append(text).append(".xml").toString();
+				text = new java.lang.StringBuilder().append(text).append(".xml").toString();
 			}
 			// The definition is read from the call definitions folder and its root element is sent
 			// as is; the default definition is "MONITEUR.xml".
@@ -370,7 +368,7 @@ namespace com.lornetro.testers.x3.clients
 		{ 158, 80, 66, 105, 103, 115, 174, 103, 105, 142, 
 		  108, 188, 110, 136, 146, 149 })]
 		[Throws(new string[] { "java.lang.Exception" })]
-		internal virtual com.lornetro.x3.comm.client.lornetro.CLornetroReply displayLornetroCallArray(j.util.StringTokenizer aST)
+		internal virtual com.lornetro.x3.comm.client.lornetro.CLornetroReply displayLornetroCallArray(java.util.StringTokenizer aST)
 		{
 			// The configuration document is loaded lazily on first use and then kept for later
 			// calls.
@@ -387,7 +385,7 @@ namespace com.lornetro.testers.x3.clients
 			}
 			if (text2.IndexOf('.') < 0)
 			{
-				text2 = new j.lang.StringBuilder().append(text2).append(".xml").toString();
+				text2 = new java.lang.StringBuilder().append(text2).append(".xml").toString();
 			}
 			// The raw file text is echoed before parsing so a malformed definition can be seen
 			// even when parsing then fails.
@@ -403,24 +401,24 @@ namespace com.lornetro.testers.x3.clients
 		{ 158, 54, 66, 135, 141, 199, 174, 110, 174, 110, 
 		  174, 238, 72, 199, 239, 69, 238, 69, 238, 71, 
 		  103, 109, 105, 233, 71 })]
-		internal virtual com.lornetro.x3.comm.client.lornetro.CLornetroReply displayLornetroCalTest0(j.util.StringTokenizer aST)
+		internal virtual com.lornetro.x3.comm.client.lornetro.CLornetroReply displayLornetroCalTest0(java.util.StringTokenizer aST)
 		{
 			string funcName = "ZZWS:TEST0";
 			this.addLine(1, "Appel du sous programme : ZZWS:TEST0");
 			// Six integer ones form the first argument list and 10, 2, 0 the second; the remote
 			// call receives the function name followed by both lists, in that order.
-			j.util.ArrayList arrayList = new j.util.ArrayList();
-			arrayList.add(new j.lang.Integer(1));
-			arrayList.add(new j.lang.Integer(1));
-			arrayList.add(new j.lang.Integer(1));
-			arrayList.add(new j.lang.Integer(1));
-			arrayList.add(new j.lang.Integer(1));
-			arrayList.add(new j.lang.Integer(1));
-			j.util.ArrayList arrayList2 = new j.util.ArrayList();
-			arrayList2.add(new j.lang.Integer(10));
-			arrayList2.add(new j.lang.Integer(2));
-			arrayList2.add(new j.lang.Integer(0));
-			j.util.ArrayList arrayList3 = new j.util.ArrayList();
+			java.util.ArrayList arrayList = new java.util.ArrayList();
+			arrayList.add(new java.lang.Integer(1));
+			arrayList.add(new java.lang.Integer(1));
+			arrayList.add(new java.lang.Integer(1));
+			arrayList.add(new java.lang.Integer(1));
+			arrayList.add(new java.lang.Integer(1));
+			arrayList.add(new java.lang.Integer(1));
+			java.util.ArrayList arrayList2 = new java.util.ArrayList();
+			arrayList2.add(new java.lang.Integer(10));
+			arrayList2.add(new java.lang.Integer(2));
+			arrayList2.add(new java.lang.Integer(0));
+			java.util.ArrayList arrayList3 = new java.util.ArrayList();
 			arrayList3.add(funcName);
 			arrayList3.add(arrayList);
 			arrayList3.add(arrayList2);
@@ -434,18 +432,18 @@ namespace com.lornetro.testers.x3.clients
 			// Only an argument whose first character is a digit is taken as an index into the
 			// listing of call definition files; anything else, including null or empty, is passed
 			// back untouched as a file name.
-			if (aString == null || aString.Length == 0 || !j.lang.Character.isDigit(aString[0]))
+			if (aString == null || aString.Length == 0 || !java.lang.Character.isDigit(aString[0]))
 			{
 				return aString;
 			}
 			// The whole argument must parse as an integer, so "3a" throws here instead of falling
 			// back to a name; the index is zero-based and must be below the count of listed files.
-			int num = j.lang.Integer.parseInt(aString);
-			this.addLineDescr("Def index", j.lang.String.valueOf(num));
-			j.util.ArrayList xmlFilesInConfigFolder = this.getXmlFilesInConfigFolder(this.getCallDefsFolder());
+			int num = java.lang.Integer.parseInt(aString);
+			this.addLineDescr("Def index", java.lang.String.valueOf(num));
+			java.util.ArrayList xmlFilesInConfigFolder = this.getXmlFilesInConfigFolder(this.getCallDefsFolder());
 			// The file list order sets which index maps to which file, so the numbers shown by
 			// displayConfigs must be read from the same folder listing to match.
-			return ((j.io.File)xmlFilesInConfigFolder.get(num)).getName();
+			return ((java.io.File)xmlFilesInConfigFolder.get(num)).getName();
 		}
 
 		[LineNumberTable(4122)]
@@ -469,14 +467,14 @@ namespace com.lornetro.testers.x3.clients
 		{
 			// Same rule as buildLornetroCallXmlId, but the index selects from the configuration
 			// folder instead of the call definitions folder.
-			if (aString == null || aString.Length == 0 || !j.lang.Character.isDigit(aString[0]))
+			if (aString == null || aString.Length == 0 || !java.lang.Character.isDigit(aString[0]))
 			{
 				return aString;
 			}
-			int num = j.lang.Integer.parseInt(j.lang.String.valueOf(aString));
-			this.addLineDescr("Def index", j.lang.String.valueOf(num));
-			j.util.ArrayList xmlFilesInConfigFolder = this.getXmlFilesInConfigFolder(FOLDER_CONF_ADO);
-			return ((j.io.File)xmlFilesInConfigFolder.get(num)).getName();
+			int num = java.lang.Integer.parseInt(java.lang.String.valueOf(aString));
+			this.addLineDescr("Def index", java.lang.String.valueOf(num));
+			java.util.ArrayList xmlFilesInConfigFolder = this.getXmlFilesInConfigFolder(FOLDER_CONF_ADO);
+			return ((java.io.File)xmlFilesInConfigFolder.get(num)).getName();
 		}
 
 		[LineNumberTable(new byte[] 
@@ -496,11 +494,11 @@ namespace com.lornetro.testers.x3.clients
 		{ 157, 65, 66, 141, 104, 131, 101, 110, 127, 23, 
 		  135 })]
 		[Throws(new string[] { "java.lang.Exception" })]
-		private void displayConfigs(j.util.StringTokenizer aST)
+		private void displayConfigs(java.util.StringTokenizer aST)
 		{
 			// Lists the configuration files with the zero-based index that buildLornetroConfXmlId
 			// accepts in place of a name.
-			j.util.ArrayList xmlFilesInConfigFolder = this.getXmlFilesInConfigFolder(FOLDER_CONF_ADO);
+			java.util.ArrayList xmlFilesInConfigFolder = this.getXmlFilesInConfigFolder(FOLDER_CONF_ADO);
 			int num = xmlFilesInConfigFolder.size();
 			int num2 = 0;
 			while (true)
@@ -509,8 +507,8 @@ namespace com.lornetro.testers.x3.clients
 				{
 					break;
 				}
-				j.io.File file = (j.io.File)xmlFilesInConfigFolder.get(num2);
-				this.addLine(new j.lang.StringBuilder().append("Conf ").append(num2).append(" : ")
+				java.io.File file = (java.io.File)xmlFilesInConfigFolder.get(num2);
+				this.addLine(new java.lang.StringBuilder().append("Conf ").append(num2).append(" : ")
 					.append(file.getName())
 					.toString());
 				num2++;
@@ -529,7 +527,7 @@ namespace com.lornetro.testers.x3.clients
 			com.lornetro.x3.comm.client.lornetro.CLornetroReply cLornetroReply = new com.lornetro.x3.comm.client.lornetro.CLornetroReply(this.pTracer, 1075, 1);
 			if (this.pLornetroClient == null)
 			{
-				cLornetroReply.setStatusNOTOK(new j.lang.Exception("no connection opened"));
+				cLornetroReply.setStatusNOTOK(new java.lang.Exception("no connection opened"));
 			}
 			else
 			{
@@ -542,7 +540,7 @@ namespace com.lornetro.testers.x3.clients
 				}
 				catch (System.Exception ex)
 				{
-					j.lang.Exception e = ByteCodeHelper.MapException<j.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+					java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
 					if (e == null)
 					{
 						throw;
@@ -580,7 +578,7 @@ namespace com.lornetro.testers.x3.clients
 			// Pre-increment: the first id handed out is one above the field's starting value, and
 			// every call yields a new one.
 			this.pRequestId++;
-			return j.lang.String.valueOf(this.pRequestId);
+			return java.lang.String.valueOf(this.pRequestId);
 		}
 
 		[LineNumberTable(4095)]
@@ -606,7 +604,7 @@ namespace com.lornetro.testers.x3.clients
 			}
 			try
 			{
-				int num = j.lang.Integer.parseInt(aCmdeArg);
+				int num = java.lang.Integer.parseInt(aCmdeArg);
 				int num2 = num;
 				// Only 2 and 3 pick alternative folders; any other number, such as 1 or 0, falls
 				// back to "sgmcalls".
@@ -622,7 +620,7 @@ namespace com.lornetro.testers.x3.clients
 			}
 			catch (System.Exception ex)
 			{
-				j.lang.Exception e = ByteCodeHelper.MapException<j.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
 				if (e != null)
 				{
 					return aCmdeArg;
@@ -639,7 +637,7 @@ namespace com.lornetro.testers.x3.clients
 
 		[LineNumberTable(new byte[] { 157, 136, 162, 109, 106 })]
 		[Throws(new string[] { "java.lang.Exception" })]
-		private void displayAdxWhatConfigs(j.util.StringTokenizer aST)
+		private void displayAdxWhatConfigs(java.util.StringTokenizer aST)
 		{
 			this.addLine(1, "adxwhat confs START");
 			// Shares its output with displayConfigs, adding only a start line.
