@@ -4,8 +4,8 @@ using Console = System.Console;
 using Environment = System.Environment;
 using IKVM.Attributes;
 using IKVM.Runtime;
-using NoInlining = System.Runtime.CompilerServices.MethodImplAttribute;
-using Runtime = System.Runtime.CompilerServices;
+using MethodImplAttribute = System.Runtime.CompilerServices.MethodImplAttribute;
+using SpecialNameAttribute = System.Runtime.CompilerServices.SpecialNameAttribute;
 using StringBuilder = java.lang.StringBuilder;
 
 
@@ -68,17 +68,17 @@ namespace com.lornetro.testers.x3.clients
 		[Modifiers(Modifiers.Static | Modifiers.Final)]
 		internal static string[] BUFFER_NDCOPMENU_TAB;
 
-		[NoInlining, Runtime.SpecialName]
+		[MethodImpl, SpecialName]
 		public static void z()
 		{
 		}
 
-		[LineNumberTable(3), NoInlining]
+		[LineNumberTable(3), MethodImpl]
 		public CTestNDCOPMENU()
 		{
 		}
 
-		[LineNumberTable(new byte[]{159, 124, 66, 108, 104, 99, 133, 111, 135}), NoInlining]
+		[LineNumberTable(new byte[]{159, 124, 66, 108, 104, 99, 133, 111, 135}), MethodImpl]
 		internal static string buildBufferNDCOPMENU()
 		{
 		  // The 1024 capacity is only a starting size; the joined text is 1776 characters, so the

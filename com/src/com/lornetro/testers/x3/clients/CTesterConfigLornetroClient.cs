@@ -14,8 +14,7 @@ using Environment = System.Environment;
 using IKVM.Attributes;
 using IKVM.Runtime;
 using ITracer = com.lornetro.tracecli.ITracer;
-using NoInlining = System.Runtime.CompilerServices.MethodImplAttribute;
-using Runtime = System.Runtime.CompilerServices;
+using MethodImplAttribute = System.Runtime.CompilerServices.MethodImplAttribute;
 using Throwable = java.lang.Throwable;
 
 
@@ -43,7 +42,7 @@ namespace com.lornetro.testers.x3.clients
 		/// Throws if the path matches no node, because getTextValue is called on the lookup result
 		/// without a check.
 		/// </summary>
-		[LineNumberTable(new byte[]{159, 68, 130, 143, 109, 109, 119, 111, 173}), NoInlining]
+		[LineNumberTable(new byte[]{159, 68, 130, 143, 109, 109, 119, 111, 173}), MethodImpl]
 		[Throws(new string[]{"java.lang.Exception"})]
 		private string getConfigParam(string aPath)
 		{
@@ -63,7 +62,7 @@ namespace com.lornetro.testers.x3.clients
 		/// Any failure, whether a missing node or an unreadable value, returns aDefaultValue
 		/// instead of throwing.
 		/// </summary>
-		[LineNumberTable(new byte[]{159, 87, 161, 67, 158, 130}), NoInlining]
+		[LineNumberTable(new byte[]{159, 87, 161, 67, 158, 130}), MethodImpl]
 		[Throws(new string[]{"java.lang.Exception"})]
 		private bool getConfigBoolParam(string aPath, bool aDefaultValue)
 		{
@@ -83,7 +82,7 @@ namespace com.lornetro.testers.x3.clients
 		/// <summary>
 		/// A missing node or text that Integer.parseInt rejects returns aDefaultValue.
 		/// </summary>
-		[LineNumberTable(new byte[]{159, 91, 66, 158, 130}), NoInlining]
+		[LineNumberTable(new byte[]{159, 91, 66, 158, 130}), MethodImpl]
 		[Throws(new string[]{"java.lang.Exception"})]
 		private int getConfigIntParam(string aPath, int aDefaultValue)
 		{
@@ -98,7 +97,7 @@ namespace com.lornetro.testers.x3.clients
 		  return aDefaultValue;
 		}
 
-		[LineNumberTable(264), NoInlining]
+		[LineNumberTable(264), MethodImpl]
 		[Throws(new string[]{"java.lang.Exception"})]
 		private string getConfigParamOptional(string aPath)
 		{
@@ -109,7 +108,7 @@ namespace com.lornetro.testers.x3.clients
 		/// Only a non-empty protocol number from the file overrides the config; otherwise the
 		/// config keeps its own value.
 		/// </summary>
-		[LineNumberTable(new byte[]{159, 109, 66, 108, 104, 111, 109, 109, 119, 111, 141, 138}), NoInlining]
+		[LineNumberTable(new byte[]{159, 109, 66, 108, 104, 111, 109, 109, 119, 111, 141, 138}), MethodImpl]
 		[Throws(new string[]{"java.lang.Exception"})]
 		private void setSpecificProtocolNum(CCommConfig aCommConfig)
 		{
@@ -128,7 +127,7 @@ namespace com.lornetro.testers.x3.clients
 		  }
 		}
 
-		[LineNumberTable(105), NoInlining]
+		[LineNumberTable(105), MethodImpl]
 		private bool hasConfigProtocolNum()
 		{
 		  return pConfigProtocolNum != null && pConfigProtocolNum.Length > 0;
@@ -146,14 +145,14 @@ namespace com.lornetro.testers.x3.clients
 		  return pSecure;
 		}
 
-		[LineNumberTable(239), NoInlining]
+		[LineNumberTable(239), MethodImpl]
 		[Throws(new string[]{"java.lang.Exception"})]
 		private int getConfigIntParam(string aPath)
 		{
 		  return java.lang.Integer.parseInt(getConfigParam(aPath));
 		}
 
-		[LineNumberTable(252), NoInlining]
+		[LineNumberTable(252), MethodImpl]
 		[Throws(new string[]{"java.lang.Exception"})]
 		private bool getConfigBoolParam(string aPath)
 		{
@@ -164,7 +163,7 @@ namespace com.lornetro.testers.x3.clients
 		/// A read failure is traced and aDefault is returned; this trace runs whatever the trace
 		/// level is.
 		/// </summary>
-		[LineNumberTable(new byte[]{159, 73, 130, 158, 130, 109, 109, 127, 1, 111, 109}), NoInlining]
+		[LineNumberTable(new byte[]{159, 73, 130, 158, 130, 109, 109, 127, 1, 111, 109}), MethodImpl]
 		[Throws(new string[]{"java.lang.Exception"})]
 		private string getConfigParamOptional(string aPath, string aDefault)
 		{
@@ -189,7 +188,7 @@ namespace com.lornetro.testers.x3.clients
 		/// Required settings are read in order, and the first missing one makes the constructor
 		/// throw.
 		/// </summary>
-		[LineNumberTable(new byte[]{159, 125, 98, 233, 41, 169, 168, 232, 82, 104, 104, 140, 119, 151, 115, 119, 119, 119, 119, 119, 119, 145, 116, 142, 114}), NoInlining]
+		[LineNumberTable(new byte[]{159, 125, 98, 233, 41, 169, 168, 232, 82, 104, 104, 140, 119, 151, 115, 119, 119, 119, 119, 119, 119, 145, 116, 142, 114}), MethodImpl]
 		[Throws(new string[]{"java.lang.Exception"})]
 		public CTesterConfigLornetroClient(ITracer aTracer, CLDomDocument aXmlDocument)
 		{
@@ -226,7 +225,7 @@ namespace com.lornetro.testers.x3.clients
 		/// The protocol number is applied after the French defaults so that a configured value
 		/// replaces theirs.
 		/// </summary>
-		[LineNumberTable(new byte[]{159, 114, 162, 173, 135, 136}), NoInlining]
+		[LineNumberTable(new byte[]{159, 114, 162, 173, 135, 136}), MethodImpl]
 		[Throws(new string[]{"java.lang.Exception"})]
 		internal virtual CLornetroConfig getLornetroConfig()
 		{
@@ -240,7 +239,7 @@ namespace com.lornetro.testers.x3.clients
 		/// The protocol number is set before setStandardTimeOuts and the host settings, so those
 		/// later calls run on top of it.
 		/// </summary>
-		[LineNumberTable(new byte[]{159, 105, 162, 210, 200, 135, 114, 178, 137, 201, 114, 178}), NoInlining]
+		[LineNumberTable(new byte[]{159, 105, 162, 210, 200, 135, 114, 178, 137, 201, 114, 178}), MethodImpl]
 		[Throws(new string[]{"java.lang.Exception"})]
 		internal virtual CSadfsqConfig getSadfsqConfig()
 		{

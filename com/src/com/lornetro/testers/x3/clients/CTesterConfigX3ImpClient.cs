@@ -7,8 +7,7 @@ using Environment = System.Environment;
 using IKVM.Attributes;
 using IKVM.Runtime;
 using ITracer = com.lornetro.tracecli.ITracer;
-using NoInlining = System.Runtime.CompilerServices.MethodImplAttribute;
-using Runtime = System.Runtime.CompilerServices;
+using MethodImplAttribute = System.Runtime.CompilerServices.MethodImplAttribute;
 
 using CX3ImpContext = com.lornetro.x3.comm.client.printsrv.CX3ImpContext;
 
@@ -25,7 +24,7 @@ namespace com.lornetro.testers.x3.clients
 
 	  internal CLDomDocument pXmlDocument;
 
-	  [LineNumberTable(new byte[]{159, 127, 130, 143, 109, 109, 119, 111, 173}), NoInlining]
+	  [LineNumberTable(new byte[]{159, 127, 130, 143, 109, 109, 119, 111, 173}), MethodImpl]
 	  [Throws(new string[]{"java.lang.Exception"})]
 	  private string getConfigParam(string aPath)
 	  {
@@ -45,7 +44,7 @@ namespace com.lornetro.testers.x3.clients
 	  /// <summary>
 	  /// All seven settings are required; the first missing one aborts construction.
 	  /// </summary>
-	  [LineNumberTable(new byte[]{159, 132, 98, 105, 104, 104, 140, 119, 119, 119, 119, 119, 119, 121}), NoInlining]
+	  [LineNumberTable(new byte[]{159, 132, 98, 105, 104, 104, 140, 119, 119, 119, 119, 119, 119, 121}), MethodImpl]
 	  [Throws(new string[]{"java.lang.Exception"})]
 	  public CTesterConfigX3ImpClient(ITracer aTracer, CLDomDocument aXmlDocument)
 	  {

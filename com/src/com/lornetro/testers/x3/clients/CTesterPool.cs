@@ -13,8 +13,7 @@ using IKVM.Attributes;
 using IKVM.Runtime;
 using ITracer = com.lornetro.tracecli.ITracer;
 using Iterator = java.util.Iterator;
-using NoInlining = System.Runtime.CompilerServices.MethodImplAttribute;
-using Runtime = System.Runtime.CompilerServices;
+using MethodImplAttribute = System.Runtime.CompilerServices.MethodImplAttribute;
 
 
 namespace com.lornetro.testers.x3.clients
@@ -39,7 +38,7 @@ namespace com.lornetro.testers.x3.clients
 	  /// <summary>
 	  /// Entries get indexes 0 to pNbEntry-1; a zero or negative count creates no entries.
 	  /// </summary>
-	  [LineNumberTable(new byte[]{159, 113, 98, 99, 138, 127, 7, 135}), NoInlining]
+	  [LineNumberTable(new byte[]{159, 113, 98, 99, 138, 127, 7, 135}), MethodImpl]
 	  private void initConnexions(CTraceCli aTraceCli)
 	  {
 		for (int i = 0; i < pNbEntry; i++)
@@ -48,7 +47,7 @@ namespace com.lornetro.testers.x3.clients
 		}
 	  }
 
-	  [LineNumberTable(new byte[]{159, 132, 98, 233, 53, 140, 232, 74, 168, 255, 5, 69, 227, 61, 130, 168, 143, 173, 143, 110, 105, 116, 116, 112, 206, 141, 119, 151, 145, 116, 119, 119, 119, 151, 119, 183, 143, 110, 105, 116, 112, 206, 104}), NoInlining]
+	  [LineNumberTable(new byte[]{159, 132, 98, 233, 53, 140, 232, 74, 168, 255, 5, 69, 227, 61, 130, 168, 143, 173, 143, 110, 105, 116, 116, 112, 206, 141, 119, 151, 145, 116, 119, 119, 119, 151, 119, 183, 143, 110, 105, 116, 112, 206, 104}), MethodImpl]
 	  [Throws(new string[]{"java.lang.Exception"})]
 	  internal CTesterPool(ITracer aTracer, string aNbEntry, CTraceCli aTraceCli, CLDomDocument aConfigDocument)
 	  {
@@ -108,7 +107,7 @@ namespace com.lornetro.testers.x3.clients
 	  /// Disposes every entry; the list itself is not cleared, so the entries stay in it
 	  /// afterwards.
 	  /// </summary>
-	  [LineNumberTable(new byte[]{159, 117, 130, 141, 99, 133, 115, 103, 135}), NoInlining]
+	  [LineNumberTable(new byte[]{159, 117, 130, 141, 99, 133, 115, 103, 135}), MethodImpl]
 	  public virtual void dispose()
 	  {
 		int n = pConnexions.size();

@@ -9,8 +9,8 @@ using com.lornetro.x3.comm.protocol;
 using javax.script;
 using StringBuilder = java.lang.StringBuilder;
 using StringTokenizer = java.util.StringTokenizer;
-using jutArrayList = java.util.ArrayList;
-using jlClass = java.lang.Class;
+using ArrayList = java.util.ArrayList;
+using Class = java.lang.Class;
 
 namespace com.lornetro.testers.x3.clients
 {
@@ -177,8 +177,8 @@ namespace com.lornetro.testers.x3.clients
             // Converts the script's result back to the class of the value already sitting in the
             // slot, so the slot must hold a non-null value beforehand; a null element throws when
             // its class is read.
-            jlClass jlClass = ((object[])aArg)[paramPoste].getClass();
-            ((object[])aArg)[paramPoste] = aParam.getResu().getJavaValue(jlClass);
+            Class argClass = ((object[])aArg)[paramPoste].getClass();
+            ((object[])aArg)[paramPoste] = aParam.getResu().getJavaValue(argClass);
         }
 
         [global::IKVM.Attributes.LineNumberTable(4047)]
@@ -231,7 +231,7 @@ namespace com.lornetro.testers.x3.clients
 	  })]
         [global::IKVM.Attributes.Signature("(Ljava/lang/String;Ljava/lang/String;)Ljava/util/ArrayList<Ljava/io/Fil" +
             "e;>;")]
-        private jutArrayList getXmlFilesInConfigFolder(
+        private ArrayList getXmlFilesInConfigFolder(
           string aSubFolder,
           string aFileFilter)
         {
@@ -430,7 +430,7 @@ namespace com.lornetro.testers.x3.clients
                 engine.put("pTracer", this.pTracer);
                 engine.put("pTester", this);
                 Invocable invocable = (Invocable)engine;
-                jutArrayList argList = new jutArrayList();
+                ArrayList argList = new ArrayList();
                 // Every token after the script name goes to exec as a string argument, in the
                 // order typed.
                 while (aST.hasMoreTokens())
