@@ -124,9 +124,9 @@ namespace com.lornetro.testers.util {
             // gives 65, index 25 gives 90 and index 26 wraps back to 65.
             int code = 65;
             int value = aIdx;
-            int num = 26;
-            int num2 = value % num;
-            return (byte)new java.lang.Integer(code + num2).byteValue();
+            int letterCount = 26;
+            int letterOffset = value % letterCount;
+            return (byte)new java.lang.Integer(code + letterOffset).byteValue();
         }
 
         [LineNumberTable(new byte[] { 159, 32, 97, 68, 99, 101, 101, 135 })]
@@ -142,9 +142,9 @@ namespace com.lornetro.testers.util {
         private void addLineDuration(long aNanoStart) {
             // Elapsed nanoseconds are divided by 1,000,000 to give milliseconds. BigDecimal keeps
             // the fraction, so 2,500,000 ns prints as 2.5 ms.
-            var num = new java.math.BigDecimal(java.lang.System.nanoTime() - aNanoStart);
-            num = num.divide(new java.math.BigDecimal(1000000));
-            this.addLineFormated(" Duration=[%,f]millisecs", new object[] { num });
+            var duration = new java.math.BigDecimal(java.lang.System.nanoTime() - aNanoStart);
+            duration = duration.divide(new java.math.BigDecimal(1000000));
+            this.addLineFormated(" Duration=[%,f]millisecs", new object[] { duration });
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -248,50 +248,50 @@ namespace com.lornetro.testers.util {
         })]
         private void languesdump(java.util.Locale[] aLocales) {
             int width = 10;
-            int num = 124;
-            int num2 = 43;
-            int num3 = aLocales.Length;
+            int separatorChar = 124;
+            int crossChar = 43;
+            int localeCount = aLocales.Length;
             var sb = new java.lang.StringBuilder();
-            sb.append(new java.lang.StringBuilder().append((char)num2).append("--").append((char)num2).append("---").append((char)num2).append("-----").append((char)num2).append((char)num2).toString());
-            for (int i = 0; i < num3; i++)
+            sb.append(new java.lang.StringBuilder().append((char)crossChar).append("--").append((char)crossChar).append("---").append((char)crossChar).append("-----").append((char)crossChar).append((char)crossChar).toString());
+            for (int i = 0; i < localeCount; i++)
             {
                 // The border repeats once per locale column so it lines up with the cells below.
-                sb.append(com.lornetro.util.CStringFacilities.buildStringFromChar('-', width)).append((char)num2);
+                sb.append(com.lornetro.util.CStringFacilities.buildStringFromChar('-', width)).append((char)crossChar);
             }
             this.addLine(sb.toString());
             sb = new java.lang.StringBuilder();
-            sb.append(new java.lang.StringBuilder().append((char)num).append("  ").append((char)num).append("   ").append((char)num).append("     ").append((char)num).append((char)num).toString());
-            for (int j = 0; j < num3; j++)
+            sb.append(new java.lang.StringBuilder().append((char)separatorChar).append("  ").append((char)separatorChar).append("   ").append((char)separatorChar).append("     ").append((char)separatorChar).append((char)separatorChar).toString());
+            for (int j = 0; j < localeCount; j++)
             {
-                sb.append(com.lornetro.util.CStringFacilities.alignStringToLeft(aLocales[j].toString(), width)).append((char)num);
+                sb.append(com.lornetro.util.CStringFacilities.alignStringToLeft(aLocales[j].toString(), width)).append((char)separatorChar);
             }
             this.addLine(sb.toString());
             sb = new java.lang.StringBuilder();
-            sb.append(new java.lang.StringBuilder().append((char)num2).append("--").append((char)num2).append("---").append((char)num2).append("-----").append((char)num2).append((char)num2).toString());
-            for (int k = 0; k < num3; k++)
+            sb.append(new java.lang.StringBuilder().append((char)crossChar).append("--").append((char)crossChar).append("---").append((char)crossChar).append("-----").append((char)crossChar).append((char)crossChar).toString());
+            for (int k = 0; k < localeCount; k++)
             {
-                sb.append(com.lornetro.util.CStringFacilities.buildStringFromChar('-', width)).append((char)num2);
+                sb.append(com.lornetro.util.CStringFacilities.buildStringFromChar('-', width)).append((char)crossChar);
             }
             this.addLine(sb.toString());
             int[] langsIdxs = com.lornetro.util.CResources.getLangsIdxs();
             string[] langsIds = com.lornetro.util.CResources.getLangsIds();
-            int num4 = langsIds.Length;
-            for (int l = 0; l < num4; l++)
+            int langCount = langsIds.Length;
+            for (int l = 0; l < langCount; l++)
             {
                 sb = new java.lang.StringBuilder();
-                sb.append((char)num);
+                sb.append((char)separatorChar);
                 // The index is padded to two digits to fit the two-character first column.
                 sb.append(com.lornetro.util.CStringFacilities.padNumString(langsIdxs[l], 2));
-                sb.append((char)num);
+                sb.append((char)separatorChar);
                 sb.append(langsIds[l]);
-                sb.append((char)num);
+                sb.append((char)separatorChar);
                 sb.append(com.lornetro.util.CResources.getLocaleFromLangId(langsIds[l]));
-                sb.append((char)num);
-                sb.append((char)num);
-                for (int m = 0; m < num3; m++)
+                sb.append((char)separatorChar);
+                sb.append((char)separatorChar);
+                for (int m = 0; m < localeCount; m++)
                 {
                     sb.append(com.lornetro.util.CStringFacilities.alignStringToLeft(com.lornetro.util.CResources.getLangLib(langsIds[l], aLocales[m]), width));
-                    sb.append((char)num);
+                    sb.append((char)separatorChar);
                 }
                 this.addLine(sb.toString());
             }
@@ -310,25 +310,25 @@ namespace com.lornetro.testers.util {
             // This default is always overwritten below; a parse failure throws rather than falling
             // back to it.
             int result = 100000;
-            int num = 1;
+            int multiplier = 1;
             // Everything from the first 'm' onwards is dropped, so any text after the unit letter
             // is ignored.
-            int num2 = java.lang.String.instancehelper_indexOf(aFileSize, 109);
-            if (num2 > -1) {
-                aFileSize = java.lang.String.instancehelper_substring(aFileSize, 0, num2);
-                num = 1000000;
+            int unitPos = java.lang.String.instancehelper_indexOf(aFileSize, 109);
+            if (unitPos > -1) {
+                aFileSize = java.lang.String.instancehelper_substring(aFileSize, 0, unitPos);
+                multiplier = 1000000;
             }
             // The 'k' check runs after the 'm' check on the already cut text; if both letters are
             // present, the one found here wins the multiplier.
-            num2 = java.lang.String.instancehelper_indexOf(aFileSize, 107);
-            if (num2 > -1) {
-                aFileSize = java.lang.String.instancehelper_substring(aFileSize, 0, num2);
-                num = 1000;
+            unitPos = java.lang.String.instancehelper_indexOf(aFileSize, 107);
+            if (unitPos > -1) {
+                aFileSize = java.lang.String.instancehelper_substring(aFileSize, 0, unitPos);
+                multiplier = 1000;
             }
             // Non-numeric input makes parseInt throw, which displayLog reports as END KO. A large
             // count times the multiplier can overflow int without any error.
-            int num3 = java.lang.Integer.parseInt(aFileSize);
-            result = num3 * num;
+            int count = java.lang.Integer.parseInt(aFileSize);
+            result = count * multiplier;
             return result;
         }
 
@@ -387,25 +387,25 @@ namespace com.lornetro.testers.util {
             // counts them from 0.
             for (int i = 0; matcher.find(); i++)
             {
-                int num = matcher.start();
-                int num2 = matcher.end();
+                int matchStart = matcher.start();
+                int matchEnd = matcher.end();
                 this.addLineFormated(" - matching[%d] Start=[%d] End=[%d] => [%s]", new object[]{
                     new java.lang.Integer(i),
-                    new java.lang.Integer(num),
-                    new java.lang.Integer(num2),
-                    java.lang.String.instancehelper_substring(aText, num, num2)
+                    new java.lang.Integer(matchStart),
+                    new java.lang.Integer(matchEnd),
+                    java.lang.String.instancehelper_substring(aText, matchStart, matchEnd)
                 });
-                int num3 = matcher.toMatchResult().groupCount();
-                this.addLineFormated(" - nbGroup[%d]", new object[] { new java.lang.Integer(num3) });
+                int groupCount = matcher.toMatchResult().groupCount();
+                this.addLineFormated(" - nbGroup[%d]", new object[] { new java.lang.Integer(groupCount) });
                 // Raised by one so the loop also prints group 0, the full match, as well as the
                 // groupCount capturing groups.
-                num3++;
-                for (int j = 0; j < num3; j++)
+                groupCount++;
+                for (int j = 0; j < groupCount; j++)
                 {
-                    string text = matcher.toMatchResult().group(j);
+                    string groupText = matcher.toMatchResult().group(j);
                     this.addLineFormated("  . group[%d] => [%s]", new object[]{
                         new java.lang.Integer(j),
-                        text
+                        groupText
                     });
                 }
             }
@@ -450,9 +450,9 @@ namespace com.lornetro.testers.util {
                 sb.append("<R I=\"Choix transaction;16;84\" O=\"1\" W=\"_SELBOX\" function=\"\" num_screen_to_show=\"-3\" window_model=\"5\" window_nco=\"84\" window_nli=\"16\" window_stamp=\"\" window_type=\"1\" ></R>\n");
                 sb.append("<ENDR exec_duration=\"131.01937443609023\" ></ENDR>\n");
                 sb.append("</RP>");
-                string aText = sb.toString();
+                string multiLineReply = sb.toString();
                 addLineSep();
-                addLine(aText);
+                addLine(multiLineReply);
                 sb = new java.lang.StringBuilder();
                 // Patterns are packed one per line and split on the newline below, so no pattern
                 // may itself contain a raw newline; "\\s" in the last one is the regex escape, not
@@ -466,29 +466,29 @@ namespace com.lornetro.testers.util {
                 // (?m) turns on multiline mode; the \s between the two .* parts is what lets the
                 // match cross from the r line to the A1 line, since . does not match a newline.
                 sb.append("(?m)<r I=\"([0-9]*)\".*\\s.*<A1>([A-Z]*)([ ]+)(.*)</A1>");
-                string text = sb.toString();
-                var stringTokenizer = new java.util.StringTokenizer(text, "\n");
-                while (stringTokenizer.hasMoreTokens())
+                string multiLinePatterns = sb.toString();
+                var multiLineTokenizer = new java.util.StringTokenizer(multiLinePatterns, "\n");
+                while (multiLineTokenizer.hasMoreTokens())
                 {
-                    this.displayRegMatches(aText, stringTokenizer.nextToken());
+                    this.displayRegMatches(multiLineReply, multiLineTokenizer.nextToken());
                 }
-                const string text2 = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><RP A=\"2,1077,3,1,\" C=\"B,AH,A\" ID=\"3\" server_duration=\"597.1758526315789\"><D I=\"_SELBOX\" X=\"B\"><dsAHA llType=\"1\"><r I=\"1\"><A1>RAP     Saisie rapide</A1></r><r I=\"2\"><A1>STD     Tout saisi</A1></r></dsAHA></D><gui I=\"_SELBOX\" X=\"B\"><scr I=\"_SCRNLEFT\" X=\"AH\"><ds I=\"dsAHA\"><r I=\"0\"><A1 t=\"\"/></r><r I=\"1\" s=\"19\"/></ds></scr></gui><R I=\"Choix transaction;16;84\" O=\"1\" W=\"_SELBOX\" function=\"\" num_screen_to_show=\"-3\" window_model=\"5\" window_nco=\"84\" window_nli=\"16\" window_stamp=\"\" window_type=\"1\"/><ENDR exec_duration=\"599.4826676691729\"/></RP>";
+                const string singleLineReply = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><RP A=\"2,1077,3,1,\" C=\"B,AH,A\" ID=\"3\" server_duration=\"597.1758526315789\"><D I=\"_SELBOX\" X=\"B\"><dsAHA llType=\"1\"><r I=\"1\"><A1>RAP     Saisie rapide</A1></r><r I=\"2\"><A1>STD     Tout saisi</A1></r></dsAHA></D><gui I=\"_SELBOX\" X=\"B\"><scr I=\"_SCRNLEFT\" X=\"AH\"><ds I=\"dsAHA\"><r I=\"0\"><A1 t=\"\"/></r><r I=\"1\" s=\"19\"/></ds></scr></gui><R I=\"Choix transaction;16;84\" O=\"1\" W=\"_SELBOX\" function=\"\" num_screen_to_show=\"-3\" window_model=\"5\" window_nco=\"84\" window_nli=\"16\" window_stamp=\"\" window_type=\"1\"/><ENDR exec_duration=\"599.4826676691729\"/></RP>";
                 addLineSep();
-                addLine(text2);
+                addLine(singleLineReply);
                 sb = new java.lang.StringBuilder();
                 sb.append("<r I=\"([0-9]*)\"[ ]*>");
                 sb.append('\n');
-                // [ \w] limits the captured text to spaces and word characters, so on the
+                // [ \w] limits the captured multiLinePatterns to spaces and word characters, so on the
                 // single-line reply the match stops at the closing tag rather than running
                 // greedily to the last one on the line.
                 sb.append("<A1>([A-Z]*)([ ]+)([ \\w]*)</A1>");
                 sb.append('\n');
                 sb.append("<r I=\"([0-9]*)\"[ ]*><A1>([A-Z]*)[ ]+([ \\w]*)</A1></r>");
-                string text3 = sb.toString();
-                var stringTokenizer2 = new java.util.StringTokenizer(text3, "\n");
-                while (stringTokenizer2.hasMoreTokens())
+                string singleLinePatterns = sb.toString();
+                var singleLineTokenizer = new java.util.StringTokenizer(singleLinePatterns, "\n");
+                while (singleLineTokenizer.hasMoreTokens())
                 {
-                    this.displayRegMatches(text2, stringTokenizer2.nextToken());
+                    this.displayRegMatches(singleLineReply, singleLineTokenizer.nextToken());
                 }
                 addLineSep();
             }
@@ -550,16 +550,16 @@ namespace com.lornetro.testers.util {
         private void displayLogFind(string aCommandLine, java.util.StringTokenizer aST) {
             addLine("START findlog");
             try {
-                string text = "WARNING";
+                string level = "WARNING";
                 if (aST.hasMoreTokens()) {
-                    text = aST.nextToken();
+                    level = aST.nextToken();
                 }
-                this.addLineDescr("Level", text);
-                int num = CTesterUtil.MAXRESULT;
+                this.addLineDescr("Level", level);
+                int maxResult = CTesterUtil.MAXRESULT;
                 if (aST.hasMoreTokens()) {
-                    num = java.lang.Integer.parseInt(aST.nextToken());
+                    maxResult = java.lang.Integer.parseInt(aST.nextToken());
                 }
-                this.addLineDescr("MaxResult", num);
+                this.addLineDescr("MaxResult", maxResult);
                 this.addLineDescr("LoggerName", CTesterUtil.LOG_BASIC_NAME);
                 this.addLineDescr("FilePathPattern", CTesterUtil.LOG_BASIC_PATTERN);
                 this.addLineDescr("FileCount", LOG_BASIC_COUNT);
@@ -567,7 +567,7 @@ namespace com.lornetro.testers.util {
                 // or the search finds no files.
                 com.lornetro.util.logging.IActivityRequester iActivityRequester = com.lornetro.util.logging.CActivityRequesterBasic.newRequester(getTracer(), CTesterUtil.LOG_BASIC_NAME, CTesterUtil.LOG_BASIC_PATTERN, LOG_BASIC_COUNT);
                 addLine(iActivityRequester.toStringDescr());
-                com.lornetro.util.logging.CActivityRequestReply logLevelRecords = iActivityRequester.getLogLevelRecords(text, num);
+                com.lornetro.util.logging.CActivityRequestReply logLevelRecords = iActivityRequester.getLogLevelRecords(level, maxResult);
                 addLine(logLevelRecords.toStringDescr());
                 // Records are listed only when the reply is ok; the reply description is printed
                 // either way.
@@ -602,53 +602,53 @@ namespace com.lornetro.testers.util {
         private void displayLog(string aCommandLine, java.util.StringTokenizer aST) {
             addLine("START log");
             try {
-                int num = 1000;
+                int nbLogs = 1000;
                 if (aST.hasMoreTokens()) {
-                    num = java.lang.Integer.parseInt(aST.nextToken());
+                    nbLogs = java.lang.Integer.parseInt(aST.nextToken());
                 }
-                addLine("NbLog=[" + num + "]");
+                addLine("NbLog=[" + nbLogs + "]");
                 // The default size "1m" becomes a limit of 1,000,000 bytes per file through
                 // sizeToLimit.
-                string text = "1m";
+                string fileSize = "1m";
                 if (aST.hasMoreTokens()) {
-                    text = aST.nextToken();
+                    fileSize = aST.nextToken();
                 }
-                addLine("FileSize=[" + text + "]");
-                int num2 = sizeToLimit(text);
-                addLine("FileLimit=[" + num2 + "]");
-                int num3 = LOG_BASIC_COUNT;
+                addLine("FileSize=[" + fileSize + "]");
+                int fileLimit = sizeToLimit(fileSize);
+                addLine("FileLimit=[" + fileLimit + "]");
+                int fileCount = LOG_BASIC_COUNT;
                 if (aST.hasMoreTokens()) {
-                    num3 = java.lang.Integer.parseInt(aST.nextToken());
+                    fileCount = java.lang.Integer.parseInt(aST.nextToken());
                 }
-                addLine("FileCount=[" + num3 + "]");
-                string text2 = java.lang.Object.instancehelper_getClass(this).getSimpleName() + "_XML";
-                addLineDescr("LoggerName", text2);
-                string text3 = "FILES/test/CTesterUtil_log_%g.xml";
-                addLine("FilePathPattern=[" + text3 + "]");
+                addLine("FileCount=[" + fileCount + "]");
+                string xmlLoggerName = java.lang.Object.instancehelper_getClass(this).getSimpleName() + "_XML";
+                addLineDescr("LoggerName", xmlLoggerName);
+                string xmlPathPattern = "FILES/test/CTesterUtil_log_%g.xml";
+                addLine("FilePathPattern=[" + xmlPathPattern + "]");
                 // Each logger is closed before the next is opened, so only one set of files is
                 // open at a time.
-                com.lornetro.util.logging.IActivityLogger iActivityLogger = com.lornetro.util.logging.CActivityLoggerXml.newLogger(text2, text3, com.lornetro.util.logging.IActivityLogger.ALL, num2, num3);
-                addLine(iActivityLogger.toStringDescr());
-                useLogger(iActivityLogger, num);
-                iActivityLogger.close();
-                string text4 = java.lang.Object.instancehelper_getClass(this).getSimpleName() + "_STD";
-                addLineDescr("LoggerName", text4);
-                string text5 = "FILES/test/CTesterUtil_log_%g.log";
-                addLine("FilePathPattern=[" + text5 + "]");
-                com.lornetro.util.logging.IActivityLogger iActivityLogger2 = com.lornetro.util.logging.CActivityLoggerStd.newLogger(text4, text5, com.lornetro.util.logging.IActivityLogger.ALL, num2, num3);
-                addLine(iActivityLogger2.toStringDescr());
-                useLogger(iActivityLogger2, num);
-                iActivityLogger2.close();
-                string text6 = java.lang.Object.instancehelper_getClass(this).getSimpleName() + "_BASIC";
-                addLineDescr("LoggerName", text6);
+                com.lornetro.util.logging.IActivityLogger xmlLogger = com.lornetro.util.logging.CActivityLoggerXml.newLogger(xmlLoggerName, xmlPathPattern, com.lornetro.util.logging.IActivityLogger.ALL, fileLimit, fileCount);
+                addLine(xmlLogger.toStringDescr());
+                useLogger(xmlLogger, nbLogs);
+                xmlLogger.close();
+                string stdLoggerName = java.lang.Object.instancehelper_getClass(this).getSimpleName() + "_STD";
+                addLineDescr("LoggerName", stdLoggerName);
+                string stdPathPattern = "FILES/test/CTesterUtil_log_%g.log";
+                addLine("FilePathPattern=[" + stdPathPattern + "]");
+                com.lornetro.util.logging.IActivityLogger stdLogger = com.lornetro.util.logging.CActivityLoggerStd.newLogger(stdLoggerName, stdPathPattern, com.lornetro.util.logging.IActivityLogger.ALL, fileLimit, fileCount);
+                addLine(stdLogger.toStringDescr());
+                useLogger(stdLogger, nbLogs);
+                stdLogger.close();
+                string basicLoggerName = java.lang.Object.instancehelper_getClass(this).getSimpleName() + "_BASIC";
+                addLineDescr("LoggerName", basicLoggerName);
                 // The basic logger reuses the shared pattern and name so that findlog can read
                 // back what is written here.
-                string text7 = CTesterUtil.LOG_BASIC_PATTERN;
-                addLine("FilePathPattern=[" + text7 + "]");
-                com.lornetro.util.logging.IActivityLogger iActivityLogger3 = com.lornetro.util.logging.CActivityLoggerBasic.newLogger(text6, text7, com.lornetro.util.logging.IActivityLogger.ALL, num2, num3);
-                addLine(iActivityLogger3.toStringDescr());
-                useLogger(iActivityLogger3, num);
-                iActivityLogger3.close();
+                string basicPathPattern = CTesterUtil.LOG_BASIC_PATTERN;
+                addLine("FilePathPattern=[" + basicPathPattern + "]");
+                com.lornetro.util.logging.IActivityLogger basicLogger = com.lornetro.util.logging.CActivityLoggerBasic.newLogger(basicLoggerName, basicPathPattern, com.lornetro.util.logging.IActivityLogger.ALL, fileLimit, fileCount);
+                addLine(basicLogger.toStringDescr());
+                useLogger(basicLogger, nbLogs);
+                basicLogger.close();
                 addLineAndPrompt("END OK");
             }
             catch (Exception ex) when (ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None) != null) {
@@ -667,29 +667,29 @@ namespace com.lornetro.testers.util {
         })]
         private void displayInputStream(string aCommandLine, java.util.StringTokenizer aST) {
             try {
-                string text = "Cp858";
+                string decodingCharset = "Cp858";
                 if (aST.hasMoreTokens()) {
-                    text = aST.nextToken();
+                    decodingCharset = aST.nextToken();
                 }
-                string text2 = "Cp858";
+                string encodingCharset = "Cp858";
                 if (aST.hasMoreTokens()) {
-                    text2 = aST.nextToken();
+                    encodingCharset = aST.nextToken();
                 }
                 string s1 = "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789&éèàùïäëöüâêîûô";
                 // An unknown charset name makes getBytes throw, which is reported as KO.
-                byte[] bytes = java.lang.String.instancehelper_getBytes(s1, text2);
+                byte[] bytes = java.lang.String.instancehelper_getBytes(s1, encodingCharset);
                 var inputStream = new java.io.ByteArrayInputStream(bytes);
                 var bufferedInputStream = new java.io.BufferedInputStream(inputStream);
                 this.addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("S1", s1));
-                this.addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("Charset encoding", text2));
+                this.addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("Charset encoding", encodingCharset));
                 this.addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("wB1.length", bytes.Length));
-                this.addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("Charset decoding", text));
+                this.addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("Charset decoding", decodingCharset));
                 // available is used as the full length because the source is an in-memory byte
-                // array, where it reports every remaining byte.
-                int num = bufferedInputStream.available();
-                byte[] array = new byte[num];
-                bufferedInputStream.read(array, 0, num);
-                string str = java.lang.String.newhelper(array, text);
+                // readBytes, where it reports every remaining byte.
+                int length = bufferedInputStream.available();
+                byte[] readBytes = new byte[length];
+                bufferedInputStream.read(readBytes, 0, length);
+                string str = java.lang.String.newhelper(readBytes, decodingCharset);
                 this.addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("S2", str));
                 this.addLineAndPrompt(1, "OK");
             }
@@ -718,21 +718,21 @@ namespace com.lornetro.testers.util {
         })]
         private void displayTestCharSet(string aCommandLine, java.util.StringTokenizer aST) {
             try {
-                string text = "Cp858";
+                string decodingCharset = "Cp858";
                 if (aST.hasMoreTokens()) {
-                    text = aST.nextToken();
+                    decodingCharset = aST.nextToken();
                 }
-                string text2 = "Cp858";
+                string encodingCharset = "Cp858";
                 if (aST.hasMoreTokens()) {
-                    text2 = aST.nextToken();
+                    encodingCharset = aST.nextToken();
                 }
                 string s = "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789&éèàùïäëöüâêîûô";
-                byte[] bytes = java.lang.String.instancehelper_getBytes(s, text2);
+                byte[] bytes = java.lang.String.instancehelper_getBytes(s, encodingCharset);
                 addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("S1", s));
-                addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("Charset encoding", text2));
+                addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("Charset encoding", encodingCharset));
                 addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("wB1.length", bytes.Length));
-                addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("Charset decoding", text));
-                string str = java.lang.String.newhelper(bytes, text);
+                addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("Charset decoding", decodingCharset));
+                string str = java.lang.String.newhelper(bytes, decodingCharset);
                 addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("S2", str));
                 addLineAndPrompt(1, "OK");
             }
@@ -836,9 +836,9 @@ namespace com.lornetro.testers.util {
                         text
                     });
                 }
-                int num = cArgsList.size();
-                addLineDescr("Args.size", num);
-                for (int i = 0; i < num; i++)
+                int argCount = cArgsList.size();
+                addLineDescr("Args.size", argCount);
+                for (int i = 0; i < argCount; i++)
                 {
                     addLineDescr("Args(" + i + ")", (string)cArgsList.@get(i));
                 }
@@ -863,32 +863,32 @@ namespace com.lornetro.testers.util {
         private void displayConv(string aCommandLine, java.util.StringTokenizer aST) {
             var sb = new java.lang.StringBuilder(1024).append("Convert:");
             try {
-                string text = "";
-                long num = 999;
-                int num2 = 999;
+                string kind = "";
+                long longValue = 999;
+                int intValue = 999;
                 if (aST.hasMoreTokens()) {
-                    text = aST.nextToken();
+                    kind = aST.nextToken();
                 }
-                com.lornetro.util.CStringFacilities.addInStringDescr(sb, "Kind", text);
-                if (java.lang.String.instancehelper_equalsIgnoreCase(text, "LTB")) {
+                com.lornetro.util.CStringFacilities.addInStringDescr(sb, "Kind", kind);
+                if (java.lang.String.instancehelper_equalsIgnoreCase(kind, "LTB")) {
                     if (aST.hasMoreTokens()) {
-                        num = java.lang.Long.parseLong(aST.nextToken());
+                        longValue = java.lang.Long.parseLong(aST.nextToken());
                     }
-                    com.lornetro.util.CStringFacilities.addInStringDescr(sb, "Long", num);
-                    byte[] array = com.lornetro.util.CBytesFacilities.longToBytes(num);
-                    com.lornetro.util.CStringFacilities.addInStringDescr(sb, "buffer", com.lornetro.util.CBytesFacilities.byteBufferBin2Hexa(array));
+                    com.lornetro.util.CStringFacilities.addInStringDescr(sb, "Long", longValue);
+                    byte[] longBytes = com.lornetro.util.CBytesFacilities.longToBytes(longValue);
+                    com.lornetro.util.CStringFacilities.addInStringDescr(sb, "buffer", com.lornetro.util.CBytesFacilities.byteBufferBin2Hexa(longBytes));
                     // The value read back from the bytes is printed as a check; it should equal
                     // the input if the two conversions agree.
-                    com.lornetro.util.CStringFacilities.addInStringDescr(sb, "contrôle", com.lornetro.util.CBytesFacilities.bytesToLong(array));
+                    com.lornetro.util.CStringFacilities.addInStringDescr(sb, "contrôle", com.lornetro.util.CBytesFacilities.bytesToLong(longBytes));
                 }
-                else if (java.lang.String.instancehelper_equalsIgnoreCase(text, "ITB")) {
+                else if (java.lang.String.instancehelper_equalsIgnoreCase(kind, "ITB")) {
                     if (aST.hasMoreTokens()) {
-                        num2 = java.lang.Integer.parseInt(aST.nextToken());
+                        intValue = java.lang.Integer.parseInt(aST.nextToken());
                     }
-                    com.lornetro.util.CStringFacilities.addInStringDescr(sb, "Int", num2);
-                    byte[] array2 = com.lornetro.util.CBytesFacilities.intToBytes(num2);
-                    com.lornetro.util.CStringFacilities.addInStringDescr(sb, "buffer", com.lornetro.util.CBytesFacilities.byteBufferBin2Hexa(array2));
-                    com.lornetro.util.CStringFacilities.addInStringDescr(sb, "contrôle", com.lornetro.util.CBytesFacilities.bytesToInt(array2));
+                    com.lornetro.util.CStringFacilities.addInStringDescr(sb, "Int", intValue);
+                    byte[] intBytes = com.lornetro.util.CBytesFacilities.intToBytes(intValue);
+                    com.lornetro.util.CStringFacilities.addInStringDescr(sb, "buffer", com.lornetro.util.CBytesFacilities.byteBufferBin2Hexa(intBytes));
+                    com.lornetro.util.CStringFacilities.addInStringDescr(sb, "contrôle", com.lornetro.util.CBytesFacilities.bytesToInt(intBytes));
                 }
             }
             catch (Exception ex) when (ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None) != null) {
@@ -924,10 +924,10 @@ namespace com.lornetro.testers.util {
         private void displayChineseFonts(string aCommandLine, java.util.StringTokenizer aST) {
             var sb = new java.lang.StringBuilder(1024);
             java.awt.Font[] allFonts = java.awt.GraphicsEnvironment.getLocalGraphicsEnvironment().getAllFonts();
-            int num = allFonts.Length;
-            sb.append("NbFonts [" + num + "] \n");
+            int fontCount = allFonts.Length;
+            sb.append("NbFonts [" + fontCount + "] \n");
             sb.append("Fonts that support Chinese: \n");
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < fontCount; i++)
             {
                 // canDisplayUpTo returns -1 only when the font can show every character of the
                 // string, so a font is listed when it can draw this one ideograph.
@@ -980,10 +980,10 @@ namespace com.lornetro.testers.util {
         private void displayFonts(string aCommandLine, java.util.StringTokenizer aST) {
             var sb = new java.lang.StringBuilder(1024);
             java.awt.Font[] allFonts = java.awt.GraphicsEnvironment.getLocalGraphicsEnvironment().getAllFonts();
-            int num = allFonts.Length;
-            sb.append("NbFonts [" + num + "] \n");
+            int fontCount = allFonts.Length;
+            sb.append("NbFonts [" + fontCount + "] \n");
             sb.append("All Fonts : \n");
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < fontCount; i++)
             {
                 sb.append(this.dumpFontInfo(allFonts[i]));
                 sb.append("\n");
@@ -1042,21 +1042,21 @@ namespace com.lornetro.testers.util {
             addLine(1, "languesdump START");
             try {
                 java.util.Locale[] availableLocales = com.lornetro.util.CResources.getLocales();
-                int num = availableLocales.Length;
+                int localeCount = availableLocales.Length;
                 int lGrp = 5;
                 int lBloc;
                 for (lBloc = 0; lBloc <= 3; lBloc++)
                 {
                     // The last group holds the remainder; for 13 locales the groups are 5, 5 and
                     // 3. A group shorter than five ends the loop after it is printed.
-                    int num2 = java.lang.Math.min(num - lBloc * lGrp, lGrp);
-                    var array = new java.util.Locale[num2];
-                    for (int i = 0; i < num2; i++)
+                    int groupSize = java.lang.Math.min(localeCount - lBloc * lGrp, lGrp);
+                    var groupLocales = new java.util.Locale[groupSize];
+                    for (int i = 0; i < groupSize; i++)
                     {
-                        array[i] = availableLocales[lBloc * lGrp + i];
+                        groupLocales[i] = availableLocales[lBloc * lGrp + i];
                     }
-                    languesdump(array);
-                    if (num2 < lGrp)
+                    languesdump(groupLocales);
+                    if (groupSize < lGrp)
                     {
                         break;
                     }
@@ -1080,26 +1080,26 @@ namespace com.lornetro.testers.util {
             addLine(1, "languesxml START");
             try {
                 var doc = com.lornetro.util.xml.CDomFacilities.getEmptyDocument();
-                var element = com.lornetro.util.xml.CDomFacilities.addMainElmt(doc, "lornetro");
-                var element2 = com.lornetro.util.xml.CDomFacilities.addNewChildElmt(element, "cnxlangs");
-                element2.setAttribute("lib", "connection languages");
-                int num = 0;
+                var mainElement = com.lornetro.util.xml.CDomFacilities.addMainElmt(doc, "lornetro");
+                var cnxLangsElement = com.lornetro.util.xml.CDomFacilities.addNewChildElmt(mainElement, "cnxlangs");
+                cnxLangsElement.setAttribute("lib", "connection languages");
+                int langIdx = 0;
                 string cnxLangId = com.lornetro.util.CResources.getDefaultCnxLangId();
                 int[] langsIdxs = com.lornetro.util.CResources.getLangsIdxs();
                 string[] langsIds = com.lornetro.util.CResources.getLangsIds();
-                int num2 = langsIds.Length;
-                for (int i = 0; i < num2; i++)
+                int langCount = langsIds.Length;
+                for (int i = 0; i < langCount; i++)
                 {
-                    num = langsIdxs[i];
-                    string text = langsIds[i];
+                    langIdx = langsIdxs[i];
+                    string langId = langsIds[i];
                     java.util.Locale locale = com.lornetro.util.CResources.getLocaleFromLangId(langsIds[i]);
-                    var element3 = com.lornetro.util.xml.CDomFacilities.addNewChildElmt(element2, "lang");
-                    element3.setAttribute("idx", java.lang.String.valueOf(num));
-                    element3.setAttribute("id", text);
-                    element3.setAttribute("locale", locale.toString());
-                    if (java.lang.String.instancehelper_equalsIgnoreCase(cnxLangId, text))
+                    var langElement = com.lornetro.util.xml.CDomFacilities.addNewChildElmt(cnxLangsElement, "lang");
+                    langElement.setAttribute("idx", java.lang.String.valueOf(langIdx));
+                    langElement.setAttribute("id", langId);
+                    langElement.setAttribute("locale", locale.toString());
+                    if (java.lang.String.instancehelper_equalsIgnoreCase(cnxLangId, langId))
                     {
-                        element3.setAttribute("default", "yes");
+                        langElement.setAttribute("default", "yes");
                     }
                 }
                 var cXmlFormater = new com.lornetro.util.xml.CXmlFormater();
