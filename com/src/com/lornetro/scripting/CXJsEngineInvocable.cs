@@ -96,9 +96,9 @@ namespace com.lornetro.scripting
 				}
 				catch (global::System.Exception v2)
 				{
-					global::System.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<global::System.Exception>(v2, ByteCodeHelper.MapFlags.None);
+					global::System.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<global::System.Exception>(v2, ByteCodeHelper.MapFlags.None);
 
-					this.throwMyScriptExcep(this.pMainModule, tracer, "Error invoking function", ex2, new global::java.lang.StringBuilder().append("invokeFunction(").append(aFuntion).append(")").ToString());
+					this.throwMyScriptExcep(this.pMainModule, tracer, "Error invoking function", e, new global::java.lang.StringBuilder().append("invokeFunction(").append(aFuntion).append(")").ToString());
 				}
 				finally
 				{
@@ -147,8 +147,8 @@ namespace com.lornetro.scripting
 				}
 				catch (global::System.Exception v2)
 				{
-					global::System.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<global::System.Exception>(v2, ByteCodeHelper.MapFlags.None);
-					this.throwMyScriptExcep(this.pMainModule, tracer, "Error invoking methos", ex2, new global::java.lang.StringBuilder().append("invokeMethod(").append(aJSObjMethod).append(")").ToString());
+					global::System.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<global::System.Exception>(v2, ByteCodeHelper.MapFlags.None);
+					this.throwMyScriptExcep(this.pMainModule, tracer, "Error invoking methos", e, new global::java.lang.StringBuilder().append("invokeMethod(").append(aJSObjMethod).append(")").ToString());
 				}
 				finally
 				{

@@ -68,10 +68,10 @@ namespace com.lornetro.scripting
             {
                 // MapException gives null for exceptions that are not Java exceptions, and those
                 // are rethrown unchanged.
-                java.lang.Exception ex2 = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-                if (ex2 != null)
+                java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+                if (e != null)
                 {
-                    throw new CXJsException(this, "Error checking timeStamp", ex2, "checkTimeStamp");
+                    throw new CXJsException(this, "Error checking timeStamp", e, "checkTimeStamp");
                 }
                 throw;
             }
@@ -154,10 +154,10 @@ namespace com.lornetro.scripting
             }
             catch (System.Exception ex)
             {
-                java.lang.Exception ex2 = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-                if (ex2 != null)
+                java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+                if (e != null)
                 {
-                    throw new CXJsException(this, "Error checking timeStamp", ex2, "checkTimeStamp");
+                    throw new CXJsException(this, "Error checking timeStamp", e, "checkTimeStamp");
                 }
                 throw;
             }

@@ -86,8 +86,8 @@ namespace com.lornetro.trace
 			{
 				// Every failure is traced and swallowed, so the object is still built, possibly
 				// with no server and empty tables; callers must allow for that.
-				System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				this.pTracer.trace(this, ".<init>\tERROR", ex2);
+				System.Exception e = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				this.pTracer.trace(this, ".<init>\tERROR", e);
 			}
 		}
 
@@ -166,12 +166,12 @@ namespace com.lornetro.trace
 			{
 				// Only exceptions that map to a Java exception are traced and turned into text;
 				// anything else is rethrown.
-				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				Exception e = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}
-				Exception ex3 = ex2;
+				Exception ex3 = e;
 				aTracer.trace(ClassLiteral<CTraceConfig>.Value, "getConfigModel", ex3);
 				return CException.eToString(ex3);
 			}

@@ -152,8 +152,8 @@ namespace com.lornetro.trace
 			}
 			catch (System.Exception ex)
 			{
-				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				Exception e = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (e == null)
 				{
 					throw;
 				}

@@ -97,15 +97,14 @@ namespace com.lornetro.gui.dialog
 			{
 				// Only Java exceptions are caught and printed; the dialog stays usable with
 				// whatever jbInit finished. Anything else is rethrown.
-				java.lang.Exception ex2 = ByteCodeHelper.MapException<java.lang.Exception>(ex, 0);
-				if (ex2 == null)
+				java.lang.Exception mapped = ByteCodeHelper.MapException<java.lang.Exception>(ex, 0);
+				if (mapped == null)
 				{
 					throw;
 				}
-				e = ex2;
+				e = mapped;
 			}
-			java.lang.Exception ex3 = e;
-			((java.lang.Throwable) ex3).printStackTrace();
+			e.printStackTrace();
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

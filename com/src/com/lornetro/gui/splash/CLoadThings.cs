@@ -68,8 +68,8 @@ namespace com.lornetro.gui.splash
 					catch (global::System.Exception ex)
 					{
 						// Interruption only ends the sleep early; the loop carries on.
-						Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, 0);
-						if (ex2 == null)
+						Exception e = ByteCodeHelper.MapException<Exception>(ex, 0);
+						if (e == null)
 						{
 							throw;
 						}

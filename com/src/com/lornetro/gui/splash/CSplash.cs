@@ -59,8 +59,8 @@ namespace com.lornetro.gui.splash
 			catch (global::System.Exception ex)
 			{
 				// An interrupted join returns before the window may be closed.
-				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, 0);
-				if (ex2 == null)
+				Exception e = ByteCodeHelper.MapException<Exception>(ex, 0);
+				if (e == null)
 				{
 					throw;
 				}
@@ -91,8 +91,8 @@ namespace com.lornetro.gui.splash
 				}
 				catch (global::System.Exception ex)
 				{
-					Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, 0);
-					if (ex2 == null)
+					Exception e = ByteCodeHelper.MapException<Exception>(ex, 0);
+					if (e == null)
 					{
 						throw;
 					}

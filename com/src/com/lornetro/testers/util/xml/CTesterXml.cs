@@ -187,8 +187,8 @@ namespace com.lornetro.testers.util.xml {
 			}
 			catch (System.Exception ex)
 			{
-				System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				stringBuilder.append(CException.eInString(ex2));
+				System.Exception e = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				stringBuilder.append(CException.eInString(e));
 			}
 			addLineAndPrompt(1, stringBuilder.toString());
 		}
@@ -217,8 +217,8 @@ namespace com.lornetro.testers.util.xml {
 			}
 			catch (System.Exception ex)
 			{
-				System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				addLine(ex2);
+				System.Exception e = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				addLine(e);
 				addLineAndPrompt(1, "KO");
 			}
 		}
@@ -299,8 +299,8 @@ namespace com.lornetro.testers.util.xml {
 			}
 			catch (System.Exception ex)
 			{
-				System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				stringBuilder.append(CException.eInString(ex2));
+				System.Exception e = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				stringBuilder.append(CException.eInString(e));
 			}
 			addLineAndPrompt(1, stringBuilder.toString());
 		}
@@ -363,8 +363,8 @@ namespace com.lornetro.testers.util.xml {
 			}
 			catch (System.Exception ex)
 			{
-				System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				addLine(ex2);
+				System.Exception e = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				addLine(e);
 				addLineAndPrompt(1, "KO");
 			}
 		}
@@ -386,8 +386,8 @@ namespace com.lornetro.testers.util.xml {
 			}
 			catch (System.Exception ex)
 			{
-				System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				addLine(ex2);
+				System.Exception e = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				addLine(e);
 				addLineAndPrompt(1, "KO");
 			}
 		}
@@ -408,8 +408,8 @@ namespace com.lornetro.testers.util.xml {
 			}
 			catch (System.Exception ex)
 			{
-				System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				addLine(ex2);
+				System.Exception e = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				addLine(e);
 				addLineAndPrompt(1, "KO");
 			}
 		}
@@ -445,8 +445,8 @@ namespace com.lornetro.testers.util.xml {
 			}
 			catch (System.Exception ex)
 			{
-				System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				addLine(ex2);
+				System.Exception e = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				addLine(e);
 				addLineAndPrompt(1, "KO");
 			}
 		}
@@ -481,8 +481,8 @@ namespace com.lornetro.testers.util.xml {
 			}
 			catch (System.Exception ex)
 			{
-				System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				addLine(ex2);
+				System.Exception e = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				addLine(e);
 				addLineAndPrompt(1, "KO");
 			}
 		}
@@ -520,8 +520,8 @@ namespace com.lornetro.testers.util.xml {
 			}
 			catch (System.Exception ex)
 			{
-				System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				addLine(ex2);
+				System.Exception e = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				addLine(e);
 				addLineAndPrompt(1, "KO");
 			}
 		}
@@ -549,8 +549,8 @@ namespace com.lornetro.testers.util.xml {
 			}
 			catch (System.Exception ex)
 			{
-				System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				addLine(ex2);
+				System.Exception e = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				addLine(e);
 				addLineAndPrompt(1, "KO");
 			}
 		}
@@ -568,9 +568,9 @@ namespace com.lornetro.testers.util.xml {
 			}
 			catch (System.Exception ex)
 			{
-				System.Exception ex2 = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				System.Exception e = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 				java.lang.System.@out.println("main(): EXCEPTION\n");
-				java.lang.System.@out.println(CException.eInString(ex2));
+				java.lang.System.@out.println(CException.eInString(e));
 				java.lang.System.exit(1);
 			}
 		}
