@@ -96,15 +96,13 @@ namespace com.lornetro.scripting {
 				return pCompiledScript.eval();
 			}
 			catch (javax.script.ScriptException e) {
-				javax.script.ScriptException scriptException = e;
 				// Script errors go through the Rhino-specific handler, which gets the main module
 				// so it can relate the failure to its sources; other exceptions fall through to
 				// the generic wrapper below.
-				CXJsExcepRhino.throwMyScriptExcep(this,this.pMainModule,tracer,scriptException,"evalCompiled");
+				CXJsExcepRhino.throwMyScriptExcep(this,this.pMainModule,tracer,e,"evalCompiled");
 			}
 			catch (Exception e) {
-				Exception exception3 = e;
-				throwMyScriptExcep(tracer, "Error evaluating script",exception3,"evalCompiled");
+				throwMyScriptExcep(tracer, "Error evaluating script",e,"evalCompiled");
 			}
 			finally {
 				// Runs on success and on failure alike, so the elapsed time is traced even when
@@ -130,12 +128,10 @@ namespace com.lornetro.scripting {
 				return pCompiledScript.eval(bindings);
 			}
 			catch (javax.script.ScriptException e) {
-				javax.script.ScriptException scriptException = e;
-				CXJsExcepRhino.throwMyScriptExcep(this,this.pMainModule,tracer,scriptException,"evalCompiledBinding");
+				CXJsExcepRhino.throwMyScriptExcep(this,this.pMainModule,tracer,e,"evalCompiledBinding");
 			}
 			catch (Exception e) {
-				Exception exception3 = e;
-				throwMyScriptExcep(tracer, "Error evaluating script",exception3,"evalCompiledBinding");
+				throwMyScriptExcep(tracer, "Error evaluating script",e,"evalCompiledBinding");
 			}
 			finally {
 				if (counts) { timer.stop(); tracer.trace(timer.descrToString()); }
@@ -173,12 +169,10 @@ namespace com.lornetro.scripting {
 				ret = pCompiledScript.eval(context);
 			}
 			catch (javax.script.ScriptException e) {
-				javax.script.ScriptException scriptException = e;
-				CXJsExcepRhino.throwMyScriptExcep(this,this.pMainModule,tracer,scriptException,"evalContextCompiled");
+				CXJsExcepRhino.throwMyScriptExcep(this,this.pMainModule,tracer,e,"evalContextCompiled");
 			}
 			catch (Exception e) {
-				Exception exception3 = e;
-				throwMyScriptExcep(tracer, "Error evaluating script",exception3,"evalContextCompiled");
+				throwMyScriptExcep(tracer, "Error evaluating script",e,"evalContextCompiled");
 			}
 			finally {
 				if (counts) { timer.stop(); tracer.trace(timer.descrToString()); }
@@ -225,8 +219,7 @@ namespace com.lornetro.scripting {
 			}
 			catch (Exception e) 
 			{
-				Exception exception2 = e;
-				throwMyScriptExcep(tracer, "Error checking timeStamp",exception2,"checkTimeStamp");
+				throwMyScriptExcep(tracer, "Error checking timeStamp",e,"checkTimeStamp");
 			}
 			finally 
 			{

@@ -21,11 +21,8 @@ namespace com.lornetro.scripting
 			{
 				tracer.trace(obj, new global::java.lang.StringBuilder().append(aAction).append("Error").ToString(), e);
 			}
-			CXJsSourceMain main2 = main;
-			global::javax.script.ScriptException e2 = e;
-			string aAction2 = aAction;
 			global::java.lang.Throwable.__n350b49d78442d68bfb57f494();
-			throw new CXJsExcepRhino(main2, e2, aAction2);
+			throw new CXJsExcepRhino(main, e, aAction);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

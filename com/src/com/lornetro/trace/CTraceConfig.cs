@@ -171,9 +171,8 @@ namespace com.lornetro.trace
 				{
 					throw;
 				}
-				Exception ex3 = e;
-				aTracer.trace(ClassLiteral<CTraceConfig>.Value, "getConfigModel", ex3);
-				return CException.eToString(ex3);
+				aTracer.trace(ClassLiteral<CTraceConfig>.Value, "getConfigModel", e);
+				return CException.eToString(e);
 			}
 		}
 

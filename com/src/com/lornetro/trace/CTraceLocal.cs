@@ -110,16 +110,15 @@ namespace com.lornetro.trace
                     throw;
                 }
 
-                Exception ex3 = e;
                 // Errors are reported through the delegate tracer when one is present, and to
                 // standard output otherwise. This instance is never used to report on itself.
                 if (this.pTracer != null)
                 {
-                    this.pTracer.trace((object)this, 0, CException.eToString(ex3));
+                    this.pTracer.trace((object)this, 0, CException.eToString(e));
                 }
                 else
                 {
-                    java.lang.System.@out.println(CException.eToString(ex3));
+                    java.lang.System.@out.println(CException.eToString(e));
                 }
             }
 
@@ -241,14 +240,13 @@ namespace com.lornetro.trace
                     throw;
                 }
 
-                Exception ex2 = e;
                 if (this.pTracer != null)
                 {
-                    this.pTracer.trace((object)this, 0, CException.eToString(ex2));
+                    this.pTracer.trace((object)this, 0, CException.eToString(e));
                 }
                 else
                 {
-                    java.lang.System.@out.println(CException.eToString(ex2));
+                    java.lang.System.@out.println(CException.eToString(e));
                 }
             }
         }
@@ -281,14 +279,13 @@ namespace com.lornetro.trace
                     throw;
                 }
 
-                Exception ex2 = e;
                 if (this.pTracer != null)
                 {
-                    this.pTracer.trace((object)this, 0, CException.eToString(ex2));
+                    this.pTracer.trace((object)this, 0, CException.eToString(e));
                 }
                 else
                 {
-                    java.lang.System.@out.println(CException.eToString(ex2));
+                    java.lang.System.@out.println(CException.eToString(e));
                 }
             }
         }
@@ -313,14 +310,13 @@ namespace com.lornetro.trace
                     throw;
                 }
 
-                Exception ex2 = e;
                 if (this.pTracer != null)
                 {
-                    this.pTracer.trace((object)this, 0, CException.eToString(ex2));
+                    this.pTracer.trace((object)this, 0, CException.eToString(e));
                 }
                 else
                 {
-                    java.lang.System.@out.println(CException.eToString(ex2));
+                    java.lang.System.@out.println(CException.eToString(e));
                 }
             }
         }
@@ -399,14 +395,13 @@ namespace com.lornetro.trace
                     throw;
                 }
 
-                Exception ex3 = e;
                 if (this.pTracer != null)
                 {
-                    this.pTracer.trace((object)this, 0, CException.eToString(ex3));
+                    this.pTracer.trace((object)this, 0, CException.eToString(e));
                 }
                 else
                 {
-                    java.lang.System.@out.println(CException.eToString(ex3));
+                    java.lang.System.@out.println(CException.eToString(e));
                 }
             }
 
@@ -443,14 +438,13 @@ namespace com.lornetro.trace
                     throw;
                 }
 
-                Exception ex2 = e;
                 if (this.pTracer != null)
                 {
-                    this.pTracer.trace((object)this, 0, CException.eToString(ex2));
+                    this.pTracer.trace((object)this, 0, CException.eToString(e));
                 }
                 else
                 {
-                    java.lang.System.@out.println(CException.eToString(ex2));
+                    java.lang.System.@out.println(CException.eToString(e));
                 }
             }
         }
@@ -486,14 +480,13 @@ namespace com.lornetro.trace
                     throw;
                 }
 
-                Exception ex2 = e;
                 if (this.pTracer != null)
                 {
-                    this.pTracer.trace((object)this, 0, CException.eToString(ex2));
+                    this.pTracer.trace((object)this, 0, CException.eToString(e));
                 }
                 else
                 {
-                    java.lang.System.@out.println(CException.eToString(ex2));
+                    java.lang.System.@out.println(CException.eToString(e));
                 }
             }
         }
@@ -522,14 +515,13 @@ namespace com.lornetro.trace
                         throw;
                     }
 
-                    Exception ex2 = e;
                     if (this.pTracer != null)
                     {
-                        this.pTracer.trace((object)this, 0, CException.eToString(ex2));
+                        this.pTracer.trace((object)this, 0, CException.eToString(e));
                     }
                     else
                     {
-                        java.lang.System.@out.println(CException.eToString(ex2));
+                        java.lang.System.@out.println(CException.eToString(e));
                     }
                 }
             }

@@ -462,21 +462,21 @@ namespace com.lornetro.tracecli
 			{
 				return append(NULL_STR);
 			}
-			Exception ex = e;
-			int num = 0;
-			while (ex != null && num < 10)
+			Exception current = e;
+			int depth = 0;
+			while (current != null && depth < 10)
 			{
-				if (num > 0)
+				if (depth > 0)
 				{
 					pSB.Append('\n').Append("cause: ");
 				}
-				pSB.Append(ex.GetType().FullName);
-				if (ex.Message != null)
+				pSB.Append(current.GetType().FullName);
+				if (current.Message != null)
 				{
-					pSB.Append(": ").Append(ex.Message);
+					pSB.Append(": ").Append(current.Message);
 				}
-				ex = ex.InnerException;
-				num++;
+				current = current.InnerException;
+				depth++;
 			}
 			pSB.Append('\n').Append(CtraceBufferUtil.eStackToString(e));
 			return this;

@@ -146,9 +146,8 @@ namespace com.lornetro.testers.x3.clients
 			}
 			catch (Exception ex)
 			{
-				Exception cString = ex;
 				java.lang.System.@out.println("main(): EXCEPTION\n");
-				java.lang.System.@out.println(CException.eInString(cString));
+				java.lang.System.@out.println(CException.eInString(ex));
 				// Any exception from the console loop ends the process with exit code 1 after
 				// printing it.
 				java.lang.System.exit(1);
