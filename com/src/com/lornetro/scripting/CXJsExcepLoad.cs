@@ -17,7 +17,7 @@ namespace com.lornetro.scripting
 		}
 
 		[HideFromJava]
-		protected CXJsExcepLoad(SerializationInfo A_0, StreamingContext A_1) : base(A_0, A_1)
+		protected CXJsExcepLoad(SerializationInfo info, StreamingContext context) : base(info, context)
 		
 		{
 			

@@ -142,7 +142,7 @@ namespace com.lornetro.scripting
 		}
 
 		[HideFromJava]
-		protected CXJsExcepRhino(SerializationInfo A_0, StreamingContext A_1) : base(A_0, A_1)
+		protected CXJsExcepRhino(SerializationInfo info, StreamingContext context) : base(info, context)
 		
 		{
 			

@@ -19,7 +19,7 @@ namespace com.lornetro.scripting
 		}
 
 		[HideFromJava]
-		protected CXJsExcepUnknownLanguage(SerializationInfo A_0, StreamingContext A_1) : base(A_0, A_1)
+		protected CXJsExcepUnknownLanguage(SerializationInfo info, StreamingContext context) : base(info, context)
 		
 		{
 			

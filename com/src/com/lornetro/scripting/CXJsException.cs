@@ -18,7 +18,7 @@ namespace com.lornetro.scripting
 		}
 
 		[HideFromJava]
-		protected CXJsException(SerializationInfo A_0, StreamingContext A_1) : base(A_0, A_1)
+		protected CXJsException(SerializationInfo info, StreamingContext context) : base(info, context)
 		
 		{
 			

@@ -217,8 +217,8 @@ namespace com.lornetro.gui.dialog
 		}
 		
 		[HideFromJava]
-		protected CDialogText(global::System.Runtime.Serialization.SerializationInfo A_1, global::System.Runtime.Serialization.StreamingContext A_2)
-			: base(A_1, A_2)
+		protected CDialogText(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
 		{
 		}
 		

@@ -44,8 +44,8 @@ namespace com.lornetro.gui.dialog
 		}
 
 		[HideFromJava]
-		protected CHistoryScrollableTextPane(System.Runtime.Serialization.SerializationInfo A_1, System.Runtime.Serialization.StreamingContext A_2)
-			: base(A_1, A_2)
+		protected CHistoryScrollableTextPane(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
 		{
 		}
 

@@ -175,8 +175,8 @@ namespace com.lornetro.testers.gui.jtree_a
 		}
 
 		[HideFromJava]
-		protected DynamicTree(SerializationInfo A_0, StreamingContext A_1)
-			: base(A_0, A_1)
+		protected DynamicTree(SerializationInfo info, StreamingContext context)
+			: base(info, context)
 		{
 		}
 

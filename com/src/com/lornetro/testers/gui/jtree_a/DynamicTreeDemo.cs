@@ -103,8 +103,8 @@ namespace com.lornetro.testers.gui.jtree_a
 		}
 
 		[HideFromJava]
-		protected DynamicTreeDemo(SerializationInfo A_0, StreamingContext A_1)
-			: base(A_0, A_1)
+		protected DynamicTreeDemo(SerializationInfo info, StreamingContext context)
+			: base(info, context)
 		{
 		}
 

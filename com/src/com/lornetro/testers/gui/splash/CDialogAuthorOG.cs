@@ -34,8 +34,8 @@ namespace com.lornetro.testers.gui.splash
 		}
 
 		[HideFromJava]
-		protected CDialogAuthorOG(SerializationInfo A_0, StreamingContext A_1)
-			: base(A_0, A_1)
+		protected CDialogAuthorOG(SerializationInfo info, StreamingContext context)
+			: base(info, context)
 		{
 		}
 
