@@ -29,102 +29,93 @@ namespace com.lornetro.scripting
 		[LineNumberTable(new byte[] { 159, 134, 162, 112, 109, 109, 99, 120, 99, 104, 100, 100, 111, 103, 12, 201, 112, 101, 108, 127, 22, 143, 101, 144, 99, 134, 103, 110, 115, 115, 122, 127, 6, 159, 6, 127, 17, byte.MaxValue, 4, 71, 153, 101, 127, 0, 120, 223, 21, 35, 163 })]
 		public override string getMessage()
 		{
-			bool flag = this.pCustomMessage != null;
 			string result;
-			if (flag)
+			if (this.pCustomMessage != null)
 			{
 				result = this.pCustomMessage;
 			}
 			else
 			{
 				this.pCustomMessage = base.getMessage();
-				string text = global::java.lang.String.instancehelper_toLowerCase(this.pCustomMessage);
-				int num = -1;
-				string[] array = new string[]
+				string lowerMessage = global::java.lang.String.instancehelper_toLowerCase(this.pCustomMessage);
+				int messageStart = -1;
+				string[] prefixes = new string[]
 				{
 					"exception:",
 					"ecmaerror:"
 				};
-				int num2 = 0;
-				while (num2 != -1)
+				int searchFrom = 0;
+				while (searchFrom != -1)
 				{
-					int num3 = -1;
-					string text2 = null;
+					int prefixPos = -1;
+					string prefix = null;
 					int i = 0;
-					while (i < array.Length && num3 == -1)
+					while (i < prefixes.Length && prefixPos == -1)
 					{
-						text2 = array[i];
-						num3 = global::java.lang.String.instancehelper_indexOf(text, text2, num2);
+						prefix = prefixes[i];
+						prefixPos = global::java.lang.String.instancehelper_indexOf(lowerMessage, prefix, searchFrom);
 						i++;
 					}
-					bool flag2 = text2 != null && num3 != -1;
-					if (flag2)
+					bool wrapperPrefix = prefix != null && prefixPos != -1;
+					if (wrapperPrefix)
 					{
-						string text3 = global::java.lang.String.instancehelper_substring(text, num2, num3);
-						flag2 = (global::java.lang.String.instancehelper_indexOf(text3, "javax.") != -1 || global::java.lang.String.instancehelper_indexOf(text3, "sun.") != -1 || global::java.lang.String.instancehelper_indexOf(text3, "error") != -1 || global::java.lang.String.instancehelper_indexOf(text3, "wrapped ") != -1);
+						string beforePrefix = global::java.lang.String.instancehelper_substring(lowerMessage, searchFrom, prefixPos);
+						wrapperPrefix = (global::java.lang.String.instancehelper_indexOf(beforePrefix, MSG_RHINO_START_1) != -1 || global::java.lang.String.instancehelper_indexOf(beforePrefix, MSG_RHINO_START_2) != -1 || global::java.lang.String.instancehelper_indexOf(beforePrefix, MSG_RHINO_START_3) != -1 || global::java.lang.String.instancehelper_indexOf(beforePrefix, MSG_RHINO_START_4) != -1);
 					}
-					bool flag3 = flag2;
-					if (flag3)
+					if (wrapperPrefix)
 					{
-						num2 = (num = num3 + global::java.lang.String.instancehelper_length(text2));
+						searchFrom = (messageStart = prefixPos + global::java.lang.String.instancehelper_length(prefix));
 					}
 					else
 					{
-						num2 = -1;
+						searchFrom = -1;
 					}
 				}
-				bool flag4 = num == -1;
-				if (flag4)
+				if (messageStart == -1)
 				{
-					num = 0;
+					messageStart = 0;
 				}
-				int num4 = global::java.lang.String.instancehelper_indexOf(text, CXJsExcepRhino.MSG_RHINO_STOP);
-				bool flag5 = num4 == -1;
-				if (flag5)
+				int messageEnd = global::java.lang.String.instancehelper_indexOf(lowerMessage, CXJsExcepRhino.MSG_RHINO_STOP);
+				if (messageEnd == -1)
 				{
-					num4 = global::java.lang.String.instancehelper_length(this.pCustomMessage);
+					messageEnd = global::java.lang.String.instancehelper_length(this.pCustomMessage);
 				}
-				bool flag6 = num4 != global::java.lang.String.instancehelper_length(this.pCustomMessage) || num != 0;
-				if (flag6)
+				if (messageEnd != global::java.lang.String.instancehelper_length(this.pCustomMessage) || messageStart != 0)
 				{
-					this.pCustomMessage = global::java.lang.String.instancehelper_trim(global::java.lang.String.instancehelper_substring(this.pCustomMessage, num, num4));
-					bool flag7 = global::java.lang.String.instancehelper_startsWith(this.pCustomMessage, "[") && global::java.lang.String.instancehelper_endsWith(this.pCustomMessage, "]");
-					if (flag7)
+					this.pCustomMessage = global::java.lang.String.instancehelper_trim(global::java.lang.String.instancehelper_substring(this.pCustomMessage, messageStart, messageEnd));
+					if (global::java.lang.String.instancehelper_startsWith(this.pCustomMessage, "[") && global::java.lang.String.instancehelper_endsWith(this.pCustomMessage, "]"))
 					{
 						this.pCustomMessage = global::java.lang.String.instancehelper_trim(global::java.lang.String.instancehelper_substring(this.pCustomMessage, 1, global::java.lang.String.instancehelper_length(this.pCustomMessage) - 1));
 					}
 				}
 				this.pCustomMessage = ((this.pCustomMessage != null && global::java.lang.String.instancehelper_length(global::java.lang.String.instancehelper_trim(this.pCustomMessage)) >= 1) ? this.pCustomMessage : base.getMessage());
-				bool flag8 = this.pCustomMessage == null || global::java.lang.String.instancehelper_equals("object error", global::java.lang.String.instancehelper_toLowerCase(this.pCustomMessage));
-				if (flag8)
+				if (this.pCustomMessage == null || global::java.lang.String.instancehelper_equals("object error", global::java.lang.String.instancehelper_toLowerCase(this.pCustomMessage)))
 				{
 					try
 					{
-						global::System.Exception ex;
+						global::System.Exception cause;
 						if (base.getCause() != null)
 						{
-							ex = global::java.lang.Throwable.instancehelper_getCause(base.getCause());
+							cause = global::java.lang.Throwable.instancehelper_getCause(base.getCause());
 						}
 						else
 						{
-							ex = null;
+							cause = null;
 						}
-						global::System.Exception exception = ex;
-						bool flag9 = exception != null;
-						if (flag9)
+						bool found = cause != null;
+						if (found)
 						{
-							global::java.lang.reflect.Method method = global::java.lang.Object.instancehelper_getClass(exception).getMethod("getValue", new global::java.lang.Class[0], CXJsExcepRhino.getCallerID());
-							flag9 = (method != null && global::java.lang.Object.instancehelper_equals(method.getReturnType(), ClassLiteral<global::java.lang.Object>.Value));
-							if (flag9)
+							global::java.lang.reflect.Method method = global::java.lang.Object.instancehelper_getClass(cause).getMethod("getValue", new global::java.lang.Class[0], CXJsExcepRhino.getCallerID());
+							found = (method != null && global::java.lang.Object.instancehelper_equals(method.getReturnType(), ClassLiteral<global::java.lang.Object>.Value));
+							if (found)
 							{
-								string text4 = global::java.lang.Object.instancehelper_toString(method.invoke(exception, new object[0], CXJsExcepRhino.getCallerID()));
-								this.pCustomMessage = text4;
+								this.pCustomMessage = global::java.lang.Object.instancehelper_toString(method.invoke(cause, new object[0], CXJsExcepRhino.getCallerID()));
 							}
 						}
 					}
-					catch (global::System.Exception ex2)
+					catch (global::System.Exception ex)
 					{
-						global::IKVM.Runtime.ByteCodeHelper.MapException<global::System.Exception>(ex2, ByteCodeHelper.MapFlags.None);
+						global::IKVM.Runtime.ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 					}
 				}
 				result = this.pCustomMessage;
@@ -182,32 +173,30 @@ namespace com.lornetro.scripting
 						global::IKVM.Runtime.ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 					}
 					string text = global::java.lang.String.instancehelper_toLowerCase(aExcep.getMessage());
-					int num = global::java.lang.String.instancehelper_lastIndexOf(text, "#");
-					bool flag2 = num == -1;
-					if (flag2)
+					int numStart = global::java.lang.String.instancehelper_lastIndexOf(text, MSG_RHINO_START_NUM);
+					if (numStart == -1)
 					{
 						result = aExcep.getLineNumber();
 					}
 					else
 					{
-						num += global::java.lang.String.instancehelper_length("#");
-						int num2 = global::java.lang.String.instancehelper_indexOf(text, 41, num);
-						bool flag3 = num2 == -1;
-						if (flag3)
+						numStart += global::java.lang.String.instancehelper_length(MSG_RHINO_START_NUM);
+						int numEnd = global::java.lang.String.instancehelper_indexOf(text, 41, numStart);
+						if (numEnd == -1)
 						{
 							result = aExcep.getLineNumber();
 						}
 						else
 						{
-							text = global::java.lang.String.instancehelper_trim(global::java.lang.String.instancehelper_substring(text, num, num2));
+							text = global::java.lang.String.instancehelper_trim(global::java.lang.String.instancehelper_substring(text, numStart, numEnd));
 							try
 							{
 								result = global::java.lang.Integer.parseInt(text);
 							}
-							catch (global::System.Exception ex2)
+							catch (global::System.Exception ex)
 							{
-								global::java.lang.Exception ex3 = global::IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(ex2, ByteCodeHelper.MapFlags.None);
-								if (ex3 == null)
+								global::java.lang.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+								if (e == null)
 								{
 									throw;
 								}
