@@ -74,8 +74,7 @@ namespace com.lornetro.trace
 				CTraceConfigSaxHandler cTraceConfigSaxHandler = new CTraceConfigSaxHandler(this.pTracer, this);
 				CXmlParser cXmlParser = new CXmlParser(cTraceConfigSaxHandler);
 				cXmlParser.parse(aXmlConfig);
-				bool flag2 = cTraceConfigSaxHandler.isExistError();
-				if (flag2)
+				if (cTraceConfigSaxHandler.isExistError())
 				{
 					// Parse errors gathered by the handler are turned into one exception so they
 					// reach the same catch as read failures.

@@ -73,9 +73,8 @@ namespace com.lornetro.trace
 		{
 			// Only the exact unit "KO" scales the value: a size of 500 with "KO" returns 512000;
 			// any other unit returns the number as is.
-			bool flag = String.instancehelper_equals(this.pUnite, "KO");
 			int result;
-			if (flag)
+			if (String.instancehelper_equals(this.pUnite, "KO"))
 			{
 				// Large sizes with "KO" can overflow int and come out negative.
 				result = this.pSize * 1024;

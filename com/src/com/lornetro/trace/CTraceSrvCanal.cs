@@ -166,15 +166,13 @@ namespace com.lornetro.trace
 			if (traceConfigChanel != null)
 			{
 				bool flag = traceConfigChanel.getHidden();
-				bool flag2 = !flag;
-				if (flag2)
+				if (!flag)
 				{
 					this.pMergers.addElement(this.pServerMain.openMergerView("VIEW", traceConfig));
 				}
 				// A file is opened only if the entry names a file for this client, and the suffix
 				// is passed on to the file merger.
-				bool flag3 = traceConfigChanel.hasFileId(aClientName);
-				if (flag3)
+				if (traceConfigChanel.hasFileId(aClientName))
 				{
 					CTraceMergerFile cTraceMergerFile = this.pServerMain.openMergerFile(traceConfigChanel.getFileId(aClientName), aNameSuffix, traceConfig);
 					this.pMergers.addElement(cTraceMergerFile);
