@@ -49,13 +49,11 @@ namespace com.lornetro.testers.util.xml {
 			// including "1", falls back to selecting everything.
 			if (aSelectorId.Equals("2"))
 			{
-				string text = "Admin AND impossible";
-				return new CHistorySelector(pTracer, EHistoryKindOfSelection.KOS_FIND, EHistorySelectionOperator.UNDEFINED, text, false, true);
+				return new CHistorySelector(pTracer, EHistoryKindOfSelection.KOS_FIND, EHistorySelectionOperator.UNDEFINED, "Admin AND impossible", false, true);
 			}
 			if (aSelectorId.Equals("3"))
 			{
-				string text = "159001300";
-				return new CHistorySelector(pTracer, EHistoryKindOfSelection.KOS_LIST, EHistorySelectionOperator.GREATER_OR_EQUAL, text, false, true);
+				return new CHistorySelector(pTracer, EHistoryKindOfSelection.KOS_LIST, EHistorySelectionOperator.GREATER_OR_EQUAL, "159001300", false, true);
 			}
 			return new CHistorySelector(pTracer, EHistoryKindOfSelection.KOS_ALL, EHistorySelectionOperator.UNDEFINED, "", false, true);
 		}
@@ -71,18 +69,18 @@ namespace com.lornetro.testers.util.xml {
 		{
 			// Defaults when tokens are missing: operator GREATER_EQUAL and value "159001300", so
 			// "search list" alone behaves like id "3".
-			EHistoryKindOfSelection selectionOperator = EHistoryKindOfSelection.getSelectionOperator(aKosLib);
-			EHistorySelectionOperator uj = EHistorySelectionOperator.GREATER_OR_EQUAL;
+			EHistoryKindOfSelection kindOfSelection = EHistoryKindOfSelection.getSelectionOperator(aKosLib);
+			EHistorySelectionOperator selectionOperator = EHistorySelectionOperator.GREATER_OR_EQUAL;
 			if (aST.hasMoreTokens())
 			{
-				uj = EHistorySelectionOperator.getSelectionOperator(aST.nextToken());
+				selectionOperator = EHistorySelectionOperator.getSelectionOperator(aST.nextToken());
 			}
-			string text = "159001300";
+			string value = "159001300";
 			if (aST.hasMoreTokens())
 			{
-				text = aST.nextToken();
+				value = aST.nextToken();
 			}
-			return new CHistorySelector(pTracer, selectionOperator, uj, text, false, true);
+			return new CHistorySelector(pTracer, kindOfSelection, selectionOperator, value, false, true);
 		}
 		[LineNumberTable(new byte[] {
 			159, 70, 162, 108, 105, 136, 159, 13, 
@@ -104,11 +102,11 @@ namespace com.lornetro.testers.util.xml {
 			}
 			CXFileUtf8 cXFileUtf = new CXFileUtf8(cXFileDir, new StringBuilder().append(aSelector.getKosLib()).append(".xml").toString());
 			addLineDescr("Search result file", cXFileUtf.getAbsolutePath());
-			string text = CHistoryElement.toXmlIndented(aDomUtils.getRootElmt());
-			cXFileUtf.writeAll(text);
+			string xml = CHistoryElement.toXmlIndented(aDomUtils.getRootElmt());
+			cXFileUtf.writeAll(xml);
 			// Compares the character count of the indented XML with the byte size of the file on
 			// disk; with UTF-8 they only differ when non-ASCII characters are present.
-			addLineFormated("Search result size [%,d]chars  [%,d]bytes", new object[] { Integer.valueOf(text.Length), Long.valueOf(cXFileUtf.length()) });
+			addLineFormated("Search result size [%,d]chars  [%,d]bytes", new object[] { Integer.valueOf(xml.Length), Long.valueOf(cXFileUtf.length()) });
 		}
 		[LineNumberTable(new byte[] {
 			158, 249, 66, 105, 159, 6, 141, 103, 
@@ -130,15 +128,15 @@ namespace com.lornetro.testers.util.xml {
 			}
 			CXmlFormater cXmlFormater = new CXmlFormater(pTracer);
 			addLineSep();
-			string text = aFile.readAll();
-			addLine(cXmlFormater.format(text));
+			string fileText = aFile.readAll();
+			addLine(cXmlFormater.format(fileText));
 			addLineSep();
-			CXmlSaxHandlerTester aHandler = new CXmlSaxHandlerTester(this);
+			CXmlSaxHandlerTester handler = new CXmlSaxHandlerTester(this);
 			// Parse result kept as 1 or 0 and shown as true or false below; the SAX handler
 			// reports its events to this tester.
-			int num = new CXmlParser(pTracer, aHandler).parse(text) ? 1 : 0;
+			int parsed = new CXmlParser(pTracer, handler).parse(fileText) ? 1 : 0;
 			addLineSep(10);
-			addLineDescr("parsing", java.lang.String.valueOf(num != 0));
+			addLineDescr("parsing", java.lang.String.valueOf(parsed != 0));
 			addLineSep();
 			addLineAndPrompt(1, "OK");
 		}
@@ -152,38 +150,38 @@ namespace com.lornetro.testers.util.xml {
 		private void displayFormat(StringTokenizer aST)
 		{
 			StringBuilder stringBuilder = new StringBuilder(1024);
-			int num = 0;
+			int htmlStyle = 0;
 			try
 			{
-				string text = "OAUS.xsd";
+				string fileName = "OAUS.xsd";
 				if (aST.hasMoreTokens())
 				{
-					string text2 = aST.nextToken();
+					string token = aST.nextToken();
 					// Either the first or the second token may be "html" (any case). When the
 					// first token is "html" the file name stays "OAUS.xsd"; a second token then
 					// decides the style on its own, overriding the first.
-					num = (string.Equals(text2, "html", StringComparison.OrdinalIgnoreCase) ? 1 : 0);
-					if (num == 0)
+					htmlStyle = (string.Equals(token, "html", StringComparison.OrdinalIgnoreCase) ? 1 : 0);
+					if (htmlStyle == 0)
 					{
-						text = text2;
+						fileName = token;
 					}
 				}
 				if (aST.hasMoreTokens())
 				{
-					string text2 = aST.nextToken();
-					num = (string.Equals(text2, "html", StringComparison.OrdinalIgnoreCase) ? 1 : 0);
+					string token = aST.nextToken();
+					htmlStyle = (string.Equals(token, "html", StringComparison.OrdinalIgnoreCase) ? 1 : 0);
 				}
 				// The file is resolved relative to the working directory, under FILES/test_xml, so
 				// the tester must be started from the folder holding FILES.
-				string text3 = new StringBuilder().append("./FILES/test_xml/").append(text).toString();
-				CXFileUtf8 cXFileUtf = new CXFileUtf8(text3);
-				string text4 = cXFileUtf.readAll();
+				string filePath = new StringBuilder().append("./FILES/test_xml/").append(fileName).toString();
+				CXFileUtf8 cXFileUtf = new CXFileUtf8(filePath);
+				string fileText = cXFileUtf.readAll();
 				CXmlFormater cXmlFormater = new CXmlFormater(pTracer);
-				if (num != 0)
+				if (htmlStyle != 0)
 				{
 					cXmlFormater.setHtmlStyle();
 				}
-				stringBuilder.append(cXmlFormater.format(text4));
+				stringBuilder.append(cXmlFormater.format(fileText));
 			}
 			catch (System.Exception ex)
 			{
@@ -204,15 +202,15 @@ namespace com.lornetro.testers.util.xml {
 			try
 			{
 				ResourceBundle bundle = ResourceBundle.getBundle("com.lornetro.testers.util.xml.XmlSamples", getCallerID());
-				string @string = bundle.getString("SAMPLE1");
+				string sample = bundle.getString("SAMPLE1");
 				addLine("==================================================================");
-				addLine(@string.Replace("><", ">\n<"));
+				addLine(sample.Replace("><", ">\n<"));
 				addLine("==================================================================");
-				addLine(cXmlFormater.format(@string));
+				addLine(cXmlFormater.format(sample));
 				addLine("==================================================================");
-				CXmlSaxHandlerTester aHandler = new CXmlSaxHandlerTester(this);
-				int num = new CXmlParser(pTracer, aHandler).parse(@string) ? 1 : 0;
-				addLineDescr("parsing", java.lang.String.valueOf(num != 0));
+				CXmlSaxHandlerTester handler = new CXmlSaxHandlerTester(this);
+				int parsed = new CXmlParser(pTracer, handler).parse(sample) ? 1 : 0;
+				addLineDescr("parsing", java.lang.String.valueOf(parsed != 0));
 				addLineAndPrompt(1, "OK");
 			}
 			catch (System.Exception ex)
@@ -237,63 +235,56 @@ namespace com.lornetro.testers.util.xml {
 			StringBuilder stringBuilder = new StringBuilder(1024);
 			try
 			{
-				string text = "DEFPOOL";
+				string sampleKey = "DEFPOOL";
 				if (aST.hasMoreTokens())
 				{
-					text = aST.nextToken().ToUpper();
+					sampleKey = aST.nextToken().ToUpper();
 				}
 				ResourceBundle bundle = ResourceBundle.getBundle("com.lornetro.testers.util.xml.XmlSamples", getCallerID());
 				// The bundled samples store line breaks as '§', which are turned back into
 				// newlines before parsing.
-				string text2 = bundle.getString(text).Replace('§', '\n');
+				string sampleXml = bundle.getString(sampleKey).Replace('§', '\n');
 				CXmlFormater cXmlFormater = new CXmlFormater(pTracer);
 				CLDomParser cLDomParser = new CLDomParser(pTracer);
-				StringReader aInput = new StringReader(text2);
-				CLDomDocument cLDomDocument = cLDomParser.parse(aInput);
+				StringReader sampleReader = new StringReader(sampleXml);
+				CLDomDocument cLDomDocument = cLDomParser.parse(sampleReader);
 				addLineSep();
 				addLine(1, cXmlFormater.format(cLDomDocument.serialize()));
 				addLineSep();
-				CLDomElement firstElementById = cLDomDocument.getFirstElementById("EXPLOIT01");
-				string text3 = (firstElementById == null) ? "notfound" : firstElementById.toStringDescr();
-				addLine(1, text3);
+				CLDomElement element = cLDomDocument.getFirstElementById("EXPLOIT01");
+				addLine(1, (element == null) ? "notfound" : element.toStringDescr());
 				addLineSep();
 				CLDomNodeList elementsByTagName = cLDomDocument.getElementsByTagName("chanel");
-				string text4 = (elementsByTagName == null) ? "notfound" : new StringBuilder().append("NbNodes=").append(elementsByTagName.getLength()).toString();
-				addLine(1, text4);
+				addLine(1, (elementsByTagName == null) ? "notfound" : new StringBuilder().append("NbNodes=").append(elementsByTagName.getLength()).toString());
 				addLineSep();
-				firstElementById = cLDomDocument.getFirstElementByTagName("initsize");
-				string text5 = (firstElementById == null) ? "notfound" : firstElementById.toStringDescr();
-				addLine(1, text5);
-				string text6 = (firstElementById == null) ? "notfound" : firstElementById.getTextValue();
-				addLine(1, text6);
+				element = cLDomDocument.getFirstElementByTagName("initsize");
+				addLine(1, (element == null) ? "notfound" : element.toStringDescr());
+				addLine(1, (element == null) ? "notfound" : element.getTextValue());
 				addLineSep();
-				firstElementById = cLDomDocument.getFirstElementByTagName("trace");
-				string text7 = (firstElementById == null) ? "notfound" : firstElementById.toStringDescr();
-				addLine(1, text7);
+				element = cLDomDocument.getFirstElementByTagName("trace");
+				addLine(1, (element == null) ? "notfound" : element.toStringDescr());
 				addLineSep();
-				string text8 = (firstElementById == null) ? "" : cXmlFormater.format(firstElementById.serialize());
-				addLine(1, text8);
+				addLine(1, (element == null) ? "" : cXmlFormater.format(element.serialize()));
 				addLineSep();
-				firstElementById = cLDomDocument.getFirstElementByTagNameAndAttr("chanel", "name", "grp");
-				string text9 = (firstElementById == null) ? "notfound" : firstElementById.toStringDescr();
-				addLine(1, text9);
+				element = cLDomDocument.getFirstElementByTagNameAndAttr("chanel", "name", "grp");
+				addLine(1, (element == null) ? "notfound" : element.toStringDescr());
 				addLineSep();
-				text2 = bundle.getString("DEFONEENTRIES").Replace('§', '\n');
-				CLDomParser cLDomParser2 = new CLDomParser(pTracer);
-				StringReader aInput2 = new StringReader(text2);
-				CLDomDocument cLDomDocument2 = cLDomParser2.parse(aInput2);
-				addLine(1, cXmlFormater.format(cLDomDocument2.serialize()));
+				sampleXml = bundle.getString("DEFONEENTRIES").Replace('§', '\n');
+				CLDomParser entriesParser = new CLDomParser(pTracer);
+				StringReader entriesReader = new StringReader(sampleXml);
+				CLDomDocument entriesDocument = entriesParser.parse(entriesReader);
+				addLine(1, cXmlFormater.format(entriesDocument.serialize()));
 				addLineSep();
 				// The second document's root must be imported into the first before it can be
 				// appended, since a node belongs to the document that created it.
-				CLDomNode aNewNode = cLDomDocument.importNode(cLDomDocument2.getDocumentElement());
-				cLDomDocument.getDocumentElement().appendChild(aNewNode);
+				CLDomNode importedNode = cLDomDocument.importNode(entriesDocument.getDocumentElement());
+				cLDomDocument.getDocumentElement().appendChild(importedNode);
 				addLine(1, cXmlFormater.format(cLDomDocument.serialize()));
 				addLineSep();
 				// Looks up an "entries" element with id EXPLOIT01 and detaches it from the tree;
 				// the call assumes the merged sample holds such an element.
-				firstElementById = cLDomDocument.getFirstElementByTagNameAndAttr("entries", "id", "EXPLOIT01");
-				firstElementById.detachMe();
+				element = cLDomDocument.getFirstElementByTagNameAndAttr("entries", "id", "EXPLOIT01");
+				element.detachMe();
 				addLine(1, cXmlFormater.format(cLDomDocument.serialize()));
 				addLineSep();
 			}
@@ -348,16 +339,16 @@ namespace com.lornetro.testers.util.xml {
 				// The same document is then serialized and read back through both the W3C DOM
 				// facilities and CLDomParser, so the three printouts should match when serializing
 				// and parsing agree.
-				string text = cLDomDocument.serialize();
-				addLine(cXmlFormater.format(text));
+				string xml = cLDomDocument.serialize();
+				addLine(cXmlFormater.format(xml));
 				addLine("==================================================================");
-				Document document = CDomFacilities.getDocument(text);
+				Document document = CDomFacilities.getDocument(xml);
 				addLine(cXmlFormater.format(CDomFacilities.toXml(document)));
 				addLine("==================================================================");
 				CLDomParser cLDomParser = new CLDomParser(pTracer);
-				StringReader aInput = new StringReader(text);
-				CLDomDocument aNewDomDocument = cLDomParser.parse(aInput);
-				addLine(cXmlFormater.format(aNewDomDocument.serialize()));
+				StringReader xmlReader = new StringReader(xml);
+				CLDomDocument newDomDocument = cLDomParser.parse(xmlReader);
+				addLine(cXmlFormater.format(newDomDocument.serialize()));
 				addLine("==================================================================");
 				addLineAndPrompt(1, "OK");
 			}
@@ -377,12 +368,12 @@ namespace com.lornetro.testers.util.xml {
 		{
 			try
 			{
-				string text = ".\\FILES\\x3world.xml";
+				string path = ".\\FILES\\x3world.xml";
 				addLineSep();
-				addLineDescr("Path", text);
+				addLineDescr("Path", path);
 				// doParse prompts "OK" itself, so this command adds nothing more on success,
 				// unlike displayParseHistory, which prompts again.
-				doParse(new CXFileText(text));
+				doParse(new CXFileText(path));
 			}
 			catch (System.Exception ex)
 			{
@@ -400,10 +391,10 @@ namespace com.lornetro.testers.util.xml {
 		{
 			try
 			{
-				string text = ".\\FILES\\history.xml";
+				string path = ".\\FILES\\history.xml";
 				addLineSep();
-				addLineDescr("Path", text);
-				doParse(new CXFileText(text));
+				addLineDescr("Path", path);
+				doParse(new CXFileText(path));
 				addLineAndPrompt(1, "OK");
 			}
 			catch (System.Exception ex)
@@ -424,19 +415,19 @@ namespace com.lornetro.testers.util.xml {
 		{
 			try
 			{
-				string text = "history";
+				string historyName = "history";
 				if (aST.hasMoreTokens())
 				{
-					text = aST.nextToken();
+					historyName = aST.nextToken();
 				}
-				string text2 = ".\\FILES\\split";
+				string targetPath = ".\\FILES\\split";
 				addLineSep();
-				string aPath = new StringBuilder().append(".\\FILES\\").append(text).append(".xml").toString();
-				addLineDescr("HistoryPath", aPath);
-				addLineDescr("TargetPath", text2);
+				string historyPath = new StringBuilder().append(".\\FILES\\").append(historyName).append(".xml").toString();
+				addLineDescr("HistoryPath", historyPath);
+				addLineDescr("TargetPath", targetPath);
 				// Reads .\FILES\<name>.xml, "history" by default, and splits it into
 				// .\FILES\split.
-				CHistorySpliter cHistorySpliter = new CHistorySpliter(getTracer(), new CXFileDir(text2), new CXFileText(aPath));
+				CHistorySpliter cHistorySpliter = new CHistorySpliter(getTracer(), new CXFileDir(targetPath), new CXFileText(historyPath));
 				CXDomUtils cXDomUtils = cHistorySpliter.split();
 				addLineDescr("Xml size", cXDomUtils.toXml().Length);
 				addLine("Spliter infos:");
@@ -460,15 +451,15 @@ namespace com.lornetro.testers.util.xml {
 		{
 			try
 			{
-				string text = "FILES\\split";
-				string text2 = "FILES\\merge";
+				string splitPath = "FILES\\split";
+				string mergePath = "FILES\\merge";
 				addLineSep();
-				addLineDescr("SourcePath", text);
-				addLineDescr("SourcePath", text2);
+				addLineDescr("SourcePath", splitPath);
+				addLineDescr("SourcePath", mergePath);
 				// The delivery set is loaded from both FILES\split and FILES\merge, then saved
 				// under the name "history-loaded".
-				CHistoryDelivries cHistoryDelivries = new CHistoryDelivries(getTracer(), new CXFileDir(text));
-				cHistoryDelivries.addSource(new CXFileDir(text2));
+				CHistoryDelivries cHistoryDelivries = new CHistoryDelivries(getTracer(), new CXFileDir(splitPath));
+				cHistoryDelivries.addSource(new CXFileDir(mergePath));
 				CXDomUtils cXDomUtils = cHistoryDelivries.load();
 				addLineDescr("Xml size", cXDomUtils.toXml().Length);
 				cHistoryDelivries.save("history-loaded");
@@ -503,19 +494,19 @@ namespace com.lornetro.testers.util.xml {
 					string message = "pHistoryDelivries not loaded !";
 					throw new java.lang.Exception(message);
 				}
-				string text = EHistoryKindOfSelection.KOS_ALL.getLib();
+				string selection = EHistoryKindOfSelection.KOS_ALL.getLib();
 				if (aST.hasMoreTokens())
 				{
-					text = aST.nextToken();
+					selection = aST.nextToken();
 				}
 				// Dispatch on the first character: a leading digit picks a canned selector by id
 				// ("1", "2", "3"), anything else is read as a selection kind followed by an
-				// optional operator and value. text[0] assumes a non-empty token, which holds
+				// optional operator and value. selection[0] assumes a non-empty token, which holds
 				// because StringTokenizer never returns empty tokens.
-				CHistorySelector aSelector = (Character.isDigit(text[0]) ? buildSelectorFromId(text) : buildSelectorFromST(text, aST));
-				addLine(aSelector.toStringDescr());
-				CXDomUtils aDomUtils = pHistoryDelivries.search(aSelector);
-				saveSearch(aSelector, aDomUtils);
+				CHistorySelector selector = (Character.isDigit(selection[0]) ? buildSelectorFromId(selection) : buildSelectorFromST(selection, aST));
+				addLine(selector.toStringDescr());
+				CXDomUtils domUtils = pHistoryDelivries.search(selector);
+				saveSearch(selector, domUtils);
 				addLineAndPrompt("OK");
 			}
 			catch (System.Exception ex)
@@ -535,16 +526,16 @@ namespace com.lornetro.testers.util.xml {
 		{
 			try
 			{
-				string text = ".\\FILES\\history.xml";
-				string text2 = ".\\FILES\\split";
+				string historyPath = ".\\FILES\\history.xml";
+				string targetPath = ".\\FILES\\split";
 				addLineSep();
-				addLineDescr("HistoryPath", text);
-				addLineDescr("TargetPath", text2);
-				CHistorySpliter cHistorySpliter = new CHistorySpliter(getTracer(), new CXFileDir(text2), new CXFileText(text));
+				addLineDescr("HistoryPath", historyPath);
+				addLineDescr("TargetPath", targetPath);
+				CHistorySpliter cHistorySpliter = new CHistorySpliter(getTracer(), new CXFileDir(targetPath), new CXFileText(historyPath));
 				// Works only on the split target folder; the history file passed in is not read
 				// here. Prints the count returned.
-				int num = cHistorySpliter.cleanTargetDir();
-				addLineDescr("NbCleaned", num);
+				int cleanedCount = cHistorySpliter.cleanTargetDir();
+				addLineDescr("NbCleaned", cleanedCount);
 				addLineAndPrompt(1, "OK");
 			}
 			catch (System.Exception ex)
