@@ -194,7 +194,7 @@ namespace com.lornetro.testers.x3.clients
         [MethodImpl(MethodImplOptions.NoInlining)]
         private CXFileDir getConfigsDir()
         {
-            return new CXFileDir(CConsoleTester.getUserDir(), "configs");
+            return new CXFileDir(CConsoleTester.getUserDir(), FOLDER_CONFIGS);
         }
 
         [global::IKVM.Attributes.LineNumberTable(4066)]
@@ -208,7 +208,7 @@ namespace com.lornetro.testers.x3.clients
         [MethodImpl(MethodImplOptions.NoInlining)]
         private CXFileDir getSgmCallsDir()
         {
-            return new CXFileDir(this.getConfigsDir(), "sgmcalls");
+            return new CXFileDir(this.getConfigsDir(), FOLDER_CONF_CALLS);
         }
 
         [global::IKVM.Attributes.LineNumberTable(new byte[] {

@@ -464,7 +464,7 @@ namespace com.lornetro.testers.x3.clients
 					// directory. The folder is not created here, so it has to exist already.
 					pathBuffer.append(global::java.lang.System.getProperty("user.dir"));
 					pathBuffer.append(global::java.io.File.separatorChar);
-					pathBuffer.append("configs");
+					pathBuffer.append(FOLDER_CONFIGS);
 					pathBuffer.append(global::java.io.File.separatorChar);
 					pathBuffer.append("temp");
 					pathBuffer.append(global::java.io.File.separatorChar);

@@ -45,12 +45,12 @@ namespace com.lornetro.testers.x3.clients
 				{
 					// With no token the query targets every pool entry via "*"; with a token, only
 					// the entry whose name is the fixed prefix plus that token.
-					string text = "*";
+					string poolEntriesId = "*";
 					if (aST.hasMoreTokens())
 					{
-						text = new java.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
+						poolEntriesId = new java.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
 					}
-					string s = this.pLornetroPool.admGetPoolInfos(text);
+					string s = this.pLornetroPool.admGetPoolInfos(poolEntriesId);
 					this.addLine(1, new com.lornetro.util.xml.CXmlFormater().format(s));
 				}
 				catch (System.Exception ex)
@@ -79,12 +79,12 @@ namespace com.lornetro.testers.x3.clients
 			{
 				try
 				{
-					string text = "*";
+					string poolEntriesId = "*";
 					if (aST.hasMoreTokens())
 					{
-						text = new java.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
+						poolEntriesId = new java.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
 					}
-					string s = this.pLornetroPool.admGetPoolState(text);
+					string s = this.pLornetroPool.admGetPoolState(poolEntriesId);
 					this.addLine(1, new com.lornetro.util.xml.CXmlFormater().format(s));
 				}
 				catch (System.Exception ex)
@@ -116,60 +116,60 @@ namespace com.lornetro.testers.x3.clients
 			{
 				try
 				{
-					string text = "EXPLOIT0";
-					string text2 = "1";
+					string poolEntriesId = "EXPLOIT0";
+					string entryNumber = "1";
 					if (aST.hasMoreTokens())
 					{
-						text2 = aST.nextToken();
+						entryNumber = aST.nextToken();
 					}
 					// The pool entry name is the fixed prefix plus the first token, "1" by
 					// default, so an argument of 4 gives "EXPLOIT04".
-					text = new java.lang.StringBuilder().append(text).append(text2).toString();
-					string text3 = "QLFWSADD";
+					poolEntriesId = new java.lang.StringBuilder().append(poolEntriesId).append(entryNumber).toString();
+					string spgmId = "QLFWSADD";
 					if (aST.hasMoreTokens())
 					{
-						text3 = this.buildLornetroCallXmlId(aST.nextToken());
+						spgmId = this.buildLornetroCallXmlId(aST.nextToken());
 					}
 					// A name without a dot gets ".xml" appended, so "QLFWSADD" becomes
 					// "QLFWSADD.xml"; a name already holding a dot keeps its own extension.
-					if (text3.IndexOf('.') < 0)
+					if (spgmId.IndexOf('.') < 0)
 					{
-						text3 = new java.lang.StringBuilder().append(text3).append(".xml").toString();
+						spgmId = new java.lang.StringBuilder().append(spgmId).append(".xml").toString();
 					}
-					string text4 = "*";
+					string userId = "*";
 					if (aST.hasMoreTokens())
 					{
-						text4 = aST.nextToken();
+						userId = aST.nextToken();
 					}
 					// Tokens are positional: entry number, definition, then three more optional
 					// values; one can be given only if all before it are given too.
-					string text5 = "";
+					string userPass = "";
 					if (aST.hasMoreTokens())
 					{
-						text5 = aST.nextToken();
+						userPass = aST.nextToken();
 						// Any token starting with "none" clears this argument to empty, since the
 						// tokenizer has no way to pass an empty token.
-						if (text5.StartsWith("none", StringComparison.Ordinal))
+						if (userPass.StartsWith("none", StringComparison.Ordinal))
 						{
-							text5 = "";
+							userPass = "";
 						}
 					}
-					string text6 = "FRA";
+					string lang = "FRA";
 					if (aST.hasMoreTokens())
 					{
-						text6 = aST.nextToken();
+						lang = aST.nextToken();
 					}
-					this.addLine(new java.lang.StringBuilder().append("PoolCall=[").append(text).append(',').append(text3)
+					this.addLine(new java.lang.StringBuilder().append("PoolCall=[").append(poolEntriesId).append(',').append(spgmId)
 						.append("]")
 						.toString());
 					// The file is read from the subprogram calls directory and parsed into call
 					// arguments before any request is sent to the pool.
-					string file = this.getSgmCallFile(text3).readAll();
+					string file = this.getSgmCallFile(spgmId).readAll();
 					com.lornetro.util.xml.CLDomParser cLDomParser = new com.lornetro.util.xml.CLDomParser(this.getTracer());
 					CTesterSpgmCall cTesterSpgmCall = new CTesterSpgmCall(this.pTracer, cLDomParser.parse(file));
 					// The request id is drawn only here, right before the send, so an argument or
 					// file error earlier in this block never consumes an id.
-					com.lornetro.x3.comm.client.lornetro.pool.CLornetroPoolReply result = this.pLornetroPool.sendActionCallRemote(this.getRequestId(), text, text3, text4, text5, text6, cTesterSpgmCall.getSrvCallRemoteFuncArgs());
+					com.lornetro.x3.comm.client.lornetro.pool.CLornetroPoolReply result = this.pLornetroPool.sendActionCallRemote(this.getRequestId(), poolEntriesId, spgmId, userId, userPass, lang, cTesterSpgmCall.getSrvCallRemoteFuncArgs());
 					this.addLine(1, new java.lang.StringBuilder().append("Resultat:").append(result.toStringDescr()).toString());
 				}
 				catch (System.Exception ex)
@@ -199,12 +199,12 @@ namespace com.lornetro.testers.x3.clients
 			{
 				try
 				{
-					string text = "*";
+					string poolEntriesId = "*";
 					if (aST.hasMoreTokens())
 					{
-						text = new java.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
+						poolEntriesId = new java.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
 					}
-					string s = this.pLornetroPool.admStopPoolEntries(text);
+					string s = this.pLornetroPool.admStopPoolEntries(poolEntriesId);
 					this.addLine(1, new com.lornetro.util.xml.CXmlFormater().format(s));
 				}
 				catch (System.Exception ex)
@@ -231,12 +231,12 @@ namespace com.lornetro.testers.x3.clients
 			{
 				try
 				{
-					string text = "*";
+					string poolEntriesId = "*";
 					if (aST.hasMoreTokens())
 					{
-						text = new java.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
+						poolEntriesId = new java.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
 					}
-					string s = this.pLornetroPool.admStartPoolEntries(text);
+					string s = this.pLornetroPool.admStartPoolEntries(poolEntriesId);
 					this.addLine(1, new com.lornetro.util.xml.CXmlFormater().format(s));
 				}
 				catch (System.Exception ex)
@@ -263,12 +263,12 @@ namespace com.lornetro.testers.x3.clients
 			{
 				try
 				{
-					string text = "*";
+					string poolEntriesId = "*";
 					if (aST.hasMoreTokens())
 					{
-						text = new java.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
+						poolEntriesId = new java.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
 					}
-					string s = this.pLornetroPool.admLockPoolEntries(text);
+					string s = this.pLornetroPool.admLockPoolEntries(poolEntriesId);
 					this.addLine(1, new com.lornetro.util.xml.CXmlFormater().format(s));
 				}
 				catch (System.Exception ex)
@@ -295,12 +295,12 @@ namespace com.lornetro.testers.x3.clients
 			{
 				try
 				{
-					string text = "*";
+					string poolEntriesId = "*";
 					if (aST.hasMoreTokens())
 					{
-						text = new java.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
+						poolEntriesId = new java.lang.StringBuilder().append("EXPLOIT0").append(aST.nextToken()).toString();
 					}
-					string s = this.pLornetroPool.admUnlockPoolEntries(text);
+					string s = this.pLornetroPool.admUnlockPoolEntries(poolEntriesId);
 					this.addLine(1, new com.lornetro.util.xml.CXmlFormater().format(s));
 				}
 				catch (System.Exception ex)
@@ -329,13 +329,13 @@ namespace com.lornetro.testers.x3.clients
 			// The protocol definitions are prepared before dumping so the dump covers the full set
 			// of nodes.
 			com.lornetro.x3.comm.protocol.defs.CDefsNodes.prepareDefs(this.pTracer);
-			string text = com.lornetro.x3.comm.protocol.defs.CDefDumpeOfDefs.dumpAllNodes(this.getTraceChanel());
+			string dump = com.lornetro.x3.comm.protocol.defs.CDefDumpeOfDefs.dumpAllNodes(this.getTraceChanel());
 			com.lornetro.util.xml.CXmlFormater cXmlFormater = new com.lornetro.util.xml.CXmlFormater();
-			text = cXmlFormater.format(text);
+			dump = cXmlFormater.format(dump);
 			string path = "D:\\temp\\dump_nodes_defs.xml";
-			com.lornetro.util.CFileFacilities.putFileData(path, text, "UTF-8");
+			com.lornetro.util.CFileFacilities.putFileData(path, dump, "UTF-8");
 			this.addLine(new java.lang.StringBuilder().append("Defs dumped in file=[").append(path).append("] nbChar=[")
-				.append(text.Length)
+				.append(dump.Length)
 				.append("]")
 				.toString());
 			// The restore is not in a finally block, so if preparing, formatting or writing the
@@ -348,18 +348,18 @@ namespace com.lornetro.testers.x3.clients
 		internal virtual com.lornetro.x3.comm.client.lornetro.CLornetroReply displayLornetroCallXml(java.util.StringTokenizer aST)
 		{
 			this.addLine(1, "lornetro call xml");
-			string text = "MONITEUR";
+			string callFileName = "MONITEUR";
 			if (aST.hasMoreTokens())
 			{
-				text = this.buildLornetroCallXmlId(aST.nextToken());
+				callFileName = this.buildLornetroCallXmlId(aST.nextToken());
 			}
-			if (text.IndexOf('.') < 0)
+			if (callFileName.IndexOf('.') < 0)
 			{
-				text = new java.lang.StringBuilder().append(text).append(".xml").toString();
+				callFileName = new java.lang.StringBuilder().append(callFileName).append(".xml").toString();
 			}
 			// The definition is read from the call definitions folder and its root element is sent
 			// as is; the default definition is "MONITEUR.xml".
-			com.lornetro.util.xml.CLDomDocument cLDomDocument = this.loadConfig(this.getCallDefsFolder(), text);
+			com.lornetro.util.xml.CLDomDocument cLDomDocument = this.loadConfig(this.getCallDefsFolder(), callFileName);
 			com.lornetro.util.xml.CLDomElement documentElement = cLDomDocument.getDocumentElement();
 			return this.pLornetroClient.sendActionCallRemote(documentElement);
 		}
@@ -374,27 +374,26 @@ namespace com.lornetro.testers.x3.clients
 			// calls.
 			if (this.pLornetroConfigDocument == null)
 			{
-				string text = DEFAULT_LORNETRO_CONFIG_FILENAME;
-				this.addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("FileName", text));
-				this.pLornetroConfigDocument = this.loadConfigLornetro(text);
+				string configFileName = DEFAULT_LORNETRO_CONFIG_FILENAME;
+				this.addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("FileName", configFileName));
+				this.pLornetroConfigDocument = this.loadConfigLornetro(configFileName);
 			}
-			string text2 = "QLFXSADD";
+			string callFileName = "QLFXSADD";
 			if (aST.hasMoreTokens())
 			{
-				text2 = this.buildLornetroCallXmlId(aST.nextToken());
+				callFileName = this.buildLornetroCallXmlId(aST.nextToken());
 			}
-			if (text2.IndexOf('.') < 0)
+			if (callFileName.IndexOf('.') < 0)
 			{
-				text2 = new java.lang.StringBuilder().append(text2).append(".xml").toString();
+				callFileName = new java.lang.StringBuilder().append(callFileName).append(".xml").toString();
 			}
-			// The raw file text is echoed before parsing so a malformed definition can be seen
+			// The raw file configFileName is echoed before parsing so a malformed definition can be seen
 			// even when parsing then fails.
-			string text3 = this.getSgmCallFile(text2).readAll();
-			this.addLine(text3);
+			string callXml = this.getSgmCallFile(callFileName).readAll();
+			this.addLine(callXml);
 			com.lornetro.util.xml.CLDomParser cLDomParser = new com.lornetro.util.xml.CLDomParser(this.getTracer());
-			CTesterSpgmCall cTesterSpgmCall = new CTesterSpgmCall(this.pTracer, cLDomParser.parse(text3));
-			com.lornetro.x3.comm.client.lornetro.CLornetroReply result = this.pLornetroClient.sendActionCallRemote(cTesterSpgmCall.getSrvCallRemoteFuncArgs());
-			return result;
+			CTesterSpgmCall cTesterSpgmCall = new CTesterSpgmCall(this.pTracer, cLDomParser.parse(callXml));
+			return this.pLornetroClient.sendActionCallRemote(cTesterSpgmCall.getSrvCallRemoteFuncArgs());
 		}
 
 		[LineNumberTable(new byte[] 
@@ -407,22 +406,22 @@ namespace com.lornetro.testers.x3.clients
 			this.addLine(1, "Appel du sous programme : ZZWS:TEST0");
 			// Six integer ones form the first argument list and 10, 2, 0 the second; the remote
 			// call receives the function name followed by both lists, in that order.
-			java.util.ArrayList arrayList = new java.util.ArrayList();
-			arrayList.add(new java.lang.Integer(1));
-			arrayList.add(new java.lang.Integer(1));
-			arrayList.add(new java.lang.Integer(1));
-			arrayList.add(new java.lang.Integer(1));
-			arrayList.add(new java.lang.Integer(1));
-			arrayList.add(new java.lang.Integer(1));
-			java.util.ArrayList arrayList2 = new java.util.ArrayList();
-			arrayList2.add(new java.lang.Integer(10));
-			arrayList2.add(new java.lang.Integer(2));
-			arrayList2.add(new java.lang.Integer(0));
-			java.util.ArrayList arrayList3 = new java.util.ArrayList();
-			arrayList3.add(funcName);
-			arrayList3.add(arrayList);
-			arrayList3.add(arrayList2);
-			return this.pLornetroClient.sendActionCallRemote(arrayList3);
+			java.util.ArrayList firstArgs = new java.util.ArrayList();
+			firstArgs.add(new java.lang.Integer(1));
+			firstArgs.add(new java.lang.Integer(1));
+			firstArgs.add(new java.lang.Integer(1));
+			firstArgs.add(new java.lang.Integer(1));
+			firstArgs.add(new java.lang.Integer(1));
+			firstArgs.add(new java.lang.Integer(1));
+			java.util.ArrayList secondArgs = new java.util.ArrayList();
+			secondArgs.add(new java.lang.Integer(10));
+			secondArgs.add(new java.lang.Integer(2));
+			secondArgs.add(new java.lang.Integer(0));
+			java.util.ArrayList callArgs = new java.util.ArrayList();
+			callArgs.add(funcName);
+			callArgs.add(firstArgs);
+			callArgs.add(secondArgs);
+			return this.pLornetroClient.sendActionCallRemote(callArgs);
 		}
 
 		[LineNumberTable(new byte[] { 158, 211, 98, 122, 131, 136, 210, 142 })]
@@ -438,12 +437,12 @@ namespace com.lornetro.testers.x3.clients
 			}
 			// The whole argument must parse as an integer, so "3a" throws here instead of falling
 			// back to a name; the index is zero-based and must be below the count of listed files.
-			int num = java.lang.Integer.parseInt(aString);
-			this.addLineDescr("Def index", java.lang.String.valueOf(num));
+			int index = java.lang.Integer.parseInt(aString);
+			this.addLineDescr("Def index", java.lang.String.valueOf(index));
 			java.util.ArrayList xmlFilesInConfigFolder = this.getXmlFilesInConfigFolder(this.getCallDefsFolder());
 			// The file list order sets which index maps to which file, so the numbers shown by
 			// displayConfigs must be read from the same folder listing to match.
-			return ((java.io.File)xmlFilesInConfigFolder.get(num)).getName();
+			return ((java.io.File)xmlFilesInConfigFolder.get(index)).getName();
 		}
 
 		[LineNumberTable(4122)]
@@ -456,9 +455,9 @@ namespace com.lornetro.testers.x3.clients
 		[Throws(new string[] { "java.lang.Exception" })]
 		private com.lornetro.util.xml.CLDomDocument loadConfig(string aFolder, string aFileName)
 		{
-			string text = this.readConfig(aFolder, aFileName);
+			string xml = this.readConfig(aFolder, aFileName);
 			com.lornetro.util.xml.CLDomParser cLDomParser = new com.lornetro.util.xml.CLDomParser(this.pTracer);
-			return cLDomParser.parse(text);
+			return cLDomParser.parse(xml);
 		}
 
 		[LineNumberTable(new byte[] { 158, 206, 130, 122, 163, 141, 146, 141 })]
@@ -471,10 +470,10 @@ namespace com.lornetro.testers.x3.clients
 			{
 				return aString;
 			}
-			int num = java.lang.Integer.parseInt(java.lang.String.valueOf(aString));
-			this.addLineDescr("Def index", java.lang.String.valueOf(num));
+			int index = java.lang.Integer.parseInt(java.lang.String.valueOf(aString));
+			this.addLineDescr("Def index", java.lang.String.valueOf(index));
 			java.util.ArrayList xmlFilesInConfigFolder = this.getXmlFilesInConfigFolder(FOLDER_CONF_ADO);
-			return ((java.io.File)xmlFilesInConfigFolder.get(num)).getName();
+			return ((java.io.File)xmlFilesInConfigFolder.get(index)).getName();
 		}
 
 		[LineNumberTable(new byte[] 
@@ -499,19 +498,19 @@ namespace com.lornetro.testers.x3.clients
 			// Lists the configuration files with the zero-based index that buildLornetroConfXmlId
 			// accepts in place of a name.
 			java.util.ArrayList xmlFilesInConfigFolder = this.getXmlFilesInConfigFolder(FOLDER_CONF_ADO);
-			int num = xmlFilesInConfigFolder.size();
-			int num2 = 0;
+			int fileCount = xmlFilesInConfigFolder.size();
+			int index = 0;
 			while (true)
 			{
-				if (num2 >= num)
+				if (index >= fileCount)
 				{
 					break;
 				}
-				java.io.File file = (java.io.File)xmlFilesInConfigFolder.get(num2);
-				this.addLine(new java.lang.StringBuilder().append("Conf ").append(num2).append(" : ")
+				java.io.File file = (java.io.File)xmlFilesInConfigFolder.get(index);
+				this.addLine(new java.lang.StringBuilder().append("Conf ").append(index).append(" : ")
 					.append(file.getName())
 					.toString());
-				num2++;
+				index++;
 			}
 		}
 
@@ -600,23 +599,22 @@ namespace com.lornetro.testers.x3.clients
 		{
 			if (aCmdeArg == null || aCmdeArg.Length == 0)
 			{
-				return "sgmcalls";
+				return FOLDER_CONF_CALLS;
 			}
 			try
 			{
-				int num = java.lang.Integer.parseInt(aCmdeArg);
-				int num2 = num;
+				int folderNumber = java.lang.Integer.parseInt(aCmdeArg);
 				// Only 2 and 3 pick alternative folders; any other number, such as 1 or 0, falls
 				// back to "sgmcalls".
-				if (num2 == 2)
+				if (folderNumber == 2)
 				{
 					return FOLDER_CONF_CALLS_2;
 				}
-				if (num2 == 3)
+				if (folderNumber == 3)
 				{
 					return FOLDER_CONF_CALLS_3;
 				}
-				return "sgmcalls";
+				return FOLDER_CONF_CALLS;
 			}
 			catch (System.Exception ex)
 			{
