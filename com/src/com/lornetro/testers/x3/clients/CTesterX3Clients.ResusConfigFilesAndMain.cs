@@ -18,7 +18,7 @@ namespace com.lornetro.testers.x3.clients
 		/// </summary>
 		private void displayLoadResu(StringTokenizer aST)
 		{
-			string text = ".x2F.x07.xC1.x03.x0E.x0F.x5B.x41.x24";
+			string hexaInput = ".x2F.x07.xC1.x03.x0E.x0F.x5B.x41.x24";
 			// The trace channel level is forced to 10 for the decode and restored at the end; the
 			// restore also runs after a caught exception, since the catch does not rethrow.
 			int level = getTraceChanel().getLevel();
@@ -27,13 +27,13 @@ namespace com.lornetro.testers.x3.clients
 			// only echoed as the expected input next to the result.
 			if (aST.hasMoreTokens())
 			{
-				text = aST.nextToken();
+				hexaInput = aST.nextToken();
 			}
 			try
 			{
-				byte[] array = CBytesFacilities.hexaBufferToBytes(text);
-				addLine(1, CBytesFacilities.byteBufferBin2Hexa(array));
-				CStructResu cStructResu = new CStructResu(pTracer, array);
+				byte[] inputBytes = CBytesFacilities.hexaBufferToBytes(hexaInput);
+				addLine(1, CBytesFacilities.byteBufferBin2Hexa(inputBytes));
+				CStructResu cStructResu = new CStructResu(pTracer, inputBytes);
 				StringBuilder stringBuilder = new StringBuilder(128);
 				// Up to two more tokens are echoed here without being checked against the decoded
 				// result.
@@ -61,20 +61,20 @@ namespace com.lornetro.testers.x3.clients
 				}
 				// Serialization needs a buffer of exactly the reported length, written from offset
 				// 0.
-				int num = cStructResu.getSerializedLength();
-				byte[] aBuffer = new byte[num];
-				cStructResu.serialize(aBuffer, 0);
-				string hexaBuffer = CBytesFacilities.byteBufferBin2Hexa(aBuffer);
+				int serializedLength = cStructResu.getSerializedLength();
+				byte[] serialized = new byte[serializedLength];
+				cStructResu.serialize(serialized, 0);
+				string hexaBuffer = CBytesFacilities.byteBufferBin2Hexa(serialized);
 				// The first 8 hex characters (the first four ".xNN" bytes) are skipped, so only
 				// the rest of the re-serialized buffer must appear in the input, starting from
 				// character 8; a difference in those leading bytes does not make "same flux"
 				// false.
-				int num2 = java.lang.String.instancehelper_indexOf(text, java.lang.String.instancehelper_substring(hexaBuffer, 8), 8) <= -1 ? 0 : 1;
+				int sameFlux = java.lang.String.instancehelper_indexOf(hexaInput, java.lang.String.instancehelper_substring(hexaBuffer, 8), 8) <= -1 ? 0 : 1;
 				// Re-parses the re-serialized bytes so the second description can be compared with
 				// the first one for a round-trip check.
 				cStructResu = new CStructResu(pTracer, CBytesFacilities.hexaBufferToBytes(hexaBuffer));
 				addLine(1, "  " + hexaBuffer);
-				addLine(1, "  serial = " + cStructResu.toStringDescr() + " same flux  = " + java.lang.Boolean.toString(num2 != 0));
+				addLine(1, "  serial = " + cStructResu.toStringDescr() + " same flux  = " + java.lang.Boolean.toString(sameFlux != 0));
 				addLineAndPrompt(1, "OK");
 			}
 			catch (System.Exception ex)
@@ -248,8 +248,8 @@ namespace com.lornetro.testers.x3.clients
 		{
 			// A second character of ':' marks a drive-qualified path, which is used as given; any
 			// other name is put under the config sub-folder.
-			int num = ((aFileName != null && java.lang.String.instancehelper_length(aFileName) > 1 && java.lang.String.instancehelper_charAt(aFileName, 1) == ':') ? 1 : 0);
-			if (num == 0)
+			int isDrivePath = ((aFileName != null && java.lang.String.instancehelper_length(aFileName) > 1 && java.lang.String.instancehelper_charAt(aFileName, 1) == ':') ? 1 : 0);
+			if (isDrivePath == 0)
 			{
 				StringBuilder stringBuilder = new StringBuilder();
 				addSubConfigPathInSB(stringBuilder, aSubFolder);
@@ -257,21 +257,21 @@ namespace com.lornetro.testers.x3.clients
 				stringBuilder.append(aFileName);
 				aFileName = stringBuilder.ToString();
 			}
-			byte[] array = CFileFacilities.getFileData(aFileName);
+			byte[] fileBytes = CFileFacilities.getFileData(aFileName);
 			// The encoding is detected before the BOM is removed, because the BOM is what the
 			// detection can rely on.
-			string encoding = CBytesFacilities.getEncoding(array);
+			string encoding = CBytesFacilities.getEncoding(fileBytes);
 			addLineDescr("File encoding", encoding);
-			array = CBytesFacilities.removeBom(array);
-			return java.lang.String.newhelper(array, encoding);
+			fileBytes = CBytesFacilities.removeBom(fileBytes);
+			return java.lang.String.newhelper(fileBytes, encoding);
 		}
 
 		private string readConfigResource(string aFolder, string aResName)
 		{
 			// A name starting with '/' is used as given; otherwise it is prefixed with
 			// FOLDER_CONFIGS and the folder.
-			int num = ((aResName != null && java.lang.String.instancehelper_length(aResName) > 0 && java.lang.String.instancehelper_charAt(aResName, 0) == '/') ? 1 : 0);
-			if (num == 0)
+			int isAbsolute = ((aResName != null && java.lang.String.instancehelper_length(aResName) > 0 && java.lang.String.instancehelper_charAt(aResName, 0) == '/') ? 1 : 0);
+			if (isAbsolute == 0)
 			{
 				StringBuilder stringBuilder = new StringBuilder();
 				stringBuilder.append(FOLDER_CONFIGS);
@@ -289,19 +289,19 @@ namespace com.lornetro.testers.x3.clients
 			}
 			// available() only sizes the initial output buffer; the resource is read until the
 			// end of the stream.
-			int num2 = resourceAsStream.available();
-			ByteArrayOutputStream byteArrayOutputStream = new ByteArrayOutputStream(num2);
-			byte[] array = new byte[8192];
-			int num3;
-			while ((num3 = resourceAsStream.read(array, 0, array.Length)) != -1)
+			int available = resourceAsStream.available();
+			ByteArrayOutputStream byteArrayOutputStream = new ByteArrayOutputStream(available);
+			byte[] bytes = new byte[8192];
+			int readCount;
+			while ((readCount = resourceAsStream.read(bytes, 0, bytes.Length)) != -1)
 			{
-				byteArrayOutputStream.write(array, 0, num3);
+				byteArrayOutputStream.write(bytes, 0, readCount);
 			}
 			resourceAsStream.close();
-			array = byteArrayOutputStream.toByteArray();
+			bytes = byteArrayOutputStream.toByteArray();
 			// Decoded with the platform default charset, unlike readConfigFile, which detects the
 			// encoding.
-			return java.lang.String.newhelper(array);
+			return java.lang.String.newhelper(bytes);
 		}
 
 		public virtual byte[] readAllFileInBytes(string aFilePath)

@@ -101,38 +101,35 @@ namespace com.lornetro.testers.x3.clients
 		private void listStructure(bool display)
 		{
 			// Relative path, resolved against the working directory.
-			java.io.File file = new java.io.File(new StringBuilder().append("configs").append(java.io.File.separatorChar).append("structure").ToString());
-			if (file.exists() && file.isDirectory())
+			java.io.File structureDir = new java.io.File(new StringBuilder().append("configs").append(java.io.File.separatorChar).append("structure").ToString());
+			if (structureDir.exists() && structureDir.isDirectory())
 			{
 				// The counter only advances for ".xml" files, so the printed indices run 0..n-1
 				// over matching files alone.
-				int num2 = 0;
-				java.io.File[] array = file.listFiles();
-				java.io.File[] array2 = array;
-				for (int i = 0; i < array2.Length; i++)
+				int xmlIndex = 0;
+				java.io.File[] files = structureDir.listFiles();
+				for (int i = 0; i < files.Length; i++)
 				{
-					java.io.File file2 = array2[i];
+					java.io.File entry = files[i];
 					// The ".xml" suffix check is case sensitive.
-					if (file2.getAbsolutePath().EndsWith(".xml", StringComparison.Ordinal))
+					if (entry.getAbsolutePath().EndsWith(".xml", StringComparison.Ordinal))
 					{
 						if (display)
 						{
-							StringBuilder stringBuilder = new StringBuilder().append(num2).append(" ");
-							string name = file2.getName();
-							string oldValue = ".xml";
-							string newValue = "";
+							StringBuilder stringBuilder = new StringBuilder().append(xmlIndex).append(" ");
+							string name = entry.getName();
 							// Replace removes every ".xml" occurrence, not just the suffix:
 							// "a.xml.xml" becomes "a".
-							stringBuilder.append(name.Replace(oldValue, newValue));
+							stringBuilder.append(name.Replace(".xml", ""));
 							this.addLine(stringBuilder.ToString());
 						}
 						// The list keeps each name once even when the command is run repeatedly;
 						// it is never cleared, so names of deleted files stay.
-						if (!this.plistStructure.contains(file2.getName().Replace(".xml", "")))
+						if (!this.plistStructure.contains(entry.getName().Replace(".xml", "")))
 						{
-							this.plistStructure.add(file2.getName().Replace(".xml", ""));
+							this.plistStructure.add(entry.getName().Replace(".xml", ""));
 						}
-						num2++;
+						xmlIndex++;
 					}
 				}
 			}
