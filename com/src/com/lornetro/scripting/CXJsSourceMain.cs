@@ -256,8 +256,8 @@ namespace com.lornetro.scripting
         {
             // Tracing and timing happen only when a tracer is passed; with null the load runs
             // without them.
-            int num = (tracer != null ? 1 : 0);
-            CXTimer cxtimer = (num != 0) ? new CXTimer("loadMainScript", true) : null;
+            int traces = (tracer != null ? 1 : 0);
+            CXTimer cxtimer = (traces != 0) ? new CXTimer("loadMainScript", true) : null;
             try
             {
                 try
@@ -266,31 +266,31 @@ namespace com.lornetro.scripting
                     // parses the source and registers its includes through loadModuleAdd.
                     setSource(aSource);
                     setSrcRootDir(aSrcRootDir);
-                    StringBuilder aSB = loadDoBefore();
+                    StringBuilder sb = loadDoBefore();
                     base.load();
                     // Runs after base.load, once all modules are registered, so the resource list
                     // and the merge can see them.
-                    loadDoAfter(aSB);
-                    if (num != 0)
+                    loadDoAfter(sb);
+                    if (traces != 0)
                     {
                         tracer.trace(new StringBuilder().append("loadOk - code[").append((pMergedCode != null) ? pMergedCode.Length : 0).append("] chars").toString());
                     }
                 }
-                catch (System.Exception e)
+                catch (System.Exception ex)
                 {
-                    System.Exception e2 = ByteCodeHelper.MapException<System.Exception>(e, ByteCodeHelper.MapFlags.None);
-                    if (num != 0)
+                    System.Exception e = ByteCodeHelper.MapException<System.Exception>(ex, ByteCodeHelper.MapFlags.None);
+                    if (traces != 0)
                     {
-                        tracer.trace("loadMainScriptError", e2);
+                        tracer.trace("loadMainScriptError", e);
                     }
                     // Every failure goes through loadThrowExcep, so a file-loaded script reports
                     // its main file name.
-                    loadThrowExcep(this, e2);
+                    loadThrowExcep(this, e);
                 }
             }
             finally
             {
-                if (num != 0)
+                if (traces != 0)
                 {
                     // Runs in finally, so the elapsed time is traced on failure as well.
                     cxtimer.stop();
@@ -336,29 +336,29 @@ namespace com.lornetro.scripting
                 // Includes resolve relative to the main file's directory.
                 load((string)pFileRsrc.getContent(), pFilePath.getParent(), tracer);
             }
-            catch (CXJsExcepLoad e)
+            catch (CXJsExcepLoad ex)
             {
                 // A load exception that is already wrapped is traced and rethrown as it is, so it
                 // is not wrapped a second time.
-                CXJsExcepLoad e2 = ByteCodeHelper.MapException<CXJsExcepLoad>(e, ByteCodeHelper.MapFlags.NoRemapping);
+                CXJsExcepLoad e = ByteCodeHelper.MapException<CXJsExcepLoad>(ex, ByteCodeHelper.MapFlags.NoRemapping);
                 if (tracer != null)
                 {
-                    tracer.trace("loadMainFleError", e2);
+                    tracer.trace("loadMainFleError", e);
                 }
-                throw e2;
+                throw e;
             }
-            catch (System.Exception e3)
+            catch (System.Exception ex)
             {
-                java.lang.Exception ex = ByteCodeHelper.MapException<java.lang.Exception>(e3, ByteCodeHelper.MapFlags.None);
-                if (ex == null)
+                java.lang.Exception e = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+                if (e == null)
                 {
                     throw;
                 }
                 if (tracer != null)
                 {
-                    tracer.trace("loadMainFleError", ex);
+                    tracer.trace("loadMainFleError", e);
                 }
-                loadThrowExcep(this, ex);
+                loadThrowExcep(this, e);
             }
             return;
         }
@@ -384,46 +384,40 @@ namespace com.lornetro.scripting
         {
             // One slot per module plus one for the main file. For example, 3 modules loaded from a
             // file give 4 resources.
-            int num = pListModules.size();
+            int resourceCount = pListModules.size();
             if (pFileRsrc != null)
             {
-                num++;
+                resourceCount++;
             }
-            if (num > 0)
+            if (resourceCount > 0)
             {
-                pResources = new CXRsrcText[num];
-                int num2 = 0;
+                pResources = new CXRsrcText[resourceCount];
+                int resourceIndex = 0;
                 if (pFileRsrc != null)
                 {
-                    CXRsrcText[] array = pResources;
-                    int num3 = num2;
-                    num2 = num3 + 1;
-                    array[num3] = pFileRsrc;
+                    pResources[resourceIndex++] = pFileRsrc;
                 }
                 Iterator iterator = pListModules.values().iterator();
                 while (iterator.hasNext())
                 {
                     CXJsModule cxjsModule = (CXJsModule)iterator.next();
-                    CXRsrcText[] array2 = pResources;
-                    int num3 = num2;
-                    num2 = num3 + 1;
-                    array2[num3] = cxjsModule.getRsrc();
+                    pResources[resourceIndex++] = cxjsModule.getRsrc();
                 }
             }
-            StringBuilder aMerged = new StringBuilder();
+            StringBuilder merged = new StringBuilder();
             processIncludes();
             // Merged line numbers start at 1. Each module's merge returns the next free line, and
             // the main body follows the last include.
-            int num4 = 1;
-            Iterator iterator2 = pOrderedIncludes.iterator();
-            while (iterator2.hasNext())
+            int nextLine = 1;
+            Iterator includesIterator = pOrderedIncludes.iterator();
+            while (includesIterator.hasNext())
             {
-                CXJsModule cxjsModule2 = (CXJsModule)iterator2.next();
-                num4 = cxjsModule2.merge(aMerged, num4);
+                CXJsModule includedModule = (CXJsModule)includesIterator.next();
+                nextLine = includedModule.merge(merged, nextLine);
             }
             // Main code comes after all includes, so its line numbers are the highest.
-            merge(aMerged, num4);
-            pMergedCode = aMerged.toString();
+            merge(merged, nextLine);
+            pMergedCode = merged.toString();
             if (traceDebugOn())
             {
                 java.lang.System.@out.println("------------------ descrToString ------------------");
