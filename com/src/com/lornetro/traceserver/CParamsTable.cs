@@ -25,23 +25,23 @@ namespace com.lornetro.traceserver
 		public virtual string getUrlDecode(string aIn)
 		{
 			StringBuilder sb = new StringBuilder(String.instancehelper_length(aIn));
-			int num = 0;
-			int num2 = 0;
-			while (num < String.instancehelper_length(aIn))
+			int pos = 0;
+			int charCount = 0;
+			while (pos < String.instancehelper_length(aIn))
 			{
 				// Each '%' (37) is followed by two hex digits that give one char, so "%41" becomes
 				// 'A'. '+' is kept as it is.
-				int num3 = (int)String.instancehelper_charAt(aIn, num);
-				num++;
-				if (num3 == 37)
+				int code = (int)String.instancehelper_charAt(aIn, pos);
+				pos++;
+				if (code == 37)
 				{
 					// A '%' with fewer than two chars after it, or with digits that are not hex,
 					// throws.
-					num3 = (int)((char)Integer.parseInt(String.instancehelper_substring(aIn, num, num + 2), 16));
-					num += 2;
+					code = (int)((char)Integer.parseInt(String.instancehelper_substring(aIn, pos, pos + 2), 16));
+					pos += 2;
 				}
-				sb.append((char)num3);
-				num2++;
+				sb.append((char)code);
+				charCount++;
 			}
 			return sb.toString();
 		}
@@ -78,23 +78,23 @@ namespace com.lornetro.traceserver
 				// Each pair is decoded before it is split. So an encoded "%3D" in a key becomes
 				// '=' and moves the split point.
 				string urlDecode = this.getUrlDecode(stringTokenizer.nextToken());
-				int num = String.instancehelper_indexOf(urlDecode, 61);
+				int equalsPos = String.instancehelper_indexOf(urlDecode, 61);
 				// Pairs with no '=' or with an empty key are skipped without error.
-				if (num > 0)
+				if (equalsPos > 0)
 				{
-					string text = String.instancehelper_substring(urlDecode, 0, num);
-					string text2;
-					if (num < String.instancehelper_length(urlDecode) - 1)
+					string key = String.instancehelper_substring(urlDecode, 0, equalsPos);
+					string value;
+					if (equalsPos < String.instancehelper_length(urlDecode) - 1)
 					{
-						text2 = String.instancehelper_substring(urlDecode, num + 1);
+						value = String.instancehelper_substring(urlDecode, equalsPos + 1);
 					}
 					else
 					{
 						// "key=" stores an empty string rather than null, because the table cannot
 						// hold null values.
-						text2 = "";
+						value = "";
 					}
-					this.pParams.put(text, text2);
+					this.pParams.put(key, value);
 				}
 			}
 		}
