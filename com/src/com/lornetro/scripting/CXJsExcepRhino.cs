@@ -215,9 +215,8 @@ namespace com.lornetro.scripting
 
 		internal static CallerID getCallerID()
 		{
-			bool flag = CXJsExcepRhino.callerID != null;
 			CallerID result;
-			if (flag)
+			if (CXJsExcepRhino.callerID != null)
 			{
 				result = CXJsExcepRhino.callerID;
 			}

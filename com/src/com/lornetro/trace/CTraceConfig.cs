@@ -55,19 +55,18 @@ namespace com.lornetro.trace
 			this.pTracer.trace(this, 1, stringBuilder.toString());
 			try
 			{
-				// A null text means load from the file; an empty string is parsed as it stands and
+				// A null userDir means load from the file; an empty string is parsed as it stands and
 				// does not fall back to the file.
-				bool flag = aXmlConfig == null;
-				if (flag)
+				if (aXmlConfig == null)
 				{
-					string text = java.lang.System.getProperty("user.dir");
-					string text2 = new StringBuilder(64).append(text).append(File.separatorChar)
+					string userDir = java.lang.System.getProperty("user.dir");
+					string configFileName = new StringBuilder(64).append(userDir).append(File.separatorChar)
 						.append(this.FILE_CONFIG)
 						.toString();
-					StringBuilder stringBuilder2 = new StringBuilder(64).append(".<init>\t");
-					stringBuilder2.append("ConfigFileName=[").append(text2).append(']');
-					this.pTracer.trace(this, 1, stringBuilder2.toString());
-					aXmlConfig = this.getContent(text2);
+					StringBuilder fileNameMessage = new StringBuilder(64).append(".<init>\t");
+					fileNameMessage.append("ConfigFileName=[").append(configFileName).append(']');
+					this.pTracer.trace(this, 1, fileNameMessage.toString());
+					aXmlConfig = this.getContent(configFileName);
 				}
 				// The handler receives this instance and calls back into the add and set methods,
 				// so the tables must exist before parsing starts.
@@ -104,8 +103,7 @@ namespace com.lornetro.trace
 			// A null result means the file could not be read; it becomes an exception, which the
 			// constructor then traces and swallows.
 			string fileDataString = CTraceUtil.getFileDataString(aFilePath);
-			bool flag = fileDataString == null;
-			if (flag)
+			if (fileDataString == null)
 			{
 				StringBuilder stringBuilder = new StringBuilder(".getContent\t");
 				stringBuilder.append("FilePath=[").append(aFilePath).append(']');
@@ -152,8 +150,7 @@ namespace com.lornetro.trace
 				while (bufferedReader.ready())
 				{
 					string text = bufferedReader.readLine();
-					bool flag = text == null;
-					if (flag)
+					if (text == null)
 					{
 						break;
 					}
@@ -184,8 +181,7 @@ namespace com.lornetro.trace
 		{
 			// Does nothing when no server has been set, so a path given before the server exists
 			// is lost.
-			bool flag = this.pServer != null;
-			if (flag)
+			if (this.pServer != null)
 			{
 				this.pServer.setPath(aStorageFilePath);
 			}

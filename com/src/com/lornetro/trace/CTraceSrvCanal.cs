@@ -165,8 +165,7 @@ namespace com.lornetro.trace
 			CTraceConfigChanel traceConfigChanel = traceConfig.getTraceConfigChanel(this.getPrefixName());
 			if (traceConfigChanel != null)
 			{
-				bool flag = traceConfigChanel.getHidden();
-				if (!flag)
+				if (!traceConfigChanel.getHidden())
 				{
 					this.pMergers.addElement(this.pServerMain.openMergerView("VIEW", traceConfig));
 				}
@@ -228,8 +227,7 @@ namespace com.lornetro.trace
 		{
 			// Null or empty restores the default format, which expects four %s slots in the order
 			// name, id, level, record flag.
-			bool flag = aStringFormat != null && aStringFormat.Length > 0;
-			if (flag)
+			if (aStringFormat != null && aStringFormat.Length > 0)
 			{
 				this.pStringFormat = aStringFormat;
 			}
