@@ -124,12 +124,12 @@ namespace com.lornetro.scripting
 			{
 				global::com.lornetro.scripting.CXJsExcepRhino.throwMyScriptExcep(this, aMainModule, tracer, ex, "eval");
 			}
-			catch (global::System.Exception ex3)
+			catch (global::System.Exception ex)
 			{
 				// ScriptException is caught first so the Rhino-specific handler can build the
 				// message. Any other failure is wrapped with a generic message. Either way the
 				// caller only ever sees CXJsException.
-				this.throwMyScriptExcep(aMainModule, tracer, "Error evaluating script", ex3, "eval");
+				this.throwMyScriptExcep(aMainModule, tracer, "Error evaluating script", ex, "eval");
 			}
 			finally
 			{
@@ -181,9 +181,9 @@ namespace com.lornetro.scripting
 			{
 				global::com.lornetro.scripting.CXJsExcepRhino.throwMyScriptExcep(this, aMainModule, tracer, ex, "evalCtx");
 			}
-			catch (global::System.Exception ex3)
+			catch (global::System.Exception ex)
 			{
-				this.throwMyScriptExcep(aMainModule, tracer, "Error evaluating script", ex3, "evalCtx");
+				this.throwMyScriptExcep(aMainModule, tracer, "Error evaluating script", ex, "evalCtx");
 			}
 			finally
 			{
@@ -208,9 +208,9 @@ namespace com.lornetro.scripting
 			{
 				global::com.lornetro.scripting.CXJsExcepRhino.throwMyScriptExcep(this, aMainModule, tracer, ex, "evalBinding");
 			}
-			catch (global::System.Exception ex3)
+			catch (global::System.Exception ex)
 			{
-				this.throwMyScriptExcep(aMainModule, tracer, "Error evaluating script", ex3, "evalBinding");
+				this.throwMyScriptExcep(aMainModule, tracer, "Error evaluating script", ex, "evalBinding");
 			}
 			finally
 			{
@@ -250,9 +250,9 @@ namespace com.lornetro.scripting
 				{
 					global::com.lornetro.scripting.CXJsExcepRhino.throwMyScriptExcep(this, aMainModule, tracer, ex, "doCompile");
 				}
-				catch (global::System.Exception ex3)
+				catch (global::System.Exception ex)
 				{
-					this.throwMyScriptExcep(aMainModule, tracer, "Error compiling script", ex3, "doCompile");
+					this.throwMyScriptExcep(aMainModule, tracer, "Error compiling script", ex, "doCompile");
 				}
 				finally
 				{

@@ -18,12 +18,11 @@ namespace com.lornetro.trace
 		{
 			// Everything before the first underscore selects the configuration entry, so "net_a"
 			// and "net_b" share "net"; a name without an underscore is used whole.
-			int num = pCanalName.IndexOf('_');
-			bool num2 = num > -1;
+			int underscorePos = pCanalName.IndexOf('_');
 			string result;
-			if (num2)
+			if (underscorePos > -1)
 			{
-				result = pCanalName.Substring(0, num);
+				result = pCanalName.Substring(0, underscorePos);
 			}
 			else
 			{

@@ -49,20 +49,19 @@ namespace com.lornetro.tracecli
         /// </summary>
         private static StringBuilder padNumInSB(StringBuilder aSB, string aValue, int aLen)
         {
-            int num1 = java.lang.String.instancehelper_length(aValue);
-            if (num1 < aLen)
+            int valueLength = java.lang.String.instancehelper_length(aValue);
+            if (valueLength < aLen)
             {
-                int num2 = aLen - num1;
-                for (int index = 0; index < num2; ++index)
+                int padCount = aLen - valueLength;
+                for (int index = 0; index < padCount; ++index)
                     aSB.append('0');
                 aSB.append(aValue);
             }
             else
             {
-                int num2 = aLen;
-                if (num1 > num2)
+                if (valueLength > aLen)
                 {
-                    for (int index = 0; index < num2; ++index)
+                    for (int index = 0; index < aLen; ++index)
                         aSB.append(java.lang.String.instancehelper_charAt(aValue, index));
                 }
                 else

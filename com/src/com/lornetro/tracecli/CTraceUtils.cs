@@ -41,15 +41,12 @@ namespace com.lornetro.tracecli
         {
             // The memory figures are sampled before gc runs, so they show the state before
             // collection.
-            long num1 = global::java.lang.Runtime.getRuntime().totalMemory();
-            long num2 = global::java.lang.Runtime.getRuntime().freeMemory();
-            long num3 = global::java.lang.Runtime.getRuntime().maxMemory();
+            long totalMemory = global::java.lang.Runtime.getRuntime().totalMemory();
+            long freeMemory = global::java.lang.Runtime.getRuntime().freeMemory();
+            long maxMemory = global::java.lang.Runtime.getRuntime().maxMemory();
             global::java.lang.Runtime.getRuntime().gc();
-            global::java.lang.Long obj1 = global::java.lang.Long.valueOf(num1);
-            global::java.lang.Long obj2 = global::java.lang.Long.valueOf(num2);
-            global::java.lang.Long obj3 = global::java.lang.Long.valueOf(num3);
             // %,d prints the numbers with locale grouping separators.
-            global::com.lornetro.tracecli.CTraceUtils.traceDbg(aTracer, aWho, aMethodName, "TotalMem=[%,d] FreeMem=[%,d] MaxMem=[%,d]", obj1, obj2, obj3);
+            global::com.lornetro.tracecli.CTraceUtils.traceDbg(aTracer, aWho, aMethodName, "TotalMem=[%,d] FreeMem=[%,d] MaxMem=[%,d]", global::java.lang.Long.valueOf(totalMemory), global::java.lang.Long.valueOf(freeMemory), global::java.lang.Long.valueOf(maxMemory));
         }
 
         public static void traceDbg(

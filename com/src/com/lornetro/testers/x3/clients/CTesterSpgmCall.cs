@@ -91,9 +91,9 @@ namespace com.lornetro.testers.x3.clients {
 			int result;
 			try {
 				result = java.lang.Integer.parseInt(aStr);
-			} catch (System.Exception exception1) {
-				global::java.lang.Exception exception = IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(exception1, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if(exception == null)
+			} catch (System.Exception ex) {
+				global::java.lang.Exception e = IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(ex, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if(e == null)
 					throw;
 				result = -1;
 			}
@@ -112,9 +112,9 @@ namespace com.lornetro.testers.x3.clients {
 				} else {
 					result = ((sbyte)(sbyte)val);
 				}
-			} catch (System.Exception exception1) {
-				global::java.lang.Exception exception = IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(exception1, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if(exception == null)
+			} catch (System.Exception ex) {
+				global::java.lang.Exception e = IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(ex, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if(e == null)
 					throw;
 				result = -1;
 			}
@@ -128,9 +128,9 @@ namespace com.lornetro.testers.x3.clients {
 			try {
 				// Out-of-range values such as 40000 fail to parse and give -1.
 				result = java.lang.Short.parseShort(aStr);
-			} catch (System.Exception exception1) {
-				global::java.lang.Exception exception = IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(exception1, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if(exception == null)
+			} catch (System.Exception ex) {
+				global::java.lang.Exception e = IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(ex, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if(e == null)
 					throw;
 				result = -1;
 			}
@@ -222,8 +222,7 @@ namespace com.lornetro.testers.x3.clients {
 				this.pSpgmName = racine.getAttribute("id");
 				// A missing or empty id attribute is rejected before any parameter is read.
 				if(this.pSpgmName == null || global::java.lang.String.instancehelper_length(this.pSpgmName) == 0) {
-					string text2 = "The \'spgm\' root element of the aXmlDocument must have an \'id\' attribute.";
-					throw new global::java.lang.Exception(text2);
+					throw new global::java.lang.Exception("The \'spgm\' root element of the aXmlDocument must have an \'id\' attribute.");
 				}
 
 				global::java.util.ArrayList sousProgParamsDefs = new global::java.util.ArrayList();
