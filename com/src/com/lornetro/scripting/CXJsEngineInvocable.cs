@@ -76,33 +76,33 @@ namespace com.lornetro.scripting
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual object invokeFunction(string aFuntion, ITracer tracer, params object[] aArgs)
 		{
-			string text = new global::java.lang.StringBuilder().append("invokeFunction(").append(aFuntion).append(")").ToString();
-			this.checkEvaluated(text, tracer);
+			string action = new global::java.lang.StringBuilder().append("invokeFunction(").append(aFuntion).append(")").ToString();
+			this.checkEvaluated(action, tracer);
 			object result = null;
 			if (this.isInvocable())
 			{
 				
-				int num = (tracer == null) ? 0 : 1;
-				CXTimer timer = (num == 0) ? null : new CXTimer("invokeFunction", true);
+				int traces = (tracer == null) ? 0 : 1;
+				CXTimer timer = (traces == 0) ? null : new CXTimer("invokeFunction", true);
 				try
 				{
 					result = this.getInvocable().invokeFunction(aFuntion, aArgs);
 				}
-				catch (global::javax.script.ScriptException v)
+				catch (global::javax.script.ScriptException ex)
 				{
-					global::javax.script.ScriptException ex = global::IKVM.Runtime.ByteCodeHelper.MapException<global::javax.script.ScriptException>(v, ByteCodeHelper.MapFlags.NoRemapping);
+					global::javax.script.ScriptException e = global::IKVM.Runtime.ByteCodeHelper.MapException<global::javax.script.ScriptException>(ex, ByteCodeHelper.MapFlags.NoRemapping);
 					
-					CXJsExcepRhino.throwMyScriptExcep(this, this.pMainModule, tracer, ex, new global::java.lang.StringBuilder().append("invokeFunction(").append(aFuntion).append(")").ToString());
+					CXJsExcepRhino.throwMyScriptExcep(this, this.pMainModule, tracer, e, new global::java.lang.StringBuilder().append("invokeFunction(").append(aFuntion).append(")").ToString());
 				}
-				catch (global::System.Exception v2)
+				catch (global::System.Exception ex)
 				{
-					global::System.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<global::System.Exception>(v2, ByteCodeHelper.MapFlags.None);
+					global::System.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 
 					this.throwMyScriptExcep(this.pMainModule, tracer, "Error invoking function", e, new global::java.lang.StringBuilder().append("invokeFunction(").append(aFuntion).append(")").ToString());
 				}
 				finally
 				{
-					if (num != 0)
+					if (traces != 0)
 					{
 						timer.stop();
 						tracer.trace(timer.descrToString());
@@ -111,7 +111,7 @@ namespace com.lornetro.scripting
 			}
 			else
 			{
-				this.throwMyScriptExcep(this.pMainModule, tracer, new global::java.lang.StringBuilder().append("JavaScript engine is not 'invocale' - Language[").append(this.getLanguage()).append("]").ToString(), text);
+				this.throwMyScriptExcep(this.pMainModule, tracer, new global::java.lang.StringBuilder().append("JavaScript engine is not 'invocale' - Language[").append(this.getLanguage()).append("]").ToString(), action);
 			}
 			return result;
 		}
@@ -128,31 +128,31 @@ namespace com.lornetro.scripting
 		})]
 		public virtual object invokeMethod(object aJSObject, string aJSObjMethod, ITracer tracer, params object[] aArgs)
 		{
-			string text = new global::java.lang.StringBuilder().append("invokeMethod(").append(aJSObjMethod).append(")").ToString();
-			this.checkEvaluated(text, tracer);
+			string action = new global::java.lang.StringBuilder().append("invokeMethod(").append(aJSObjMethod).append(")").ToString();
+			this.checkEvaluated(action, tracer);
 			object result = null;
 			if (this.isInvocable())
 			{
-				int num = (tracer == null) ? 0 : 1;
-				CXTimer cxtimer = (num == 0) ? null : new CXTimer("invokeMethod", true);
+				int traces = (tracer == null) ? 0 : 1;
+				CXTimer cxtimer = (traces == 0) ? null : new CXTimer("invokeMethod", true);
 				try
 				{
 					result = this.getInvocable().invokeMethod(aJSObject, aJSObjMethod, aArgs);
 				}
-				catch (global::javax.script.ScriptException v)
+				catch (global::javax.script.ScriptException ex)
 				{
-					global::javax.script.ScriptException ex = global::IKVM.Runtime.ByteCodeHelper.MapException<global::javax.script.ScriptException>(v, ByteCodeHelper.MapFlags.NoRemapping);
+					global::javax.script.ScriptException e = global::IKVM.Runtime.ByteCodeHelper.MapException<global::javax.script.ScriptException>(ex, ByteCodeHelper.MapFlags.NoRemapping);
 					
-					CXJsExcepRhino.throwMyScriptExcep(this, this.pMainModule, tracer, ex, new global::java.lang.StringBuilder().append("invokeMethod(").append(aJSObjMethod).append(")").ToString());
+					CXJsExcepRhino.throwMyScriptExcep(this, this.pMainModule, tracer, e, new global::java.lang.StringBuilder().append("invokeMethod(").append(aJSObjMethod).append(")").ToString());
 				}
-				catch (global::System.Exception v2)
+				catch (global::System.Exception ex)
 				{
-					global::System.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<global::System.Exception>(v2, ByteCodeHelper.MapFlags.None);
+					global::System.Exception e = global::IKVM.Runtime.ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
 					this.throwMyScriptExcep(this.pMainModule, tracer, "Error invoking methos", e, new global::java.lang.StringBuilder().append("invokeMethod(").append(aJSObjMethod).append(")").ToString());
 				}
 				finally
 				{
-					if (num != 0)
+					if (traces != 0)
 					{
 						cxtimer.stop();
 						tracer.trace(cxtimer.descrToString());
@@ -161,7 +161,7 @@ namespace com.lornetro.scripting
 			}
 			else
 			{
-				this.throwMyScriptExcep(this.pMainModule, tracer, new global::java.lang.StringBuilder().append("JavaScript engine is not 'invocale' - Language[").append(this.getLanguage()).append("]").ToString(), text);
+				this.throwMyScriptExcep(this.pMainModule, tracer, new global::java.lang.StringBuilder().append("JavaScript engine is not 'invocale' - Language[").append(this.getLanguage()).append("]").ToString(), action);
 			}
 			return result;
 		}
