@@ -291,15 +291,15 @@ namespace com.lornetro.trace
 		})]
 		private void waitStarted()
 		{
-			int num = 0;
+			int attempts = 0;
 			while (true)
 			{
 				if (this.getContinue())
 				{
 					return;
 				}
-				num++;
-				if (num >= 100)
+				attempts++;
+				if (attempts >= 100)
 				{
 					break;
 				}
@@ -336,12 +336,12 @@ namespace com.lornetro.trace
 			{
 				// Java bytes are signed, so each octet is widened through sbyte and shifted into
 				// 0..255. For example, the byte 0xC0 reads as -64 and becomes -64 + 256 = 192.
-				int num = (int)((sbyte)aAddress[i]);
-				if (num < 0)
+				int byteValue = (int)((sbyte)aAddress[i]);
+				if (byteValue < 0)
 				{
-					num = (int)((sbyte)aAddress[i] + 256);
+					byteValue = (int)((sbyte)aAddress[i] + 256);
 				}
-				stringBuilder.append(String.valueOf(num)).append(".");
+				stringBuilder.append(String.valueOf(byteValue)).append(".");
 			}
 			stringBuilder.append("]");
 			return stringBuilder.toString();
@@ -358,8 +358,7 @@ namespace com.lornetro.trace
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		private void setContinue(bool aContinue)
 		{
-			int num = aContinue ? 1 : 0;
-			this.pContinue = (num != 0);
+			this.pContinue = aContinue;
 		}
 
 		[LineNumberTable(new byte[]
@@ -432,16 +431,16 @@ namespace com.lornetro.trace
 				// itself are shown.
 				if (this.pTraceViewer.getViewLocalTrace() || object.ReferenceEquals(aObject, this))
 				{
-					long num = java.lang.System.currentTimeMillis();
+					long now = java.lang.System.currentTimeMillis();
 					// The gap since the previous shown line is passed along with the timestamp.
 					// For example, lines at 1000 ms and 1250 ms give a delta of 250.
-					long num2 = num - this.pLastTraceActionTime;
-					this.pLastTraceActionTime = num;
+					long elapsed = now - this.pLastTraceActionTime;
+					this.pLastTraceActionTime = now;
 					if (aObject != null)
 					{
 						aText = CTraceSrvMain.traceFormat(aObject, aText);
 					}
-					this.pTraceMergerView.addLine("TSERV", 1, num, num2, aText, 15, aNbLine);
+					this.pTraceMergerView.addLine("TSERV", 1, now, elapsed, aText, 15, aNbLine);
 				}
 			}
 			else
@@ -457,14 +456,14 @@ namespace com.lornetro.trace
 			stringBuilder.append('¨');
 			if (aObject != null)
 			{
-				string text = Object.instancehelper_getClass(aObject).getName();
-				int num = text.LastIndexOf(".");
-				if (num > -1)
+				string className = Object.instancehelper_getClass(aObject).getName();
+				int dotPos = className.LastIndexOf(".");
+				if (dotPos > -1)
 				{
 					// Substring keeps the leading dot, so a class a.b.Foo yields ".Foo".
-					text = text.Substring(startIndex: num);
+					className = className.Substring(startIndex: dotPos);
 				}
-				stringBuilder.append(text);
+				stringBuilder.append(className);
 				stringBuilder.append('_').append(aObject.GetHashCode());
 			}
 			else
@@ -546,16 +545,16 @@ namespace com.lornetro.trace
 			// The buffer is only ever set to null in the constructor, so it must be assigned
 			// before any status event arrives, or the append fails.
 			StringBuilder stringBuilder = this.wpTraceFtp;
-			string text;
+			string prefix;
 			if (!this.wpStatusFtp)
 			{
-				text = "Evt: ";
+				prefix = "Evt: ";
 			}
 			else
 			{
-				text = "Ftp: ";
+				prefix = "Ftp: ";
 			}
-			stringBuilder.append(text).append(message);
+			stringBuilder.append(prefix).append(message);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -564,8 +563,8 @@ namespace com.lornetro.trace
 			Vector remoteFileInfo = @event.getRemoteFileInfo();
 			// The flag is reset on every list event, so it reflects only the latest listing.
 			this.wpRemoteFileExist = false;
-			int num = remoteFileInfo.size();
-			for (int i = 0; i < num; i++)
+			int fileCount = remoteFileInfo.size();
+			for (int i = 0; i < fileCount; i++)
 			{
 				string name = ((com.lornetro.trace.ftp.FileInfo)remoteFileInfo.elementAt(i)).getName();
 				// Once a match is found, the flag stays true for the rest of the list, so a
@@ -584,7 +583,7 @@ namespace com.lornetro.trace
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual bool open(int aPort)
 		{
-			int num = 0;
+			int opened = 0;
 			StringBuilder stringBuilder = new StringBuilder(".open\tbegin");
 			stringBuilder.append(" Port=[").append(aPort).append(']');
 			this.printLn(this, 1, stringBuilder.toString());
@@ -603,13 +602,13 @@ namespace com.lornetro.trace
 				// about one second. A timeout throws, and the catch below treats it like a failed
 				// bind, returning false even though the thread may already be running.
 				this.waitStarted();
-				num = 1;
+				opened = 1;
 			}
 			catch (Exception)
 			{
 				this.pServerSocket = null;
 			}
-			return num != 0;
+			return opened != 0;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -715,24 +714,24 @@ namespace com.lornetro.trace
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual string getLocalHostName()
 		{
-			string text;
+			string hostName;
 			try
 			{
-				text = InetAddress.getLocalHost().getHostName();
+				hostName = InetAddress.getLocalHost().getHostName();
 			}
 			catch (UnknownHostException ex)
 			{
-				text = Throwable.instancehelper_toString(ex);
+				hostName = Throwable.instancehelper_toString(ex);
 			}
-			return text;
+			return hostName;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void addListModifs()
 		{
 			StringBuilder stringBuilder = new StringBuilder(128).append("MODIFICATIONS:");
-			int num = CTraceUtil.MODIFICATIONS.Length;
-			for (int i = 0; i < num; i++)
+			int count = CTraceUtil.MODIFICATIONS.Length;
+			for (int i = 0; i < count; i++)
 			{
 				stringBuilder.append('\n').append('\t').append(CTraceUtil.MODIFICATIONS[i]);
 			}
