@@ -83,10 +83,9 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
     /// </summary>
     public virtual void changeDir(string newName, bool remote)
     {
-        var flag = remote;
         if (newName != null)
         {
-            if (flag)
+            if (remote)
             {
                 var v = new global::java.util.Vector();
                 v.addElement(newName);
@@ -98,8 +97,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         else
         {
             sendMessage("Trying to change directory without specifying the name \n");
-            var text = "Directory name not specified in change directory";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("Directory name not specified in change directory");
         }
     }
     /// <summary>
@@ -108,10 +106,9 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
     /// </summary>
     public virtual void changeDirList(string newName, bool remote)
     {
-        var flag = remote;
         if (newName != null)
         {
-            if (flag)
+            if (remote)
             {
                 var v = new global::java.util.Vector();
                 v.addElement(newName);
@@ -126,8 +123,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         else
         {
             sendMessage("Trying to change directory without specifying the name \n");
-            var text = "Directory name not specified in change directory";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("Directory name not specified in change directory");
         }
     }
     /// <summary>
@@ -142,8 +138,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "Either hostname or port is null in configure socks";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("Either hostname or port is null in configure socks");
         }
     }
     /// <summary>
@@ -151,18 +146,16 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
     /// </summary>
     public virtual void connect(string hostName, string port)
     {
-        var text = hostName;
-        if (text != null)
+        if (hostName != null)
         {
             var vector = new global::java.util.Vector();
-            vector.addElement(text);
+            vector.addElement(hostName);
             vector.addElement(port);
             rProtocol.start("connect", vector);
         }
         else
         {
-            var text2 = "Hostname is null in connect";
-            throw new global::java.lang.IllegalArgumentException(text2);
+            throw new global::java.lang.IllegalArgumentException("Hostname is null in connect");
         }
     }
     /// <summary>
@@ -171,11 +164,10 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
     /// </summary>
     public virtual void connectLogin(string hostName, string port, string user, string pwd)
     {
-        var text = hostName;
-        if (text != null && port != null && user != null && pwd != null)
+        if (hostName != null && port != null && user != null && pwd != null)
         {
             var vector = new global::java.util.Vector();
-            vector.addElement(text);
+            vector.addElement(hostName);
             vector.addElement(port);
             vector.addElement(user);
             vector.addElement(pwd);
@@ -183,16 +175,14 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text2 = "Hostname, username or password is null in connect and login";
-            throw new global::java.lang.IllegalArgumentException(text2);
+            throw new global::java.lang.IllegalArgumentException("Hostname, username or password is null in connect and login");
         }
     }
     public virtual void deleteFile(string fileName, bool remote)
     {
-        var flag = remote;
         if (fileName != null)
         {
-            if (flag)
+            if (remote)
             {
                 var v = new global::java.util.Vector();
                 v.addElement(fileName);
@@ -203,8 +193,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "Filename is null in delete File";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("Filename is null in delete File");
         }
     }
     /// <summary>
@@ -214,25 +203,24 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
     /// </summary>
     public virtual void deleteFileList(global::java.util.Vector fileNames, bool remote)
     {
-        var flag = remote;
         if (fileNames != null)
         {
-            if (flag)
+            if (remote)
             {
                 rProtocol.start("deleteFile&list", fileNames);
             }
             else
             {
-                var num = 0;
+                var i = 0;
                 while (true)
                 {
-                    if (num >= fileNames.size())
+                    if (i >= fileNames.size())
                     {
                         break;
                     }
 
-                    lProtocol.deleteFile((string)fileNames.elementAt(num));
-                    num++;
+                    lProtocol.deleteFile((string)fileNames.elementAt(i));
+                    i++;
                 }
 
                 sendLocalList(lProtocol.fileList(), lProtocol.getLocalCurrentDir());
@@ -240,8 +228,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "Filename is null in delete File";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("Filename is null in delete File");
         }
     }
     /// <summary>
@@ -255,8 +242,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
     }
     public virtual void fileList(bool remote)
     {
-        var flag = remote;
-        if (flag)
+        if (remote)
         {
             rProtocol.start("list", new global::java.util.Vector());
         }
@@ -270,8 +256,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
     }
     public virtual string getCurrentDir(bool remote)
     {
-        var flag = remote;
-        if (flag)
+        if (remote)
         {
             return rProtocol.getRemoteCurrentDir();
         }
@@ -296,8 +281,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "Vector which contains file names is null in get file";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("Vector which contains file names is null in get file");
         }
     }
     public virtual void getFileList(global::java.util.Vector fileNames)
@@ -308,8 +292,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "Vector which contains file names is null in get file";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("Vector which contains file names is null in get file");
         }
     }
     public virtual void status()
@@ -331,16 +314,14 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "User name or passwd is null in login";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("User name or passwd is null in login");
         }
     }
     public virtual void makeDirList(string dirName, bool remote)
     {
-        var flag = remote;
         if (dirName != null)
         {
-            if (flag)
+            if (remote)
             {
                 var vector = new global::java.util.Vector();
                 vector.addElement(dirName);
@@ -354,16 +335,14 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "Directory name not specified in make directory";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("Directory name not specified in make directory");
         }
     }
     public virtual void makeDir(string dirName, bool remote)
     {
-        var flag = remote;
         if (dirName != null)
         {
-            if (flag)
+            if (remote)
             {
                 var vector = new global::java.util.Vector();
                 vector.addElement(dirName);
@@ -374,8 +353,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "Directory name not specified in make directory";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("Directory name not specified in make directory");
         }
     }
     public virtual void putFile(string fileName)
@@ -393,16 +371,14 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "No name specified in put file";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("No name specified in put file");
         }
     }
     public virtual void removeDir(string dirName, bool remote)
     {
-        var flag = remote;
         if (dirName != null)
         {
-            if (flag)
+            if (remote)
             {
                 var vector = new global::java.util.Vector();
                 vector.addElement(dirName);
@@ -413,8 +389,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "Directory name is null in remove directory";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("Directory name is null in remove directory");
         }
     }
     /// <summary>
@@ -424,18 +399,17 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
     /// </summary>
     public virtual void removeList(global::java.util.Vector dirNames, bool remote)
     {
-        var flag = remote;
         if (dirNames != null)
         {
-            if (flag)
+            if (remote)
             {
                 rProtocol.start("remove&list", dirNames);
             }
             else
             {
-                for (var num = 0; num < dirNames.size(); num++)
+                for (var i = 0; i < dirNames.size(); i++)
                 {
-                    var entry = (string)dirNames.elementAt(num);
+                    var entry = (string)dirNames.elementAt(i);
                     if (global::java.lang.String.instancehelper_startsWith(entry, "[") && global::java.lang.String.instancehelper_endsWith(entry, "]"))
                     {
                         // Removes the first and last characters: for "[a]", length 3 gives
@@ -452,16 +426,14 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "Directory name is null in remove directory";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("Directory name is null in remove directory");
         }
     }
     public virtual void rename(string oldName, string newName, bool remote)
     {
-        var flag = remote;
         if (oldName != null && newName != null)
         {
-            if (flag)
+            if (remote)
             {
                 var vector = new global::java.util.Vector();
                 vector.addElement(oldName);
@@ -473,16 +445,14 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "Either oldname or new name is null in rename file";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("Either oldname or new name is null in rename file");
         }
     }
     public virtual void renameList(string oldName, string newName, bool remote)
     {
-        var flag = remote;
         if (oldName != null && newName != null)
         {
-            if (flag)
+            if (remote)
             {
                 var vector = new global::java.util.Vector();
                 vector.addElement(oldName);
@@ -497,8 +467,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "Either oldname or new name is null in rename file";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("Either oldname or new name is null in rename file");
         }
     }
     public virtual void setType(string newType)
@@ -511,8 +480,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "Type is null in set type";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("Type is null in set type");
         }
     }
     /// <summary>
@@ -553,9 +521,9 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
     {
         var listEvent = new com.lornetro.trace.ftp.@event.LocalFileListEvent(this, fileList, currentDir);
         var listeners = (global::java.util.Vector)localFileListListener.clone();
-        for (var num = 0; num < listeners.size(); num++)
+        for (var i = 0; i < listeners.size(); i++)
         {
-            var listener = (com.lornetro.trace.ftp.@event.LocalFileListListener)listeners.elementAt(num);
+            var listener = (com.lornetro.trace.ftp.@event.LocalFileListListener)listeners.elementAt(i);
             listener.localFileListReceived(listEvent);
         }
     }
@@ -577,9 +545,9 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         gk = message;
         var statusEvent = new com.lornetro.trace.ftp.@event.StatusEvent(this, message);
         var listeners = (global::java.util.Vector)statusListener.clone();
-        for (var num = 0; num < listeners.size(); num++)
+        for (var i = 0; i < listeners.size(); i++)
         {
-            var listener = (com.lornetro.trace.ftp.@event.StatusListener)listeners.elementAt(num);
+            var listener = (com.lornetro.trace.ftp.@event.StatusListener)listeners.elementAt(i);
             listener.statusReceived(statusEvent);
         }
     }
@@ -587,9 +555,9 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
     {
         var listEvent = new com.lornetro.trace.ftp.@event.RemoteFileListEvent(this, fileInfo, currentDir);
         var listeners = (global::java.util.Vector)remoteFileListListener.clone();
-        for (var num = 0; num < listeners.size(); num++)
+        for (var i = 0; i < listeners.size(); i++)
         {
-            var listener = (com.lornetro.trace.ftp.@event.RemoteFileListListener)listeners.elementAt(num);
+            var listener = (com.lornetro.trace.ftp.@event.RemoteFileListListener)listeners.elementAt(i);
             listener.remoteFileListReceived(listEvent);
         }
     }
@@ -608,8 +576,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = " File Name is null in get file";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException(" File Name is null in get file");
         }
     }
     /// <summary>
@@ -626,8 +593,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "No name specified in put file";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("No name specified in put file");
         }
     }
     public virtual void firePropertyChange(string propertyName, object oldValue, object newValue)
@@ -674,8 +640,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "Command Events is null in CommandPerformed";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("Command Events is null in CommandPerformed");
         }
     }
     /// <summary>
@@ -694,33 +659,30 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
     /// </summary>
     public virtual void deleteFile(global::java.util.Vector fileNames, bool remote)
     {
-        var flag = remote;
         if (fileNames != null)
         {
-            if (flag)
+            if (remote)
             {
                 rProtocol.start("deleteFile", fileNames);
             }
             else
             {
-                for (var num = 0; num < fileNames.size(); num++)
+                for (var i = 0; i < fileNames.size(); i++)
                 {
-                    lProtocol.deleteFile((string)fileNames.elementAt(num));
+                    lProtocol.deleteFile((string)fileNames.elementAt(i));
                 }
             }
         }
         else
         {
-            var text = "Filename is null in delete File";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("Filename is null in delete File");
         }
     }
     public virtual void deleteFileList(string fileName, bool remote)
     {
-        var flag = remote;
         if (fileName != null)
         {
-            if (flag)
+            if (remote)
             {
                 var v = new global::java.util.Vector();
                 v.addElement(fileName);
@@ -734,8 +696,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "Filename is null in delete File";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("Filename is null in delete File");
         }
     }
     /// <summary>
@@ -803,8 +764,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "File Name is null in get file";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("File Name is null in get file");
         }
     }
     public virtual global::java.io.InputStream getInpStream()
@@ -894,8 +854,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
     }
     public virtual void list(bool remote)
     {
-        var flag = remote;
-        if (flag)
+        if (remote)
         {
             rProtocol.start("list", new global::java.util.Vector());
         }
@@ -916,8 +875,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "No name specified in put file";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("No name specified in put file");
         }
     }
     public virtual void putFileList(string fileName)
@@ -930,8 +888,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "No name specified in put file";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("No name specified in put file");
         }
     }
     /// <summary>
@@ -941,8 +898,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
     {
         if (param == null)
         {
-            var text = "NULL parameter for QUOTE command";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("NULL parameter for QUOTE command");
         }
 
         var vector = new global::java.util.Vector();
@@ -951,10 +907,9 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
     }
     public virtual void removeList(string dirName, bool remote)
     {
-        var flag = remote;
         if (dirName != null)
         {
-            if (flag)
+            if (remote)
             {
                 var vector = new global::java.util.Vector();
                 vector.addElement(dirName);
@@ -977,8 +932,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "Directory name is null in remove directory";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("Directory name is null in remove directory");
         }
     }
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
@@ -1038,8 +992,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
     {
         if (@in == null)
         {
-            var text = "InputStream is null";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("InputStream is null");
         }
 
         inpStream = @in;
@@ -1052,8 +1005,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
     {
         if (@out == null)
         {
-            var text = "OutputStream is null";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("OutputStream is null");
         }
 
         outStream = @out;
@@ -1092,8 +1044,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "SocksProxyhost is null in set socks proxy host";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("SocksProxyhost is null in set socks proxy host");
         }
     }
     /// <summary>
@@ -1109,8 +1060,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
         }
         else
         {
-            var text = "SocksProxyPort is null in setSocksProxyPort";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("SocksProxyPort is null in setSocksProxyPort");
         }
     }
     public virtual void setStreamedInput(bool @in)
@@ -1137,8 +1087,7 @@ public class FTPProtocol : global::java.lang.Object, com.lornetro.trace.ftp.@eve
     {
         if (s == null)
         {
-            var text = "NULL parameter for QUOTE command";
-            throw new global::java.lang.IllegalArgumentException(text);
+            throw new global::java.lang.IllegalArgumentException("NULL parameter for QUOTE command");
         }
 
         var vector = new global::java.util.Vector();
