@@ -26,54 +26,54 @@ namespace com.lornetro.gui
 		
 		protected internal override javax.swing.text.Style initStyles()
 		{
-			javax.swing.text.Style style = base.initStyles();
+			javax.swing.text.Style normalStyle = base.initStyles();
 			
-			javax.swing.text.Style style2 = addStyle("default", style);
-			javax.swing.text.StyleConstants.setFontFamily(style2, "Monospaced");
-			javax.swing.text.StyleConstants.setLineSpacing(style2, 1.0f);
-			javax.swing.text.StyleConstants.setFontSize(style2, 12);
+			javax.swing.text.Style defaultStyle = addStyle(STYLE_DEFAULT, normalStyle);
+			javax.swing.text.StyleConstants.setFontFamily(defaultStyle, "Monospaced");
+			javax.swing.text.StyleConstants.setLineSpacing(defaultStyle, 1.0f);
+			javax.swing.text.StyleConstants.setFontSize(defaultStyle, 12);
 			
 			
-			// Every colour style inherits from "t", so font changes made here or in "default"
+			// Every colour normalStyle inherits from "t", so font changes made here or in "default"
 			// reach all of them.
-			javax.swing.text.Style style3 = addStyle("t", style2);
-			javax.swing.text.StyleConstants.setLineSpacing(style3, 0.2f);
+			javax.swing.text.Style traceStyle = addStyle("t", defaultStyle);
+			javax.swing.text.StyleConstants.setLineSpacing(traceStyle, 0.2f);
 			
 			
 			
-			javax.swing.text.Style style4 = addStyle(STYLE_RED_D, style3);
-			javax.swing.text.StyleConstants.setForeground(style4, com.lornetro.gui.CGuiFacilities.getTraceColor(0));
+			javax.swing.text.Style redDStyle = addStyle(STYLE_RED_D, traceStyle);
+			javax.swing.text.StyleConstants.setForeground(redDStyle, com.lornetro.gui.CGuiFacilities.getTraceColor(0));
 			
-			javax.swing.text.Style style5 = addStyle(STYLE_GREEN_D, style3);
-			javax.swing.text.StyleConstants.setForeground(style5, com.lornetro.gui.CGuiFacilities.getTraceColor(1));
+			javax.swing.text.Style greenDStyle = addStyle(STYLE_GREEN_D, traceStyle);
+			javax.swing.text.StyleConstants.setForeground(greenDStyle, com.lornetro.gui.CGuiFacilities.getTraceColor(1));
 			
-			javax.swing.text.Style style6 = addStyle(STYLE_BLUE_D, style3);
-			javax.swing.text.StyleConstants.setForeground(style6, com.lornetro.gui.CGuiFacilities.getTraceColor(2));
+			javax.swing.text.Style blueDStyle = addStyle(STYLE_BLUE_D, traceStyle);
+			javax.swing.text.StyleConstants.setForeground(blueDStyle, com.lornetro.gui.CGuiFacilities.getTraceColor(2));
 			
-			javax.swing.text.Style style7 = addStyle(STYLE_VIN, style3);
-			javax.swing.text.StyleConstants.setForeground(style7, com.lornetro.gui.CGuiFacilities.getTraceColor(3));
+			javax.swing.text.Style vinStyle = addStyle(STYLE_VIN, traceStyle);
+			javax.swing.text.StyleConstants.setForeground(vinStyle, com.lornetro.gui.CGuiFacilities.getTraceColor(3));
 			
-			javax.swing.text.Style style8 = addStyle(STYLE_BLUE_V, style3);
-			javax.swing.text.StyleConstants.setForeground(style8, com.lornetro.gui.CGuiFacilities.getTraceColor(4));
+			javax.swing.text.Style blueVStyle = addStyle(STYLE_BLUE_V, traceStyle);
+			javax.swing.text.StyleConstants.setForeground(blueVStyle, com.lornetro.gui.CGuiFacilities.getTraceColor(4));
 			
-			javax.swing.text.Style style9 = addStyle(STYLE_BROWN, style3);
-			javax.swing.text.StyleConstants.setForeground(style9, com.lornetro.gui.CGuiFacilities.getTraceColor(5));
+			javax.swing.text.Style brownStyle = addStyle(STYLE_BROWN, traceStyle);
+			javax.swing.text.StyleConstants.setForeground(brownStyle, com.lornetro.gui.CGuiFacilities.getTraceColor(5));
 			
-			javax.swing.text.Style style10 = addStyle(STYLE_GREY, style3);
-			javax.swing.text.StyleConstants.setForeground(style10, com.lornetro.gui.CGuiFacilities.getTraceColor(6));
+			javax.swing.text.Style greyStyle = addStyle(STYLE_GREY, traceStyle);
+			javax.swing.text.StyleConstants.setForeground(greyStyle, com.lornetro.gui.CGuiFacilities.getTraceColor(6));
 			
-			javax.swing.text.Style style11 = addStyle(STYLE_RED, style3);
-			javax.swing.text.StyleConstants.setForeground(style11, com.lornetro.gui.CGuiFacilities.getTraceColor(7));
+			javax.swing.text.Style redStyle = addStyle(STYLE_RED, traceStyle);
+			javax.swing.text.StyleConstants.setForeground(redStyle, com.lornetro.gui.CGuiFacilities.getTraceColor(7));
 			
-			javax.swing.text.Style style12 = addStyle(STYLE_GREEN, style3);
-			javax.swing.text.StyleConstants.setForeground(style12, com.lornetro.gui.CGuiFacilities.getTraceColor(8));
+			javax.swing.text.Style greenStyle = addStyle(STYLE_GREEN, traceStyle);
+			javax.swing.text.StyleConstants.setForeground(greenStyle, com.lornetro.gui.CGuiFacilities.getTraceColor(8));
 			
-			// Colour index and style name match. Only 0 to 8 and 15 are registered.
-			javax.swing.text.Style style13 = addStyle(STYLE_BLACK, style3);
-			javax.swing.text.StyleConstants.setForeground(style13, com.lornetro.gui.CGuiFacilities.getTraceColor(15));
+			// Colour index and normalStyle name match. Only 0 to 8 and 15 are registered.
+			javax.swing.text.Style blackStyle = addStyle(STYLE_BLACK, traceStyle);
+			javax.swing.text.StyleConstants.setForeground(blackStyle, com.lornetro.gui.CGuiFacilities.getTraceColor(15));
 			
-			// Returns the base "normal" style, not one of the styles added here.
-			return style;
+			// Returns the base "normal" normalStyle, not one of the styles added here.
+			return normalStyle;
 		}
 		
 		static CScrollableColorizedTextPane()
@@ -113,17 +113,17 @@ namespace com.lornetro.gui
 		
 		protected internal virtual javax.swing.text.Style initStyles()
 		{
-			javax.swing.text.Style style = pDoc.getStyle("default");
+			javax.swing.text.Style defaultStyle = pDoc.getStyle("default");
 			
 			
 			
 			
-			javax.swing.text.Style style2 = pDoc.addStyle("normal", style);
-			javax.swing.text.StyleConstants.setFontFamily(style2, "Monospaced");
-			javax.swing.text.StyleConstants.setLineSpacing(style2, 1.0f);
-			javax.swing.text.StyleConstants.setFontSize(style2, 12);
+			javax.swing.text.Style normalStyle = pDoc.addStyle(STYLE_NORMAL, defaultStyle);
+			javax.swing.text.StyleConstants.setFontFamily(normalStyle, "Monospaced");
+			javax.swing.text.StyleConstants.setLineSpacing(normalStyle, 1.0f);
+			javax.swing.text.StyleConstants.setFontSize(normalStyle, 12);
 			
-			return style2;
+			return normalStyle;
 		}
 		
 		public virtual void appendText(string aText, string aStyle)
@@ -168,20 +168,20 @@ namespace com.lornetro.gui
 		
 		public virtual int find(string aText, int aPos)
 		{
-			string text = null;
+			string documentText = null;
 
             // The default caret paints a selection only while the component has focus.
             requestFocus();
 
             try
             {
-                text = getDocument().getText(0, getDocument().getLength());
+                documentText = getDocument().getText(0, getDocument().getLength());
                 
                 // A negative start counts as 0. A start past the end returns -1, because
                 // String.IndexOf would throw there. The match is case-sensitive. The result is the
                 // match index, -1 when nothing is found, or -2 when the document cannot be read.
                 int from = Math.Max(aPos, 0);
-                int i = from > text.Length ? -1 : text.IndexOf(aText, from, StringComparison.Ordinal);
+                int i = from > documentText.Length ? -1 : documentText.IndexOf(aText, from, StringComparison.Ordinal);
                 if (i >= 0)
                 {
                     setCaretPosition(i);
