@@ -60,20 +60,20 @@ namespace com.lornetro.tracecli
 		{
 			try
 			{
-				string text = CtraceBufferUtil.eStack(e);
-				if (text == null)
+				string stack = CtraceBufferUtil.eStack(e);
+				if (stack == null)
 				{
 					return CtraceBufferUtil.NO_STACK;
 				}
 				// Line 0 never ends at index 0, because every line starts with a class name. So
 				// only a positive index marks a cut point, and a stack of one line is returned
 				// whole.
-				int num = String.instancehelper_indexOf(text, 10);
-				if (num > 0)
+				int lineEnd = String.instancehelper_indexOf(stack, 10);
+				if (lineEnd > 0)
 				{
-					return String.instancehelper_substring(text, 0, num);
+					return String.instancehelper_substring(stack, 0, lineEnd);
 				}
-				return text;
+				return stack;
 			}
 			catch (Exception ex)
 			{
@@ -92,8 +92,8 @@ namespace com.lornetro.tracecli
 		{
 			StringBuilder stringBuilder = new StringBuilder();
 			StackTraceElement[] stackTrace = Throwable.instancehelper_getStackTrace(e);
-			int num = stackTrace.Length;
-			if (num == 0)
+			int frameCount = stackTrace.Length;
+			if (frameCount == 0)
 			{
 				// An empty stack gives this text rather than an empty string, so callers always
 				// get something to print.
@@ -101,7 +101,7 @@ namespace com.lornetro.tracecli
 			}
 			else
 			{
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < frameCount; i++)
 				{
 					StackTraceElement stackTraceElement = stackTrace[i];
 					if (i > 0)
@@ -132,15 +132,15 @@ namespace com.lornetro.tracecli
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static string cutStackAfterComLornetro(string aStatck)
 		{
-			int num = String.instancehelper_lastIndexOf(aStatck, CtraceBufferUtil.LORNETRO_CLASSES_PREFIX);
-			if (num > -1)
+			int pos = String.instancehelper_lastIndexOf(aStatck, CtraceBufferUtil.LORNETRO_CLASSES_PREFIX);
+			if (pos > -1)
 			{
 				// Searches for the newline from the start of the last package match, so the whole
 				// matching frame is kept and the cut comes right after it.
-				num = String.instancehelper_indexOf(aStatck, 10, num);
-				if (num > 0)
+				pos = String.instancehelper_indexOf(aStatck, 10, pos);
+				if (pos > 0)
 				{
-					aStatck = String.instancehelper_substring(aStatck, 0, num);
+					aStatck = String.instancehelper_substring(aStatck, 0, pos);
 				}
 			}
 			return aStatck;
@@ -187,25 +187,25 @@ namespace com.lornetro.tracecli
 		{
 			try
 			{
-				string text = CtraceBufferUtil.eStack(e);
-				int num = -1;
+				string stack = CtraceBufferUtil.eStack(e);
+				int pos = -1;
 				if (aPackagePrefix != null)
 				{
 					// If the prefix is null or not found, the whole stack is returned unchanged.
-					num = String.instancehelper_indexOf(text, aPackagePrefix);
+					pos = String.instancehelper_indexOf(stack, aPackagePrefix);
 				}
-				if (num > -1)
+				if (pos > -1)
 				{
 					// Cuts from the first match, so the line returned starts at the prefix, even
 					// when the prefix sits partway into the class name.
-					text = String.instancehelper_substring(text, num);
-					num = String.instancehelper_indexOf(text, 10);
-					if (num > 0)
+					stack = String.instancehelper_substring(stack, pos);
+					pos = String.instancehelper_indexOf(stack, 10);
+					if (pos > 0)
 					{
-						text = String.instancehelper_substring(text, 0, num);
+						stack = String.instancehelper_substring(stack, 0, pos);
 					}
 				}
-				return text;
+				return stack;
 			}
 			catch (Exception ex)
 			{
@@ -217,12 +217,11 @@ namespace com.lornetro.tracecli
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static string messCantGetFirstPackageLine(Exception e, string aPackagePrefix)
 		{
-			string text = CtraceBufferUtil.MESS_CANT_GET_FPLIS;
-			object[] array = new object[3];
-			array[0] = aPackagePrefix;
-			array[1] = Throwable.instancehelper_getMessage(e);
-			array[2] = CtraceBufferUtil.eStack(e);
-			return String.format(text, array);
+			object[] formatArgs = new object[3];
+			formatArgs[0] = aPackagePrefix;
+			formatArgs[1] = Throwable.instancehelper_getMessage(e);
+			formatArgs[2] = CtraceBufferUtil.eStack(e);
+			return String.format(CtraceBufferUtil.MESS_CANT_GET_FPLIS, formatArgs);
 		}
 
 		[LineNumberTable(3)]
