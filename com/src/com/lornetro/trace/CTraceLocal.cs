@@ -89,16 +89,16 @@ namespace com.lornetro.trace
 
         public virtual string getFileDataString(string aFileName)
         {
-            string str = null;
+            string content = null;
             try
             {
                 byte[] buffer = this.getFileData(aFileName);
                 if (buffer != null)
                 {
-                    str = String.newhelper(buffer);
+                    content = String.newhelper(buffer);
                 }
 
-                return str;
+                return content;
             }
             catch (System.Exception ex)
             {
@@ -122,7 +122,7 @@ namespace com.lornetro.trace
                 }
             }
 
-            return str;
+            return content;
         }
 
         /// <summary>
@@ -190,7 +190,7 @@ namespace com.lornetro.trace
         /// </summary>
         private string buildText(object aObject, int aGravite, string aLine)
         {
-            string str = this.buildTextObj(aObject);
+            string objectTag = this.buildTextObj(aObject);
             if (aLine == null)
             {
                 aLine = "null";
@@ -198,11 +198,11 @@ namespace com.lornetro.trace
 
             // Capacity estimate: 2 characters for the level, 1 for the tab, plus the object tag
             // and the message. A wider level only makes the builder grow.
-            int num = 2 + String.instancehelper_length(str) + 1 + String.instancehelper_length(aLine);
-            StringBuilder sb = new StringBuilder(num);
+            int capacity = 2 + String.instancehelper_length(objectTag) + 1 + String.instancehelper_length(aLine);
+            StringBuilder sb = new StringBuilder(capacity);
             sb.append(aGravite);
             sb.append('|');
-            sb.append(str);
+            sb.append(objectTag);
             sb.append('\t');
             sb.append(aLine);
             return sb.toString();
@@ -210,10 +210,10 @@ namespace com.lornetro.trace
 
         private string prefixTextByDate(string aText)
         {
-            string text = getDate();
-            int num = String.instancehelper_length(text) + 1 + String.instancehelper_length(aText);
-            StringBuilder sb = new StringBuilder(num);
-            // getDate is called again here rather than reusing text, so the capacity estimate may
+            string date = getDate();
+            int capacity = String.instancehelper_length(date) + 1 + String.instancehelper_length(aText);
+            StringBuilder sb = new StringBuilder(capacity);
+            // getDate is called again here rather than reusing date, so the capacity estimate may
             // come from a different reading. Both have the same fixed length, so the estimate
             // still holds.
             sb.append(getDate()).append('|').append(aText);
@@ -334,10 +334,10 @@ namespace com.lornetro.trace
             }
 
             string cs = Object.instancehelper_getClass(aObject).getName();
-            int num = String.instancehelper_lastIndexOf(cs, ".");
-            if (num > -1)
+            int dotPos = String.instancehelper_lastIndexOf(cs, ".");
+            if (dotPos > -1)
             {
-                cs = String.instancehelper_substring(cs, num);
+                cs = String.instancehelper_substring(cs, dotPos);
             }
 
             StringBuilder sb = new StringBuilder(String.instancehelper_length(cs) + 8);
@@ -377,15 +377,15 @@ namespace com.lornetro.trace
         /// </summary>
         public virtual byte[] getFileData(string aFileName)
         {
-            byte[] array = null;
+            byte[] data = null;
             File @file = new File(aFileName);
             try
             {
                 FileInputStream fileInputStream = new FileInputStream(@file);
-                array = new byte[fileInputStream.available()];
-                fileInputStream.read(array);
+                data = new byte[fileInputStream.available()];
+                fileInputStream.read(data);
                 fileInputStream.close();
-                return array;
+                return data;
             }
             catch (System.Exception ex)
             {
@@ -405,7 +405,7 @@ namespace com.lornetro.trace
                 }
             }
 
-            return array;
+            return data;
         }
 
         /// <summary>
@@ -535,22 +535,22 @@ namespace com.lornetro.trace
         /// </summary>
         internal static string stripNumString(int aValue, int aLong)
         {
-            string text = String.valueOf(aValue);
-            if (String.instancehelper_length(text) < aLong)
+            string digits = String.valueOf(aValue);
+            if (String.instancehelper_length(digits) < aLong)
             {
                 // Prefixes zeros so that the next step can cut from the right. A negative value
                 // keeps its '-' inside the padded text.
-                text = String.instancehelper_concat("0000000000", text);
+                digits = String.instancehelper_concat("0000000000", digits);
             }
 
-            if (String.instancehelper_length(text) > aLong)
+            if (String.instancehelper_length(digits) > aLong)
             {
                 // Keeps the last aLong characters, so values wider than the field lose their
                 // leading digits.
-                text = String.instancehelper_substring(text, String.instancehelper_length(text) - aLong);
+                digits = String.instancehelper_substring(digits, String.instancehelper_length(digits) - aLong);
             }
 
-            return text;
+            return digits;
         }
 
         public CTraceLocal(string aFileId) : this(aFileId, null)
@@ -569,31 +569,31 @@ namespace com.lornetro.trace
         public virtual string getFolderPath()
         {
             string filePath = this.getFilePath();
-            int num = String.instancehelper_lastIndexOf(filePath, this.pSeparator);
-            if (num == -1)
+            int separatorPos = String.instancehelper_lastIndexOf(filePath, this.pSeparator);
+            if (separatorPos == -1)
             {
                 return null;
             }
 
-            return String.instancehelper_substring(filePath, 0, num);
+            return String.instancehelper_substring(filePath, 0, separatorPos);
         }
 
         public virtual string getFileName()
         {
             string filePath = this.getFilePath();
-            int num = String.instancehelper_lastIndexOf(filePath, this.pSeparator);
-            if (num == -1)
+            int separatorPos = String.instancehelper_lastIndexOf(filePath, this.pSeparator);
+            if (separatorPos == -1)
             {
                 return null;
             }
 
             // A path ending in the separator has no file name, so null is returned.
-            if (num + 1 >= String.instancehelper_length(filePath))
+            if (separatorPos + 1 >= String.instancehelper_length(filePath))
             {
                 return null;
             }
 
-            return String.instancehelper_substring(filePath, num + 1);
+            return String.instancehelper_substring(filePath, separatorPos + 1);
         }
 
         public virtual void traceFileOn()

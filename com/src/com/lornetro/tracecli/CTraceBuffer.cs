@@ -87,9 +87,9 @@ namespace com.lornetro.tracecli
 
 		public virtual char[] getChars()
 		{
-			char[] array = new char[pSB.Length];
-			pSB.CopyTo(0, array, 0, pSB.Length);
-			return array;
+			char[] chars = new char[pSB.Length];
+			pSB.CopyTo(0, chars, 0, pSB.Length);
+			return chars;
 		}
 
 		public virtual byte[] getBytes()
@@ -285,12 +285,12 @@ namespace com.lornetro.tracecli
 		/// </summary>
 		public virtual CTraceBuffer appendDescr(java.lang.Integer aLengthOfId, string aId, params string[] aValues)
 		{
-			string text = aId ?? NULL_STR;
-			if (aLengthOfId != null && text.Length < aLengthOfId.intValue())
+			string id = aId ?? NULL_STR;
+			if (aLengthOfId != null && id.Length < aLengthOfId.intValue())
 			{
-				text = text.PadRight(aLengthOfId.intValue());
+				id = id.PadRight(aLengthOfId.intValue());
 			}
-			return appendDescrValues(text, (object[])aValues);
+			return appendDescrValues(id, (object[])aValues);
 		}
 
 		public virtual CTraceBuffer appendDescr(string aId)
@@ -442,12 +442,12 @@ namespace com.lornetro.tracecli
 		public virtual CTraceBuffer appendDescrRightAligned(string aId, string aValue, int aWidth)
 		{
 			appendDescrBegin(aId);
-			string text = aValue ?? NULL_STR;
-			if (text.Length < aWidth)
+			string value = aValue ?? NULL_STR;
+			if (value.Length < aWidth)
 			{
-				pSB.Append(' ', aWidth - text.Length);
+				pSB.Append(' ', aWidth - value.Length);
 			}
-			pSB.Append(text);
+			pSB.Append(value);
 			pSB.Append(DESCR_VALUE_END);
 			return this;
 		}

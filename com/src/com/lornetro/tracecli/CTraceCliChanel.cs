@@ -121,19 +121,19 @@ namespace com.lornetro.tracecli
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual string[] getInfos(int[] aInfoIds)
 		{
-			// A null array is treated as empty and gives an empty result, never null. Unknown ids
+			// A null infos is treated as empty and gives an empty result, never null. Unknown ids
 			// give null entries.
-			int num = 0;
+			int count = 0;
 			if (aInfoIds != null)
 			{
-				num = aInfoIds.Length;
+				count = aInfoIds.Length;
 			}
-			string[] array = new string[num];
-			for (int i = 0; i < num; i++)
+			string[] infos = new string[count];
+			for (int i = 0; i < count; i++)
 			{
-				array[i] = this.getInfo(aInfoIds[i]);
+				infos[i] = this.getInfo(aInfoIds[i]);
 			}
-			return array;
+			return infos;
 		}
 
 		public virtual string getLevelInString()
@@ -264,15 +264,15 @@ namespace com.lornetro.tracecli
 		{
 			// Unlike sendMessSecure, the line is not escaped here. A newline is only reported to
 			// the local trace file, and the line is still sent unchanged.
-			int num = aLine.indexOf('\n');
-			if (num > -1)
+			int newlinePos = aLine.indexOf('\n');
+			if (newlinePos > -1)
 			{
 				// The local trace file is switched on only for this one report and switched off
 				// again afterwards.
 				this.pTraceCli.setLocalTraceFileOn();
 				CTraceBuffer cTraceBuffer = this.pTraceCli.popTraceBuffer();
 				cTraceBuffer.appendMethodName("sendMess");
-				cTraceBuffer.appendDescr("WRITE_ERROR", new java.lang.Exception(new java.lang.StringBuilder().append("Line with '\\n' at index=[").append(num).append(']').toString()));
+				cTraceBuffer.appendDescr("WRITE_ERROR", new java.lang.Exception(new java.lang.StringBuilder().append("Line with '\\n' at index=[").append(newlinePos).append(']').toString()));
 				this.pTracer.trace(this, 0, cTraceBuffer);
 				this.pTraceCli.setLocalTraceFileOff();
 			}
@@ -288,10 +288,10 @@ namespace com.lornetro.tracecli
 		public virtual string getCanalPrefixName()
 		{
 			// 95 is '_'. A name with no underscore is returned whole.
-			int num = java.lang.String.instancehelper_indexOf(this.pCanalName, 95);
-			if (num > -1)
+			int underscorePos = java.lang.String.instancehelper_indexOf(this.pCanalName, 95);
+			if (underscorePos > -1)
 			{
-				return java.lang.String.instancehelper_substring(this.pCanalName, 0, num);
+				return java.lang.String.instancehelper_substring(this.pCanalName, 0, underscorePos);
 			}
 			return this.pCanalName;
 		}
@@ -336,16 +336,7 @@ namespace com.lornetro.tracecli
 
 		private void setOpened(bool aOpened)
 		{
-			int num;
-			if (aOpened)
-			{
-				num = 1;
-			}
-			else
-			{
-				num = 0;
-			}
-			this.pOpened = (num != 0);
+			this.pOpened = aOpened;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -42,8 +42,7 @@ namespace com.lornetro.tracecli
 
         public virtual void stop()
         {
-            long num = java.lang.System.nanoTime() - this.pStartNanoTick;
-            this.pNbNanoTicks = num;
+            this.pNbNanoTicks = java.lang.System.nanoTime() - this.pStartNanoTick;
             this.pStoped = true;
         }
 

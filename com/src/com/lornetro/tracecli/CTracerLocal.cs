@@ -137,22 +137,22 @@ namespace com.lornetro.tracecli
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string getTempPath()
 		{
-			string text = global::java.lang.System.getProperty("java.io.tmpdir");
-			if (text == null || global::java.lang.String.instancehelper_length(text) == 0)
+			string tempPath = global::java.lang.System.getProperty("java.io.tmpdir");
+			if (tempPath == null || global::java.lang.String.instancehelper_length(tempPath) == 0)
 			{
-				text = CTracerLocal.getTempAbsolutePath();
-				if (text == null || global::java.lang.String.instancehelper_length(text) == 0)
+				tempPath = CTracerLocal.getTempAbsolutePath();
+				if (tempPath == null || global::java.lang.String.instancehelper_length(tempPath) == 0)
 				{
-					text = global::java.lang.System.getProperty("user.dir");
+					tempPath = global::java.lang.System.getProperty("user.dir");
 				}
 			}
 			// Guarantees a trailing separator so callers can append a folder name directly; an
 			// empty user.dir would make charAt throw here.
-			if (global::java.lang.String.instancehelper_charAt(text, global::java.lang.String.instancehelper_length(text) - 1) != global::java.io.File.separatorChar)
+			if (global::java.lang.String.instancehelper_charAt(tempPath, global::java.lang.String.instancehelper_length(tempPath) - 1) != global::java.io.File.separatorChar)
 			{
-				text = new global::java.lang.StringBuilder().append(text).append(global::java.io.File.separator).toString();
+				tempPath = new global::java.lang.StringBuilder().append(tempPath).append(global::java.io.File.separator).toString();
 			}
-			return text;
+			return tempPath;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
