@@ -127,22 +127,22 @@ namespace com.lornetro.testers.x3.clients
 		private void displaySplash(StringTokenizer aST)
 		{
 			addLine(1, "splash START");
-			string str = "file";
+			string mode = "file";
 			if (aST.hasMoreTokens())
 			{
-				str = aST.nextToken();
+				mode = aST.nextToken();
 			}
 			try
 			{
 				CSplashInfos cSplashInfos;
-				if (java.lang.String.instancehelper_equalsIgnoreCase(str, "file"))
+				if (java.lang.String.instancehelper_equalsIgnoreCase(mode, "file"))
 				{
-					string text = "serial_lornetro";
+					string serialFileName = "serial_lornetro";
 					if (aST.hasMoreTokens())
 					{
-						text = aST.nextToken();
+						serialFileName = aST.nextToken();
 					}
-					CXFile cXFile = new CXFile(text);
+					CXFile cXFile = new CXFile(serialFileName);
 					// A relative name missing from the working context is looked up again under
 					// the serials folder of user.dir; the second path is not checked before
 					// reading.
@@ -150,11 +150,11 @@ namespace com.lornetro.testers.x3.clients
 					{
 						addLineFormated("SerialFile=[%s] not in [%s]", cXFile.getName(), cXFile.getParent());
 						CXFileDir cXFileDir = new CXFileDir(java.lang.System.getProperty("user.dir"), FOLDER_SERIALS);
-						cXFile = new CXFile(cXFileDir, text);
+						cXFile = new CXFile(cXFileDir, serialFileName);
 					}
 					addLineFormated("SerialFile=[%s]", cXFile.getAbsolutePath());
-					byte[] aSplashData = cXFile.readAllBytes();
-					cSplashInfos = new CSplashInfos(pTracer, true, aSplashData);
+					byte[] splashData = cXFile.readAllBytes();
+					cSplashInfos = new CSplashInfos(pTracer, true, splashData);
 				}
 				else
 				{
@@ -184,13 +184,13 @@ namespace com.lornetro.testers.x3.clients
 			addLine(1, "sleep START");
 			try
 			{
-				int num = 1;
+				int millis = 1;
 				if (aST.hasMoreTokens())
 				{
-					num = Integer.parseInt(aST.nextToken());
+					millis = Integer.parseInt(aST.nextToken());
 				}
-				addLine("sleep=[" + num + "]");
-				Thread.sleep(num);
+				addLine("sleep=[" + millis + "]");
+				Thread.sleep(millis);
 			}
 			catch (System.Exception ex)
 			{
@@ -319,13 +319,13 @@ namespace com.lornetro.testers.x3.clients
 				if (args.Length != 0 && java.lang.String.instancehelper_equals(args[0], "-nointeractive"))
 				{
 					CTesterX3Clients cTesterX3Clients = new CTesterX3Clients(new string[0]);
-					string text = java.lang.String.newhelper();
+					string line = java.lang.String.newhelper();
 					for (int i = 1; i < args.Length; i++)
 					{
-						text = text + args[i] + " ";
+						line = line + args[i] + " ";
 					}
-					StringTokenizer aST = new StringTokenizer(text);
-					cTesterX3Clients.displayLornetro(aST);
+					StringTokenizer tokens = new StringTokenizer(line);
+					cTesterX3Clients.displayLornetro(tokens);
 				}
 				// The connection tests run in both modes, after the optional non-interactive run.
 				testAdxAdminConnection();

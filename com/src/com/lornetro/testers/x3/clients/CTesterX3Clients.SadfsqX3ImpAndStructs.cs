@@ -310,35 +310,35 @@ public partial class CTesterX3Clients : com.lornetro.util.tester.CConsoleTester,
     [LineNumberTable(new byte[] { 156, 48, 98, 135, 105, 200, 110, 109, 110, 109, 110, 109, 110, 109, 110, 114, 110, 114, 110, 114, 110, 114, 110, 114, 110, 106, 110, 106, 110, 202, 191, 13, 105, 223, 0, 3, 98, 159, 8 })]
     private void displayX3Imp(java.util.StringTokenizer aST)
     {
-        string str = "???";
+        string command = "???";
         if (aST.hasMoreTokens())
-            str = aST.nextToken();
+            command = aST.nextToken();
         try
         {
-            if (java.lang.String.instancehelper_equals(str, (object)"conf"))
+            if (java.lang.String.instancehelper_equals(command, (object)"conf"))
                 this.displayX3ImpConfig(aST);
-            else if (java.lang.String.instancehelper_equals(str, (object)"create"))
+            else if (java.lang.String.instancehelper_equals(command, (object)"create"))
                 this.displayX3ImpCreate(aST);
-            else if (java.lang.String.instancehelper_equals(str, (object)"destroy"))
+            else if (java.lang.String.instancehelper_equals(command, (object)"destroy"))
                 this.displayX3ImpDestroy(aST);
-            else if (java.lang.String.instancehelper_equals(str, (object)"ping"))
+            else if (java.lang.String.instancehelper_equals(command, (object)"ping"))
                 this.displayX3ImpGetUi("ping", aST);
-            else if (java.lang.String.instancehelper_equals(str, (object)"verif"))
+            else if (java.lang.String.instancehelper_equals(command, (object)"verif"))
                 this.displayX3ImpGetUi("verif", aST);
-            else if (java.lang.String.instancehelper_equals(str, (object)"comp"))
+            else if (java.lang.String.instancehelper_equals(command, (object)"comp"))
                 this.displayX3ImpGetUi("comp", aST);
-            else if (java.lang.String.instancehelper_equals(str, (object)"vers"))
+            else if (java.lang.String.instancehelper_equals(command, (object)"vers"))
                 this.displayX3ImpGetUi("vers", aST);
-            else if (java.lang.String.instancehelper_equals(str, (object)"filevers"))
+            else if (java.lang.String.instancehelper_equals(command, (object)"filevers"))
                 this.displayX3ImpGetUi("filevers", aST);
-            else if (java.lang.String.instancehelper_equals("launch", (object)str))
+            else if (java.lang.String.instancehelper_equals("launch", (object)command))
                 this.displayX3ImpLaunchReport(aST);
-            else if (java.lang.String.instancehelper_equals(str, (object)"state"))
+            else if (java.lang.String.instancehelper_equals(command, (object)"state"))
                 this.displayX3ImpGetReportState(aST);
-            else if (java.lang.String.instancehelper_equals(str, (object)"result"))
+            else if (java.lang.String.instancehelper_equals(command, (object)"result"))
                 this.displayX3ImpGetReportResult(aST);
             else
-                this.addLine(1, new StringBuilder().append("unknwon command[").append(str).append("]").toString());
+                this.addLine(1, new StringBuilder().append("unknwon command[").append(command).append("]").toString());
             // In automatic execution the success prompt is suppressed. Failures still print NOTOK
             // together with a prompt.
             if (this.pExecAuto)
@@ -360,30 +360,30 @@ public partial class CTesterX3Clients : com.lornetro.util.tester.CConsoleTester,
     [LineNumberTable(new byte[] { 156, 228, 66, 103, 105, 144, 99, 115, 104, 182, 179, 127, 3, 121, 127, 3, 127, 3, 127, 3, 255, 3, 69 })]
     internal virtual void displayProtocolDef(java.util.StringTokenizer aST)
     {
-        java.util.ArrayList arrayList = new java.util.ArrayList();
+        java.util.ArrayList tokens = new java.util.ArrayList();
         while (aST.hasMoreTokens())
-            arrayList.add(aST.nextToken());
+            tokens.add(aST.nextToken());
         CProtocolDef protocolDef = null;
-        if (arrayList.size() > 0 && arrayList.get(0) != null)
-            protocolDef = com.lornetro.x3.comm.protocol.defs2.CProtocolDefs.getProtocoleDefs().getProtocolDef(java.lang.Integer.parseInt((string)arrayList.get(0)));
-        if (protocolDef == null || arrayList.size() <= 1)
+        if (tokens.size() > 0 && tokens.get(0) != null)
+            protocolDef = com.lornetro.x3.comm.protocol.defs2.CProtocolDefs.getProtocoleDefs().getProtocolDef(java.lang.Integer.parseInt((string)tokens.get(0)));
+        if (protocolDef == null || tokens.size() <= 1)
             return;
-        if (arrayList.size() > 2 && java.lang.String.instancehelper_equalsIgnoreCase((string)arrayList.get(1), "list"))
+        if (tokens.size() > 2 && java.lang.String.instancehelper_equalsIgnoreCase((string)tokens.get(1), "list"))
         {
-            this.displayListNodeId(protocolDef, (string)arrayList.get(2));
+            this.displayListNodeId(protocolDef, (string)tokens.get(2));
         }
         else
         {
             // "compare" needs four tokens. With only three it falls through to the "old" test,
             // which also needs four, and so it returns.
-            if (arrayList.size() > 3 && java.lang.String.instancehelper_equalsIgnoreCase((string)arrayList.get(1), "compare"))
+            if (tokens.size() > 3 && java.lang.String.instancehelper_equalsIgnoreCase((string)tokens.get(1), "compare"))
             {
-                this.displayCompareNodeId(protocolDef, (string)arrayList.get(2), (string)arrayList.get(3));
+                this.displayCompareNodeId(protocolDef, (string)tokens.get(2), (string)tokens.get(3));
                 return;
             }
-            if (arrayList.size() <= 3 || !java.lang.String.instancehelper_equalsIgnoreCase((string)arrayList.get(1), "old"))
+            if (tokens.size() <= 3 || !java.lang.String.instancehelper_equalsIgnoreCase((string)tokens.get(1), "old"))
                 return;
-            this.displayCompareOldNodeId(protocolDef, (string)arrayList.get(2), (string)arrayList.get(3));
+            this.displayCompareOldNodeId(protocolDef, (string)tokens.get(2), (string)tokens.get(3));
         }
     }
 
