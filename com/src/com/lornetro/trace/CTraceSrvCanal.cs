@@ -35,22 +35,20 @@ namespace com.lornetro.trace
 		public override string toString()
 		{
 			CPrintfFormat cPrintfFormat = new CPrintfFormat(this.pStringFormat);
-			object[] array = new object[]
+			object[] args = new object[]
 			{
 				this.pCanalName,
 				java.lang.String.valueOf(this.pCanalId),
 				java.lang.String.valueOf(this.pLevel),
 				java.lang.String.valueOf(this.pMemoTrame)
 			};
-			string text = cPrintfFormat.sprintf(array);
-			return text;
+			return cPrintfFormat.sprintf(args);
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		private long getTraceSize()
 		{
-			long num = this.pTraceSize;
-			return num;
+			return this.pTraceSize;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -59,16 +57,16 @@ namespace com.lornetro.trace
 			// Volume is counted in characters of the text only; level and time strings are not
 			// included.
 			this.addTraceSize((long)aText.Length);
-			int value = this.level2int(aLevel);
-			long num = this.time2long(aTime);
-			long delta = this.getDeltaTime(num);
+			int level = this.level2int(aLevel);
+			long millis = this.time2long(aTime);
+			long delta = this.getDeltaTime(millis);
 
 			var enumVectorMergers = this.pMergers.elements();
 			while (enumVectorMergers.hasMoreElements())
 			{
-				var obj = (CTraceMerger)enumVectorMergers.nextElement();
+				var merger = (CTraceMerger)enumVectorMergers.nextElement();
 				// The delta is computed once per line, so every merger receives the same interval.
-				obj.addLine(this.pCanalName, value, num, delta, aText, this.pColor, aNbLine);
+				merger.addLine(this.pCanalName, level, millis, delta, aText, this.pColor, aNbLine);
 			}
 		}
 
@@ -205,8 +203,8 @@ namespace com.lornetro.trace
 			var enumVectorMergers = this.pMergers.elements();
 			while (enumVectorMergers.hasMoreElements())
 			{
-				var obj = (CTraceMerger)enumVectorMergers.nextElement();
-				this.pServerMain.closeMerger(obj);
+				var merger = (CTraceMerger)enumVectorMergers.nextElement();
+				this.pServerMain.closeMerger(merger);
 			}
 		}
 
@@ -250,8 +248,8 @@ namespace com.lornetro.trace
 			var enumVectorMergers = this.pMergers.elements();
 			while (enumVectorMergers.hasMoreElements())
 			{
-				var obj = (CTraceMerger)enumVectorMergers.nextElement();
-				stringBuilder.append("\n - ").append(obj.ToString());
+				var merger = (CTraceMerger)enumVectorMergers.nextElement();
+				stringBuilder.append("\n - ").append(merger.ToString());
 			}
 
 			return stringBuilder.toString();

@@ -78,15 +78,15 @@ namespace com.lornetro.trace
 			{
 				try
 				{
-					string text = this.pBufferedReader.readLine();
-					if (text == null)
+					string line = this.pBufferedReader.readLine();
+					if (line == null)
 					{
 						// The client closed the link.
 						this.setContinue(false);
 					}
 					else
 					{
-						this.dispatch(text);
+						this.dispatch(line);
 					}
 				}
 				catch (InterruptedIOException)
@@ -109,22 +109,22 @@ namespace com.lornetro.trace
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void dispatch(string aLine)
 		{
-			// verb|canal|level|millis|text: the text itself may hold '|'.
-			string[] array = aLine.Split(new char[] { '|' }, 5);
-			if (array.Length < 5 || array[0].Length == 0)
+			// verb|canal|level|millis|message: the message itself may hold '|'.
+			string[] fields = aLine.Split(new char[] { '|' }, 5);
+			if (fields.Length < 5 || fields[0].Length == 0)
 			{
 				this.pServerMain.printLn(this, 1, ".dispatch\tBad line=[" + aLine + "]");
 				return;
 			}
-			char verb = array[0][0];
-			int canalId = this.parseInt(array[1]);
-			string level = array[2];
-			string time = array[3];
-			string text = array[4];
+			char verb = fields[0][0];
+			int canalId = this.parseInt(fields[1]);
+			string level = fields[2];
+			string time = fields[3];
+			string message = fields[4];
 			switch (verb)
 			{
 			case CTraceCli.TRACE_OPEN:
-				this.openCanal(text);
+				this.openCanal(message);
 				break;
 			case CTraceCli.TRACE_CLOSE:
 				this.closeCanal(canalId);
@@ -135,7 +135,7 @@ namespace com.lornetro.trace
 				CTraceSrvCanal canal = this.getCanal(canalId);
 				if (canal != null)
 				{
-					canal.addLine(level, time, this.restoreLines(text));
+					canal.addLine(level, time, this.restoreLines(message));
 				}
 				break;
 			}
@@ -144,7 +144,7 @@ namespace com.lornetro.trace
 				CTraceSrvCanal canal = this.getCanal(canalId);
 				if (canal != null)
 				{
-					canal.addText(level, time, this.restoreLines(text));
+					canal.addText(level, time, this.restoreLines(message));
 				}
 				break;
 			}
@@ -164,23 +164,23 @@ namespace com.lornetro.trace
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void openCanal(string aText)
 		{
-			string[] array = aText.Split('|');
-			if (array.Length < 4)
+			string[] fields = aText.Split('|');
+			if (fields.Length < 4)
 			{
 				this.pServerMain.printLn(this, 1, ".openCanal\tBad open=[" + aText + "]");
 				return;
 			}
-			string clientName = array[0];
+			string clientName = fields[0];
 			string suffix = null;
-			int num = clientName.IndexOf(CTraceCli.TRACE_INSTANCE_DELIM);
-			if (num > -1)
+			int delimPos = clientName.IndexOf(CTraceCli.TRACE_INSTANCE_DELIM);
+			if (delimPos > -1)
 			{
-				suffix = clientName.Substring(num + 1);
-				clientName = clientName.Substring(0, num);
+				suffix = clientName.Substring(delimPos + 1);
+				clientName = clientName.Substring(0, delimPos);
 			}
 			this.pClientName = clientName;
-			int canalId = this.parseInt(array[2]);
-			CTraceSrvCanal canal = new CTraceSrvCanal(this.pServerMain, clientName, suffix, array[1], canalId, array[3]);
+			int canalId = this.parseInt(fields[2]);
+			CTraceSrvCanal canal = new CTraceSrvCanal(this.pServerMain, clientName, suffix, fields[1], canalId, fields[3]);
 			CTraceSrvCanal old;
 			lock (this.pCanals)
 			{
