@@ -37,23 +37,23 @@ namespace com
 						global::java.lang.System.@out.print(text);
 						try
 						{
-							byte[] array = global::java.lang.String.instancehelper_getBytes(text, "UTF-8");
-							int i = array.Length;
-							for (int j = 0; j < i; j++)
+							byte[] bytes = global::java.lang.String.instancehelper_getBytes(text, "UTF-8");
+							int byteCount = bytes.Length;
+							for (int j = 0; j < byteCount; j++)
 							{
-								byte b = array[j];
+								byte b = bytes[j];
 								// Java bytes are signed, so values above 127 print as negatives;
 								// "test\n" is plain ASCII and prints 116:101:115:116:10:.
-								int num = (sbyte)b;
-								global::java.lang.System.@out.print(new java.lang.StringBuilder().append(num).append(":").toString());
+								int signedValue = (sbyte)b;
+								global::java.lang.System.@out.print(new java.lang.StringBuilder().append(signedValue).append(":").toString());
 							}
 						}
-						catch (UnsupportedEncodingException x)
+						catch (UnsupportedEncodingException ex)
 						{
 							// Turns the .NET exception back into its Java type so the Java stack
 							// trace can be printed.
-							UnsupportedEncodingException ex = global::IKVM.Runtime.ByteCodeHelper.MapException<UnsupportedEncodingException>((global::System.Exception)x, global::IKVM.Runtime.ByteCodeHelper.MapFlags.NoRemapping);
-							global::java.lang.Throwable.instancehelper_printStackTrace((global::System.Exception)ex);
+							UnsupportedEncodingException e = global::IKVM.Runtime.ByteCodeHelper.MapException<UnsupportedEncodingException>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.NoRemapping);
+							global::java.lang.Throwable.instancehelper_printStackTrace(e);
 						}
 					}
 				}

@@ -112,13 +112,13 @@ namespace com.lornetro.scripting
 
 		public virtual global::System.Object eval(global::com.lornetro.scripting.CXJsSourceMain aMainModule, global::com.lornetro.tracecli.ITracer tracer)
 		{
-			global::System.Object obj = null;
+			global::System.Object result = null;
 			// The timer exists only when a tracer is given, so the finally block tests the tracer
 			// before touching it. A null tracer turns off both timing and trace output.
 			global::com.lornetro.util.CXTimer cxtimer = (tracer == null) ? null : new global::com.lornetro.util.CXTimer("eval", true);
 			try
 			{
-				obj = this.pEngine.eval(aMainModule.getMergedCode());
+				result = this.pEngine.eval(aMainModule.getMergedCode());
 			}
 			catch (global::javax.script.ScriptException ex)
 			{
@@ -139,7 +139,7 @@ namespace com.lornetro.scripting
 					tracer.trace(cxtimer.descrToString());
 				}
 			}
-			return obj;
+			return result;
 		}
 
 		/// <summary>
@@ -240,8 +240,8 @@ namespace com.lornetro.scripting
 		{
 			if (this.isCompilable())
 			{
-				int num = (tracer == null) ? 0 : 1;
-				global::com.lornetro.util.CXTimer cxtimer = (num == 0) ? null : new global::com.lornetro.util.CXTimer("compile", true);
+				int traces = (tracer == null) ? 0 : 1;
+				global::com.lornetro.util.CXTimer cxtimer = (traces == 0) ? null : new global::com.lornetro.util.CXTimer("compile", true);
 				try
 				{
 					return ((global::javax.script.Compilable) this.pEngine).compile(aMainModule.getMergedCode());
@@ -256,7 +256,7 @@ namespace com.lornetro.scripting
 				}
 				finally
 				{
-					if (num != 0)
+					if (traces != 0)
 					{
 						cxtimer.stop();
 						tracer.trace(cxtimer.descrToString());

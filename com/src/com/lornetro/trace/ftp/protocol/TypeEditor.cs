@@ -23,10 +23,10 @@ namespace com.lornetro.trace.ftp.protocol
 
 		public override string[] getTags()
 		{
-			string[] obj = new string[2];
-			obj[0] = "ASCII";
-			obj[1] = "BINARY";
-			return obj;
+			string[] tags = new string[2];
+			tags[0] = "ASCII";
+			tags[1] = "BINARY";
+			return tags;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
