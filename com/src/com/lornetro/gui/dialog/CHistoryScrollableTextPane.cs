@@ -23,24 +23,24 @@ namespace com.lornetro.gui.dialog
 		[LineNumberTable(new byte[] {159, 117, 130, 136, 115, 108, 108, 104, 140, 115, 108, 140, 115, 108, 140})]
 		protected internal override Style initStyles()
 		{
-			// The three levels derive from the base style, not from each other, so each inherits
+			// The three levels derive from the base baseStyle, not from each other, so each inherits
 			// only base settings.
-			Style style = base.initStyles();
-			Style style2 = this.pDoc.addStyle("level_0", style);
-			StyleConstants.setForeground(style2, java.awt.Color.black);
+			Style baseStyle = base.initStyles();
+			Style level0Style = this.pDoc.addStyle("level_0", baseStyle);
+			StyleConstants.setForeground(level0Style, java.awt.Color.black);
 			// Level 0 is bold, indented 3 and spaced 10 above, marking the start of a history
 			// entry.
-			StyleConstants.setLeftIndent(style2, 3f);
-			StyleConstants.setBold(style2, true);
-			StyleConstants.setSpaceAbove(style2, 10f);
-			Style style3 = this.pDoc.addStyle("level_1", style);
-			StyleConstants.setForeground(style3, java.awt.Color.blue);
-			// Levels 1 and 2 use negative indents, -2 and -4, relative to the base style.
-			StyleConstants.setLeftIndent(style3, -2f);
-			Style style4 = this.pDoc.addStyle("level_2", style);
-			StyleConstants.setForeground(style4, java.awt.Color.darkGray);
-			StyleConstants.setLeftIndent(style4, -4f);
-			return style;
+			StyleConstants.setLeftIndent(level0Style, 3f);
+			StyleConstants.setBold(level0Style, true);
+			StyleConstants.setSpaceAbove(level0Style, 10f);
+			Style level1Style = this.pDoc.addStyle("level_1", baseStyle);
+			StyleConstants.setForeground(level1Style, java.awt.Color.blue);
+			// Levels 1 and 2 use negative indents, -2 and -4, relative to the base baseStyle.
+			StyleConstants.setLeftIndent(level1Style, -2f);
+			Style level2Style = this.pDoc.addStyle("level_2", baseStyle);
+			StyleConstants.setForeground(level2Style, java.awt.Color.darkGray);
+			StyleConstants.setLeftIndent(level2Style, -4f);
+			return baseStyle;
 		}
 
 		[HideFromJava]

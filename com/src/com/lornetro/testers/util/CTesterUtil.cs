@@ -104,15 +104,15 @@ namespace com.lornetro.testers.util {
             var wB1 = new byte[aSize];
             long n = java.lang.System.nanoTime();
             var bytes = new byte[aSize];
-            int n2 = 0;
+            int usedLength = 0;
             for (int i = 0; i < aNb1; ++i) {
                 // The same array is refilled and returned, so no new packet array is allocated per
                 // iteration.
                 wB1 = buidBytesData(wB1, aSize, getByteData(i));
-                // The returned array replaces bytes because the append may reallocate; n2 tracks
+                // The returned array replaces bytes because the append may reallocate; usedLength tracks
                 // the used length, not the array length.
-                bytes = com.lornetro.util.CBytesFacilities.appendInExpendableBuffer(bytes, n2, wB1, 0, aSize);
-                n2 += aSize;
+                bytes = com.lornetro.util.CBytesFacilities.appendInExpendableBuffer(bytes, usedLength, wB1, 0, aSize);
+                usedLength += aSize;
             }
             this.addLineDuration(n);
         }
@@ -177,10 +177,10 @@ namespace com.lornetro.testers.util {
                 // The partial delete starts 2.2 packets in and removes aNb3 packets' worth of
                 // bytes; with aSize 50 and aNb3 3.4 this deletes 170 bytes from offset 110. The
                 // double is truncated toward zero by intValue.
-                int n2 = new java.lang.Double(2.2 * aSize).intValue();
-                int n3 = new java.lang.Double(aNb3 * aSize).intValue();
-                this.addLine("* Vidage partiel: supression de " + n3 + " octets à partir du " + n2 + " eme");
-                aBuffer.delete(n2, n3);
+                int deleteOffset = new java.lang.Double(2.2 * aSize).intValue();
+                int deleteLength = new java.lang.Double(aNb3 * aSize).intValue();
+                this.addLine("* Vidage partiel: supression de " + deleteLength + " octets à partir du " + deleteOffset + " eme");
+                aBuffer.delete(deleteOffset, deleteLength);
                 addLine(aBuffer.toStringDescr());
                 this.addLineDuration(n);
             }
@@ -820,20 +820,20 @@ namespace com.lornetro.testers.util {
         private void displayTokeniseArgs(string aCommandLine, java.util.StringTokenizer aST) {
             addLine(1, "tokargs START");
             try {
-                string aCommandLine2 = "-verbose\r\t-file\n \"c:\\program files\\myProg\"   \t      -end";
-                string text = null;
+                string baseCommandLine = "-verbose\r\t-file\n \"c:\\program files\\myProg\"   \t      -end";
+                string traceCommandLine = null;
                 if (aST.hasMoreTokens()) {
-                    text = "-traceon \"yes\" -tracefile \"c:\\temp\\myTrace.txt\" ";
+                    traceCommandLine = "-traceon \"yes\" -tracefile \"c:\\temp\\myTrace.txt\" ";
                 }
                 var cArgsTokenizer = new com.lornetro.util.CArgsTokenizer(this.pTracer);
                 com.lornetro.util.CArgsList cArgsList;
-                if (text == null) {
-                    cArgsList = cArgsTokenizer.tokenize(aCommandLine2);
+                if (traceCommandLine == null) {
+                    cArgsList = cArgsTokenizer.tokenize(baseCommandLine);
                 }
                 else {
                     cArgsList = cArgsTokenizer.tokenize(new string[]{
-                        aCommandLine2,
-                        text
+                        baseCommandLine,
+                        traceCommandLine
                     });
                 }
                 int argCount = cArgsList.size();
@@ -1128,11 +1128,11 @@ namespace com.lornetro.testers.util {
                 var cException = new com.lornetro.util.CException(888, "message exception 1");
                 cException.addComplement("message complémentaire A ");
                 var exception = new java.lang.Exception("exception complémentaire e2.2");
-                var cException2 = new com.lornetro.util.CException(666, exception, "exception comp. 2.1");
-                cException2.addComplement("message complémentaire dans e2.1");
-                var cException3 = new com.lornetro.util.CException(777, "exception comp. 2.0", new object[]{cException2});
-                cException3.addComplement("message comp. dans e2.0");
-                cException.addComplement(cException3);
+                var causeCException = new com.lornetro.util.CException(666, exception, "exception comp. 2.1");
+                causeCException.addComplement("message complémentaire dans e2.1");
+                var wrapperCException = new com.lornetro.util.CException(777, "exception comp. 2.0", new object[]{causeCException});
+                wrapperCException.addComplement("message comp. dans e2.0");
+                cException.addComplement(wrapperCException);
                 cException.addComplement("message complémentaire B");
                 try
                 {
@@ -1170,12 +1170,12 @@ namespace com.lornetro.testers.util {
                 java.lang.Exception cause = null;
                 try
                 {
-                    string s2 = "123";
-                    java.lang.String.instancehelper_substring(s2, 10);
+                    string s = "123";
+                    java.lang.String.instancehelper_substring(s, 10);
                 }
                 catch (Exception ex) when (ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None) != null) {
-                    Exception t2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-                    cause = new java.lang.Exception("Debordement de taille de chaine", t2);
+                    Exception t = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+                    cause = new java.lang.Exception("Debordement de taille de chaine", t);
                 }
                 if (cause != null)
                 {
@@ -1186,20 +1186,20 @@ namespace com.lornetro.testers.util {
                     addLine(com.lornetro.util.CException.eInString(cause));
                     addLineSep();
                     addLine("CTraceBuffer.appendThrowableDescr( Exception )\n");
-                    var cTraceBuffer2 = new com.lornetro.tracecli.CTraceBuffer(512);
-                    cTraceBuffer2.appendThrowableDescr(cause);
-                    addLine(cTraceBuffer2.toString());
+                    var causeTraceBuffer = new com.lornetro.tracecli.CTraceBuffer(512);
+                    causeTraceBuffer.appendThrowableDescr(cause);
+                    addLine(causeTraceBuffer.toString());
                     addLineSep();
                     addLine("CException.eInXml( Exception )\n");
-                    var cXmlFormater2 = new com.lornetro.util.xml.CXmlFormater();
-                    addLine(cXmlFormater2.format(com.lornetro.util.CException.eInXml(cause)));
+                    var causeXmlFormater = new com.lornetro.util.xml.CXmlFormater();
+                    addLine(causeXmlFormater.format(com.lornetro.util.CException.eInXml(cause)));
                     addLineSep();
                 }
                 addLine("exception OK");
             }
             catch (Exception ex) when (ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None) != null) {
-                Exception t3 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-                addLine(1, com.lornetro.util.CException.eInString(t3));
+                Exception t = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+                addLine(1, com.lornetro.util.CException.eInString(t));
                 addLine("exception KO");
             }
         }

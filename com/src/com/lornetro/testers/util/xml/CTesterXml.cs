@@ -310,29 +310,29 @@ namespace com.lornetro.testers.util.xml {
 			try
 			{
 				ResourceBundle bundle = ResourceBundle.getBundle("com.lornetro.testers.util.xml.XmlSamples", getCallerID());
-				string @string = bundle.getString("X3PORTAL");
-				addLine(cXmlFormater.format(@string));
+				string portalXml = bundle.getString("X3PORTAL");
+				addLine(cXmlFormater.format(portalXml));
 				addLine("==================================================================");
 				// Builds a reply by hand: a root "spgm" holding an empty "resu" of type NULL and a
 				// "param" whose "resu" of type CLOB carries the sample portal XML as CDATA.
 				CLDomDocument cLDomDocument = new CLDomDocument();
-				CLDomElement cLDomElement = cLDomDocument.createElement("spgm");
-				cLDomElement.setAttribute("errt", 0);
-				cLDomElement.setAttribute("errp", "@SUPERV.TRT/SUBAPSUTI$adx");
-				cLDomElement.setAttribute("errn", 0);
-				cLDomElement.setAttribute("errl", 0);
-				cLDomDocument.appendChild(cLDomElement);
-				CLDomElement cLDomElement2 = cLDomDocument.createElement("resu");
-				cLDomElement2.setAttribute("typ", "NULL");
-				cLDomElement.appendChild(cLDomElement2);
-				CLDomElement cLDomElement3 = cLDomDocument.createElement("param");
-				cLDomElement3.setAttribute("num", 2);
-				cLDomElement3.setAttribute("poste", 0);
-				cLDomElement.appendChild(cLDomElement3);
-				cLDomElement2 = cLDomDocument.createElement("resu");
-				cLDomElement2.setAttribute("typ", "CLOB");
-				cLDomElement2.setCData(@string);
-				cLDomElement3.appendChild(cLDomElement2);
+				CLDomElement spgmElement = cLDomDocument.createElement("spgm");
+				spgmElement.setAttribute("errt", 0);
+				spgmElement.setAttribute("errp", "@SUPERV.TRT/SUBAPSUTI$adx");
+				spgmElement.setAttribute("errn", 0);
+				spgmElement.setAttribute("errl", 0);
+				cLDomDocument.appendChild(spgmElement);
+				CLDomElement resuElement = cLDomDocument.createElement("resu");
+				resuElement.setAttribute("typ", "NULL");
+				spgmElement.appendChild(resuElement);
+				CLDomElement paramElement = cLDomDocument.createElement("param");
+				paramElement.setAttribute("num", 2);
+				paramElement.setAttribute("poste", 0);
+				spgmElement.appendChild(paramElement);
+				resuElement = cLDomDocument.createElement("resu");
+				resuElement.setAttribute("typ", "CLOB");
+				resuElement.setCData(portalXml);
+				paramElement.appendChild(resuElement);
 				addLine("==================================================================");
 				addLine(cLDomDocument.dump());
 				addLine("==================================================================");
