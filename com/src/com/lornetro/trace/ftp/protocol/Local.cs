@@ -44,12 +44,12 @@ namespace com.lornetro.trace.ftp.protocol
             {
                 // At a filesystem root getParent returns null, so the directory is left unchanged
                 // and only a message is sent.
-                string s2 = getCurrentDir();
-                File file = new File(s2);
-                string s3 = file.getParent();
-                if (s3 != null)
+                string currentPath = getCurrentDir();
+                File file = new File(currentPath);
+                string parentDir = file.getParent();
+                if (parentDir != null)
                 {
-                    localCurrentDir = s3;
+                    localCurrentDir = parentDir;
                     printText((new StringBuilder()).append("lcd ").append(newDirString).append("\n").toString());
                 }
                 else
@@ -59,34 +59,34 @@ namespace com.lornetro.trace.ftp.protocol
                 }
                 return;
             }
-            string s = getCurrentDir();
-            File file1 = new File(s);
-            File file2 = new File(newDirString);
+            string currentDir = getCurrentDir();
+            File currentDirFile = new File(currentDir);
+            File newDirFile = new File(newDirString);
             // Drops one trailing backslash so the joins below do not produce a doubled separator,
             // e.g. "C:\" becomes "C:" and "sub" gives "C:\sub". Only the joined string uses the
-            // trimmed value; file1 keeps the original.
-            if (s.EndsWith("\\", System.StringComparison.Ordinal))
+            // trimmed value; currentDirFile keeps the original.
+            if (currentDir.EndsWith("\\", System.StringComparison.Ordinal))
             {
-                int i = s.Length;
-                s = s.Substring(0, i - 1);
+                int i = currentDir.Length;
+                currentDir = currentDir.Substring(0, i - 1);
             }
             // An absolute path replaces the current directory only if it is an existing directory;
             // otherwise control falls through to the "not found" message.
-            if (file2.isAbsolute())
+            if (newDirFile.isAbsolute())
             {
-                if (file2.isDirectory())
+                if (newDirFile.isDirectory())
                 {
                     localCurrentDir = newDirString;
                     printText((new StringBuilder()).append("lcd ").append(newDirString).append("\n").toString());
                     return;
                 }
             }
-            else if (file2.equals(".."))
+            else if (newDirFile.equals(".."))
             {
-                string s4 = file1.getParent();
-                if (s4 != null)
+                string parentDir = currentDirFile.getParent();
+                if (parentDir != null)
                 {
-                    localCurrentDir = s4;
+                    localCurrentDir = parentDir;
                     printText("lcd ..");
                 }
                 else
@@ -95,12 +95,12 @@ namespace com.lornetro.trace.ftp.protocol
                 }
                 return;
             }
-            else if ((new File((new StringBuilder()).append(s).append(File.separatorChar).append(newDirString).toString())).isDirectory())
+            else if ((new File((new StringBuilder()).append(currentDir).append(File.separatorChar).append(newDirString).toString())).isDirectory())
             {
-                string s1 = (new StringBuilder()).append(s).append(File.separatorChar).append(newDirString).toString();
-                if (s1 != null)
+                string joinedDir = (new StringBuilder()).append(currentDir).append(File.separatorChar).append(newDirString).toString();
+                if (joinedDir != null)
                 {
-                    localCurrentDir = s1;
+                    localCurrentDir = joinedDir;
                     printText((new StringBuilder()).append("lcd   ").append(newDirString).append("\n").toString());
                     return;
                 }
@@ -262,13 +262,13 @@ namespace com.lornetro.trace.ftp.protocol
             }
             else
             {
-                File file = new File((new StringBuilder()).append(s).append(File.separatorChar).append(oldName).toString());
-                File file1 = new File((new StringBuilder()).append(s).append(File.separatorChar).append(newName).toString());
-                if (file.exists())
+                File oldFile = new File((new StringBuilder()).append(s).append(File.separatorChar).append(oldName).toString());
+                File newFile = new File((new StringBuilder()).append(s).append(File.separatorChar).append(newName).toString());
+                if (oldFile.exists())
                 {
                     // renameTo reports failure only as false, for example when the target already
                     // exists on some platforms or lies on another volume.
-                    if (file.renameTo(file1))
+                    if (oldFile.renameTo(newFile))
                     {
                         printText((new StringBuilder()).append("renamed  ").append(oldName).append(" to ").append(newName).append("\n").toString());
                     }
