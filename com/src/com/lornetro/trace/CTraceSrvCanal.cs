@@ -172,13 +172,13 @@ namespace com.lornetro.trace
 				{
 					CTraceMergerFile cTraceMergerFile = this.pServerMain.openMergerFile(traceConfigChanel.getFileId(aClientName), aNameSuffix, traceConfig);
 					this.pMergers.addElement(cTraceMergerFile);
-					CTraceBuffer cTraceBuffer2 = new CTraceBuffer(128);
-					cTraceBuffer2.appendConstructorName();
-					cTraceBuffer2.appendDescr("NewMergerFile", new string[]
+					CTraceBuffer fileTraceBuffer = new CTraceBuffer(128);
+					fileTraceBuffer.appendConstructorName();
+					fileTraceBuffer.appendDescr("NewMergerFile", new string[]
 					{
 						cTraceMergerFile.toStringDescr()
 					});
-					this.pServerMain.printLn(this.pServerMain, 1, cTraceBuffer2);
+					this.pServerMain.printLn(this.pServerMain, 1, fileTraceBuffer);
 				}
 				this.pMemoTrame = traceConfigChanel.getMemoTrame();
 			}

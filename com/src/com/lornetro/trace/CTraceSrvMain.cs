@@ -123,12 +123,12 @@ namespace com.lornetro.trace
 			{
 				cTraceMergerFile = new CTraceMergerFile(this, mergerId, aFileId, aTraceConfig);
 				this.pMergerFiles.put(cTraceMergerFile.getId(), cTraceMergerFile);
-				com.lornetro.tracecli.CTraceBuffer cTraceBuffer2 = new com.lornetro.tracecli.CTraceBuffer(128);
-				cTraceBuffer2.appendMethodName("openMergerFile");
-				cTraceBuffer2.append(" MergerFile put in table");
-				cTraceBuffer2.appendDescr("MergerId", new string[] { cTraceMergerFile.getId() });
-				cTraceBuffer2.appendDescr("nbMerger", this.pMergerFiles.size());
-				this.printLn(this, 1, cTraceBuffer2);
+				com.lornetro.tracecli.CTraceBuffer putTraceBuffer = new com.lornetro.tracecli.CTraceBuffer(128);
+				putTraceBuffer.appendMethodName("openMergerFile");
+				putTraceBuffer.append(" MergerFile put in table");
+				putTraceBuffer.appendDescr("MergerId", new string[] { cTraceMergerFile.getId() });
+				putTraceBuffer.appendDescr("nbMerger", this.pMergerFiles.size());
+				this.printLn(this, 1, putTraceBuffer);
 			}
 			cTraceMergerFile.addOneCanal();
 			this.pProcessHost.listenOpenMergerFile(cTraceMergerFile, true);
@@ -244,10 +244,10 @@ namespace com.lornetro.trace
 				if (!cTraceMerger.hasCanal())
 				{
 					this.pMergerFiles.remove(aId);
-					StringBuilder stringBuilder2 = new StringBuilder();
-					stringBuilder2.append(".closeMergerFile\tremove MergerFile");
-					stringBuilder2.append(" nbMerger=[").append(this.pMergerFiles.size()).append(']');
-					this.printLn(this, 1, stringBuilder2.toString());
+					StringBuilder removeMessage = new StringBuilder();
+					removeMessage.append(".closeMergerFile\tremove MergerFile");
+					removeMessage.append(" nbMerger=[").append(this.pMergerFiles.size()).append(']');
+					this.printLn(this, 1, removeMessage.toString());
 				}
 			}
 		}

@@ -39,8 +39,8 @@ namespace com.lornetro.tracecli
 		{
 			// The message and the exception description are joined by a newline and always sent at
 			// level 0.
-			CTraceBuffer aS2 = new CTraceBuffer(512).append(aS).append('\n').appendThrowableDescr(e);
-			trace(aObj, 0, aS2);
+			CTraceBuffer buffer = new CTraceBuffer(512).append(aS).append('\n').appendThrowableDescr(e);
+			trace(aObj, 0, buffer);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -67,19 +67,19 @@ namespace com.lornetro.tracecli
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void trace(object aObj, int aLevel, string aS)
 		{
-			byte[] bytes = this.buildPrefix(aObj, aLevel);
-			byte[] bytes2 = global::java.lang.String.instancehelper_getBytes(aS);
+			byte[] prefixBytes = this.buildPrefix(aObj, aLevel);
+			byte[] textBytes = global::java.lang.String.instancehelper_getBytes(aS);
 			bool fileOn = this.isTraceFileOn();
 			bool writtenInFile = false;
 			if (fileOn)
 			{
-				writtenInFile = this.traceInFile(bytes, bytes2);
+				writtenInFile = this.traceInFile(prefixBytes, textBytes);
 			}
 			// A failed file write falls back to the console, so an entry is lost only if the
 			// console write also fails.
 			if (this.isTraceSysOutOn() || (fileOn && !writtenInFile))
 			{
-				this.traceInSysOut(bytes, bytes2);
+				this.traceInSysOut(prefixBytes, textBytes);
 			}
 		}
 

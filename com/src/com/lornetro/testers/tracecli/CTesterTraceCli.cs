@@ -372,9 +372,9 @@ public class CTesterTraceCli : CConsoleTester
             long   wTime   = java.lang.System.currentTimeMillis();
             // This string is read before the sleep but printed after it, so each printed pair
             // shows the same instant.
-            string wTime2  = wTraceClock.getSSmmmxxx();
+            string wClockText  = wTraceClock.getSSmmmxxx();
             Thread.sleep(10L, 0);
-            wSB.append('\n').append(CStringFacilities.time2StringMMSSmmm(wTime)).append(' ').append(wTime2);
+            wSB.append('\n').append(CStringFacilities.time2StringMMSSmmm(wTime)).append(' ').append(wClockText);
             }
          }
       catch (System.Exception e)

@@ -33,11 +33,11 @@ namespace com.lornetro.testers.x3.servers
 			{
 				this.throwCommException("La simulation de QLFWSADD:ADDDECIMAL necessite : un troisieme parametre decimal.");
 			}
-			java.math.BigDecimal decimalValue = ((CAckCallParameter)aAckCallParameters.get(0)).getResu().getDecimalValue();
-			java.math.BigDecimal decimalValue2 = ((CAckCallParameter)aAckCallParameters.get(1)).getResu().getDecimalValue();
+			java.math.BigDecimal firstValue = ((CAckCallParameter)aAckCallParameters.get(0)).getResu().getDecimalValue();
+			java.math.BigDecimal secondValue = ((CAckCallParameter)aAckCallParameters.get(1)).getResu().getDecimalValue();
 			// BigDecimal addition is exact; the scale is the larger of the two operand scales.
-			java.math.BigDecimal aValue = decimalValue.add(decimalValue2);
-			((CAckCallParameter)aAckCallParameters.get(2)).setValue(aValue);
+			java.math.BigDecimal sum = firstValue.add(secondValue);
+			((CAckCallParameter)aAckCallParameters.get(2)).setValue(sum);
 			// The result travels through the third parameter, not the returned structure.
 			return CStructResu.RESU_NULL;
 		}
