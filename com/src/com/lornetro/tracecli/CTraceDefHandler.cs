@@ -38,38 +38,34 @@ namespace com.lornetro.tracecli
 
         private void startElementTrace(com.lornetro.util.xml.CXmlAttributs attrs)
         {
-            this.pClientName = attrs.getProperty("name");
-            this.pTraceOn = attrs.getOnOffProperty("on");
+            this.pClientName = attrs.getProperty(ATTR_NAME);
+            this.pTraceOn = attrs.getOnOffProperty(ATTR_ON);
         }
 
         private void startElementServer(com.lornetro.util.xml.CXmlAttributs attrs)
         {
-            string property = attrs.getProperty("host");
+            string host = attrs.getProperty(ATTR_HOST);
             // parseInt throws NumberFormatException if the port attribute is missing or not
             // numeric, and that aborts the parse.
-            int int32 = java.lang.Integer.parseInt(attrs.getProperty("port"));
+            int port = java.lang.Integer.parseInt(attrs.getProperty(ATTR_PORT));
             // A second "server" element replaces the client built earlier, dropping any channels
             // and filters already added to it.
-            this.pTraceCli = new CTraceCli(this.pClientName, this.pTraceOn, property, int32);
+            this.pTraceCli = new CTraceCli(this.pClientName, this.pTraceOn, host, port);
         }
 
         private void startElementChanel(com.lornetro.util.xml.CXmlAttributs attrs)
         {
-            string property = attrs.getProperty("name");
-            int int32 = java.lang.Integer.parseInt(attrs.getProperty("level"));
-            int index = attrs.getOnOffProperty("on") ? 1 : 0;
-            CTraceCli cTraceCli = this.pTraceCli;
-            int num = index != 0 ? 1 : 0;
-            string str = property;
-            int aLevel = int32;
-            cTraceCli.newChanel(num != 0, str, aLevel);
+            string name = attrs.getProperty(ATTR_NAME);
+            int level = java.lang.Integer.parseInt(attrs.getProperty(ATTR_LEVEL));
+            bool on = attrs.getOnOffProperty(ATTR_ON);
+            this.pTraceCli.newChanel(on, name, level);
         }
 
         private void startElementModule(com.lornetro.util.xml.CXmlAttributs attrs)
         {
-            string property = attrs.getProperty("name");
-            int index = attrs.getOnOffProperty("on") ? 1 : 0;
-            this.pTraceCli.setModuleFilter(property, index != 0);
+            string name = attrs.getProperty(ATTR_NAME);
+            bool on = attrs.getOnOffProperty(ATTR_ON);
+            this.pTraceCli.setModuleFilter(name, on);
         }
 
         /// <summary>
@@ -77,13 +73,13 @@ namespace com.lornetro.tracecli
         /// </summary>
         public override void startElement(string aName, com.lornetro.util.xml.CXmlAttributs attrs, string aContent)
         {
-            if (java.lang.String.instancehelper_equals(aName, "trace"))
+            if (java.lang.String.instancehelper_equals(aName, TAG_TRACE))
                 this.startElementTrace(attrs);
-            else if (java.lang.String.instancehelper_equals(aName, "server"))
+            else if (java.lang.String.instancehelper_equals(aName, TAG_SERVER))
                 this.startElementServer(attrs);
-            else if (java.lang.String.instancehelper_equals(aName, "chanel"))
+            else if (java.lang.String.instancehelper_equals(aName, NODE_CHANEL))
                 this.startElementChanel(attrs);
-            else if (java.lang.String.instancehelper_equals(aName, "module"))
+            else if (java.lang.String.instancehelper_equals(aName, NODE_MODULE))
                 this.startElementModule(attrs);
         }
     }
