@@ -139,9 +139,8 @@ namespace com.lornetro.scripting
     /// </summary>
     public virtual CXJsCompiledScript compileFromFile(com.lornetro.util.rsrc.CXRsrcProvider aRootSrc, com.lornetro.util.rsrc.CXRsrcUriPath aRelativePath, bool aCheckTimeStamp, com.lornetro.tracecli.ITracer tracer)
     {
-      int aCheckTimestamp = (aCheckTimeStamp ? 1 : 0);
       CXJsEngine engine = pScriptEngineFactory.getScriptEngine();
-      return engine.compile(getMainSource(aRootSrc, aRelativePath, tracer), aCheckTimestamp!=0, tracer);
+      return engine.compile(getMainSource(aRootSrc, aRelativePath, tracer), aCheckTimeStamp, tracer);
     }
     public virtual bool checkName(string aName)
     {

@@ -25,10 +25,10 @@ namespace com.lornetro.tracecli
             // is always 0 at this point.
             if (!(pLocalTracer.traceLevelFilter(9)))
                 return;
-            CTraceBuffer aTB = new CTraceBuffer(128);
-            aTB.appendMethodName("<init>");
-            aTB.appendDescrRightAligned("size ", size(), 5);
-            pLocalTracer.trace(this, 9, aTB);
+            CTraceBuffer traceBuffer = new CTraceBuffer(128);
+            traceBuffer.appendMethodName("<init>");
+            traceBuffer.appendDescrRightAligned("size ", size(), 5);
+            pLocalTracer.trace(this, 9, traceBuffer);
         }
 
         internal virtual bool hasDefaultConnOpened(string aDefaultHost, int aDefaultPort)
@@ -40,12 +40,12 @@ namespace com.lornetro.tracecli
         {
             if (pTraceCli.isLocalTraceFileOn())
             {
-                CTraceBuffer aTB = pLocalTracer.popTraceBuffer();
-                aTB.appendMethodName("addOneConn");
-                aTB.appendDescr("aHost", aHost);
-                aTB.appendDescr("aPort", aPort);
-                pLocalTracer.trace(this, 9, aTB);
-                pLocalTracer.pushTraceBuffer(aTB);
+                CTraceBuffer traceBuffer = pLocalTracer.popTraceBuffer();
+                traceBuffer.appendMethodName("addOneConn");
+                traceBuffer.appendDescr("aHost", aHost);
+                traceBuffer.appendDescr("aPort", aPort);
+                pLocalTracer.trace(this, 9, traceBuffer);
+                pLocalTracer.pushTraceBuffer(traceBuffer);
             }
             // A null host or a non-positive port is silently ignored.
             if (aHost == null || aPort <= 0)
@@ -138,11 +138,11 @@ namespace com.lornetro.tracecli
         {
             if (pTraceCli.isLocalTraceFileOn())
             {
-                CTraceBuffer aTB = pLocalTracer.popTraceBuffer();
-                aTB.appendMethodName("closeOneConn");
-                aTB.appendDescr("Key", aTraceCliConn == null ? "???" : aTraceCliConn.getName());
-                pLocalTracer.trace(this, 9, aTB);
-                pLocalTracer.pushTraceBuffer(aTB);
+                CTraceBuffer traceBuffer = pLocalTracer.popTraceBuffer();
+                traceBuffer.appendMethodName("closeOneConn");
+                traceBuffer.appendDescr("Key", aTraceCliConn == null ? "???" : aTraceCliConn.getName());
+                pLocalTracer.trace(this, 9, traceBuffer);
+                pLocalTracer.pushTraceBuffer(traceBuffer);
             }
             // end() is called before the entry is removed, so the connection is closed even though
             // it leaves the table afterwards.

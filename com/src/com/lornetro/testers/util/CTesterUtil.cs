@@ -949,19 +949,19 @@ namespace com.lornetro.testers.util {
         private void displayFind(string aCommandLine, java.util.StringTokenizer aST) {
             addLine(1, "find START");
             try {
-                string aLine = "moins or France and nocase chine and hauteur";
+                string findRules = "moins or France and nocase chine and hauteur";
                 if (aST.hasMoreTokens()) {
                     var sb = new java.lang.StringBuilder();
                     while (aST.hasMoreTokens())
                     {
                         sb.append(' ').append(aST.nextToken());
                     }
-                    aLine = sb.toString();
+                    findRules = sb.toString();
                 }
-                var cFindRules = new com.lornetro.util.CFindRules(this.pTracer, null, aLine, false);
+                var cFindRules = new com.lornetro.util.CFindRules(this.pTracer, null, findRules, false);
                 addLine(cFindRules.toStringDescr());
-                bool value = cFindRules.match(TEXT);
-                addLineDescr("Find", value);
+                bool matched = cFindRules.match(TEXT);
+                addLineDescr("Find", matched);
             }
             catch (Exception ex) when (ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None) != null) {
                 Exception t = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
@@ -1214,11 +1214,11 @@ namespace com.lornetro.testers.util {
         private void displayFormatedLog(string aCommandLine, java.util.StringTokenizer aST) {
             var sb = new java.lang.StringBuilder(1024);
             try {
-                string aLogId = "";
+                string logId = "";
                 if (aST.hasMoreTokens()) {
-                    aLogId = aST.nextToken();
+                    logId = aST.nextToken();
                 }
-                var cFormatedLog = new com.lornetro.util.CFormatedLog(aLogId, "d:\\temp");
+                var cFormatedLog = new com.lornetro.util.CFormatedLog(logId, "d:\\temp");
                 sb.append('\n');
                 sb.append(cFormatedLog.getFilePath());
                 cFormatedLog.logLine(this, "Test addLine A");

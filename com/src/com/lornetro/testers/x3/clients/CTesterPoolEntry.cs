@@ -52,11 +52,11 @@ namespace com.lornetro.testers.x3.clients {
 			// The trace buffer is taken from the tracer and always pushed back after use, so it is
 			// only borrowed while the level-1 filter is on.
 			if(pTracer.traceLevelFilter(1)) {
-				CTraceBuffer aTraceBuffer = pTracer.popTraceBuffer();
-				aTraceBuffer.appendConstructorName();
-				aTraceBuffer.appendDescr("idx", pIdx);
-				pTracer.trace(this, 1, aTraceBuffer);
-				pTracer.pushTraceBuffer(aTraceBuffer);
+				CTraceBuffer traceBuffer = pTracer.popTraceBuffer();
+				traceBuffer.appendConstructorName();
+				traceBuffer.appendDescr("idx", pIdx);
+				pTracer.trace(this, 1, traceBuffer);
+				pTracer.pushTraceBuffer(traceBuffer);
 			}
 			CLornetroReply lornetroReply = new CLornetroReply(aTracer, 1, 1);
 			// Channel name is "CNX" plus the index, e.g. index 3 gives "CNX3".
