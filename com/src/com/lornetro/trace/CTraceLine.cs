@@ -37,14 +37,14 @@ public class CTraceLine
    {
       if (aString.Length > 0 && (int) aString[0] == 168)
       {
-         int num = aString.IndexOf("^^", StringComparison.Ordinal);
-         if (num > -1)
+         int separatorPos = aString.IndexOf("^^", StringComparison.Ordinal);
+         if (separatorPos > -1)
          {
-            this.pObjet = aString.Substring(1, num - 1);
+            this.pObjet = aString.Substring(1, separatorPos - 1);
             // When nothing follows "^^", pString stays null and is then set below to the whole
             // input, prefix and tag included.
-            if (num + 2 < aString.Length)
-               this.pString = aString.Substring(num + 2);
+            if (separatorPos + 2 < aString.Length)
+               this.pString = aString.Substring(separatorPos + 2);
          }
       }
 

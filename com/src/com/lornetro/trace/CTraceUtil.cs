@@ -66,11 +66,11 @@ namespace com.lornetro.trace
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public static int assignColor(CTraceSrvCanal aCanal)
 		{
-			int num = sColorOwners.Length;
+			int colorCount = sColorOwners.Length;
 			int color = sNextColor;
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < colorCount; i++)
 			{
-				int candidate = (sNextColor + i) % num;
+				int candidate = (sNextColor + i) % colorCount;
 				if (sColorOwners[candidate] == null)
 				{
 					color = candidate;
@@ -78,7 +78,7 @@ namespace com.lornetro.trace
 				}
 			}
 			sColorOwners[color] = aCanal;
-			sNextColor = (color + 1) % num;
+			sNextColor = (color + 1) % colorCount;
 			return color;
 		}
 

@@ -49,14 +49,14 @@ namespace com.lornetro.gui.splash
 		[LineNumberTable(new byte[] {159, 128, 130, 99, 110, 133, 154, 139, 191, 4, 35, 162, 109, byte.MaxValue, 5, 70, 108, 108})]
 		public override void run()
 		{
-			int num = 0;
+			int callIndex = 0;
 			while (this.pContinue)
 			{
-				num++;
+				callIndex++;
 				// Indexes passed to loadThing are 1-based, from 1 to pNbCall.
-				if (this.pNbCall > 0L && num <= this.pNbCall)
+				if (this.pNbCall > 0L && callIndex <= this.pNbCall)
 				{
-					this.loadThing(num);
+					this.loadThing(callIndex);
 				}
 				// With no delay and a waiter that is not ready, this loop spins without sleeping.
 				if (this.pTempoBetweenCalls > 0L)
@@ -76,7 +76,7 @@ namespace com.lornetro.gui.splash
 					}
 				}
 				// The waiter is polled only after every load call has been made.
-				if (num >= this.pNbCall)
+				if (callIndex >= this.pNbCall)
 				{
 					this.pContinue = !this.pSplashWaiter.isSpashWaiterReady();
 					System.Threading.Thread.MemoryBarrier();

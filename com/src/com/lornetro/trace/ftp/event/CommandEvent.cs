@@ -95,8 +95,7 @@ namespace com.lornetro.trace.ftp.@event
 		})]
 		public virtual void setRemote(bool remote)
 		{
-			int num = remote ? 1 : 0;
-			this.remote = (num != 0);
+			this.remote = remote;
 		}
 		[HideFromJava]
 		protected CommandEvent(SerializationInfo info, StreamingContext context) : base(info, context) 
