@@ -776,30 +776,30 @@ namespace com.lornetro.testers.util.file
 
 		private void displayCompare(string aCommandLine)
 		{
-		 string s1;
-		 string s2;
-		 string s3;
-		 string s4;
-		 string s5;
-		 string s6;
-		 string s7;
+		 string w1;
+		 string w2;
+		 string w3;
+		 string w4;
+		 string w5;
+		 string w6;
+		 string w7;
 
 		 try
 		 {
-		 s1 = "src";
-		 s2 = "pac";
-		 s3 = "MET";
-		 s4 = "FIL";
-		 s5 = "bin";
-		 s6 = "bin";
-		 s7 = "AAA";
-		 addLine(displayResultCompare("w1", s1, "w2", s2));
-		 addLine(displayResultCompare("w2", s2, "w3", s3));
-		 addLine(displayResultCompare("w3", s3, "w4", s4));
-		 addLine(displayResultCompare("w4", s4, "w5", s5));
-		 addLine(displayResultCompare("w5", s5, "w6", s6));
-		 addLine(displayResultCompare("w6", s6, "w7", s7));
-		 addLine(displayResultCompare("w7", s7, "w1", s1));
+		 w1 = "src";
+		 w2 = "pac";
+		 w3 = "MET";
+		 w4 = "FIL";
+		 w5 = "bin";
+		 w6 = "bin";
+		 w7 = "AAA";
+		 addLine(displayResultCompare("w1", w1, "w2", w2));
+		 addLine(displayResultCompare("w2", w2, "w3", w3));
+		 addLine(displayResultCompare("w3", w3, "w4", w4));
+		 addLine(displayResultCompare("w4", w4, "w5", w5));
+		 addLine(displayResultCompare("w5", w5, "w6", w6));
+		 addLine(displayResultCompare("w6", w6, "w7", w7));
+		 addLine(displayResultCompare("w7", w7, "w1", w1));
 		 addLineAndPrompt("OK");
 		}
 		catch (System.Exception ex)

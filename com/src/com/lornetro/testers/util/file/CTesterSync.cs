@@ -479,14 +479,14 @@ namespace com.lornetro.testers.util.timer
 					java.lang.System.currentTimeMillis();
 				}
 			}
-			long t1 = java.lang.System.currentTimeMillis();
-			long t2 = t1;
+			long now = java.lang.System.currentTimeMillis();
+			long previous = now;
 			{
 				for(int i = 0; (i < 5); i++)
 				{
-					while (t1 == t2) t1 = java.lang.System.currentTimeMillis();
-					java.lang.System.@out.println(("delta = " + (t1 - t2) + " ms"));
-					t2 = t1;
+					while (now == previous) now = java.lang.System.currentTimeMillis();
+					java.lang.System.@out.println(("delta = " + (now - previous) + " ms"));
+					previous = now;
 				}
 			}
 		}
