@@ -40,7 +40,6 @@ namespace com.lornetro.testers.gui.jtree_a
 		[LineNumberTable(new byte[] { 159, 110, 97, 67, 136, 100, 137, 180, 100, 151 })]
 		public virtual DefaultMutableTreeNode addObject(DefaultMutableTreeNode parent, object child, bool shouldBeVisible)
 		{
-			int num = (shouldBeVisible ? 1 : 0);
 			DefaultMutableTreeNode childNode = new DefaultMutableTreeNode(child);
 			if (parent == null)
 			{
@@ -49,7 +48,7 @@ namespace com.lornetro.testers.gui.jtree_a
 			// Inserting through the model fires the event the JTree needs to show the node; adding
 			// to the node directly would leave the view stale.
 			treeModel.insertNodeInto(childNode, parent, parent.getChildCount());
-			if (num != 0)
+			if (shouldBeVisible)
 			{
 				// Expands ancestors as needed and scrolls so the new node is on screen.
 				tree.scrollPathToVisible(new TreePath((object[])childNode.getPath()));
