@@ -574,20 +574,20 @@ namespace com.lornetro.testers.util.xml {
 		protected internal override void buildHelp(StringBuilder aHelp)
 		{
 			base.buildHelp(aHelp);
-			aHelp.append("format").append('\n');
-			aHelp.append("sax").append('\n');
-			aHelp.append("dom").append('\n');
-			aHelp.append("x3world").append("\t: parse X3World\n");
-			aHelp.append("history").append("\t: parse history\n");
-			aHelp.append("split").append("\t: split history\n");
-			aHelp.append("clean").append("\t: clean splited history\n");
-			aHelp.append("load").append("\t: load history\n");
-			aHelp.append("search").append("\t: search history [all|list|find [operator [value ]]]\n");
+			aHelp.append(CMDE_FORMAT).append('\n');
+			aHelp.append(CMDE_PARSE_SAX).append('\n');
+			aHelp.append(CMDE_PARSE_DOM).append('\n');
+			aHelp.append(CMDE_PARSEX3WORLD).append("\t: parse X3World\n");
+			aHelp.append(CMDE_PARSEHISTORY).append("\t: parse history\n");
+			aHelp.append(CMDE_SPLITHISTORY).append("\t: split history\n");
+			aHelp.append(CMDE_CLEANHISTORY).append("\t: clean splited history\n");
+			aHelp.append(CMDE_LOADHISTORY).append("\t: load history\n");
+			aHelp.append(CMDE_SEARCHHISTORY).append("\t: search history [all|list|find [operator [value ]]]\n");
 			aHelp.append("\t\t- search \"1\" => KindOfSelection=[all] \n");
 			aHelp.append("\t\t- search \"2\" => KindOfSelection=[find] Value=[Admin AND impossible] Case=[false] \n");
 			aHelp.append("\t\t- search \"3\" => KindOfSelection=[list] Operator=[>=] Value=[159001300] \n");
-			aHelp.append("portal").append('\n');
-			aHelp.append("paths").append('\n');
+			aHelp.append(CMDE_PORTAL).append('\n');
+			aHelp.append(CMDE_PATHS).append('\n');
 		}
 		[LineNumberTable(new byte[] {
 			158, 236, 98, 135, 151, 105
@@ -623,43 +623,43 @@ namespace com.lornetro.testers.util.xml {
 			// Returns false for an unknown command so the base tester can try its own commands.
 			// "paths" is listed in the help but not handled here.
 			bool result = true;
-			if (aCommand.Equals("format"))
+			if (aCommand.Equals(CMDE_FORMAT))
 			{
 				displayFormat(aST);
 			}
-			else if (aCommand.Equals("sax"))
+			else if (aCommand.Equals(CMDE_PARSE_SAX))
 			{
 				displayParseSax(aST);
 			}
-			else if (aCommand.Equals("dom"))
+			else if (aCommand.Equals(CMDE_PARSE_DOM))
 			{
 				displayParseDom(aST);
 			}
-			else if (aCommand.Equals("portal"))
+			else if (aCommand.Equals(CMDE_PORTAL))
 			{
 				displayBuildPortalReply(aST);
 			}
-			else if (aCommand.Equals("x3world"))
+			else if (aCommand.Equals(CMDE_PARSEX3WORLD))
 			{
 				displayParseX3World(aST);
 			}
-			else if (aCommand.Equals("history"))
+			else if (aCommand.Equals(CMDE_PARSEHISTORY))
 			{
 				displayParseHistory(aST);
 			}
-			else if (aCommand.Equals("split"))
+			else if (aCommand.Equals(CMDE_SPLITHISTORY))
 			{
 				displaySplitHistory(aST);
 			}
-			else if (aCommand.Equals("load"))
+			else if (aCommand.Equals(CMDE_LOADHISTORY))
 			{
 				displayLoadHistory(aST);
 			}
-			else if (aCommand.Equals("search"))
+			else if (aCommand.Equals(CMDE_SEARCHHISTORY))
 			{
 				displaySearchHistory(aST);
 			}
-			else if (aCommand.Equals("clean"))
+			else if (aCommand.Equals(CMDE_CLEANHISTORY))
 			{
 				displayCleanHistory(aST);
 			}
