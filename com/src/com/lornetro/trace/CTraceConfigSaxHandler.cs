@@ -173,94 +173,94 @@ public class CTraceConfigSaxHandler
    {
       // Child tags are matched by name only, not by nesting, so each one applies to whichever
       // element was opened last.
-      if (aTagName.Equals("TS:SERVER"))
+      if (aTagName.Equals(TAG_SERVER))
       {
-         this.pElement = (CTraceConfigElement) new CTraceConfigServer(aAttributs.getValue("ID"), aAttributs.getValue("COMMENT"));
+         this.pElement = new CTraceConfigServer(aAttributs.getValue(TAG_SERVER_ID), aAttributs.getValue(TAG_SERVER_COMMENT));
       }
       else
       {
          // TS:SAVED is applied without a type check, so it needs an element opened before it; with
          // none, pElement is null here.
-         if (aTagName.Equals("TS:SAVED"))
+         if (aTagName.Equals(TAG_SAVED))
             this.pElement.setSaved(aContent);
-         else if (aTagName.Equals("TS:PATH"))
+         else if (aTagName.Equals(TAG_PATH))
          {
             // The type checks make a child tag that belongs to another element kind be silently
             // ignored, such as TS:PATH inside a file or channel.
             if (this.pElement is CTraceConfigServer)
                ((CTraceConfigServer) this.pElement).setPath(aContent);
          }
-         else if (aTagName.Equals("TS:MODEL"))
+         else if (aTagName.Equals(TAG_MODEL))
          {
             if (this.pElement is CTraceConfigServer)
                ((CTraceConfigServer) this.pElement).setModel(aContent);
          }
-         else if (aTagName.Equals("TS:SIZE"))
+         else if (aTagName.Equals(TAG_SIZE))
          {
             // TS:SIZE applies to any sized element, which includes the server; the UN attribute
             // goes with it as the unit.
             if (this.pElement is CTraceConfigElementSized)
-               ((CTraceConfigElementSized) this.pElement).setSize(aContent, aAttributs.getValue("UN"));
+               ((CTraceConfigElementSized) this.pElement).setSize(aContent, aAttributs.getValue(TAG_SIZE_UN));
          }
-         else if (aTagName.Equals("TS:SEPARATOR"))
+         else if (aTagName.Equals(TAG_SEPARATOR))
          {
             if (this.pElement is CTraceConfigServer)
                ((CTraceConfigServer) this.pElement).setSeparator(aContent);
          }
-         else if (aTagName.Equals("TS:MEMOTRAMEFILE"))
+         else if (aTagName.Equals(TAG_MEMOTRAMEFILE))
          {
             if (this.pElement is CTraceConfigServer)
                ((CTraceConfigServer) this.pElement).setMemoTrameFilePath(aContent);
          }
-         else if (aTagName.Equals("TS:FILE"))
-            this.pElement = (CTraceConfigElement) new CTraceConfigFile(aAttributs.getValue("ID"), aAttributs.getValue("COMMENT"));
-         else if (aTagName.Equals("TS:MULTIPLE"))
+         else if (aTagName.Equals(TAG_FILE))
+            this.pElement = new CTraceConfigFile(aAttributs.getValue(TAG_FILE_ID), aAttributs.getValue(TAG_FILE_COMMENT));
+         else if (aTagName.Equals(TAG_MULTIPLE))
          {
             if (this.pElement is CTraceConfigFile)
                ((CTraceConfigFile) this.pElement).setMultiple(aContent);
          }
-         else if (aTagName.Equals("TS:ROLLED"))
+         else if (aTagName.Equals(TAG_ROLLED))
          {
             if (this.pElement is CTraceConfigFile)
                ((CTraceConfigFile) this.pElement).setRolled(aContent);
          }
-         else if (aTagName.Equals("TS:CHANEL"))
-            this.pElement = (CTraceConfigElement) new CTraceConfigChanel(aAttributs.getValue("ID"), aAttributs.getValue("COMMENT"));
-         else if (aTagName.Equals("TS:HIDDEN"))
+         else if (aTagName.Equals(TAG_CHANEL))
+            this.pElement = new CTraceConfigChanel(aAttributs.getValue(TAG_CHANEL_ID), aAttributs.getValue(TAG_CHANEL_COMMENT));
+         else if (aTagName.Equals(TAG_HIDDEN))
          {
             if (this.pElement is CTraceConfigChanel)
                ((CTraceConfigChanel) this.pElement).setHidden(aContent);
          }
-         else if (aTagName.Equals("TS:CLIENT"))
-            this.pClientName = aAttributs.getValue("ID");
-         else if (aTagName.Equals("TS:FILEID"))
+         else if (aTagName.Equals(TAG_CLIENT))
+            this.pClientName = aAttributs.getValue(TAG_CLIENT_ID);
+         else if (aTagName.Equals(TAG_FILEID))
          {
             // The file id is recorded against the current client name, which is null if no
             // TS:CLIENT came before it.
             if (this.pElement is CTraceConfigChanel)
                ((CTraceConfigChanel) this.pElement).setFileId(this.pClientName, aContent);
          }
-         else if (aTagName.Equals("TS:FILTERLEVEL"))
+         else if (aTagName.Equals(TAG_FILTERLEVEL))
          {
             if (this.pElement is CTraceConfigChanel)
                ((CTraceConfigChanel) this.pElement).setLevel(aContent);
          }
-         else if (aTagName.Equals("TS:VIEWOBJ"))
+         else if (aTagName.Equals(TAG_VIEWOBJ))
          {
             if (this.pElement is CTraceConfigChanel)
                ((CTraceConfigChanel) this.pElement).setViewObj(aContent);
          }
-         else if (aTagName.Equals("TS:VIEWLEVEL"))
+         else if (aTagName.Equals(TAG_VIEWLEVEL))
          {
             if (this.pElement is CTraceConfigChanel)
                ((CTraceConfigChanel) this.pElement).setViewLevel(aContent);
          }
-         else if (aTagName.Equals("TS:VIEWDELTATIME"))
+         else if (aTagName.Equals(TAG_VIEWDELTATIME))
          {
             if (this.pElement is CTraceConfigChanel)
                ((CTraceConfigChanel) this.pElement).setViewDeltaTime(aContent);
          }
-         else if (aTagName.Equals("TS:MEMOTRAME"))
+         else if (aTagName.Equals(TAG_MEMOTRAME))
          {
             if (this.pElement is CTraceConfigChanel)
                ((CTraceConfigChanel) this.pElement).setMemoTrame(aContent);
@@ -286,11 +286,11 @@ public class CTraceConfigSaxHandler
    {
       // The casts assume the end tag closes the same kind of element its start tag created, which
       // holds when the tags are properly nested.
-      if (aTagName.Equals("TS:SERVER"))
+      if (aTagName.Equals(TAG_SERVER))
          this.pTraceConfig.setTraceConfigServer((CTraceConfigServer) this.pElement);
-      else if (aTagName.Equals("TS:FILE"))
+      else if (aTagName.Equals(TAG_FILE))
          this.pTraceConfig.addTraceConfigFile((CTraceConfigFile) this.pElement);
-      else if (aTagName.Equals("TS:CHANEL"))
+      else if (aTagName.Equals(TAG_CHANEL))
          this.pTraceConfig.addTraceConfigChanel((CTraceConfigChanel) this.pElement);
    }
 
