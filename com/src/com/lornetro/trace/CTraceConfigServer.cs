@@ -131,17 +131,17 @@ public class CTraceConfigServer
       // Java Calendar fields: 1 year, 2 zero-based month (hence +1), 5 day of month, 11 hour of
       // day 0-23, 12 minute, 13 second.
       if (aToken.Equals("YEAR"))
-         return this.formatNum(aCalendar.get(1), 4);
+         return this.formatNum(aCalendar.get(Calendar.YEAR), 4);
       if (aToken.Equals("MONTH"))
-         return this.formatNum(aCalendar.get(2) + 1, 2);
+         return this.formatNum(aCalendar.get(Calendar.MONTH) + 1, 2);
       if (aToken.Equals("DAY"))
-         return this.formatNum(aCalendar.get(5), 2);
+         return this.formatNum(aCalendar.get(Calendar.DAY_OF_MONTH), 2);
       if (aToken.Equals("HOUR"))
-         return this.formatNum(aCalendar.get(11), 2);
+         return this.formatNum(aCalendar.get(Calendar.HOUR_OF_DAY), 2);
       if (aToken.Equals("MIN"))
-         return this.formatNum(aCalendar.get(12), 2);
+         return this.formatNum(aCalendar.get(Calendar.MINUTE), 2);
       // Null tells buildFileName that the token is literal text, not a keyword.
-      return aToken.Equals("SEC") ? this.formatNum(aCalendar.get(13), 2) : (string) null;
+      return aToken.Equals("SEC") ? this.formatNum(aCalendar.get(Calendar.SECOND), 2) : (string) null;
    }
 
    [LineNumberTable(new byte[] {
