@@ -113,37 +113,37 @@ namespace com.lornetro.tracecli
 		{
 			global::java.util.Calendar calendar = global::java.util.Calendar.getInstance();
 			global::java.lang.StringBuilder stringBuilder = new global::java.lang.StringBuilder(64);
-			stringBuilder.append("LocalTrace");
+			stringBuilder.append(FILE_NAME_PREFIX);
 			stringBuilder.append('_');
 			stringBuilder.append(this.pFileId);
 			stringBuilder.append('_');
-			stringBuilder.append(this.formatNum(calendar.get(1), 4));
+			stringBuilder.append(this.formatNum(calendar.get(global::java.util.Calendar.YEAR), 4));
 			stringBuilder.append('_');
 			// Calendar months are zero-based, hence the +1; a file opened on 5 March at 14:07:09
 			// is named like LocalTrace_id_yyyy_03_05_14-07-09.txt.
-			stringBuilder.append(this.formatNum(calendar.get(2) + 1, 2));
+			stringBuilder.append(this.formatNum(calendar.get(global::java.util.Calendar.MONTH) + 1, 2));
 			stringBuilder.append('_');
-			stringBuilder.append(this.formatNum(calendar.get(5), 2));
+			stringBuilder.append(this.formatNum(calendar.get(global::java.util.Calendar.DAY_OF_MONTH), 2));
 			stringBuilder.append('_');
-			stringBuilder.append(this.formatNum(calendar.get(11), 2));
+			stringBuilder.append(this.formatNum(calendar.get(global::java.util.Calendar.HOUR_OF_DAY), 2));
 			stringBuilder.append('-');
-			stringBuilder.append(this.formatNum(calendar.get(12), 2));
+			stringBuilder.append(this.formatNum(calendar.get(global::java.util.Calendar.MINUTE), 2));
 			stringBuilder.append('-');
-			stringBuilder.append(this.formatNum(calendar.get(13), 2));
-			stringBuilder.append(".txt");
+			stringBuilder.append(this.formatNum(calendar.get(global::java.util.Calendar.SECOND), 2));
+			stringBuilder.append(FILE_NAME_SUFFIX);
 			return stringBuilder.toString();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string getTempPath()
 		{
-			string tempPath = global::java.lang.System.getProperty("java.io.tmpdir");
+			string tempPath = global::java.lang.System.getProperty(SYS_PROPERTY_TMPDIR);
 			if (tempPath == null || global::java.lang.String.instancehelper_length(tempPath) == 0)
 			{
 				tempPath = CTracerLocal.getTempAbsolutePath();
 				if (tempPath == null || global::java.lang.String.instancehelper_length(tempPath) == 0)
 				{
-					tempPath = global::java.lang.System.getProperty("user.dir");
+					tempPath = global::java.lang.System.getProperty(SYS_PROPERTY_USERDIR);
 				}
 			}
 			// Guarantees a trailing separator so callers can append a folder name directly; an
@@ -163,7 +163,7 @@ namespace com.lornetro.tracecli
 			{
 				// A throwaway temp file reveals the temp folder when the system property is empty;
 				// it is deleted straight after.
-				global::java.io.File file = global::java.io.File.createTempFile("dummy", "txt");
+				global::java.io.File file = global::java.io.File.createTempFile(FILE_NAME_DUMMY, FILE_EXT_TXT);
 				result = file.getParent();
 				file.delete();
 			}
@@ -223,14 +223,14 @@ namespace com.lornetro.tracecli
 					{
 						traceFile.createNewFile();
 					}
-					this.setRAF(new global::java.io.RandomAccessFile(traceFile, "rw"));
+					this.setRAF(new global::java.io.RandomAccessFile(traceFile, RAF_ACCESS));
 					opened = true;
 				}
 			}
 			catch (global::System.Exception ex)
 			{
 				global::System.Exception e = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				this.stdOutPrintError("openRAF", e);
+				this.stdOutPrintError(LIB_METHOD_RAF_OPEN, e);
 				// After any error the handle is cleared so hasRAF reports no file and writes go to
 				// the console.
 				this.setRAF(null);
@@ -254,7 +254,7 @@ namespace com.lornetro.tracecli
 			catch (global::System.Exception ex)
 			{
 				global::System.Exception e = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				this.stdOutPrintError("closeRAF", e);
+				this.stdOutPrintError(LIB_METHOD_RAF_CLOSE, e);
 				// Clearing the handle even when close throws keeps the tracer from retrying a
 				// broken stream.
 				this.setRAF(null);
@@ -285,9 +285,9 @@ namespace com.lornetro.tracecli
 		{
 			global::java.lang.StringBuilder stringBuilder = new global::java.lang.StringBuilder(128);
 			stringBuilder.append(CTracerLocal.getTempPath());
-			stringBuilder.append("SAFE_X3");
+			stringBuilder.append(SUB_PATH_1);
 			stringBuilder.append(global::java.io.File.separatorChar);
-			stringBuilder.append("TRACES");
+			stringBuilder.append(SUB_PATH_2);
 			stringBuilder.append(global::java.io.File.separatorChar);
 			stringBuilder.append("LocalTrace");
 			stringBuilder.append('_');
@@ -388,7 +388,7 @@ namespace com.lornetro.tracecli
 				catch (global::System.Exception ex)
 				{
 					global::System.Exception e = ByteCodeHelper.MapException<global::System.Exception>(ex, ByteCodeHelper.MapFlags.None);
-					this.stdOutPrintError("traceInFile", e);
+					this.stdOutPrintError(LIB_METHOD_TIF, e);
 				}
 			}
 			return written;
