@@ -38,7 +38,7 @@ namespace com.lornetro.trace
 		public virtual void setMultiple(string aValue)
 		{
 			// Case-insensitive, unlike the other flags: "Accepted" also counts as true.
-			this.pMultiple = String.instancehelper_equalsIgnoreCase(aValue, "accepted");
+			this.pMultiple = String.instancehelper_equalsIgnoreCase(aValue, MULTIPLE_YES);
 		}
 
 		[LineNumberTable(40)]
@@ -56,7 +56,7 @@ namespace com.lornetro.trace
 		{
 			// Also case-insensitive, so "YES" sets the rolled flag while a channel flag would
 			// reject it.
-			this.pRolled = String.instancehelper_equalsIgnoreCase(aValue, "yes");
+			this.pRolled = String.instancehelper_equalsIgnoreCase(aValue, ROLLED_YES);
 		}
 
 		[LineNumberTable(50)]

@@ -132,7 +132,7 @@ namespace com.lornetro.trace
         private string buildFileName(string aFileDef)
         {
             StringBuilder sb = new StringBuilder(32);
-            sb.append("TraceLocal");
+            sb.append(FILE_NAME);
             sb.append('_');
             sb.append(aFileDef);
             sb.append('_');

@@ -21,8 +21,7 @@ namespace com.lornetro.tracecli
         {
             // Keeps up to three fraction digits and drops trailing zeros. For example, 12.5 ms is
             // formatted as "12.5".
-            global::java.text.DecimalFormat decimalFormat = new global::java.text.DecimalFormat("######.###");
-            CTraceTimer.sDurationFormatter = decimalFormat;
+            CTraceTimer.sDurationFormatter = new global::java.text.DecimalFormat(DURATION_FORMAT);
         }
 
         public CTraceTimer()

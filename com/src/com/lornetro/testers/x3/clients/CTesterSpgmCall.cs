@@ -192,7 +192,7 @@ namespace com.lornetro.testers.x3.clients {
 			string resuVal = ((com.lornetro.util.xml.CLDomNode)aResuElmt).getTextValue();
 			// The word "blank", case-insensitive, stands for an empty value, since an empty text
 			// node cannot be told from a missing one.
-			if(global::java.lang.String.instancehelper_equalsIgnoreCase(resuVal, "blank")) {
+			if(global::java.lang.String.instancehelper_equalsIgnoreCase(resuVal, BLANK)) {
 				resuVal = "";
 			}
 
@@ -214,12 +214,12 @@ namespace com.lornetro.testers.x3.clients {
 
 				com.lornetro.util.xml.CLDomElement racine = aXmlDocument.getDocumentElement();
 				// Root must be exactly 'spgm' by local name; otherwise construction fails.
-				if(!global::java.lang.String.instancehelper_equals(((com.lornetro.util.xml.CLDomNode)racine).getLocalName(), (object)"spgm")) {
+				if(!global::java.lang.String.instancehelper_equals(((com.lornetro.util.xml.CLDomNode)racine).getLocalName(), (object)SPGM_NODE_NAME)) {
 					string message = global::java.lang.String.format("The root element [%s] of the aXmlDocument must be \'spgm\'.", new object[] { ((com.lornetro.util.xml.CLDomNode)racine).getLocalName() });
 					throw new global::java.lang.Exception(message);
 				}
 
-				this.pSpgmName = racine.getAttribute("id");
+				this.pSpgmName = racine.getAttribute(ID_ATTR_NAME);
 				// A missing or empty id attribute is rejected before any parameter is read.
 				if(this.pSpgmName == null || global::java.lang.String.instancehelper_length(this.pSpgmName) == 0) {
 					throw new global::java.lang.Exception("The \'spgm\' root element of the aXmlDocument must have an \'id\' attribute.");

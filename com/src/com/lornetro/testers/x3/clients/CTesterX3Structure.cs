@@ -94,14 +94,14 @@ namespace com.lornetro.testers.x3.clients
 		{
 			aSB.append(java.lang.System.getProperty("user.dir"));
 			aSB.append(java.io.File.separatorChar);
-			aSB.append("configs");
+			aSB.append(FOLDER_CONFIGS);
 			return aSB;
 		}
 
 		private void listStructure(bool display)
 		{
 			// Relative path, resolved against the working directory.
-			java.io.File structureDir = new java.io.File(new StringBuilder().append("configs").append(java.io.File.separatorChar).append("structure").ToString());
+			java.io.File structureDir = new java.io.File(new StringBuilder().append(FOLDER_CONFIGS).append(java.io.File.separatorChar).append(FOLDER_STRUCTURE).ToString());
 			if (structureDir.exists() && structureDir.isDirectory())
 			{
 				// The counter only advances for ".xml" files, so the printed indices run 0..n-1
