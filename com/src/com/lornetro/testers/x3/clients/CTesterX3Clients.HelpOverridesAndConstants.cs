@@ -103,11 +103,11 @@ namespace com.lornetro.testers.x3.clients
 			aHelp.append("\t ").append("create").append(" host port osuser ospass  : cree le client X3Imp.\n");
 			aHelp.append("\t ").append("destroy").append(" : supprime le client X3Imp.\n");
 			aHelp.append("\t ").append("conf").append(" : configure le client X3Imp a partir du fichier 'config_xxxxxxxxx.xml'.\n");
-			aHelp.append("\t ").append("comp").append(" : demande le computer name du serveur.\n");
-			aHelp.append("\t ").append("ping").append(" : ping le serveur.\n");
-			aHelp.append("\t ").append("verif").append(" : verifie l'existence d'une declaration DOSSIER/SERVEUR/SERVICE.\n");
-			aHelp.append("\t ").append("vers").append(" : demande la version  du serveur.\n");
-			aHelp.append("\t ").append("filevers").append(" : demande la numero de build  serveur.\n");
+			aHelp.append("\t ").append(CMDE_X3IMP_COMP).append(" : demande le computer name du serveur.\n");
+			aHelp.append("\t ").append(CMDE_X3IMP_PING).append(" : ping le serveur.\n");
+			aHelp.append("\t ").append(CMDE_X3IMP_VERIF).append(" : verifie l'existence d'une declaration DOSSIER/SERVEUR/SERVICE.\n");
+			aHelp.append("\t ").append(CMDE_X3IMP_VERS).append(" : demande la version  du serveur.\n");
+			aHelp.append("\t ").append(CMDE_X3IMP_FILEVERS).append(" : demande la numero de build  serveur.\n");
 			aHelp.append("\t ").append("launch").append(" : lance un job\n");
 			aHelp.append("\t ").append("state").append(" : demande l'etat d'un job\n");
 			aHelp.append("\t ").append("result").append(" : demande le resultat d'un job\n");

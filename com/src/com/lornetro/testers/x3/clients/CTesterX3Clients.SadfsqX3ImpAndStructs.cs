@@ -321,16 +321,16 @@ public partial class CTesterX3Clients : com.lornetro.util.tester.CConsoleTester,
                 this.displayX3ImpCreate(aST);
             else if (java.lang.String.instancehelper_equals(command, (object)"destroy"))
                 this.displayX3ImpDestroy(aST);
-            else if (java.lang.String.instancehelper_equals(command, (object)"ping"))
-                this.displayX3ImpGetUi("ping", aST);
-            else if (java.lang.String.instancehelper_equals(command, (object)"verif"))
-                this.displayX3ImpGetUi("verif", aST);
-            else if (java.lang.String.instancehelper_equals(command, (object)"comp"))
-                this.displayX3ImpGetUi("comp", aST);
-            else if (java.lang.String.instancehelper_equals(command, (object)"vers"))
-                this.displayX3ImpGetUi("vers", aST);
-            else if (java.lang.String.instancehelper_equals(command, (object)"filevers"))
-                this.displayX3ImpGetUi("filevers", aST);
+            else if (java.lang.String.instancehelper_equals(command, (object)CMDE_X3IMP_PING))
+                this.displayX3ImpGetUi(CMDE_X3IMP_PING, aST);
+            else if (java.lang.String.instancehelper_equals(command, (object)CMDE_X3IMP_VERIF))
+                this.displayX3ImpGetUi(CMDE_X3IMP_VERIF, aST);
+            else if (java.lang.String.instancehelper_equals(command, (object)CMDE_X3IMP_COMP))
+                this.displayX3ImpGetUi(CMDE_X3IMP_COMP, aST);
+            else if (java.lang.String.instancehelper_equals(command, (object)CMDE_X3IMP_VERS))
+                this.displayX3ImpGetUi(CMDE_X3IMP_VERS, aST);
+            else if (java.lang.String.instancehelper_equals(command, (object)CMDE_X3IMP_FILEVERS))
+                this.displayX3ImpGetUi(CMDE_X3IMP_FILEVERS, aST);
             else if (java.lang.String.instancehelper_equals("launch", (object)command))
                 this.displayX3ImpLaunchReport(aST);
             else if (java.lang.String.instancehelper_equals(command, (object)"state"))
