@@ -217,12 +217,12 @@ namespace com.lornetro.scripting
             {
                 CXDescrUtil.descrAddLine(aSB, "Ressources");
                 StringBuilder stringBuilder = new StringBuilder();
-                CXRsrcText[] array = pResources;
+                CXRsrcText[] resources = pResources;
                 int i = 0;
-                int num = array.Length;
-                while (i < num)
+                int resourceCount = resources.Length;
+                while (i < resourceCount)
                 {
-                    CXRsrcText cxRsrcText = array[i];
+                    CXRsrcText cxRsrcText = resources[i];
                     CXDescrUtil.descrAddLine(stringBuilder, cxRsrcText.descrToString());
                     i++;
                 }

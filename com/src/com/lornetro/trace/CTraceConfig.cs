@@ -149,12 +149,12 @@ namespace com.lornetro.trace
 				// stripped.
 				while (bufferedReader.ready())
 				{
-					string text = bufferedReader.readLine();
-					if (text == null)
+					string line = bufferedReader.readLine();
+					if (line == null)
 					{
 						break;
 					}
-					stringBuilder.append(CTraceUtil.stripRightWhiteAndControl(text));
+					stringBuilder.append(CTraceUtil.stripRightWhiteAndControl(line));
 				}
 				return stringBuilder.ToString();
 			}

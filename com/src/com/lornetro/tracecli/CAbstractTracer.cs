@@ -78,20 +78,20 @@ namespace com.lornetro.tracecli
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal virtual string formatNum(int aValue, int aLong)
 		{
-			string text = java.lang.String.valueOf(aValue);
-			if (java.lang.String.instancehelper_length(text) < aLong)
+			string digits = java.lang.String.valueOf(aValue);
+			if (java.lang.String.instancehelper_length(digits) < aLong)
 			{
 				// Left-pads with ten zeros, so widths above ten plus the digit count stay short.
 				// Example: formatNum(42, 5) gives "00042".
-				text = new java.lang.StringBuilder(20).append(TENZEROSTRING).append(text).toString();
+				digits = new java.lang.StringBuilder(20).append(TENZEROSTRING).append(digits).toString();
 			}
 			// Keeps only the rightmost aLong characters, so longer values lose leading digits:
 			// formatNum(123456, 4) gives "3456".
-			if (java.lang.String.instancehelper_length(text) > aLong)
+			if (java.lang.String.instancehelper_length(digits) > aLong)
 			{
-				text = java.lang.String.instancehelper_substring(text, java.lang.String.instancehelper_length(text) - aLong);
+				digits = java.lang.String.instancehelper_substring(digits, java.lang.String.instancehelper_length(digits) - aLong);
 			}
-			return text;
+			return digits;
 		}
 
 		public virtual double getDuration()

@@ -43,7 +43,7 @@ namespace com.lornetro.tracecli
 		{
 			CTraceCli.addInfoInLine(aText, aKind, "NbChanels", java.lang.String.valueOf(this.size()));
 			Enumeration enumeration = this.elements();
-			int num = 0;
+			int chanelNumber = 0;
 			// Channels are numbered from 1 in enumeration order. Hashtable gives no fixed order,
 			// so the numbers can change between calls.
 			while (enumeration.hasMoreElements())
@@ -54,8 +54,8 @@ namespace com.lornetro.tracecli
 				{
 					aText.append("<li>");
 				}
-				num++;
-				aText.append("Chanel [").append(num).append(']');
+				chanelNumber++;
+				aText.append("Chanel [").append(chanelNumber).append(']');
 				if (aKind == 2)
 				{
 					aText.append("</li>");

@@ -99,14 +99,14 @@ namespace com.lornetro.tracecli
         {
             CTraceCli.addInfoInLine(aText, aKind, "NbConnections", java.lang.String.valueOf(size()));
             Enumeration enumeration = elements();
-            int num = 0;
+            int connectionNumber = 0;
             while (enumeration.hasMoreElements())
             {
                 // aKind 2 wraps each entry in HTML list tags. Any other kind gives plain text.
                 if (aKind == 2)
                     aText.append("<li>");
-                ++num;
-                aText.append("connection [").append(num).append(']');
+                ++connectionNumber;
+                aText.append("connection [").append(connectionNumber).append(']');
                 if (aKind == 2)
                     aText.append("</li>");
                 if (aKind == 2)

@@ -18,8 +18,7 @@ namespace com.lornetro.tracecli
             cXmlParser.parse(aXmlTraceDef);
             if (handle.hasError())
             {
-                string str = handle.errorsToString();
-                throw new java.lang.Exception(str);
+                throw new java.lang.Exception(handle.errorsToString());
             }
             return handle.getTraceCli();
         }

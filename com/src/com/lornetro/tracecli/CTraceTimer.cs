@@ -93,8 +93,7 @@ namespace com.lornetro.tracecli
 
         private double calcDuration()
         {
-            long num = this.pNbNanoTicks;
-            return num / 1000000.0;
+            return this.pNbNanoTicks / 1000000.0;
         }
 
         /// <summary>

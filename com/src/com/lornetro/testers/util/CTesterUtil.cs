@@ -689,8 +689,8 @@ namespace com.lornetro.testers.util {
                 int length = bufferedInputStream.available();
                 byte[] readBytes = new byte[length];
                 bufferedInputStream.read(readBytes, 0, length);
-                string str = java.lang.String.newhelper(readBytes, decodingCharset);
-                this.addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("S2", str));
+                string decoded = java.lang.String.newhelper(readBytes, decodingCharset);
+                this.addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("S2", decoded));
                 this.addLineAndPrompt(1, "OK");
             }
             catch (Exception ex) when (ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None) != null) {
@@ -732,8 +732,8 @@ namespace com.lornetro.testers.util {
                 addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("Charset encoding", encodingCharset));
                 addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("wB1.length", bytes.Length));
                 addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("Charset decoding", decodingCharset));
-                string str = java.lang.String.newhelper(bytes, decodingCharset);
-                addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("S2", str));
+                string decoded = java.lang.String.newhelper(bytes, decodingCharset);
+                addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("S2", decoded));
                 addLineAndPrompt(1, "OK");
             }
             catch (Exception ex) when (ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None) != null) {

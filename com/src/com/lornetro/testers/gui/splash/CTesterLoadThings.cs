@@ -20,10 +20,10 @@ namespace com.lornetro.testers.gui.splash
 
 		public override void loadThing(int aNbCall)
 		{
-			int num = aNbCall * 100;
+			int scaled = aNbCall * 100;
 			// With 10 calls, call 3 reports 300 / 10 = 30; when the count is -1 the raw negated
 			// value -300 is passed instead.
-			this.pSplash.setProgress((pNbCall != -1) ? (num / pNbCall) : (-num), new global::java.lang.StringBuilder().append("loadThing (").append(aNbCall).append(")").toString());
+			this.pSplash.setProgress((pNbCall != -1) ? (scaled / pNbCall) : (-scaled), new global::java.lang.StringBuilder().append("loadThing (").append(aNbCall).append(")").toString());
 		}
 	}
 }

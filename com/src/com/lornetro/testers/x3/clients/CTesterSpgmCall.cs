@@ -208,8 +208,7 @@ namespace com.lornetro.testers.x3.clients {
 				this.pTracer = aTracer;
 				this.pXmlDocument = aXmlDocument;
 				if(this.pXmlDocument == null) {
-					string text = "aXmlDocument must be not null.";
-					throw new global::java.lang.Exception(text);
+					throw new global::java.lang.Exception("aXmlDocument must be not null.");
 				}
 
 				com.lornetro.util.xml.CLDomElement racine = aXmlDocument.getDocumentElement();
