@@ -10,9 +10,9 @@ namespace com.lornetro.trace
 	{
 		void startDocument();
 
-		void startElement(string str1, CXmlAttributs cxa, string str2);
+		void startElement(string aTagName, CXmlAttributs aAttributs, string aContent);
 
-		void endElement(string str);
+		void endElement(string aTagName);
 
 		void warning(CXmlException cxe);
 
@@ -24,6 +24,6 @@ namespace com.lornetro.trace
 		[Throws(new string[] { "com.lornetro.trace.CXmlException" })]
 		void fatalError(CXmlException cxe);
 
-		void localAddLineObj(object obj, int i, string str);
+		void localAddLineObj(object aObject, int aLevel, string aLine);
 	}
 }

@@ -5,11 +5,11 @@ namespace com.lornetro.trace
 	/// </summary>
 	public interface ITraceOuter
 	{
-		void addLine(int i, string str);
+		void addLine(int aGravite, string aLine);
 
-		void addLineObj(object obj, int i, string str);
+		void addLineObj(object aObject, int aGravite, string aLine);
 
-		void addText(int i, string str);
+		void addText(int aGravite, string aText);
 
 		void clear();
 	}

@@ -18,9 +18,9 @@ namespace com.lornetro.trace
 		/// </summary>
 		public const int ADD_ONE_LINE = 1;
 
-		void addLineColor(string str, int i1, int i2);
+		void addLineColor(string aText, int aColor, int aNbLine);
 
-		void setTextColor(string str, int i);
+		void setTextColor(string aText, int aColor);
 
 		bool getViewObj();
 

@@ -5,6 +5,6 @@ namespace com.lornetro.tracecli
 	/// </summary>
 	internal interface CTraceCliWaiter
 	{
-		void storeWaitedReply(string str);
+		void storeWaitedReply(string aReply);
 	}
 }
