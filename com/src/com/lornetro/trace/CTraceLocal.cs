@@ -104,7 +104,7 @@ namespace com.lornetro.trace
             {
                 // A non-Java exception maps to null and is rethrown unchanged. Java exceptions are
                 // reported and then swallowed, so the caller receives null.
-                Exception e = ByteCodeHelper.MapException<Exception>(ex, (ByteCodeHelper.MapFlags)0);
+                Exception e = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
                 if (e == null)
                 {
                     throw;
@@ -234,7 +234,7 @@ namespace com.lornetro.trace
             }
             catch (System.Exception ex)
             {
-                Exception e = ByteCodeHelper.MapException<Exception>(ex, (ByteCodeHelper.MapFlags)0);
+                Exception e = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
                 if (e == null)
                 {
                     throw;
@@ -273,7 +273,7 @@ namespace com.lornetro.trace
             }
             catch (System.Exception ex)
             {
-                Exception e = ByteCodeHelper.MapException<Exception>(ex, (ByteCodeHelper.MapFlags)0);
+                Exception e = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
                 if (e == null)
                 {
                     throw;
@@ -304,7 +304,7 @@ namespace com.lornetro.trace
             }
             catch (System.Exception ex)
             {
-                Exception e = ByteCodeHelper.MapException<Exception>(ex, (ByteCodeHelper.MapFlags)0);
+                Exception e = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
                 if (e == null)
                 {
                     throw;
@@ -389,7 +389,7 @@ namespace com.lornetro.trace
             }
             catch (System.Exception ex)
             {
-                Exception e = ByteCodeHelper.MapException<Exception>(ex, (ByteCodeHelper.MapFlags)0);
+                Exception e = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
                 if (e == null)
                 {
                     throw;
@@ -432,7 +432,7 @@ namespace com.lornetro.trace
             }
             catch (System.Exception ex)
             {
-                Exception e = ByteCodeHelper.MapException<Exception>(ex, (ByteCodeHelper.MapFlags)0);
+                Exception e = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
                 if (e == null)
                 {
                     throw;
@@ -474,7 +474,7 @@ namespace com.lornetro.trace
             }
             catch (System.Exception ex)
             {
-                Exception e = ByteCodeHelper.MapException<Exception>(ex, (ByteCodeHelper.MapFlags)0);
+                Exception e = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
                 if (e == null)
                 {
                     throw;
@@ -509,7 +509,7 @@ namespace com.lornetro.trace
                 }
                 catch (System.Exception ex)
                 {
-                    Exception e = ByteCodeHelper.MapException<Exception>(ex, (ByteCodeHelper.MapFlags)0);
+                    Exception e = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
                     if (e == null)
                     {
                         throw;

@@ -97,7 +97,7 @@ namespace com.lornetro.gui.dialog
 			{
 				// Only Java exceptions are caught and printed; the dialog stays usable with
 				// whatever jbInit finished. Anything else is rethrown.
-				java.lang.Exception mapped = ByteCodeHelper.MapException<java.lang.Exception>(ex, 0);
+				java.lang.Exception mapped = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
 				if (mapped == null)
 				{
 					throw;

@@ -68,7 +68,7 @@ namespace com.lornetro.gui.splash
 					catch (global::System.Exception ex)
 					{
 						// Interruption only ends the sleep early; the loop carries on.
-						Exception e = ByteCodeHelper.MapException<Exception>(ex, 0);
+						Exception e = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
 						if (e == null)
 						{
 							throw;

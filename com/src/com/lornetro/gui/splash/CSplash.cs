@@ -59,7 +59,7 @@ namespace com.lornetro.gui.splash
 			catch (global::System.Exception ex)
 			{
 				// An interrupted join returns before the window may be closed.
-				Exception e = ByteCodeHelper.MapException<Exception>(ex, 0);
+				Exception e = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
 				if (e == null)
 				{
 					throw;
@@ -91,7 +91,7 @@ namespace com.lornetro.gui.splash
 				}
 				catch (global::System.Exception ex)
 				{
-					Exception e = ByteCodeHelper.MapException<Exception>(ex, 0);
+					Exception e = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
 					if (e == null)
 					{
 						throw;
