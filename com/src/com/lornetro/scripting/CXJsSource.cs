@@ -105,7 +105,7 @@ namespace com.lornetro.scripting
 
         public virtual System.Boolean isRoot()
         {
-            return pParent == null ? true : false;
+            return pParent == null;
         }
 
         /// <summary>

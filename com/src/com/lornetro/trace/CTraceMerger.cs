@@ -152,16 +152,16 @@ namespace com.lornetro.trace
         protected internal virtual System.String formatTraceTime(long aTime)
         {
 			
-            System.DateTime cal = System.DateTime.Now;
-            cal = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc).AddMilliseconds(aTime).ToLocalTime();
+            System.DateTime traceTime = System.DateTime.Now;
+            traceTime = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc).AddMilliseconds(aTime).ToLocalTime();
 
             System.Text.StringBuilder buf = new System.Text.StringBuilder();
 
-            buf.Append(stripNumString((int) cal.Minute, 2));
+            buf.Append(stripNumString(traceTime.Minute, 2));
             buf.Append(':');
-            buf.Append(stripNumString(cal.Second, 2));
+            buf.Append(stripNumString(traceTime.Second, 2));
             buf.Append(':');
-            buf.Append(stripNumString(cal.Millisecond, 3));
+            buf.Append(stripNumString(traceTime.Millisecond, 3));
 
             return buf.ToString();
         }

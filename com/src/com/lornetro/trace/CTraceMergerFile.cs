@@ -170,12 +170,12 @@ namespace com.lornetro.trace
 		protected internal override System.String formatTraceTime(long aTime)
 		{
 			
-			System.DateTime cal = System.DateTime.Now;
-			cal = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc).AddMilliseconds(aTime).ToLocalTime();
+			System.DateTime traceTime = System.DateTime.Now;
+			traceTime = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc).AddMilliseconds(aTime).ToLocalTime();
             
 			System.Text.StringBuilder buf = new System.Text.StringBuilder();
 			
-			buf.Append(cal.Hour);
+			buf.Append(traceTime.Hour);
 			buf.Append(':');
 			buf.Append(base.formatTraceTime(aTime));
 			

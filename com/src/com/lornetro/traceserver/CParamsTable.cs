@@ -77,16 +77,16 @@ namespace com.lornetro.traceserver
 			{
 				// Each pair is decoded before it is split. So an encoded "%3D" in a key becomes
 				// '=' and moves the split point.
-				string urlDecode = this.getUrlDecode(stringTokenizer.nextToken());
-				int equalsPos = String.instancehelper_indexOf(urlDecode, 61);
+				string pair = this.getUrlDecode(stringTokenizer.nextToken());
+				int equalsPos = String.instancehelper_indexOf(pair, 61);
 				// Pairs with no '=' or with an empty key are skipped without error.
 				if (equalsPos > 0)
 				{
-					string key = String.instancehelper_substring(urlDecode, 0, equalsPos);
+					string key = String.instancehelper_substring(pair, 0, equalsPos);
 					string value;
-					if (equalsPos < String.instancehelper_length(urlDecode) - 1)
+					if (equalsPos < String.instancehelper_length(pair) - 1)
 					{
-						value = String.instancehelper_substring(urlDecode, equalsPos + 1);
+						value = String.instancehelper_substring(pair, equalsPos + 1);
 					}
 					else
 					{

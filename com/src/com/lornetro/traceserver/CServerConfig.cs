@@ -11,16 +11,16 @@ namespace com.lornetro.traceserver{
 public class CServerConfig : java.lang.Object{
     public CServerConfig(string aParamsString) : base(){
         pParams = new java.util.Hashtable();
-        var wTokenizer = new CParamsTable();
-        wTokenizer.setParams(aParamsString);
+        var wParamsTable = new CParamsTable();
+        wParamsTable.setParams(aParamsString);
         pParams = new java.util.Hashtable();
         try{
             // Port is validated first, so with several bad values only the port error is reported.
-            pParams.put(PARAM_SERVER_PORT,verifyIntParam(wTokenizer,PARAM_SERVER_PORT));
+            pParams.put(PARAM_SERVER_PORT,verifyIntParam(wParamsTable,PARAM_SERVER_PORT));
             // Any value other than exactly "on" gives false; the comparison is case-sensitive, so
             // "On" is off.
-            pParams.put(PARAM_SERVER_LOCAL_SYSOUT,verifyBoolParam(wTokenizer,PARAM_SERVER_LOCAL_SYSOUT));
-            pParams.put(PARAM_SERVER_LOCAL_FILE,verifyBoolParam(wTokenizer,PARAM_SERVER_LOCAL_FILE));
+            pParams.put(PARAM_SERVER_LOCAL_SYSOUT,verifyBoolParam(wParamsTable,PARAM_SERVER_LOCAL_SYSOUT));
+            pParams.put(PARAM_SERVER_LOCAL_FILE,verifyBoolParam(wParamsTable,PARAM_SERVER_LOCAL_FILE));
         }
         catch(com.lornetro.traceserver.CServerException e){
             // The table is dropped before rethrowing so no partly filled settings remain on this
