@@ -29,7 +29,7 @@ namespace com.lornetro.gui.dialog
 			this.pPanelButton = new javax.swing.JPanel();
 			this.pBtnAuthor = new javax.swing.JButton();
 			this.pBtnOk = new javax.swing.JButton();
-			((java.awt.Dialog) this).setTitle(CDialogAbout.getText(cResourcesDialog, true, "dialog.about"));
+			this.setTitle(CDialogAbout.getText(cResourcesDialog, true, "dialog.about"));
 			this.pPanelInfos.setLayout(new java.awt.GridLayout(0, 1));
 			this.pPanelInfos.add(new javax.swing.JLabel(aTitle));
 			this.addInfo(cResourcesDialog, "about.version", aVersion);
@@ -68,13 +68,13 @@ namespace com.lornetro.gui.dialog
 
 		internal virtual void cancel()
 		{
-			((java.awt.Window) this).dispose();
+			this.dispose();
 		}
 
 		protected internal override void processWindowEvent(java.awt.@event.WindowEvent e)
 		{
 			// 201 is WindowEvent.WINDOW_CLOSING.
-			if (((java.awt.AWTEvent) e).getID() == 201)
+			if (e.getID() == java.awt.@event.WindowEvent.WINDOW_CLOSING)
 			{
 				this.cancel();
 			}
@@ -90,9 +90,9 @@ namespace com.lornetro.gui.dialog
 			}
 			else if (object.ReferenceEquals(source, this.pBtnAuthor))
 			{
-				((java.awt.Window) this.pDialogAuthor).pack();
-				((java.awt.Window) this.pDialogAuthor).setLocationRelativeTo((java.awt.Component) this);
-				((java.awt.Dialog) this.pDialogAuthor).setModal(true);
+				this.pDialogAuthor.pack();
+				this.pDialogAuthor.setLocationRelativeTo((java.awt.Component) this);
+				this.pDialogAuthor.setModal(true);
 				((java.awt.Dialog) this.pDialogAuthor).setVisible(true);
 			}
 		}

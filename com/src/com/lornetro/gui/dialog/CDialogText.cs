@@ -39,9 +39,9 @@ namespace com.lornetro.gui.dialog
 			this.pPanelButton.add((java.awt.Component) this.pBtnOk, (object) null);
 			// 2 is FlowLayout.RIGHT, so the close button sits at the right edge of the button bar.
 			this.pFlowLayoutButton.setAlignment(2);
-			((javax.swing.text.JTextComponent) this.pScrollableTextPane).setEditable(false);
+			this.pScrollableTextPane.setEditable(false);
 			this.pPanelText.add((java.awt.Component) this.pScrollableTextPane);
-			((javax.swing.JComponent) this.pPanelText).setBackground(java.awt.Color.white);
+			this.pPanelText.setBackground(java.awt.Color.white);
 			// The pane is added to pPanelText and then to the viewport; a component has only one
 			// parent, so it ends up in the viewport and the scroll pane shows it.
 			this.pScrollPaneText.getViewport().add((java.awt.Component) this.pScrollableTextPane, (object) null);
@@ -69,7 +69,7 @@ namespace com.lornetro.gui.dialog
 					aButtonLabel = cResourcesDialog.getLabel("btn.close");
 				}
 			}
-			((java.awt.Dialog) this).setTitle((aTitle != null) ? aTitle : "dialog.text");
+			this.setTitle((aTitle != null) ? aTitle : "dialog.text");
 			// With no locale and no label the raw resource key is shown as the button text.
 			this.pBtnOk.setText((aButtonLabel != null) ? aButtonLabel : "btn.close");
 		}
@@ -168,7 +168,7 @@ namespace com.lornetro.gui.dialog
 		[LineNumberTable(new byte[] {159, 95, 130, 105})]
 		internal virtual void cancel()
 		{
-			((java.awt.Window) this).dispose();
+			this.dispose();
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -198,7 +198,7 @@ namespace com.lornetro.gui.dialog
 		{
 			// 201 is WindowEvent.WINDOW_CLOSING; the dialog is disposed before the base handling
 			// runs.
-			if (((java.awt.AWTEvent) e).getID() == 201)
+			if (e.getID() == java.awt.@event.WindowEvent.WINDOW_CLOSING)
 			{
 				this.cancel();
 			}

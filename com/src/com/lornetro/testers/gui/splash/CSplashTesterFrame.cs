@@ -168,7 +168,7 @@ namespace com.lornetro.testers.gui.splash
 			base.processWindowEvent(e);
 			// 201 is the window closing event; the base handler runs first, then the whole
 			// application exits.
-			if (e.getID() == 201)
+			if (e.getID() == global::java.awt.@event.WindowEvent.WINDOW_CLOSING)
 			{
 				this.jMenuFileExit_actionPerformed((global::java.awt.@event.ActionEvent)null);
 			}
