@@ -23,8 +23,8 @@ namespace com.lornetro.gui.splash
 			this.pSplash = aSplash;
 			this.pNbCall = aNbCall;
 			this.pTempoBetweenCalls = aTempoBetweenCalls;
-			((Thread) this).setPriority(5);
-			((Thread) this).start();
+			this.setPriority(Thread.NORM_PRIORITY);
+			this.start();
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -19,8 +19,8 @@ namespace com.lornetro.gui.splash
 			this.pProgressText = null;
 			this.pProgressValue = 0;
 			this.pSplashWindow = new CSplashWindow(aLang, aName, aVersion, aAuthor, aWeb, aMail, aImagePath);
-			((Thread) this).setPriority(5);
-			((Thread) this).start();
+			this.setPriority(Thread.NORM_PRIORITY);
+			this.start();
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
