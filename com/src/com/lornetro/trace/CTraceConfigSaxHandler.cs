@@ -155,7 +155,7 @@ public class CTraceConfigSaxHandler
    [MethodImpl(MethodImplOptions.NoInlining)]
    public virtual void startDocument()
    {
-      this.pTracer.trace((object) this, 1, "startDocument: begin ");
+      this.pTracer.trace(this, 1, "startDocument: begin ");
    }
 
    [LineNumberTable(new byte[] {

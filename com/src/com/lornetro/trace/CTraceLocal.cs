@@ -114,7 +114,7 @@ namespace com.lornetro.trace
                 // standard output otherwise. This instance is never used to report on itself.
                 if (this.pTracer != null)
                 {
-                    this.pTracer.trace((object)this, 0, CException.eToString(e));
+                    this.pTracer.trace(this, 0, CException.eToString(e));
                 }
                 else
                 {
@@ -242,7 +242,7 @@ namespace com.lornetro.trace
 
                 if (this.pTracer != null)
                 {
-                    this.pTracer.trace((object)this, 0, CException.eToString(e));
+                    this.pTracer.trace(this, 0, CException.eToString(e));
                 }
                 else
                 {
@@ -281,7 +281,7 @@ namespace com.lornetro.trace
 
                 if (this.pTracer != null)
                 {
-                    this.pTracer.trace((object)this, 0, CException.eToString(e));
+                    this.pTracer.trace(this, 0, CException.eToString(e));
                 }
                 else
                 {
@@ -312,7 +312,7 @@ namespace com.lornetro.trace
 
                 if (this.pTracer != null)
                 {
-                    this.pTracer.trace((object)this, 0, CException.eToString(e));
+                    this.pTracer.trace(this, 0, CException.eToString(e));
                 }
                 else
                 {
@@ -397,7 +397,7 @@ namespace com.lornetro.trace
 
                 if (this.pTracer != null)
                 {
-                    this.pTracer.trace((object)this, 0, CException.eToString(e));
+                    this.pTracer.trace(this, 0, CException.eToString(e));
                 }
                 else
                 {
@@ -440,7 +440,7 @@ namespace com.lornetro.trace
 
                 if (this.pTracer != null)
                 {
-                    this.pTracer.trace((object)this, 0, CException.eToString(e));
+                    this.pTracer.trace(this, 0, CException.eToString(e));
                 }
                 else
                 {
@@ -482,7 +482,7 @@ namespace com.lornetro.trace
 
                 if (this.pTracer != null)
                 {
-                    this.pTracer.trace((object)this, 0, CException.eToString(e));
+                    this.pTracer.trace(this, 0, CException.eToString(e));
                 }
                 else
                 {
@@ -517,7 +517,7 @@ namespace com.lornetro.trace
 
                     if (this.pTracer != null)
                     {
-                        this.pTracer.trace((object)this, 0, CException.eToString(e));
+                        this.pTracer.trace(this, 0, CException.eToString(e));
                     }
                     else
                     {

@@ -56,7 +56,7 @@ namespace com.lornetro.testers.x3.clients
 					CTraceBuffer cTraceBuffer = pTracer.popTraceBuffer();
 					cTraceBuffer.appendMethodName("displayLoadResu");
 					cTraceBuffer.append(stringBuilder);
-					pTracer.trace((object)this, 1, cTraceBuffer);
+					pTracer.trace(this, 1, cTraceBuffer);
 					pTracer.pushTraceBuffer(cTraceBuffer);
 				}
 				// Serialization needs a buffer of exactly the reported length, written from offset
@@ -238,7 +238,7 @@ namespace com.lornetro.testers.x3.clients
 			}
 			catch (System.Exception anException)
 			{
-				pTracer.trace((object)this, "displayScripts", anException);
+				pTracer.trace(this, "displayScripts", anException);
 				addLine(CStringFacilities.toStringDescr("Result", Throwable.instancehelper_getMessage(anException)));
 				addLineAndPrompt("protocol NOTOK\n");
 			}

@@ -155,7 +155,7 @@ public partial class CTesterX3Clients : com.lornetro.util.tester.CConsoleTester,
                 // request itself differs between them.
                 CCommReply reply = null;
                 CSadFsqFile file = this.buildSadfsq(aST);
-                this.pTracer.trace((object)this, 1, file.toStringDescr());
+                this.pTracer.trace(this, 1, file.toStringDescr());
                 this.addLine(file.toStringDescr());
                 if (java.lang.String.instancehelper_equalsIgnoreCase(command, "delfile"))
                 {
@@ -397,7 +397,7 @@ public partial class CTesterX3Clients : com.lornetro.util.tester.CConsoleTester,
         try
         {
             this.addLine(1, "newist START");
-            this.pTracer.trace((object)this, 9, ".displayNewIst\t");
+            this.pTracer.trace(this, 9, ".displayNewIst\t");
             string istDescr = "B,A,A1,0";
             if (aST.hasMoreTokens())
                 istDescr = aST.nextToken();
