@@ -56,7 +56,7 @@ namespace com.lornetro.trace
 		{
 			// Volume is counted in characters of the text only; level and time strings are not
 			// included.
-			this.addTraceSize((long)aText.Length);
+			this.addTraceSize(aText.Length);
 			int level = this.level2int(aLevel);
 			long millis = this.time2long(aTime);
 			long delta = this.getDeltaTime(millis);
