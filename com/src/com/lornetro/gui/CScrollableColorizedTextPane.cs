@@ -34,7 +34,7 @@ namespace com.lornetro.gui
 			javax.swing.text.StyleConstants.setFontSize(defaultStyle, 12);
 			
 			
-			// Every colour normalStyle inherits from "t", so font changes made here or in "default"
+			// Every colour style inherits from "t", so font changes made here or in "default"
 			// reach all of them.
 			javax.swing.text.Style traceStyle = addStyle("t", defaultStyle);
 			javax.swing.text.StyleConstants.setLineSpacing(traceStyle, 0.2f);
@@ -68,11 +68,11 @@ namespace com.lornetro.gui
 			javax.swing.text.Style greenStyle = addStyle(STYLE_GREEN, traceStyle);
 			javax.swing.text.StyleConstants.setForeground(greenStyle, com.lornetro.gui.CGuiFacilities.getTraceColor(8));
 			
-			// Colour index and normalStyle name match. Only 0 to 8 and 15 are registered.
+			// Colour index and style name match. Only 0 to 8 and 15 are registered.
 			javax.swing.text.Style blackStyle = addStyle(STYLE_BLACK, traceStyle);
 			javax.swing.text.StyleConstants.setForeground(blackStyle, com.lornetro.gui.CGuiFacilities.getTraceColor(15));
 			
-			// Returns the base "normal" normalStyle, not one of the styles added here.
+			// Returns the base "normal" style, not one of the styles added here.
 			return normalStyle;
 		}
 		

@@ -55,7 +55,7 @@ namespace com.lornetro.trace
 			this.pTracer.trace(this, 1, stringBuilder.toString());
 			try
 			{
-				// A null userDir means load from the file; an empty string is parsed as it stands and
+				// A null text means load from the file; an empty string is parsed as it stands and
 				// does not fall back to the file.
 				if (aXmlConfig == null)
 				{

@@ -109,7 +109,7 @@ namespace com.lornetro.trace
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void dispatch(string aLine)
 		{
-			// verb|canal|level|millis|message: the message itself may hold '|'.
+			// verb|canal|level|millis|text: the text itself may hold '|'.
 			string[] fields = aLine.Split(new char[] { '|' }, 5);
 			if (fields.Length < 5 || fields[0].Length == 0)
 			{

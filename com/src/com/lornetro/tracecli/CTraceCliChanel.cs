@@ -121,7 +121,7 @@ namespace com.lornetro.tracecli
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual string[] getInfos(int[] aInfoIds)
 		{
-			// A null infos is treated as empty and gives an empty result, never null. Unknown ids
+			// A null array is treated as empty and gives an empty result, never null. Unknown ids
 			// give null entries.
 			int count = 0;
 			if (aInfoIds != null)

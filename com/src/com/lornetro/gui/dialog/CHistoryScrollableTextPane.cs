@@ -23,7 +23,7 @@ namespace com.lornetro.gui.dialog
 		[LineNumberTable(new byte[] {159, 117, 130, 136, 115, 108, 108, 104, 140, 115, 108, 140, 115, 108, 140})]
 		protected internal override Style initStyles()
 		{
-			// The three levels derive from the base baseStyle, not from each other, so each inherits
+			// The three levels derive from the base style, not from each other, so each inherits
 			// only base settings.
 			Style baseStyle = base.initStyles();
 			Style level0Style = this.pDoc.addStyle("level_0", baseStyle);
@@ -35,7 +35,7 @@ namespace com.lornetro.gui.dialog
 			StyleConstants.setSpaceAbove(level0Style, 10f);
 			Style level1Style = this.pDoc.addStyle("level_1", baseStyle);
 			StyleConstants.setForeground(level1Style, java.awt.Color.blue);
-			// Levels 1 and 2 use negative indents, -2 and -4, relative to the base baseStyle.
+			// Levels 1 and 2 use negative indents, -2 and -4, relative to the base style.
 			StyleConstants.setLeftIndent(level1Style, -2f);
 			Style level2Style = this.pDoc.addStyle("level_2", baseStyle);
 			StyleConstants.setForeground(level2Style, java.awt.Color.darkGray);

@@ -478,7 +478,7 @@ namespace com.lornetro.testers.util {
                 sb = new java.lang.StringBuilder();
                 sb.append("<r I=\"([0-9]*)\"[ ]*>");
                 sb.append('\n');
-                // [ \w] limits the captured multiLinePatterns to spaces and word characters, so on the
+                // [ \w] limits the captured text to spaces and word characters, so on the
                 // single-line reply the match stops at the closing tag rather than running
                 // greedily to the last one on the line.
                 sb.append("<A1>([A-Z]*)([ ]+)([ \\w]*)</A1>");
@@ -685,7 +685,7 @@ namespace com.lornetro.testers.util {
                 this.addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("wB1.length", bytes.Length));
                 this.addLine(1, com.lornetro.util.CStringFacilities.toStringDescr("Charset decoding", decodingCharset));
                 // available is used as the full length because the source is an in-memory byte
-                // readBytes, where it reports every remaining byte.
+                // array, where it reports every remaining byte.
                 int length = bufferedInputStream.available();
                 byte[] readBytes = new byte[length];
                 bufferedInputStream.read(readBytes, 0, length);

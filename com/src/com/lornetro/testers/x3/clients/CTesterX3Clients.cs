@@ -387,7 +387,7 @@ namespace com.lornetro.testers.x3.clients
 			{
 				callFileName = new java.lang.StringBuilder().append(callFileName).append(".xml").toString();
 			}
-			// The raw file configFileName is echoed before parsing so a malformed definition can be seen
+			// The raw file text is echoed before parsing so a malformed definition can be seen
 			// even when parsing then fails.
 			string callXml = this.getSgmCallFile(callFileName).readAll();
 			this.addLine(callXml);
