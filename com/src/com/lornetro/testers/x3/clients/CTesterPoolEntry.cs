@@ -31,11 +31,11 @@ namespace com.lornetro.testers.x3.clients {
 				CLornetroReply lornetroReply = new CLornetroReply(pTracer, 1075, 1);
 				CLornetroRequest lornetroRequest = new CLornetroRequest(pLornetroClient, lornetroReply);
 				pLornetroClient.deconnect(lornetroRequest);
-			} catch (System.Exception exception1) {
-				global::java.lang.Exception exception = IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(exception1, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if(exception == null)
+			} catch (System.Exception ex) {
+				global::java.lang.Exception e = IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(ex, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if(e == null)
 					throw;
-				pTracer.trace(this, "dispose", exception);
+				pTracer.trace(this, "dispose", e);
 			}
 			// Runs after the disconnect attempt whatever its outcome; the client and channel
 			// fields are null afterwards, so the entry is not reused.
@@ -66,11 +66,11 @@ namespace com.lornetro.testers.x3.clients {
 				// A failed connect is traced and swallowed, so the constructor still returns an
 				// entry whose client may not be connected.
 				lornetroReply = pLornetroClient.connect(aLornetroContext, lornetroReply);
-			} catch (System.Exception exception1) {
-				global::java.lang.Exception exception = IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(exception1, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if(exception == null)
+			} catch (System.Exception ex) {
+				global::java.lang.Exception e = IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.Exception>(ex, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if(e == null)
 					throw;
-				pTracer.trace(this, "<init>", exception);
+				pTracer.trace(this, "<init>", e);
 			}
 		}
 	}
