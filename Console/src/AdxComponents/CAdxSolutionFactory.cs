@@ -15,7 +15,7 @@ namespace BeldeLix.Console.AdxComponents
         // Les champs statiques
         public static readonly Type CST_DEFAULT_SOLUTION_TYPE;
         /// <summary>
-        /// Key under which the default solution type is flag; it can never be flag.
+        /// Key under which the default solution type is registered; it can never be unregistered.
         /// </summary>
         public static readonly string CST_DEFAULT_SOLUTION_TYPENAME;
         private static Hashtable _tblSolutionsTypes;
