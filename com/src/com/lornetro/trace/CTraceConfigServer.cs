@@ -128,8 +128,7 @@ public class CTraceConfigServer
    {
       if (aToken.Equals("FILEID"))
          return aFileID;
-      // Java Calendar fields: 1 year, 2 zero-based month (hence +1), 5 day of month, 11 hour of
-      // day 0-23, 12 minute, 13 second.
+      // Calendar months are zero-based, hence the +1.
       if (aToken.Equals("YEAR"))
          return this.formatNum(aCalendar.get(Calendar.YEAR), 4);
       if (aToken.Equals("MONTH"))

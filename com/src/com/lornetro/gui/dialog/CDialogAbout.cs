@@ -73,7 +73,6 @@ namespace com.lornetro.gui.dialog
 
 		protected internal override void processWindowEvent(java.awt.@event.WindowEvent e)
 		{
-			// 201 is WindowEvent.WINDOW_CLOSING.
 			if (e.getID() == java.awt.@event.WindowEvent.WINDOW_CLOSING)
 			{
 				this.cancel();

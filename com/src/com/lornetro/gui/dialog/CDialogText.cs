@@ -196,8 +196,7 @@ namespace com.lornetro.gui.dialog
 		[LineNumberTable(new byte[] {159, 97, 66, 142, 135, 106})]
 		protected internal override void processWindowEvent(java.awt.@event.WindowEvent e)
 		{
-			// 201 is WindowEvent.WINDOW_CLOSING; the dialog is disposed before the base handling
-			// runs.
+			// The dialog is disposed before the base handling runs.
 			if (e.getID() == java.awt.@event.WindowEvent.WINDOW_CLOSING)
 			{
 				this.cancel();

@@ -7,7 +7,7 @@ namespace evtarix.x3.comm.protocol
 {
 	/// <summary>
 	/// Worker thread owning one socket to the server: it alternates between reading and writing
-	/// segments as the automate's state dictates, until stopped or the state reaches pn or po.
+	/// segments as the automate's state dictates, until stopped or the state reaches CLOSE or FATAL.
 	/// </summary>
 	[Implements(new string[]
 	{
@@ -402,8 +402,8 @@ namespace evtarix.x3.comm.protocol
 			int nbLoop = 0;
 			try
 			{
-				// The loop ends on stop, on the first error, or when the state reaches pn or po.
-				// In any other state than pp or pr, a pass does nothing and the loop spins.
+				// The loop ends on stop, on the first error, or when the state reaches CLOSE or FATAL.
+				// In any other state than READ or WRITE, a pass does nothing and the loop spins.
 				while (!this.stop && !error && this.automate.getState().getState() != global::evtarix.x3.comm.protocol.IState.ESTATE.CLOSE && this.automate.getState().getState() != global::evtarix.x3.comm.protocol.IState.ESTATE.FATAL)
 				{
 					global::evtarix.x3.comm.protocol.State state = this.automate.getState();
@@ -425,7 +425,7 @@ namespace evtarix.x3.comm.protocol
 						else if (state.getState() != null && state.getState() == global::evtarix.x3.comm.protocol.IState.ESTATE.READ)
 						{
 							this.pcurrentSegment = this.readSegment();
-							// Wakes the client early when the next state is pn, because the loop
+							// Wakes the client early when the next state is CLOSE, because the loop
 							// is about to stop.
 							if (this.automate.getState().getNext() != null && this.automate.getState().getNext().getState().Equals(global::evtarix.x3.comm.protocol.IState.ESTATE.CLOSE))
 							{

@@ -166,8 +166,7 @@ namespace com.lornetro.testers.gui.splash
 		protected override void processWindowEvent(global::java.awt.@event.WindowEvent e)
 		{
 			base.processWindowEvent(e);
-			// 201 is the window closing event; the base handler runs first, then the whole
-			// application exits.
+			// The base handler runs first, then the whole application exits.
 			if (e.getID() == global::java.awt.@event.WindowEvent.WINDOW_CLOSING)
 			{
 				this.jMenuFileExit_actionPerformed((global::java.awt.@event.ActionEvent)null);

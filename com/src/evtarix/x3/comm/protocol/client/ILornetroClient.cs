@@ -93,10 +93,9 @@ namespace evtarix.x3.comm.protocol.client
 
 			// Names under which the generated callers reach the constants: JULIET (qg) is the
 			// client on a direct node connection (classic, print server and file clients), KILO
-			// (qh) the client driven by an automate and KILOV7 (qi) its V7 variant.
+			// (qh) the client driven by an automate; KILOV7 is its V7 variant.
 			internal static ETypeClient qg => juliet;
 			internal static ETypeClient qh => kilo;
-			internal static ETypeClient qi => kiloV7;
 			internal static ETypeClient QH => kilo;
 			internal static ETypeClient CLASSIC => juliet;
 			internal static ETypeClient X3IMP => juliet;
