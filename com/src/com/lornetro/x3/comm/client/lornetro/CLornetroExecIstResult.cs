@@ -537,19 +537,17 @@ namespace com.lornetro.x3.comm.client.lornetro
 			int resuTyp;
 			
 			// Types shorter than two characters are rejected before lookup; a negative lookup
-			// result also means unknown, both reported as error 55 with the type text in the
+			// result also means unknown, both reported as ERR_RESU_TYP with the type text in the
 			// message.
 			if (aType == null || aType.Length < 2)
 			{
-				int errNo = 55;
-				throw new CCommException(errNo, buildErrTypMessage(aType));
+				throw new CCommException(CCommException.ERR_RESU_TYP, buildErrTypMessage(aType));
 			}
 			
 			resuTyp = CDefXmlTags.xmlAttribTypToResuTyp(aType);
 			if (resuTyp < 0)
 			{
-				int errNo = 55;
-				throw new CCommException(errNo, buildErrTypMessage(aType));
+				throw new CCommException(CCommException.ERR_RESU_TYP, buildErrTypMessage(aType));
 			}
 			return resuTyp;
 		}
