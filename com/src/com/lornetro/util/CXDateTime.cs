@@ -163,8 +163,7 @@ namespace com.lornetro.util
             {
                 Calendar instance = Calendar.getInstance();
                 instance.setTime(new Date(aTime));
-                // Fields 11, 12 and 13 are the 24-hour hour, the minute and the second, each two
-                // digits wide.
+                // The 24-hour hour, the minute and the second, each two digits wide.
                 time = new StringBuilder().append(time)
                                              .append(CXStringUtils.strAdjustRight(
                                                   (long)instance.get(Calendar.HOUR_OF_DAY),

@@ -714,8 +714,8 @@ namespace com.lornetro.util.xml
 			[Throws(new string[] { "org.w3c.dom.DOMException" })]
 			public virtual org.w3c.dom.Node setNamedItem(org.w3c.dom.Node arg)
 			{
-				// In the W3C DOM, code 17 is TYPE_MISMATCH_ERR. Only this toolkit's own attribute
-				// type can be stored, because put needs its node name and parent handling.
+				// Only this toolkit's own attribute type can be stored, because put needs its node
+				// name and parent handling.
 				if (!(arg is CLDomAttribut))
 				{
 					throw new org.w3c.dom.DOMException(org.w3c.dom.DOMException.TYPE_MISMATCH_ERR, "arg is not a CLDomAttribut instance");
