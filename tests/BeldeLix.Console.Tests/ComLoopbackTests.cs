@@ -118,6 +118,17 @@ namespace BeldeLix.Console.Tests
             Assert.Equal("0.5", resu.getValue());
         }
 
+        [Fact]
+        public void UtilTextsKeepTheirCharactersAndTags()
+        {
+            // Characters with codes above 9999 and a four-digit escape followed by a digit read back as written.
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".properties");
+            var file = new com.lornetro.util.CXFileProperties(path);
+            file.writeAll("k=\u4e2d\u6587 \u0141" + "5");
+            Assert.Equal("k=\u4e2d\u6587 \u0141" + "5", new com.lornetro.util.CXFileProperties(path).readAll());
+            System.IO.File.Delete(path);
+        }
+
         /// <summary>A tracer that keeps the lines the server traces.</summary>
         private class Recorder : CTracerConsole
         {

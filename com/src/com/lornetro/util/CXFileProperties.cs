@@ -49,7 +49,7 @@ namespace com.lornetro.util
 			for (int i = 0; i < length; i++)
 			{
 				// An escape needs a backslash, a 'u' and four digits, so at least five characters
-				// must follow the backslash.
+				// must follow the backslash. A 'U' escape has five digits.
 				if (java.lang.String.instancehelper_charAt(aText, i) == '\\'
 					&& i + 5 < length
 					&& java.lang.String.instancehelper_charAt(aText, i + 1) == 'u'
@@ -59,6 +59,15 @@ namespace com.lornetro.util
 					// Skips the 'u' and the four digits; the loop increment skips the sixth
 					// character.
 					i += 5;
+				}
+				else if (java.lang.String.instancehelper_charAt(aText, i) == '\\'
+					&& i + 6 < length
+					&& java.lang.String.instancehelper_charAt(aText, i + 1) == 'U'
+					&& nextFourCharAreDigits(aText, i + 1)
+					&& java.lang.Character.isDigit(java.lang.String.instancehelper_charAt(aText, i + 6)))
+				{
+					count++;
+					i += 6;
 				}
 			}
 			return count;
@@ -133,6 +142,12 @@ namespace com.lornetro.util
 					stringBuilder.append((char)java.lang.Integer.parseInt(java.lang.String.instancehelper_substring(aText, i + 2, i + 6)));
 					i += 5;
 				}
+				else if (ch == 92 && i + 6 < length && java.lang.String.instancehelper_charAt(aText, i + 1) == 'U' && nextFourCharAreDigits(aText, i + 1)
+					&& java.lang.Character.isDigit(java.lang.String.instancehelper_charAt(aText, i + 6)))
+				{
+					stringBuilder.append((char)java.lang.Integer.parseInt(java.lang.String.instancehelper_substring(aText, i + 2, i + 7)));
+					i += 6;
+				}
 				else
 				{
 					stringBuilder.append((char)ch);
@@ -161,10 +176,11 @@ namespace com.lornetro.util
 				int ch = java.lang.String.instancehelper_charAt(aText, i);
 				if (ch > 255)
 				{
-					stringBuilder.append("\\u");
 					// The code is passed as a decimal number, so the reading side parses it back
-					// as decimal.
-					stringBuilder.append(CXStringUtils.strAdjustRight(ch, 4));
+					// as decimal. Four digits hold codes up to 9999; higher codes take five
+					// digits after a 'U', so the four-digit escapes read as before.
+					stringBuilder.append((ch > 9999) ? "\\U" : "\\u");
+					stringBuilder.append(CXStringUtils.strAdjustRight(ch, (ch > 9999) ? 5 : 4));
 				}
 				else
 				{
