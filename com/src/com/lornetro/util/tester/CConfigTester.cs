@@ -111,9 +111,6 @@ namespace com.lornetro.util.tester
 		{
 			StringBuilder stringBuilder = new StringBuilder();
 			Enumeration enumeration = this.propertyNames();
-			// Names and values come from two separate enumerations, which are assumed to run in
-			// the same order. Names from a defaults table would not have matching values here.
-			Enumeration enumeration2 = this.elements();
 			int num = 0;
 			while (enumeration.hasMoreElements())
 			{
@@ -122,7 +119,9 @@ namespace com.lornetro.util.tester
 				{
 					stringBuilder.append('\n');
 				}
-				CStringFacilities.addInStringDescr(stringBuilder, ByteCodeHelper.MakeGenericType<string>(enumeration.nextElement()), ByteCodeHelper.MakeGenericType<string>(enumeration2.nextElement()));
+				// Each name is paired with its own value, looked up by name.
+				string name = ByteCodeHelper.MakeGenericType<string>(enumeration.nextElement());
+				CStringFacilities.addInStringDescr(stringBuilder, name, this.getProperty(name));
 				num++;
 			}
 			return stringBuilder.toString();
