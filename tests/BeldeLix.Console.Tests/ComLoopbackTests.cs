@@ -127,6 +127,14 @@ namespace BeldeLix.Console.Tests
             file.writeAll("k=\u4e2d\u6587 \u0141" + "5");
             Assert.Equal("k=\u4e2d\u6587 \u0141" + "5", new com.lornetro.util.CXFileProperties(path).readAll());
             System.IO.File.Delete(path);
+
+            // A bold run followed by a plain run closes the bold tag before the plain text.
+            var bold = new javax.swing.text.SimpleAttributeSet();
+            javax.swing.text.StyleConstants.setBold(bold, true);
+            var doc = new javax.swing.text.DefaultStyledDocument();
+            doc.insertString(0, "bold", bold);
+            doc.insertString(4, "plain", null);
+            Assert.Contains("<b>bold</b>", new com.lornetro.util.rtf.CRtf2HtmConverter.CRtf2HtmEditorKit().toHtml(doc, true, 0));
         }
 
         /// <summary>A tracer that keeps the lines the server traces.</summary>

@@ -843,8 +843,9 @@ namespace com.lornetro.util.rtf
 			// mask 3 (bold and italic), new mask 5 (bold and underline) closes italic (2) and
 			// opens underline (4).
 			int previousMask = this.fontMask;
-			// setFontMask only adds bits, so fontMask is cleared by the callers at each paragraph
-			// and span boundary, never here.
+			// setFontMask sets fontMask to this run's bits, so a bit the run lacks is closed
+			// below. The callers clear fontMask at each paragraph and span boundary, where the
+			// tags are closed.
 			this.setFontMask(attr);
 			int closeMask = 0;
 			int openMask = 0;
@@ -904,6 +905,7 @@ namespace com.lornetro.util.rtf
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void setFontMask(AttributeSet attr)
 		{
+			this.fontMask = 0;
 			if (StyleConstants.isBold(attr))
 			{
 				this.fontMask |= 1;
