@@ -135,6 +135,12 @@ namespace BeldeLix.Console.Tests
             doc.insertString(0, "bold", bold);
             doc.insertString(4, "plain", null);
             Assert.Contains("<b>bold</b>", new com.lornetro.util.rtf.CRtf2HtmConverter.CRtf2HtmEditorKit().toHtml(doc, true, 0));
+
+            // Removing a key that was never put returns null.
+            var attributs = new com.lornetro.util.xml.CXmlAttributs();
+            attributs.put("a", "1");
+            Assert.Null(attributs.remove("b"));
+            Assert.Equal("a=\"1\" ", attributs.toXml());
         }
 
         /// <summary>A tracer that keeps the lines the server traces.</summary>

@@ -109,9 +109,12 @@ namespace com.lornetro.util.xml
 		})]
 		private void removeListedEntry(object key)
 		{
-			// When the key is not listed, the index is -1. It is then passed to the list's remove
-			// as an object, not as an index, so the list is left unchanged.
-			pList.remove(findListedEntry(key));
+			// A key that is not listed leaves the list unchanged.
+			int index = findListedEntry(key);
+			if (index >= 0)
+			{
+				pList.remove(index);
+			}
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
