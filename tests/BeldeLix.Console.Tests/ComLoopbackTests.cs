@@ -90,6 +90,12 @@ namespace BeldeLix.Console.Tests
                 string line = viewer.Lines.Find(l => l.Contains("hello over loopback"));
                 // Level 1 and the channel name, as the server's view merger heads each line.
                 Assert.Contains("|1|LOOP  >", line);
+
+                // The address id gives the address and the open id the open flag.
+                var conn = (CTraceCliConn)client.getConnsList().get(0);
+                string[] infos = conn.getInfos(new[] { CTraceCliConn.INFO_ADDRESS, CTraceCliConn.INFO_OPEN });
+                Assert.Contains("127.0.0.1", infos[0]);
+                Assert.Equal("true", infos[1]);
             }
             finally
             {

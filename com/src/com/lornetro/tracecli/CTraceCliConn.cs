@@ -266,9 +266,9 @@ namespace com.lornetro.tracecli
 			switch (aInfoId)
 			{
 			case INFO_ADDRESS:
-				return java.lang.String.valueOf(isOpened());
-			case INFO_OPEN:
 				return getCliInetAddresssInString();
+			case INFO_OPEN:
+				return java.lang.String.valueOf(isOpened());
 			}
 			return null;
 		}
