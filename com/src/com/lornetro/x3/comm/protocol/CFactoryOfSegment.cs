@@ -523,8 +523,9 @@ namespace com.lornetro.x3.comm.protocol
 			}
 			try
 			{
-				// CCommException is a java.lang exception in this runtime, so the code 200 and 12
-				// exceptions thrown here are also caught below and rewrapped as code 5.
+				// CCommException is a java.lang exception in this runtime, so the code 200 exception
+				// thrown here is also caught below and rewrapped as code 5; code 12 (not all bytes
+				// there yet) goes to the caller as is, so that it waits for more bytes.
 				if (aLong < SEGACT_HEADER_BASE_SIZE)
 				{
 					throw new CCommException(200, new java.lang.StringBuilder().append("StreamLen [").append(aLong).append("] < SEGACT_HEADER_BASE_SIZE [").append(SEGACT_HEADER_BASE_SIZE)
@@ -579,6 +580,10 @@ namespace com.lornetro.x3.comm.protocol
 					return new CSegmentActionExtended(aTracer, aTraceThisConnOn, aRemoteProtocolNum, actionId, cDefAction, cStructIstDatas, headerSize, completeSize);
 				}
 				return new CSegmentAction(aTracer, aTraceThisConnOn, aRemoteProtocolNum, actionId, cDefAction, cStructIstDatas, headerSize, completeSize);
+			}
+			catch (CCommException e) when (e.isWhy(CCommException.LENGTH_ERROR))
+			{
+				throw;
 			}
 			catch (global::System.Exception e)
 			{

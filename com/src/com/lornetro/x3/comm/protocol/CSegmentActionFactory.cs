@@ -52,7 +52,8 @@ public CSegmentActionFactory(com.lornetro.tracecli.ITracer aTracer) : base(aTrac
 }
 /// <summary>
 /// Parses an action segment header from aBuffer starting at aOffset, with aLong bytes available;
-/// any failure surfaces as CCommException code 5.
+/// the code 12 thrown when the IST data or the header is not all there yet passes through, any
+/// other failure surfaces as CCommException code 5.
 /// </summary>
 internal static com.lornetro.x3.comm.protocol.CSegmentAction buildSegmentAction(com.lornetro.tracecli.ITracer aTracer, bool aTraceThisConnOn, int aRemoteProtocolNum, byte[] aBuffer, int aOffset, int aLong) {
 bool traceOn = aTraceThisConnOn;
@@ -108,6 +109,8 @@ result = new com.lornetro.x3.comm.protocol.CSegmentActionExtended(aTracer, trace
 result = new com.lornetro.x3.comm.protocol.CSegmentAction(aTracer, traceOn, aRemoteProtocolNum, actionid, action, aIstDatas, headerSize, completeSize);
 }
 return result;
+} catch (com.lornetro.x3.comm.util.CCommException ex) when (ex.isWhy(com.lornetro.x3.comm.util.CCommException.LENGTH_ERROR)) {
+throw;
 } catch (System.Exception ex) {
 throw new com.lornetro.x3.comm.util.CCommException(com.lornetro.x3.comm.util.CCommException.CANT_READ, ex, "Can't build segmentAction.");
 }

@@ -1,0 +1,40 @@
+using System;
+using System.Reflection;
+using com.lornetro.tracecli;
+using com.lornetro.util.xml;
+using com.lornetro.x3.comm.protocol;
+using com.lornetro.x3.comm.util;
+using evtarix.x3.comm.protocol.@object;
+using Xunit;
+
+namespace BeldeLix.Console.Tests
+{
+    /// <summary>
+    /// The com library's protocol parts reading bytes and schemas.
+    /// </summary>
+    public class ComProtocolTests
+    {
+        private const BindingFlags Inner = BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+        public ComProtocolTests()
+        {
+            Harness.Init();
+        }
+
+        [Fact]
+        public void ActionSegmentWhoseHeaderHasNotFullyArrivedAsksForMoreBytes()
+        {
+            // A null result, an empty infos table and the 2-byte length; the action id is still to come.
+            byte[] partial = { 0, 0, 0, 0, 0 };
+            var buffer = new CConnectionBuffer(CTracerNull.getInstance());
+            buffer.writeBytes(partial);
+            var ex = Assert.ThrowsAny<CCommException>(() => new CSegmentActionFactory(CTracerNull.getInstance()).newSegment(false, 150068, buffer, 0, 0));
+            Assert.Equal(CCommException.LENGTH_ERROR, ex.getWhy());
+
+            var build = typeof(CFactoryOfSegment).GetMethod("buildSegmentAction", Inner, null,
+                new[] { typeof(ITracer), typeof(bool), typeof(int), typeof(byte[]), typeof(int), typeof(int) }, null);
+            var wrapped = Assert.Throws<TargetInvocationException>(() => build.Invoke(null, new object[] { CTracerNull.getInstance(), false, 150068, partial, 0, partial.Length }));
+            Assert.Equal(CCommException.LENGTH_ERROR, ((CCommException)wrapped.InnerException).getWhy());
+        }
+    }
+}
