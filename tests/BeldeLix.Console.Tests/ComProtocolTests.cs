@@ -22,6 +22,18 @@ namespace BeldeLix.Console.Tests
         }
 
         [Fact]
+        public void PropertyExtendKeepsItsLastCharacterWhenTheNextItemStartsWithALineFeed()
+        {
+            var node = (CNodeExtendProperty)typeof(CNodeExtendProperty).GetConstructors(Inner)[0]
+                .Invoke(new object[] { CTracerNull.getInstance(), false, 0, null, null, 150068 });
+            byte[] stream = { 0, 0, 0, 0, 4, (byte)'a', (byte)'=', (byte)'b', (byte)'c', 10, 0 };
+            typeof(CNodeExtendProperty).GetMethod("load", Inner, null, new[] { typeof(byte[]), typeof(int), typeof(int), typeof(int) }, null)
+                .Invoke(node, new object[] { stream, 0, stream.Length, 150068 });
+            var property = (CStructProperty)typeof(CNodeExtendProperty).GetMethod("getProperty", Inner).Invoke(node, null);
+            Assert.Equal("bc", property.getStrValue());
+        }
+
+        [Fact]
         public void ActionSegmentWhoseHeaderHasNotFullyArrivedAsksForMoreBytes()
         {
             // A null result, an empty infos table and the 2-byte length; the action id is still to come.

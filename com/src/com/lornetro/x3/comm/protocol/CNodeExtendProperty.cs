@@ -145,10 +145,9 @@ namespace com.lornetro.x3.comm.protocol
                         traceLoad(null, aStream, aOffset, aAvailable, totalLength);
                     }
                     int valueLength = length;
-                    // When a byte follows the payload inside the buffer and it is a line feed
-                    // (10), the last payload byte is dropped from the value. The offset still
-                    // advances by the full totalLength.
-                    if (valueLength > 0 && aAvailable > totalLength && aOffset + 5 + valueLength < aStream.Length && aStream[aOffset + 5 + valueLength] == 10)
+                    // When the last payload byte is a line feed (10), it is dropped from the
+                    // value. The offset still advances by the full totalLength.
+                    if (valueLength > 0 && aStream[aOffset + 4 + valueLength] == 10)
                     {
                         valueLength--;
                     }
