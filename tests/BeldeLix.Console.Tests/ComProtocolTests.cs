@@ -48,5 +48,14 @@ namespace BeldeLix.Console.Tests
             var wrapped = Assert.Throws<TargetInvocationException>(() => build.Invoke(null, new object[] { CTracerNull.getInstance(), false, 150068, partial, 0, partial.Length }));
             Assert.Equal(CCommException.LENGTH_ERROR, ((CCommException)wrapped.InnerException).getWhy());
         }
+
+        [Fact]
+        public void DescriptionTraverserBuiltFromASchemaWithAnImportKeepsThatSchemaAsRoot()
+        {
+            var schema = CDomFacilities.getDocument("<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\">"
+                + "<xs:import schemaLocation=\"other.xsd\"/></xs:schema>");
+            var traverser = new CX3StructureTraverserDescr(new CListOfStructure(), schema, false);
+            Assert.Same(schema, traverser.getRootDom());
+        }
     }
 }

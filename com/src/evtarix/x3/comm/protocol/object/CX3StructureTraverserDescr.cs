@@ -192,7 +192,9 @@ namespace evtarix.x3.comm.protocol.@object
 		[LineNumberTable(235)]
 		protected internal virtual Document retreiveDom(string aFileName)
 		{
-			return pDomRetriever.getDom(aFileName, ".xsd", pSolution, pFolder, forced);
+			// The constructor taking a first document sets no retriever; its imports are then not
+			// fetched.
+			return pDomRetriever == null ? null : pDomRetriever.getDom(aFileName, ".xsd", pSolution, pFolder, forced);
 		}
 
 		[LineNumberTable(new byte[]
