@@ -874,10 +874,12 @@ namespace BeldeLix.Console.Solution
 
 			// Création si ce composant n'existe pas
 			IAdxComponent targetMainRuntime = openedSolution.DefaultMainRuntimeComponent;
-			// The new default runtime is created, but targetMainRuntime is not read again, so the
-			// single-runtime branch below gets the value from before it was created.
+			// The new default runtime is read again, so the single-runtime branch below configures it.
 			if (targetMainRuntime == null)
+			{
 				CreateDefaultTargetComponentRuntime(openedSolution);
+				targetMainRuntime = openedSolution.DefaultMainRuntimeComponent;
+			}
 
 			IAdxSolution host_solution = LoadSolutionFromHost();
 

@@ -126,6 +126,11 @@ namespace BeldeLix.Console.Tests
                 Assert.Contains("REP_DAT=" + Path.Combine(configPath, "database", "data") + "\n", profile);
                 var runtime = XDocument.Load(Path.Combine(Harness.AdminHome, "inst", "adxinstalls.xml")).Root.Elements("module").Single(m => (string)m.Attribute("family") == "RUNTIME" && (string)m.Attribute("name") == "SOL1");
                 Assert.Equal("active", (string)runtime.Element("component.runtime.installstatus"));
+
+                // A target with no main runtime gets a default one, which is then configured.
+                File.WriteAllText(target, "<solution name=\"SOL1\" type=\"X3\"><servername>" + host + "</servername><configpath>" + configPath + "</configpath></solution>");
+                run = Harness.RunLauncher("LauncherSolution.exe", "-local -solution:SOL1 -host:" + host + " -target:" + target + " -main");
+                Assert.True(run.ExitCode == 0, run.Output);
             }
             finally
             {
