@@ -301,10 +301,18 @@ namespace BeldeLix.Console.Tests
                 wizard.Show();
                 var list = Harness.Field<ListView>(Harness.Field<object>(wizard, "wizardFrame2"), "lvSolutions");
                 list.Items.Cast<ListViewItem>().Single(i => i.Text == "SOL1").Selected = true;
-                typeof(Solution.Forms.DistantFolderWizard).GetMethod("ButtonNextClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                Action<string> click = name => typeof(Solution.Forms.DistantFolderWizard).GetMethod(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                     .Invoke(wizard, new object[] { null, EventArgs.Empty });
+                click("ButtonNextClick");
                 Assert.Equal(3, Harness.Field<int>(wizard, "_stepIndex"));
                 Assert.Equal("SOL1", wizard.SolAdxSrc.Name);
+
+                // Back goes to the solution list; Back there clears the choice and the folder list and stays.
+                click("ButtonBackClick");
+                click("ButtonBackClick");
+                Assert.Equal(6, Harness.Field<int>(wizard, "_stepIndex"));
+                Assert.Null(wizard.SolAdxSrc);
+                Assert.Empty(Harness.Field<ListView>(Harness.Field<object>(wizard, "wizardFrame3"), "lvFolders").Items);
                 wizard.Dispose();
             }
             finally

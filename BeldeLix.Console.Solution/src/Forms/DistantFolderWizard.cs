@@ -397,7 +397,9 @@ namespace BeldeLix.Console.Solution.Forms
 		/// </summary>
 		protected override void ButtonBackClick(object sender, EventArgs e)
 		{
-			// Each case shows the frame that comes before the one currently displayed.
+			// Each case shows the frame that comes before the one currently displayed. The
+			// solution list (step 6) comes first: Back there clears the chosen solution and the
+			// steps after it, and stays on the list.
 			switch (_stepIndex) 
 			{
 				case 3 : SetStep6();
@@ -407,7 +409,8 @@ namespace BeldeLix.Console.Solution.Forms
 				case 5 : SetStep4();
 					break;
 				case 6 : _solSelected = null;
-					SetStep3();
+					Reinit3(); Reinit4(); Reinit5();
+					SetStep6();
 					break;
 				case 7 : SetStep5();
 					break;
