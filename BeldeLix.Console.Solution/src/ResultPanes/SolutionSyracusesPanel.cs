@@ -731,10 +731,10 @@ namespace BeldeLix.Console.Solution.ResultPanes
                 ListViewItem lvItem = this.lvSyracuses.SelectedItems[0];
                 IAdxComponent compSyracuse = GetSelectedSyracuseGrid();
 
-                // Row actions run only when the selected component is not OK and its XML has been
-                // loaded through ItemActivate. A null component also continues, because the
+                // Row actions run only when the selected component is installed and its XML has
+                // been loaded through ItemActivate. A null component also continues, because the
                 // null-conditional comparison is then false.
-                if (compSyracuse?.Status == CAdxComponentStatus.ACTIVE || xmlComp == null)
+                if (compSyracuse?.Status == CAdxComponentStatus.IDLE || xmlComp == null)
                 {
                     return;
                 }
