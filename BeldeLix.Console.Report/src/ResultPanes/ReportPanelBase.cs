@@ -226,12 +226,12 @@ namespace BeldeLix.Console.Report.ResultPanes
                 var x3WebadminXml = ConfigReadWriteHelper.ReadWebAdminXml(webadminxml);
 
                 var solution = x3WebadminXml.Reply.Data.Solutions.Find(item => item.Id == solutionName && item.Profile == profileId);
+                // Only the matching solution is kept, so the add request carries just that one; if
+                // none matches, no solution is written.
+                x3WebadminXml.Reply.Data.Solutions.Clear();
                 if (solution != null)
                 {
                     var xmlSolution = solution.ToXml();
-                    // Only the matching solution is kept, so the add request carries just that
-                    // one; if none matches, all solutions from the server reply are written.
-                    x3WebadminXml.Reply.Data.Solutions.Clear();
                     x3WebadminXml.Reply.Data.AddSolution(xmlSolution);
                 }
 
@@ -296,12 +296,11 @@ namespace BeldeLix.Console.Report.ResultPanes
                         solToDel = solution;
                     }
                 }
+                // The list is cut to the matching solution, so only it is written to the delete
+                // request; with no match the list is left empty and nothing is deleted.
+                x3WebadminXml.Reply.Data.Solutions.Clear();
                 if (solToDel != null)
                 {
-                    // When a match is found the list is cut to that single solution, so only it is
-                    // written to the delete request; with no match every solution stays in the
-                    // list.
-                    x3WebadminXml.Reply.Data.Solutions.Clear();
                     x3WebadminXml.Reply.Data.Solutions.Add(solToDel);
                 }
 
