@@ -102,5 +102,18 @@ namespace BeldeLix.Console.Tests
                 console.Dispose();
             }
         }
+
+        [Fact]
+        public void LocalCommandEndsWhenItWritesMuchToStandardError()
+        {
+            // More than a pipe holds goes to standard error before anything to standard output.
+            Config.LocalMode = true;
+            ISadFsq sadfsq = ClientBuilder.NewSadfsq(Environment.MachineName, "1895", Environment.UserName, "stand-in", Config.GetConfig("console"));
+            string output = null, errors = null;
+            var run = System.Threading.Tasks.Task.Run(() => sadfsq.RunCmd("head -c 200000 /dev/zero | tr '\\0' x >&2; echo done", out output, out errors));
+            Assert.True(run.Wait(60000));
+            Assert.Equal("done", output);
+            Assert.Equal(200000, errors.Length);
+        }
     }
 }

@@ -410,10 +410,11 @@ namespace BeldeLix.Console.Comm.Client
                 // Closing stdin ends the interactive shell, so the reads below can reach end of
                 // stream.
                 stin.Close();
-                // Stdout is read fully before stderr. A child process that fills the stderr pipe
-                // while this is waiting can block both sides.
+                // Stderr is read alongside stdout, so a child that fills the stderr pipe before it
+                // ends stdout is not left blocked.
+                var errTask = sterr.ReadToEndAsync();
                 innerstrCmd = stout.ReadToEnd();
-                innerstrErr = sterr.ReadToEnd();
+                innerstrErr = errTask.Result;
                 while (process.HasExited == false) { Thread.Sleep(500); }
                 innerExitCode = process.ExitCode;
             }
