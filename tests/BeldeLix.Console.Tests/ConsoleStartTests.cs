@@ -6,10 +6,12 @@ using System.Reflection;
 using BeldeLix.Console.AdxComponents;
 using BeldeLix.Console.Comm;
 using BeldeLix.Console.Comm.Client;
+using BeldeLix.Console.CommonControls;
 using BeldeLix.Console.Modules;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
 using BeldeLix.Console.Solution;
+using System.Windows.Forms;
 using Xunit;
 
 namespace BeldeLix.Console.Tests
@@ -114,6 +116,18 @@ namespace BeldeLix.Console.Tests
             Assert.True(run.Wait(60000));
             Assert.Equal("done", output);
             Assert.Equal(200000, errors.Length);
+        }
+
+        [Fact]
+        public void InstallationFormWithAStoredServerListsThroughTheCallersFilterAndDelegate()
+        {
+            Config.LocalMode = true;
+            Config config = Config.GetConfig("console");
+            AdxFrmInstallation.GetItemComponentDelegate component = (IAdxComponent c, out ListViewItem item, out Icon icon, Config cfg) => { item = new ListViewItem("C " + c.Name); icon = null; return true; };
+            using (var form = new AdxFrmInstallation(AdxFrmInstallation.InstallationType.Component, Environment.MachineName, component, new[] { "REPORT" }, null, false, true, config))
+            {
+                Assert.Equal(new[] { "C EDT1", "C EDT2" }, Harness.Field<ListView>(form, "listView1").Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t, StringComparer.Ordinal));
+            }
         }
     }
 }

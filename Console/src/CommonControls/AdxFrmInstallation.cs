@@ -113,11 +113,10 @@ namespace BeldeLix.Console.CommonControls
 			InitializeComponent();
 		}
 		/// <summary>
-		/// Chains through the (type, server, config) constructor, which already runs Init and may
-		/// list items, so the filters and delegate assigned here are not yet set during that first
-		/// listing.
+		/// Chains through the (type, server, config) constructor without the server, so its Init
+		/// lists nothing; Init runs again here once the filters and delegate are set.
 		/// </summary>
-		public AdxFrmInstallation(InstallationType pInstType, string pServer, GetItemComponentDelegate pcompDelegate, string[] pFamily, string[] pstrType, bool pbAlltype, bool pbActive, Config pConfig) : this(pInstType,pServer, pConfig)
+		public AdxFrmInstallation(InstallationType pInstType, string pServer, GetItemComponentDelegate pcompDelegate, string[] pFamily, string[] pstrType, bool pbAlltype, bool pbActive, Config pConfig) : this(pInstType, null, pConfig)
 		{
 			_strServer = pServer;
 			_family = pFamily;
@@ -125,6 +124,7 @@ namespace BeldeLix.Console.CommonControls
 			_alltype = pbAlltype;
 			_active = pbActive;
 			_compDelegate = pcompDelegate;
+			Init();
 		}
 		public AdxFrmInstallation(InstallationType installType, GetItemSolutionDelegate pSolDelagate , string pstrServer, Config config):this(installType, pstrServer, config)
 		{
