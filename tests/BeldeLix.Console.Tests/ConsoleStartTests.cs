@@ -124,9 +124,12 @@ namespace BeldeLix.Console.Tests
             Config.LocalMode = true;
             Config config = Config.GetConfig("console");
             AdxFrmInstallation.GetItemComponentDelegate component = (IAdxComponent c, out ListViewItem item, out Icon icon, Config cfg) => { item = new ListViewItem("C " + c.Name); icon = null; return true; };
+            AdxFrmInstallation.GetItemSolutionDelegate solution = (IAdxSolution s, out ListViewItem item, out Icon icon, Config cfg) => { item = new ListViewItem("S " + s.Name); icon = null; return true; };
             using (var form = new AdxFrmInstallation(AdxFrmInstallation.InstallationType.Component, Environment.MachineName, component, new[] { "REPORT" }, null, false, true, config))
+            using (var wizard = new AdxFrmInstallation(AdxFrmInstallation.InstallationType.Solution, solution, Environment.MachineName, config))
             {
                 Assert.Equal(new[] { "C EDT1", "C EDT2" }, Harness.Field<ListView>(form, "listView1").Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t, StringComparer.Ordinal));
+                Assert.Equal(new[] { "S SOL1", "S SOL2" }, Harness.Field<ListView>(wizard, "listView1").Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t, StringComparer.Ordinal));
             }
         }
     }

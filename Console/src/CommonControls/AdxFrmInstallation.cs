@@ -126,9 +126,11 @@ namespace BeldeLix.Console.CommonControls
 			_compDelegate = pcompDelegate;
 			Init();
 		}
-		public AdxFrmInstallation(InstallationType installType, GetItemSolutionDelegate pSolDelagate , string pstrServer, Config config):this(installType, pstrServer, config)
+		public AdxFrmInstallation(InstallationType installType, GetItemSolutionDelegate pSolDelagate , string pstrServer, Config config):this(installType, null, config)
 		{
+			_strServer = pstrServer;
 			_solDelegate = pSolDelagate;
+			Init();
 		}
 		
 		/// <summary>
