@@ -132,5 +132,16 @@ namespace BeldeLix.Console.Tests
                 Assert.Equal(new[] { "S SOL1", "S SOL2" }, Harness.Field<ListView>(wizard, "listView1").Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t, StringComparer.Ordinal));
             }
         }
+
+        [Fact]
+        public void SolutionKeepsOneConnexionPerHostAndPort()
+        {
+            var solution = new SolutionXml();
+            foreach (string port in new[] { "1801", "1801", "1802" })
+            {
+                solution.AddConnexionIfNotExist(new ConnexionXml { Host = { Id = "srv" }, Port = { Id = port } });
+            }
+            Assert.Equal(new[] { "1801", "1802" }, solution.Connexions.Select(c => c.Port.Id));
+        }
     }
 }

@@ -70,16 +70,15 @@ namespace BeldeLix.Console.Comm
         }
 
         /// <summary>
-        /// Compares Host and Port as object references, so a connexion counts as present only when
-        /// it shares the very same HostXml and PortXml instances. Separately built objects with
-        /// equal contents are both added.
+        /// Adds the connexion only when no connexion in the list has the same host and port Ids,
+        /// compared as strings.
         /// </summary>
         public void AddConnexionIfNotExist(ConnexionXml connexion)
         {
             bool exist = false;
             foreach(var conn in Connexions)
             {
-                if ((object)conn.Host == (object)connexion.Host && (object)conn.Port == (object)connexion.Port)
+                if (conn.Host?.Id == connexion.Host?.Id && conn.Port?.Id == connexion.Port?.Id)
                 {
                     exist = true;
                     break;
