@@ -11,6 +11,7 @@ using BeldeLix.Console.Modules;
 using BeldeLix.Console.Resources;
 using BeldeLix.Console.Resources.Configuration;
 using BeldeLix.Console.Solution;
+using BeldeLix.Console.Traces;
 using System.Windows.Forms;
 using Xunit;
 
@@ -142,6 +143,30 @@ namespace BeldeLix.Console.Tests
                 solution.AddConnexionIfNotExist(new ConnexionXml { Host = { Id = "srv" }, Port = { Id = port } });
             }
             Assert.Equal(new[] { "1801", "1802" }, solution.Connexions.Select(c => c.Port.Id));
+        }
+
+        [Fact]
+        public void NamedTracesWriteTheirName()
+        {
+            Config.GetConfig("console");
+            var output = new System.IO.StringWriter();
+            var before = System.Console.Out;
+            System.Console.SetOut(output);
+            try
+            {
+                new NamedConsoleTrace("db").Error("oops");
+            }
+            finally
+            {
+                System.Console.SetOut(before);
+            }
+            Assert.Contains(output.ToString().Split('\n'), line => line.StartsWith("db - ") && line.EndsWith("ERROR - oops"));
+            string file = System.IO.Path.Combine(Harness.AppData, "named.log");
+            NamedFileTrace.getTrace(file, "db").Error("oops");
+            using (var reader = new System.IO.StreamReader(new System.IO.FileStream(file, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite)))
+            {
+                Assert.StartsWith("db - ", reader.ReadToEnd());
+            }
         }
     }
 }

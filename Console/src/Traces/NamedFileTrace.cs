@@ -33,7 +33,16 @@ namespace BeldeLix.Console.Traces
 				GlobalLog( pstrMessage );
 			}
 
-			return Write( DateTime.Now.ToString() + " - " + _strName + " : " + pstrMessage );
+			return base.Write( DateTime.Now.ToString() + " - " + _strName + " : " + pstrMessage );
+		}
+
+		/// <summary>
+		/// Trace.Log, which Info, Error and the other levels go through, stamps, masks and
+		/// forwards each entry, then writes it here; the trace name is put in front of it.
+		/// </summary>
+		protected override bool Write( string pstrMessage )
+		{
+			return base.Write( _strName + " - " + pstrMessage );
 		}
 
 		// Static members
