@@ -409,7 +409,9 @@ namespace BeldeLix.Console.Solution.Forms
 				case 5 : SetStep4();
 					break;
 				case 6 : _solSelected = null;
-					Reinit3(); Reinit4(); Reinit5();
+					Reinit3();
+					Reinit4();
+					Reinit5();
 					SetStep6();
 					break;
 				case 7 : SetStep5();
