@@ -147,6 +147,10 @@ namespace BeldeLix.Console.Tests
             attributs.put("a", "1");
             Assert.Null(attributs.remove("b"));
             Assert.Equal("a=\"1\" ", attributs.toXml());
+
+            // A comment written without a space after its opener stays a comment inside its element.
+            var root = new com.lornetro.util.xml.CLDomParser().parse("<a><!--note--><b/></a>").getDocumentElement();
+            Assert.Equal("note", root.getChildNodes().item(1).getNodeValue());
         }
 
         /// <summary>A tracer that keeps the lines the server traces.</summary>

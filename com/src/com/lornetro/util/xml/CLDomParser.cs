@@ -83,6 +83,7 @@ namespace com.lornetro.util.xml
                     // The first space, tab or newline splits the tag name from its attributes; for
                     // "<a x='1'>" or "<a\nx='1'>" the name is "a" and the remainder is "x='1'>".
                     int pos = text.IndexOfAny(new char[] { ' ', '\t', '\r', '\n' });
+                    string tag = text;
                     string tagName;
                     if (pos < 0)
                     {
@@ -104,11 +105,11 @@ namespace com.lornetro.util.xml
                         tagName = java.lang.String.instancehelper_substring(text, 1, pos);
                         text = java.lang.String.instancehelper_substring(text, pos + 1);
                     }
-                    // A comment is recognised only when "!--" is followed by a space, tab or newline;
-                    // "<!--x-->" is read as an element named "!--x--".
-                    if (java.lang.String.instancehelper_equals(tagName, (object) "!--"))
+                    // A comment is recognised by its "!--" opener whether or not a space, tab or
+                    // newline follows it; "<!--x-->" holds the comment "x".
+                    if (java.lang.String.instancehelper_startsWith(tagName, "!--"))
                     {
-                        CLDomComment cLDomComment = new CLDomComment(aLDomDocument, this.extractComment(text));
+                        CLDomComment cLDomComment = new CLDomComment(aLDomDocument, this.extractComment(java.lang.String.instancehelper_equals(tagName, (object) "!--") ? text : java.lang.String.instancehelper_substring(tag, 4)));
                         // A comment before the root has no current element to attach to and fails
                         // here.
                         this.pCurrentElement.appendChild(cLDomComment);
