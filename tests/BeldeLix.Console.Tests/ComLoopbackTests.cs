@@ -142,11 +142,15 @@ namespace BeldeLix.Console.Tests
             doc.insertString(4, "plain", null);
             Assert.Contains("<b>bold</b>", new com.lornetro.util.rtf.CRtf2HtmConverter.CRtf2HtmEditorKit().toHtml(doc, true, 0));
 
-            // Removing a key that was never put returns null.
+            // Removing a key that was never put returns null; a key put twice is written once, and not at all once removed.
             var attributs = new com.lornetro.util.xml.CXmlAttributs();
             attributs.put("a", "1");
             Assert.Null(attributs.remove("b"));
             Assert.Equal("a=\"1\" ", attributs.toXml());
+            attributs.put("a", "2");
+            Assert.Equal("a=\"2\" ", attributs.toXml());
+            attributs.remove("a");
+            Assert.Equal("", attributs.toXml());
 
             // A comment written without a space after its opener stays a comment inside its element.
             var root = new com.lornetro.util.xml.CLDomParser().parse("<a><!--note--><b/></a>").getDocumentElement();

@@ -198,9 +198,9 @@ namespace com.lornetro.util.xml
 		[LineNumberTable(new byte[] { 159, 131, 98, 105 })]
 		public override object put(object key, object value)
 		{
-			// Every put appends, even when the key already exists. Setting a key twice therefore
-			// leaves two pairs in the list, and toXml writes both, while the table keeps only the
-			// last value.
+			// A key set again drops its earlier pair first, so the list holds each key once, like
+			// the table, and toXml writes it once with its last value.
+			removeListedEntry(key);
 			putListedEntry(key, value);
 			return base.put(key, value);
 		}
@@ -209,8 +209,7 @@ namespace com.lornetro.util.xml
 		[LineNumberTable(new byte[] { 159, 125, 66, 104 })]
 		public override object remove(object key)
 		{
-			// This removes only the first listed pair with this key. A key that was put twice
-			// keeps its second pair in the list.
+			// A key is listed at most once, so this removes its only pair.
 			removeListedEntry(key);
 			return base.remove(key);
 		}
