@@ -157,6 +157,24 @@ namespace BeldeLix.Console.Tests
             Assert.Equal("note", root.getChildNodes().item(1).getNodeValue());
         }
 
+        /// <summary>An object with one getter at an explicit position and one placed by its index in the method list.</summary>
+        [evtarix.x3.xml.ann.IXMLElementAttribute("root", "")]
+        private class PositionedGetters
+        {
+            [evtarix.x3.xml.ann.IXMLElementAttribute("a", ""), evtarix.x3.xml.ann.IXMLPositionAttribute(1)]
+            public string getA() => "1";
+
+            [evtarix.x3.xml.ann.IXMLElementAttribute("b", "")]
+            public string getB() => "2";
+        }
+
+        [Fact]
+        public void XmlSerialiserKeepsAGetterWhoseIndexIsAnotherGettersPosition()
+        {
+            var root = (org.w3c.dom.Element)new com.lornetro.util.xml.serialiser.CXSerialiserXmlBasic().serialize(new PositionedGetters());
+            Assert.Equal(2, root.getChildNodes().getLength());
+        }
+
         /// <summary>A tracer that keeps the lines the server traces.</summary>
         private class Recorder : CTracerConsole
         {

@@ -159,6 +159,11 @@ namespace com.lornetro.util.xml.serialiser
                                     Element mm = (Element) handler.serialize(aObject, mapFatherObject, wMethod, listAnnotationOfObject, wListAnn, null);           
                                     if (mm != null)
                                     {
+                                        // A getter placed by its index can meet another getter's
+                                        // explicit position; the later one takes the next free key,
+                                        // so neither element is lost.
+                                        while (mapFatherObject.get(java.lang.Integer.valueOf(position)) != null)
+                                            ++position;
                                         mapFatherObject.put(java.lang.Integer.valueOf(position), mm);
                                     }
                                 }
