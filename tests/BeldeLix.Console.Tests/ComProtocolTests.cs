@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using com.lornetro.tracecli;
 using com.lornetro.util.xml;
+using com.lornetro.x3.comm.client.lornetro;
 using com.lornetro.x3.comm.protocol;
 using com.lornetro.x3.comm.util;
 using evtarix.x3.comm.protocol.@object;
@@ -56,6 +57,18 @@ namespace BeldeLix.Console.Tests
                 + "<xs:import schemaLocation=\"other.xsd\"/></xs:schema>");
             var traverser = new CX3StructureTraverserDescr(new CListOfStructure(), schema, false);
             Assert.Same(schema, traverser.getRootDom());
+        }
+
+        [Fact]
+        public void ExecutionReplyWithALetterErrorTypeIsReadWithThatLetter()
+        {
+            // The reply's error attributes as in the sample in CLornetroExecIstResult.initErr.
+            var reply = CDomFacilities.getDocument("<execi errn=\"0\" errm=\"debuginfo\" errp=\"\" errl=\"54\" errt=\"E\"/>").getDocumentElement();
+            var result = typeof(CLornetroExecIstResult).GetConstructors(Inner)[0]
+                .Invoke(new object[] { CTracerNull.getInstance(), null, "", reply, 150068, 1081 });
+            var datas = (java.util.ArrayList)typeof(CLornetroExecIstResult).GetMethod("getAckResiDatas", Inner).Invoke(result, null);
+            Assert.Equal(54, ((java.lang.Integer)datas.get(2)).intValue());
+            Assert.Equal((int)'E', ((java.lang.Integer)datas.get(4)).intValue());
         }
     }
 }

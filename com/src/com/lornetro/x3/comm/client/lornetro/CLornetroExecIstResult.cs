@@ -429,7 +429,9 @@ namespace com.lornetro.x3.comm.client.lornetro
 		/// </param>
 		internal virtual void  setErrt(System.String aErrt)
 		{
-			pErrt = new Integer(aErrt);
+			// The type is one character, a letter such as "E" in the sample reply of initErr, and
+			// is kept as its character code; a number is read as before.
+			pErrt = aErrt.Length == 1 && !System.Char.IsDigit(aErrt[0]) ? Integer.valueOf(aErrt[0]) : new Integer(aErrt);
 		}
 		
 		/// <summary> build the trace of method initDebugInfo</summary>
