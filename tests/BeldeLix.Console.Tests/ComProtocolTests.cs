@@ -6,6 +6,8 @@ using com.lornetro.x3.comm.client.lornetro;
 using com.lornetro.x3.comm.protocol;
 using com.lornetro.x3.comm.util;
 using evtarix.x3.comm.protocol.@object;
+using evtarix.x3.xml.serializer;
+using evtarix.x3.xml.serializer.ann.spgm;
 using Xunit;
 
 namespace BeldeLix.Console.Tests
@@ -69,6 +71,59 @@ namespace BeldeLix.Console.Tests
             var datas = (java.util.ArrayList)typeof(CLornetroExecIstResult).GetMethod("getAckResiDatas", Inner).Invoke(result, null);
             Assert.Equal(54, ((java.lang.Integer)datas.get(2)).intValue());
             Assert.Equal((int)'E', ((java.lang.Integer)datas.get(4)).intValue());
+        }
+
+        [Fact]
+        public void SubprogramResultWhoseNestedListCannotBeFilledFailsInsteadOfDroppingTheValue()
+        {
+            var param = new CStructParam(CTracerNull.getInstance(), 1, 0, 47, "x", 150068);
+            var parameters = new java.util.ArrayList();
+            parameters.add(param);
+            var serialiser = CXSerialiserSpgmDefault.newSerialize();
+            Assert.ThrowsAny<Exception>(() => serialiser.unSerialize(parameters, new SpgmWithoutList()));
+            Assert.ThrowsAny<Exception>(() => serialiser.unSerialize(parameters, new SpgmOfBareItems()));
+            Assert.ThrowsAny<Exception>(() => serialiser.unSerializeSux(param, 1, new SpgmOfBareItems()));
+        }
+
+        // Version 1 subprogram results: parameter 0 a code, parameter 1 the first field of a list of items.
+        private class SpgmResult
+        {
+            [X3Param("COD", 0, 1, "s")]
+            public string getCode() => null;
+
+            [X3Param("COD", 0, 1, "s")]
+            public void setCode(string code) { }
+        }
+
+        [X3Spgm(new object[] { (byte)64, "Lcom/sage/x3/xml/serializer/ann/spgm/X3Spgm;", "subProg", "SUB", "traitement", "TRT", "version", 1 })]
+        private class SpgmWithoutList : SpgmResult
+        {
+            [X3ParamObject(new object[] { (byte)64, "Lcom/sage/x3/xml/serializer/ann/spgm/X3ParamObject;", "isCollection", true, "paramNum", 1 })]
+            [IKVM.Attributes.Signature("()Ljava/util/List<LComProtocolTests$SpgmItem;>;")]
+            public java.util.List getItems() => null;
+        }
+
+        [X3Spgm(new object[] { (byte)64, "Lcom/sage/x3/xml/serializer/ann/spgm/X3Spgm;", "subProg", "SUB", "traitement", "TRT", "version", 1 })]
+        private class SpgmOfBareItems : SpgmResult
+        {
+            [X3ParamObject(new object[] { (byte)64, "Lcom/sage/x3/xml/serializer/ann/spgm/X3ParamObject;", "isCollection", true, "paramNum", 1 })]
+            [IKVM.Attributes.Signature("()Ljava/util/List<LComProtocolTests$SpgmBareItem;>;")]
+            public java.util.List getItems() => new java.util.ArrayList();
+        }
+
+        private class SpgmItem
+        {
+            [X3Param("NAM", 0, 1, "s")]
+            public string getName() => null;
+
+            [X3Param("NAM", 0, 1, "s")]
+            public void setName(string name) { }
+        }
+
+        // No constructor without arguments, so the serialiser cannot make one.
+        private class SpgmBareItem : SpgmItem
+        {
+            public SpgmBareItem(string name) { }
         }
     }
 }

@@ -654,6 +654,7 @@ namespace evtarix.x3.xml.serializer
 										throw;
 									}
 									java.lang.Throwable.instancehelper_printStackTrace(mapped);
+									throw;
 								}
 							}
 						}
@@ -948,6 +949,7 @@ namespace evtarix.x3.xml.serializer
 										throw;
 									}
 									java.lang.Throwable.instancehelper_printStackTrace(mapped);
+									throw;
 								}
 							}
 							// The count is added whether or not the wanted number was inside, so
