@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using com.lornetro.trace;
 using com.lornetro.tracecli;
 using com.lornetro.util.xml;
 using com.lornetro.x3.comm.client.lornetro;
@@ -83,6 +84,12 @@ namespace BeldeLix.Console.Tests
             Assert.ThrowsAny<Exception>(() => serialiser.unSerialize(parameters, new SpgmWithoutList()));
             Assert.ThrowsAny<Exception>(() => serialiser.unSerialize(parameters, new SpgmOfBareItems()));
             Assert.ThrowsAny<Exception>(() => serialiser.unSerializeSux(param, 1, new SpgmOfBareItems()));
+        }
+
+        [Fact]
+        public void LocalTracerWithoutADelegateGivesTheLevelItLetsThrough()
+        {
+            Assert.Equal(ITracer.LEVEL_MAX, new CTraceLocal("ComProtocolTests").getLevel());
         }
 
         // Version 1 subprogram results: parameter 0 a code, parameter 1 the first field of a list of items.

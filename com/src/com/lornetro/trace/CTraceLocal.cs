@@ -723,12 +723,12 @@ namespace com.lornetro.trace
         }
 
         /// <summary>
-        /// Requires a delegate tracer. With the single-argument constructor pTracer is null and
-        /// this call throws.
+        /// The delegate tracer's level. Without one (the single-argument constructor) the highest
+        /// level, as traceLevelFilter lets every level through.
         /// </summary>
         public virtual int getLevel()
         {
-            return this.pTracer.getLevel();
+            return this.pTracer != null ? this.pTracer.getLevel() : ITracer.LEVEL_MAX;
         }
 
         public virtual bool hasTraceCli()
