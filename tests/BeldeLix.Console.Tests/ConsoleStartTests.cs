@@ -168,5 +168,18 @@ namespace BeldeLix.Console.Tests
                 Assert.StartsWith("db - ", reader.ReadToEnd());
             }
         }
+
+        [Fact]
+        public void DisposingANamedFileTraceLeavesTheSharedFileOpen()
+        {
+            Config.GetConfig("console");
+            string file = System.IO.Path.Combine(Harness.AppData, "shared.log");
+            NamedFileTrace.getTrace(file, "first").Dispose();
+            NamedFileTrace.getTrace(file, "second").Error("kept");
+            using (var reader = new System.IO.StreamReader(new System.IO.FileStream(file, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite)))
+            {
+                Assert.Contains("second - ", reader.ReadToEnd());
+            }
+        }
     }
 }

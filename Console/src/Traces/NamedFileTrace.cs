@@ -5,7 +5,7 @@ using BeldeLix.Console.Resources.Configuration;
 
 namespace BeldeLix.Console.Traces
 {
-	public class NamedFileTrace : FileTrace
+	public class NamedFileTrace : FileTrace, IDisposable
 	{
 		private string _strName = null;
 
@@ -24,6 +24,14 @@ namespace BeldeLix.Console.Traces
 
 			_strFilename = trace.GetFileFullName();
 			_strmTrace = trace.GetOutputStream();
+		}
+
+		/// <summary>
+		/// The stream belongs to the file's FileTrace and the other traces on that file write to
+		/// it too, so disposing a named trace leaves it open.
+		/// </summary>
+		public new void Dispose()
+		{
 		}
 
 		protected bool log(string pstrMessage)
