@@ -120,6 +120,18 @@ namespace BeldeLix.Console.Tests
         }
 
         [Fact]
+        public void LocalScriptFileRunsWithItsArguments()
+        {
+            Config.LocalMode = true;
+            ISadFsq sadfsq = ClientBuilder.NewSadfsq(Environment.MachineName, "1895", Environment.UserName, "stand-in", Config.GetConfig("console"));
+            string script = System.IO.Path.Combine(Harness.AppData, "arguments.sh");
+            System.IO.File.WriteAllText(script, "echo \"$1-$2\"\n");
+            Harness.Run("chmod", "+x " + script, Harness.AppData);
+            Assert.Equal(AdxServer.CST_RESPONSE_OK, sadfsq.RunScriptFile(script, "one two", out string output, out string errors));
+            Assert.Equal("one-two", output);
+        }
+
+        [Fact]
         public void InstallationFormWithAStoredServerListsThroughTheCallersFilterAndDelegate()
         {
             Config.LocalMode = true;

@@ -350,6 +350,10 @@ namespace BeldeLix.Console.Comm.Client
                         // into NOK with the exception message in standard error.
                         throw new NotSupportedException();
                     default:
+                        if (!string.IsNullOrEmpty(arguments))
+                        {
+                            command += " " + arguments;
+                        }
                         // On Windows, quoted commands go through a batch file so cmd's stdin echo
                         // and quote handling do not mangle them. Unquoted commands are typed
                         // straight into cmd.
@@ -471,9 +475,8 @@ namespace BeldeLix.Console.Comm.Client
         }
         public string RunUnixOrPsCmd(string command, out string pStdOut, out string pStdErr, string arguments, ScriptType scriptType)
         {
-            // The arguments parameter is not passed on: null is always sent.
             pStdOut = null; pStdErr = null;
-            return this.RunDosShellOrPsCmd(command, false, out pStdOut, out pStdErr, null, scriptType);
+            return this.RunDosShellOrPsCmd(command, false, out pStdOut, out pStdErr, arguments, scriptType);
         }
 
         public void SetDefaultTimeout()
