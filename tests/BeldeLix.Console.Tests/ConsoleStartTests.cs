@@ -147,6 +147,30 @@ namespace BeldeLix.Console.Tests
         }
 
         [Fact]
+        public void InstallationFormWithAStoredServerHasTheListColumnsAndTitles()
+        {
+            Config.LocalMode = true;
+            Config config = Config.GetConfig("console");
+            var before = Trace.RunMode;
+            // The failed probe's error is traced instead of shown in a message box.
+            Trace.RunMode = Trace.RunningMode.BatchMode;
+            try
+            {
+                using (var listed = new AdxFrmInstallation(AdxFrmInstallation.InstallationType.Component, Environment.MachineName, config))
+                using (var failed = new AdxFrmInstallation(AdxFrmInstallation.InstallationType.Solution, "127.0.0.1", config))
+                {
+                    Assert.Equal(7, Harness.Field<ListView>(listed, "listView1").Columns.Count);
+                    Assert.Equal(ResourceHelper.GetText(config).GetText("titCompoChoice"), Harness.Field<Label>(listed, "title").Text);
+                    Assert.Equal(5, Harness.Field<ListView>(failed, "listView1").Columns.Count);
+                }
+            }
+            finally
+            {
+                Trace.RunMode = before;
+            }
+        }
+
+        [Fact]
         public void SolutionKeepsOneConnexionPerHostAndPort()
         {
             var solution = new SolutionXml();

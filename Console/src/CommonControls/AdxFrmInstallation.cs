@@ -182,6 +182,9 @@ namespace BeldeLix.Console.CommonControls
 				clientAdxAdmin.ComboServerNames.Items.Add(server.GetHostName());
 				if (!string.IsNullOrEmpty(server.GetHostName()) && !string.IsNullOrEmpty(server.GetPort()) && !string.IsNullOrEmpty(server.GetUser()))
 				{
+					// The credentials step makes the list columns, and it stays shown if the probe
+					// fails.
+					FirstFormAdxAdmin();
 					string strCnx;
 					IAdxAdmin sadFsq = ClientBuilder.NewAdxAdmin(server.GetHostName(),server.GetPort(),server.GetUser(),server.GetPwd(), _cfgConfig);
 					using (sadFsq)
@@ -198,6 +201,8 @@ namespace BeldeLix.Console.CommonControls
 						return;
 					}
 					clientAdxAdmin.Hostname=sadFsq.GetHostName();
+					_first = false;
+					GetTitles();
 					SecondFormList();
 				}
 				else
