@@ -217,5 +217,23 @@ namespace BeldeLix.Console.Tests
                 Assert.Contains("second - ", reader.ReadToEnd());
             }
         }
+
+        [Fact]
+        public void SolutionReloadTakesTheNewComponentsAsItsShortcuts()
+        {
+            // The second load has another main runtime, not named like the solution, and no Syracuse.
+            string Module(string name, string family, string type, string port) =>
+                "<module name='" + name + "' family='" + family + "' type='" + type + "'><runtime.adxd.adxport>" + port + "</runtime.adxd.adxport></module>";
+            var solution = new CAdxSolution(Config.GetConfig("console"));
+            foreach (string runtime in new[] { Module("S", "RUNTIME", "MAIN", "1801") + Module("S", "SYRACUSE", "X", ""), Module("R2", "RUNTIME", "MAIN", "1802") })
+            {
+                var xml = new System.Xml.XmlDocument();
+                xml.LoadXml("<solution name='S'>" + Module("S", "APPLICATION", "X3", "") + Module("S", "DATABASE", "SQLSERVER", "") + runtime + "</solution>");
+                solution.FromXml(xml);
+            }
+            Assert.Equal("R2", solution.DefaultMainRuntimeComponent.Name);
+            Assert.Null(solution.ComponentSyracuse);
+            Assert.Equal("1802", solution.ToXml().DocumentElement.GetAttribute("mainport"));
+        }
     }
 }

@@ -45,10 +45,12 @@ namespace BeldeLix.Console.AdxComponents
             // changed and null is returned.
             if (!(pxmlDef.DocumentElement.Name == "solution") || pxmlDef.DocumentElement.Attributes["name"] == null || pxmlDef.DocumentElement.Attributes["type"] == null)
                 return null;
-            // Detaches current components before clearing so none still points at this solution.
+            // Detaches current components before clearing so none still points at this solution,
+            // and drops the shortcuts to them.
             foreach (IAdxComponent adxComponent in this.Components)
                 adxComponent.Solution = null;
             this.Components.Clear();
+            this._adxCompDatabase = this._adxCompApplication = this._adxCompRuntimeMain = this._adxCompSyracuse = null;
             this.Name = pxmlDef.DocumentElement.Attributes["name"].InnerText;
             this.Type = pxmlDef.DocumentElement.Attributes["type"].InnerText;
             // These four child elements are required here; a missing one makes the cast result
@@ -79,6 +81,7 @@ namespace BeldeLix.Console.AdxComponents
             foreach (IAdxComponent adxComponent in this.Components)
                 adxComponent.Solution = null;
             this.Components.Clear();
+            this._adxCompDatabase = this._adxCompApplication = this._adxCompRuntimeMain = this._adxCompSyracuse = null;
             this.Name = pxml.DocumentElement.Attributes["name"].InnerText;
             if (pxml.DocumentElement.Attributes["type"] != null)
                 this.Type = pxml.DocumentElement.Attributes["type"].InnerText;
