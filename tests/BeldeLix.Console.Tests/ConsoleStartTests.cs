@@ -235,5 +235,15 @@ namespace BeldeLix.Console.Tests
             Assert.Null(solution.ComponentSyracuse);
             Assert.Equal("1802", solution.ToXml().DocumentElement.GetAttribute("mainport"));
         }
+
+        [Fact]
+        public void SolutionDefinitionReadsBackItsLabelAndComment()
+        {
+            Config config = Config.GetConfig("console");
+            var solution = new CAdxSolution("S", config) { Type = "X3", Label = "R&D <test>", Comment = "a & b > c", Server = "srv", ConfigPath = "/opt/S" };
+            var copy = new CAdxSolution(solution.ToXmlDef(), config);
+            Assert.Equal("R&D <test>", copy.Label);
+            Assert.Equal("a & b > c", copy.Comment);
+        }
     }
 }

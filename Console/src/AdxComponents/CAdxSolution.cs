@@ -142,18 +142,18 @@ namespace BeldeLix.Console.AdxComponents
         public XmlDocument ToXmlDef()
         {
             StringBuilder objSB = new StringBuilder();
-            // Text is inserted unescaped; characters such as '<' or '&' in any field make LoadXml
-            // throw.
-            objSB.Append("<solution name=\"" + this.Name + "\" type=\"" + this.Type + "\" >");
-            objSB.Append("<label>" + this.Label + "</label>");
-            objSB.Append("<comment>" + this.Comment + "</comment>");
-            objSB.Append("<servername>" + this.Server + "</servername>");
-            objSB.Append("<configpath>" + this.ConfigPath + "</configpath>");
+            // '&' and '<' are written as entities so that labels, comments and paths read back as
+            // they were; a double quote in the name or type still makes LoadXml throw.
+            objSB.Append("<solution name=\"" + Escape(this.Name) + "\" type=\"" + Escape(this.Type) + "\" >");
+            objSB.Append("<label>" + Escape(this.Label) + "</label>");
+            objSB.Append("<comment>" + Escape(this.Comment) + "</comment>");
+            objSB.Append("<servername>" + Escape(this.Server) + "</servername>");
+            objSB.Append("<configpath>" + Escape(this.ConfigPath) + "</configpath>");
             objSB.Append("<hostnames>");
             if (Hostnames != null)
             {
                 foreach (string item in this.Hostnames)
-                    objSB.Append("<hostname>" + item + "</hostname>");
+                    objSB.Append("<hostname>" + Escape(item) + "</hostname>");
             }
             objSB.Append("</hostnames>");
             objSB.Append("</solution>");
@@ -162,6 +162,11 @@ namespace BeldeLix.Console.AdxComponents
             XmlDocument objXD = new XmlDocument();
             objXD.LoadXml(objSB.ToString());
             return objXD;
+        }
+
+        private static string Escape(string pstrValue)
+        {
+            return pstrValue?.Replace("&", "&amp;").Replace("<", "&lt;");
         }
 
         /// <summary>
