@@ -245,5 +245,23 @@ namespace BeldeLix.Console.Tests
             Assert.Equal("R&D <test>", copy.Label);
             Assert.Equal("a & b > c", copy.Comment);
         }
+
+        [Fact]
+        public void ModuleHeaderClickWithNoSelectedNodeKeepsItsModuleActive()
+        {
+            var console = Harness.StartConsole();
+            try
+            {
+                // The open Solutions panel, with SOL1 in its focused tree, loses its selection.
+                var panel = Harness.Field<Control>(console, "_leftPanel").Controls.OfType<BeldeLix.Console.Components.ConsoleModuleComp>().Single(p => p.ModuleName == "Solution");
+                Harness.Field<TreeView>(panel, "treeView1").SelectedNode = null;
+                typeof(BeldeLix.Console.Components.ConsoleModuleComp).GetMethod("Button1_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, new object[] { null, EventArgs.Empty });
+                Assert.Equal("Solution", Harness.Field<IModule>(console, "_currentModule").ModuleName);
+            }
+            finally
+            {
+                console.Dispose();
+            }
+        }
     }
 }

@@ -469,12 +469,11 @@ namespace BeldeLix.Console.Components {
     }
 
     /// <summary>
-    /// The header click re-announces the currently selected node. SelectedNode must be non-null
-    /// whenever nodes exist.
+    /// The header click re-announces the currently selected node, if any.
     /// </summary>
     private void Button1_Click(object sender, EventArgs e) {
       treeView1.Focus();
-      if (treeView1.Nodes.Count > 0) {
+      if (treeView1.SelectedNode != null) {
         _selectedNode = treeView1.SelectedNode;
         _selectedModuleScopeElement = (IModuleScopeElement)_selectedNode.Tag;
         _selectedModuleScopeElement.ModuleScopeElementSelect();
