@@ -46,6 +46,10 @@ namespace BeldeLix.Console.Solution
         public ITrace TraceHelper { get; set; }
         #endregion
 
+        // Set while the solutions file exists but failed to load, so that SaveSolutions does not
+        // write the empty stand-in list over it.
+        private bool _solutionsFileUnread;
+
         /// <summary>
         /// Runs before ModuleInit. It sets TextHelper and TraceHelper, which ModuleInit and
         /// LoadSolutions use without null checks.
@@ -118,6 +122,7 @@ namespace BeldeLix.Console.Solution
         /// </summary>
         public void LoadSolutions()
         {
+            _solutionsFileUnread = false;
             if (File.Exists(this.CST_SOLUTIONS_FILE))
             {
                 try
@@ -173,8 +178,9 @@ namespace BeldeLix.Console.Solution
                     TraceHelper.Error(ex);
                     // Any failure while loading, such as malformed XML, an unreadable file or a
                     // bad entry, leaves an empty list instead of null. GetSolutionList callers
-                    // therefore always get an object.
+                    // therefore always get an object, but SaveSolutions does not write it.
                     CAdxSolutionList = new CAdxSolutionList(new XmlDocument(), _moduleConfig);
+                    _solutionsFileUnread = true;
                     String pMsg = TextHelper.GetText("errLoadFile") + " - " +
                                     this.CST_SOLUTIONS_FILE + BeldeLix.Console.Resources.Configuration.Config.LocalPlatformBr + ex.Message;
                     if ((Trace.RunMode == Trace.RunningMode.PromptMode) || (Trace.RunMode == Trace.RunningMode.BatchMode))
@@ -197,7 +203,13 @@ namespace BeldeLix.Console.Solution
         public void SaveSolutions()
         {
             // The whole file is rewritten from the in-memory list. Duplicates removed during
-            // loading are therefore gone from disk after the first save.
+            // loading are therefore gone from disk after the first save. A file that failed to
+            // load, as LoadSolutions reported, is left as it is: the empty list standing in for
+            // it would erase it.
+            if (_solutionsFileUnread)
+            {
+                return;
+            }
             XmlDocument xmlSolutionList = this.GetSolutionList().ToXml();
             // The writer creates or overwrites the file. If the list is null because LoadSolutions
             // has not run, ToXml throws before the file is touched.

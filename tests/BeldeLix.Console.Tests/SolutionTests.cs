@@ -346,5 +346,38 @@ namespace BeldeLix.Console.Tests
                 console.Dispose();
             }
         }
+
+        [Fact]
+        public void SolutionListThatFailedToLoadIsNotOverwrittenBySave()
+        {
+            var console = (Frm_principal)Harness.StartConsole();
+            string consoleList = Path.Combine(Harness.AppData, ".contoso", "console", "solutions.xml");
+            string solutions = File.ReadAllText(consoleList);
+            var runMode = Traces.Trace.RunMode;
+            var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleSolution>().Single();
+            try
+            {
+                // A cut-off file fails to load (traced, not shown, in prompt mode) and leaves an
+                // empty list; saving then must not write that empty list over the file.
+                Traces.Trace.RunMode = Traces.Trace.RunningMode.PromptMode;
+                File.WriteAllText(consoleList, solutions.Substring(0, solutions.Length - 20));
+                module.LoadSolutions();
+                Assert.Equal(0, module.GetSolutionList().Count);
+                module.SaveSolutions();
+                Assert.Equal(solutions.Substring(0, solutions.Length - 20), File.ReadAllText(consoleList));
+
+                // Once the file loads again, saving writes it.
+                File.WriteAllText(consoleList, solutions);
+                module.LoadSolutions();
+                module.SaveSolutions();
+                Assert.Contains("<solution name=\"SOL1\"", File.ReadAllText(consoleList));
+            }
+            finally
+            {
+                Traces.Trace.RunMode = runMode;
+                File.WriteAllText(consoleList, solutions);
+                console.Dispose();
+            }
+        }
     }
 }
