@@ -379,5 +379,43 @@ namespace BeldeLix.Console.Tests
                 console.Dispose();
             }
         }
+
+        [Fact]
+        public void SessionsOfAnApplicationAfter90Point23RunTheNewerScript()
+        {
+            var console = (Frm_principal)Harness.StartConsole();
+            string ebin = null;
+            try
+            {
+                var module = Harness.Field<SortedList>(console, "_lstModules").Values.OfType<ModuleSolution>().Single();
+                var scope = (SolutionScopePane)module.ModuleScopePane;
+                var solution = (IAdxSolution)scope.Elements.Single().Tag;
+                Assert.True(scope.SolutionCtrl.LoadSolution(solution));
+                var runtime = solution.ComponentRuntimeMain;
+                ebin = Path.Combine(runtime.Path, "ebin");
+                // The older script lists no session, the newer one (adm_ps_sql2) lists one.
+                File.WriteAllText(Path.Combine(ebin, "adm_ps_sql"), "#!/bin/sh\n");
+                File.WriteAllText(Path.Combine(ebin, "adm_ps_sql2"), "#!/bin/sh\necho \"12;SOL1;x;ADMIN;1801;elsewhere\"\n");
+                Harness.Run("chmod", "+x adm_ps_sql adm_ps_sql2", ebin);
+
+                foreach (var (version, users) in new[] { ("90.22", 0), ("90.23", 1), ("91.5", 1), ("95.30", 1) })
+                {
+                    solution.ComponentApplication.SetOrAdd("component.application.version", version);
+                    var sessions = new Solution.Forms.Frm_Sessions(solution, runtime.ServerName, "1801", runtime.Path, scope.SolutionCtrl, runtime, Resources.Configuration.Config.GetConfig(module.ModuleName));
+                    sessions.LoadListUsers();
+                    Assert.True(sessions.NbUsers == users, version + ": " + sessions.NbUsers);
+                    sessions.Dispose();
+                }
+            }
+            finally
+            {
+                if (ebin != null)
+                {
+                    File.Delete(Path.Combine(ebin, "adm_ps_sql"));
+                    File.Delete(Path.Combine(ebin, "adm_ps_sql2"));
+                }
+                console.Dispose();
+            }
+        }
     }
 }

@@ -591,9 +591,9 @@ namespace BeldeLix.Console.Solution.Forms {
                 case "ORACLE":
                     var adm_ps_ora = pstrPathRuntime + "\\ebin\\adm_ps_ora.bat";
                     var adm_ps_ora2 = adm_ps_ora;
-                    // Both parts must hold on their own: 90.23 and 95.30 pick the "2" script, but
-                    // 91.5 does not because its Minor is below 23. A null version never picks it.
-                    if (applicationVersion?.Major >= 90 && applicationVersion?.Minor >= 23) {
+                    // Versions from 90.23 on pick the "2" script: 90.23, 91.5 and 95.30 do, 90.22
+                    // does not. A null version never picks it.
+                    if (applicationVersion >= new Version(90, 23)) {
                         adm_ps_ora2 = pstrPathRuntime + "\\ebin\\adm_ps_ora2.bat";
                     }
 
@@ -616,7 +616,7 @@ namespace BeldeLix.Console.Solution.Forms {
                 case "SQLSERVER":
                     var adm_ps_sql = pstrPathRuntime + "\\ebin\\adm_ps_sql.bat";
                     var adm_ps_sql2 = adm_ps_sql;
-                    if (applicationVersion?.Major >= 90 && applicationVersion?.Minor >= 23) {
+                    if (applicationVersion >= new Version(90, 23)) {
                         adm_ps_sql2 = pstrPathRuntime + "\\ebin\\adm_ps_sql2.bat";
                     }
 
@@ -654,7 +654,7 @@ namespace BeldeLix.Console.Solution.Forms {
                 case "ORACLE":
                     var adm_ps_ora = pstrPathRuntime + "/ebin/adm_ps_ora";
                     var adm_ps_ora2 = adm_ps_ora;
-                    if (applicationVersion?.Major >= 90 && applicationVersion?.Minor >= 23) {
+                    if (applicationVersion >= new Version(90, 23)) {
                         adm_ps_ora2 = pstrPathRuntime + "/ebin/adm_ps_ora2";
                     }
 
@@ -674,7 +674,7 @@ namespace BeldeLix.Console.Solution.Forms {
                 case "SQLSERVER":
                     var adm_ps_sql = pstrPathRuntime + "/ebin/adm_ps_sql";
                     var adm_ps_sql2 = adm_ps_sql;
-                    if (applicationVersion?.Major >= 90 && applicationVersion?.Minor >= 23) {
+                    if (applicationVersion >= new Version(90, 23)) {
                         adm_ps_sql2 = pstrPathRuntime + "/ebin/adm_ps_sql2";
                     }
 
