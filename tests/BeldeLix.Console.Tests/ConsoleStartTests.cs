@@ -244,6 +244,9 @@ namespace BeldeLix.Console.Tests
             var copy = new CAdxSolution(solution.ToXmlDef(), config);
             Assert.Equal("R&D <test>", copy.Label);
             Assert.Equal("a & b > c", copy.Comment);
+            var list = new CAdxSolutionList(new System.Xml.XmlDocument(), config);
+            list.Add("S", solution);
+            Assert.Equal("R&D <test>", ((IAdxSolution)new CAdxSolutionList(list.ToXml(), config)["S"]).Label);
         }
 
         [Fact]

@@ -164,7 +164,7 @@ namespace BeldeLix.Console.AdxComponents
             return objXD;
         }
 
-        private static string Escape(string pstrValue)
+        internal static string Escape(string pstrValue)
         {
             return pstrValue?.Replace("&", "&amp;").Replace("<", "&lt;");
         }

@@ -43,13 +43,13 @@ namespace BeldeLix.Console.AdxComponents
             objSB.Append("<solutions>");
             foreach (IAdxSolution item in _tblSolutions.Values)
             {
-                // Values are written unescaped between single quotes, so a quote in a name or type
-                // breaks LoadXml.
-                objSB.Append("<solution name='" + item.Name + "' type='" + item.Type + "'>");
-                objSB.Append("<label>" + item.Label + "</label>");
-                objSB.Append("<comment>" + item.Comment + "</comment>");
-                objSB.Append("<servername>" + item.Server + "</servername>");
-                objSB.Append("<configpath>" + item.ConfigPath + "</configpath>");
+                // '&' and '<' are written as entities, as in CAdxSolution.ToXmlDef; values stand
+                // between single quotes, so a quote in a name or type breaks LoadXml.
+                objSB.Append("<solution name='" + CAdxSolution.Escape(item.Name) + "' type='" + CAdxSolution.Escape(item.Type) + "'>");
+                objSB.Append("<label>" + CAdxSolution.Escape(item.Label) + "</label>");
+                objSB.Append("<comment>" + CAdxSolution.Escape(item.Comment) + "</comment>");
+                objSB.Append("<servername>" + CAdxSolution.Escape(item.Server) + "</servername>");
+                objSB.Append("<configpath>" + CAdxSolution.Escape(item.ConfigPath) + "</configpath>");
                 // Hostnames are written when there is at least one.
                 if (item.Hostnames?.Count > 0)
                 {
@@ -58,7 +58,7 @@ namespace BeldeLix.Console.AdxComponents
                     {
                         if (!string.IsNullOrEmpty(host))
                         {
-                            objSB.Append("<hostname>" + host + "</hostname>");
+                            objSB.Append("<hostname>" + CAdxSolution.Escape(host) + "</hostname>");
                         }
                     }
                     objSB.Append("</hostnames>");
