@@ -611,7 +611,7 @@ namespace BeldeLix.Console.Comm.Client {
         }
 
         /// <summary>
-        /// On Unix scriptFile becomes the script text run by $SHELL, and arguments are not passed.
+        /// On Unix scriptFile becomes the script text run by $SHELL.
         /// </summary>
         public string RunScriptFile(string scriptFile, out String stdOut, out String stdErr) {
             if (this.Platform == ConfigCST.CST_UNIX) {
@@ -622,7 +622,7 @@ namespace BeldeLix.Console.Comm.Client {
 
         public string RunScriptFile(string scriptFile, string arguments, out String stdOut, out String stdErr) {
             if (this.Platform == ConfigCST.CST_UNIX) {
-                return RunUnixCmd(scriptFile, out stdOut, out stdErr);
+                return RunUnixCmd(string.IsNullOrEmpty(arguments) ? scriptFile : scriptFile + " " + arguments, out stdOut, out stdErr);
             } else {
                 return RunDosOrPsCmd(scriptFile, out stdOut, out stdErr, _strAdxDirTmp, arguments, ScriptType.ShellScriptName);
             };
