@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
@@ -882,12 +883,12 @@ namespace BeldeLix.Console.JavaServer.ResultPanes
 
     /// <summary>
     /// Each folder needs a "coche" attribute; one with any value other than "yes" removes the
-    /// folder. Changing the node list during the foreach is acceptable because SelectNodes returns
-    /// a snapshot.
+    /// folder. SelectNodes reads the document as it goes, so the nodes are copied first and the
+    /// removals cannot cut the walk short.
     /// </summary>
     private static void CleanCheckBox(XmlNodeList lstFolds)
     {
-      foreach (XmlNode xmlNode in lstFolds)
+      foreach (XmlNode xmlNode in lstFolds.Cast<XmlNode>().ToList())
       {
         if (xmlNode.Attributes["coche"].InnerText == "yes")
           xmlNode.Attributes.Remove(xmlNode.Attributes["coche"]);
