@@ -1,5 +1,6 @@
 using BeldeLix.Console.Resources.Configuration;
 using System;
+using System.Security;
 using System.Collections.Generic;
 using System.Text;
 using System.Xml;
@@ -142,18 +143,18 @@ namespace BeldeLix.Console.AdxComponents
         public XmlDocument ToXmlDef()
         {
             StringBuilder objSB = new StringBuilder();
-            // '&' and '<' are written as entities so that labels, comments and paths read back as
-            // they were; a double quote in the name or type still makes LoadXml throw.
-            objSB.Append("<solution name=\"" + Escape(this.Name) + "\" type=\"" + Escape(this.Type) + "\" >");
-            objSB.Append("<label>" + Escape(this.Label) + "</label>");
-            objSB.Append("<comment>" + Escape(this.Comment) + "</comment>");
-            objSB.Append("<servername>" + Escape(this.Server) + "</servername>");
-            objSB.Append("<configpath>" + Escape(this.ConfigPath) + "</configpath>");
+            // Markup characters are written as entities, so that labels, comments and paths read
+            // back as they were.
+            objSB.Append("<solution name=\"" + SecurityElement.Escape(this.Name) + "\" type=\"" + SecurityElement.Escape(this.Type) + "\" >");
+            objSB.Append("<label>" + SecurityElement.Escape(this.Label) + "</label>");
+            objSB.Append("<comment>" + SecurityElement.Escape(this.Comment) + "</comment>");
+            objSB.Append("<servername>" + SecurityElement.Escape(this.Server) + "</servername>");
+            objSB.Append("<configpath>" + SecurityElement.Escape(this.ConfigPath) + "</configpath>");
             objSB.Append("<hostnames>");
             if (Hostnames != null)
             {
                 foreach (string item in this.Hostnames)
-                    objSB.Append("<hostname>" + Escape(item) + "</hostname>");
+                    objSB.Append("<hostname>" + SecurityElement.Escape(item) + "</hostname>");
             }
             objSB.Append("</hostnames>");
             objSB.Append("</solution>");
@@ -162,11 +163,6 @@ namespace BeldeLix.Console.AdxComponents
             XmlDocument objXD = new XmlDocument();
             objXD.LoadXml(objSB.ToString());
             return objXD;
-        }
-
-        internal static string Escape(string pstrValue)
-        {
-            return pstrValue?.Replace("&", "&amp;").Replace("<", "&lt;");
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using BeldeLix.Console.Resources.Configuration;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Security;
 using System.Text;
 using System.Xml;
 
@@ -43,13 +44,12 @@ namespace BeldeLix.Console.AdxComponents
             objSB.Append("<solutions>");
             foreach (IAdxSolution item in _tblSolutions.Values)
             {
-                // '&' and '<' are written as entities, as in CAdxSolution.ToXmlDef; values stand
-                // between single quotes, so a quote in a name or type breaks LoadXml.
-                objSB.Append("<solution name='" + CAdxSolution.Escape(item.Name) + "' type='" + CAdxSolution.Escape(item.Type) + "'>");
-                objSB.Append("<label>" + CAdxSolution.Escape(item.Label) + "</label>");
-                objSB.Append("<comment>" + CAdxSolution.Escape(item.Comment) + "</comment>");
-                objSB.Append("<servername>" + CAdxSolution.Escape(item.Server) + "</servername>");
-                objSB.Append("<configpath>" + CAdxSolution.Escape(item.ConfigPath) + "</configpath>");
+                // Markup characters are written as entities, as in CAdxSolution.ToXmlDef.
+                objSB.Append("<solution name='" + SecurityElement.Escape(item.Name) + "' type='" + SecurityElement.Escape(item.Type) + "'>");
+                objSB.Append("<label>" + SecurityElement.Escape(item.Label) + "</label>");
+                objSB.Append("<comment>" + SecurityElement.Escape(item.Comment) + "</comment>");
+                objSB.Append("<servername>" + SecurityElement.Escape(item.Server) + "</servername>");
+                objSB.Append("<configpath>" + SecurityElement.Escape(item.ConfigPath) + "</configpath>");
                 // Hostnames are written when there is at least one.
                 if (item.Hostnames?.Count > 0)
                 {
@@ -58,7 +58,7 @@ namespace BeldeLix.Console.AdxComponents
                     {
                         if (!string.IsNullOrEmpty(host))
                         {
-                            objSB.Append("<hostname>" + CAdxSolution.Escape(host) + "</hostname>");
+                            objSB.Append("<hostname>" + SecurityElement.Escape(host) + "</hostname>");
                         }
                     }
                     objSB.Append("</hostnames>");
