@@ -30,7 +30,7 @@ namespace BeldeLix.Console.Traces
 			OpenTrace();
 		}
 
-		public void Dispose()
+		public virtual void Dispose()
 		{
 			CloseTrace();
 		}

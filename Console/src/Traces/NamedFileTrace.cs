@@ -5,7 +5,7 @@ using BeldeLix.Console.Resources.Configuration;
 
 namespace BeldeLix.Console.Traces
 {
-	public class NamedFileTrace : FileTrace, IDisposable
+	public class NamedFileTrace : FileTrace
 	{
 		private string _strName = null;
 
@@ -30,7 +30,7 @@ namespace BeldeLix.Console.Traces
 		/// The stream belongs to the file's FileTrace and the other traces on that file write to
 		/// it too, so disposing a named trace leaves it open.
 		/// </summary>
-		public new void Dispose()
+		public override void Dispose()
 		{
 		}
 
